@@ -1,0 +1,175 @@
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using QuataFen.Objects;
+using QuataFen.Objects.Constants;
+using QuataFen.sdGeometry;
+using XlpmaOU2eiRO9f4GuD;
+
+namespace App.Tools.Circles
+{
+    /// <summary>
+    /// Draws circles: the first click sets the centre, then a second click or a typed radius
+    /// finishes the circle.
+    /// </summary>
+    internal class CircleTool : DrawAreaClipItem
+    {
+        private sdCircle circle;
+
+        private DrawAreaClipItem previousState;
+
+        /// <summary>
+        /// Remembered between circles and shown in the prompt; it starts at 1.0.
+        /// </summary>
+        private double radius;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public CircleTool()
+        {
+            this.radius = 1.0;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public CircleTool(DrawAreaClipItem prevstate)
+        {
+            this.radius = 1.0;
+            this.previousState = prevstate;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void InputText(string Text, sdInterpreter inter)
+        {
+            double r = 0.0;
+            if (double.TryParse(Text, out r))
+            {
+                sdDrawArea doc = inter.doc;
+                this.radius = r;
+                // A typed radius replaces whatever the mouse position gave.
+                this.circle.Radius = this.radius;
+                doc.AddObject(this.circle);
+                doc.cursorState.B85goNlPe();
+                doc.cursorState.aqz -= this.OnRubberMove;
+                doc.DeleteObj(this.ECeTyTpKN);
+                this.ECeTyTpKN = null;
+                doc.Selections.Initialize();
+                this.InitializeDrawing(doc);
+                this.circle.Regen();
+                this.circle = null;
+                doc.Refresh();
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void OnMouseDown(sdDrawArea doc, MouseEventArgs e)
+        {
+            this.XjpLxFneJ = false;
+            Point2D pt = new Point2D((double)e.X, (double)e.Y);
+            // The first click creates a zero-radius circle and a helper line from the centre that
+            // both follow the cursor.
+            if (this.circle == null)
+            {
+                this.EnablePolar(doc);
+                doc.uQatCPpVL3();
+                Point3D m = doc.GetMapPoint(pt);
+                if (doc.Osnap.SnapType != SnapMode.None)
+                {
+                    m = doc.Osnap.WorldPoint;
+                }
+                this.circle = doc.CreateCircle(m, 0.0);
+                this.ECeTyTpKN = CreateLine(m, m, doc);
+                doc.cursorState.aqz += this.OnRubberMove;
+                List<sdBase> rubberObjects = new List<sdBase>();
+                rubberObjects.Add(this.ECeTyTpKN);
+                rubberObjects.Add(this.circle);
+                doc.cursorState.wDbtTpb1i(rubberObjects);
+                doc.Inter.UpdateCommandText(StringTable.StringTable.aml(16430) + this.radius.ToString() + StringTable.StringTable.aml(16486));
+            }
+            else
+            {
+                if (doc.Osnap.SnapType != SnapMode.None)
+                {
+                    this.circle.SetWorldVertex(this.GFLR9icCe, doc.Osnap.WorldPoint);
+                }
+                doc.AddObject(this.circle);
+                doc.cursorState.B85goNlPe();
+                doc.cursorState.aqz -= this.OnRubberMove;
+                // The picked radius becomes the default in the next prompt.
+                this.radius = this.circle.Radius;
+                doc.DeleteObj(this.ECeTyTpKN);
+                this.ECeTyTpKN = null;
+                doc.Selections.Initialize();
+                this.InitializeDrawing(doc);
+                this.circle.Regen();
+                this.circle = null;
+                doc.Refresh();
+                return;
+            }
+            Point3D mapPoint = doc.GetMapPoint(pt);
+            // Vertex 1 sets the radius point, and vertex 0 is the centre used as the polar origin.
+            this.circle.SetWorldVertex(1, mapPoint);
+            this.P2FlwPKoY = mapPoint;
+            this.GFLR9icCe = 1;
+            this.x66gUOZu7 = SelectMode.size;
+            if (this.GFLR9icCe - 1 >= 0 && doc.EnablePolar)
+            {
+                doc.Polar.VIbyEeCjq(this.circle.VertexList[this.GFLR9icCe - 1]);
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void OnMouseMove(sdDrawArea doc, MouseEventArgs e)
+        {
+            // Before the centre is picked there is nothing to drag.
+            if (this.circle == null)
+            {
+                return;
+            }
+            Point2D ptWin = new Point2D((double)e.X, (double)e.Y);
+            doc.cursorState.ZyaTvIlhn(ptWin);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void OnMouseUp(sdDrawArea doc, MouseEventArgs e)
+        {
+            base.OnMouseUp(doc, e);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void KeyDown(sdDrawArea doc, KeyEventArgs e)
+        {
+            // Escape discards the pending circle and, if a previous tool was given, hands control
+            // back to it.
+            if (e.KeyValue == 27)
+            {
+                if (this.circle != null)
+                {
+                    doc.cursorState.aqz -= this.OnRubberMove;
+                    doc.cursorState.B85goNlPe();
+                    doc.DeleteObj(this.ECeTyTpKN);
+                    this.ECeTyTpKN = null;
+                    this.circle.Regen();
+                    this.circle = null;
+                }
+                this.InitializeDrawing(doc);
+                doc.Refresh();
+                if (this.previousState != null)
+                {
+                    this.previousState.Initialize(doc);
+                }
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void OnRubberMove(object sender, Point2D destWin)
+        {
+            if (this.ECeTyTpKN != null)
+            {
+                this.ECeTyTpKN.SetWindowVertex(1, destWin);
+            }
+            if (this.circle != null)
+            {
+                this.circle.SetWindowVertex(this.GFLR9icCe, destWin);
+            }
+        }
+    }
+}

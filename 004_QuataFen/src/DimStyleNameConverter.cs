@@ -1,0 +1,47 @@
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using QuataFen.Objects;
+
+/// <summary>
+/// Lists dimension style names. It resolves the drawing only from a drawing object or the drawing
+/// itself.
+/// </summary>
+[LicenseProvider(typeof(Common.LicenseKeyProvider))]
+internal class DimStyleNameConverter : TypeConverter
+{
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public override TypeConverter.StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
+	{
+		sdDrawArea drawArea = null;
+		if (context.Instance is sdBase)
+		{
+			sdBase baseObject = context.Instance as sdBase;
+			drawArea = baseObject.fc;
+		}
+		else if (context.Instance is sdDrawArea)
+		{
+			drawArea = (context.Instance as sdDrawArea);
+		}
+		// A multi-selection array or other instance leaves drawArea null and throws here.
+		int count = drawArea.DimStyles.DimStyleList.Count;
+		string[] names = new string[count];
+		for (int i = 0; i < count; i++)
+		{
+			sdDimStyle sdDimStyle = drawArea.DimStyles.DimStyleList[i];
+			names[i] = sdDimStyle.Name;
+		}
+		return new TypeConverter.StandardValuesCollection(names);
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public override bool GetStandardValuesSupported(ITypeDescriptorContext context)
+	{
+		return true;
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public DimStyleNameConverter()
+	{
+		LicenseManager.Validate(typeof(DimStyleNameConverter));
+	}
+}

@@ -1,0 +1,206 @@
+using System.Collections.Generic;
+using QuataFen.Objects;
+using QuataFen.Objects.Constants;
+using XlpmaOU2eiRO9f4GuD;
+using QuataFen.sdGeometry;
+using System.Windows.Forms;
+using System.ComponentModel;
+
+namespace Drawing.Tools
+{
+    [LicenseProvider(typeof(Common.LicenseKeyProvider))]
+    internal class PolylineTool : DrawAreaClipItem
+    {
+        #region fields
+
+        private sdLwPolyline testLine;
+
+        private Point2D startScreenPt;
+
+        private Point2D endptScreen;
+
+        
+
+        private Point3D preWorldPt;
+
+        private double distance;
+
+        #endregion
+
+        #region construct
+
+        public PolylineTool()
+        {
+            LicenseManager.Validate(typeof(PolylineTool));
+            startScreenPt = new Point2D();
+            endptScreen = new Point2D ();
+            preWorldPt = new Point3D();
+            distance = 1;
+        }
+        #endregion
+
+        #region override methods
+
+
+        /// <summary>
+        /// The first click starts a new polyline and records how far 10 screen pixels reach in
+        /// world units. Each later click adds a vertex.
+        /// </summary>
+        public override void OnMouseDown(sdDrawArea area, MouseEventArgs e)
+        {
+            XjpLxFneJ = false;
+            Point2D pt = new Point2D(e.X, e.Y);
+            Point3D worldPt;
+            if (testLine == null)
+            {
+               
+                EnablePolar(area);
+                worldPt = area.GetMapPoint (pt);
+
+                testLine = area.CreateLwPolyline();
+                testLine.AddVertex(worldPt);
+                GFLR9icCe = 0;
+                // While the line is open, the rubber-band callback moves the trailing vertex to
+                // follow the cursor.
+                area.cursorState.aqz+=new QuataFen.Objects.RubberXorMouseMove(MouseMove);
+
+                List<sdBase> al = new List<sdBase>();
+
+                al.Add(testLine);
+                area.cursorState.wDbtTpb1i(al);
+
+
+                Point3D p1 = area.GetMapPoint(new Point2D(0,0));
+
+                // For example, at a zoom where 10 pixels span 2.5 world units, distance becomes
+                // 2.5 and freehand points are spaced at least that far apart.
+                Point3D p2 = area.GetMapPoint(new Point2D(10,0));
+
+                distance = p1.Distance(p2);
+            }
+
+            worldPt = area.GetMapPoint(pt);
+            if (area.Osnap.SnapType != 0)
+            {
+
+                // When an object snap is active, the vertex following the cursor is pinned to the
+                // snap point before the new vertex is added there.
+                if (GFLR9icCe != -1 && area.Osnap.SnapType != 0)
+                {
+                    area.cursorState.UGTLjrSCj();
+
+                    testLine.SetWorldVertex(GFLR9icCe, area.Osnap.WorldPoint);
+                    area.cursorState.XKSjv9rMu();
+                }
+                worldPt = area.Osnap.WorldPoint;
+            }
+
+            testLine.AddVertex(worldPt);
+
+            // Each vertex gets a zero-width section with bulge -0.5, so every segment is drawn as
+            // an arc curving in the same direction.
+            LineSection ls = new LineSection();
+            ls.StartWidth = 0;
+            ls.EndWidth = 0;
+            ls.Bulge = -0.5;
+            testLine.wDbtTpb1i(ls);
+
+            // GFLR9icCe always indexes the last vertex, which is the one the rubber-band callback
+            // moves.
+            GFLR9icCe++;
+            x66gUOZu7 = SelectMode.size;
+
+            if (GFLR9icCe - 1 >= 0 && area.EnablePolar)
+            {
+                area.Polar.VIbyEeCjq(testLine.VertexList[GFLR9icCe - 1]);
+            }
+
+            startScreenPt = new Point2D(e.X, e.Y);
+            endptScreen = new Point2D(e.X, e.Y);
+            preWorldPt = worldPt;
+
+           
+        }
+
+        
+
+        public override void OnMouseMove(sdDrawArea area, MouseEventArgs e)
+        {
+            Point2D pt = new Point2D(e.X, e.Y);
+            Point3D worldPt = area.GetMapPoint(pt);
+                
+            double realDis = preWorldPt.Distance (worldPt);
+
+            if (testLine != null)
+            {
+                // A vertex is added only after the cursor travels at least distance from the last
+                // one, so point density stays fixed in screen terms.
+                if (realDis >= distance)
+                {
+                    testLine.AddVertex(worldPt);
+
+                    LineSection ls = new LineSection();
+                    ls.StartWidth = 0;
+                    ls.EndWidth = 0;
+                    ls.Bulge = -0.5;
+                    testLine.wDbtTpb1i(ls);
+
+                    GFLR9icCe++;
+                    x66gUOZu7 = SelectMode.size;
+                    preWorldPt = worldPt;
+                }
+            }
+
+
+            area.cursorState.ZyaTvIlhn (new Point2D(e.X,e.Y));
+            
+
+            endptScreen = new Point2D(e.X, e.Y);
+        }
+
+        public override void OnMouseUp(sdDrawArea area, MouseEventArgs e)
+        {
+            base.OnMouseUp(area, e);
+        }
+
+        /// <summary>
+        /// Escape (key value 27) ends the sketch. The trailing rubber-band vertex is removed before
+        /// the line is committed to the drawing.
+        /// </summary>
+        public override void KeyDown(sdDrawArea area, KeyEventArgs e)
+        { 
+            if (e.KeyValue == 27 && testLine != null)
+            {
+                testLine.VertexList.RemoveAt(testLine.VertexList.Count - 1);
+                area.AddObject(testLine);
+
+                // The callback is detached before testLine is cleared, so MouseMove cannot touch a
+                // null or finished line.
+                area.cursorState.aqz -= new QuataFen.Objects.RubberXorMouseMove(MouseMove);
+                area.cursorState.B85goNlPe();
+
+                if (testLine != null)
+                {
+                    testLine.Regen();
+                    testLine = null;
+                }
+
+                InitializeDrawing(area);
+
+            }
+           
+        }
+
+
+        void MouseMove(object s, Point2D screenPt)
+        {
+            if (testLine != null)
+            {
+                testLine.SetWindowVertex(GFLR9icCe, screenPt);
+            }
+        }
+        #endregion
+        
+        
+    }
+}

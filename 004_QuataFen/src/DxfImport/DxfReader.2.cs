@@ -1,0 +1,956 @@
+using System;
+using System.Collections.Generic;
+
+using System.ComponentModel; //用于许可证变量
+using System.Windows.Forms;
+using System.IO;
+
+using QuataFen;
+using QuataFen.sdGeometry;
+using QuataFen.Objects;
+
+
+
+namespace DxfImport
+{
+    [LicenseProvider(typeof(Common.LicenseKeyProvider))]
+    internal partial class DxfReader
+    {
+        
+
+        /// <summary>
+        /// Filled while dimensions are read; each entry holds a dimension whose arrow block names
+        /// did not match any existing block yet, so the names can be bound once the whole file has
+        /// been read.
+        /// </summary>
+        internal static List<DeferredEntity> DeferredItems; //在读取文件前清空list然后存ref的字符串在里面，读取完时，遍历list，给它们赋值
+        private sdDrawArea DrawArea;
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        //插入图元
+        public sdInsert ReadInsert(StreamReader a,sdDrawArea b)
+        {
+            
+            try
+            {//可以用class Point3D结构
+                sdGeometry.Point3D scale = new sdGeometry.Point3D(1, 1, 1);
+                double yaw_angle = 0;
+
+                sdGeometry.Point3D pbase = new sdGeometry.Point3D(0, 0, 0);
+                sdGeometry.Point3D extrusion = new sdGeometry.Point3D(0, 0, 1);
+                int colo = 256;
+                string layer = "";
+                string blockname = "";
+                string LineType = StringTable.StringTable.aml(35984);
+
+
+                String buf = "";
+                string buf2 = StringTable.StringTable.aml(36002);
+                string handle = "";
+
+
+                EntityContext artu = new EntityContext();
+
+                // get block data
+                List<sdBase> attribdefs = new List<sdBase>();
+              
+                // read insert data 
+                do
+                {
+                    // Each pass reads one group code. The branch then reads that code's value.
+                    // Setting buf to "" after a value stops the value itself from being taken as
+                    // the end marker in the loop test.
+                    buf = ReadEntry(a);
+                    if (buf == StringTable.StringTable.aml(36008))
+                    {
+                        blockname = ReadUntilEntryStartsWith(a);
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36014))
+                    {
+                        handle = ReadEntry(a);
+                    }
+                    else if (buf == StringTable.StringTable.aml(36020))
+                    {
+                        layer = ReadUntilEntryStartsWith(a);
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36026))
+                    {
+                        LineType = ReadUntilEntryStartsWith(a);
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36032))
+                    {
+                        buf = ReadUntilEntryStartsWith(a);
+                        colo = ParseInt(buf);
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36040))
+                    {//坐标点
+                        // A point is stored as three code/value pairs: x value, y code, y value, z
+                        // code, z value. The extra reads skip the code lines between the values.
+                        buf = ReadUntilEntryStartsWith(a);
+                        pbase.x = ParseDouble(buf);
+                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadUntilEntryStartsWith(a);
+                        pbase.y = ParseDouble(buf);
+                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadUntilEntryStartsWith(a);
+                        pbase.z = ParseDouble(buf);
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36048))
+                    {
+                        buf = ReadUntilEntryStartsWith(a);
+                        int flags = ParseInt(buf);
+                        // Flag value 1 swaps the end marker held in buf2, so the loop keeps
+                        // reading past the usual end and collects the attribute entries that
+                        // follow. Any other flag value keeps the default marker.
+                        if (flags == 1)
+                        {
+                            buf2 = StringTable.StringTable.aml(36056);
+                        }
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36072))
+                    {
+                        buf = ReadUntilEntryStartsWith(a);
+                        scale.x = ParseDouble(buf);
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36080))
+                    {
+                        buf = ReadUntilEntryStartsWith(a);
+                        scale.y = ParseDouble(buf);
+
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36088))
+                    {
+                        buf = ReadUntilEntryStartsWith(a);
+                        scale.z = ParseDouble(buf);
+
+                        buf = "";
+
+                    }
+                    else if (buf == StringTable.StringTable.aml(36096))
+                    {
+                        buf = ReadUntilEntryStartsWith(a);
+                        yaw_angle = ParseDouble(buf);
+
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36104))
+                    {
+                        buf = ReadUntilEntryStartsWith(a);
+                        // The value is parsed and thrown away. The read still has to happen so the
+                        // value line is consumed and not taken for a group code.
+                        ParseDouble(buf);
+
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36112))
+                    {
+                        buf = ReadUntilEntryStartsWith(a);
+                        ParseDouble(buf);
+
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36120))
+                    {
+                        buf = ReadUntilEntryStartsWith(a);
+                        ParseDouble(buf);
+
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36128))
+                    {
+                        buf = ReadUntilEntryStartsWith(a);
+                        ParseDouble(buf);
+
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36136))
+                    {
+                        buf = ReadUntilEntryStartsWith(a);
+                        extrusion.x = ParseDouble(buf);
+                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadUntilEntryStartsWith(a);
+                        extrusion.y = ParseDouble(buf);
+
+                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadUntilEntryStartsWith(a);
+                        extrusion.z = ParseDouble(buf);
+
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36146))
+                    {
+                        // Each attribute entry is parsed on the spot and collected. Only those
+                        // with non-null Text are attached to the insert further down.
+                        sdBase ad =  cndolAIvq(a);
+                        attribdefs.Add(ad);
+                        buf = "";
+                    }
+                    else if (nQ9W3uOnI(buf, a, artu) == 1)
+                    {
+                        buf = "";
+                    }
+
+                } while (buf != buf2);  // end of insert entry
+
+                // The block is looked up only after the loop, because its name can appear anywhere
+                // in the entry.
+                sdBlock db = GFiqVOxjl(blockname);
+
+                sdInsert i1 = new sdInsert();
+                i1.Label = handle;
+                i1.kxn7yIeHH(db);
+                i1.fc = DrawArea;
+
+
+                //set attribute
+                i1.LayerName = layer;
+                // This overwrites the handle stored in Label above, so the insert ends up labelled
+                // with the block name.
+                i1.Label = blockname;
+
+                // A failure while applying the color is ignored, and the insert is still built
+                // with its other properties.
+                try {
+                    Mrs6PEmjM(i1, colo);
+                }catch {
+
+              }
+
+                //求解矩阵变换矩阵
+                i1.InipaksiOCS(pbase);
+
+                //镜像操作 
+                if (scale.x < 0) { i1.QeP6JQ9yu.x = -1; } else { i1.QeP6JQ9yu.x = 1; }
+                // Mirroring is kept as a separate sign per axis, and the scale below uses absolute
+                // values. Example: scale.x = -2 gives mirror x = -1 and scale factor 2.
+                if (scale.y < 0) { i1.QeP6JQ9yu.y = -1; } else { i1.QeP6JQ9yu.y = 1; }
+                if (scale.z < 0) { i1.QeP6JQ9yu.z = -1; } else { i1.QeP6JQ9yu.z = 1; }
+
+
+
+                //scale操作， 以下会进行插入处理，分别进行缩放，与绕Z轴的yaw旋转，以及坐标系转化。
+
+                //先进行缩放
+                sdMatrix m1 = new sdMatrix();
+                // The steps run in a fixed order: scale, then yaw rotation, then extrusion
+                // transform, then translation by the base point. Matrix products do not commute,
+                // so changing the order moves or skews the block.
+                Point3D ori = new Point3D(0,0,0);
+                m1.SetIdentity();
+
+                m1.Scale(Math.Abs(scale.x),
+                             Math.Abs(scale.y),
+                             Math.Abs(scale.z),
+                             ori);
+
+                // Only the first three entries, the axis vectors, are scaled. Entry 3, the base
+                // point, is left alone.
+                sdMatrix.oc2NQB6Ah(i1.kEIFujQ3O, m1.mat, 3);
+
+                //然后绕yaw旋转z轴
+                m1.SetIdentity();
+                // The rotation turns about the third axis vector after scaling, by the negated yaw
+                // angle.
+                m1.Rotate(ori, i1.kEIFujQ3O[2], -yaw_angle);
+                sdMatrix.oc2NQB6Ah(i1.kEIFujQ3O, m1.mat, 3);
+
+                //基点在新坐标系下重置
+                m1.SetIdentity();
+                // The extrusion matrix is applied to all four entries: the three axes and the base
+                // point.
+                sdMath.GetMatrixDxf(extrusion, m1);
+                m1.TransFormPts(i1.kEIFujQ3O, 4);
+
+
+                //平移
+                for (int k = 0; k < 3; k++)
+                {
+                    // The axes become points relative to the base, so each one is offset by entry
+                    // 3. Example: base (10,5,0) and x axis (2,0,0) give (12,5,0).
+                    i1.kEIFujQ3O[k].x += i1.kEIFujQ3O[3].x;
+                    i1.kEIFujQ3O[k].y += i1.kEIFujQ3O[3].y;
+                    i1.kEIFujQ3O[k].z += i1.kEIFujQ3O[3].z;
+                }
+
+
+                //加入基点
+                i1.VertexList.Add(i1.kEIFujQ3O[3]);
+
+                i1.LineType = LineType;
+
+
+                i1.pID5l3WiN();
+                artu.J2otgaART(i1);
+                // The as cast assumes every collected entry is an sdAttribute.
+                for (int k=0;k<attribdefs.Count;k++)
+                {
+                    sdAttribute sa  = attribdefs[k] as sdAttribute;
+                    if(sa.Text!=null)
+                    i1.r4V4UDPD1.Add(sa);
+                }
+
+                if(i1.TEnAJU2kq!=null)
+                   i1.AOJQkIt4r();
+
+                return i1;
+            }
+            catch
+            {
+                // Any exception while reading gives null, so callers have to handle a null insert.
+                return null;
+            }
+        }
+
+
+        //插入圆
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public sdCircle ReadCircle(StreamReader a)
+        {
+            string buf = "";
+            sdGeometry.Point3D Center = new sdGeometry.Point3D(0.0, 0.0, 0.0);
+            // Defaults that apply when the entry leaves them out: radius 1, color -1, extrusion
+            // along +Z.
+            double Radius = 1.0;
+            sdGeometry.Point3D extrusion1 = new sdGeometry.Point3D(0.0, 0.0, 1.0);
+            string layer = StringTable.StringTable.aml(36162);
+            int color = -1;
+            string label = "";
+            string LineType = StringTable.StringTable.aml(36168);
+            QuataFen.Objects.Constants.LineWeightEnum lw = QuataFen.Objects.Constants.LineWeightEnum.ByLayer;
+            double circleParam = 1;
+
+
+            EntityContext vout = new EntityContext();
+            do
+            {//define circle entry
+                // Same code/value pattern as in ReadInsert. Clearing buf keeps a value from ending
+                // the loop.
+                buf = ReadEntry(a);
+                if (buf == StringTable.StringTable.aml(36186))
+                {
+                    buf = ReadUntilEntryStartsWith(a);
+                    Center.x = ParseDouble(buf);
+                    buf = ReadUntilEntryStartsWith(a);
+                    buf = ReadUntilEntryStartsWith(a);
+                    Center.y = ParseDouble(buf);
+                    buf = ReadUntilEntryStartsWith(a);
+                    buf = ReadUntilEntryStartsWith(a);
+                    Center.z = ParseDouble(buf);
+                    buf = "";
+                }
+                else if (buf == StringTable.StringTable.aml(36194))
+                {
+                    label = ReadUntilEntryStartsWith(a);
+                }
+                else if (buf == StringTable.StringTable.aml(36200))
+                {
+                    buf = ReadUntilEntryStartsWith(a);
+                    Radius = ParseDouble(buf);
+
+                    buf = "";
+                }
+                else if (buf == StringTable.StringTable.aml(36208))
+                {
+                    buf = ReadUntilEntryStartsWith(a);
+                    circleParam = ParseDouble(buf);
+
+                    buf = "";
+                }
+                else if (buf == StringTable.StringTable.aml(36216))
+                {
+                    buf = ReadUntilEntryStartsWith(a);
+                    extrusion1.x = ParseDouble(buf);
+                    buf = ReadUntilEntryStartsWith(a);
+                    buf = ReadUntilEntryStartsWith(a);
+                    extrusion1.y = ParseDouble(buf);
+                    buf = ReadUntilEntryStartsWith(a);
+                    buf = ReadUntilEntryStartsWith(a);
+                    extrusion1.z = ParseDouble(buf);
+                    buf = "";
+                }
+                else if (buf == StringTable.StringTable.aml(36226))
+                {
+                    buf = ReadUntilEntryStartsWith(a);
+                    layer = buf;
+                    buf = "";
+                }
+                else if (buf == StringTable.StringTable.aml(36232))
+                {
+                    buf = ReadUntilEntryStartsWith(a);
+                    color = ParseInt(buf);
+                    buf = "";
+                }
+                else if (buf == StringTable.StringTable.aml(36240))
+                {
+                    buf = ReadUntilEntryStartsWith(a);
+                    LineType = buf;
+                }
+                else if (buf == StringTable.StringTable.aml(36246))
+                {
+                    buf = ReadUntilEntryStartsWith(a);
+                    lw = (QuataFen.Objects.Constants.LineWeightEnum)ParseInt(buf);
+                    buf = "";
+                }
+                else if (WiENnJW3J(buf, a, vout) == 1)
+                {
+                    buf = "";
+                }
+            } while (buf != StringTable.StringTable.aml(36256));
+
+            sdGeometry.sdMatrix m = new sdGeometry.sdMatrix();
+            // The extrusion is turned into the object coordinate matrix that is passed to
+            // CreateCircle.
+            sdGeometry.sdMath.GetOcsMatrix(extrusion1, m);
+
+            // These set the draw area's active state, which CreateCircle uses, and the state stays
+            // changed after this method returns.
+            DrawArea.ActiveLineWeight = lw;
+            DrawArea.ActiveLayerStr = layer;
+            DrawArea.ActiveLineTypeStr = LineType;
+            sdCircle c = DrawArea.CreateCircle(Center, Radius, m);
+            c.TbSnXk2VH = circleParam;
+            c.Label = label;
+            Mrs6PEmjM(c, color);
+            vout.J2otgaART(c);
+            return c;
+        }
+
+
+        //插入标注
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public sdDimBase ReadDimension2(StreamReader a)
+        {
+            try
+            {
+                string buf = "";
+                string handle = "";
+                sdGeometry.Point3D centerUCS = sdGeometry.Point3D.O;
+
+
+                sdGeometry.Point3D extrusion1 = new sdGeometry.Point3D(0.0, 0.0, 1.0);
+                string layer = StringTable.StringTable.aml(36262);
+                int j = 0;
+                int color = -1;
+                int DimType = 0;
+                double rot = 0;
+                string textOverride = "";
+                string styleName = "";
+                string blockName = "";
+                Constants.LineWeightEnum lw = Constants.LineWeightEnum.ByLayer;
+                // -1 means no measurement override was found. It is checked before assigning the
+                // measurement further down.
+                double Meas = -1;
+                string arrowBlock1 = "";
+                string arrowBlock2 = "";
+                // Five definition points, filled by the point codes in whatever order they appear
+                // in the file. Points not present stay at the origin.
+                sdGeometry.Point3D[] p = new sdGeometry.Point3D[5];
+
+                //init point
+                for (j = 0; j < 5; j++)
+                {
+                    p[j] = new sdGeometry.Point3D(0, 0, 0);
+                }
+
+
+                EntityContext vout39 = new EntityContext();
+                // ds starts as a copy of the named style once the style handle is read, and then
+                // takes the per-entity overrides from the extended data.
+                sdDimStyle ds = new sdDimStyle(null);
+                sdDimStyle ods = null;
+
+                do
+                {    //define dim entry
+                    buf = ReadEntry(a);
+                    if (buf == StringTable.StringTable.aml(36268))
+                    {
+                        buf = ReadUntilEntryStartsWith(a);
+                        p[3].x = ParseDouble(buf);
+                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadUntilEntryStartsWith(a);
+                        p[3].y = ParseDouble(buf);
+                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadUntilEntryStartsWith(a);
+                        p[3].z = ParseDouble(buf);
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36276))
+                    {
+                        buf = ReadUntilEntryStartsWith(a);
+                        p[2].x = ParseDouble(buf);
+                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadUntilEntryStartsWith(a);
+                        p[2].y = ParseDouble(buf);
+                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadUntilEntryStartsWith(a);
+                        p[2].z = ParseDouble(buf);
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36284))
+                    {
+                        buf = ReadUntilEntryStartsWith(a);
+                        p[0].x = ParseDouble(buf);
+                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadUntilEntryStartsWith(a);
+                        p[0].y = ParseDouble(buf);
+                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadUntilEntryStartsWith(a);
+                        p[0].z = ParseDouble(buf);
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36292))
+                    {
+                        buf = ReadUntilEntryStartsWith(a);
+                        p[1].x = ParseDouble(buf);
+                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadUntilEntryStartsWith(a);
+                        p[1].y = ParseDouble(buf);
+                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadUntilEntryStartsWith(a);
+                        p[1].z = ParseDouble(buf);
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36300))
+                    {
+                        buf = ReadUntilEntryStartsWith(a);
+                        p[4].x = ParseDouble(buf);
+                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadUntilEntryStartsWith(a);
+                        p[4].y = ParseDouble(buf);
+                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadUntilEntryStartsWith(a);
+                        p[4].z = ParseDouble(buf);
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36308))
+                    {
+                        buf = ReadUntilEntryStartsWith(a);
+                        ParseDouble(buf);
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36316))
+                    {
+                        buf = ReadUntilEntryStartsWith(a);
+                        extrusion1.x = ParseDouble(buf);
+                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadUntilEntryStartsWith(a);
+                        extrusion1.y = ParseDouble(buf);
+                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadUntilEntryStartsWith(a);
+                        extrusion1.z = ParseDouble(buf);
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36326))
+                    {
+                        buf = ReadUntilEntryStartsWith(a);
+                        layer = buf;
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36332))
+                    {
+                        buf = ReadUntilEntryStartsWith(a);
+                        color = ParseInt(buf);
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36340))
+                    {
+                        buf = ReadUntilEntryStartsWith(a);
+                        int t = ParseInt(buf);
+                        DimType = t;
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36348))
+                    {
+                        buf = ReadUntilEntryStartsWith(a);
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36356))
+                    {
+                        buf = ReadUntilEntryStartsWith(a);
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36364))
+                    {
+                        buf = ReadUntilEntryStartsWith(a);
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36372))
+                    {
+                        buf = ReadUntilEntryStartsWith(a);
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36380))
+                    {
+                        textOverride = ReadUntilEntryStartsWith(a);
+
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36386))
+                    {
+                        buf = ReadUntilEntryStartsWith(a);
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36394))
+                    {
+                        buf = ReadUntilEntryStartsWith(a);
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36402))
+                    {
+                        buf = ReadUntilEntryStartsWith(a);
+                        handle = buf;
+                        // handle is reused here for the style lookup and again, later, as the key
+                        // in the extended data loop.
+                        ods = DrawArea.DimStyles.Find(handle);
+                        ds.Copy(ods);
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36408))
+                    {
+                        buf = ReadUntilEntryStartsWith(a);
+                        blockName = buf;
+                        // The dimension's block name is recorded in selectedNames on the draw
+                        // area.
+                        DrawArea.selectedNames.Add(buf);
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36414))
+                    {
+                        buf = ReadUntilEntryStartsWith(a);
+                        rot = ParseDouble(buf);
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36422))
+                    {
+                        buf = ReadUntilEntryStartsWith(a);
+                        lw = (Constants.LineWeightEnum)ParseInt(buf);
+                        buf = "";
+                    }
+                    else if (buf == StringTable.StringTable.aml(36432))
+                    {
+
+                        // Extended data is a flat list of entries. A key entry is read into
+                        // handle, and the next value entry is applied to that key and then clears
+                        // handle. Keys and values alternate, so a skipped read would shift every
+                        // later override by one.
+                        buf = ReadEntry(a);
+                        if (buf == StringTable.StringTable.aml(36444))
+                        {
+                            handle = "";
+                            do
+                            {
+                                buf = ReadEntry(a);
+                                if (buf == StringTable.StringTable.aml(36460) || buf == StringTable.StringTable.aml(36472) ||buf== StringTable.StringTable.aml(36484))
+                                {
+                                    if (handle != "")
+                                    {
+                                        buf = ReadEntry(a);
+
+                                        if (handle == StringTable.StringTable.aml(36496)) { ds.ExtLine1 = !(buf == StringTable.StringTable.aml(36504)); }
+                                        else if (handle == StringTable.StringTable.aml(36510)) { ds.ExtLine2 = !(buf == StringTable.StringTable.aml(36518)); }
+                                        else if (handle == StringTable.StringTable.aml(36524)) { ds.OverallScale = ParseDouble(buf); }
+                                        else if (handle == StringTable.StringTable.aml(36532)) { ds.ArrowSize = ParseDouble(buf); }
+                                        else if (handle == StringTable.StringTable.aml(36540)) { ds.DimLine1 = !(buf == StringTable.StringTable.aml(36550)); }
+                                        else if (handle == StringTable.StringTable.aml(36556)) { ds.DimLine2 = !(buf == StringTable.StringTable.aml(36566)); }
+                                        else if (handle == StringTable.StringTable.aml(36572)) { int k = ParseInt(buf); ds.TextVerJust = (Constants.DimTextVerJust)k; }
+                                        else if (handle == StringTable.StringTable.aml(36580)) { ds.TextHeight = ParseDouble(buf); }
+                                        else if (handle == StringTable.StringTable.aml(36590)) { Meas = ParseDouble(buf); }
+                                        else if (handle == StringTable.StringTable.aml(36600)) { ds.DimGap = ParseDouble(buf); }
+                                        else if (handle == StringTable.StringTable.aml(36610)) { ds.DimLineForce = (ParseInt(buf) == 1); }
+                                        else if (handle == StringTable.StringTable.aml(36620)) { ds.TextInside = (ParseInt(buf) == 1); }
+                                        else if (handle == StringTable.StringTable.aml(36630)) { ds.DimLineInside = (ParseInt(buf) == 1); }
+                                        else if (handle == StringTable.StringTable.aml(36640)) { int j1 = ParseInt(buf); VLNH96qfs(ds.DimLineColor, j1); }
+                                        else if (handle == StringTable.StringTable.aml(36650)) { int j2 = ParseInt(buf); VLNH96qfs(ds.ExtLineColor, j2); }
+                                        else if (handle == StringTable.StringTable.aml(36660)) { int j3 = ParseInt(buf); VLNH96qfs(ds.TextColor, j3); }
+                                        else if (handle == StringTable.StringTable.aml(36670)) { ds.TextMovement = (Constants.TextMoveEnum)ParseInt(buf); }
+                                        else if (handle == StringTable.StringTable.aml(36680)) { ds.DimFit = (Constants.DimFitEnum)ParseInt(buf); }
+                                        else if (handle == StringTable.StringTable.aml(36690)) { styleName = buf; }
+                                        else if (handle == StringTable.StringTable.aml(36700)) { arrowBlock1 = buf; }
+                                        else if (handle == StringTable.StringTable.aml(36710)) { arrowBlock2 = buf; }
+                                        handle = "";
+                                    }
+                                    else
+                                    {
+                                        // No key is pending, so this entry is the key for the next
+                                        // value.
+                                        handle = ReadEntry(a);
+                                    }
+                                }
+                            } while (buf != StringTable.StringTable.aml(36720));
+                        }
+                    }
+                    else if (nQ9W3uOnI(buf, a, vout39) == 1)
+                    {
+                        buf = "";
+                    }
+
+                } while (buf != StringTable.StringTable.aml(36726));
+
+                // A local frame for the dimension: three unit axes plus an origin, turned by the
+                // negated rotation and then by the extrusion matrix.
+                sdGeometry.Point3D[] ocs = new sdGeometry.Point3D[4]; //local ocs for dim
+
+                ocs[0] = new sdGeometry.Point3D(1.0, 0.0, 0.0);
+                ocs[1] = new sdGeometry.Point3D(0.0, 1.0, 0.0);
+                ocs[2] = new sdGeometry.Point3D(0.0, 0.0, 1.0);
+                ocs[3] = new sdGeometry.Point3D(0.0, 0.0, 0.0);
+
+                sdGeometry.sdMatrix  tr = new QuataFen.sdGeometry.sdMatrix();
+                tr.SetIdentity();
+                tr.Rotate(new QuataFen.sdGeometry.Point3D(0, 0, 0), new QuataFen.sdGeometry.Point3D(0, 0, 1), -rot);
+                tr.TransFormPts(ocs, 4);
+
+                sdGeometry.sdMatrix m = new  sdGeometry.sdMatrix();
+                m.SetIdentity();
+                sdGeometry.sdMath.GetOcsMatrix(extrusion1, m);
+                m.TransFormPts(ocs, 4);
+
+
+                sdGeometry.Point3D[] p1 = new sdGeometry.Point3D[5];
+
+
+                // The points are reordered to match the create calls below. p[2] is left out and
+                // used directly as the text point.
+                p1[0] = p[0];
+                p1[1] = p[1];
+                p1[2] = p[3];
+                p1[3] = p[4];
+
+
+
+                sdGeometry.sdMatrix unocs = new sdGeometry.sdMatrix();
+
+                sdGeometry.sdMath.Thf9PM33f(ocs, unocs);
+                unocs.Inverse();
+
+                // m2 is the inverse of the extrusion matrix, so it maps the definition points into
+                // the dimension's own plane.
+                sdGeometry.sdMatrix m2 = m.Inverse();
+
+                m2.TransFormPts(p1);
+                sdGeometry.Point3D textmppt = p[2];
+                m.TransFormPts(ref textmppt);
+
+
+
+
+
+
+                //regenz axis
+                sdGeometry.Line3D axx = new sdGeometry.Line3D(p1[0], p1[3]);
+                sdGeometry.Line2D axy = new sdGeometry.Line2D(new sdGeometry.Point2D(p1[1].x, p1[1].y), new sdGeometry.Point2D(p1[1].x, p1[1].y - 10.0));
+                QuataFen.sdGeometry.Point2D pt = axy.MapPointToLine(new QuataFen.sdGeometry.Point2D(p1[3].x, p1[3].y));
+                sdGeometry.Point2D textmppt2 = pt.midPoint(new sdGeometry.Point2D(p1[3].x, p1[3].y));
+                sdGeometry.Point3D textmppt2_3d = new sdGeometry.Point3D(textmppt2.x, textmppt2.y, p1[0].z);
+
+
+                //判断标注类型
+                int dimtype = DimType;
+
+                //将结果和负标注偏移看做两种类型,下面要判断bit7与bit6
+                int p10 = dimtype / 128;
+                if (p10 >= 1) { dimtype -= 128; }
+                p10 = dimtype / 64; //负标注偏移
+                if (p10 >= 1) { dimtype -= 64; }
+                p10 = dimtype / 32; //x轴是标注绘制方向
+                if (p10 >= 1) { dimtype -= 32; }
+                //将全局坐标转变为以dim为原点和XY轴单位向量的ucs，然后求点关于此ucs的坐标（也可以从局部->全局）
+
+                //检查线型，图层是否存在，颜色按dimensionstyle
+
+                if (ods != null) { DrawArea.ActiveDimStyle = ods; }
+
+
+                DrawArea.ActiveLayerStr = layer;
+                DrawArea.ActiveLineWeight = lw;
+
+                // Both arrows start from the default arrow block. A name is taken only when a
+                // block with that name exists.
+                string fba1 =
+                sdDrawArea.ConstantDefaultDimArrow;
+                string fba2 =
+                    sdDrawArea.ConstantDefaultDimArrow;
+
+
+                String uba1 = "";
+                String uba2 = "";
+
+                // Arrows from the style are resolved first, and the entity's own arrow names below
+                // then take precedence. A name with no block yet goes into uba1 or uba2 and is
+                // bound later, while the default arrow stays in place for now.
+                if (ods.TZRp1X8M4 != "")
+                {
+                    sdBlock db = DrawArea.Blocks.ei1GSGVh4(ods.TZRp1X8M4);
+                    if (db != null)
+                    {
+                        fba1 = db.Name;
+                    }
+                    else
+                    {
+                        uba1 = ods.TZRp1X8M4;
+                    }
+                }
+                if (ods.bqgNwuk9H != "")
+                {
+                    sdBlock db = DrawArea.Blocks.ei1GSGVh4(ods.bqgNwuk9H);
+                    if (db != null)
+                    {
+                        fba2 = db.Name;
+                    }
+                    else
+                    {
+                        uba2 = ods.bqgNwuk9H;
+                    }
+                }
+
+                if (arrowBlock1 != "")
+                {
+                    sdBlock db = DrawArea.Blocks.ei1GSGVh4(arrowBlock1);
+                    if (db != null)
+                    {
+                        fba1 = db.Name;
+
+                    }
+                    else
+                    {
+                        uba1 = arrowBlock1;
+                    }
+                }
+
+                if (arrowBlock2 != "")
+                {
+                    sdBlock db = DrawArea.Blocks.ei1GSGVh4(arrowBlock2);
+                    if (db != null)
+                    {
+                        fba2 = db.Name;
+                    }
+                    else
+                    {
+                        uba2 = arrowBlock2;
+                    }
+                }
+
+
+
+
+                sdDimBase DimX = null;
+
+                // Supported types: 0 rotated, 1 aligned, 2 angular, 5 three-point angular. Any
+                // other type returns null without creating anything.
+                if (dimtype == 0)
+                {
+                    DimX = DrawArea.CreateRotatedDimension(p1[0], p1[1], p[2], m, rot, fba1, fba2);
+                }
+                else if (dimtype == 1)
+                {
+                    DimX = DrawArea.CreateAlignDimension(p1[0], p1[1], p[2], fba1, fba2);
+                }
+                else if (dimtype == 2)
+                {
+                    DimX = DrawArea.CreateAngularDimension(p1[3], p1[2], p1[1], p[2], fba1, fba2);
+                }
+                else if (dimtype == 5)
+                {
+                    DimX = DrawArea.CreateAngularDimension(p1[0], p1[3], p1[1], p[2], fba1, fba2);
+                    (DimX as sdDimAngular).DimAngType = Constants.DimAngularType._3p;
+                }
+                else
+                {
+                    return null;
+                }
+
+
+                // The dimension is queued only when at least one arrow name is still unresolved.
+                if (uba1 != "" || uba2 != "")
+                {
+                    DeferredItems.Add(new DeferredEntity(uba1, uba2, DimX)); //对尚未绑定的引用新建类,DimX再put进形类
+                }
+                // The style is applied after creation, so the overrides in ds replace what the
+                // active style set up.
+                DimX.SetDimStyle(ds);
+                DimX.TextOverride = textOverride;
+                
+                if (styleName != "")
+                {
+                    sdTextStyle ts = DrawArea.TextStyles.HEySAbXVX(styleName);
+                    if (ts != null)
+                    {
+                        DimX.iw7CB0UW1.Zp69yrjbP(ts);
+                    }
+                }
+
+
+                Mrs6PEmjM(DimX, color);
+
+                // The stored measurement is replaced only when extended data supplied one.
+                if (Meas != -1)
+                {
+                    DimX.iw7CB0UW1.w9O7elELs = Meas;
+                }
+
+                if (dimtype == 0)
+                {
+                    DimX.abk = blockName;
+
+                }
+
+                else if (dimtype == 1)
+                {
+                    // Only aligned dimensions get the extrusion matrix after creation. The rotated
+                    // type gets m through its create call.
+                    DimX.ApplyMatrix(m);
+                    DimX.abk = blockName;
+
+
+                }
+
+                else if (dimtype == 2 || dimtype == 5)
+                {
+                    DimX.abk = blockName;
+                }
+
+                //moves dim block back
+
+               
+                
+                sdGeometry.Point3D moveto = p[3];
+                m2.TransFormPts(ref moveto);
+
+
+                if (DimX.abk != "")
+                {
+                    // The block is moved by the z of p1[2], which is the p[3] definition point
+                    // after the m2 transform.
+                    sdBlock db = DrawArea.Blocks.agt[blockName] as sdBlock;
+                    if (db != null)
+                    {
+                        db.Move(new sdGeometry.Point3D(0, 0, p1[2].z));
+                    }
+
+                }
+
+
+                //add to list
+
+                vout39.J2otgaART(DimX);
+           
+                return DimX;
+         
+            }
+
+
+            catch
+            {
+                // Any exception while reading gives null, the same as an unsupported type.
+                return null;
+            }
+        }
+    }
+}

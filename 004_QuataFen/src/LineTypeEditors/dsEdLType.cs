@@ -1,0 +1,477 @@
+using System;
+using System.ComponentModel;
+using System.Windows.Forms;
+using System.Windows.Forms.Design;
+using System.Drawing;
+using System.Drawing.Design;
+using System.Collections;
+
+namespace LineTypeEditors
+{
+    /// <summary>
+    /// 线型编辑器.
+    /// </summary>
+    [LicenseProvider(typeof(Common.LicenseKeyProvider))]
+    internal class LineTypeEditor : System.Drawing.Design.UITypeEditor
+    {
+        IWindowsFormsEditorService editorService;
+        ComboBox combox;
+        ListBox listBox;
+        ColorDialog colorDialog;
+        Color[] colors;
+
+        ColorSwatchControls.ColorSwatchListBox thumbnailComboBox;
+        string[] strings;
+        ITypeDescriptorContext descriptorContext;
+
+        /// <summary>
+        /// Every new editor is checked against the license provider before use.
+        /// LicenseManager.Validate throws when no valid license is granted.
+        /// </summary>
+        public LineTypeEditor()
+        {
+            LicenseManager.Validate(typeof(LineTypeEditor));
+            RuntimeSupport.Bootstrapper.JudgementCanRun();
+        }
+
+        // Displays the UI for value selection.
+        public override UITypeEditorEditStyle GetEditStyle(System.ComponentModel.ITypeDescriptorContext context)
+        {
+            return UITypeEditorEditStyle.DropDown;
+        }
+
+        /// <summary>
+        /// Opens a list of ByBlock, ByLayer and the document's line types, and applies the clicked
+        /// entry straight to the edited object or objects.
+        /// </summary>
+        public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
+        {
+            if (context != null && context.Instance != null && provider != null)
+            {
+                editorService =
+                    (IWindowsFormsEditorService)provider.
+                    GetService(typeof(IWindowsFormsEditorService));
+                descriptorContext = context;
+
+                QuataFen.Objects.sdDrawArea ch = null;
+
+                // The drawing area is needed only to list the line types. A shape leads to its
+                // document, and a multi-selection is judged by its first element.
+                if (context.Instance is QuataFen.Objects.sdBase)
+                {
+                    QuataFen.Objects.sdBase ss = context.Instance as QuataFen.Objects.sdBase;
+                    ch = ss.Document;
+                }
+                else if (context.Instance is QuataFen.Objects.sdDrawArea)
+                {
+                    ch = context.Instance as QuataFen.Objects.sdDrawArea;
+                }
+                else if (context.Instance is object[])
+                {
+                    object[] obs = context.Instance as object[];
+                    if (obs[0] is QuataFen.Objects.sdBase)
+                    {
+                        QuataFen.Objects.sdBase first = obs[0] as QuataFen.Objects.sdBase;
+                        ch = first.Document;
+                    }
+                    else if (obs[0] is QuataFen.Objects.sdDrawArea)
+                    {
+                        ch = obs[0] as QuataFen.Objects.sdDrawArea;
+                    }
+                }
+                else
+                    return base.EditValue(context, provider, value);
+
+                thumbnailComboBox = new ColorSwatchControls.ColorSwatchListBox();
+                thumbnailComboBox.AddDefaultStyles();
+                thumbnailComboBox.Location = new System.Drawing.Point(100, 100);
+                thumbnailComboBox.Size = new System.Drawing.Size(100, 120);
+                thumbnailComboBox.MouseDown += new MouseEventHandler(Choice);
+                thumbnailComboBox.MouseMove += new MouseEventHandler(Move);
+
+                int j = ch.LineTypes.LineTypeList.Count;
+
+                int sssd = 0;
+                // Two fixed entries come first, so the list index is the line type index plus 2.
+                // With 3 line types the array holds 5 names, and list index 4 is LineTypeList[2].
+                strings = new string[j + 2];
+                strings[sssd++] = "ByBlock";
+                strings[sssd++] = "ByLayer";
+                thumbnailComboBox.Items.Add("ByBlock");
+                thumbnailComboBox.Items.Add("ByLayer");
+                for (int i = 0; i < j; i++)
+                {
+                    QuataFen.Objects.sdLineType sslt = ch.LineTypes.LineTypeList[i];
+                    strings[sssd++] = sslt.Name;
+                    thumbnailComboBox.Items.Add(sslt.Name);
+                }
+
+                // This call returns only after CloseDropDown. The choice has already been written
+                // into the objects by then, so the value handed back is the one passed in.
+                editorService.DropDownControl(thumbnailComboBox);
+            }
+
+            // The base implementation returns the incoming value unchanged.
+            return base.EditValue(context, provider, value);
+        }
+
+        public override bool GetPaintValueSupported(System.ComponentModel.ITypeDescriptorContext context)
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// Clicking picks the item under the pointer. A click below the last item gives -1, which
+        /// clears the highlight and leaves the drop-down open.
+        /// </summary>
+        void Choice(object sender, MouseEventArgs e)
+        {
+            int sd = thumbnailComboBox.IndexFromPoint(e.X, e.Y);
+            thumbnailComboBox.SelectedIndex = sd;
+            if (sd < 0)
+            {
+                return;
+            }
+            // A multi-selection gets the same choice on every element, even though the document
+            // was taken from the first element only.
+            if (descriptorContext.Instance is object[])
+            {
+                object[] obs = (object[])descriptorContext.Instance;
+                for (int i = 0; i < obs.Length; i++)
+                {
+                    Do1(obs[i], strings[sd], sd);
+                }
+            }
+            else
+            {
+                Do1(descriptorContext.Instance, strings[sd], sd);
+            }
+            editorService.CloseDropDown();
+        }
+
+        /// <summary>
+        /// Index 0 and 1 are the ByBlock and ByLayer entries and only switch the mode on the
+        /// current line type. Any other index looks the line type up by name. Layers are left as
+        /// they are.
+        /// </summary>
+        void Do1(object o, string s, int sd)
+        {
+            if (o is QuataFen.Objects.sdBase)
+            {
+                QuataFen.Objects.sdBase b = o as QuataFen.Objects.sdBase;
+                if (sd == 0)
+                {
+                    b.LineType.ByLineType = QuataFen.Objects.Constants.ByType.ByBlock;
+                }
+                else if (sd == 1)
+                {
+                    b.LineType.ByLineType = QuataFen.Objects.Constants.ByType.ByLayer;
+                }
+                else
+                {
+                    // The found line type replaces the object's own, and only then is it marked
+                    // ByOwn, so the mode is set on the new instance.
+                    b.LineType = b.Document.LineTypes.Find(s);
+                    b.LineType.ByLineType = QuataFen.Objects.Constants.ByType.ByOwn;
+                }
+            }
+            else if (o is QuataFen.Objects.sdLayer)
+                return;
+            else if (o is QuataFen.Objects.sdDrawArea)
+            {
+                QuataFen.Objects.sdDrawArea f = (o as QuataFen.Objects.sdDrawArea);
+                if (sd == 0)
+                {
+                    f.lineType2.ByLineType = QuataFen.Objects.Constants.ByType.ByBlock;
+                }
+                else if (sd == 1)
+                {
+                    f.lineType2.ByLineType = QuataFen.Objects.Constants.ByType.ByLayer;
+                }
+                else
+                {
+                    // The drawing area takes the found line type as it is, without setting a mode
+                    // on it.
+                    f.lineType2 = f.LineTypes.Find(s);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Hovering moves the highlight to the item under the pointer, or clears it when the
+        /// pointer is past the last item.
+        /// </summary>
+        void Move(object sender, MouseEventArgs e)
+        {
+            int sd = thumbnailComboBox.IndexFromPoint(e.X, e.Y);
+            thumbnailComboBox.SelectedIndex = sd;
+        }
+    }
+}
+
+namespace LayerEditors
+{
+    [LicenseProvider(typeof(Common.LicenseKeyProvider))]
+    internal class LayerEditor : System.Drawing.Design.UITypeEditor
+    {
+        IWindowsFormsEditorService editorService;
+        ComboBox combox;
+        ListBox listBox;
+        ColorDialog colorDialog;
+        Color[] colors;
+
+        ColorSwatchControls.ColorSwatchListBox thumbnailComboBox;
+        string[] strings;
+        ITypeDescriptorContext descriptorContext;
+
+        public LayerEditor()
+        {
+            LicenseManager.Validate(typeof(LayerEditor));
+            RuntimeSupport.Bootstrapper.JudgementCanRun();
+        }
+
+        // Displays the UI for value selection.
+        public override UITypeEditorEditStyle GetEditStyle(System.ComponentModel.ITypeDescriptorContext context)
+        {
+            return UITypeEditorEditStyle.DropDown;
+        }
+
+        /// <summary>
+        /// Opens a list of the document's layer names for a shape or a drawing area.
+        /// </summary>
+        public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
+        {
+            if (context != null && context.Instance != null && provider != null)
+            {
+                editorService =
+                    (IWindowsFormsEditorService)provider.
+                    GetService(typeof(IWindowsFormsEditorService));
+                descriptorContext = context;
+
+                QuataFen.Objects.sdDrawArea ch = null;
+
+                if (context.Instance is QuataFen.Objects.sdBase)
+                {
+                    QuataFen.Objects.sdBase ss = context.Instance as QuataFen.Objects.sdBase;
+                    ch = ss.Document;
+                }
+                else if (context.Instance is QuataFen.Objects.sdDrawArea)
+                {
+                    ch = context.Instance as QuataFen.Objects.sdDrawArea;
+                }
+                else
+                    return base.EditValue(context, provider, value);
+
+                thumbnailComboBox = new ColorSwatchControls.ColorSwatchListBox();
+                thumbnailComboBox.AddDefaultStyles();
+                thumbnailComboBox.Location = new System.Drawing.Point(100, 100);
+                thumbnailComboBox.Size = new System.Drawing.Size(100, 120);
+                thumbnailComboBox.MouseDown += new MouseEventHandler(Choice);
+                thumbnailComboBox.MouseMove += new MouseEventHandler(Move);
+
+                int j = ch.Layers.Layers.Count;
+
+                int sssd = 0;
+                // The names follow the enumeration order of the layer collection, and the list
+                // shows them in that same order, so the list index matches the index into strings.
+                strings = new string[j];
+                IDictionaryEnumerator ids = ch.Layers.Layers.GetEnumerator();
+                while (ids.MoveNext())
+                {
+                    string name = (ids.Value as QuataFen.Objects.sdLayer).Name;
+                    strings[sssd++] = name;
+                    thumbnailComboBox.Items.Add(name);
+                }
+
+                editorService.DropDownControl(thumbnailComboBox);
+            }
+
+            return base.EditValue(context, provider, value);
+        }
+
+        public override bool GetPaintValueSupported(System.ComponentModel.ITypeDescriptorContext context)
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// This picks the item and closes the drop-down without writing anything to the instance,
+        /// so the returned value is the one passed in.
+        /// </summary>
+        void Choice(object sender, MouseEventArgs e)
+        {
+            int sd = thumbnailComboBox.IndexFromPoint(e.X, e.Y);
+            thumbnailComboBox.SelectedIndex = sd;
+            editorService.CloseDropDown();
+        }
+
+        void Move(object sender, MouseEventArgs e)
+        {
+            int sd = thumbnailComboBox.IndexFromPoint(e.X, e.Y);
+            thumbnailComboBox.SelectedIndex = sd;
+        }
+    }
+}
+
+namespace DimStyleEditors
+{
+    [LicenseProvider(typeof(Common.LicenseKeyProvider))]
+    internal class DimStyleEditor : System.Drawing.Design.UITypeEditor
+    {
+        IWindowsFormsEditorService editorService;
+        ComboBox combox;
+        ListBox listBox;
+        ColorDialog colorDialog;
+        Color[] colors;
+
+        ColorSwatchControls.ColorSwatchListBox thumbnailComboBox;
+        string[] strings;
+        ITypeDescriptorContext descriptorContext;
+
+        public DimStyleEditor()
+        {
+            LicenseManager.Validate(typeof(DimStyleEditor));
+            RuntimeSupport.Bootstrapper.JudgementCanRun();
+        }
+
+        // Displays the UI for value selection.
+        public override UITypeEditorEditStyle GetEditStyle(System.ComponentModel.ITypeDescriptorContext context)
+        {
+            return UITypeEditorEditStyle.DropDown;
+        }
+
+        /// <summary>
+        /// Opens a list of the document's dimension style names for a shape or a drawing area.
+        /// </summary>
+        public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
+        {
+            if (context != null && context.Instance != null && provider != null)
+            {
+                editorService =
+                    (IWindowsFormsEditorService)provider.
+                    GetService(typeof(IWindowsFormsEditorService));
+                descriptorContext = context;
+
+                QuataFen.Objects.sdDrawArea ch = null;
+
+                if (context.Instance is QuataFen.Objects.sdBase)
+                {
+                    QuataFen.Objects.sdBase ss = context.Instance as QuataFen.Objects.sdBase;
+                    ch = ss.Document;
+                }
+                else if (context.Instance is QuataFen.Objects.sdDrawArea)
+                {
+                    ch = context.Instance as QuataFen.Objects.sdDrawArea;
+                }
+                else
+                    return base.EditValue(context, provider, value);
+
+                thumbnailComboBox = new ColorSwatchControls.ColorSwatchListBox();
+                thumbnailComboBox.AddDefaultStyles();
+                thumbnailComboBox.Location = new System.Drawing.Point(100, 100);
+                thumbnailComboBox.Size = new System.Drawing.Size(100, 120);
+                thumbnailComboBox.MouseDown += new MouseEventHandler(Choice);
+                thumbnailComboBox.MouseMove += new MouseEventHandler(Move);
+
+                // The style list is fetched again on every pass. Its order gives both the list
+                // order and the strings index.
+                int j = ch.DimStyles.GetStyleList().Count;
+                int sssd = 0;
+                strings = new string[j];
+                for (int i = 0; i < j; i++)
+                {
+                    QuataFen.Objects.sdDimStyle sdd = ch.DimStyles.GetStyleList()[i];
+                    string name = sdd.Name;
+                    strings[sssd++] = name;
+                    thumbnailComboBox.Items.Add(name);
+                }
+
+                editorService.DropDownControl(thumbnailComboBox);
+            }
+
+            return base.EditValue(context, provider, value);
+        }
+
+        public override bool GetPaintValueSupported(System.ComponentModel.ITypeDescriptorContext context)
+        {
+            return false;
+        }
+
+        void Choice(object sender, MouseEventArgs e)
+        {
+            int sd = thumbnailComboBox.IndexFromPoint(e.X, e.Y);
+            thumbnailComboBox.SelectedIndex = sd;
+            if (sd < 0)
+            {
+                return;
+            }
+            // Only a drawing area takes the choice, as its active dimension style. Shapes and
+            // layers just close the drop-down.
+            if (!(descriptorContext.Instance is QuataFen.Objects.sdBase)
+                && !(descriptorContext.Instance is QuataFen.Objects.sdLayer)
+                && descriptorContext.Instance is QuataFen.Objects.sdDrawArea)
+            {
+                QuataFen.Objects.sdDrawArea ss = (descriptorContext.Instance as QuataFen.Objects.sdDrawArea);
+                // The style is looked up by the name at the clicked index.
+                ss.ActiveDimStyle = ss.DimStyles.Find(strings[sd]);
+            }
+            editorService.CloseDropDown();
+        }
+
+        void Move(object sender, MouseEventArgs e)
+        {
+            int sd = thumbnailComboBox.IndexFromPoint(e.X, e.Y);
+            thumbnailComboBox.SelectedIndex = sd;
+        }
+    }
+}
+
+namespace TextStyleConverters
+{
+    /// <summary>
+    /// 文字样式列表.
+    /// </summary>
+    [LicenseProvider(typeof(Common.LicenseKeyProvider))]
+    internal class TextStyleConverter : System.ComponentModel.TypeConverter
+    {
+        /// <summary>
+        /// Lists the Style name of each text style in the drawing area.
+        /// </summary>
+        public override TypeConverter.StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
+        {
+            QuataFen.Objects.sdDrawArea ch = null;
+            // Only a ColorHolder instance supplies a drawing area to read the text styles from.
+            if (context.Instance is u.ColorHolder center)
+            {
+                ch = center.DrawArea;
+            }
+            // The values keep the FontStyles order. A drawing area with no text styles gives an
+            // empty list.
+            int count = ch.TextStyles.FontStyles.Count;
+            string[] strs = new string[count];
+            for (int i = 0; i < count; i++)
+            {
+                QuataFen.Objects.sdTextStyle sd = ch.TextStyles.FontStyles[i];
+                strs[i] = sd.Style;
+            }
+            return new TypeConverter.StandardValuesCollection(strs);
+        }
+
+        /// <summary>
+        /// Standard values are always offered, so the grid shows a drop-down of style names.
+        /// </summary>
+        public override bool GetStandardValuesSupported(ITypeDescriptorContext context)
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// The license check runs on every construction of the converter.
+        /// </summary>
+        public TextStyleConverter()
+        {
+            LicenseManager.Validate(typeof(TextStyleConverter));
+            RuntimeSupport.Bootstrapper.JudgementCanRun();
+        }
+    }
+}

@@ -1,0 +1,172 @@
+namespace Modeling
+{
+    using Common;
+    using FaceMerging2;
+    using QuataFen.Objects.Solid;
+    using System;
+    using System.Collections.Generic;
+    using System.ComponentModel;
+    using System.Runtime.CompilerServices;
+    using RuntimeSupport;
+
+    [Serializable, LicenseProvider(typeof(LicenseKeyProvider))]
+    internal class SolidCombiner
+    {
+        internal FaceMergeManager Topology;
+        internal List<sd3dFace> Faces;
+        internal List<sd3dFace> PendingFaces;
+        private List<sd3dFace> sideFaces;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal SolidCombiner()
+        {
+            LicenseManager.Validate(typeof(SolidCombiner));
+            Bootstrapper.YmHxBIozQysQa();
+            this.Topology = new FaceMergeManager();
+            this.Faces = new List<sd3dFace>();
+            this.PendingFaces = new List<sd3dFace>();
+            this.sideFaces = new List<sd3dFace>();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal void Reset()
+        {
+            this.Faces.Clear();
+            this.PendingFaces.Clear();
+            this.Topology.Reset();
+            this.sideFaces.Clear();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal bool ContainsFace(sd3dFace face)
+        {
+            for (int i = 0; i < this.Faces.Count; i++)
+            {
+                if (this.Faces[i] == face)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal void AddFace(sd3dFace face)
+        {
+            if (!this.ContainsFace(face))
+            {
+                this.Faces.Add(face);
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal void RefineFaces()
+        {
+            List<sd3dFace> list = new List<sd3dFace>();
+            for (int i = 0; i < this.Faces.Count; i++)
+            {
+                this.Faces[i].vw();
+            }
+            for (int j = 0; j < this.Faces.Count; j++)
+            {
+                this.Faces[j].Aixtn1EW1M();
+            }
+            for (int k = 0; k < this.Faces.Count; k++)
+            {
+                this.Faces[k].UmJtGHTkFQ();
+            }
+            for (int m = 0; m < this.Faces.Count; m++)
+            {
+                this.Faces[m].vx(list, this);
+            }
+            for (int n = 0; n < this.Faces.Count; n++)
+            {
+                this.Faces[n].KEgtz4CVW1();
+            }
+            for (int num6 = 0; num6 < this.Faces.Count; num6++)
+            {
+                this.Faces[num6].XX7ggP5vTx();
+            }
+            for (int num7 = 0; num7 < this.Faces.Count; num7++)
+            {
+                this.Faces[num7].N3lgtjRJHL(list, this);
+            }
+            for (int num8 = 0; num8 < this.Faces.Count; num8++)
+            {
+                this.Faces[num8].PXQtNadT5x();
+            }
+            for (int num9 = 0; num9 < this.Faces.Count; num9++)
+            {
+                this.Faces[num9].Aixtn1EW1M();
+            }
+            for (int num10 = 0; num10 < this.Faces.Count; num10++)
+            {
+                this.Faces[num10].vx(list, this);
+            }
+            this.Faces.AddRange(list);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal bool TryCombine(sd3dSolid first, sd3dSolid second, sd3dSolid result, int operation)
+        {
+            try
+            {
+                this.RefineFaces();
+                for (int num5 = 0; num5 < this.Faces.Count; num5++)
+                {
+                    if (!this.Faces[num5].vp(result, this.PendingFaces, operation, this.Topology, first, second, this.sideFaces))
+                    {
+                        return false;
+                    }
+                }
+                result.B3w6ODb9h();
+                first.XGrNcGYdZ(second, result);
+                second.XGrNcGYdZ(first, result);
+                result.uR5P0w7oJ(first, second);
+                first.wHXF0jq4l();
+                second.wHXF0jq4l();
+                return this.Topology.TryRemoveStraightLines(first, second, result, operation, this.sideFaces);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal void ProcessSolids(sd3dSolid solid)
+        {
+            for (int i = 0; i < this.Topology.Vertices.Count; i++)
+            {
+                if (!this.Topology.Vertices[i].adq && (this.Topology.Vertices[i].iVijniGgq != 1))
+                {
+                    this.Topology.Vertices[i].nKfQdjyi6(solid);
+                    this.Topology.Vertices[i].adq = true;
+                    this.Topology.Vertices[i].nKfQdjyi6(solid);
+                }
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal void ProcessSideFaces()
+        {
+            for (int i = 0; i < this.sideFaces.Count; i++)
+            {
+                this.sideFaces[i].x6vtEQFjGT(null);
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal void AddPendingFace(sd3dFace face)
+        {
+            for (int i = 0; i < this.PendingFaces.Count; i++)
+            {
+                if (this.PendingFaces[i] == face)
+                {
+                    return;
+                }
+            }
+            this.PendingFaces.Add(face);
+        }
+    }
+}

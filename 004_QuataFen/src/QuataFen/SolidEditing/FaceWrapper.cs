@@ -1,0 +1,155 @@
+namespace QuataFen.SolidEditing
+{
+    using Common;
+    using QuataFen.Objects;
+    using QuataFen.sdGeometry;
+    using System;
+    using System.ComponentModel;
+    using System.Windows.Forms;
+
+    /// <summary>
+    /// Thin wrapper over a solid face plus an orientation flag; every edge operation goes straight
+    /// to the wrapped face's edge-pointer list.
+    /// </summary>
+    [Serializable, LicenseProvider(typeof(LicenseKeyProvider))]
+    internal class FaceWrapper
+    {
+        internal QuataFen.Objects.Solid.sd3dFace Face;
+        internal bool Reversed;
+        public FaceWrapper()
+        {
+            LicenseManager.Validate(typeof(FaceWrapper));
+            // The parameterless form starts with a fresh face and Reversed false, which makes
+            // GetOrientedPoint negate its result.
+            this.Face = new QuataFen.Objects.Solid.sd3dFace();
+        }
+
+        /// <summary>
+        /// After this, every member that reads Face throws NullReferenceException until a face is
+        /// assigned again.
+        /// </summary>
+        internal void ClearFace()
+        {
+            this.Face = null;
+        }
+
+        internal bool IsReversed()
+        {
+            return this.Reversed;
+        }
+
+        internal FaceWrapper(QuataFen.Objects.Solid.sd3dFace face, bool reversed)
+        {
+            LicenseManager.Validate(typeof(FaceWrapper));
+            this.Face = face;
+            this.Reversed = reversed;
+        }
+
+        internal int CountEdges()
+        {
+            return this.Face.aRuFkdi1Y();
+        }
+
+        internal Point3D GetOrigin()
+        {
+            return this.Face.vk();
+        }
+
+        /// <summary>
+        /// The edge argument is not used; this returns the same point as GetOrigin for any edge.
+        /// </summary>
+        internal Point3D GetEdgeOrigin(QuataFen.Objects.Solid.sd3dEdge edge)
+        {
+            return this.Face.vk();
+        }
+
+        internal QuataFen.Objects.Solid.sd3dFace GetFace()
+        {
+            return this.Face;
+        }
+
+        /// <summary>
+        /// The pointer is appended after the existing ones, so it becomes the last edge in the
+        /// face's loop.
+        /// </summary>
+        internal void AddEdgePointer(QuataFen.Objects.Solid.sd3dEdge edge, bool forward, bool flag)
+        {
+            QuataFen.Objects.Solid.sd3dEdgePointer item = new QuataFen.Objects.Solid.sd3dEdgePointer(edge, forward);
+            this.Face.sy6gKUSjZW.Add(item);
+            item.plpuX3En3(0);
+            item.iL6nscHrC = flag;
+        }
+
+        /// <summary>
+        /// Removing at i shifts the next pointer into slot i and the loop then moves on to i + 1,
+        /// so of two adjacent pointers to the same edge only the first is removed.
+        /// </summary>
+        internal void RemoveEdgePointer(QuataFen.Objects.Solid.sd3dEdge edge)
+        {
+            for (int i = 0; i < this.Face.sy6gKUSjZW.Count; i++)
+            {
+                if (this.Face.sy6gKUSjZW[i].V4DL4QnAE() == edge)
+                {
+                    this.Face.sy6gKUSjZW.RemoveAt(i);
+                }
+            }
+        }
+
+        internal void DeleteEdge(QuataFen.Objects.Solid.sd3dEdge edge)
+        {
+            this.Face.k5MgqHg7uB(edge);
+        }
+
+        /// <summary>
+        /// Returns the flag of the first pointer that refers to the edge, and false when the face
+        /// has no pointer to it.
+        /// </summary>
+        internal bool GetEdgeFlag(QuataFen.Objects.Solid.sd3dEdge edge)
+        {
+            int num = 0;
+            while (num < this.Face.sy6gKUSjZW.Count)
+            {
+                if (this.Face.sy6gKUSjZW[num].V4DL4QnAE() == edge)
+                {
+                    return this.Face.sy6gKUSjZW[num].iL6nscHrC;
+                }
+                num++;
+            }
+            return false;
+        }
+
+        internal int IndexOfEdge(QuataFen.Objects.Solid.sd3dEdge edge)
+        {
+            return this.Face.g4mtY1kLSX(edge);
+        }
+
+        /// <summary>
+        /// Index follows List.Insert rules: 0 to Count is allowed, and anything else throws
+        /// ArgumentOutOfRangeException.
+        /// </summary>
+        internal void InsertEdgePointer(QuataFen.Objects.Solid.sd3dEdge edge, bool forward, bool flag, int index)
+        {
+            QuataFen.Objects.Solid.sd3dEdgePointer item = new QuataFen.Objects.Solid.sd3dEdgePointer(edge, forward);
+            this.Face.sy6gKUSjZW.Insert(index, item);
+            item.plpuX3En3(0);
+            item.iL6nscHrC = flag;
+        }
+
+        /// <summary>
+        /// The result is returned unchanged when Reversed is true and negated on all three axes
+        /// when it is false; for example (1, -2, 3) becomes (-1, 2, -3).
+        /// </summary>
+        internal Point3D GetOrientedPoint(Point3D point)
+        {
+            Point3D result = this.Face.uov5IHvt9(point);
+            if (this.Reversed)
+            {
+                return result;
+            }
+            result.x = -result.x;
+            result.y = -result.y;
+            result.z = -result.z;
+            return result;
+        }
+    }
+}
