@@ -28,7 +28,7 @@ namespace Activator
             bool isinternet;
             try
             {
-                System.Net.NetworkInformation.PingReply reply = myPing.Send("www.google.com");
+                System.Net.NetworkInformation.PingReply reply = myPing.Send(Properties.Settings.Default.Activator_PingHost);
                 isinternet = reply.Status == System.Net.NetworkInformation.IPStatus.Success;
             }
             catch (System.Net.NetworkInformation.PingException)
@@ -291,7 +291,7 @@ namespace Activator
             bool isinternet;
             try
             {
-                System.Net.NetworkInformation.PingReply reply = myPing.Send("www.google.com");
+                System.Net.NetworkInformation.PingReply reply = myPing.Send(Properties.Settings.Default.Activator_PingHost);
                 isinternet = reply.Status == System.Net.NetworkInformation.IPStatus.Success;
             }
             catch (System.Net.NetworkInformation.PingException)

@@ -26,5 +26,14 @@ namespace Activator.Properties
                 return ((string)(this["Activator_localhost_Activation"]));
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("www.google.com")]
+        public string Activator_PingHost {
+            get {
+                return ((string)(this["Activator_PingHost"]));
+            }
+        }
     }
 }
