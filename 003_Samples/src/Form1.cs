@@ -4,10 +4,10 @@ using System.Drawing;
 using System.Windows.Forms;
 
 
-using QuataFen.sdInterface;
 using QuataFen.Objects;
 using QuataFen.sdGeometry;
 
+using Constants = QuataFen.Objects.Constants;
 namespace Samples
 {
     public partial class Form1 : Form
@@ -233,7 +233,7 @@ namespace Samples
             objlist.Add(textm);
             objlist.Add(ellipse);
 
-            sdBlock block = quataFenCtrl.Document.AddBlock(objlist, "testing", new Point3D(0, 0, 0), Constants.AddBlockType.OnlyBlock);
+            sdBlock block = quataFenCtrl.Document.AddBlock(objlist, "testing", new Point3D(0, 0, 0), Constants.AddBlockType.delete);
             // AddBlock can return null. An insert is created and regenerated only when a block
             // comes back.
             if (block != null)

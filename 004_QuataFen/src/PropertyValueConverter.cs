@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Runtime.CompilerServices;
 using QuataFen.Objects;
 using QuataFen.sdGeometry;
+using Constants = QuataFen.Objects.Constants;
 
 /// <summary>
 /// Turns style-typed property values into display text, reading the current value from the instance

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using QuataFen.Objects;
 using IServiceProvider = System.IServiceProvider;
+using Constants = QuataFen.Objects.Constants;
 
 /// <summary>
 /// Drop-down editor that offers text styles or line types in a borderless list box.

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using QuataFen.sdGeometry;
 using QuataFen.Objects;
 using QuataFen.Objects.Constants;
-using QuataFen.Objects.CmdDraws;
 using QuataFen.Objects.Solid;
 
 using PrintSave;
@@ -229,49 +228,49 @@ namespace Solid
 
         private void butTop_Click(object sender, EventArgs e)
         {
-            (this.quataFenCtrl1.Document as sdDrawArea).ActiveView.View = ViewMode.Top;
+            (this.quataFenCtrl1.Document as sdDrawArea).ActiveView.View = ViewMode.TOP;
             quataFenCtrl1.Refresh();
         }
 
         private void butLeft_Click(object sender, EventArgs e)
         {
-            (this.quataFenCtrl1.Document as sdDrawArea).ActiveView. View=  ViewMode.Left;
+            (this.quataFenCtrl1.Document as sdDrawArea).ActiveView. View=  ViewMode.LEFT;
             quataFenCtrl1.Refresh();
         }
 
         private void butFront_Click(object sender, EventArgs e)
         {
-            (this.quataFenCtrl1.Document as sdDrawArea).ActiveView.View = ViewMode.Front;
+            (this.quataFenCtrl1.Document as sdDrawArea).ActiveView.View = ViewMode.FRONT;
             quataFenCtrl1.Refresh();
         }
 
         private void buBottom_Click(object sender, EventArgs e)
         {
-            (this.quataFenCtrl1.Document as sdDrawArea).ActiveView.View = ViewMode.Bottom;
+            (this.quataFenCtrl1.Document as sdDrawArea).ActiveView.View = ViewMode.BOTTOM;
             quataFenCtrl1.Refresh();
         }
 
         private void butRight_Click(object sender, EventArgs e)
         {
-            (this.quataFenCtrl1.Document as sdDrawArea).ActiveView.View = ViewMode.Right;
+            (this.quataFenCtrl1.Document as sdDrawArea).ActiveView.View = ViewMode.RIGHT;
             quataFenCtrl1.Refresh();
         }
 
         private void butBack_Click(object sender, EventArgs e)
         {
-            (this.quataFenCtrl1.Document as sdDrawArea).ActiveView.View = ViewMode.Back;
+            (this.quataFenCtrl1.Document as sdDrawArea).ActiveView.View = ViewMode.REAR;
             quataFenCtrl1.Refresh();
         }
 
         private void butOrtho_Click(object sender, EventArgs e)
         {
-            (this.quataFenCtrl1.Document as sdDrawArea).ActiveView.Projection = ProjType.Parallel;
+            (this.quataFenCtrl1.Document as sdDrawArea).ActiveView.Projection = ProjType.Orthographic;
             quataFenCtrl1.Refresh();
         }
 
         private void butPerspective_Click(object sender, EventArgs e)
         {
-            (this.quataFenCtrl1.Document as sdDrawArea).ActiveView.Projection = ProjType.Prespective;
+            (this.quataFenCtrl1.Document as sdDrawArea).ActiveView.Projection = ProjType.Perspective;
             quataFenCtrl1.Refresh();
         }
 

@@ -7,6 +7,7 @@ using QuataFen.Objects;
 using QuataFen.sdGeometry;
 using System.IO;
 
+using Constants = QuataFen.Objects.Constants;
 namespace Transformation
 {
     public partial class Form1 : Form
@@ -35,12 +36,12 @@ namespace Transformation
             string fontPath = Path.Combine(Environment.CurrentDirectory, "Font");
             // The Font folder is registered before the text style's font is changed.
             this.quataFenCtrl1.Document.SupportPath.Add(fontPath);
-            this.quataFenCtrl1.Document.ActiveTextStyle.ChangeFont("simplex.shx", "", Constants.CodePageEnum.CP950, 1.0f, 0.0f);
+            this.quataFenCtrl1.Document.ActiveTextStyle.ChangeFont("simplex.shx", "", Constants.CodePageEnum.BIG5, 1.0f, 0.0f);
             //open file
              string fileName = "MB_A-KlasseDim.dxf";
             fileName = Path.Combine(Environment.CurrentDirectory, fileName);
             this.quataFenCtrl1.Document.OpenFile(fileName);
-            this.quataFenCtrl1.Document.ActiveView.Projection = QuataFen.Objects.Constants.ProjType.ProjTypeOrth;
+            this.quataFenCtrl1.Document.ActiveView.Projection = QuataFen.Objects.Constants.ProjType.Orthographic;
             this.quataFenCtrl1.Document.ZoomAll();
             this.quataFenCtrl1.MouseMove += new System.Windows.Forms.MouseEventHandler(this.quataFenCtrl1_MouseMove);
             this.quataFenCtrl1.BackgroundColor.BottomColor = Color.FromArgb(255, 255, 255);
@@ -178,38 +179,38 @@ namespace Transformation
 
         private void butTop_Click(object sender, EventArgs e)
         {
-            this.quataFenCtrl1.Document.ActiveView.View = Constants.ViewMode.vmTop;
+            this.quataFenCtrl1.Document.ActiveView.View = Constants.ViewMode.TOP;
             this.quataFenCtrl1.Refresh();
         }
 
         private void buBottom_Click(object sender, EventArgs e)
         {
-            this.quataFenCtrl1.Document.ActiveView.View = Constants.ViewMode.vmBottom;
+            this.quataFenCtrl1.Document.ActiveView.View = Constants.ViewMode.BOTTOM;
             this.quataFenCtrl1.Refresh();
         }
 
         private void butLeft_Click(object sender, EventArgs e)
         {
-            this.quataFenCtrl1.Document.ActiveView.View = Constants.ViewMode.vmLeft;
+            this.quataFenCtrl1.Document.ActiveView.View = Constants.ViewMode.LEFT;
             this.quataFenCtrl1.Refresh();
         }
 
         private void butRight_Click(object sender, EventArgs e)
         {
-            this.quataFenCtrl1.Document.ActiveView.View = Constants.ViewMode.vmRight;
+            this.quataFenCtrl1.Document.ActiveView.View = Constants.ViewMode.RIGHT;
             this.quataFenCtrl1.Refresh();
         }
 
         private void butFront_Click(object sender, EventArgs e)
         {
-            this.quataFenCtrl1.Document.ActiveView.View = Constants.ViewMode.vmFront;
+            this.quataFenCtrl1.Document.ActiveView.View = Constants.ViewMode.FRONT;
             this.quataFenCtrl1.Refresh();
 
         }
 
         private void butBack_Click(object sender, EventArgs e)
         {
-            this.quataFenCtrl1.Document.ActiveView.View = Constants.ViewMode.vmBack;
+            this.quataFenCtrl1.Document.ActiveView.View = Constants.ViewMode.REAR;
             this.quataFenCtrl1.Refresh();
         }
 
@@ -261,7 +262,7 @@ namespace Transformation
         /// </summary>
         private void button2_Click_1(object sender, EventArgs e)
         {
-            this.quataFenCtrl1.Document.ActiveView.Projection = Constants.ProjType.ProjTypeOrth;
+            this.quataFenCtrl1.Document.ActiveView.Projection = Constants.ProjType.Orthographic;
             this.quataFenCtrl1.Refresh();
         }
 
@@ -270,7 +271,7 @@ namespace Transformation
         /// </summary>
         private void button6_Click(object sender, EventArgs e)
         {
-            this.quataFenCtrl1.Document.ActiveView.Projection = Constants.ProjType.ProjTypePerspective;
+            this.quataFenCtrl1.Document.ActiveView.Projection = Constants.ProjType.Perspective;
             this.quataFenCtrl1.Refresh();
         }
 
@@ -314,7 +315,7 @@ namespace Transformation
                     switch (SaveFile.FilterIndex)
                     {
                         case 1:
-                            this.quataFenCtrl1.Document.SaveDxf(SaveFile.FileName, QuataFen.Objects.DXFVersion.dxf2000);
+                            this.quataFenCtrl1.Document.SaveDxf(SaveFile.FileName, QuataFen.Objects.DXFVersion.ver2000);
                             break;
                         case 2:
                             this.quataFenCtrl1.Document.SaveFile(SaveFile.FileName);

@@ -6,6 +6,8 @@ using System.Windows.Forms;
 using QuataFen.Objects;
 using QuataFen.sdGeometry;
 using XlpmaOU2eiRO9f4GuD;
+using Constants = QuataFen.Objects.Constants;
+using QuataFen.Objects.Constants;
 
 namespace ArcTools
 {
@@ -54,7 +56,7 @@ namespace ArcTools
             if (clickCount == 2)
             {
                 EnablePolar(doc);
-                if (doc.Osnap.SnapType != SnapType.NoPoint)
+                if (doc.Osnap.SnapType != OSnapType.none)
                 {
                     wpt = doc.Osnap.WorldPoint;
                 }
@@ -80,7 +82,7 @@ namespace ArcTools
             }
             if (circle == null)
             {
-                if (doc.Osnap.SnapType != SnapType.NoPoint)
+                if (doc.Osnap.SnapType != OSnapType.none)
                 {
                     wpt = doc.Osnap.WorldPoint;
                 }
@@ -130,7 +132,7 @@ namespace ArcTools
             // An active object snap overrides the raw point, so the snapped position is the one
             // kept.
             circle.SetWorldVertex(VertexCount, wpt);
-            if (doc.Osnap.SnapType != SnapType.NoPoint)
+            if (doc.Osnap.SnapType != OSnapType.none)
             {
                 circle.SetWorldVertex(VertexCount, doc.Osnap.WorldPoint);
             }

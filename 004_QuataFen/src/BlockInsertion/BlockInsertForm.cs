@@ -9,7 +9,6 @@ using QuataFen;
 using QuataFen.Objects;
 using QuataFen.Objects.Constants;
 using QuataFen.sdGeometry;
-using UhpnrqeuGS4oLEh74Ym;
 
 namespace BlockInsertion
 {

@@ -236,7 +236,7 @@ namespace DimensionArrows
 		/// other block is exported as the insert itself.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal void WriteDxfEntity(StreamWriter writer, ExportModel.DxfWriteContext context)
+		internal void WriteDxfEntity(StreamWriter writer, DxfOutput.DxfWriteContext context)
 		{
 			if (Insert != null && Insert.Block.Entities.Count == 1 && Insert.Block.Entities[0] is sdSolid)
 			{
@@ -245,8 +245,7 @@ namespace DimensionArrows
 				sdSolid.ApplyMatrix(Insert.GetMatrix());
 				// Each written entity takes the next DXF handle from the shared context, so
 				// handles stay unique within one export.
-				sdSolid.Handle = context.NextHandle;
-				context.NextHandle++;
+				sdSolid.Handle = context.NextHandle();
 				Color savedColor = sdSolid.LineColor.RGBColor;
 				// Export takes the dimension style's line colour, so Dimension has to be an
 				// sdDimBase here.
@@ -270,8 +269,7 @@ namespace DimensionArrows
 			}
 			else if (Insert != null)
 			{
-				Insert.Handle = context.NextHandle;
-				context.NextHandle++;
+				Insert.Handle = context.NextHandle();
 				// Only the RGB value is restored after writing; ByColor keeps the style's setting.
 				Color savedColor2 = Insert.LineColor.RGBColor;
 				Insert.LineColor.RGBColor = (Dimension as sdDimBase).DimStyle.DimLineColor.RGBColor;

@@ -2,9 +2,9 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using QuataFen.Objects;
 using Overlays;
-using Shading;
-using Gouraud;
 using Common;
+using RenderEffects;
+using SurfaceShading;
 
 namespace DrawAreaHelpers
 {

@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using CodeValues;
+using ColorStyle;
+using DimensionArrows2;
 
 namespace DxfImport {
 	
@@ -586,7 +589,7 @@ namespace DxfImport {
 						dimensionBlock.PR5QKQkym = true;
 					}
 				}
-				context.J2otgaART(dimension);
+				context.ApplyColor(dimension);
 				return dimension;
 			}
 			catch (System.Exception) {
@@ -774,7 +777,7 @@ namespace DxfImport {
 			ellipse.LineType = lineType;
 			ellipse.LineWeight = lineWeight;
 			ellipse.LineTypeScale = lineTypeScale;
-			context.J2otgaART(ellipse);
+			context.ApplyColor(ellipse);
 			return ellipse;
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -876,23 +879,23 @@ namespace DxfImport {
 					BulgeVertex vertex = (items[index] as BulgeVertex);
 					QuataFen.sdGeometry.Point3D startPoint;
 					// A negative vertex index takes the last vertex as the arc start.
-					if ((vertex.J2otgaART <= -1)) {
+					if ((vertex.Code <= -1)) {
 						startPoint = vertices[(vertices.Count - 1)];
 					}
 					else {
-						startPoint = vertices[vertex.J2otgaART];
+						startPoint = vertices[vertex.Code];
 					}
 					QuataFen.sdGeometry.Point3D endPoint;
 					// A bulge on the last vertex closes the shape by arcing back to the first
 					// vertex.
-					if (((vertex.J2otgaART + 1) 
+					if (((vertex.Code + 1) 
 								>= vertices.Count)) {
 						endPoint = vertices[0];
 					}
 					else {
-						endPoint = vertices[(vertex.J2otgaART + 1)];
+						endPoint = vertices[(vertex.Code + 1)];
 					}
-					double bulgeValue = vertex.rj;
+					double bulgeValue = vertex.Value;
 					// A zero bulge means a straight segment, so nothing extra is added and the
 					// plain vertices carry the line.
 					if (!((bulgeValue == 0))) {

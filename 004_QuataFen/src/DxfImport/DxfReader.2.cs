@@ -8,12 +8,15 @@ using System.IO;
 using QuataFen;
 using QuataFen.sdGeometry;
 using QuataFen.Objects;
+using DimensionArrows2;
+using ColorStyle;
+using Constants = QuataFen.Objects.Constants;
+using sdGeometry = QuataFen.sdGeometry;
 
 
 
 namespace DxfImport
 {
-    [LicenseProvider(typeof(Common.LicenseKeyProvider))]
     internal partial class DxfReader
     {
         
@@ -287,7 +290,7 @@ namespace DxfImport
 
 
                 i1.pID5l3WiN();
-                artu.J2otgaART(i1);
+                artu.ApplyColor(i1);
                 // The as cast assumes every collected entry is an sdAttribute.
                 for (int k=0;k<attribdefs.Count;k++)
                 {
@@ -418,7 +421,7 @@ namespace DxfImport
             c.TbSnXk2VH = circleParam;
             c.Label = label;
             Mrs6PEmjM(c, color);
-            vout.J2otgaART(c);
+            vout.ApplyColor(c);
             return c;
         }
 
@@ -939,7 +942,7 @@ namespace DxfImport
 
                 //add to list
 
-                vout39.J2otgaART(DimX);
+                vout39.ApplyColor(DimX);
            
                 return DimX;
          

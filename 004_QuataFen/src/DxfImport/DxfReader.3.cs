@@ -1,14 +1,14 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using QuataFen.SdMath;
 using System.IO;
 using System.Text;
 using System.Security;
 using System.Windows.Forms;
 using QuataFen.Objects;
 using QuataFen.Objects.Interface;
-using ExportModel;
+using DxfOutput;
+using Constants = QuataFen.Objects.Constants;
 
 namespace DxfImport
 {
@@ -356,7 +356,7 @@ namespace DxfImport
                 insert.SetBlockColor(insert.LineColor.RGBColor);
             }
             for (int deferredIndex = 0; deferredIndex < DeferredItems.Count; deferredIndex++)
-                DeferredItems[deferredIndex].Resolve(DrawArea);
+                DeferredItems[deferredIndex].ResolveArrowBlocks(DrawArea);
             try
             {
                 // Peek returns -1 at the end of the stream, so the loop also ends on a file with

@@ -3,15 +3,13 @@ using System.ComponentModel;
 using System.IO;
 using System.Runtime.CompilerServices;
 using Common;
-using ExportModel;
-using ProjectData;
 using QuataFen.Objects;
+using DxfOutput;
 
 namespace DxfImport
 {
     using StringTable;
 
-    [LicenseProvider(typeof(LicenseKeyProvider))]
     internal partial class DxfReader
     {
         /// <summary>

@@ -3,19 +3,18 @@ using System.IO;
 using QuataFen.Objects;
 using System.Collections;
 using Tao.OpenGl;
-using QuataFen.External;
 using StringTable;
-using GcjIGWOi43MpM3pi1vs;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
 using Licensing;
-using f8E0ThOj36NrKsHtpZa;
 using QuataFen.Objects.Constants;
 using System.Drawing;
 using App.Logging;
 using System.Windows.Forms;
 using Common;
+using DimensionArrows2;
+using ColorStyle;
 
 namespace DxfImport
 {
@@ -65,7 +64,6 @@ namespace DxfImport
 			InvariantFormat.PercentDecimalDigits = 2;
 		}
 		#region 字段
-		internal static List<DeferredEntity> DeferredItems;
 		private sdDimStyle CurrentDimStyle;
 		static int EntityCounter = 0;
 
@@ -82,7 +80,6 @@ namespace DxfImport
 		private Hashtable AnnotationsByHandle = new Hashtable();
 
 		internal ArrayList Items = new ArrayList();
-		private sdDrawArea DrawArea;
 		//用于将字符串转换为数字
 		NumberFormatInfo InvariantFormat = new NumberFormatInfo();
 

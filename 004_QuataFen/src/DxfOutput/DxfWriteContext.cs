@@ -2,6 +2,7 @@ using System.IO;
 using QuataFen.Objects;
 using QuataFen.Objects.Misc;
 using DxfImport;
+using Constants = QuataFen.Objects.Constants;
 
 namespace DxfOutput
 {

@@ -3,6 +3,7 @@ using QuataFen.sdGeometry;
 using QuataFen.Objects;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
+using XlpmaOU2eiRO9f4GuD;
 
 namespace ImageTools
 {

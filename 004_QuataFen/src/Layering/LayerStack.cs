@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Drawing.Edits;
 using QuataFen.Objects;
-using FtT0V0LPpyRsHeFfous;
 using System.ComponentModel;
 
 namespace Layering

@@ -70,7 +70,7 @@ namespace LineTools
             // Both points start at the click position so the rubber line has zero length until the
             // mouse moves.
             m_pPts.Add(DrawingScene.GetMapPoint(new Point2D(e.X, e.Y)));
-            if(DrawingScene.Osnap.SnapType != QuataFen.Objects.Constants.OsnapState.None)
+            if(DrawingScene.Osnap.SnapType != QuataFen.Objects.Constants.OSnapType.none)
             {
                 // With object snap on, only the first two entries are replaced by the snapped
                 // point, even on later clicks.
@@ -117,7 +117,7 @@ namespace LineTools
         {
             if (m_pLine != null)
             {
-                if (DrawingScene.Osnap.SnapType != QuataFen.Objects.Constants.OsnapState.None)
+                if (DrawingScene.Osnap.SnapType != QuataFen.Objects.Constants.OSnapType.none)
                 {
                     // With snap on, the end follows the snapped world point; without snap it
                     // follows the window position.

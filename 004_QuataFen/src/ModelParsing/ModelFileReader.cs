@@ -6,9 +6,6 @@ using System.Runtime.CompilerServices;
 using Common;
 using DimensionArrowIndex;
 using FaceIndexing;
-using ppeFig9SKTkicrbrnGO;
-using v3UeLZTXpSaIuSENphc;
-using yx07urU3sWZ2OoAxVqk;
 
 namespace ModelParsing
 {

@@ -7,8 +7,6 @@ namespace PointDefaults
 
 	using QuataFen.Objects;
 	using QuataFen.sdGeometry;
-	using QuataFen.Framework;
-	using QuataFen.Implements;
 	using Common;
 
 #endregion

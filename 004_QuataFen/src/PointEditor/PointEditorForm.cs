@@ -6,8 +6,6 @@ namespace PointEditor
 	using System.Windows.Forms;
 	using QuataFen.Objects;
 	using QuataFen.sdGeometry;
-	using QuataFen.Framework;
-	using QuataFen.Implements;
 
 #region ap11-一般对话框-默认视图生成器-图块变换属性对话框.
 	/// <summary>

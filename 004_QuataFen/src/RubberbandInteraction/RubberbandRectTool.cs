@@ -2,6 +2,7 @@ using System.Windows.Forms;
 using QuataFen.sdGeometry;
 using RuntimeSupport;
 using QuataFen.Objects;
+using wljiriOLHZwRHOH4TqL;
 
 namespace RubberbandInteraction
 {

@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using VertexCollections2;
 
 namespace VertexCollections
 {

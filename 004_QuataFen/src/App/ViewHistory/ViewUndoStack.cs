@@ -29,7 +29,7 @@ namespace App.ViewHistory
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool PushView(double[] a)
         {
-            if (this.drawArea.ActiveView.Projection == QuataFen.Objects.Constants.ViewProjection.Perspective)
+            if (this.drawArea.ActiveView.Projection == QuataFen.Objects.Constants.ProjType.Perspective)
             {
                 return false;
             }
@@ -59,7 +59,7 @@ namespace App.ViewHistory
         public void Undo()
         {
             // Perspective views are not undone, which matches PushView never storing them.
-            if (this.drawArea.ActiveView.Projection == QuataFen.Objects.Constants.ViewProjection.Perspective)
+            if (this.drawArea.ActiveView.Projection == QuataFen.Objects.Constants.ProjType.Perspective)
             {
                 return;
             }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using WmTKUOT2P7fewqqCcX;
 using QuataFen.Objects.Constants;
 using QuataFen.Objects;
 using QuataFen.Objects.Interface;

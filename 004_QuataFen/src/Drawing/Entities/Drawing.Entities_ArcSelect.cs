@@ -2,6 +2,7 @@ using System;
 using QuataFen.Objects;
 using QuataFen.sdGeometry;
 using Selection;
+using Constants = QuataFen.Objects.Constants;
 
 namespace Drawing.Entities
 {

@@ -1,5 +1,4 @@
 using System;
-using WmTKUOT2P7fewqqCcX;
 using QuataFen.Objects;
 using QuataFen.sdGeometry;
 using XlpmaOU2eiRO9f4GuD;

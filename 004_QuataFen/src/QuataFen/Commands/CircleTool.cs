@@ -73,7 +73,7 @@ namespace QuataFen.Commands
 				area.uQatCPpVL3();
 				// When an object snap is active, the snapped world point replaces the clicked
 				// point.
-				if (area.Osnap.SnapType != QuataFen.Objects.Constants.OsnapType.none)
+				if (area.Osnap.SnapType != QuataFen.Objects.Constants.OSnapType.none)
 				{
 					m_p=area.Osnap.WorldPoint;
 				}
@@ -103,7 +103,7 @@ namespace QuataFen.Commands
 			{
 				circle.SetWorldVertex(GFLR9icCe,m_p);
 				
-				if ((area.Osnap.SnapType!= QuataFen.Objects.Constants.OsnapType.none))
+				if ((area.Osnap.SnapType!= QuataFen.Objects.Constants.OSnapType.none))
 				{
 					// With snapping active, the snapped point overwrites the vertex that was just
 					// set from the click.

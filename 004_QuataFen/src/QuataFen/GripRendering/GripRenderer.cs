@@ -1,3 +1,4 @@
+using Rendering2;
 namespace QuataFen.GripRendering
 {
     using Common;

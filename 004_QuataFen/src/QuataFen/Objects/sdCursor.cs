@@ -1,3 +1,4 @@
+using QuataFen.Objects.Constants;
 namespace QuataFen.Objects
 {
     using QuataFen.Objects.Misc;
@@ -14,7 +15,7 @@ namespace QuataFen.Objects
     /// is currently on screen, so that the next redraw first removes it.
     /// </summary>
     [Serializable, LicenseProvider(typeof(LicenseKeyProvider)), TypeConverter(typeof(ExpandableObjectConverter))]
-    public class sdCursor
+    public partial class sdCursor
     {
         private CursorMode mode;
         private double gridSize;
@@ -302,7 +303,7 @@ namespace QuataFen.Objects
                 this.drawArea.renderer.DrawFrontBuffer();
                 // Perspective views and orthogonal views without a snap grid use the stored screen
                 // position; only orthogonal views with a snap grid use the 3D position.
-                if (this.drawArea.ActiveView.Projection == Projection.sdPerspective)
+                if (this.drawArea.ActiveView.Projection == ProjType.Perspective)
                 {
                     this.RefreshViewports2D(this.screenPosition);
                 }
@@ -329,7 +330,7 @@ namespace QuataFen.Objects
             {
                 this.drawArea.renderer.EnableRubberBand();
                 this.drawArea.renderer.DrawFrontBuffer();
-                if (this.drawArea.ActiveView.Projection == Projection.sdPerspective)
+                if (this.drawArea.ActiveView.Projection == ProjType.Perspective)
                 {
                     this.RefreshViewports2D(this.screenPosition);
                 }
@@ -363,7 +364,7 @@ namespace QuataFen.Objects
                 this.drawArea.renderer.DrawFrontBuffer();
                 this.needsInitialDraw = false;
                 QuataFen.sdGeometry.Point3D startPoint = this.drawArea.GetMapPoint(new QuataFen.sdGeometry.Point2D((double) e.X, (double) e.Y));
-                if (this.drawArea.ActiveView.Projection == Projection.sdPerspective)
+                if (this.drawArea.ActiveView.Projection == ProjType.Perspective)
                 {
                     this.RefreshViewports2D(new QuataFen.sdGeometry.Point2D((double) e.X, (double) e.Y));
                 }
@@ -395,7 +396,7 @@ namespace QuataFen.Objects
             // position and screenPosition are replaced by the new ones below.
             if (this.isDrawn)
             {
-                if (this.drawArea.ActiveView.Projection == Projection.sdPerspective)
+                if (this.drawArea.ActiveView.Projection == ProjType.Perspective)
                 {
                     this.RefreshViewports2D(this.screenPosition);
                 }
@@ -409,7 +410,7 @@ namespace QuataFen.Objects
                 }
             }
             QuataFen.sdGeometry.Point3D point = this.drawArea.GetMapPoint(new QuataFen.sdGeometry.Point2D((double) e.X, (double) e.Y));
-            if (this.drawArea.ActiveView.Projection == Projection.sdPerspective)
+            if (this.drawArea.ActiveView.Projection == ProjType.Perspective)
             {
                 this.RefreshViewports2D(new QuataFen.sdGeometry.Point2D((double) e.X, (double) e.Y));
             }
@@ -444,7 +445,7 @@ namespace QuataFen.Objects
             this.drawArea.renderer.DrawFrontBuffer();
             if (this.isDrawn)
             {
-                if (this.drawArea.ActiveView.Projection == Projection.sdPerspective)
+                if (this.drawArea.ActiveView.Projection == ProjType.Perspective)
                 {
                     this.RefreshViewports2D(this.screenPosition);
                 }
@@ -460,7 +461,7 @@ namespace QuataFen.Objects
             // The anchor is converted to screen coordinates so that a later erase in 2D mode lands
             // on the same pixels as the 3D trace.
             QuataFen.sdGeometry.Point3D point = anchor;
-            if (this.drawArea.ActiveView.Projection == Projection.sdPerspective)
+            if (this.drawArea.ActiveView.Projection == ProjType.Perspective)
             {
                 QuataFen.sdGeometry.Point3D screenPoint = this.drawArea.renderer.U2xecnB7Jg(point, this.drawArea.ActiveView);
                 this.RefreshViewports2D(new QuataFen.sdGeometry.Point2D(screenPoint.x, screenPoint.y));

@@ -8,26 +8,16 @@ using System.Drawing.Imaging;
 using System.Management;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using QuataFen.External;
-using QuataFen.External.DtxInterpreter;
-using QuataFen.External.HDR;
-using QuataFen.External.SDDWG;
-using QuataFen.External.Utility;
 using QuataFen.Professional.Misc;
 using QuataFen.Objects;
 using QuataFen.Objects.Collections;
 using QuataFen.Objects.Constants;
-using QuataFen.Objects.Entities;
-using QuataFen.Objects.Entities.Base;
-using QuataFen.Objects.Enums;
-using QuataFen.Objects.Events.Args;
 using QuataFen.Objects.Misc;
-using QuataFen.Objects.OSnap;
 using QuataFen.Objects.Solid;
-using QuataFen.Objects.Utility;
-using QuataFen.Objects.Utility.TrueType;
 using QuataFen.sdGeometry;
 using Modeling;
+using XlpmaOU2eiRO9f4GuD;
+using jZWevXUmjrkPokyTmdE;
 namespace QuataFen.Objects {
 [Serializable()]
 [LicenseProvider(typeof(Common.LicenseKeyProvider))]

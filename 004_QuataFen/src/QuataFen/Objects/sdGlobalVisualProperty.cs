@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Media;
 using Common;
-using nun37U2U2ykdYd5Jcm;
 
 namespace QuataFen.Objects
 {

@@ -531,12 +531,12 @@ namespace QuataFen.Objects
         /// <param name="scaleFactor"></param>
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal void WriteDxf(StreamWriter sw,
-            ExportModel.DxfWriteContext context,
+            DxfOutput.DxfWriteContext context,
             sdPolyhatch polyhatch, double scaleFactor)
         {
             // Group code 78 holds the number of pattern lines, and the line data must follow it in
             // the same order.
-            context.WriteGroup(78, Lines.Count);
+            context.WriteInt(78, Lines.Count);
             for (int i = 0; i < Lines.Count; i++)
             {
                 sdPatternLine line = Lines[i];

@@ -1,3 +1,4 @@
+using fd9FcmvIVgZ5tRg0YiD;
 namespace QuataFen.Objects {
 	using System;
 	using System.Collections;
@@ -18,7 +19,6 @@ namespace QuataFen.Objects {
 	using Kernel = Tao.Platform.Windows.Kernel;
 	using Gdi = Tao.Platform.Windows.Gdi;
 
-	using QuataFen.External;
 	using QuataFen.sdGeometry;
 	using QuataFen.Objects.Constants;
 

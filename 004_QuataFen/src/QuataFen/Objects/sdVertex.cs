@@ -13,7 +13,7 @@ namespace QuataFen.Objects
 	/// </summary>
 	[Serializable]
 	[LicenseProvider(typeof(Common.LicenseKeyProvider))]
-	public class sdVertex
+	public partial class sdVertex
 	{
 		public Color Colour;
 

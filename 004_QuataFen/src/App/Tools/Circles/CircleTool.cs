@@ -71,7 +71,7 @@ namespace App.Tools.Circles
                 this.EnablePolar(doc);
                 doc.uQatCPpVL3();
                 Point3D m = doc.GetMapPoint(pt);
-                if (doc.Osnap.SnapType != SnapMode.None)
+                if (doc.Osnap.SnapType != OSnapType.none)
                 {
                     m = doc.Osnap.WorldPoint;
                 }
@@ -86,7 +86,7 @@ namespace App.Tools.Circles
             }
             else
             {
-                if (doc.Osnap.SnapType != SnapMode.None)
+                if (doc.Osnap.SnapType != OSnapType.none)
                 {
                     this.circle.SetWorldVertex(this.GFLR9icCe, doc.Osnap.WorldPoint);
                 }

@@ -44,7 +44,7 @@ namespace App.Tools.Lines
             Point2D pt = new Point2D((double)e.X, (double)e.Y);
             Point3D mapPoint = doc.GetMapPoint(pt);
             // When a snap is active, the snapped world point replaces the cursor point.
-            if (doc.Osnap.SnapType != SnapMode.None)
+            if (doc.Osnap.SnapType != OSnapType.none)
             {
                 if (this.GFLR9icCe != -1)
                 {

@@ -109,7 +109,7 @@ namespace QuataFen.Objects.Constants
     }
 
     /// <summary>
-    /// NumberOfDrawTools is a count sentinel equal to 47, the number of members before it including
+    /// NumberOfDrawTools is a count sentinel equal to 48, the number of members before it including
     /// none. New tools must go before it, or the count is wrong.
     /// </summary>
     public enum DrawToolType
@@ -161,6 +161,7 @@ namespace QuataFen.Objects.Constants
         zoomRealtime,
         Orbit3D,
         Walk3D,
+        Multiple_Select,
         NumberOfDrawTools,
     }
 

@@ -1,0 +1,10 @@
+using System;
+using System.Collections.Generic;
+
+namespace Diagnostics2
+{
+    public partial class GlStatus
+    {
+        public static bool RendererMatched { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+
+namespace QuataFen.Objects
+{
+    public partial class BitmapInfo
+    {
+        public int BitCount { get; set; }
+        public int Compression { get; set; }
+        public int Height { get; set; }
+        public int Planes { get; set; }
+        public int Size { get; set; }
+        public int SizeImage { get; set; }
+        public int Width { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace QuataFen.Objects
+{
+    public partial class OpenGlContextHandles
+    {
+        public IntPtr deviceContext { get; set; }
+        public IntPtr renderContext { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using System.Collections.Generic;
+
+namespace QuataFen.Objects
+{
+    public partial class PrinterAttribute
+    {
+        public int B85goNlPe { get; set; }
+        public int ImageHeight { get; set; }
+        public int ImageWidth { get; set; }
+        public double PrintExtent { get; set; }
+        public int wDbtTpb1i { get; set; }
+    }
+}

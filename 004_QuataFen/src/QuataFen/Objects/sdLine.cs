@@ -1,0 +1,9 @@
+using System;
+using System.Collections.Generic;
+
+namespace QuataFen.Objects
+{
+    public partial class sdLine : QuataFen.Objects.sdBase
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+public partial class Tree_Node
+{
+
+    public enum CSG_Operation
+    {
+        ANDOPT,
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+using System.Collections.Generic;
+
+namespace n
+{
+    public partial class IdleCommand : XlpmaOU2eiRO9f4GuD.DrawAreaClipItem
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Transformation
+{
+    public class Transform
+    {
+    }
+}

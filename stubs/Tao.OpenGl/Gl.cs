@@ -1,0 +1,208 @@
+// Stand-in for the Tao Framework's OpenGL binding (Tao.OpenGl.Gl): there is no opengl32 here.
+// Only the members the library calls. Drawing calls draw nothing; the matrix mode, the
+// model-view and projection stacks and the viewport are kept, so that glGetDoublev and
+// glGetIntegerv read back the real products of what the code set.
+using System;
+using System.Collections.Generic;
+
+namespace Tao.OpenGl
+{
+    public static class Gl
+    {
+        public const int GL_UNSIGNED_BYTE = 0x1401;
+        public const int GL_MODELVIEW = 0x1700;
+        public const int GL_PROJECTION = 0x1701;
+        public const int GL_TEXTURE = 0x1702;
+        public const int GL_DEPTH_COMPONENT = 0x1902;
+        public const int GL_RGB8 = 0x8051;
+        public const int GL_BGRA_EXT = 0x80E1;
+        public const int GL_LEQUAL = 0x0203;
+        public const int GL_DEPTH_TEST = 0x0B71;
+        public const int GL_NORMALIZE = 0x0BA1;
+        public const int GL_COLOR_MATERIAL = 0x0B57;
+        public const int GL_VIEWPORT = 0x0BA2;
+        public const int GL_MODELVIEW_MATRIX = 0x0BA6;
+        public const int GL_PROJECTION_MATRIX = 0x0BA7;
+        public const int GL_PERSPECTIVE_CORRECTION_HINT = 0x0C50;
+        public const int GL_TEXTURE_2D = 0x0DE1;
+        public const int GL_NICEST = 0x1102;
+        public const int GL_POSITION = 0x1203;
+        public const int GL_SMOOTH = 0x1D01;
+        public const int GL_VENDOR = 0x1F00;
+        public const int GL_RENDERER = 0x1F01;
+        public const int GL_VERSION = 0x1F02;
+        public const int GL_EXTENSIONS = 0x1F03;
+        public const int GL_MODULATE = 0x2100;
+        public const int GL_TEXTURE_ENV_MODE = 0x2200;
+        public const int GL_TEXTURE_ENV = 0x2300;
+        public const int GL_NEAREST = 0x2600;
+        public const int GL_LINEAR = 0x2601;
+        public const int GL_LINEAR_MIPMAP_NEAREST = 0x2701;
+        public const int GL_TEXTURE_MAG_FILTER = 0x2800;
+        public const int GL_TEXTURE_MIN_FILTER = 0x2801;
+        public const int GL_LIGHT_MODEL_LOCAL_VIEWER = 0x0B51;
+        public const int GL_LIGHT_MODEL_TWO_SIDE = 0x0B52;
+        public const int GL_LIGHT0 = 0x4000;
+        public const int GL_MULTISAMPLE = 0x809D;
+        public static int GL_RGB = 0x1907;
+        public static int GL_DEPTH_COMPONENT24 = 0x81A6;
+
+        private static int matrixMode = GL_MODELVIEW;
+        private static readonly Dictionary<int, Stack<double[]>> stacks = new Dictionary<int, Stack<double[]>>();
+        private static readonly int[] viewport = new int[4];
+        private static readonly HashSet<int> enabled = new HashSet<int>();
+        private static int nextTexture = 1;
+
+        private static Stack<double[]> Current
+        {
+            get
+            {
+                Stack<double[]> stack;
+                if (!stacks.TryGetValue(matrixMode, out stack))
+                {
+                    stack = new Stack<double[]>();
+                    stack.Push(Identity());
+                    stacks[matrixMode] = stack;
+                }
+                return stack;
+            }
+        }
+
+        private static double[] Identity()
+        {
+            return new double[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 };
+        }
+
+        /// <summary>Multiplies the current matrix on the right by m (both column-major).</summary>
+        private static void Multiply(double[] m)
+        {
+            double[] c = Current.Peek();
+            double[] r = new double[16];
+            for (int col = 0; col < 4; col++)
+                for (int row = 0; row < 4; row++)
+                {
+                    double sum = 0;
+                    for (int k = 0; k < 4; k++)
+                        sum += c[k * 4 + row] * m[col * 4 + k];
+                    r[col * 4 + row] = sum;
+                }
+            Array.Copy(r, c, 16);
+        }
+
+        public static void glMatrixMode(int mode) { matrixMode = mode; }
+        public static void glLoadIdentity() { Array.Copy(Identity(), Current.Peek(), 16); }
+        public static void glPushMatrix() { Current.Push((double[])Current.Peek().Clone()); }
+        public static void glPopMatrix() { if (Current.Count > 1) Current.Pop(); }
+        public static void glMultMatrixd(double[] m) { Multiply(m); }
+
+        public static void glTranslated(double x, double y, double z)
+        {
+            double[] m = Identity();
+            m[12] = x; m[13] = y; m[14] = z;
+            Multiply(m);
+        }
+
+        public static void glScaled(double x, double y, double z)
+        {
+            double[] m = Identity();
+            m[0] = x; m[5] = y; m[10] = z;
+            Multiply(m);
+        }
+
+        public static void glRotated(double angle, double x, double y, double z)
+        {
+            double len = Math.Sqrt(x * x + y * y + z * z);
+            if (len == 0)
+                return;
+            x /= len; y /= len; z /= len;
+            double a = angle * Math.PI / 180.0, c = Math.Cos(a), s = Math.Sin(a), t = 1 - c;
+            Multiply(new double[] {
+                t * x * x + c, t * x * y + s * z, t * x * z - s * y, 0,
+                t * x * y - s * z, t * y * y + c, t * y * z + s * x, 0,
+                t * x * z + s * y, t * y * z - s * x, t * z * z + c, 0,
+                0, 0, 0, 1 });
+        }
+
+        public static void glRotatef(float angle, float x, float y, float z) { glRotated(angle, x, y, z); }
+
+        public static void glFrustum(double left, double right, double bottom, double top, double near, double far)
+        {
+            Multiply(new double[] {
+                2 * near / (right - left), 0, 0, 0,
+                0, 2 * near / (top - bottom), 0, 0,
+                (right + left) / (right - left), (top + bottom) / (top - bottom), -(far + near) / (far - near), -1,
+                0, 0, -2 * far * near / (far - near), 0 });
+        }
+
+        public static void glOrtho(double left, double right, double bottom, double top, double near, double far)
+        {
+            Multiply(new double[] {
+                2 / (right - left), 0, 0, 0,
+                0, 2 / (top - bottom), 0, 0,
+                0, 0, -2 / (far - near), 0,
+                -(right + left) / (right - left), -(top + bottom) / (top - bottom), -(far + near) / (far - near), 1 });
+        }
+
+        public static void glViewport(int x, int y, int width, int height)
+        {
+            viewport[0] = x; viewport[1] = y; viewport[2] = width; viewport[3] = height;
+        }
+
+        public static void glGetDoublev(int name, double[] values)
+        {
+            int mode = name == GL_PROJECTION_MATRIX ? GL_PROJECTION : GL_MODELVIEW;
+            int saved = matrixMode;
+            matrixMode = mode;
+            Array.Copy(Current.Peek(), values, 16);
+            matrixMode = saved;
+        }
+
+        public static void glGetIntegerv(int name, int[] values)
+        {
+            if (name == GL_VIEWPORT)
+                Array.Copy(viewport, values, 4);
+        }
+
+        public static string glGetString(int name)
+        {
+            switch (name)
+            {
+                case GL_VENDOR: return "QuataFen stand-in";
+                case GL_RENDERER: return "no renderer";
+                case GL_VERSION: return "1.1";
+                default: return "";
+            }
+        }
+
+        public static bool IsExtensionSupported(string name) { return false; }
+        public static void ReloadFunctions() { }
+
+        public static void glEnable(int cap) { enabled.Add(cap); }
+        public static void glDisable(int cap) { enabled.Remove(cap); }
+        public static bool glIsEnabled(int cap) { return enabled.Contains(cap); }
+
+        public static void glGenTextures(int n, int[] textures)
+        {
+            for (int i = 0; i < n; i++)
+                textures[i] = nextTexture++;
+        }
+
+        public static void glGenTextures(int n, out int texture) { texture = nextTexture; nextTexture += n; }
+
+        public static void glBegin(int mode) { }
+        public static void glEnd() { }
+        public static void glFlush() { }
+        public static void glVertex3dv(double[] v) { }
+        public static void glColor3f(float r, float g, float b) { }
+        public static void glBindTexture(int target, int texture) { }
+        public static void glClearStencil(int s) { }
+        public static void glDepthFunc(int func) { }
+        public static void glHint(int target, int mode) { }
+        public static void glLightfv(int light, int name, float[] values) { }
+        public static void glLightModeli(int name, int value) { }
+        public static void glShadeModel(int mode) { }
+        public static void glTexEnvf(int target, int name, float value) { }
+        public static void glTexImage2D(int target, int level, int internalFormat, int width, int height, int border, int format, int type, object pixels) { }
+        public static void glTexParameteri(int target, int name, int value) { }
+    }
+}
