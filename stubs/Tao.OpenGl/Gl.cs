@@ -9,6 +9,9 @@ namespace Tao.OpenGl
 {
     public static class Gl
     {
+        public const int GL_DEPTH_BUFFER_BIT = 0x0100;
+        public const int GL_COLOR_BUFFER_BIT = 0x4000;
+        public const int GL_PACK_ALIGNMENT = 0x0D05;
         public const int GL_UNSIGNED_BYTE = 0x1401;
         public const int GL_MODELVIEW = 0x1700;
         public const int GL_PROJECTION = 0x1701;
@@ -189,6 +192,9 @@ namespace Tao.OpenGl
 
         public static void glGenTextures(int n, out int texture) { texture = nextTexture; nextTexture += n; }
 
+        public static void glClear(int mask) { }
+        public static void glClearColor(float r, float g, float b, float a) { }
+        public static void glPixelStorei(int name, int value) { }
         public static void glBegin(int mode) { }
         public static void glEnd() { }
         public static void glFlush() { }

@@ -28,20 +28,6 @@ namespace QuataFen.Objects
         public delegate void AfterAddObjectEventHandler();
         public delegate void AfterNewDocumentEventHandler();
         public delegate void PolarToolTipEventHandler();
-        public sdDrawArea(UserControl a0) { }
-        public sdDimStyle ActiveDimStyle { get; set; }
-        public sdHatchPattern ActiveHatchPattern { get; set; }
-        public sdLayer ActiveLayer { get; set; }
-        public string ActiveLayerStr { get; set; }
-        public sdColor ActiveLineColor { get; set; }
-        public sdLineType ActiveLineType { get; set; }
-        public string ActiveLineTypeStr { get; set; }
-        public LineWeightEnum ActiveLineWeight { get; set; }
-        public double ActivePointSize { get; set; }
-        public int ActivePointStyle { get; set; }
-        public sdTextStyle ActiveTextStyle { get; set; }
-        public DrawToolType ActiveTool { get; set; }
-        public sdViewport ActiveView { get; set; }
         public sdBlock AddBlock(List<sdBase> a0, string a1, Point3D a2, AddBlockType a3) { throw new NotImplementedException(); }
         public sdImage AddImage(sdTextureItem a0, Point3D a1, double a2, int a3) { throw new NotImplementedException(); }
         public void AddObject(sdBase a0) { throw new NotImplementedException(); }
@@ -51,11 +37,8 @@ namespace QuataFen.Objects
         public sd3dSolid AddSolidUnion(sd3dSolid a0, sd3dSolid a1) { throw new NotImplementedException(); }
         public sd3dSolid AddSolidUnion(sd3dSolid a0, List<sd3dSolid> a1) { throw new NotImplementedException(); }
         public void AttachEntity(sdBase a0) { throw new NotImplementedException(); }
-        public sdBackGroundColor BackgroundColor { get; set; }
-        public sdBlocks Blocks { get; set; }
         public void CollectIntersections(List<SolidFace> a0, sd3dSolid a1, sd3dSolid a2) { throw new NotImplementedException(); }
         public sd3dSolid CombineSolids(sd3dSolid a0, List<sd3dSolid> a1, int a2, bool a3, bool a4) { throw new NotImplementedException(); }
-        public static string ConstantDefaultDimArrow { get; set; }
         public sdDimBase CreateAlignDimension(Point3D a0, Point3D a1, Point3D a2, string a3, string a4) { throw new NotImplementedException(); }
         public sdDimBase CreateAngularDimension(Point3D a0, Point3D a1, Point3D a2, Point3D a3, string a4, string a5) { throw new NotImplementedException(); }
         public sdCircle CreateCircle(Point3D a0, double a1) { throw new NotImplementedException(); }
@@ -67,57 +50,27 @@ namespace QuataFen.Objects
         public sdDimBase CreateRadialDimension(Point3D a0, Point3D a1, Point3D a2, string a3) { throw new NotImplementedException(); }
         public sdDimBase CreateRotatedDimension(Point3D a0, Point3D a1, Point3D a2, sdMatrix a3, double a4, string a5, string a6) { throw new NotImplementedException(); }
         public void DeleteObj(sdBase a0) { throw new NotImplementedException(); }
-        public sdDimStyles DimStyles { get; set; }
         public void Disable(DrawingState a0) { throw new NotImplementedException(); }
-        public bool DncSi8s5DT { get; set; }
         public void Enable(DrawingState a0) { throw new NotImplementedException(); }
-        public bool EnablePolar { get; set; }
-        public List<sdBase> Entities { get; set; }
-        public sdBitTextStyles FontBitmapList { get; set; }
-        public sdViewport GetActiveView() { throw new NotImplementedException(); }
-        public Color GetBackColor() { throw new NotImplementedException(); }
         public Point3D GetCtrOfObjects() { throw new NotImplementedException(); }
         public Point3D GetMapPoint(Point2D a0) { throw new NotImplementedException(); }
         public sdRubberBand GetRubberBand() { throw new NotImplementedException(); }
         public Point3D GetWindowPoint(Point3D a0) { throw new NotImplementedException(); }
-        public double gLineTypeScale { get; set; }
-        public sdGlobalVisualProperty GlobalVisualProperty { get; set; }
-        public int GripSize { get; set; }
-        public sdHatchPatterns HatchPatterns { get; set; }
-        public sdInterpreter Inter { get; set; }
-        public bool isTransparent { get; set; }
         public void jb(MouseEventArgs a0, ViewNavigation a1) { throw new NotImplementedException(); }
-        public sdLayers Layers { get; set; }
-        public sdLineTypes LineTypes { get; set; }
-        public sdCursor MainCursor { get; set; }
         public void nC2gyOotFZ(Point2D a0, Point2D a1) { throw new NotImplementedException(); }
         public bool o2qtEXMfDa(string a0) { throw new NotImplementedException(); }
-        public sdObjectSnap Osnap { get; set; }
         public void p9ItNqVk9L(MouseEventArgs a0, ViewNavigation a1) { throw new NotImplementedException(); }
-        public sdPolar Polar { get; set; }
         public void PrepareSolidOperation() { throw new NotImplementedException(); }
-        public PrinterAttribute PrinterAtt { get; set; }
         public void Purge() { throw new NotImplementedException(); }
         public void PurgeErased() { throw new NotImplementedException(); }
         public static void QCtrtaelK(ArrayList a0) { throw new NotImplementedException(); }
         public void rBEtI3ZTZg(MouseEventArgs a0, ViewNavigation a1) { throw new NotImplementedException(); }
-        public void Refresh() { throw new NotImplementedException(); }
-        public void RefreshScene() { throw new NotImplementedException(); }
         public void RegisterNewObject(sdImage a0) { throw new NotImplementedException(); }
-        public bool RelToScrPtSize { get; set; }
         public void RemoveObj(sdBase a0) { throw new NotImplementedException(); }
         public void RemoveObjectsFast(List<sdBase> a0) { throw new NotImplementedException(); }
-        public sdRender RenderGraphic { get; set; }
-        public Point3D Rotate3DCtr { get; set; }
-        public sdSelection Selections { get; set; }
-        public void SetBackColor(Color a0) { throw new NotImplementedException(); }
         internal bool SplitSolids(List<SolidFace> a0, sd3dSolid a1, sd3dSolid a2, sd3dSolid a3, SolidCombiner a4, int a5) { throw new NotImplementedException(); }
-        public sdTextStyles TextStyles { get; set; }
-        public sdTextureManager TextureMng { get; set; }
-        public void UpdateScene() { throw new NotImplementedException(); }
         public void uQatCPpVL3() { throw new NotImplementedException(); }
         public static void x2mz48qOp(List<sdBase> a0) { throw new NotImplementedException(); }
-        public sdBitTextStyle ActiveBitmapFont { get; set; }
         public void Add3DFace(Point3D a0, Point3D a1, Point3D a2, Point3D a3) { throw new NotImplementedException(); }
         public sdDimAngular AddAngularDimension(Point3D a0, Point3D a1, Point3D a2, Point3D a3) { throw new NotImplementedException(); }
         public sdArc AddArc(Point3D a0, int a1, double a2, double a3) { throw new NotImplementedException(); }
@@ -147,21 +100,15 @@ namespace QuataFen.Objects
         public void AddSolidSphere(Point3D a0, int a1) { throw new NotImplementedException(); }
         public void AddSolidTorus(Point3D a0, int a1, int a2, int a3, int a4) { throw new NotImplementedException(); }
         public sdText AddText(string a0, Point3D a1, int a2) { throw new NotImplementedException(); }
-        public bool AutoInput { get; set; }
         public sdPolyline CreatePolyline() { throw new NotImplementedException(); }
         public sd3dSolid CreateSolidExtruded(sdCircle a0, int a1) { throw new NotImplementedException(); }
         public sdBox GetBoundingBox() { throw new NotImplementedException(); }
         public void GetMaxMinWorld(ref Point3D a0, ref Point3D a1) { throw new NotImplementedException(); }
-        public void NewDocument() { throw new NotImplementedException(); }
-        public event DrawAfterEventHandler OnDrawAfter;
         public void OpenFile(string a0) { throw new NotImplementedException(); }
         public void SaveDxf(string a0, DXFVersion a1) { throw new NotImplementedException(); }
         public void SaveFile(string a0) { throw new NotImplementedException(); }
         public void SetCommandDrawEx(string a0) { throw new NotImplementedException(); }
         public void SetShade(bool a0, bool a1, bool a2, bool a3) { throw new NotImplementedException(); }
-        public List<string> SupportPath { get; set; }
-        public bool UseAxis3D { get; set; }
-        public UtilityMethod UtilityMethodEx { get; set; }
         public void ZoomAll() { throw new NotImplementedException(); }
         public sdLine CreateLine(Point3D a0, Point3D a1) { throw new NotImplementedException(); }
         public void DrawRubberbandLine(Point2D a0, Point2D a1) { throw new NotImplementedException(); }

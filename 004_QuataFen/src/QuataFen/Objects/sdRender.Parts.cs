@@ -37,7 +37,6 @@ namespace QuataFen.Objects
         public void EndFloorBlending() { throw new NotImplementedException(); }
         public void f9QJyNL7ak() { throw new NotImplementedException(); }
         public void FillPolygon(Point3D[] a0, float[] a1) { throw new NotImplementedException(); }
-        public void InitializeScene() { throw new NotImplementedException(); }
         public void Lj4J2W9Tf1() { throw new NotImplementedException(); }
         public void mfhT7MIJS7(float[] a0) { throw new NotImplementedException(); }
         public void PopMatrix() { throw new NotImplementedException(); }
@@ -45,16 +44,11 @@ namespace QuataFen.Objects
         public Point3D ProjectPoint(Point3D a0) { throw new NotImplementedException(); }
         public void PushMatrix() { throw new NotImplementedException(); }
         public Image RenderBoxImage(sdBox a0, int a1, int a2, bool a3) { throw new NotImplementedException(); }
-        public void RenderScene(int a0, int a1) { throw new NotImplementedException(); }
         public void sdBeginFloorBlendingWithTexture(int a0, Point3DList a1, double a2) { throw new NotImplementedException(); }
         public void sdin_Render_SetShadeModel() { throw new NotImplementedException(); }
         public void sdinRender_LightDisablePixelDepthMask(bool a0) { throw new NotImplementedException(); }
         public void SelectPen(Color a0, int a1) { throw new NotImplementedException(); }
-        public void SetClearColor(Color a0) { throw new NotImplementedException(); }
         public void SetHatchPattern(sdHatchPattern a0) { throw new NotImplementedException(); }
-        public void SetOrthographicProjection(int a0, int a1) { throw new NotImplementedException(); }
-        public void SetPackAlignment() { throw new NotImplementedException(); }
-        public void SetupPixelFormat(IntPtr a0) { throw new NotImplementedException(); }
         public void TWpeYPT4f4(float[] a0) { throw new NotImplementedException(); }
         public Point3D U2xecnB7Jg(Point3D a0, sdViewport a1) { throw new NotImplementedException(); }
         public Point3D UnprojectPoint(Point3D a0) { throw new NotImplementedException(); }

@@ -3,9 +3,16 @@ using System.Collections.Generic;
 
 namespace QuataFen.Objects
 {
-    public partial class sdSelection
+    public class sdSelection
     {
-        public sdSelection(sdDrawArea a0) { }
+        private readonly sdDrawArea drawArea;
+
+        public sdSelection(sdDrawArea area)
+        {
+            drawArea = area;
+            SelectedObjs = new List<sdBase>();
+        }
+
         public void McQg7ANij() { throw new NotImplementedException(); }
         public void Initialize() { throw new NotImplementedException(); }
         public List<sdBase> SelectedObjs { get; set; }

@@ -5,8 +5,25 @@ using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects
 {
-    public partial class sdViewport
+    public class sdViewport
     {
+        /// <summary>
+        /// A new view looks down on the XY plane (top view, orthographic) over a 200 by 200
+        /// window around the origin.
+        /// </summary>
+        public sdViewport()
+        {
+            mat = new double[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 };
+            Projection = ProjType.Orthographic;
+            View = ViewMode.TOP;
+            xMax = 100;
+            yMax = 100;
+            nearplane = 1;
+            farplane = 100000;
+            eyeDist = 1000;
+            lr = new T_sdViewport_lr();
+        }
+
         public double eyeDist { get; set; }
         public double farplane { get; set; }
         public void GetMaxMinWin(ref Point3D a0, ref Point3D a1) { throw new NotImplementedException(); }

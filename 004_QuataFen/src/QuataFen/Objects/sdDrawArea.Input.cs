@@ -1,0 +1,43 @@
+using System.Windows.Forms;
+using QuataFen.sdGeometry;
+
+namespace QuataFen.Objects
+{
+    public partial class sdDrawArea
+    {
+        /// <summary>Mouse input from the control: the pointer state, then the listeners.</summary>
+        internal void HandleMouseDown(MouseEventArgs e)
+        {
+            TrackMouse(e);
+            isLeftDown = e.Button == MouseButtons.Left;
+            isRightDown = e.Button == MouseButtons.Right;
+            isMiddleDown = e.Button == MouseButtons.Middle;
+            startPoint2D = new Point2D(e.X, e.Y);
+            if (mouseDownHandler != null)
+                mouseDownHandler();
+        }
+
+        internal void HandleMouseMove(MouseEventArgs e)
+        {
+            TrackMouse(e);
+            if (mouseMoveHandler != null)
+                mouseMoveHandler();
+        }
+
+        internal void HandleMouseUp(MouseEventArgs e)
+        {
+            TrackMouse(e);
+            isLeftDown = isRightDown = isMiddleDown = false;
+            if (mouseUpHandler != null)
+                mouseUpHandler();
+        }
+
+        private void TrackMouse(MouseEventArgs e)
+        {
+            mouseArgs = e;
+            mouseX = e.X;
+            mouseY = e.Y;
+            lastPoint2D = new Point2D(e.X, e.Y);
+        }
+    }
+}

@@ -1,0 +1,84 @@
+using System;
+using System.Drawing;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using Tao.OpenGl;
+using Tao.Platform.Windows;
+
+namespace QuataFen.Objects
+{
+    public partial class sdRender
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void InitializeScene()
+        {
+            SetLightDirection();
+            Gl.glEnable(Gl.GL_LIGHT0);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void SetClearColor(Color color)
+        {
+            Gl.glClearColor(color.R / 255f, color.G / 255f, color.B / 255f, color.A / 255f);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void SetPackAlignment()
+        {
+            Gl.glPixelStorei(Gl.GL_PACK_ALIGNMENT, 1);
+        }
+
+        /// <summary>
+        /// The pixel format of an off-screen device context: drawn to a bitmap with OpenGL
+        /// (PFD_DRAW_TO_BITMAP | PFD_SUPPORT_OPENGL), RGBA.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void SetupPixelFormat(IntPtr dc)
+        {
+            Gdi.PIXELFORMATDESCRIPTOR pfd = new Gdi.PIXELFORMATDESCRIPTOR();
+            pfd.nSize = (short)Marshal.SizeOf(pfd);
+            pfd.nVersion = 1;
+            pfd.dwFlags = 8 | 32;
+            pfd.iPixelType = 0;
+            pfd.cColorBits = 24;
+            pfd.cDepthBits = 32;
+            int format = Gdi.ChoosePixelFormat(dc, ref pfd);
+            Gdi.SetPixelFormat(dc, format, ref pfd);
+        }
+
+        /// <summary>
+        /// One frame: the view of the active viewport, the document's objects, the program's
+        /// own drawing through OnDrawAfter, then the buffers are swapped.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void RenderScene(int width, int height)
+        {
+            SetupViewport(width, height);
+            Gl.glClear(Gl.GL_COLOR_BUFFER_BIT | Gl.GL_DEPTH_BUFFER_BIT);
+            drawArea.undoState.DrawObjects();
+            drawArea.RaiseDrawAfter();
+            Gl.glFlush();
+            Wgl.wglSwapBuffers(deviceContext);
+        }
+
+        /// <summary>
+        /// The viewport's half extents xMax and yMax are the visible world rectangle; the wider
+        /// side follows the window's aspect so that drawings are not stretched.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void SetOrthographicProjection(int width, int height)
+        {
+            sdViewport view = drawArea.GetActiveView();
+            double halfWidth = view.xMax, halfHeight = view.yMax;
+            if (width > 0 && height > 0)
+            {
+                double aspect = (double)width / height;
+                if (halfWidth / halfHeight < aspect)
+                    halfWidth = halfHeight * aspect;
+                else
+                    halfHeight = halfWidth / aspect;
+            }
+            Gl.glOrtho(-halfWidth, halfWidth, -halfHeight, halfHeight, -view.farplane, view.farplane);
+        }
+    }
+}
