@@ -1,12 +1,20 @@
-using System;
-using System.Collections.Generic;
 using QuataFen.Objects;
 
 namespace DrawAreaHelpers
 {
-    public partial class v3nErcTEMRsorrvikr9
+    /// <summary>The overlay of a renderer: it holds the drawing until it is released.</summary>
+    public class v3nErcTEMRsorrvikr9
     {
-        public v3nErcTEMRsorrvikr9(sdDrawArea a0) { }
-        public void fwoWi6HAu() { throw new NotImplementedException(); }
+        private sdDrawArea drawArea;
+
+        public v3nErcTEMRsorrvikr9(sdDrawArea area)
+        {
+            drawArea = area;
+        }
+
+        public void fwoWi6HAu()
+        {
+            drawArea = null;
+        }
     }
 }
