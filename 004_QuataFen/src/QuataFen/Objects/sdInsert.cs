@@ -20,7 +20,7 @@ namespace QuataFen.Objects
         public void JaCJt8CO8(sdDrawArea a0) { throw new NotImplementedException(); }
         public void kxn7yIeHH(sdBlock a0) { throw new NotImplementedException(); }
         public void pID5l3WiN() { throw new NotImplementedException(); }
-        public Point3D QeP6JQ9yu { get; set; }
+        public Point3D QeP6JQ9yu;
         public List<sdAttribute> r4V4UDPD1 { get; set; }
         public void RefreshGeometry() { throw new NotImplementedException(); }
         public void SetBlockColor(Color a0) { throw new NotImplementedException(); }

@@ -1,9 +1,6 @@
-using System;
-using System.Collections.Generic;
-
 namespace QuataFen.sdGeometry
 {
-    public partial class Element
+    public class Element
     {
     }
 }

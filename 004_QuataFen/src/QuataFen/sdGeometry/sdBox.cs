@@ -1,9 +1,6 @@
-using System;
-using System.Collections.Generic;
-
 namespace QuataFen.sdGeometry
 {
-    public partial class sdBox
+    public class sdBox
     {
         public Point3D max;
         public Point3D min;
