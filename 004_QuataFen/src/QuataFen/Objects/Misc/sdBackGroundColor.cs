@@ -1,12 +1,34 @@
-using System;
-using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 
 namespace QuataFen.Objects.Misc
 {
-    public partial class sdBackGroundColor
+    /// <summary>
+    /// The background of the draw area, a gradient from TopColor at the top to BottomColor at the
+    /// bottom.
+    /// </summary>
+    [LicenseProvider(typeof(Common.LicenseKeyProvider))]
+    [TypeConverter(typeof(ExpandableObjectConverter))]
+    public class sdBackGroundColor
     {
-        public Color BottomColor { get; set; }
-        public Color TopColor { get; set; }
+        private Color topColor = Color.Black;
+        private Color bottomColor = Color.Black;
+
+        public sdBackGroundColor()
+        {
+            LicenseManager.Validate(typeof(sdBackGroundColor));
+        }
+
+        public Color TopColor
+        {
+            get { return topColor; }
+            set { topColor = value; }
+        }
+
+        public Color BottomColor
+        {
+            get { return bottomColor; }
+            set { bottomColor = value; }
+        }
     }
 }

@@ -1,9 +1,13 @@
-using System;
-using System.Collections.Generic;
+using System.ComponentModel;
 
 namespace QuataFen.Objects.Misc
 {
-    public partial class sdCamera
+    [LicenseProvider(typeof(Common.LicenseKeyProvider))]
+    public class sdCamera
     {
+        public sdCamera()
+        {
+            LicenseManager.Validate(typeof(sdCamera));
+        }
     }
 }
