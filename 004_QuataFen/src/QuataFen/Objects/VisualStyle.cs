@@ -1,9 +1,13 @@
-using System;
-using System.Collections.Generic;
+using System.ComponentModel;
 
 namespace QuataFen.Objects
 {
-    public partial class VisualStyle
+    [LicenseProvider(typeof(Common.LicenseKeyProvider))]
+    public class VisualStyle
     {
+        public VisualStyle()
+        {
+            LicenseManager.Validate(typeof(VisualStyle));
+        }
     }
 }

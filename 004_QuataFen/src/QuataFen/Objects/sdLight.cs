@@ -1,9 +1,13 @@
-using System;
-using System.Collections.Generic;
+using System.ComponentModel;
 
 namespace QuataFen.Objects
 {
-    public partial class sdLight
+    [LicenseProvider(typeof(Common.LicenseKeyProvider))]
+    public class sdLight
     {
+        public sdLight()
+        {
+            LicenseManager.Validate(typeof(sdLight));
+        }
     }
 }
