@@ -774,7 +774,7 @@ namespace DxfImport {
 			ellipse.fc = DrawArea;
 			ellipse.LayerName = layerName;
 			Mrs6PEmjM(ellipse, color);
-			ellipse.LineType = lineType;
+			ellipse.LineType = DrawArea.LineTypes.Find(lineType);
 			ellipse.LineWeight = lineWeight;
 			ellipse.LineTypeScale = lineTypeScale;
 			context.ApplyColor(ellipse);

@@ -286,7 +286,7 @@ namespace DxfImport
                 //加入基点
                 i1.VertexList.Add(i1.kEIFujQ3O[3]);
 
-                i1.LineType = LineType;
+                i1.LineType = DrawArea.LineTypes.Find(LineType);
 
 
                 i1.pID5l3WiN();

@@ -1,11 +1,32 @@
-using System;
-using System.Collections.Generic;
+using System.ComponentModel;
 
 namespace QuataFen.Objects
 {
-    public partial class sdBitTextStyle
+    /// <summary>
+    /// A bitmap font for screen labels: a system font name (Style) and a size in pixels.
+    /// </summary>
+    [LicenseProvider(typeof(Common.LicenseKeyProvider))]
+    public class sdBitTextStyle
     {
+        internal const string DefaultFont = "Arial";
+
+        internal int bitmapSize;
+
+        internal sdBitTextStyle(string style, int bitmapSize)
+        {
+            LicenseManager.Validate(typeof(sdBitTextStyle));
+            Style = style;
+            this.bitmapSize = bitmapSize;
+        }
+
         public string Style { get; set; }
-        public void ChangeBitmapSize(int a0) { throw new NotImplementedException(); }
+
+        /// <summary>
+        /// Sets the size the font's glyphs are drawn at.
+        /// </summary>
+        public void ChangeBitmapSize(int size)
+        {
+            bitmapSize = size;
+        }
     }
 }

@@ -6,7 +6,10 @@ namespace QuataFen.Objects
 {
     public partial class sdBlock
     {
-        public string jt { get; set; }
+        /// <summary>
+        /// The block's name, the same as Name.
+        /// </summary>
+        public string jt { get { return Name; } set { Name = value; } }
         public void Move(Point3D a0) { throw new NotImplementedException(); }
         public string Name { get; set; }
         public bool PR5QKQkym { get; set; }

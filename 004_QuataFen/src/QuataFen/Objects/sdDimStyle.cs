@@ -1,43 +1,144 @@
 using System;
-using System.Collections.Generic;
+using System.ComponentModel;
 using DxfOutput;
 using QuataFen.Objects.Constants;
 using QuataFen.Objects.Misc;
 
 namespace QuataFen.Objects
 {
-    public partial class sdDimStyle
+    /// <summary>
+    /// A dimension style. A new style is the metric "Standard" style: 2.5 high text and arrows,
+    /// two decimals, text above the dimension line, and lines and text coloured by block.
+    /// </summary>
+    [LicenseProvider(typeof(Common.LicenseKeyProvider))]
+    public class sdDimStyle
     {
-        public sdDimStyle(sdDrawArea a0) { }
-        public double ArrowSize { get; set; }
-        public string bqgNwuk9H { get; set; }
-        public void Copy(sdDimStyle a0) { throw new NotImplementedException(); }
-        public DimFitEnum DimFit { get; set; }
-        public double DimGap { get; set; }
-        public bool DimLine1 { get; set; }
-        public bool DimLine2 { get; set; }
-        public sdColor DimLineColor { get; set; }
-        public bool DimLineForce { get; set; }
-        public bool DimLineInside { get; set; }
-        public DimentionUnit DimUnit { get; set; }
-        public bool ExtLine1 { get; set; }
-        public bool ExtLine2 { get; set; }
-        public sdColor ExtLineColor { get; set; }
-        public double ExtLineExt { get; set; }
-        public double ExtLineOffset { get; set; }
+        internal const string Standard = "Standard";
+
+        private sdDrawArea drawArea;
+
+        public sdDimStyle(sdDrawArea drawArea)
+        {
+            LicenseManager.Validate(typeof(sdDimStyle));
+            this.drawArea = drawArea;
+            Name = Standard;
+            OverallScale = 1;
+            ArrowSize = 2.5;
+            TZRp1X8M4 = "";
+            bqgNwuk9H = "";
+            TextHeight = 2.5;
+            DimGap = 0.625;
+            Precision = 2;
+            Suffix = "";
+            DimUnit = DimentionUnit.Decimal;
+            DimFit = DimFitEnum.BestFit;
+            TextMovement = TextMoveEnum.KeepDimLineWithText;
+            TextVerJust = DimTextVerJust.Above;
+            TextInsideAlign = true;
+            TextOutsideAlign = true;
+            DimLine1 = true;
+            DimLine2 = true;
+            DimLineForce = true;
+            ExtLine1 = true;
+            ExtLine2 = true;
+            ExtLineExt = 1.25;
+            ExtLineOffset = 0.625;
+            DimLineColor = NewByBlockColor();
+            ExtLineColor = NewByBlockColor();
+            TextColor = NewByBlockColor();
+        }
+
         public string Name { get; set; }
         public double OverallScale { get; set; }
+        public double ArrowSize { get; set; }
+        /// <summary>
+        /// Name of the block drawn as the first arrowhead; empty for the default arrow.
+        /// </summary>
+        public string TZRp1X8M4 { get; set; }
+        /// <summary>
+        /// Name of the block drawn as the second arrowhead; empty for the default arrow.
+        /// </summary>
+        public string bqgNwuk9H { get; set; }
+        public bool SuppressArrows { get; set; }
+        public double TextHeight { get; set; }
+        public double DimGap { get; set; }
         public int Precision { get; set; }
         public string Suffix { get; set; }
-        public bool SuppressArrows { get; set; }
-        public sdColor TextColor { get; set; }
-        public double TextHeight { get; set; }
+        public DimentionUnit DimUnit { get; set; }
+        public DimFitEnum DimFit { get; set; }
+        public TextMoveEnum TextMovement { get; set; }
+        public DimTextVerJust TextVerJust { get; set; }
         public bool TextInside { get; set; }
         public bool TextInsideAlign { get; set; }
-        public TextMoveEnum TextMovement { get; set; }
         public bool TextOutsideAlign { get; set; }
-        public DimTextVerJust TextVerJust { get; set; }
-        public string TZRp1X8M4 { get; set; }
+        public bool DimLine1 { get; set; }
+        public bool DimLine2 { get; set; }
+        public bool DimLineForce { get; set; }
+        public bool DimLineInside { get; set; }
+        public bool ExtLine1 { get; set; }
+        public bool ExtLine2 { get; set; }
+        public double ExtLineExt { get; set; }
+        public double ExtLineOffset { get; set; }
+        public sdColor DimLineColor { get; set; }
+        public sdColor ExtLineColor { get; set; }
+        public sdColor TextColor { get; set; }
+
+        /// <summary>
+        /// Takes over every setting of source, its name included. The colours are copied into this
+        /// style's own colour objects, so later changes to one style do not reach the other. A null
+        /// source, a style that was not found, leaves this style as it is.
+        /// </summary>
+        public void Copy(sdDimStyle source)
+        {
+            if (source == null)
+            {
+                return;
+            }
+            Name = source.Name;
+            OverallScale = source.OverallScale;
+            ArrowSize = source.ArrowSize;
+            TZRp1X8M4 = source.TZRp1X8M4;
+            bqgNwuk9H = source.bqgNwuk9H;
+            SuppressArrows = source.SuppressArrows;
+            TextHeight = source.TextHeight;
+            DimGap = source.DimGap;
+            Precision = source.Precision;
+            Suffix = source.Suffix;
+            DimUnit = source.DimUnit;
+            DimFit = source.DimFit;
+            TextMovement = source.TextMovement;
+            TextVerJust = source.TextVerJust;
+            TextInside = source.TextInside;
+            TextInsideAlign = source.TextInsideAlign;
+            TextOutsideAlign = source.TextOutsideAlign;
+            DimLine1 = source.DimLine1;
+            DimLine2 = source.DimLine2;
+            DimLineForce = source.DimLineForce;
+            DimLineInside = source.DimLineInside;
+            ExtLine1 = source.ExtLine1;
+            ExtLine2 = source.ExtLine2;
+            ExtLineExt = source.ExtLineExt;
+            ExtLineOffset = source.ExtLineOffset;
+            CopyColor(source.DimLineColor, DimLineColor);
+            CopyColor(source.ExtLineColor, ExtLineColor);
+            CopyColor(source.TextColor, TextColor);
+        }
+
         internal void WriteHeaderVariables(DxfWriteContext a0) { throw new NotImplementedException(); }
+
+        private static sdColor NewByBlockColor()
+        {
+            sdColor color = new sdColor();
+            color.ByColor = ByType.ByBlock;
+            color.ColorIndex = 0;
+            return color;
+        }
+
+        private static void CopyColor(sdColor source, sdColor target)
+        {
+            target.ColorIndex = source.ColorIndex;
+            target.RGBColor = source.RGBColor;
+            target.ByColor = source.ByColor;
+        }
     }
 }

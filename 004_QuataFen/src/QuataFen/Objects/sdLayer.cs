@@ -1,18 +1,33 @@
-using System;
-using System.Collections.Generic;
+using System.ComponentModel;
 using QuataFen.Objects.Collections;
+using QuataFen.Objects.Constants;
 using QuataFen.Objects.Misc;
 
 namespace QuataFen.Objects
 {
-    public partial class sdLayer
+    /// <summary>
+    /// A layer of the drawing. A new layer is white (colour index 7) and continuous.
+    /// </summary>
+    [LicenseProvider(typeof(Common.LicenseKeyProvider))]
+    public class sdLayer
     {
-        public bool Frozen { get; set; }
-        public sdColor LineColor { get; set; }
-        public sdLineType LineType { get; set; }
-        public bool Locked { get; set; }
+        internal sdLayer(string name, sdLayers owner)
+        {
+            LicenseManager.Validate(typeof(sdLayer));
+            Name = name;
+            Owner = owner;
+            LineColor = new sdColor();
+            LineColor.ByColor = ByType.ByOwn;
+            LineColor.ColorIndex = 7;
+            LineType = new sdLineType();
+        }
+
         public string Name { get; set; }
         public sdLayers Owner { get; set; }
+        public sdColor LineColor { get; set; }
+        public sdLineType LineType { get; set; }
+        public bool Frozen { get; set; }
+        public bool Locked { get; set; }
         public float PenWidth { get; set; }
     }
 }

@@ -1,9 +1,21 @@
-using System;
-using System.Collections.Generic;
+using System.ComponentModel;
 
 namespace QuataFen.Objects
 {
-    public partial class sdMLineStyle
+    /// <summary>
+    /// A multiline style, found by its name.
+    /// </summary>
+    [LicenseProvider(typeof(Common.LicenseKeyProvider))]
+    public class sdMLineStyle
     {
+        internal const string Standard = "Standard";
+
+        internal string name;
+
+        internal sdMLineStyle(string name)
+        {
+            LicenseManager.Validate(typeof(sdMLineStyle));
+            this.name = name;
+        }
     }
 }

@@ -1,15 +1,63 @@
 using System;
-using System.Collections.Generic;
 using System.Collections;
+using System.ComponentModel;
 
 namespace QuataFen.Objects.Collections
 {
-    public partial class sdLayers
+    /// <summary>
+    /// The drawing's layers by name. Layer "0" always exists. Names are compared without regard
+    /// to case, as DXF does.
+    /// </summary>
+    [LicenseProvider(typeof(Common.LicenseKeyProvider))]
+    public class sdLayers
     {
-        public sdLayer Add(string a0) { throw new NotImplementedException(); }
-        public sdDrawArea DrawArea { get; set; }
-        public sdLayer Find(string a0) { throw new NotImplementedException(); }
-        public Hashtable Layers { get; set; }
+        internal const string DefaultLayer = "0";
+
+        private sdDrawArea drawArea;
+        private Hashtable layers;
+
+        public sdLayers(sdDrawArea drawArea)
+        {
+            LicenseManager.Validate(typeof(sdLayers));
+            this.drawArea = drawArea;
+            layers = new Hashtable(StringComparer.OrdinalIgnoreCase);
+            Add(DefaultLayer);
+        }
+
+        public sdDrawArea DrawArea
+        {
+            get { return drawArea; }
+            set { drawArea = value; }
+        }
+
+        /// <summary>
+        /// The layers keyed by name.
+        /// </summary>
+        public Hashtable Layers
+        {
+            get { return layers; }
+            set { layers = value; }
+        }
+
+        /// <summary>
+        /// Returns the layer with this name, adding it first when there is none.
+        /// </summary>
+        public sdLayer Add(string name)
+        {
+            sdLayer layer = Find(name);
+            if (layer == null)
+            {
+                layer = new sdLayer(name, this);
+                layers[name] = layer;
+            }
+            return layer;
+        }
+
+        public sdLayer Find(string name)
+        {
+            return layers[name] as sdLayer;
+        }
+
         public void PurgeElement(out ArrayList a0, out ArrayList a1) { throw new NotImplementedException(); }
     }
 }

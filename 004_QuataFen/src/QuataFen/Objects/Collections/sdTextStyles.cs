@@ -1,18 +1,92 @@
 using System;
-using System.Collections.Generic;
-using QuataFen.Objects.Constants;
 using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using QuataFen.Objects.Constants;
 
 namespace QuataFen.Objects.Collections
 {
-    public partial class sdTextStyles
+    /// <summary>
+    /// The drawing's text styles in the order they were added, starting with the standard style.
+    /// Style names are compared without regard to case, as DXF does.
+    /// </summary>
+    [LicenseProvider(typeof(Common.LicenseKeyProvider))]
+    public class sdTextStyles
     {
-        public sdTextStyle Add(string a0, string a1, string a2, CodePageEnum a3, double a4, double a5) { throw new NotImplementedException(); }
-        public void AddStandardStyle() { throw new NotImplementedException(); }
-        public sdTextStyle Find(string a0) { throw new NotImplementedException(); }
-        public List<sdTextStyle> FontStyles { get; set; }
-        public sdTextStyle HEySAbXVX(string a0) { throw new NotImplementedException(); }
+        private sdDrawArea drawArea;
+        private List<sdTextStyle> styles;
+
+        public sdTextStyles(sdDrawArea drawArea)
+        {
+            LicenseManager.Validate(typeof(sdTextStyles));
+            this.drawArea = drawArea;
+            styles = new List<sdTextStyle>();
+            AddStandardStyle();
+        }
+
+        public List<sdTextStyle> FontStyles
+        {
+            get { return styles; }
+            set { styles = value; }
+        }
+
+        /// <summary>
+        /// Adds a style, or gives an existing style of that name the new font settings, and returns
+        /// it.
+        /// </summary>
+        public sdTextStyle Add(string fontName, string bigFontName, string styleName, CodePageEnum codePage, double widthFactor, double height)
+        {
+            sdTextStyle style = Find(styleName);
+            if (style == null)
+            {
+                style = new sdTextStyle();
+                style.Style = styleName;
+                styles.Add(style);
+            }
+            style.fontName = fontName;
+            style.Sf4YDXpfy = bigFontName;
+            style.codePage = codePage;
+            style.WidthFactor = widthFactor;
+            style.Height = height;
+            return style;
+        }
+
+        /// <summary>
+        /// Adds the standard style unless a style of that name is already there.
+        /// </summary>
+        public void AddStandardStyle()
+        {
+            if (Find(sdTextStyle.Standard) == null)
+            {
+                styles.Add(new sdTextStyle());
+            }
+        }
+
+        public sdTextStyle Find(string styleName)
+        {
+            foreach (sdTextStyle style in styles)
+            {
+                if (string.Equals(style.Style, styleName, StringComparison.OrdinalIgnoreCase))
+                {
+                    return style;
+                }
+            }
+            return null;
+        }
+
+        public sdTextStyle HEySAbXVX(string styleName)
+        {
+            return Find(styleName);
+        }
+
+        /// <summary>
+        /// Removes every style, the standard one included.
+        /// </summary>
+        public void ResetStyles()
+        {
+            styles.Clear();
+        }
+
         public void PurgeElement(out ArrayList a0, out ArrayList a1) { throw new NotImplementedException(); }
-        public void ResetStyles() { throw new NotImplementedException(); }
     }
 }
