@@ -41,17 +41,6 @@ namespace QuataFen.Tests
             }
         }
 
-        private static QuataFenCtrl FindControl(Control parent)
-        {
-            foreach (Control child in parent.Controls)
-            {
-                QuataFenCtrl found = child as QuataFenCtrl ?? FindControl(child);
-                if (found != null)
-                    return found;
-            }
-            return null;
-        }
-
         [Theory]
         [InlineData(typeof(Samples.Form1), true)]
         [InlineData(typeof(Selection.Form1), false)]
@@ -65,7 +54,7 @@ namespace QuataFen.Tests
                 {
                     using (Form form = (Form)System.Activator.CreateInstance(formType))
                     {
-                        QuataFenCtrl control = FindControl(form);
+                        QuataFenCtrl control = Forms.Control(form);
                         if (show)
                         {
                             form.Show();

@@ -1,74 +1,363 @@
 using System;
-using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Runtime.CompilerServices;
 using Display;
 using DxfOutput;
+using QuataFen.Objects.Constants;
 using QuataFen.Objects.Misc;
 using QuataFen.sdGeometry;
-using System.IO;
 
 namespace QuataFen.Objects
 {
-    public partial class sdBase
+    /// <summary>
+    /// The base of every drawing entity. VertexList holds the points that define the entity;
+    /// Regen builds from them the points it is drawn from (GetGeneratedPoints), which is also
+    /// what its extents and bounding sphere are computed from. Moving, rotating and other
+    /// transforms go through ApplyMatrix.
+    /// </summary>
+    [LicenseProvider(typeof(Common.LicenseKeyProvider))]
+    public class sdBase
     {
-        public Point3D AqaUpGLQd() { throw new NotImplementedException(); }
-        public void RegenAll() { throw new NotImplementedException(); }
-        public void AddWireLine(float[] a0, float[] a1, ref int a2, ref int a3) { throw new NotImplementedException(); }
-        public void AddWireLine(float[] a0, float[] a1, ref int a2, ref int a3, sdMatrix a4) { throw new NotImplementedException(); }
-        public void CalculateBoundingSphere() { throw new NotImplementedException(); }
-        public void CalExtendedVertexNum(ref int a0) { throw new NotImplementedException(); }
-        internal virtual void Dispose(bool a0) { throw new NotImplementedException(); }
-        public sdDrawArea Document { get; set; }
-        internal virtual void DrawWireObj(sdRender a0) { throw new NotImplementedException(); }
-        public sdDrawArea fc { get; set; }
-        public bool Frozen { get; set; }
-        public Point3D GetFirstPoint() { throw new NotImplementedException(); }
-        public void GetGeneratedPoints(ref Point3D[] a0) { throw new NotImplementedException(); }
-        public Point3D GetVertex(int a0) { throw new NotImplementedException(); }
-        public bool InFrustum(sdRender a0) { throw new NotImplementedException(); }
-        public bool IsSelect { get; set; }
-        public object KPXDtGWSX { get; set; }
-        public string LayerName { get; set; }
+        internal sdDrawArea drawArea;
+        internal sdLayer layer;
+        internal string layerName = "0";
+        internal Point3DList vertexList = new Point3DList();
+        internal Point3D boundingCenter;
+        internal double boundingRadius;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public sdBase()
+        {
+            LicenseManager.Validate(typeof(sdBase));
+            LineColor = new sdColor();
+            LineTypeScale = 1.0;
+            PenWidth = 1;
+        }
+
+        #region Owner, layer and style
+
+        public sdDrawArea Document
+        {
+            get { return drawArea; }
+            set { drawArea = value; }
+        }
+
+        public sdDrawArea fc
+        {
+            get { return drawArea; }
+            set { drawArea = value; }
+        }
+
+        public sdDrawArea OwnerArea
+        {
+            get { return drawArea; }
+            set { drawArea = value; }
+        }
+
+        /// <summary>
+        /// The layer is looked up by name in the owning drawing; a name the drawing lacks is added
+        /// to its layers.
+        /// </summary>
+        public string LayerName
+        {
+            get { return layerName; }
+            set
+            {
+                layerName = value;
+                layer = drawArea == null ? null : drawArea.Layers.Find(value) ?? drawArea.Layers.Add(value);
+            }
+        }
+
+        public sdLayer OwnerLayer
+        {
+            get
+            {
+                if (layer == null && drawArea != null)
+                    layer = drawArea.Layers.Find(layerName);
+                return layer;
+            }
+            set
+            {
+                layer = value;
+                layerName = value.Name;
+            }
+        }
+
+        public sdLayer urQ1DflQe
+        {
+            get { return OwnerLayer; }
+            set { OwnerLayer = value; }
+        }
+
         public sdColor LineColor { get; set; }
         public sdLineType LineType { get; set; }
+
+        public sdLineType pID5l3WiN
+        {
+            get { return LineType; }
+            set { LineType = value; }
+        }
+
         public double LineTypeScale { get; set; }
-        public sdDrawArea OwnerArea { get; set; }
-        public sdLayer OwnerLayer { get; set; }
         public int PenWidth { get; set; }
-        public sdLineType pID5l3WiN { get; set; }
-        public void PreCalculateBoundingSphere(sdRender a0, int a1) { throw new NotImplementedException(); }
-        public void Regen() { throw new NotImplementedException(); }
-        public void SetWorldVertex(int a0, Point3D a1) { throw new NotImplementedException(); }
-        public sdBase SourceObject { get; set; }
-        public object T3HfW2vZH { get; set; }
-        public void Update(bool a0) { throw new NotImplementedException(); }
-        public sdLayer urQ1DflQe { get; set; }
-        public Point3DList VertexList { get; set; }
-        public bool x66gUOZu7() { throw new NotImplementedException(); }
-        public string Label { get; set; }
-        public void ApplyMatrix(sdMatrix a0) { throw new NotImplementedException(); }
-        internal void WriteDxf(StreamWriter a0, DxfWriteContext a1) { throw new NotImplementedException(); }
-        public int Handle { get; set; }
-        public void Move(Point3D a0) { throw new NotImplementedException(); }
-        public void SetWindowVertex(int a0, Point2D a1) { throw new NotImplementedException(); }
-        public void AddVertex(Point3D a0) { throw new NotImplementedException(); }
+        public bool Frozen { get; set; }
+        public bool IsSelect { get; set; }
         public bool Closed { get; set; }
-        public void Rotate(Point3D a0, Point3D a1, int a2) { throw new NotImplementedException(); }
-        internal virtual void AddArrangeObject(ArrangeContext geom) { throw new NotImplementedException(); }
-        internal virtual void Draw(sdRender render) { throw new NotImplementedException(); }
-        internal virtual void DrawForSelect(sdRender render) { throw new NotImplementedException(); }
-        internal virtual void DrawMoveObject(sdRender render) { throw new NotImplementedException(); }
-        internal virtual void DrawOriginal(sdRender render, bool color) { throw new NotImplementedException(); }
-        internal virtual void DrawPrint(sdRender render) { throw new NotImplementedException(); }
-        internal virtual void DrawSelectObj(sdRender render) { throw new NotImplementedException(); }
-        internal virtual void DrawXor(sdRender render) { throw new NotImplementedException(); }
-        internal virtual void GetForMakMinCalPts(ref Point3D[] Allpts) { throw new NotImplementedException(); }
-        public void AqaUpGLQd(sdRender a0) { throw new NotImplementedException(); }
-        public void CalculateBoundingSphereMatrix(ref Point3D a0, ref double a1, ref double a2, sdMatrix a3) { throw new NotImplementedException(); }
-        public void Dispose() { throw new NotImplementedException(); }
-        public void GeneratePatternPointsHoldObj(ref Point3D[] a0, ref Point3D[] a1, object a2, double a3) { throw new NotImplementedException(); }
+        public int Handle { get; set; }
+        public string Label { get; set; }
+        public sdBase SourceObject { get; set; }
+        public object KPXDtGWSX { get; set; }
+        public object T3HfW2vZH { get; set; }
         public object X3NKiPkvV { get; set; }
-        public void x66gUOZu7(sdRender a0) { throw new NotImplementedException(); }
+
+        /// <summary>The entity's own frame: origin and the ends of its X, Y and Z axes.</summary>
         public Point3D[] kEIFujQ3O { get; set; }
-        public sdBase Clone() { throw new NotImplementedException(); }
+
+        /// <summary>True when the entity takes its colour from the block it is inserted with.</summary>
+        public bool x66gUOZu7()
+        {
+            return LineColor.ByColor == ByType.ByBlock;
+        }
+
+        #endregion
+
+        #region Vertices and geometry
+
+        public Point3DList VertexList
+        {
+            get { return vertexList; }
+            set { vertexList = value; }
+        }
+
+        public void AddVertex(Point3D point)
+        {
+            vertexList.Add(point);
+            Regen();
+        }
+
+        public Point3D GetVertex(int index)
+        {
+            return vertexList[index];
+        }
+
+        public Point3D GetFirstPoint()
+        {
+            return vertexList[0];
+        }
+
+        public void SetWorldVertex(int index, Point3D point)
+        {
+            if (index == vertexList.Count)
+                vertexList.Add(point);
+            else
+                vertexList[index] = point;
+            Regen();
+        }
+
+        public void SetWindowVertex(int index, Point2D point)
+        {
+            SetWorldVertex(index, drawArea.GetMapPoint(point));
+        }
+
+        /// <summary>
+        /// Rebuilds what the entity is drawn from after its defining points or settings changed;
+        /// entities whose drawing is their vertex list have nothing more to build.
+        /// </summary>
+        public virtual void Regen()
+        {
+            CalculateBoundingSphere();
+        }
+
+        /// <summary>Regenerates the entity and everything it is made of.</summary>
+        public virtual void RegenAll()
+        {
+            Regen();
+        }
+
+        public void Update(bool regenerate)
+        {
+            if (regenerate)
+                RegenAll();
+            if (drawArea != null)
+                drawArea.RefreshScene();
+        }
+
+        /// <summary>The points the entity is drawn from, in world coordinates.</summary>
+        public virtual void GetGeneratedPoints(ref Point3D[] points)
+        {
+            points = vertexList.ToArray();
+        }
+
+        /// <summary>Transforms the defining points and the frame, then regenerates.</summary>
+        public virtual void ApplyMatrix(sdMatrix matrix)
+        {
+            matrix.TransFormPts(vertexList._array, vertexList.Count);
+            if (kEIFujQ3O != null)
+                matrix.TransFormPts(kEIFujQ3O, kEIFujQ3O.Length);
+            Regen();
+        }
+
+        public void Move(Point3D offset)
+        {
+            sdMatrix matrix = new sdMatrix();
+            matrix.Translate(offset.X, offset.Y, offset.Z);
+            ApplyMatrix(matrix);
+        }
+
+        public void Rotate(Point3D axisStart, Point3D axisEnd, double angle)
+        {
+            sdMatrix matrix = new sdMatrix();
+            matrix.Rotate(axisStart, axisEnd, angle);
+            ApplyMatrix(matrix);
+        }
+
+        #endregion
+
+        #region Extents
+
+        /// <summary>The points the extents of the entity are taken from.</summary>
+        internal virtual void GetForMakMinCalPts(ref Point3D[] Allpts)
+        {
+            GetGeneratedPoints(ref Allpts);
+        }
+
+        public void CalculateBoundingSphere()
+        {
+            Point3D[] points = null;
+            GetForMakMinCalPts(ref points);
+            if (points == null || points.Length == 0)
+            {
+                boundingRadius = 0;
+                return;
+            }
+            Point3D min = points[0], max = points[0];
+            for (int i = 1; i < points.Length; i++)
+            {
+                min = new Point3D(Math.Min(min.x, points[i].x), Math.Min(min.y, points[i].y), Math.Min(min.z, points[i].z));
+                max = new Point3D(Math.Max(max.x, points[i].x), Math.Max(max.y, points[i].y), Math.Max(max.z, points[i].z));
+            }
+            boundingCenter = min.midPoint(max);
+            boundingRadius = boundingCenter.Distance(max);
+        }
+
+        public void PreCalculateBoundingSphere(sdRender render, int pass)
+        {
+            CalculateBoundingSphere();
+        }
+
+        public bool InFrustum(sdRender render)
+        {
+            return render.drawingState.IntersectsSphere(boundingCenter.x, boundingCenter.y, boundingCenter.z, boundingRadius);
+        }
+
+        /// <summary>
+        /// The bounding sphere of the entity placed by matrix: centre, radius, and the radius
+        /// before scaling.
+        /// </summary>
+        public void CalculateBoundingSphereMatrix(ref Point3D center, ref double radius, ref double localRadius, sdMatrix matrix)
+        {
+            CalculateBoundingSphere();
+            localRadius = boundingRadius;
+            Point3D[] ends = { boundingCenter, new Point3D(boundingCenter.x + boundingRadius, boundingCenter.y, boundingCenter.z) };
+            matrix.TransFormPts(ends, 2);
+            center = ends[0];
+            radius = ends[0].Distance(ends[1]);
+        }
+
+        #endregion
+
+        #region Drawing
+
+        /// <summary>Puts the entity in the arrange list it is drawn from: plain wires by default.</summary>
+        internal virtual void AddArrangeObject(ArrangeContext geom)
+        {
+            geom.qe.Add(this);
+        }
+
+        /// <summary>Draws the generated points as one polyline, closed when the entity is.</summary>
+        internal virtual void DrawWireObj(sdRender render)
+        {
+            Point3D[] points = null;
+            GetGeneratedPoints(ref points);
+            render.DrawPolyline(new Point3DList(points), Closed);
+        }
+
+        internal virtual void Draw(sdRender render)
+        {
+            DrawWireObj(render);
+        }
+
+        internal virtual void DrawForSelect(sdRender render)
+        {
+            DrawWireObj(render);
+        }
+
+        internal virtual void DrawMoveObject(sdRender render)
+        {
+            DrawWireObj(render);
+        }
+
+        internal virtual void DrawOriginal(sdRender render, bool color)
+        {
+            if (color)
+                render.DMgePVsY74(LineColor.gAsDv5ac0);
+            DrawWireObj(render);
+        }
+
+        internal virtual void DrawPrint(sdRender render)
+        {
+            DrawWireObj(render);
+        }
+
+        internal virtual void DrawSelectObj(sdRender render)
+        {
+            DrawWireObj(render);
+        }
+
+        internal virtual void DrawXor(sdRender render)
+        {
+            DrawWireObj(render);
+        }
+
+        #endregion
+
+        #region Copy and release
+
+        /// <summary>A copy with its own vertices, frame and colour, owned by the same drawing.</summary>
+        public virtual sdBase Clone()
+        {
+            sdBase copy = (sdBase)MemberwiseClone();
+            copy.vertexList = new Point3DList(vertexList.ToArray());
+            if (kEIFujQ3O != null)
+                copy.kEIFujQ3O = (Point3D[])kEIFujQ3O.Clone();
+            copy.LineColor = new sdColor();
+            copy.LineColor.ByColor = LineColor.ByColor;
+            copy.LineColor.ColorIndex = LineColor.ColorIndex;
+            copy.LineColor.RGBColor = LineColor.RGBColor;
+            return copy;
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+        }
+
+        internal virtual void Dispose(bool disposing)
+        {
+            vertexList.Clear();
+            drawArea = null;
+        }
+
+        #endregion
+
+        public Point3D AqaUpGLQd() { throw new NotImplementedException(); }
+        public void AqaUpGLQd(sdRender a0) { throw new NotImplementedException(); }
+        public void x66gUOZu7(sdRender a0) { throw new NotImplementedException(); }
+        public void AddWireLine(float[] a0, float[] a1, ref int a2, ref int a3) { throw new NotImplementedException(); }
+        public void AddWireLine(float[] a0, float[] a1, ref int a2, ref int a3, sdMatrix a4) { throw new NotImplementedException(); }
+        public void CalExtendedVertexNum(ref int a0) { throw new NotImplementedException(); }
+        public void GeneratePatternPointsHoldObj(ref Point3D[] a0, ref Point3D[] a1, object a2, double a3) { throw new NotImplementedException(); }
+        internal void WriteDxf(StreamWriter a0, DxfWriteContext a1) { throw new NotImplementedException(); }
     }
 }

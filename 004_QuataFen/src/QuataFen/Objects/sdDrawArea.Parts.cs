@@ -30,13 +30,11 @@ namespace QuataFen.Objects
         public delegate void PolarToolTipEventHandler();
         public sdBlock AddBlock(List<sdBase> a0, string a1, Point3D a2, AddBlockType a3) { throw new NotImplementedException(); }
         public sdImage AddImage(sdTextureItem a0, Point3D a1, double a2, int a3) { throw new NotImplementedException(); }
-        public void AddObject(sdBase a0) { throw new NotImplementedException(); }
         public sdSolid AddSolid(Point3DList a0) { throw new NotImplementedException(); }
         public sd3dSolid AddSolidIntersect(sd3dSolid a0, sd3dSolid a1) { throw new NotImplementedException(); }
         public sd3dSolid AddSolidSubtract(sd3dSolid a0, sd3dSolid a1) { throw new NotImplementedException(); }
         public sd3dSolid AddSolidUnion(sd3dSolid a0, sd3dSolid a1) { throw new NotImplementedException(); }
         public sd3dSolid AddSolidUnion(sd3dSolid a0, List<sd3dSolid> a1) { throw new NotImplementedException(); }
-        public void AttachEntity(sdBase a0) { throw new NotImplementedException(); }
         public void CollectIntersections(List<SolidFace> a0, sd3dSolid a1, sd3dSolid a2) { throw new NotImplementedException(); }
         public sd3dSolid CombineSolids(sd3dSolid a0, List<sd3dSolid> a1, int a2, bool a3, bool a4) { throw new NotImplementedException(); }
         public sdDimBase CreateAlignDimension(Point3D a0, Point3D a1, Point3D a2, string a3, string a4) { throw new NotImplementedException(); }
@@ -49,7 +47,6 @@ namespace QuataFen.Objects
         public sdLwPolyline CreateLwPolyline() { throw new NotImplementedException(); }
         public sdDimBase CreateRadialDimension(Point3D a0, Point3D a1, Point3D a2, string a3) { throw new NotImplementedException(); }
         public sdDimBase CreateRotatedDimension(Point3D a0, Point3D a1, Point3D a2, sdMatrix a3, double a4, string a5, string a6) { throw new NotImplementedException(); }
-        public void DeleteObj(sdBase a0) { throw new NotImplementedException(); }
         public void Disable(DrawingState a0) { throw new NotImplementedException(); }
         public void Enable(DrawingState a0) { throw new NotImplementedException(); }
         public Point3D GetCtrOfObjects() { throw new NotImplementedException(); }
@@ -66,8 +63,6 @@ namespace QuataFen.Objects
         public static void QCtrtaelK(ArrayList a0) { throw new NotImplementedException(); }
         public void rBEtI3ZTZg(MouseEventArgs a0, ViewNavigation a1) { throw new NotImplementedException(); }
         public void RegisterNewObject(sdImage a0) { throw new NotImplementedException(); }
-        public void RemoveObj(sdBase a0) { throw new NotImplementedException(); }
-        public void RemoveObjectsFast(List<sdBase> a0) { throw new NotImplementedException(); }
         internal bool SplitSolids(List<SolidFace> a0, sd3dSolid a1, sd3dSolid a2, sd3dSolid a3, SolidCombiner a4, int a5) { throw new NotImplementedException(); }
         public void uQatCPpVL3() { throw new NotImplementedException(); }
         public static void x2mz48qOp(List<sdBase> a0) { throw new NotImplementedException(); }
@@ -102,8 +97,6 @@ namespace QuataFen.Objects
         public sdText AddText(string a0, Point3D a1, int a2) { throw new NotImplementedException(); }
         public sdPolyline CreatePolyline() { throw new NotImplementedException(); }
         public sd3dSolid CreateSolidExtruded(sdCircle a0, int a1) { throw new NotImplementedException(); }
-        public sdBox GetBoundingBox() { throw new NotImplementedException(); }
-        public void GetMaxMinWorld(ref Point3D a0, ref Point3D a1) { throw new NotImplementedException(); }
         public void OpenFile(string a0) { throw new NotImplementedException(); }
         public void SaveDxf(string a0, DXFVersion a1) { throw new NotImplementedException(); }
         public void SaveFile(string a0) { throw new NotImplementedException(); }

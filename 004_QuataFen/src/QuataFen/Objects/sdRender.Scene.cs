@@ -54,6 +54,10 @@ namespace QuataFen.Objects
         public void RenderScene(int width, int height)
         {
             SetupViewport(width, height);
+            Gl.glGetDoublev(Gl.GL_PROJECTION_MATRIX, projectionMatrix);
+            Gl.glGetDoublev(Gl.GL_MODELVIEW_MATRIX, modelMatrix);
+            Gl.glGetIntegerv(Gl.GL_VIEWPORT, viewportRect);
+            drawingState.ExtractPlanes(projectionMatrix, modelMatrix);
             Gl.glClear(Gl.GL_COLOR_BUFFER_BIT | Gl.GL_DEPTH_BUFFER_BIT);
             drawArea.undoState.DrawObjects();
             drawArea.RaiseDrawAfter();

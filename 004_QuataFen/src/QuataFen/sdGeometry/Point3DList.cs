@@ -80,6 +80,13 @@ namespace QuataFen.sdGeometry
             Array.Copy(_array, 0, destination, 0, _count);
         }
 
+        public Point3D[] ToArray()
+        {
+            Point3D[] points = new Point3D[_count];
+            CopyTo(points);
+            return points;
+        }
+
         private void CheckIndex(int index)
         {
             if (index < 0 || index >= _count)
