@@ -102,7 +102,18 @@ namespace QuataFen.Objects
         public void SaveFile(string a0) { throw new NotImplementedException(); }
         public void SetCommandDrawEx(string a0) { throw new NotImplementedException(); }
         public void SetShade(bool a0, bool a1, bool a2, bool a3) { throw new NotImplementedException(); }
-        public void ZoomAll() { throw new NotImplementedException(); }
+        public void ZoomAll()
+        {
+            if (addedObjects.Count == 0)
+                return;
+            Point3D max = new Point3D(), min = new Point3D();
+            GetMaxMinWorld(ref max, ref min);
+            sdViewport view = ActiveView;
+            Point3D centre = min.midPoint(max);
+            view.mat = new double[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, -centre.x, -centre.y, -centre.z, 1 };
+            view.xMax = Math.Max((max.x - min.x) / 2, 1e-6);
+            view.yMax = Math.Max((max.y - min.y) / 2, 1e-6);
+        }
         public sdLine CreateLine(Point3D a0, Point3D a1) { throw new NotImplementedException(); }
         public void DrawRubberbandLine(Point2D a0, Point2D a1) { throw new NotImplementedException(); }
         public void SetRubberbandMode(bool a0) { throw new NotImplementedException(); }
