@@ -1,7 +1,8 @@
 // Stand-in for the Tao Framework's OpenGL binding (Tao.OpenGl.Gl): there is no opengl32 here.
 // Only the members the library calls. Drawing calls draw nothing; the matrix mode, the
 // model-view and projection stacks and the viewport are kept, so that glGetDoublev and
-// glGetIntegerv read back the real products of what the code set.
+// glGetIntegerv read back the real products of what the code set; GL_MAX_CLIP_PLANES reads 6,
+// the least that OpenGL guarantees.
 using System;
 using System.Collections.Generic;
 
@@ -47,12 +48,42 @@ namespace Tao.OpenGl
         public const int GL_LIGHT_MODEL_TWO_SIDE = 0x0B52;
         public const int GL_LIGHT0 = 0x4000;
         public const int GL_MULTISAMPLE = 0x809D;
+        public const int GL_FALSE = 0;
+        public const int GL_TRUE = 1;
+        public const int GL_POINTS = 0x0000;
+        public const int GL_LINES = 0x0001;
+        public const int GL_LINE_LOOP = 0x0002;
+        public const int GL_LINE_STRIP = 0x0003;
+        public const int GL_POLYGON = 0x0009;
+        public const int GL_EQUAL = 0x0202;
+        public const int GL_ALWAYS = 0x0207;
+        public const int GL_SRC_ALPHA = 0x0302;
+        public const int GL_ONE_MINUS_SRC_ALPHA = 0x0303;
+        public const int GL_FRONT = 0x0404;
+        public const int GL_BACK = 0x0405;
+        public const int GL_FRONT_AND_BACK = 0x0408;
+        public const int GL_LIGHTING = 0x0B50;
+        public const int GL_STENCIL_TEST = 0x0B90;
+        public const int GL_BLEND = 0x0BE2;
+        public const int GL_COLOR_LOGIC_OP = 0x0BF2;
+        public const int GL_MAX_CLIP_PLANES = 0x0D32;
+        public const int GL_XOR = 0x1506;
+        public const int GL_AMBIENT_AND_DIFFUSE = 0x1602;
+        public const int GL_FLAT = 0x1D00;
+        public const int GL_KEEP = 0x1E00;
+        public const int GL_REPLACE = 0x1E01;
+        public const int GL_REPEAT = 0x2901;
+        public const int GL_TEXTURE_WRAP_S = 0x2802;
+        public const int GL_TEXTURE_WRAP_T = 0x2803;
+        public const int GL_CLIP_PLANE0 = 0x3000;
+        public const int GL_POLYGON_OFFSET_FILL = 0x8037;
         public static int GL_RGB = 0x1907;
         public static int GL_DEPTH_COMPONENT24 = 0x81A6;
 
         private static int matrixMode = GL_MODELVIEW;
         private static readonly Dictionary<int, Stack<double[]>> stacks = new Dictionary<int, Stack<double[]>>();
         private static readonly int[] viewport = new int[4];
+        private const int MaxClipPlanes = 6;
         private static readonly HashSet<int> enabled = new HashSet<int>();
         private static int nextTexture = 1;
 
@@ -164,6 +195,8 @@ namespace Tao.OpenGl
         {
             if (name == GL_VIEWPORT)
                 Array.Copy(viewport, values, 4);
+            else if (name == GL_MAX_CLIP_PLANES)
+                values[0] = MaxClipPlanes;
         }
 
         public static string glGetString(int name)
@@ -210,5 +243,24 @@ namespace Tao.OpenGl
         public static void glTexEnvf(int target, int name, float value) { }
         public static void glTexImage2D(int target, int level, int internalFormat, int width, int height, int border, int format, int type, object pixels) { }
         public static void glTexParameteri(int target, int name, int value) { }
+        public static void glVertex3d(double x, double y, double z) { }
+        public static void glNormal3d(double x, double y, double z) { }
+        public static void glTexCoord2d(double s, double t) { }
+        public static void glColor3fv(float[] v) { }
+        public static void glColor4fv(float[] v) { }
+        public static void glColor3ub(byte r, byte g, byte b) { }
+        public static void glMaterialfv(int face, int name, float[] values) { }
+        public static void glLineWidth(float width) { }
+        public static void glPointSize(float size) { }
+        public static void glClipPlane(int plane, double[] equation) { }
+        public static void glDrawBuffer(int mode) { }
+        public static void glLogicOp(int opcode) { }
+        public static void glBlendFunc(int source, int destination) { }
+        public static void glDepthMask(int flag) { }
+        public static void glColorMask(int red, int green, int blue, int alpha) { }
+        public static void glStencilFunc(int func, int reference, int mask) { }
+        public static void glStencilOp(int fail, int depthFail, int depthPass) { }
+        public static void glFinish() { }
+        public static void glPolygonOffset(float factor, float units) { }
     }
 }
