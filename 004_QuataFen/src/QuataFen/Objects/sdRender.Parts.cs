@@ -9,14 +9,12 @@ namespace QuataFen.Objects
     public partial class sdRender
     {
         public void __n01c3ea652eca84f2d8063a91(float a0) { throw new NotImplementedException(); }
-        public void __n2d5e3387858401c57d33c246(sdViewport a0) { throw new NotImplementedException(); }
         public void __n58c2d8d07be3ccdcfe98918a() { throw new NotImplementedException(); }
         public int __nda9d39f7b9c834b762da9120() { throw new NotImplementedException(); }
         public void AVheEW9MX3(Point3D[] a0) { throw new NotImplementedException(); }
         public void BeginDrawStencilFloor() { throw new NotImplementedException(); }
         public void BeginFloorBlending(float[] a0) { throw new NotImplementedException(); }
         internal void CFDTSTmMvw(WireBatch a0) { throw new NotImplementedException(); }
-        public Point3D D2STNsqeUw(Point3D a0) { throw new NotImplementedException(); }
         public void DisableAllClippingPlane() { throw new NotImplementedException(); }
         public void DisableDepthTest() { throw new NotImplementedException(); }
         public void DisableLight() { throw new NotImplementedException(); }
@@ -41,7 +39,6 @@ namespace QuataFen.Objects
         public void mfhT7MIJS7(float[] a0) { throw new NotImplementedException(); }
         public void PopMatrix() { throw new NotImplementedException(); }
         public IntPtr previousContext { get; set; }
-        public Point3D ProjectPoint(Point3D a0) { throw new NotImplementedException(); }
         public void PushMatrix() { throw new NotImplementedException(); }
         public Image RenderBoxImage(sdBox a0, int a1, int a2, bool a3) { throw new NotImplementedException(); }
         public void sdBeginFloorBlendingWithTexture(int a0, Point3DList a1, double a2) { throw new NotImplementedException(); }
@@ -50,14 +47,9 @@ namespace QuataFen.Objects
         public void SelectPen(Color a0, int a1) { throw new NotImplementedException(); }
         public void SetHatchPattern(sdHatchPattern a0) { throw new NotImplementedException(); }
         public void TWpeYPT4f4(float[] a0) { throw new NotImplementedException(); }
-        public Point3D U2xecnB7Jg(Point3D a0, sdViewport a1) { throw new NotImplementedException(); }
-        public Point3D UnprojectPoint(Point3D a0) { throw new NotImplementedException(); }
         public int uXDEKWecB2() { throw new NotImplementedException(); }
-        public Point3D WorldToScreen(Point3D a0) { throw new NotImplementedException(); }
         internal void x3BTcXawka(WireBatch a0) { throw new NotImplementedException(); }
         public void x9bet1Msr4(Point3D a0, int a1) { throw new NotImplementedException(); }
-        public void __n6bf2a713a869e3b50aee1b72(sdViewport a0, Point3D a1) { throw new NotImplementedException(); }
-        public void __n6bf2a713a869e3b50aee1b72(sdViewport a0, Point2D a1) { throw new NotImplementedException(); }
         public void DrawBitmapText(string a0, Point3D a1, sdBitTextStyle a2) { throw new NotImplementedException(); }
         public void DrawLines(Point3D[] a0, Point3D[] a1) { throw new NotImplementedException(); }
         public void DrawLines(Point3DList a0, Point3DList a1) { throw new NotImplementedException(); }

@@ -2,11 +2,25 @@ using System;
 using System.Collections.Generic;
 using QuataFen.Objects.Constants;
 using QuataFen.sdGeometry;
+using Tao.OpenGl;
 
 namespace QuataFen.Objects
 {
+    /// <summary>
+    /// One view of the drawing. mat is its model-view matrix (OpenGL column-major): the turn of
+    /// the view and its pan, which brings the view centre to the origin. xMax and yMax are the half
+    /// extents of the world window shown around that centre; a perspective view shows the same
+    /// window on the plane through the centre, eyeDist in front of the eye.
+    /// </summary>
     public class sdViewport
     {
+        private ViewMode view;
+        internal bool viewMoved;
+        internal Point2D magnifierCentre;
+        internal Point2D magnifierPosition;
+        internal float magnifierCalibration;
+        internal int magnifierSize;
+
         /// <summary>
         /// A new view looks down on the XY plane (top view, orthographic) over a 200 by 200
         /// window around the origin.
@@ -21,17 +35,54 @@ namespace QuataFen.Objects
             nearplane = 1;
             farplane = 100000;
             eyeDist = 1000;
-            lr = new T_sdViewport_lr();
+            lr = new FrustumBounds();
         }
 
         public double eyeDist { get; set; }
         public double farplane { get; set; }
-        public void GetMaxMinWin(ref Point3D a0, ref Point3D a1) { throw new NotImplementedException(); }
-        public double[] GetOffsetMatrix() { throw new NotImplementedException(); }
+
+        /// <summary>
+        /// The window this view is drawn in, in window pixels (y down): the current GL viewport.
+        /// </summary>
+        public void GetMaxMinWin(ref Point3D max, ref Point3D min)
+        {
+            int[] viewport = new int[4];
+            Gl.glGetIntegerv(Gl.GL_VIEWPORT, viewport);
+            min = new Point3D(viewport[0], viewport[1], 0);
+            max = new Point3D(viewport[0] + viewport[2], viewport[1] + viewport[3], 0);
+        }
+
+        /// <summary>
+        /// Sets lr to a square frustum as wide as the larger half extent at eyeDist, and returns the
+        /// clip-space scale that narrows it to the window an orthographic view shows: the half
+        /// extents, the wider side following the aspect of the current GL viewport.
+        /// </summary>
+        public double[] GetOffsetMatrix()
+        {
+            int[] viewport = new int[4];
+            Gl.glGetIntegerv(Gl.GL_VIEWPORT, viewport);
+            double halfWidth = xMax, halfHeight = yMax;
+            if (viewport[2] > 0 && viewport[3] > 0)
+            {
+                double aspect = (double)viewport[2] / viewport[3];
+                if (halfWidth / halfHeight < aspect)
+                    halfWidth = halfHeight * aspect;
+                else
+                    halfHeight = halfWidth / aspect;
+            }
+            double radius = Math.Max(xMax, yMax);
+            double side = radius * nearplane / eyeDist;
+            lr.left = -side;
+            lr.right = side;
+            lr.down = -side;
+            lr.up = side;
+            return new double[] { radius / halfWidth, 0, 0, 0, 0, radius / halfHeight, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 };
+        }
+
         public int gU8tV0oIC8 { get; set; }
         public int GVltBYPi0I { get; set; }
         public int j0stf18fRo { get; set; }
-        public T_sdViewport_lr lr { get; set; }
+        public FrustumBounds lr { get; set; }
         public int lz { get; set; }
         public int M2Ctn9loOi { get; set; }
         public int ma { get; set; }
@@ -40,17 +91,225 @@ namespace QuataFen.Objects
         public double nearplane { get; set; }
         public ProjType Projection { get; set; }
         public int WiMt7W2lgr { get; set; }
-        public void ZoomWindow(Point2D a0, Point2D a1) { throw new NotImplementedException(); }
+
+        /// <summary>
+        /// Zooms to the rectangle between two window pixels of the current frame: its centre
+        /// becomes the view centre and its half sides the half extents. Two equal points only pan.
+        /// </summary>
+        public void ZoomWindow(Point2D corner, Point2D opposite)
+        {
+            Point3D a = ToViewPlane(corner);
+            Point3D b = ToViewPlane(opposite);
+            mat[12] -= (a.x + b.x) / 2;
+            mat[13] -= (a.y + b.y) / 2;
+            double halfWidth = Math.Abs(a.x - b.x) / 2, halfHeight = Math.Abs(a.y - b.y) / 2;
+            if (halfWidth > 0 || halfHeight > 0)
+            {
+                xMax = halfWidth;
+                yMax = halfHeight;
+            }
+        }
+
+        /// <summary>
+        /// Centres the view on the box between two corners and zooms so that its outline across
+        /// the line of sight just fits. A box that is a single point only centres the view.
+        /// </summary>
+        public void ZoomExtents(Point3D corner, Point3D opposite)
+        {
+            Point3D min = new Point3D(double.MaxValue, double.MaxValue, double.MaxValue);
+            Point3D max = new Point3D(double.MinValue, double.MinValue, double.MinValue);
+            sdMatrix toView = ViewMatrix();
+            for (int i = 0; i < 8; i++)
+            {
+                Point3D p = new Point3D((i & 1) == 0 ? corner.x : opposite.x,
+                    (i & 2) == 0 ? corner.y : opposite.y, (i & 4) == 0 ? corner.z : opposite.z);
+                toView.TransFormPts(ref p);
+                min = new Point3D(Math.Min(min.x, p.x), Math.Min(min.y, p.y), Math.Min(min.z, p.z));
+                max = new Point3D(Math.Max(max.x, p.x), Math.Max(max.y, p.y), Math.Max(max.z, p.z));
+            }
+            mat[12] -= (min.x + max.x) / 2;
+            mat[13] -= (min.y + max.y) / 2;
+            mat[14] -= (min.z + max.z) / 2;
+            if (max.x > min.x || max.y > min.y)
+            {
+                xMax = (max.x - min.x) / 2;
+                yMax = (max.y - min.y) / 2;
+            }
+        }
+
         public bool EnableMagnifierView { get; set; }
         public bool Fly { get; set; }
-        public Point3D GetCenterPoint(List<sdBase> a0) { throw new NotImplementedException(); }
-        public void MultiMatrixView(double[] a0) { throw new NotImplementedException(); }
-        public void NyaUrwHVj(bool a0) { throw new NotImplementedException(); }
-        public void SetMagnifierPos(Point2D a0) { throw new NotImplementedException(); }
-        public void SetMagnifierScale(Point2D a0, float a1, int a2) { throw new NotImplementedException(); }
+
+        /// <summary>
+        /// The centre of the extents of the objects, or the view centre when they have none.
+        /// </summary>
+        public Point3D GetCenterPoint(List<sdBase> objects)
+        {
+            bool found = false;
+            Point3D min = new Point3D(), max = new Point3D();
+            foreach (sdBase obj in objects)
+            {
+                Point3D[] points = null;
+                obj.GetForMakMinCalPts(ref points);
+                if (points == null)
+                    continue;
+                foreach (Point3D p in points)
+                {
+                    if (!found)
+                    {
+                        min = max = p;
+                        found = true;
+                        continue;
+                    }
+                    min = new Point3D(Math.Min(min.x, p.x), Math.Min(min.y, p.y), Math.Min(min.z, p.z));
+                    max = new Point3D(Math.Max(max.x, p.x), Math.Max(max.y, p.y), Math.Max(max.z, p.z));
+                }
+            }
+            return found ? min.midPoint(max) : ViewCentre();
+        }
+
+        /// <summary>Puts back a view matrix kept earlier.</summary>
+        public void MultiMatrixView(double[] matrix)
+        {
+            mat = (double[])matrix.Clone();
+        }
+
+        /// <summary>
+        /// Whether the navigation under way has moved the view: cleared on the press, set by the
+        /// drag and on release.
+        /// </summary>
+        public void NyaUrwHVj(bool moved)
+        {
+            viewMoved = moved;
+        }
+
+        public void SetMagnifierPos(Point2D position)
+        {
+            magnifierPosition = position;
+        }
+
+        /// <summary>The pixel the magnifier enlarges, its calibration size and its size in pixels.</summary>
+        public void SetMagnifierScale(Point2D centre, float calibration, int size)
+        {
+            magnifierCentre = centre;
+            magnifierCalibration = calibration;
+            magnifierSize = size;
+        }
+
         public bool SnapGrid { get; set; }
-        public ViewMode View { get; set; }
+
+        /// <summary>
+        /// A preset turns the view so that the screen shows: top +X right, +Y up; bottom +X right,
+        /// -Y up; front +X right, +Z up; rear -X right, +Z up; left -Y right, +Z up; right +Y right,
+        /// +Z up; the isometrics look from their corner down at 45 degrees with +Z up. The world
+        /// point at the view centre and the zoom stay.
+        /// </summary>
+        public ViewMode View
+        {
+            get { return view; }
+            set
+            {
+                Point3D centre = ViewCentre();
+                Point3D right, up;
+                switch (value)
+                {
+                    case ViewMode.BOTTOM:
+                        right = new Point3D(1, 0, 0);
+                        up = new Point3D(0, -1, 0);
+                        break;
+                    case ViewMode.FRONT:
+                        right = new Point3D(1, 0, 0);
+                        up = new Point3D(0, 0, 1);
+                        break;
+                    case ViewMode.REAR:
+                        right = new Point3D(-1, 0, 0);
+                        up = new Point3D(0, 0, 1);
+                        break;
+                    case ViewMode.LEFT:
+                        right = new Point3D(0, -1, 0);
+                        up = new Point3D(0, 0, 1);
+                        break;
+                    case ViewMode.RIGHT:
+                        right = new Point3D(0, 1, 0);
+                        up = new Point3D(0, 0, 1);
+                        break;
+                    case ViewMode.SWISOMETRIC:
+                        IsometricAxes(-1, -1, out right, out up);
+                        break;
+                    case ViewMode.SEISOMETRIC:
+                        IsometricAxes(1, -1, out right, out up);
+                        break;
+                    case ViewMode.NEISOMETRIC:
+                        IsometricAxes(1, 1, out right, out up);
+                        break;
+                    case ViewMode.NWISOMETRIC:
+                        IsometricAxes(-1, 1, out right, out up);
+                        break;
+                    default:
+                        right = new Point3D(1, 0, 0);
+                        up = new Point3D(0, 1, 0);
+                        break;
+                }
+                Point3D toViewer = sdMath.CrossProduct(right, up);
+                mat = new double[] {
+                    right.x, up.x, toViewer.x, 0,
+                    right.y, up.y, toViewer.y, 0,
+                    right.z, up.z, toViewer.z, 0,
+                    -sdMath.Dot(right, centre), -sdMath.Dot(up, centre), -sdMath.Dot(toViewer, centre), 1 };
+                view = value;
+            }
+        }
+
         public double xMax { get; set; }
         public double yMax { get; set; }
+
+        /// <summary>The world point in the view plane under a window pixel of the current frame.</summary>
+        internal Point3D MapToWorld(Point2D window)
+        {
+            Point3D p = ToViewPlane(window);
+            ViewMatrix().Inverse().TransFormPts(ref p);
+            return p;
+        }
+
+        /// <summary>
+        /// The point under a window pixel where the line of sight meets the view plane, in view
+        /// coordinates (after mat), through the projection and viewport that GL holds.
+        /// </summary>
+        private Point3D ToViewPlane(Point2D window)
+        {
+            double[] projection = new double[16];
+            int[] viewport = new int[4];
+            Gl.glGetDoublev(Gl.GL_PROJECTION_MATRIX, projection);
+            Gl.glGetIntegerv(Gl.GL_VIEWPORT, viewport);
+            double eye = Projection == ProjType.Perspective ? -eyeDist : 0;
+            double[] clip = sdRender.Multiply(projection, new double[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, eye, 1 });
+            Point3D near = sdRender.Unproject(clip, viewport, new Point3D(window.x, window.y, 0));
+            Point3D far = sdRender.Unproject(clip, viewport, new Point3D(window.x, window.y, 1));
+            return near + sdMath.Vector(far, near) * (near.z / (near.z - far.z));
+        }
+
+        private sdMatrix ViewMatrix()
+        {
+            sdMatrix matrix = new sdMatrix();
+            sdMatrix.wqCCIAga1(mat, matrix.mat);
+            return matrix;
+        }
+
+        /// <summary>The world point that mat brings to the origin.</summary>
+        private Point3D ViewCentre()
+        {
+            sdMatrix inverse = ViewMatrix().Inverse();
+            return new Point3D(inverse.mat[0, 3], inverse.mat[1, 3], inverse.mat[2, 3]);
+        }
+
+        /// <summary>The screen axes of a view from the corner (sx, sy, 1), +Z showing up.</summary>
+        private static void IsometricAxes(double sx, double sy, out Point3D right, out Point3D up)
+        {
+            Point3D toViewer = new Point3D(sx, sy, 1);
+            toViewer.Normalize();
+            right = new Point3D(-toViewer.y, toViewer.x, 0);
+            right.Normalize();
+            up = sdMath.CrossProduct(toViewer, right);
+        }
     }
 }

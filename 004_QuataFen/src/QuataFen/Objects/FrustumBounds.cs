@@ -1,9 +1,9 @@
-using System;
-using System.Collections.Generic;
-
 namespace QuataFen.Objects
 {
-    public partial class T_sdViewport_lr
+    /// <summary>
+    /// The sides of a perspective view's frustum on its near plane, as glFrustum takes them.
+    /// </summary>
+    public class FrustumBounds
     {
         public double down { get; set; }
         public double left { get; set; }
