@@ -52,10 +52,7 @@ namespace QuataFen.Objects
         public void DeleteObj(sdBase a0) { throw new NotImplementedException(); }
         public void Disable(DrawingState a0) { throw new NotImplementedException(); }
         public void Enable(DrawingState a0) { throw new NotImplementedException(); }
-        public Point3D GetCtrOfObjects() { throw new NotImplementedException(); }
-        public Point3D GetMapPoint(Point2D a0) { throw new NotImplementedException(); }
         public sdRubberBand GetRubberBand() { throw new NotImplementedException(); }
-        public Point3D GetWindowPoint(Point3D a0) { throw new NotImplementedException(); }
         public void jb(MouseEventArgs a0, ViewNavigation a1) { throw new NotImplementedException(); }
         public void nC2gyOotFZ(Point2D a0, Point2D a1) { throw new NotImplementedException(); }
         public bool o2qtEXMfDa(string a0) { throw new NotImplementedException(); }
@@ -108,8 +105,6 @@ namespace QuataFen.Objects
         public void SaveDxf(string a0, DXFVersion a1) { throw new NotImplementedException(); }
         public void SaveFile(string a0) { throw new NotImplementedException(); }
         public void SetCommandDrawEx(string a0) { throw new NotImplementedException(); }
-        public void SetShade(bool a0, bool a1, bool a2, bool a3) { throw new NotImplementedException(); }
-        public void ZoomAll() { throw new NotImplementedException(); }
         public sdLine CreateLine(Point3D a0, Point3D a1) { throw new NotImplementedException(); }
         public void DrawRubberbandLine(Point2D a0, Point2D a1) { throw new NotImplementedException(); }
         public void SetRubberbandMode(bool a0) { throw new NotImplementedException(); }
