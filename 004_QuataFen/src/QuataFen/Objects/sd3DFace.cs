@@ -1,11 +1,39 @@
-using System;
-using System.Collections.Generic;
 using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects
 {
-    public partial class sd3DFace : QuataFen.Objects.sdBase
+    /// <summary>
+    /// A 3D face on its four corners (the fourth equal to the third for a triangle). It is drawn
+    /// as its edges; its generated points are its two triangles, (0, 1, 2) and (0, 2, 3).
+    /// </summary>
+    public class sd3DFace : sdBase
     {
-        public void ywptLidHV(sdRender a0, Point3D a1, bool a2) { throw new NotImplementedException(); }
+        public override void GetGeneratedPoints(ref Point3D[] points)
+        {
+            points = new Point3D[] { vertexList[0], vertexList[1], vertexList[2], vertexList[0], vertexList[2], vertexList[3] };
+        }
+
+        /// <summary>The unit normal of the face, from its first three corners.</summary>
+        public Point3D AqaUpGLQd()
+        {
+            return sdMath.Face_Normal(vertexList.ToArray());
+        }
+
+        /// <summary>Draws the face moved by offset: filled when fill is true, else its edges.</summary>
+        public void ywptLidHV(sdRender render, Point3D offset, bool fill)
+        {
+            Point3DList corners = new Point3DList();
+            for (int i = 0; i < vertexList.Count; i++)
+                corners.Add(vertexList[i] + offset);
+            if (fill)
+                render.DrawPolygon(corners);
+            else
+                render.DrawPolyline(corners, true);
+        }
+
+        internal override void DrawWireObj(sdRender render)
+        {
+            ywptLidHV(render, new Point3D(0, 0, 0), false);
+        }
     }
 }

@@ -1,14 +1,129 @@
 using System;
-using System.Collections.Generic;
 using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects
 {
-    public partial class sdArc : QuataFen.Objects.sdBase
+    /// <summary>
+    /// An arc of a circle: VertexList[0] is the centre, and the arc runs counter-clockwise in the
+    /// plane of its frame from StartAngle to EndAngle, in degrees. It is drawn as AOJQkIt4r
+    /// points.
+    /// </summary>
+    public class sdArc : sdBase
     {
-        public static int AOJQkIt4r { get; set; }
-        public void ff(bool a0) { throw new NotImplementedException(); }
-        public void GetAllPoint(Point3DList a0) { throw new NotImplementedException(); }
-        public static void kxn7yIeHH(Point3D a0, Point3D a1, Point3D a2, out Point3D a3, out double a4) { throw new NotImplementedException(); }
+        private double radius;
+        private double startAngle;
+        private double endAngle = 360;
+        private Point3D[] drawnPoints = new Point3D[0];
+
+        public sdArc()
+        {
+            vertexList.Add(new Point3D(0, 0, 0));
+            kEIFujQ3O = sdCircle.UnitFrame(new Point3D(0, 0, 0));
+        }
+
+        /// <summary>The number of points an arc is drawn from.</summary>
+        public static int AOJQkIt4r { get; set; } = 64;
+
+        public double Radius
+        {
+            get { return radius; }
+            set
+            {
+                radius = value;
+                Regen();
+            }
+        }
+
+        public double StartAngle
+        {
+            get { return startAngle; }
+            set
+            {
+                startAngle = value;
+                Regen();
+            }
+        }
+
+        public double EndAngle
+        {
+            get { return endAngle; }
+            set
+            {
+                endAngle = value;
+                Regen();
+            }
+        }
+
+        public override void Regen()
+        {
+            double sweep = sdCircle.Sweep(startAngle, endAngle);
+            drawnPoints = sdCircle.GetConicPoints(vertexList[0], kEIFujQ3O, radius, radius, startAngle, sweep / (AOJQkIt4r - 1), AOJQkIt4r);
+            base.Regen();
+        }
+
+        /// <summary>Rebuilds the arc's points when regenerate is true.</summary>
+        public void ff(bool regenerate)
+        {
+            if (regenerate)
+                Regen();
+        }
+
+        /// <summary>Appends the arc's points, from its start to its end.</summary>
+        public void GetAllPoint(Point3DList points)
+        {
+            points.AddRange(drawnPoints);
+        }
+
+        public override void GetGeneratedPoints(ref Point3D[] points)
+        {
+            points = (Point3D[])drawnPoints.Clone();
+        }
+
+        public override void ApplyMatrix(sdMatrix matrix)
+        {
+            radius *= sdCircle.AxisScale(matrix, kEIFujQ3O, 0);
+            base.ApplyMatrix(matrix);
+        }
+
+        public void x66gUOZu7(sdRender render)
+        {
+            render.DrawPolyline(new Point3DList(drawnPoints), false);
+        }
+
+        internal override void DrawWireObj(sdRender render)
+        {
+            x66gUOZu7(render);
+        }
+
+        /// <summary>
+        /// The centre and radius of the circle through three points. When they lie on one line the
+        /// circle on the two farthest apart as diameter is given, so that the tools' first preview,
+        /// with two of the points equal, is the circle through both.
+        /// </summary>
+        public static void kxn7yIeHH(Point3D p0, Point3D p1, Point3D p2, out Point3D center, out double radius)
+        {
+            Point3D a = sdMath.Vector(p1, p0);
+            Point3D b = sdMath.Vector(p2, p0);
+            Point3D normal = sdMath.CrossProduct(a, b);
+            double square = sdMath.Dot(normal, normal);
+            double aa = sdMath.Dot(a, a), bb = sdMath.Dot(b, b);
+            if (square <= 1e-12 * aa * bb)
+            {
+                Point3D from = p0, to = p1;
+                if (p0.Distance(p2) > from.Distance(to))
+                    to = p2;
+                if (p1.Distance(p2) > from.Distance(to))
+                {
+                    from = p1;
+                    to = p2;
+                }
+                center = from.midPoint(to);
+                radius = from.Distance(to) / 2;
+                return;
+            }
+            Point3D offset = sdMath.CrossProduct(sdMath.Vector(b * aa, a * bb), normal) * (1 / (2 * square));
+            center = p0 + offset;
+            radius = offset.Distance(new Point3D(0, 0, 0));
+        }
     }
 }

@@ -351,9 +351,7 @@ namespace QuataFen.Objects
 
         #endregion
 
-        public Point3D AqaUpGLQd() { throw new NotImplementedException(); }
         public void AqaUpGLQd(sdRender a0) { throw new NotImplementedException(); }
-        public void x66gUOZu7(sdRender a0) { throw new NotImplementedException(); }
         public void AddWireLine(float[] a0, float[] a1, ref int a2, ref int a3) { throw new NotImplementedException(); }
         public void AddWireLine(float[] a0, float[] a1, ref int a2, ref int a3, sdMatrix a4) { throw new NotImplementedException(); }
         public void CalExtendedVertexNum(ref int a0) { throw new NotImplementedException(); }

@@ -1,14 +1,139 @@
 using System;
-using System.Collections.Generic;
 using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects
 {
-    public partial class sdCircle : QuataFen.Objects.sdBase
+    /// <summary>
+    /// A circle: VertexList[0] is the centre; a second vertex, as the drawing tools place it, is a
+    /// point on the circle and sets the radius. The circle lies in the plane of its frame
+    /// kEIFujQ3O (ends of the X, Y and Z axes, then the origin) and is drawn as a closed run of
+    /// points.
+    /// </summary>
+    public class sdCircle : sdBase
     {
-        public static Point3DList GetCirclePoint(int a0, Point3D a1, double a2) { throw new NotImplementedException(); }
-        public double Radius { get; set; }
+        internal const int Segments = 64;
+
+        private double radius;
+        private Point3D[] drawnPoints = new Point3D[0];
+
+        public sdCircle()
+        {
+            vertexList.Add(new Point3D(0, 0, 0));
+            kEIFujQ3O = UnitFrame(new Point3D(0, 0, 0));
+        }
+
+        /// <summary>count points of the circle in the XY plane, counter-clockwise from angle 0.</summary>
+        public static Point3DList GetCirclePoint(int count, Point3D centre, double radius)
+        {
+            return new Point3DList(GetConicPoints(centre, UnitFrame(centre), radius, radius, 0, 360.0 / count, count));
+        }
+
+        public double Radius
+        {
+            get { return radius; }
+            set
+            {
+                radius = value;
+                if (vertexList.Count > 1)
+                {
+                    Point3D direction = sdMath.Vector(vertexList[1], vertexList[0]);
+                    if (direction.x == 0 && direction.y == 0 && direction.z == 0)
+                        direction = FrameAxis(kEIFujQ3O, 0);
+                    direction.Normalize();
+                    vertexList[1] = vertexList[0] + direction * value;
+                }
+                Regen();
+            }
+        }
+
         public double TbSnXk2VH { get; set; }
-        public void vqr9ckCQm(sdRender a0) { throw new NotImplementedException(); }
+
+        public override void Regen()
+        {
+            if (vertexList.Count > 1)
+                radius = vertexList[0].Distance(vertexList[1]);
+            drawnPoints = GetConicPoints(vertexList[0], kEIFujQ3O, radius, radius, 0, 360.0 / Segments, Segments);
+            base.Regen();
+        }
+
+        public override void GetGeneratedPoints(ref Point3D[] points)
+        {
+            points = (Point3D[])drawnPoints.Clone();
+        }
+
+        public override void ApplyMatrix(sdMatrix matrix)
+        {
+            radius *= AxisScale(matrix, kEIFujQ3O, 0);
+            base.ApplyMatrix(matrix);
+        }
+
+        public void vqr9ckCQm(sdRender render)
+        {
+            render.DrawPolyline(new Point3DList(drawnPoints), true);
+        }
+
+        internal override void DrawWireObj(sdRender render)
+        {
+            vqr9ckCQm(render);
+        }
+
+        /// <summary>The frame of the XY plane at origin: ends of the X, Y and Z axes, then the origin.</summary>
+        internal static Point3D[] UnitFrame(Point3D origin)
+        {
+            return new Point3D[]
+            {
+                origin + new Point3D(1, 0, 0),
+                origin + new Point3D(0, 1, 0),
+                origin + new Point3D(0, 0, 1),
+                origin
+            };
+        }
+
+        /// <summary>The unit direction of axis 0, 1 or 2 of a frame.</summary>
+        internal static Point3D FrameAxis(Point3D[] frame, int axis)
+        {
+            Point3D direction = sdMath.Vector(frame[axis], frame[3]);
+            direction.Normalize();
+            return direction;
+        }
+
+        /// <summary>How much matrix stretches axis 0, 1 or 2 of a frame.</summary>
+        internal static double AxisScale(sdMatrix matrix, Point3D[] frame, int axis)
+        {
+            Point3D[] ends = { frame[3], frame[axis] };
+            matrix.TransFormPts(ends, 2);
+            return ends[0].Distance(ends[1]) / frame[3].Distance(frame[axis]);
+        }
+
+        /// <summary>
+        /// The counter-clockwise sweep from startAngle to endAngle in degrees, above 0 and up to
+        /// 360: equal angles, or angles a whole turn apart, give the whole turn.
+        /// </summary>
+        internal static double Sweep(double startAngle, double endAngle)
+        {
+            double sweep = (endAngle - startAngle) % 360;
+            if (sweep < 0)
+                sweep += 360;
+            if (sweep < 1e-9 || sweep > 360 - 1e-9)
+                return 360;
+            return sweep;
+        }
+
+        /// <summary>
+        /// count points of the ellipse about centre with radii along the X and Y axes of frame,
+        /// from startAngle in steps of step degrees.
+        /// </summary>
+        internal static Point3D[] GetConicPoints(Point3D centre, Point3D[] frame, double xRadius, double yRadius, double startAngle, double step, int count)
+        {
+            Point3D xAxis = FrameAxis(frame, 0);
+            Point3D yAxis = FrameAxis(frame, 1);
+            Point3D[] result = new Point3D[count];
+            for (int i = 0; i < count; i++)
+            {
+                double angle = (startAngle + step * i) * Math.PI / 180.0;
+                result[i] = centre + xAxis * (xRadius * Math.Cos(angle)) + yAxis * (yRadius * Math.Sin(angle));
+            }
+            return result;
+        }
     }
 }

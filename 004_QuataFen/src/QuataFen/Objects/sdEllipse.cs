@@ -1,17 +1,87 @@
 using System;
-using System.Collections.Generic;
 using QuataFen.Objects.Constants;
+using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects
 {
-    public partial class sdEllipse : QuataFen.Objects.sdBase
+    /// <summary>
+    /// An ellipse or elliptical arc: VertexList[0] is the centre, the radii lie along the X and Y
+    /// axes of its frame, and it runs counter-clockwise from the parameter angle YJve6mZet to
+    /// PR5QKQkym, in degrees. A sweep of 360 degrees is a closed ellipse.
+    /// </summary>
+    public class sdEllipse : sdBase
     {
-        public void BGdvuL0Wc(sdRender a0) { throw new NotImplementedException(); }
-        public void InitializeOCSAxis() { throw new NotImplementedException(); }
+        private double xRadius;
+        private double yRadius;
+        private bool full;
+        private Point3D[] drawnPoints = new Point3D[0];
+
+        public sdEllipse()
+        {
+            vertexList.Add(new Point3D(0, 0, 0));
+            InitializeOCSAxis();
+            PR5QKQkym = 360;
+        }
+
         public LineWeightEnum LineWeight { get; set; }
-        public void MouseUpEvent() { throw new NotImplementedException(); }
+
+        /// <summary>The end angle, in degrees.</summary>
         public double PR5QKQkym { get; set; }
+
+        /// <summary>The start angle, in degrees.</summary>
         public double YJve6mZet { get; set; }
-        public void XGrNcGYdZ(double a0, double a1) { throw new NotImplementedException(); }
+
+        /// <summary>Sets the frame to the world axes at the origin.</summary>
+        public void InitializeOCSAxis()
+        {
+            kEIFujQ3O = sdCircle.UnitFrame(new Point3D(0, 0, 0));
+        }
+
+        /// <summary>Sets the radii along the frame's X and Y axes.</summary>
+        public void XGrNcGYdZ(double majorRadius, double minorRadius)
+        {
+            xRadius = majorRadius;
+            yRadius = minorRadius;
+            Regen();
+        }
+
+        /// <summary>Takes the settings made since the last regeneration.</summary>
+        public void MouseUpEvent()
+        {
+            Regen();
+        }
+
+        public override void Regen()
+        {
+            double sweep = sdCircle.Sweep(YJve6mZet, PR5QKQkym);
+            full = sweep == 360;
+            if (full)
+                drawnPoints = sdCircle.GetConicPoints(vertexList[0], kEIFujQ3O, xRadius, yRadius, YJve6mZet, 360.0 / sdCircle.Segments, sdCircle.Segments);
+            else
+                drawnPoints = sdCircle.GetConicPoints(vertexList[0], kEIFujQ3O, xRadius, yRadius, YJve6mZet, sweep / (sdArc.AOJQkIt4r - 1), sdArc.AOJQkIt4r);
+            base.Regen();
+        }
+
+        public override void GetGeneratedPoints(ref Point3D[] points)
+        {
+            points = (Point3D[])drawnPoints.Clone();
+        }
+
+        public override void ApplyMatrix(sdMatrix matrix)
+        {
+            xRadius *= sdCircle.AxisScale(matrix, kEIFujQ3O, 0);
+            yRadius *= sdCircle.AxisScale(matrix, kEIFujQ3O, 1);
+            base.ApplyMatrix(matrix);
+        }
+
+        public void BGdvuL0Wc(sdRender render)
+        {
+            render.DrawPolyline(new Point3DList(drawnPoints), full);
+        }
+
+        internal override void DrawWireObj(sdRender render)
+        {
+            BGdvuL0Wc(render);
+        }
     }
 }

@@ -1,9 +1,7 @@
-using System;
-using System.Collections.Generic;
-
 namespace QuataFen.Objects
 {
-    public partial class sdLine : QuataFen.Objects.sdBase
+    /// <summary>A line segment between VertexList[0] and VertexList[1].</summary>
+    public class sdLine : sdBase
     {
     }
 }

@@ -1,9 +1,7 @@
-using System;
-using System.Collections.Generic;
-
 namespace QuataFen.Objects
 {
-    public partial class sdPolyline : QuataFen.Objects.sdBase
+    /// <summary>A 3D polyline through its vertices, closed back to the first when Closed is set.</summary>
+    public class sdPolyline : sdBase
     {
     }
 }

@@ -1,9 +1,31 @@
-using System;
-using System.Collections.Generic;
+using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects
 {
-    public partial class sdRay : QuataFen.Objects.sdBase
+    /// <summary>
+    /// A half-infinite line from VertexList[0] through VertexList[1]. It is drawn DrawnLength
+    /// along its direction; its extents are its two defining points only, so that it does not
+    /// stretch the extents of the drawing.
+    /// </summary>
+    public class sdRay : sdBase
     {
+        internal const double DrawnLength = 1e6;
+
+        public override void GetGeneratedPoints(ref Point3D[] points)
+        {
+            Point3D direction = sdMath.Vector(vertexList[1], vertexList[0]);
+            if (direction.x == 0 && direction.y == 0 && direction.z == 0)
+            {
+                points = vertexList.ToArray();
+                return;
+            }
+            direction.Normalize();
+            points = new Point3D[] { vertexList[0], vertexList[0] + direction * DrawnLength };
+        }
+
+        internal override void GetForMakMinCalPts(ref Point3D[] Allpts)
+        {
+            Allpts = vertexList.ToArray();
+        }
     }
 }

@@ -1,10 +1,30 @@
-using System;
-using System.Collections.Generic;
+using Display;
+using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects
 {
-    public partial class sdSolid : QuataFen.Objects.sdBase
+    /// <summary>
+    /// A 2D solid: the polygon of its three or four vertices, in their order, filled. An erased
+    /// solid stays in its drawing, undrawn, until the drawing purges it.
+    /// </summary>
+    public class sdSolid : sdBase
     {
-        public void SetErased(bool a0) { throw new NotImplementedException(); }
+        internal bool erased;
+
+        public void SetErased(bool value)
+        {
+            erased = value;
+        }
+
+        internal override void AddArrangeObject(ArrangeContext geom)
+        {
+            if (!erased)
+                base.AddArrangeObject(geom);
+        }
+
+        internal override void DrawWireObj(sdRender render)
+        {
+            render.DrawPolygon(new Point3DList(vertexList.ToArray()));
+        }
     }
 }
