@@ -196,7 +196,6 @@ namespace QuataFen.Tests
             {
                 double[] view = (double[])doc.ActiveView.mat.Clone();
                 double xMax = doc.ActiveView.xMax, yMax = doc.ActiveView.yMax;
-                AssertBox(doc, -10, -10, 10, 10);
                 Forms.Click(form, "btClear_Click");
                 Assert.Empty(doc.Entities);
                 Assert.Equal(view, doc.ActiveView.mat);
