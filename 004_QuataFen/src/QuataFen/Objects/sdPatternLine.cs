@@ -1,22 +1,100 @@
 using System;
 using System.Collections.Generic;
-using DxfOutput;
+using System.ComponentModel;
 using System.IO;
+using System.Runtime.CompilerServices;
+using DxfOutput;
 
 namespace QuataFen.Objects
 {
-    public partial class sdPatternLine
+    /// <summary>
+    /// One line family of a hatch pattern, as a pattern file gives it: the lines run at Angle
+    /// degrees (counter-clockwise) through the base point; each next line is shifted by the offset,
+    /// OffsetX along the line and OffsetY across it. Dashs are the dash lengths along a line from
+    /// its base: positive drawn, negative a gap, zero a dot; no dashes draw the line solid.
+    /// </summary>
+    [LicenseProvider(typeof(Common.LicenseKeyProvider))]
+    public class sdPatternLine
     {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public sdPatternLine()
+        {
+            LicenseManager.Validate(typeof(sdPatternLine));
+            Dashs = new List<double>();
+        }
+
         public int Angle { get; set; }
-        public void ApplyScale(double a0, double a1) { throw new NotImplementedException(); }
         public double BaseX { get; set; }
         public double BaseY { get; set; }
-        public List<double> Dashs { get; set; }
-        public void Deserialize(BinaryReader a0) { throw new NotImplementedException(); }
         public double OffsetX { get; set; }
         public double OffsetY { get; set; }
-        public void Release() { throw new NotImplementedException(); }
-        public void Serialize(BinaryWriter a0) { throw new NotImplementedException(); }
+        public List<double> Dashs { get; set; }
+
+        /// <summary>
+        /// Scales the line by sx along X and sy along Y: the base point by both, the offset by sx
+        /// along the line and sy across it, and the dashes, which run along the line, by sx.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void ApplyScale(double sx, double sy)
+        {
+            BaseX *= sx;
+            BaseY *= sy;
+            OffsetX *= sx;
+            OffsetY *= sy;
+            for (int i = 0; i < Dashs.Count; i++)
+                Dashs[i] *= sx;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Serialize(BinaryWriter writer)
+        {
+            // Deserialize reads version 1 only.
+            int version = 1;
+            writer.Write((short)version);
+
+            writer.Write((short)Angle);
+            writer.Write(BaseX);
+            writer.Write(BaseY);
+            writer.Write(OffsetX);
+            writer.Write(OffsetY);
+            writer.Write((short)Dashs.Count);
+            for (int i = 0; i < Dashs.Count; i++)
+                writer.Write(Dashs[i]);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Deserialize(BinaryReader reader)
+        {
+            int version = reader.ReadInt16();
+            switch (version)
+            {
+                case 1:
+                    ReadVersion1(reader);
+                    break;
+                default:
+                    throw new Exception("UnIdentified pattern line.");
+            }
+        }
+
+        private void ReadVersion1(BinaryReader reader)
+        {
+            Angle = reader.ReadInt16();
+            BaseX = reader.ReadDouble();
+            BaseY = reader.ReadDouble();
+            OffsetX = reader.ReadDouble();
+            OffsetY = reader.ReadDouble();
+            short count = reader.ReadInt16();
+            Dashs = new List<double>(count);
+            for (int i = 0; i < count; i++)
+                Dashs.Add(reader.ReadDouble());
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Release()
+        {
+            Dashs.Clear();
+        }
+
         internal void WriteDxf(StreamWriter a0, DxfWriteContext a1, sdPolyhatch a2, double a3) { throw new NotImplementedException(); }
     }
 }

@@ -1,13 +1,200 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
 using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects
 {
-    public partial class sdPolyhatch : QuataFen.Objects.sdBase
+    /// <summary>
+    /// A hatch: the lines of its pattern clipped to its boundary paths. A point is hatched when it
+    /// lies inside an odd number of paths, so a path inside another one makes a hole. The pattern
+    /// is laid out in the hatch's own frame (kEIFujQ3O: the ends of the X, Y and Z axes, then the
+    /// origin), which turns with the hatch; Regen builds the lines from the paths and the pattern.
+    /// </summary>
+    [LicenseProvider(typeof(Common.LicenseKeyProvider))]
+    public class sdPolyhatch : sdBase
     {
-        public void AddPolyPath(Point3DList a0, int a1) { throw new NotImplementedException(); }
+        private List<Point3DList> paths = new List<Point3DList>();
+        private List<int> pathFlags = new List<int>();
+        private Point3DList hatchStarts = new Point3DList();
+        private Point3DList hatchEnds = new Point3DList();
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public sdPolyhatch()
+        {
+            LicenseManager.Validate(typeof(sdPolyhatch));
+            kEIFujQ3O = new Point3D[] { new Point3D(1, 0, 0), new Point3D(0, 1, 0), new Point3D(0, 0, 1), new Point3D(0, 0, 0) };
+        }
+
         public sdHatchPattern HatchPattern { get; set; }
-        public void kacigQ0Ru(sdRender a0) { throw new NotImplementedException(); }
+
+        /// <summary>
+        /// Adds a closed boundary path (the last point joins the first) with its path type flag.
+        /// The hatch is built by the next Regen.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void AddPolyPath(Point3DList path, int flag)
+        {
+            paths.Add(new Point3DList(path.ToArray()));
+            pathFlags.Add(flag);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void Regen()
+        {
+            hatchStarts.Clear();
+            hatchEnds.Clear();
+            if (HatchPattern != null && paths.Count > 0)
+                BuildHatch();
+            base.Regen();
+        }
+
+        /// <summary>The hatch segments: start and end of each in turn.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void GetGeneratedPoints(ref Point3D[] points)
+        {
+            points = new Point3D[hatchStarts.Count * 2];
+            for (int i = 0; i < hatchStarts.Count; i++)
+            {
+                points[2 * i] = hatchStarts[i];
+                points[2 * i + 1] = hatchEnds[i];
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void ApplyMatrix(sdMatrix matrix)
+        {
+            for (int i = 0; i < paths.Count; i++)
+                matrix.TransFormPts(paths[i], paths[i].Count);
+            base.ApplyMatrix(matrix);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal override void DrawWireObj(sdRender render)
+        {
+            render.DrawLines(hatchStarts, hatchEnds);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void kacigQ0Ru(sdRender render)
+        {
+            DrawWireObj(render);
+        }
+
+        /// <summary>
+        /// Lays each pattern line family over the paths in the hatch frame: every line of the family
+        /// that crosses the paths is cut at the crossings, the parts inside are dashed from the
+        /// line's own base point, and the dashes are taken back to world coordinates.
+        /// </summary>
+        private void BuildHatch()
+        {
+            sdMatrix toWorld = new sdMatrix();
+            Point3D origin = kEIFujQ3O[3];
+            sdMath.Thf9PM33f(new Point3D[] { sdMath.Vector(kEIFujQ3O[0], origin), sdMath.Vector(kEIFujQ3O[1], origin),
+                sdMath.Vector(kEIFujQ3O[2], origin), origin }, toWorld);
+            sdMatrix toLocal = toWorld.Inverse();
+            List<Point3D[]> local = new List<Point3D[]>();
+            for (int i = 0; i < paths.Count; i++)
+            {
+                Point3D[] points = paths[i].ToArray();
+                toLocal.TransFormPts(points);
+                local.Add(points);
+            }
+            // The paths lie in a plane of the frame; the hatch takes its elevation.
+            double elevation = local[0].Length > 0 ? local[0][0].z : 0;
+
+            foreach (sdPatternLine line in HatchPattern.HatchLines)
+            {
+                // With no spacing across the lines the family has no lines apart to lay out.
+                if (line.OffsetY == 0)
+                    continue;
+                double angle = line.Angle * Math.PI / 180.0;
+                Point3D along = new Point3D(Math.Cos(angle), Math.Sin(angle), 0);
+                Point3D across = new Point3D(-Math.Sin(angle), Math.Cos(angle), 0);
+                Point3D basePoint = new Point3D(line.BaseX, line.BaseY, elevation);
+                Point3D step = along * line.OffsetX + across * line.OffsetY;
+
+                // The lines k whose distance k * OffsetY from the base line falls within the paths.
+                double low = double.MaxValue, high = double.MinValue;
+                foreach (Point3D[] points in local)
+                    foreach (Point3D p in points)
+                    {
+                        double s = sdMath.Dot(sdMath.Vector(p, basePoint), across) / line.OffsetY;
+                        low = Math.Min(low, s);
+                        high = Math.Max(high, s);
+                    }
+                for (int k = (int)Math.Ceiling(low); k <= (int)Math.Floor(high); k++)
+                {
+                    Point3D lineOrigin = basePoint + step * k;
+                    List<double> crossings = new List<double>();
+                    foreach (Point3D[] points in local)
+                        AddCrossings(points, lineOrigin, along, across, crossings);
+                    crossings.Sort();
+                    for (int i = 0; i + 1 < crossings.Count; i += 2)
+                        if (crossings[i + 1] > crossings[i])
+                            AddDashes(line.Dashs, lineOrigin, along, crossings[i], crossings[i + 1], toWorld);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The positions along the line where it crosses the closed path. An edge counts when its
+        /// ends lie on different sides, a point on the line counting as below it, so a line through a
+        /// corner is cut once where it passes the path and twice, at the same place, where it only
+        /// touches it.
+        /// </summary>
+        private static void AddCrossings(Point3D[] points, Point3D lineOrigin, Point3D along, Point3D across, List<double> crossings)
+        {
+            for (int i = 0; i < points.Length; i++)
+            {
+                Point3D a = points[i], b = points[(i + 1) % points.Length];
+                double sa = sdMath.Dot(sdMath.Vector(a, lineOrigin), across);
+                double sb = sdMath.Dot(sdMath.Vector(b, lineOrigin), across);
+                if ((sa > 0) == (sb > 0))
+                    continue;
+                Point3D hit = a + sdMath.Vector(b, a) * (sa / (sa - sb));
+                crossings.Add(sdMath.Dot(sdMath.Vector(hit, lineOrigin), along));
+            }
+        }
+
+        /// <summary>
+        /// The dashes of the line between positions from and to; the dash sequence repeats from
+        /// the line's origin.
+        /// </summary>
+        private void AddDashes(List<double> dashes, Point3D lineOrigin, Point3D along, double from, double to, sdMatrix toWorld)
+        {
+            double period = 0;
+            foreach (double dash in dashes)
+                period += Math.Abs(dash);
+            if (period == 0)
+            {
+                AddSegment(lineOrigin, along, from, to, toWorld);
+                return;
+            }
+            double position = Math.Floor(from / period) * period;
+            while (position < to)
+            {
+                foreach (double dash in dashes)
+                {
+                    double end = position + Math.Abs(dash);
+                    if (dash > 0 && end > from && position < to)
+                        AddSegment(lineOrigin, along, Math.Max(position, from), Math.Min(end, to), toWorld);
+                    else if (dash == 0 && position >= from && position <= to)
+                        AddSegment(lineOrigin, along, position, position, toWorld);
+                    position = end;
+                }
+            }
+        }
+
+        private void AddSegment(Point3D lineOrigin, Point3D along, double from, double to, sdMatrix toWorld)
+        {
+            Point3D start = lineOrigin + along * from;
+            Point3D end = lineOrigin + along * to;
+            toWorld.TransFormPts(ref start);
+            toWorld.TransFormPts(ref end);
+            hatchStarts.Add(start);
+            hatchEnds.Add(end);
+        }
     }
 }

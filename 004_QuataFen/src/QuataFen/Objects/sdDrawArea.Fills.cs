@@ -1,0 +1,18 @@
+using System.Runtime.CompilerServices;
+using QuataFen.sdGeometry;
+
+namespace QuataFen.Objects
+{
+    public partial class sdDrawArea
+    {
+        /// <summary>A hatch of the active pattern with no boundary paths yet.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public sdPolyhatch AddPolyhatch()
+        {
+            sdPolyhatch hatch = new sdPolyhatch();
+            hatch.HatchPattern = currentHatchPattern;
+            AddObject(hatch);
+            return hatch;
+        }
+    }
+}
