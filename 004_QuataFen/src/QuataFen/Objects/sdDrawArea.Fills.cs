@@ -14,5 +14,14 @@ namespace QuataFen.Objects
             AddObject(hatch);
             return hatch;
         }
+
+        /// <summary>A polyface over the points, with no faces yet.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public sdPolyface AddPolyface(Point3DList points)
+        {
+            sdPolyface polyface = new sdPolyface(points);
+            AddObject(polyface);
+            return polyface;
+        }
     }
 }

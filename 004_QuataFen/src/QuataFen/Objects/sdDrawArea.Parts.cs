@@ -80,7 +80,6 @@ namespace QuataFen.Objects
         public sdMText AddMText(string a0, Point3D a1, int a2) { throw new NotImplementedException(); }
         public List<sd3dSolid> AddMultipleRevolveSolid(sd3dSolid a0, int a1, double a2, Point3D a3, Point3D a4) { throw new NotImplementedException(); }
         public sdPoint AddPoint(Point3D a0) { throw new NotImplementedException(); }
-        public sdPolyface AddPolyface(Point3DList a0) { throw new NotImplementedException(); }
         public sdPolyline AddPolyline() { throw new NotImplementedException(); }
         public sdPolyline AddPolyline(Point3DList a0) { throw new NotImplementedException(); }
         public sdRay AddRay(Point3D a0, Point3D a1) { throw new NotImplementedException(); }

@@ -6,6 +6,11 @@ namespace QuataFen.Objects
 {
     public partial class sdVertex
     {
-        public Point3D nQqF4vTZ8 { get; set; }
+        /// <summary>The vertex normal.</summary>
+        public Point3D nQqF4vTZ8
+        {
+            get { return Normal; }
+            set { Normal = value; }
+        }
     }
 }

@@ -267,8 +267,8 @@ namespace QuataFen.Objects
 				pt.X /= count;
 				pt.Y /= count;
 				pt.Z /= count;
+				pt.Normalize();
 				this.SetNormal(pt);
-				this.GetNormal().Normalize();
 			}
 		}
 
