@@ -13,6 +13,7 @@ namespace Tao.OpenGl
         public const int GL_COLOR_BUFFER_BIT = 0x4000;
         public const int GL_PACK_ALIGNMENT = 0x0D05;
         public const int GL_UNSIGNED_BYTE = 0x1401;
+        public const int GL_QUADS = 0x0007;
         public const int GL_MODELVIEW = 0x1700;
         public const int GL_PROJECTION = 0x1701;
         public const int GL_TEXTURE = 0x1702;
@@ -201,6 +202,7 @@ namespace Tao.OpenGl
         public static void glVertex3dv(double[] v) { }
         public static void glColor3f(float r, float g, float b) { }
         public static void glBindTexture(int target, int texture) { }
+        public static void glTexCoord2dv(double[] v) { }
         public static void glClearStencil(int s) { }
         public static void glDepthFunc(int func) { }
         public static void glHint(int target, int mode) { }

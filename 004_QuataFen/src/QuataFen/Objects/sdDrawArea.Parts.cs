@@ -29,7 +29,6 @@ namespace QuataFen.Objects
         public delegate void AfterNewDocumentEventHandler();
         public delegate void PolarToolTipEventHandler();
         public sdBlock AddBlock(List<sdBase> a0, string a1, Point3D a2, AddBlockType a3) { throw new NotImplementedException(); }
-        public sdImage AddImage(sdTextureItem a0, Point3D a1, double a2, int a3) { throw new NotImplementedException(); }
         public sdSolid AddSolid(Point3DList a0) { throw new NotImplementedException(); }
         public sd3dSolid AddSolidIntersect(sd3dSolid a0, sd3dSolid a1) { throw new NotImplementedException(); }
         public sd3dSolid AddSolidSubtract(sd3dSolid a0, sd3dSolid a1) { throw new NotImplementedException(); }
