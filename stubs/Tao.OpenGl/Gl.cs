@@ -48,6 +48,10 @@ namespace Tao.OpenGl
         public const int GL_LIGHT_MODEL_TWO_SIDE = 0x0B52;
         public const int GL_LIGHT0 = 0x4000;
         public const int GL_MULTISAMPLE = 0x809D;
+        public const int GL_LINES = 0x0001;
+        public const int GL_POLYGON = 0x0009;
+        public const int GL_LIGHTING = 0x0B50;
+        public const int GL_POLYGON_OFFSET_FILL = 0x8037;
         public static int GL_RGB = 0x1907;
         public static int GL_DEPTH_COMPONENT24 = 0x81A6;
 
@@ -212,5 +216,8 @@ namespace Tao.OpenGl
         public static void glTexEnvf(int target, int name, float value) { }
         public static void glTexImage2D(int target, int level, int internalFormat, int width, int height, int border, int format, int type, object pixels) { }
         public static void glTexParameteri(int target, int name, int value) { }
+        public static void glNormal3d(double x, double y, double z) { }
+        public static void glColor4fv(float[] v) { }
+        public static void glPolygonOffset(float factor, float units) { }
     }
 }
