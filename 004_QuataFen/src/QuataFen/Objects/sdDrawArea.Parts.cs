@@ -29,7 +29,6 @@ namespace QuataFen.Objects
         public delegate void AfterNewDocumentEventHandler();
         public delegate void PolarToolTipEventHandler();
         public sdBlock AddBlock(List<sdBase> a0, string a1, Point3D a2, AddBlockType a3) { throw new NotImplementedException(); }
-        public sdImage AddImage(sdTextureItem a0, Point3D a1, double a2, int a3) { throw new NotImplementedException(); }
         public sd3dSolid AddSolidIntersect(sd3dSolid a0, sd3dSolid a1) { throw new NotImplementedException(); }
         public sd3dSolid AddSolidSubtract(sd3dSolid a0, sd3dSolid a1) { throw new NotImplementedException(); }
         public sd3dSolid AddSolidUnion(sd3dSolid a0, sd3dSolid a1) { throw new NotImplementedException(); }
@@ -64,8 +63,6 @@ namespace QuataFen.Objects
         public sdMline AddMline() { throw new NotImplementedException(); }
         public sdMText AddMText(string a0, Point3D a1, int a2) { throw new NotImplementedException(); }
         public List<sd3dSolid> AddMultipleRevolveSolid(sd3dSolid a0, int a1, double a2, Point3D a3, Point3D a4) { throw new NotImplementedException(); }
-        public sdPolyface AddPolyface(Point3DList a0) { throw new NotImplementedException(); }
-        public sdPolyhatch AddPolyhatch() { throw new NotImplementedException(); }
         public sdDimRotated AddRotatedDimension(Point3D a0, Point3D a1, Point3D a2, int a3) { throw new NotImplementedException(); }
         public void AddSolidBox(Point3D a0, int a1, int a2, int a3) { throw new NotImplementedException(); }
         public sd3dSolid AddSolidCone(Point3D a0, double a1, int a2, int a3) { throw new NotImplementedException(); }
