@@ -1,11 +1,22 @@
-using System;
-using System.Collections.Generic;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
 
 namespace QuataFen.Objects
 {
-    public partial class sdAttribute : QuataFen.Objects.sdBase
+    /// <summary>The text of a block attribute, drawn with the insert it belongs to.</summary>
+    [LicenseProvider(typeof(Common.LicenseKeyProvider))]
+    public class sdAttribute : sdText
     {
-        public void goAgOiTN1(sdRender a0) { throw new NotImplementedException(); }
-        public string Text { get; set; }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public sdAttribute()
+        {
+            LicenseManager.Validate(typeof(sdAttribute));
+        }
+
+        /// <summary>Draws the glyph outlines under the placement the caller has pushed.</summary>
+        public void goAgOiTN1(sdRender render)
+        {
+            DrawWireObj(render);
+        }
     }
 }

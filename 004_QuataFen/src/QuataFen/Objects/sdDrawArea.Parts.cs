@@ -77,7 +77,6 @@ namespace QuataFen.Objects
         public sdLine AddLine(Point3D a0, Point3D a1) { throw new NotImplementedException(); }
         public sdLwPolyline AddLwPolyline() { throw new NotImplementedException(); }
         public sdMline AddMline() { throw new NotImplementedException(); }
-        public sdMText AddMText(string a0, Point3D a1, int a2) { throw new NotImplementedException(); }
         public List<sd3dSolid> AddMultipleRevolveSolid(sd3dSolid a0, int a1, double a2, Point3D a3, Point3D a4) { throw new NotImplementedException(); }
         public sdPoint AddPoint(Point3D a0) { throw new NotImplementedException(); }
         public sdPolyface AddPolyface(Point3DList a0) { throw new NotImplementedException(); }
@@ -94,7 +93,6 @@ namespace QuataFen.Objects
         public sd3dSolid AddSolidExtruded(sdBase a0, double a1, double a2) { throw new NotImplementedException(); }
         public void AddSolidSphere(Point3D a0, int a1) { throw new NotImplementedException(); }
         public void AddSolidTorus(Point3D a0, int a1, int a2, int a3, int a4) { throw new NotImplementedException(); }
-        public sdText AddText(string a0, Point3D a1, int a2) { throw new NotImplementedException(); }
         public sdPolyline CreatePolyline() { throw new NotImplementedException(); }
         public sd3dSolid CreateSolidExtruded(sdCircle a0, int a1) { throw new NotImplementedException(); }
         public void OpenFile(string a0) { throw new NotImplementedException(); }

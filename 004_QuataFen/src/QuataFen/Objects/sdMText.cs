@@ -1,10 +1,105 @@
-using System;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using System.Text;
+using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects
 {
-    public partial class sdMText : QuataFen.Objects.sdBase
+    /// <summary>
+    /// A text of several lines with formatting codes: \P ends a line, { } keep a font change to
+    /// the group, \f&lt;family&gt;|b&lt;0/1&gt;|i&lt;0/1&gt;|c&lt;charset&gt;|p&lt;pitch&gt;; changes the font.
+    /// The insertion point is the top left corner: the capitals of the first line hang from it.
+    /// </summary>
+    [LicenseProvider(typeof(Common.LicenseKeyProvider))]
+    public class sdMText : sdText
     {
-        public int Height { get; set; }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public sdMText()
+        {
+            LicenseManager.Validate(typeof(sdMText));
+        }
+
+        public sdMText(string text, Point3D insertionPoint, double height) : base(text, insertionPoint, height, 0)
+        {
+            LicenseManager.Validate(typeof(sdMText));
+        }
+
+        /// <summary>The lines of runs as laid out at the last Regen.</summary>
+        public List<List<sdTextRun>> Lines
+        {
+            get { return lines; }
+        }
+
+        internal override double FirstBaseline
+        {
+            get { return -Height; }
+        }
+
+        /// <summary>
+        /// Reads the formatting codes into lines of runs. Line breaks before the first line that
+        /// has text make no lines; other codes are kept as text.
+        /// </summary>
+        internal override List<List<sdTextRun>> Layout()
+        {
+            List<List<sdTextRun>> result = new List<List<sdTextRun>>();
+            List<sdTextRun> line = new List<sdTextRun>();
+            StringBuilder run = new StringBuilder();
+            Stack<sdTextRun> groups = new Stack<sdTextRun>();
+            sdTextRun font = StyleRun("");
+            string text = Text ?? "";
+            for (int i = 0; i < text.Length; i++)
+            {
+                char c = text[i];
+                char code = i + 1 < text.Length && c == '\\' ? text[i + 1] : '\0';
+                if (c != '{' && c != '}' && code != 'P' && code != 'f')
+                {
+                    run.Append(c);
+                    continue;
+                }
+                if (run.Length > 0)
+                    line.Add(new sdTextRun(run.ToString(), font.FontName, font.Bold, font.Italic));
+                run.Length = 0;
+                if (c == '{')
+                    groups.Push(font);
+                else if (c == '}')
+                    font = groups.Count > 0 ? groups.Pop() : font;
+                else if (code == 'P')
+                {
+                    if (line.Count > 0 || result.Count > 0)
+                        result.Add(line);
+                    line = new List<sdTextRun>();
+                    i++;
+                }
+                else
+                {
+                    int end = text.IndexOf(';', i);
+                    if (end < 0)
+                        end = text.Length;
+                    font = Font(text.Substring(i + 2, end - i - 2));
+                    i = end;
+                }
+            }
+            if (run.Length > 0)
+                line.Add(new sdTextRun(run.ToString(), font.FontName, font.Bold, font.Italic));
+            if (line.Count > 0 || result.Count > 0)
+                result.Add(line);
+            return result;
+        }
+
+        /// <summary>The font of a \f code: family|b1 for bold|i1 for italic|charset|pitch and family.</summary>
+        private static sdTextRun Font(string code)
+        {
+            string[] parts = code.Split('|');
+            bool bold = false, italic = false;
+            for (int i = 1; i < parts.Length; i++)
+            {
+                if (parts[i].StartsWith("b"))
+                    bold = parts[i] == "b1";
+                else if (parts[i].StartsWith("i"))
+                    italic = parts[i] == "i1";
+            }
+            return new sdTextRun("", parts[0], bold, italic);
+        }
     }
 }
