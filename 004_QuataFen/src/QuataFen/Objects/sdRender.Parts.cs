@@ -10,7 +10,6 @@ namespace QuataFen.Objects
     {
         public void __n01c3ea652eca84f2d8063a91(float a0) { throw new NotImplementedException(); }
         public void __n2d5e3387858401c57d33c246(sdViewport a0) { throw new NotImplementedException(); }
-        public void __n58c2d8d07be3ccdcfe98918a() { throw new NotImplementedException(); }
         public int __nda9d39f7b9c834b762da9120() { throw new NotImplementedException(); }
         public void AVheEW9MX3(Point3D[] a0) { throw new NotImplementedException(); }
         public void BeginDrawStencilFloor() { throw new NotImplementedException(); }
@@ -19,19 +18,16 @@ namespace QuataFen.Objects
         public Point3D D2STNsqeUw(Point3D a0) { throw new NotImplementedException(); }
         public void DisableAllClippingPlane() { throw new NotImplementedException(); }
         public void DisableDepthTest() { throw new NotImplementedException(); }
-        public void DisableLight() { throw new NotImplementedException(); }
         public void DisableRubberBand() { throw new NotImplementedException(); }
         public void DMgePVsY74(float[] a0) { throw new NotImplementedException(); }
         public void DrawAreaFill(Point3DList a0) { throw new NotImplementedException(); }
         public void DrawBackBuffer() { throw new NotImplementedException(); }
         public void DrawFrontBuffer() { throw new NotImplementedException(); }
         public void DrawLine(Point3DList a0, bool a1) { throw new NotImplementedException(); }
-        public void DrawLineLoop(Point3DList a0) { throw new NotImplementedException(); }
         public void DrawPolygon(Point3DList a0, Point3D a1, float[] a2) { throw new NotImplementedException(); }
         public void DrawPolyline(Point3DList a0, bool a1) { throw new NotImplementedException(); }
         public void DrawPrint(int a0, int a1, bool a2) { throw new NotImplementedException(); }
         public void EnableDepthTest() { throw new NotImplementedException(); }
-        public void EnableLight() { throw new NotImplementedException(); }
         public void EnableRubberBand() { throw new NotImplementedException(); }
         public void EndDrawStencilFloor() { throw new NotImplementedException(); }
         public void EndFloorBlending() { throw new NotImplementedException(); }
