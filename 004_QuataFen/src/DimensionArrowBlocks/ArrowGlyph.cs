@@ -108,12 +108,13 @@ namespace DimensionArrowBlocks {
 			Vertices[0] = new Point3D(0.0, 0.0, 0.0);
 			Vertices[1] = new Point3D(0.166, 1.0, 0.0);
 			Vertices[2] = new Point3D(-0.166, 1.0, 0.0);
+			Vertices[3] = Vertices[2];
 			sdMatrix matrix = new sdMatrix();
 			matrix.SetIdentity();
 			matrix.Scale(scale, scale, scale, origin);
 			matrix.matrix4x4PreMultiply(orientation.mat, matrix.mat);
 			matrix.Translate(Origin.x, Origin.y, Origin.z);
-			sdMatrix.TransformPoints(Vertices, matrix.mat, 3);
+			sdMatrix.TransformPoints(Vertices, matrix.mat, 4);
 		}
 
 		/// <summary>

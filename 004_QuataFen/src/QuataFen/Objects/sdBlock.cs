@@ -1,19 +1,51 @@
-using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects
 {
-    public partial class sdBlock
+    /// <summary>
+    /// A block definition: named entities around the block's base point, which is the origin of
+    /// their coordinates. Entities and blockP are the same list.
+    /// </summary>
+    [LicenseProvider(typeof(Common.LicenseKeyProvider))]
+    public class sdBlock
     {
+        private List<sdBase> entities;
+
+        public sdBlock()
+        {
+            LicenseManager.Validate(typeof(sdBlock));
+            entities = new List<sdBase>();
+        }
+
+        public string Name { get; set; }
+
         /// <summary>
         /// The block's name, the same as Name.
         /// </summary>
         public string jt { get { return Name; } set { Name = value; } }
-        public void Move(Point3D a0) { throw new NotImplementedException(); }
-        public string Name { get; set; }
+
+        /// <summary>Set once the block of an imported dimension has been moved to its elevation.</summary>
         public bool PR5QKQkym { get; set; }
-        public List<sdBase> blockP { get; set; }
-        public List<sdBase> Entities { get; set; }
+
+        public List<sdBase> Entities
+        {
+            get { return entities; }
+            set { entities = value; }
+        }
+
+        public List<sdBase> blockP
+        {
+            get { return entities; }
+            set { entities = value; }
+        }
+
+        /// <summary>Moves every entity of the block by offset.</summary>
+        public void Move(Point3D offset)
+        {
+            foreach (sdBase entity in entities)
+                entity.Move(offset);
+        }
     }
 }

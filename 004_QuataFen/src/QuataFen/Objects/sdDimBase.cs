@@ -1,22 +1,297 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Globalization;
+using DimensionArrowBlocks;
+using DimensionArrows;
+using QuataFen.Objects.Constants;
+using QuataFen.Objects.Interface;
 using QuataFen.Objects.Misc;
+using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects
 {
-    public partial class sdDimBase : QuataFen.Objects.sdBase
+    /// <summary>
+    /// The base of the dimensions. Regen measures and builds, with the dimension's own copy of its
+    /// style, what is drawn: extension lines, the dimension line, an arrow at each end of it and
+    /// the measured text. An arrow is an insert of the block ArrowBlock1 or ArrowBlock2 names when
+    /// the drawing holds that block, otherwise a filled triangle. The frame kEIFujQ3O (ends of the
+    /// X, Y and Z axes, then the origin) gives the dimension's direction and plane.
+    /// </summary>
+    public class sdDimBase : sdBase, IDimExtension, IDimension, IRegenAll
     {
+        private Point3DList extStarts = new Point3DList();
+        private Point3DList extEnds = new Point3DList();
+        private Point3DList dimStarts = new Point3DList();
+        private Point3DList dimEnds = new Point3DList();
+        private List<ArrowGlyph> glyphs = new List<ArrowGlyph>();
+        private List<ArrowInsert> arrowInserts = new List<ArrowInsert>();
+        private double measurement;
+        private string text = "";
+        private Point3D textPosition;
+
+        public sdDimBase()
+        {
+            DimStyle = new sdDimStyle(null);
+            iw7CB0UW1 = new sdTextStyle();
+            DimLineColor = CopyColor(DimStyle.DimLineColor);
+            ExtLineColor = CopyColor(DimStyle.ExtLineColor);
+            TextColor = CopyColor(DimStyle.TextColor);
+            TextFillColor = CopyColor(DimStyle.TextColor);
+            TextOverride = "";
+            abk = "";
+        }
+
+        /// <summary>The name of the dimension's block in a DXF file.</summary>
         public string abk { get; set; }
         public string ArrowBlock1 { get; set; }
         public string ArrowBlock2 { get; set; }
-        public sdColor DimLineColor { get; set; }
         public sdDimStyle DimStyle { get; set; }
-        public void DrawDimension(sdRender a0, bool a1, double a2, double a3) { throw new NotImplementedException(); }
-        public bool Imported { get; set; }
-        public sdTextStyle iw7CB0UW1 { get; set; }
-        public void SetDimStyle(sdDimStyle a0) { throw new NotImplementedException(); }
+        public sdColor DimLineColor { get; set; }
+        public sdColor ExtLineColor { get; set; }
         public sdColor TextColor { get; set; }
         public sdColor TextFillColor { get; set; }
+        public bool Imported { get; set; }
+
+        /// <summary>The text style of the dimension's text.</summary>
+        public sdTextStyle iw7CB0UW1 { get; set; }
+
+        /// <summary>Shown instead of the measurement when set; "&lt;&gt;" in it stands for the measurement.</summary>
         public string TextOverride { get; set; }
+
+        /// <summary>What the dimension measures: a length, or an angle in degrees.</summary>
+        public double Measurement
+        {
+            get { return measurement; }
+        }
+
+        /// <summary>The text the dimension shows.</summary>
+        public string Text
+        {
+            get { return text; }
+        }
+
+        /// <summary>The middle of the dimension's text.</summary>
+        public Point3D TextPosition
+        {
+            get { return textPosition; }
+        }
+
+        /// <summary>The dimension takes a copy of ds, its colours included, and is rebuilt.</summary>
+        public void SetDimStyle(sdDimStyle ds)
+        {
+            DimStyle = new sdDimStyle(drawArea);
+            DimStyle.Copy(ds);
+            DimLineColor = CopyColor(ds.DimLineColor);
+            ExtLineColor = CopyColor(ds.ExtLineColor);
+            TextColor = CopyColor(ds.TextColor);
+            Regen();
+        }
+
+        public override void Regen()
+        {
+            extStarts = new Point3DList();
+            extEnds = new Point3DList();
+            dimStarts = new Point3DList();
+            dimEnds = new Point3DList();
+            ReleaseArrows();
+            BuildDimension();
+            base.Regen();
+        }
+
+        /// <summary>Measures and adds the lines, arrows and text of the dimension.</summary>
+        internal virtual void BuildDimension()
+        {
+        }
+
+        #region Parts
+
+        /// <summary>A length of the style, times its overall scale.</summary>
+        internal double Scaled(double value)
+        {
+            return value * DimStyle.OverallScale;
+        }
+
+        /// <summary>How far the middle of the text lies from the dimension line.</summary>
+        internal double TextLift()
+        {
+            return DimStyle.TextVerJust == DimTextVerJust.Above ? Scaled(DimStyle.DimGap + DimStyle.TextHeight / 2) : 0;
+        }
+
+        /// <summary>
+        /// An extension line from the measured point origin out to end on the dimension line:
+        /// it starts the style's offset away from origin and runs on past end by its extension.
+        /// </summary>
+        internal void AddExtensionLine(Point3D origin, Point3D end)
+        {
+            Point3D direction = sdMath.Vector(end, origin);
+            double length = origin.Distance(end);
+            if (length < 1e-9)
+                return;
+            direction = direction * (1 / length);
+            extStarts.Add(origin + direction * Scaled(DimStyle.ExtLineOffset));
+            extEnds.Add(end + direction * Scaled(DimStyle.ExtLineExt));
+        }
+
+        internal void AddDimensionLine(Point3D start, Point3D end)
+        {
+            dimStarts.Add(start);
+            dimEnds.Add(end);
+        }
+
+        /// <summary>
+        /// The first (index 0) or second arrow, its tip at tip and its body along the unit vector
+        /// body, in the plane of the dimension.
+        /// </summary>
+        internal void AddArrow(int index, Point3D tip, Point3D body)
+        {
+            if (DimStyle.SuppressArrows)
+                return;
+            double size = Scaled(DimStyle.ArrowSize);
+            Color color = PartColor(DimLineColor).RGBColor;
+            Point3D normal = FrameAxis(kEIFujQ3O, 2);
+            string name = index == 0 ? ArrowBlock1 : ArrowBlock2;
+            if (drawArea != null && !string.IsNullOrEmpty(name) && drawArea.Blocks.Find(name) != null)
+            {
+                ArrowInsert arrow = new ArrowInsert(this, drawArea);
+                arrow.SetBlockName(name);
+                arrow.Insert.LineColor.RGBColor = color;
+                arrow.PlaceInsert(normal, body, tip, color, size);
+                arrowInserts.Add(arrow);
+            }
+            else
+            {
+                ArrowGlyph glyph = new ArrowGlyph(this);
+                glyph.SetPlacement(normal, body, tip, color, size);
+                glyphs.Add(glyph);
+            }
+        }
+
+        /// <summary>
+        /// Sets the measurement and the text showing it, with the style's precision (trailing
+        /// zeros left out), followed by unit, at position.
+        /// </summary>
+        internal void SetText(double value, string unit, Point3D position)
+        {
+            measurement = value;
+            string format = DimStyle.Precision > 0 ? "0." + new string('#', DimStyle.Precision) : "0";
+            string measured = value.ToString(format, CultureInfo.InvariantCulture) + unit;
+            text = string.IsNullOrEmpty(TextOverride) ? measured : TextOverride.Replace("<>", measured);
+            textPosition = position;
+        }
+
+        /// <summary>An axis of the frame as a unit vector; the world axis when there is no frame.</summary>
+        internal static Point3D FrameAxis(Point3D[] frame, int axis)
+        {
+            Point3D direction;
+            if (frame == null)
+                direction = new Point3D(axis == 0 ? 1 : 0, axis == 1 ? 1 : 0, axis == 2 ? 1 : 0);
+            else
+                direction = sdMath.Vector(frame[axis], frame[3]);
+            direction.Normalize();
+            return direction;
+        }
+
+        /// <summary>A colour by block is the dimension's own colour.</summary>
+        private sdColor PartColor(sdColor color)
+        {
+            return color.ByColor == ByType.ByBlock ? LineColor : color;
+        }
+
+        private void ReleaseArrows()
+        {
+            foreach (ArrowInsert arrow in arrowInserts)
+                arrow.ReleaseResources();
+            foreach (ArrowGlyph glyph in glyphs)
+                glyph.ReleaseResources();
+            arrowInserts = new List<ArrowInsert>();
+            glyphs = new List<ArrowGlyph>();
+        }
+
+        private static sdColor CopyColor(sdColor source)
+        {
+            sdColor color = new sdColor();
+            color.ByColor = source.ByColor;
+            color.ColorIndex = source.ColorIndex;
+            color.RGBColor = source.RGBColor;
+            return color;
+        }
+
+        #endregion
+
+        #region Drawing and extents
+
+        public override void GetGeneratedPoints(ref Point3D[] points)
+        {
+            Point3DList all = new Point3DList();
+            all.AddRange(extStarts);
+            all.AddRange(extEnds);
+            all.AddRange(dimStarts);
+            all.AddRange(dimEnds);
+            foreach (ArrowGlyph glyph in glyphs)
+            {
+                for (int i = 0; i < 3; i++)
+                    all.Add(glyph.Vertices[i]);
+            }
+            foreach (ArrowInsert arrow in arrowInserts)
+            {
+                Point3D[] arrowPoints = null;
+                arrow.Insert.GetGeneratedPoints(ref arrowPoints);
+                all.AddRange(arrowPoints);
+            }
+            all.Add(textPosition);
+            points = all.ToArray();
+        }
+
+        /// <summary>
+        /// Draws the extension lines, the dimension line and the arrows; with color, each in its
+        /// colour (by block: the dimension's colour), otherwise in the current colour, the arrows
+        /// as outlines.
+        /// </summary>
+        public void DrawDimension(sdRender render, bool color, double radius, double extent)
+        {
+            if (color)
+                render.DMgePVsY74(PartColor(ExtLineColor).gAsDv5ac0);
+            if (extStarts.Count > 0)
+                render.DrawLines(extStarts.ToArray(), extEnds.ToArray());
+            sdColor lineColor = PartColor(DimLineColor);
+            if (color)
+                render.DMgePVsY74(lineColor.gAsDv5ac0);
+            if (dimStarts.Count > 0)
+                render.DrawLines(dimStarts.ToArray(), dimEnds.ToArray());
+            foreach (ArrowGlyph glyph in glyphs)
+            {
+                if (color)
+                    glyph.SetColor(lineColor.RGBColor);
+                glyph.DrawVertices(render, !color);
+            }
+            foreach (ArrowInsert arrow in arrowInserts)
+                arrow.DrawInsert(render);
+        }
+
+        internal override void DrawWireObj(sdRender render)
+        {
+            DrawDimension(render, true, boundingRadius, boundingRadius);
+        }
+
+        #endregion
+
+        /// <summary>A copy with its own style, colours, text style and parts.</summary>
+        public override sdBase Clone()
+        {
+            sdDimBase copy = (sdDimBase)base.Clone();
+            copy.DimStyle = new sdDimStyle(drawArea);
+            copy.DimStyle.Copy(DimStyle);
+            copy.iw7CB0UW1 = new sdTextStyle();
+            copy.iw7CB0UW1.Zp69yrjbP(iw7CB0UW1);
+            copy.DimLineColor = CopyColor(DimLineColor);
+            copy.ExtLineColor = CopyColor(ExtLineColor);
+            copy.TextColor = CopyColor(TextColor);
+            copy.TextFillColor = CopyColor(TextFillColor);
+            copy.glyphs = new List<ArrowGlyph>();
+            copy.arrowInserts = new List<ArrowInsert>();
+            copy.Regen();
+            return copy;
+        }
     }
 }

@@ -28,7 +28,6 @@ namespace QuataFen.Objects
         public delegate void AfterAddObjectEventHandler();
         public delegate void AfterNewDocumentEventHandler();
         public delegate void PolarToolTipEventHandler();
-        public sdBlock AddBlock(List<sdBase> a0, string a1, Point3D a2, AddBlockType a3) { throw new NotImplementedException(); }
         public sdImage AddImage(sdTextureItem a0, Point3D a1, double a2, int a3) { throw new NotImplementedException(); }
         public sdSolid AddSolid(Point3DList a0) { throw new NotImplementedException(); }
         public sd3dSolid AddSolidIntersect(sd3dSolid a0, sd3dSolid a1) { throw new NotImplementedException(); }
@@ -37,16 +36,10 @@ namespace QuataFen.Objects
         public sd3dSolid AddSolidUnion(sd3dSolid a0, List<sd3dSolid> a1) { throw new NotImplementedException(); }
         public void CollectIntersections(List<SolidFace> a0, sd3dSolid a1, sd3dSolid a2) { throw new NotImplementedException(); }
         public sd3dSolid CombineSolids(sd3dSolid a0, List<sd3dSolid> a1, int a2, bool a3, bool a4) { throw new NotImplementedException(); }
-        public sdDimBase CreateAlignDimension(Point3D a0, Point3D a1, Point3D a2, string a3, string a4) { throw new NotImplementedException(); }
-        public sdDimBase CreateAngularDimension(Point3D a0, Point3D a1, Point3D a2, Point3D a3, string a4, string a5) { throw new NotImplementedException(); }
         public sdCircle CreateCircle(Point3D a0, double a1) { throw new NotImplementedException(); }
         public sdCircle CreateCircle(Point3D a0, double a1, sdMatrix a2) { throw new NotImplementedException(); }
         public sdConstructionLine CreateConstructionLine(Point3D a0, Point3D a1) { throw new NotImplementedException(); }
-        public sdDimBase CreateDiameterDimension(Point3D a0, Point3D a1, Point3D a2, string a3) { throw new NotImplementedException(); }
-        public sdInsert CreateInsert(sdBlock a0) { throw new NotImplementedException(); }
         public sdLwPolyline CreateLwPolyline() { throw new NotImplementedException(); }
-        public sdDimBase CreateRadialDimension(Point3D a0, Point3D a1, Point3D a2, string a3) { throw new NotImplementedException(); }
-        public sdDimBase CreateRotatedDimension(Point3D a0, Point3D a1, Point3D a2, sdMatrix a3, double a4, string a5, string a6) { throw new NotImplementedException(); }
         public void Disable(DrawingState a0) { throw new NotImplementedException(); }
         public void Enable(DrawingState a0) { throw new NotImplementedException(); }
         public Point3D GetCtrOfObjects() { throw new NotImplementedException(); }
@@ -67,16 +60,12 @@ namespace QuataFen.Objects
         public void uQatCPpVL3() { throw new NotImplementedException(); }
         public static void x2mz48qOp(List<sdBase> a0) { throw new NotImplementedException(); }
         public void Add3DFace(Point3D a0, Point3D a1, Point3D a2, Point3D a3) { throw new NotImplementedException(); }
-        public sdDimAngular AddAngularDimension(Point3D a0, Point3D a1, Point3D a2, Point3D a3) { throw new NotImplementedException(); }
         public sdArc AddArc(Point3D a0, int a1, double a2, double a3) { throw new NotImplementedException(); }
         public sdCircle AddCircle(Point3D a0, int a1) { throw new NotImplementedException(); }
         public sdConstructionLine AddConstructionLine(Point3D a0, Point3D a1) { throw new NotImplementedException(); }
         public sdEllipse AddEllipse(Point3D a0, int a1, int a2, double a3) { throw new NotImplementedException(); }
-        public sdInsert AddInsert(sdBlock a0) { throw new NotImplementedException(); }
-        public sdLeader AddLeader(Point3D a0, Point3D a1, Point3D a2) { throw new NotImplementedException(); }
         public sdLine AddLine(Point3D a0, Point3D a1) { throw new NotImplementedException(); }
         public sdLwPolyline AddLwPolyline() { throw new NotImplementedException(); }
-        public sdMline AddMline() { throw new NotImplementedException(); }
         public sdMText AddMText(string a0, Point3D a1, int a2) { throw new NotImplementedException(); }
         public List<sd3dSolid> AddMultipleRevolveSolid(sd3dSolid a0, int a1, double a2, Point3D a3, Point3D a4) { throw new NotImplementedException(); }
         public sdPoint AddPoint(Point3D a0) { throw new NotImplementedException(); }
@@ -85,7 +74,6 @@ namespace QuataFen.Objects
         public sdPolyline AddPolyline() { throw new NotImplementedException(); }
         public sdPolyline AddPolyline(Point3DList a0) { throw new NotImplementedException(); }
         public sdRay AddRay(Point3D a0, Point3D a1) { throw new NotImplementedException(); }
-        public sdDimRotated AddRotatedDimension(Point3D a0, Point3D a1, Point3D a2, int a3) { throw new NotImplementedException(); }
         public void AddSolidBox(Point3D a0, int a1, int a2, int a3) { throw new NotImplementedException(); }
         public sd3dSolid AddSolidCone(Point3D a0, double a1, int a2, int a3) { throw new NotImplementedException(); }
         public sd3dSolid AddSolidCylinder(Point3D a0, double a1, double a2, int a3) { throw new NotImplementedException(); }

@@ -1,31 +1,236 @@
 using System;
 using System.Collections.Generic;
-using QuataFen.sdGeometry;
 using System.Drawing;
+using QuataFen.Objects.Constants;
+using QuataFen.Objects.Interface;
+using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects
 {
-    public partial class sdInsert : QuataFen.Objects.sdBase
+    /// <summary>
+    /// A block placed in the drawing. The frame kEIFujQ3O holds the ends of the insert's X, Y and
+    /// Z axes and, last, the insertion point, which is also VertexList[0]; the axes' lengths are
+    /// the scale factors and QeP6JQ9yu the mirror sign of each axis. Regen places a copy of every
+    /// entity of the block with that transform; those placed entities are what is drawn and what
+    /// the extents are taken from.
+    /// </summary>
+    public class sdInsert : sdBase, IRegenAll
     {
+        public Point3D QeP6JQ9yu;
+
+        private List<sdBase> placedEntities = new List<sdBase>();
+        private sdMatrix transform = new sdMatrix();
+
+        public sdInsert()
+        {
+            QeP6JQ9yu = new Point3D(1, 1, 1);
+            r4V4UDPD1 = new List<sdAttribute>();
+        }
+
+        public sdBlock Block { get; set; }
+        public List<sdAttribute> r4V4UDPD1 { get; set; }
+        public object TEnAJU2kq { get; set; }
+
+        public void AssignBlock(sdBlock block)
+        {
+            Block = block;
+        }
+
+        public void kxn7yIeHH(sdBlock block)
+        {
+            AssignBlock(block);
+        }
+
+        /// <summary>
+        /// Starts the frame at basePoint: unit axes, given as vectors from the base point until the
+        /// caller has scaled and turned them and added the base point.
+        /// </summary>
+        public void InipaksiOCS(Point3D basePoint)
+        {
+            kEIFujQ3O = new Point3D[] { new Point3D(1, 0, 0), new Point3D(0, 1, 0), new Point3D(0, 0, 1), basePoint };
+        }
+
+        /// <summary>
+        /// Places the insert at insertionPoint with the axes of matrix, each of them scaled by the
+        /// factor of scale; only the directions of the matrix's axes are used.
+        /// </summary>
+        public void SetTransform(Point3D insertionPoint, Point3D scale, sdMatrix matrix)
+        {
+            double[] factors = { scale.x, scale.y, scale.z };
+            Point3D[] frame = new Point3D[4];
+            for (int axis = 0; axis < 3; axis++)
+            {
+                Point3D direction = new Point3D(matrix.mat[0, axis], matrix.mat[1, axis], matrix.mat[2, axis]);
+                direction.Normalize();
+                frame[axis] = insertionPoint + direction * factors[axis];
+            }
+            frame[3] = insertionPoint;
+            kEIFujQ3O = frame;
+            if (vertexList.Count == 0)
+                vertexList.Add(insertionPoint);
+            else
+                vertexList[0] = insertionPoint;
+        }
+
+        /// <summary>The transform from block to drawing coordinates.</summary>
+        public sdMatrix GetMatrix()
+        {
+            sdMatrix matrix = new sdMatrix();
+            if (kEIFujQ3O == null)
+                return matrix;
+            Point3D origin = kEIFujQ3O[3];
+            double[] mirror = { QeP6JQ9yu.x, QeP6JQ9yu.y, QeP6JQ9yu.z };
+            for (int axis = 0; axis < 3; axis++)
+            {
+                Point3D column = sdMath.Vector(kEIFujQ3O[axis], origin) * mirror[axis];
+                matrix.mat[0, axis] = column.x;
+                matrix.mat[1, axis] = column.y;
+                matrix.mat[2, axis] = column.z;
+            }
+            matrix.mat[0, 3] = origin.x;
+            matrix.mat[1, 3] = origin.y;
+            matrix.mat[2, 3] = origin.z;
+            return matrix;
+        }
+
+        public void CalculateTransform()
+        {
+            transform = GetMatrix();
+        }
+
+        /// <summary>
+        /// Places a copy of every entity of the block with the insert's transform; entities drawn
+        /// by block take the insert's colour and line type.
+        /// </summary>
+        public void BuildEntities()
+        {
+            placedEntities = new List<sdBase>();
+            if (Block != null)
+            {
+                foreach (sdBase entity in Block.Entities)
+                {
+                    sdBase placed = entity.Clone();
+                    if (drawArea != null)
+                        placed.drawArea = drawArea;
+                    placed.ApplyMatrix(transform);
+                    placedEntities.Add(placed);
+                }
+            }
+            SetBlockColor(LineColor.RGBColor);
+            pID5l3WiN();
+        }
+
+        /// <summary>The placed entities drawn by block are drawn in color.</summary>
+        public void SetBlockColor(Color color)
+        {
+            foreach (sdBase placed in placedEntities)
+            {
+                if (placed.x66gUOZu7())
+                    placed.LineColor.RGBColor = color;
+            }
+        }
+
+        /// <summary>The placed entities whose line type is by block take the insert's line type.</summary>
+        public new void pID5l3WiN()
+        {
+            foreach (sdBase placed in placedEntities)
+            {
+                if (placed.LineType != null && placed.LineType.ByLineType == ByType.ByBlock)
+                    placed.LineType = LineType;
+            }
+        }
+
+        public override void Regen()
+        {
+            CalculateTransform();
+            BuildEntities();
+            base.Regen();
+        }
+
+        /// <summary>Regenerates the block's entities, then places them again.</summary>
+        public override void RegenAll()
+        {
+            if (Block != null)
+            {
+                foreach (sdBase entity in Block.Entities)
+                    entity.RegenAll();
+            }
+            Regen();
+        }
+
+        public void RefreshGeometry()
+        {
+            Regen();
+        }
+
+        /// <summary>Makes the insert and its placed entities part of area.</summary>
+        public void SetDocument(sdDrawArea area)
+        {
+            drawArea = area;
+            foreach (sdBase placed in placedEntities)
+                placed.drawArea = area;
+        }
+
+        public void AttachToDrawArea(sdDrawArea area)
+        {
+            SetDocument(area);
+        }
+
+        public void JaCJt8CO8(sdDrawArea area)
+        {
+            SetDocument(area);
+        }
+
+        public override void GetGeneratedPoints(ref Point3D[] points)
+        {
+            points = CollectPoints(false);
+        }
+
+        internal override void GetForMakMinCalPts(ref Point3D[] Allpts)
+        {
+            Allpts = CollectPoints(true);
+        }
+
+        private Point3D[] CollectPoints(bool extents)
+        {
+            Point3DList all = new Point3DList();
+            foreach (sdBase placed in placedEntities)
+            {
+                Point3D[] points = null;
+                if (extents)
+                    placed.GetForMakMinCalPts(ref points);
+                else
+                    placed.GetGeneratedPoints(ref points);
+                if (points != null)
+                    all.AddRange(points);
+            }
+            return all.ToArray();
+        }
+
+        /// <summary>Draws every placed entity in its own colour.</summary>
+        internal override void DrawWireObj(sdRender render)
+        {
+            DrawOriginal(render, true);
+        }
+
+        internal override void DrawOriginal(sdRender render, bool color)
+        {
+            foreach (sdBase placed in placedEntities)
+                placed.DrawOriginal(render, color);
+        }
+
+        /// <summary>A copy of the insert with its own placed entities and attribute list.</summary>
+        public override sdBase Clone()
+        {
+            sdInsert copy = (sdInsert)base.Clone();
+            copy.r4V4UDPD1 = new List<sdAttribute>(r4V4UDPD1);
+            copy.placedEntities = new List<sdBase>();
+            copy.Regen();
+            return copy;
+        }
+
         public void AHwoF7miM() { throw new NotImplementedException(); }
         public void AOJQkIt4r() { throw new NotImplementedException(); }
-        public void AssignBlock(sdBlock a0) { throw new NotImplementedException(); }
-        public void AttachToDrawArea(sdDrawArea a0) { throw new NotImplementedException(); }
-        public sdBlock Block { get; set; }
-        public void BuildEntities() { throw new NotImplementedException(); }
-        public void CalculateTransform() { throw new NotImplementedException(); }
         public void DrawVertices(sdRender a0, bool a1) { throw new NotImplementedException(); }
-        public sdMatrix GetMatrix() { throw new NotImplementedException(); }
-        public void InipaksiOCS(Point3D a0) { throw new NotImplementedException(); }
-        public void JaCJt8CO8(sdDrawArea a0) { throw new NotImplementedException(); }
-        public void kxn7yIeHH(sdBlock a0) { throw new NotImplementedException(); }
-        public void pID5l3WiN() { throw new NotImplementedException(); }
-        public Point3D QeP6JQ9yu;
-        public List<sdAttribute> r4V4UDPD1 { get; set; }
-        public void RefreshGeometry() { throw new NotImplementedException(); }
-        public void SetBlockColor(Color a0) { throw new NotImplementedException(); }
-        public void SetDocument(sdDrawArea a0) { throw new NotImplementedException(); }
-        public void SetTransform(Point3D a0, Point3D a1, sdMatrix a2) { throw new NotImplementedException(); }
-        public object TEnAJU2kq { get; set; }
     }
 }
