@@ -10,7 +10,6 @@ namespace QuataFen.Objects
     {
         public void __n01c3ea652eca84f2d8063a91(float a0) { throw new NotImplementedException(); }
         public void __n2d5e3387858401c57d33c246(sdViewport a0) { throw new NotImplementedException(); }
-        public void __n58c2d8d07be3ccdcfe98918a() { throw new NotImplementedException(); }
         public int __nda9d39f7b9c834b762da9120() { throw new NotImplementedException(); }
         public void AVheEW9MX3(Point3D[] a0) { throw new NotImplementedException(); }
         public void BeginDrawStencilFloor() { throw new NotImplementedException(); }
@@ -19,24 +18,19 @@ namespace QuataFen.Objects
         public Point3D D2STNsqeUw(Point3D a0) { throw new NotImplementedException(); }
         public void DisableAllClippingPlane() { throw new NotImplementedException(); }
         public void DisableDepthTest() { throw new NotImplementedException(); }
-        public void DisableLight() { throw new NotImplementedException(); }
         public void DisableRubberBand() { throw new NotImplementedException(); }
-        public void DMgePVsY74(float[] a0) { throw new NotImplementedException(); }
         public void DrawAreaFill(Point3DList a0) { throw new NotImplementedException(); }
         public void DrawBackBuffer() { throw new NotImplementedException(); }
         public void DrawFrontBuffer() { throw new NotImplementedException(); }
         public void DrawLine(Point3DList a0, bool a1) { throw new NotImplementedException(); }
         public void DrawLineLoop(Point3DList a0) { throw new NotImplementedException(); }
         public void DrawPolygon(Point3DList a0, Point3D a1, float[] a2) { throw new NotImplementedException(); }
-        public void DrawPolyline(Point3DList a0, bool a1) { throw new NotImplementedException(); }
         public void DrawPrint(int a0, int a1, bool a2) { throw new NotImplementedException(); }
         public void EnableDepthTest() { throw new NotImplementedException(); }
-        public void EnableLight() { throw new NotImplementedException(); }
         public void EnableRubberBand() { throw new NotImplementedException(); }
         public void EndDrawStencilFloor() { throw new NotImplementedException(); }
         public void EndFloorBlending() { throw new NotImplementedException(); }
         public void f9QJyNL7ak() { throw new NotImplementedException(); }
-        public void FillPolygon(Point3D[] a0, float[] a1) { throw new NotImplementedException(); }
         public void Lj4J2W9Tf1() { throw new NotImplementedException(); }
         public void mfhT7MIJS7(float[] a0) { throw new NotImplementedException(); }
         public void PopMatrix() { throw new NotImplementedException(); }
@@ -59,7 +53,6 @@ namespace QuataFen.Objects
         public void __n6bf2a713a869e3b50aee1b72(sdViewport a0, Point3D a1) { throw new NotImplementedException(); }
         public void __n6bf2a713a869e3b50aee1b72(sdViewport a0, Point2D a1) { throw new NotImplementedException(); }
         public void DrawBitmapText(string a0, Point3D a1, sdBitTextStyle a2) { throw new NotImplementedException(); }
-        public void DrawLines(Point3D[] a0, Point3D[] a1) { throw new NotImplementedException(); }
         public void DrawLines(Point3DList a0, Point3DList a1) { throw new NotImplementedException(); }
         public void DrawPoint(Point3D a0) { throw new NotImplementedException(); }
         public void DrawPolygon(Point3D[] a0) { throw new NotImplementedException(); }
