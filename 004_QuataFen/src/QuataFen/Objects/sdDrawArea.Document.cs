@@ -25,6 +25,7 @@ namespace QuataFen.Objects
             tempObjects = new List<sdBase>();
             visibleObjects = new List<sdBase>();
             SupportPath = new List<string>();
+            selectedNames = new List<string>();
 
             layers = new sdLayers(this);
             currentLayer = layers.Find("0");

@@ -1,0 +1,545 @@
+using System.Collections.Generic;
+using System.IO;
+using ColorStyle;
+using QuataFen.Objects;
+using QuataFen.sdGeometry;
+
+namespace DxfImport
+{
+    /// <summary>
+    /// Entity readers. Each is called with the reader just past the entity's name and reads its
+    /// group code/value pairs up to and including the code 0 that starts the next record, so the
+    /// caller reads that record's name next.
+    /// </summary>
+    internal partial class DxfReader
+    {
+        public sdBase ReadLine(StreamReader a0)
+        {
+            Point3D start = new Point3D(0, 0, 0);
+            Point3D end = new Point3D(0, 0, 0);
+            string layer = "0";
+            string lineType = sdLineType.ByLayerName;
+            string label = "";
+            int color = -1;
+            EntityContext context = new EntityContext();
+            string code;
+            while ((code = ReadEntry(a0)) != "0")
+            {
+                switch (code)
+                {
+                    case "10": start.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "20": start.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "30": start.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "11": end.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "21": end.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "31": end.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "5": label = ReadValue(a0); break;
+                    case "8": layer = ReadUntilEntryStartsWith(a0); break;
+                    case "6": lineType = ReadUntilEntryStartsWith(a0); break;
+                    case "62": color = ParseInt(ReadValue(a0)); break;
+                    default:
+                        if (WiENnJW3J(code, a0, context) != 1)
+                        {
+                            ReadUntilEntryStartsWith(a0);
+                        }
+                        break;
+                }
+            }
+            sdLine line = DrawArea.CreateLine(start, end);
+            line.fc = DrawArea;
+            line.Label = label;
+            line.LayerName = layer;
+            Mrs6PEmjM(line, color);
+            line.LineType = DrawArea.LineTypes.Find(lineType);
+            context.ApplyColor(line);
+            return line;
+        }
+
+        /// <summary>
+        /// Reads a circle: centre in the object coordinate system of the extrusion, and radius.
+        /// LoadEntities calls it for CIRCLE records.
+        /// </summary>
+        public sdBase ReadArc(StreamReader a0)
+        {
+            Point3D center = new Point3D(0, 0, 0);
+            Point3D extrusion = new Point3D(0, 0, 1);
+            double radius = 1;
+            string layer = "0";
+            string lineType = sdLineType.ByLayerName;
+            string label = "";
+            int color = -1;
+            EntityContext context = new EntityContext();
+            string code;
+            while ((code = ReadEntry(a0)) != "0")
+            {
+                switch (code)
+                {
+                    case "10": center.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "20": center.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "30": center.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "40": radius = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "210": extrusion.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "220": extrusion.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "230": extrusion.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "5": label = ReadValue(a0); break;
+                    case "8": layer = ReadUntilEntryStartsWith(a0); break;
+                    case "6": lineType = ReadUntilEntryStartsWith(a0); break;
+                    case "62": color = ParseInt(ReadValue(a0)); break;
+                    default:
+                        if (WiENnJW3J(code, a0, context) != 1)
+                        {
+                            ReadUntilEntryStartsWith(a0);
+                        }
+                        break;
+                }
+            }
+            sdMatrix ocs = new sdMatrix();
+            sdMath.GetOcsMatrix(extrusion, ocs);
+            sdCircle circle = DrawArea.CreateCircle(center, radius, ocs);
+            circle.fc = DrawArea;
+            circle.Label = label;
+            circle.LayerName = layer;
+            Mrs6PEmjM(circle, color);
+            circle.LineType = DrawArea.LineTypes.Find(lineType);
+            context.ApplyColor(circle);
+            return circle;
+        }
+
+        /// <summary>
+        /// Reads the four corners of a SOLID, given in the object coordinate system of its
+        /// extrusion, into world coordinates; a missing fourth corner repeats the third.
+        /// </summary>
+        public sdSolid ReadSolid(StreamReader a0)
+        {
+            Point3D[] corners = new Point3D[4];
+            bool fourth = false;
+            Point3D extrusion = new Point3D(0, 0, 1);
+            string layer = "0";
+            string lineType = sdLineType.ByLayerName;
+            string label = "";
+            int color = -1;
+            EntityContext context = new EntityContext();
+            string code;
+            while ((code = ReadEntry(a0)) != "0")
+            {
+                int corner;
+                if (int.TryParse(code, out corner) && corner >= 10 && corner <= 33 && corner % 10 <= 3)
+                {
+                    double value = ParseDouble(ReadUntilEntryStartsWith(a0));
+                    int index = corner % 10;
+                    if (corner < 20) corners[index].x = value;
+                    else if (corner < 30) corners[index].y = value;
+                    else corners[index].z = value;
+                    fourth |= index == 3;
+                    continue;
+                }
+                switch (code)
+                {
+                    case "210": extrusion.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "220": extrusion.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "230": extrusion.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "5": label = ReadValue(a0); break;
+                    case "8": layer = ReadUntilEntryStartsWith(a0); break;
+                    case "6": lineType = ReadUntilEntryStartsWith(a0); break;
+                    case "62": color = ParseInt(ReadValue(a0)); break;
+                    default:
+                        if (WiENnJW3J(code, a0, context) != 1)
+                        {
+                            ReadUntilEntryStartsWith(a0);
+                        }
+                        break;
+                }
+            }
+            if (!fourth)
+            {
+                corners[3] = corners[2];
+            }
+            sdMatrix ocs = new sdMatrix();
+            sdMath.GetOcsMatrix(extrusion, ocs);
+            ocs.TransFormPts(corners, 4);
+            sdSolid solid = new sdSolid();
+            solid.fc = DrawArea;
+            solid.VertexList.AddRange(corners);
+            solid.Label = label;
+            solid.LayerName = layer;
+            Mrs6PEmjM(solid, color);
+            solid.LineType = DrawArea.LineTypes.Find(lineType);
+            context.ApplyColor(solid);
+            return solid;
+        }
+
+        /// <summary>
+        /// Reads the four corners of a 3DFACE, in world coordinates; a missing fourth corner
+        /// repeats the third.
+        /// </summary>
+        public sd3DFace Read3DFace(StreamReader a0)
+        {
+            Point3D[] corners = new Point3D[4];
+            bool fourth = false;
+            string layer = "0";
+            string lineType = sdLineType.ByLayerName;
+            string label = "";
+            int color = -1;
+            EntityContext context = new EntityContext();
+            string code;
+            while ((code = ReadEntry(a0)) != "0")
+            {
+                int corner;
+                if (int.TryParse(code, out corner) && corner >= 10 && corner <= 33 && corner % 10 <= 3)
+                {
+                    double value = ParseDouble(ReadUntilEntryStartsWith(a0));
+                    int index = corner % 10;
+                    if (corner < 20) corners[index].x = value;
+                    else if (corner < 30) corners[index].y = value;
+                    else corners[index].z = value;
+                    fourth |= index == 3;
+                    continue;
+                }
+                switch (code)
+                {
+                    case "5": label = ReadValue(a0); break;
+                    case "8": layer = ReadUntilEntryStartsWith(a0); break;
+                    case "6": lineType = ReadUntilEntryStartsWith(a0); break;
+                    case "62": color = ParseInt(ReadValue(a0)); break;
+                    default:
+                        if (WiENnJW3J(code, a0, context) != 1)
+                        {
+                            ReadUntilEntryStartsWith(a0);
+                        }
+                        break;
+                }
+            }
+            if (!fourth)
+            {
+                corners[3] = corners[2];
+            }
+            sd3DFace face = new sd3DFace();
+            face.fc = DrawArea;
+            face.VertexList.AddRange(corners);
+            face.Label = label;
+            face.LayerName = layer;
+            Mrs6PEmjM(face, color);
+            face.LineType = DrawArea.LineTypes.Find(lineType);
+            context.ApplyColor(face);
+            return face;
+        }
+
+        /// <summary>
+        /// Reads an LWPOLYLINE: its vertices at the elevation, taken from the object coordinate
+        /// system of the extrusion into world coordinates, and from each vertex a segment to the
+        /// next with that vertex's widths and bulge; the last vertex has one back to the first
+        /// only when the polyline is closed.
+        /// </summary>
+        public sdBase ReadLwPolyline(StreamReader a0)
+        {
+            Point3DList vertices = new Point3DList();
+            List<double[]> segments = new List<double[]>();
+            double elevation = 0;
+            double width = 0;
+            int flags = 0;
+            Point3D extrusion = new Point3D(0, 0, 1);
+            string layer = "0";
+            string lineType = sdLineType.ByLayerName;
+            string label = "";
+            int color = -1;
+            EntityContext context = new EntityContext();
+            string code;
+            while ((code = ReadEntry(a0)) != "0")
+            {
+                switch (code)
+                {
+                    case "10":
+                        vertices.Add(new Point3D(ParseDouble(ReadUntilEntryStartsWith(a0)), 0, 0));
+                        // start width, end width and bulge of the segment from this vertex
+                        segments.Add(new double[3]);
+                        break;
+                    case "20":
+                        Point3D last = vertices[vertices.Count - 1];
+                        last.y = ParseDouble(ReadUntilEntryStartsWith(a0));
+                        vertices[vertices.Count - 1] = last;
+                        break;
+                    case "40": segments[segments.Count - 1][0] = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "41": segments[segments.Count - 1][1] = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "42": segments[segments.Count - 1][2] = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "38": elevation = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "43": width = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "70": flags = ParseInt(ReadValue(a0)); break;
+                    case "210": extrusion.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "220": extrusion.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "230": extrusion.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "5": label = ReadValue(a0); break;
+                    case "8": layer = ReadUntilEntryStartsWith(a0); break;
+                    case "6": lineType = ReadUntilEntryStartsWith(a0); break;
+                    case "62": color = ParseInt(ReadValue(a0)); break;
+                    default:
+                        if (WiENnJW3J(code, a0, context) != 1)
+                        {
+                            ReadUntilEntryStartsWith(a0);
+                        }
+                        break;
+                }
+            }
+            sdMatrix ocs = new sdMatrix();
+            sdMath.GetOcsMatrix(extrusion, ocs);
+            sdLwPolyline polyline = DrawArea.CreateLwPolyline();
+            polyline.fc = DrawArea;
+            polyline.Closed = (flags & 1) == 1;
+            polyline.GlobalWidth = (int)width;
+            for (int i = 0; i < vertices.Count; i++)
+            {
+                Point3D vertex = vertices[i];
+                vertex.z = elevation;
+                ocs.TransFormPts(ref vertex);
+                polyline.VertexList.Add(vertex);
+            }
+            int count = polyline.Closed ? vertices.Count : vertices.Count - 1;
+            for (int i = 0; i < count; i++)
+            {
+                double[] segment = segments[i];
+                polyline.LineSections.Add(new LineSection(polyline, i, (i + 1) % vertices.Count, segment[0], segment[1], segment[2]));
+            }
+            polyline.Label = label;
+            polyline.LayerName = layer;
+            Mrs6PEmjM(polyline, color);
+            polyline.LineType = DrawArea.LineTypes.Find(lineType);
+            context.ApplyColor(polyline);
+            return polyline;
+        }
+
+        /// <summary>
+        /// Reads a POLYLINE with its VERTEX records up to and including its SEQEND. The vertices
+        /// of a 2D polyline are in the object coordinate system of its extrusion and take their
+        /// elevation from the polyline; those of 3D polylines and meshes are in world coordinates.
+        /// Face records of a polyface mesh carry no point and are left out.
+        /// </summary>
+        public sdBase ReadPolyline(StreamReader a0)
+        {
+            double elevation = 0;
+            int flags = 0;
+            Point3D extrusion = new Point3D(0, 0, 1);
+            string layer = "0";
+            string lineType = sdLineType.ByLayerName;
+            string label = "";
+            int color = -1;
+            EntityContext context = new EntityContext();
+            string code;
+            while ((code = ReadEntry(a0)) != "0")
+            {
+                switch (code)
+                {
+                    case "30": elevation = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "70": flags = ParseInt(ReadValue(a0)); break;
+                    case "210": extrusion.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "220": extrusion.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "230": extrusion.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "5": label = ReadValue(a0); break;
+                    case "8": layer = ReadUntilEntryStartsWith(a0); break;
+                    case "6": lineType = ReadUntilEntryStartsWith(a0); break;
+                    case "62": color = ParseInt(ReadValue(a0)); break;
+                    default:
+                        if (WiENnJW3J(code, a0, context) != 1)
+                        {
+                            ReadUntilEntryStartsWith(a0);
+                        }
+                        break;
+                }
+            }
+            // 8: 3D polyline, 16: polygon mesh, 64: polyface mesh
+            bool planar = (flags & (8 | 16 | 64)) == 0;
+            sdMatrix ocs = new sdMatrix();
+            sdMath.GetOcsMatrix(extrusion, ocs);
+            sdPolyline polyline = DrawArea.CreatePolyline();
+            polyline.fc = DrawArea;
+            polyline.Closed = (flags & 1) == 1;
+            string record = ReadValue(a0);
+            while (record == "VERTEX")
+            {
+                Point3D point = new Point3D(0, 0, 0);
+                int vertexFlags = 0;
+                while ((code = ReadEntry(a0)) != "0")
+                {
+                    switch (code)
+                    {
+                        case "10": point.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                        case "20": point.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                        case "30": point.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                        case "70": vertexFlags = ParseInt(ReadValue(a0)); break;
+                        default: ReadUntilEntryStartsWith(a0); break;
+                    }
+                }
+                // 128 without 64 marks a face record of a polyface mesh
+                if ((vertexFlags & (128 | 64)) != 128)
+                {
+                    if (planar)
+                    {
+                        point.z = elevation;
+                        ocs.TransFormPts(ref point);
+                    }
+                    polyline.VertexList.Add(point);
+                }
+                record = ReadValue(a0);
+            }
+            // the SEQEND record that closes the vertices
+            while (ReadEntry(a0) != "0")
+            {
+                ReadUntilEntryStartsWith(a0);
+            }
+            polyline.Label = label;
+            polyline.LayerName = layer;
+            Mrs6PEmjM(polyline, color);
+            polyline.LineType = DrawArea.LineTypes.Find(lineType);
+            context.ApplyColor(polyline);
+            return polyline;
+        }
+
+        /// <summary>
+        /// Reads a VERTEX record that stands outside a POLYLINE into an entity holding its point
+        /// as its only vertex.
+        /// </summary>
+        public sdBase ReadVertex(StreamReader a0)
+        {
+            Point3D point = new Point3D(0, 0, 0);
+            string layer = "0";
+            string label = "";
+            int color = -1;
+            EntityContext context = new EntityContext();
+            string code;
+            while ((code = ReadEntry(a0)) != "0")
+            {
+                switch (code)
+                {
+                    case "10": point.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "20": point.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "30": point.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "5": label = ReadValue(a0); break;
+                    case "8": layer = ReadUntilEntryStartsWith(a0); break;
+                    case "62": color = ParseInt(ReadValue(a0)); break;
+                    default:
+                        if (WiENnJW3J(code, a0, context) != 1)
+                        {
+                            ReadUntilEntryStartsWith(a0);
+                        }
+                        break;
+                }
+            }
+            sdBase vertex = new sdBase();
+            vertex.fc = DrawArea;
+            vertex.VertexList.Add(point);
+            vertex.Label = label;
+            vertex.LayerName = layer;
+            Mrs6PEmjM(vertex, color);
+            context.ApplyColor(vertex);
+            return vertex;
+        }
+
+        /// <summary>
+        /// Reads a LEADER: its vertices, and the handle of its annotation, which LoadEntities
+        /// assigns once every entity is read.
+        /// </summary>
+        public sdLeader ReadLeader(StreamReader a0)
+        {
+            Point3DList vertices = new Point3DList();
+            string annotation = "";
+            string layer = "0";
+            string lineType = sdLineType.ByLayerName;
+            string label = "";
+            int color = -1;
+            EntityContext context = new EntityContext();
+            string code;
+            while ((code = ReadEntry(a0)) != "0")
+            {
+                switch (code)
+                {
+                    case "10":
+                        vertices.Add(new Point3D(ParseDouble(ReadUntilEntryStartsWith(a0)), 0, 0));
+                        break;
+                    case "20":
+                    case "30":
+                        Point3D last = vertices[vertices.Count - 1];
+                        double value = ParseDouble(ReadUntilEntryStartsWith(a0));
+                        if (code == "20") last.y = value;
+                        else last.z = value;
+                        vertices[vertices.Count - 1] = last;
+                        break;
+                    case "340": annotation = ReadValue(a0); break;
+                    case "5": label = ReadValue(a0); break;
+                    case "8": layer = ReadUntilEntryStartsWith(a0); break;
+                    case "6": lineType = ReadUntilEntryStartsWith(a0); break;
+                    case "62": color = ParseInt(ReadValue(a0)); break;
+                    default:
+                        if (WiENnJW3J(code, a0, context) != 1)
+                        {
+                            ReadUntilEntryStartsWith(a0);
+                        }
+                        break;
+                }
+            }
+            sdLeader leader = new sdLeader();
+            leader.fc = DrawArea;
+            leader.VertexList.AddRange(vertices);
+            leader.AnnotationHandle = annotation;
+            leader.Label = label;
+            leader.LayerName = layer;
+            Mrs6PEmjM(leader, color);
+            leader.LineType = DrawArea.LineTypes.Find(lineType);
+            context.ApplyColor(leader);
+            Leaders.Add(leader);
+            return leader;
+        }
+
+        /// <summary>
+        /// Reads an ATTRIB that follows an INSERT: its text, and its insertion point as its vertex.
+        /// </summary>
+        public sdBase cndolAIvq(StreamReader a0)
+        {
+            Point3D position = new Point3D(0, 0, 0);
+            string text = null;
+            string layer = "0";
+            string label = "";
+            int color = -1;
+            EntityContext context = new EntityContext();
+            string code;
+            while ((code = ReadEntry(a0)) != "0")
+            {
+                switch (code)
+                {
+                    case "1": text = ReadUntilEntryStartsWith(a0); break;
+                    case "10": position.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "20": position.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "30": position.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "5": label = ReadValue(a0); break;
+                    case "8": layer = ReadUntilEntryStartsWith(a0); break;
+                    case "62": color = ParseInt(ReadValue(a0)); break;
+                    default:
+                        if (WiENnJW3J(code, a0, context) != 1)
+                        {
+                            ReadUntilEntryStartsWith(a0);
+                        }
+                        break;
+                }
+            }
+            sdAttribute attribute = new sdAttribute();
+            attribute.fc = DrawArea;
+            attribute.Text = text;
+            attribute.VertexList.Add(position);
+            attribute.Label = label;
+            attribute.LayerName = layer;
+            Mrs6PEmjM(attribute, color);
+            context.ApplyColor(attribute);
+            return attribute;
+        }
+
+        /// <summary>
+        /// Reads past a RASTERVARIABLES object: its frame and quality settings make no entity, so
+        /// there is none to return.
+        /// </summary>
+        public sdBase ReadRasterVariables(StreamReader a0)
+        {
+            while (ReadEntry(a0) != "0")
+            {
+                ReadUntilEntryStartsWith(a0);
+            }
+            return null;
+        }
+    }
+}
