@@ -245,7 +245,7 @@ namespace DimensionArrows
 				sdSolid.ApplyMatrix(Insert.GetMatrix());
 				// Each written entity takes the next DXF handle from the shared context, so
 				// handles stay unique within one export.
-				sdSolid.Handle = context.NextHandle();
+				sdSolid.Handle = context.MaxHandle++;
 				Color savedColor = sdSolid.LineColor.RGBColor;
 				// Export takes the dimension style's line colour, so Dimension has to be an
 				// sdDimBase here.
@@ -269,7 +269,7 @@ namespace DimensionArrows
 			}
 			else if (Insert != null)
 			{
-				Insert.Handle = context.NextHandle();
+				Insert.Handle = context.MaxHandle++;
 				// Only the RGB value is restored after writing; ByColor keeps the style's setting.
 				Color savedColor2 = Insert.LineColor.RGBColor;
 				Insert.LineColor.RGBColor = (Dimension as sdDimBase).DimStyle.DimLineColor.RGBColor;

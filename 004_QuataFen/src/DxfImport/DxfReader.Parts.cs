@@ -19,7 +19,6 @@ namespace DxfImport
         public sdPolyhatch ReadPoint(StreamReader a0) { throw new NotImplementedException(); }
         public sdBase ReadSpline(StreamReader a0) { throw new NotImplementedException(); }
         public sdText ReadText(StreamReader a0) { throw new NotImplementedException(); }
-        internal void WriteEntries(DxfWriteContext a0) { throw new NotImplementedException(); }
         public sdArc ZiL15eu4Z(Point3D a0, Point3D a1, sdMatrix a2, double a3) { throw new NotImplementedException(); }
     }
 }

@@ -358,6 +358,11 @@ namespace QuataFen.Objects
         public void AddWireLine(float[] a0, float[] a1, ref int a2, ref int a3, sdMatrix a4) { throw new NotImplementedException(); }
         public void CalExtendedVertexNum(ref int a0) { throw new NotImplementedException(); }
         public void GeneratePatternPointsHoldObj(ref Point3D[] a0, ref Point3D[] a1, object a2, double a3) { throw new NotImplementedException(); }
-        internal void WriteDxf(StreamWriter a0, DxfWriteContext a1) { throw new NotImplementedException(); }
+        /// <summary>
+        /// Writes the entity as one DXF record: its name under group 0, then Handle under group 5,
+        /// which the caller has set from the context, then its own groups. Each kind of entity
+        /// writes its own record.
+        /// </summary>
+        internal virtual void WriteDxf(StreamWriter a0, DxfWriteContext a1) { throw new NotImplementedException(); }
     }
 }

@@ -124,7 +124,51 @@ namespace QuataFen.Objects
             CopyColor(source.TextColor, TextColor);
         }
 
-        internal void WriteHeaderVariables(DxfWriteContext a0) { throw new NotImplementedException(); }
+        /// <summary>
+        /// Writes the style's settings as the dimension variables of the HEADER section, with the
+        /// group codes DXF gives them; colours as colour numbers, a suppressed line or arrow as 1.
+        /// </summary>
+        internal void WriteHeaderVariables(DxfWriteContext a0)
+        {
+            a0.WriteString(9, "$DIMSCALE");
+            a0.WriteDouble(40, OverallScale);
+            a0.WriteString(9, "$DIMASZ");
+            a0.WriteDouble(40, ArrowSize);
+            a0.WriteString(9, "$DIMEXO");
+            a0.WriteDouble(40, ExtLineOffset);
+            a0.WriteString(9, "$DIMEXE");
+            a0.WriteDouble(40, ExtLineExt);
+            a0.WriteString(9, "$DIMTXT");
+            a0.WriteDouble(40, TextHeight);
+            a0.WriteString(9, "$DIMGAP");
+            a0.WriteDouble(40, DimGap);
+            a0.WriteString(9, "$DIMPOST");
+            a0.WriteString(1, Suffix);
+            a0.WriteString(9, "$DIMSE1");
+            a0.WriteInt(70, ExtLine1 ? 0 : 1);
+            a0.WriteString(9, "$DIMSE2");
+            a0.WriteInt(70, ExtLine2 ? 0 : 1);
+            a0.WriteString(9, "$DIMTAD");
+            a0.WriteInt(70, TextVerJust == DimTextVerJust.Above ? 1 : 0);
+            a0.WriteString(9, "$DIMTOFL");
+            a0.WriteInt(70, DimLineForce ? 1 : 0);
+            a0.WriteString(9, "$DIMTIX");
+            a0.WriteInt(70, TextInside ? 1 : 0);
+            a0.WriteString(9, "$DIMSOXD");
+            a0.WriteInt(70, SuppressArrows ? 1 : 0);
+            a0.WriteString(9, "$DIMTMOVE");
+            a0.WriteInt(70, (int)TextMovement);
+            a0.WriteString(9, "$DIMATFIT");
+            a0.WriteInt(70, (int)DimFit);
+            a0.WriteString(9, "$DIMCLRD");
+            a0.WriteInt(70, a0.GetColorIndex(DimLineColor, drawArea));
+            a0.WriteString(9, "$DIMCLRE");
+            a0.WriteInt(70, a0.GetColorIndex(ExtLineColor, drawArea));
+            a0.WriteString(9, "$DIMCLRT");
+            a0.WriteInt(70, a0.GetColorIndex(TextColor, drawArea));
+            a0.WriteString(9, "$DIMDEC");
+            a0.WriteInt(70, Precision);
+        }
 
         private static sdColor NewByBlockColor()
         {

@@ -1,0 +1,63 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using DxfOutput;
+using QuataFen.Objects;
+
+namespace DxfImport
+{
+    internal partial class DxfReader
+    {
+        /// <summary>
+        /// Writes drawArea to fileName, replacing the file: the HEADER section, then the rest of
+        /// the file as WriteReport lays it out, with the drawing's images among its image objects.
+        /// Handles come from one DxfWriteContext, so they are unique within the file.
+        /// </summary>
+        internal void SaveEntities(string fileName, sdDrawArea drawArea)
+        {
+            DrawArea = drawArea;
+            TextureMng = drawArea.TextureMng;
+            List<sdImage> images = new List<sdImage>();
+            foreach (sdBase entity in drawArea.Entities)
+            {
+                if (entity is sdImage)
+                {
+                    images.Add((sdImage)entity);
+                }
+            }
+            using (StreamWriter writer = new StreamWriter(fileName, false, Encoding.Default))
+            {
+                DxfWriteContext context = new DxfWriteContext(writer);
+                WriteHeader(writer, context);
+                WriteReport(writer, context, images);
+            }
+        }
+
+        /// <summary>
+        /// Writes a LAYER record for each layer of the drawing, in order of name, each under the
+        /// next handle: name, flags (1 frozen, 4 locked), colour number and line type.
+        /// </summary>
+        internal void WriteEntries(DxfWriteContext a0)
+        {
+            List<string> names = new List<string>();
+            foreach (DictionaryEntry entry in DrawArea.Layers.Layers)
+            {
+                names.Add(((sdLayer)entry.Value).Name);
+            }
+            names.Sort(System.StringComparer.Ordinal);
+            foreach (string name in names)
+            {
+                sdLayer layer = DrawArea.Layers.Find(name);
+                a0.WriteString(0, "LAYER");
+                a0.NextHandle();
+                a0.WriteString(100, "AcDbSymbolTableRecord");
+                a0.WriteString(100, "AcDbLayerTableRecord");
+                a0.WriteString(2, layer.Name);
+                a0.WriteInt(70, (layer.Frozen ? 1 : 0) | (layer.Locked ? 4 : 0));
+                a0.WriteInt(62, a0.GetColorIndex(layer.LineColor, DrawArea));
+                a0.WriteString(6, layer.LineType.Name);
+            }
+        }
+    }
+}
