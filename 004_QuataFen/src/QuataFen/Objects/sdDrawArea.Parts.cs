@@ -97,9 +97,6 @@ namespace QuataFen.Objects
         public sdText AddText(string a0, Point3D a1, int a2) { throw new NotImplementedException(); }
         public sdPolyline CreatePolyline() { throw new NotImplementedException(); }
         public sd3dSolid CreateSolidExtruded(sdCircle a0, int a1) { throw new NotImplementedException(); }
-        public void OpenFile(string a0) { throw new NotImplementedException(); }
-        public void SaveDxf(string a0, DXFVersion a1) { throw new NotImplementedException(); }
-        public void SaveFile(string a0) { throw new NotImplementedException(); }
         public void SetCommandDrawEx(string a0) { throw new NotImplementedException(); }
         public void SetShade(bool a0, bool a1, bool a2, bool a3) { throw new NotImplementedException(); }
         public void ZoomAll()
