@@ -1,0 +1,338 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using QuataFen.Objects;
+using QuataFen.sdGeometry;
+using QuataFen.Tests.Support;
+using Xunit;
+
+namespace QuataFen.Tests
+{
+    public class DrawingFileTests
+    {
+        private static string Bin
+        {
+            get { return Path.GetDirectoryName(new Uri(typeof(DrawingFileTests).Assembly.CodeBase).LocalPath); }
+        }
+
+        /// <summary>Runs test on the document of a Transformation form that is not shown.</summary>
+        private static T WithDocument<T>(Func<sdDocument, T> test)
+        {
+            return Ui.Run(() =>
+            {
+                using (Form form = new Transformation.Form1())
+                {
+                    return test(Forms.Document(form));
+                }
+            });
+        }
+
+        private static string Handle(int handle)
+        {
+            // written as DxfWriteContext.WriteHexValue writes it
+            return handle.ToString(StringTable.StringTable.aml(59632));
+        }
+
+        private static List<KeyValuePair<string, string>> Pairs(string[] lines, int from, int to)
+        {
+            List<KeyValuePair<string, string>> pairs = new List<KeyValuePair<string, string>>();
+            for (int i = from; i + 1 < to; i += 2)
+                pairs.Add(new KeyValuePair<string, string>(lines[i].Trim(), lines[i + 1]));
+            return pairs;
+        }
+
+        [Fact]
+        public void TransformationStartOpensItsDrawingAndShows()
+        {
+            Assert.True(File.Exists(Path.Combine(Bin, "MB_A-KlasseDim.dxf")));
+            using (Licence.Granted())
+            {
+                string previous = Environment.CurrentDirectory;
+                Environment.CurrentDirectory = Bin;
+                try
+                {
+                    bool started = Forms.Run(() => new Transformation.Form1(), form =>
+                    {
+                        Forms.Click(form, "quataFenCtrl1_Load");
+                        return form.Visible && Forms.Document(form).UseAxis3D;
+                    });
+                    Assert.True(started);
+                }
+                finally
+                {
+                    Environment.CurrentDirectory = previous;
+                }
+            }
+        }
+
+        [Fact]
+        public void TheShippedDrawingIsPlainDxfThatTheReaderOpens()
+        {
+            string file = Path.Combine(Bin, "MB_A-KlasseDim.dxf");
+            string[] lines = File.ReadAllLines(file);
+            Assert.Equal(0, lines.Length % 2);
+            List<KeyValuePair<string, string>> pairs = Pairs(lines, 0, lines.Length);
+            foreach (KeyValuePair<string, string> pair in pairs)
+                Assert.True(int.TryParse(pair.Key, out int code), pair.Key);
+            Assert.Contains(new KeyValuePair<string, string>("0", "LINE"), pairs);
+            Assert.Contains(new KeyValuePair<string, string>("0", "CIRCLE"), pairs);
+            Assert.Equal(new KeyValuePair<string, string>("0", "EOF"), pairs[pairs.Count - 1]);
+            using (Licence.Granted())
+            {
+                WithDocument(document =>
+                {
+                    document.OpenFile(file);
+                    return 0;
+                });
+            }
+        }
+
+        [Fact]
+        public void LayersAndTheCurrentLayerComeInFromTheHeaderAndTables()
+        {
+            string[] dxf =
+            {
+                "0", "SECTION", "2", "HEADER", "9", "$CLAYER", "8", "Walls", "0", "ENDSEC",
+                "0", "SECTION", "2", "TABLES", "0", "TABLE", "2", "LAYER", "5", "2", "70", "2",
+                "0", "LAYER", "5", "10", "100", "AcDbSymbolTableRecord", "2", "Walls", "70", "1", "62", "3", "6", "CONTINUOUS",
+                "0", "LAYER", "5", "11", "2", "Doors", "70", "6", "62", "5", "420", "255",
+                "0", "ENDTAB", "0", "ENDSEC", "0", "EOF",
+            };
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".dxf");
+            File.WriteAllLines(file, dxf);
+            try
+            {
+                using (Licence.Granted())
+                {
+                    string result = WithDocument(document =>
+                    {
+                        document.OpenFile(file);
+                        sdLayer walls = document.Layers.Find("Walls");
+                        sdLayer doors = document.Layers.Find("Doors");
+                        return document.ActiveLayerStr + " " + walls.LineColor.ColorIndex + " " + walls.Frozen + " " + walls.Locked
+                            + " " + doors.LineColor.ColorIndex + " " + doors.Frozen + " " + doors.Locked + " " + document.Layers.Find("LAYER");
+                    });
+                    Assert.Equal("Walls 3 True False 5 True True ", result);
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void SavedDxfPairsItsGroupsAndWritesEachLayerUnderTheNextHandle()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".dxf");
+            try
+            {
+                using (Licence.Granted())
+                {
+                    WithDocument(document =>
+                    {
+                        sdLayer walls = document.Layers.Add("Walls");
+                        walls.LineColor.ColorIndex = 3;
+                        walls.Frozen = true;
+                        sdLayer doors = document.Layers.Add("Doors");
+                        doors.LineColor.ColorIndex = 140;
+                        doors.Locked = true;
+                        document.ActiveDimStyle.TextHeight = 3.5;
+                        document.SaveDxf(file, DXFVersion.ver2000);
+                        return 0;
+                    });
+                    string[] lines = File.ReadAllLines(file);
+                    Assert.Equal(0, lines.Length % 2);
+                    int header = Array.IndexOf(lines, "ENDSEC") + 1;
+                    List<KeyValuePair<string, string>> pairs = Pairs(lines, 0, header);
+                    Assert.Equal(new KeyValuePair<string, string>("2", "HEADER"), pairs[1]);
+                    foreach (KeyValuePair<string, string> pair in pairs)
+                        Assert.True(int.TryParse(pair.Key, out int code), pair.Key);
+                    int height = pairs.IndexOf(new KeyValuePair<string, string>("9", "$DIMTXT"));
+                    Assert.Equal(new KeyValuePair<string, string>("40", (3.5).ToString()), pairs[height + 1]);
+
+                    // one record for each layer, in order of name, each under the next handle
+                    List<string> records = new List<string>();
+                    for (int i = 0; i + 1 < lines.Length; i++)
+                    {
+                        if (lines[i] != "0" || lines[i + 1] != "LAYER")
+                            continue;
+                        Dictionary<string, string> record = new Dictionary<string, string>();
+                        foreach (KeyValuePair<string, string> pair in Pairs(lines, i + 2, i + 16))
+                            record[pair.Key] = pair.Value;
+                        records.Add(record["5"] + " " + record["2"] + " " + record["70"] + " " + record["62"] + " " + record["6"]);
+                    }
+                    Assert.Equal(new[]
+                    {
+                        Handle(255) + " 0 0 7 Continuous",
+                        Handle(256) + " Doors 4 140 Continuous",
+                        Handle(257) + " Walls 1 3 Continuous",
+                    }, records);
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void SavedEntitiesFollowTheLayersWithTheirHandlesAndCoordinates()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".dxf");
+            try
+            {
+                using (Licence.Granted())
+                {
+                    int[] written = WithDocument(document =>
+                    {
+                        sdLine first = document.AddLine(new Point3D(1.5, 2, 0), new Point3D(-4, 8.25, 0));
+                        sdLine second = document.AddLine(new Point3D(0, 0, 0), new Point3D(0, 7, 3));
+                        document.SaveDxf(file, DXFVersion.ver2000);
+                        return new[] { first.Handle, second.Handle };
+                    });
+                    // layer 0 takes 255
+                    Assert.Equal(new[] { 256, 257 }, written);
+                    string[] lines = File.ReadAllLines(file);
+                    Assert.Equal(0, lines.Length % 2);
+                    int line = Array.IndexOf(lines, "LINE");
+                    Assert.Equal("0", lines[line - 1].Trim());
+                    List<KeyValuePair<string, string>> pairs = Pairs(lines, line + 1, Array.IndexOf(lines, "LINE", line + 1) - 1);
+                    Assert.Contains(new KeyValuePair<string, string>("5", Handle(256)), pairs);
+                    Assert.Contains(new KeyValuePair<string, string>("10", (1.5).ToString()), pairs);
+                    Assert.Contains(new KeyValuePair<string, string>("11", (-4.0).ToString()), pairs);
+                    Assert.Contains(new KeyValuePair<string, string>("21", (8.25).ToString()), pairs);
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        /// <summary>
+        /// A 3DS file: main chunk, a version chunk, the editor chunk with a material chunk to step
+        /// over and two objects, each a triangle mesh with a local frame chunk before its vertices
+        /// and a smoothing chunk inside its faces.
+        /// </summary>
+        private static string Write3ds()
+        {
+            Func<ushort, byte[][], byte[]> chunk = (id, parts) =>
+            {
+                MemoryStream body = new MemoryStream();
+                foreach (byte[] part in parts)
+                    body.Write(part, 0, part.Length);
+                MemoryStream whole = new MemoryStream();
+                BinaryWriter w = new BinaryWriter(whole);
+                w.Write(id);
+                w.Write((uint)(body.Length + 6));
+                w.Write(body.ToArray());
+                return whole.ToArray();
+            };
+            Func<Action<BinaryWriter>, byte[]> data = write =>
+            {
+                MemoryStream s = new MemoryStream();
+                write(new BinaryWriter(s));
+                return s.ToArray();
+            };
+            Func<string, float[], ushort[], byte[]> mesh = (name, points, corners) =>
+                chunk(0x4000, new[]
+                {
+                    data(w => { w.Write(name.ToCharArray()); w.Write((byte)0); }),
+                    chunk(0x4100, new[]
+                    {
+                        chunk(0x4160, new[] { data(w => { for (int i = 0; i < 12; i++) w.Write(9f); }) }),
+                        chunk(0x4110, new[] { data(w => { w.Write((ushort)(points.Length / 3)); foreach (float f in points) w.Write(f); }) }),
+                        chunk(0x4120, new[]
+                        {
+                            data(w => { w.Write((ushort)(corners.Length / 3)); for (int i = 0; i < corners.Length; i += 3) { w.Write(corners[i]); w.Write(corners[i + 1]); w.Write(corners[i + 2]); w.Write((ushort)7); } }),
+                            chunk(0x4150, new[] { data(w => { w.Write(0); w.Write(0); }) }),
+                        }),
+                    }),
+                });
+            byte[] file = chunk(0x4D4D, new[]
+            {
+                chunk(0x0002, new[] { data(w => w.Write(3)) }),
+                chunk(0x3D3D, new[]
+                {
+                    chunk(0xAFFF, new[] { data(w => w.Write(new byte[40])) }),
+                    mesh("Quad", new float[] { 0, 0, 0, 10, 0, 0, 10, 5, 0, 0, 5, 2.5f }, new ushort[] { 0, 1, 2, 0, 2, 3 }),
+                    mesh("Tri", new float[] { -1, -2, -3, 4, 5, 6, 7, 8, 9.5f }, new ushort[] { 2, 1, 0 }),
+                }),
+            });
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".3ds");
+            File.WriteAllBytes(path, file);
+            return path;
+        }
+
+        private static readonly string[] Quad = { "0 0 0", "10 0 0", "10 5 0", "0 5 2.5" };
+        private static readonly string[] QuadFaces = { "1 2 3 3", "1 3 4 4" };
+
+        private static string Text(Point3D p)
+        {
+            return p.x + " " + p.y + " " + p.z;
+        }
+
+        [Fact]
+        public void StudioChunksGiveEachMeshItsVerticesAndFaces()
+        {
+            string file = Write3ds();
+            try
+            {
+                using (Licence.Granted())
+                {
+                    Type type = typeof(sdDrawArea).Assembly.GetType("ModelParsing.StudioFileReader");
+                    object reader = System.Activator.CreateInstance(type, file);
+                    List<Point3DList> vertices = (List<Point3DList>)type.GetField("Vertices", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(reader);
+                    List<List<Face3d>> faces = (List<List<Face3d>>)type.GetField("Faces", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(reader);
+                    Assert.Equal(2, vertices.Count);
+                    Assert.Equal(Quad, Array.ConvertAll(vertices[0].ToArray(), Text));
+                    Assert.Equal(QuadFaces, faces[0].ConvertAll(f => string.Join(" ", f.fy)).ToArray());
+                    Assert.Equal(new[] { "-1 -2 -3", "4 5 6", "7 8 9.5" }, Array.ConvertAll(vertices[1].ToArray(), Text));
+                    Assert.Equal(new[] { "3 2 1 1" }, faces[1].ConvertAll(f => string.Join(" ", f.fy)).ToArray());
+
+                    // a chunk longer than what holds it is refused
+                    byte[] bytes = File.ReadAllBytes(file);
+                    Array.Resize(ref bytes, bytes.Length - 2);
+                    File.WriteAllBytes(file, bytes);
+                    TargetInvocationException refused = Assert.Throws<TargetInvocationException>(() => System.Activator.CreateInstance(type, file));
+                    Assert.IsType<InvalidDataException>(refused.InnerException);
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void OpeningAStudioFileAddsAPolyfaceForEachMesh()
+        {
+            string file = Write3ds();
+            try
+            {
+                using (Licence.Granted())
+                {
+                    string[] result = WithDocument(document =>
+                    {
+                        document.OpenFile(file);
+                        sdPolyface quad = (sdPolyface)document.Entities[0];
+                        return new[]
+                        {
+                            document.Entities.Count.ToString(),
+                            string.Join(",", Array.ConvertAll(quad.VertexList.ToArray(), Text)),
+                            string.Join(",", quad.FaceList.ConvertAll(f => string.Join(" ", f.fy))),
+                        };
+                    });
+                    Assert.Equal(new[] { "2", string.Join(",", Quad), string.Join(",", QuadFaces) }, result);
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+    }
+}
