@@ -60,9 +60,6 @@ namespace QuataFen.Objects
         public void AddSolidSphere(Point3D a0, int a1) { throw new NotImplementedException(); }
         public void AddSolidTorus(Point3D a0, int a1, int a2, int a3, int a4) { throw new NotImplementedException(); }
         public sd3dSolid CreateSolidExtruded(sdCircle a0, int a1) { throw new NotImplementedException(); }
-        public void OpenFile(string a0) { throw new NotImplementedException(); }
-        public void SaveDxf(string a0, DXFVersion a1) { throw new NotImplementedException(); }
-        public void SaveFile(string a0) { throw new NotImplementedException(); }
         public void SetCommandDrawEx(string a0) { throw new NotImplementedException(); }
         public void DrawRubberbandLine(Point2D a0, Point2D a1) { throw new NotImplementedException(); }
         public void SetRubberbandMode(bool a0) { throw new NotImplementedException(); }
