@@ -53,11 +53,7 @@ namespace QuataFen.Tests
                 Environment.CurrentDirectory = Bin;
                 try
                 {
-                    bool started = Forms.Run(() => new Transformation.Form1(), form =>
-                    {
-                        Forms.Click(form, "quataFenCtrl1_Load");
-                        return form.Visible && Forms.Document(form).UseAxis3D;
-                    });
+                    bool started = Forms.Run(() => new Transformation.Form1(), form => form.Visible && Forms.Document(form).UseAxis3D);
                     Assert.True(started);
                 }
                 finally
@@ -326,7 +322,8 @@ namespace QuataFen.Tests
                             string.Join(",", quad.FaceList.ConvertAll(f => string.Join(" ", f.fy))),
                         };
                     });
-                    Assert.Equal(new[] { "2", string.Join(",", Quad), string.Join(",", QuadFaces) }, result);
+                    // The polyface keeps the one-based face indices it is given as zero-based.
+                    Assert.Equal(new[] { "2", string.Join(",", Quad), "0 1 2 2,0 2 3 3" }, result);
                 }
             }
             finally

@@ -87,6 +87,7 @@ namespace Tao.OpenGl
         private const int MaxClipPlanes = 6;
         private static readonly HashSet<int> enabled = new HashSet<int>();
         private static int nextTexture = 1;
+        private static int nextList = 1;
 
         private static Stack<double[]> Current
         {
@@ -229,6 +230,10 @@ namespace Tao.OpenGl
         public static void glClear(int mask) { }
         public static void glClearColor(float r, float g, float b, float a) { }
         public static void glPixelStorei(int name, int value) { }
+        public static int glGenLists(int range) { int first = nextList; nextList += range; return first; }
+        public static void glRasterPos3d(double x, double y, double z) { }
+        public static void glListBase(int listBase) { }
+        public static void glCallLists(int n, int type, byte[] lists) { }
         public static void glBegin(int mode) { }
         public static void glEnd() { }
         public static void glFlush() { }

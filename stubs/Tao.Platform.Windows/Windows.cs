@@ -89,5 +89,6 @@ namespace Tao.Platform.Windows
         }
 
         public static bool wglSwapBuffers(IntPtr dc) { return true; }
+        public static bool wglUseFontBitmaps(IntPtr dc, int first, int count, int listBase) { return true; }
     }
 }

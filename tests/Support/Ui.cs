@@ -15,8 +15,12 @@ namespace QuataFen.Tests.Support
             Exception error = null;
             Thread thread = new Thread(() =>
             {
+                // An exception in an event handler (Load, Paint) reaches the message loop, not the caller.
+                ThreadExceptionEventHandler caught = (sender, e) => { if (error == null) error = e.Exception; };
+                Application.ThreadException += caught;
                 try { result = action(); }
                 catch (Exception e) { error = e; }
+                finally { Application.ThreadException -= caught; }
             });
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();

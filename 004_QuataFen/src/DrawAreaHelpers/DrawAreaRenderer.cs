@@ -114,6 +114,7 @@ namespace DrawAreaHelpers
             {
                 sdBase sdDrawObj = RelationListUnSelectedWire[i];
 
+                drawArea.renderer.DMgePVsY74(sdDrawObj.LineColor.gAsDv5ac0);
                 sdDrawObj.DrawWireObj(drawArea.renderer);
             }
             #endregion

@@ -18,7 +18,6 @@ namespace QuataFen.Objects
         {
             LicenseManager.Validate(typeof(sdDrawArea));
             host = d;
-            hostHandle = d.Handle;
             addedObjects = new List<sdBase>();
             removedObjects = new List<sdBase>();
             changedObjects = new List<sdBase>();
@@ -37,6 +36,7 @@ namespace QuataFen.Objects
             dimStyles = new sdDimStyles(this);
             currentDimStyle = dimStyles.GetStyleList()[0];
             bitTextStyles = new sdBitTextStyles(this);
+            currentBitTextStyle = bitTextStyles.FontStyles[0];
             hatchPatterns = new sdHatchPatterns(this);
             blocks = new sdBlocks(this);
             multiLineStyles = new sdMLineStyles(this);

@@ -31,6 +31,7 @@ namespace QuataFen.Objects
         {
             if (!isInitialized)
             {
+                hostHandle = host.Handle;
                 renderer.CreateRenderContext();
                 renderer.InitializeOpenGl();
                 renderer.InitializeScene();

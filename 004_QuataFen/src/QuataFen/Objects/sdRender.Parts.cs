@@ -14,7 +14,6 @@ namespace QuataFen.Objects
         public Image RenderBoxImage(sdBox a0, int a1, int a2, bool a3) { throw new NotImplementedException(); }
         public void SetHatchPattern(sdHatchPattern a0) { throw new NotImplementedException(); }
         internal void x3BTcXawka(WireBatch a0) { throw new NotImplementedException(); }
-        public void DrawBitmapText(string a0, Point3D a1, sdBitTextStyle a2) { throw new NotImplementedException(); }
         public Image SaveImage(sdBox a0, int a1, int a2, bool a3) { throw new NotImplementedException(); }
         public Image SaveImage(sdBox a0, int a1, int a2) { throw new NotImplementedException(); }
     }
