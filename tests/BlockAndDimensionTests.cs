@@ -132,6 +132,9 @@ namespace QuataFen.Tests
                 // Extension lines from the style's offset to past the line; arrows pointing out.
                 AssertHas(Points(dim), P(0, 5), P(10, 5), P(0, 0.625), P(0, 6.25), P(2.5, 5.415), P(7.5, 4.585));
                 Assert.True(dim.TextPosition.Distance(P(5, 5 + 0.625 + 1.25)) < 1e-9);
+                // The text "10" is drawn at the text height, centred on its position.
+                sdBox box = doc.GetBoundingBox();
+                Assert.InRange(box.max.y - dim.TextPosition.y, 1.2, 1.3);
             }, "butRotDim_Click");
         }
 

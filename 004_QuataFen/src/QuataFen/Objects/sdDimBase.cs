@@ -29,6 +29,7 @@ namespace QuataFen.Objects
         private double measurement;
         private string text = "";
         private Point3D textPosition;
+        private sdText textEntity;
 
         public sdDimBase()
         {
@@ -171,13 +172,28 @@ namespace QuataFen.Objects
         /// Sets the measurement and the text showing it, with the style's precision (trailing
         /// zeros left out), followed by unit, at position.
         /// </summary>
-        internal void SetText(double value, string unit, Point3D position)
+        internal void SetText(double value, string unit, Point3D position, Point3D reading)
         {
             measurement = value;
             string format = DimStyle.Precision > 0 ? "0." + new string('#', DimStyle.Precision) : "0";
             string measured = value.ToString(format, CultureInfo.InvariantCulture) + unit;
             text = string.IsNullOrEmpty(TextOverride) ? measured : TextOverride.Replace("<>", measured);
             textPosition = position;
+            textEntity = new sdText(text, position, Scaled(DimStyle.TextHeight), Math.Atan2(reading.y, reading.x) * 180 / Math.PI);
+            textEntity.FontType = iw7CB0UW1;
+            textEntity.Regen();
+            Point3D[] glyphs = null;
+            textEntity.GetGeneratedPoints(ref glyphs);
+            if (glyphs.Length > 0)
+            {
+                Point3D min = glyphs[0], max = glyphs[0];
+                foreach (Point3D p in glyphs)
+                {
+                    min = new Point3D(Math.Min(min.x, p.x), Math.Min(min.y, p.y), Math.Min(min.z, p.z));
+                    max = new Point3D(Math.Max(max.x, p.x), Math.Max(max.y, p.y), Math.Max(max.z, p.z));
+                }
+                textEntity.Move(sdMath.Vector(position, min.midPoint(max)));
+            }
         }
 
         /// <summary>An axis of the frame as a unit vector; the world axis when there is no frame.</summary>
@@ -240,6 +256,12 @@ namespace QuataFen.Objects
                 all.AddRange(arrowPoints);
             }
             all.Add(textPosition);
+            if (textEntity != null)
+            {
+                Point3D[] glyphs = null;
+                textEntity.GetGeneratedPoints(ref glyphs);
+                all.AddRange(glyphs);
+            }
             points = all.ToArray();
         }
 
@@ -267,6 +289,12 @@ namespace QuataFen.Objects
             }
             foreach (ArrowInsert arrow in arrowInserts)
                 arrow.DrawInsert(render);
+            if (textEntity != null)
+            {
+                if (color)
+                    render.DMgePVsY74(PartColor(TextColor).gAsDv5ac0);
+                textEntity.DrawWireObj(render);
+            }
         }
 
         internal override void DrawWireObj(sdRender render)

@@ -37,7 +37,7 @@ namespace QuataFen.Objects
             }
             // The text reads from left to right and stands above the line.
             Point3D reading = direction.x < -1e-9 || (Math.Abs(direction.x) <= 1e-9 && direction.y < 0) ? direction.InverseVec() : direction;
-            SetText(length, DimStyle.Suffix, middle + sdMath.CrossProduct(normal, reading) * TextLift());
+            SetText(length, DimStyle.Suffix, middle + sdMath.CrossProduct(normal, reading) * TextLift(), reading);
         }
     }
 }
