@@ -72,6 +72,16 @@ namespace QuataFen.Tests
                 AssertPoint(10, 10, 0, points[0]);
                 AssertPoint(0, 0, 0, points[points.Length - 1]);
                 AssertBox(doc, -10, 0, 10, 20);
+                // The view holds x -10..10, y 0..20: the corners map into the control, and the
+                // limiting side (y, the control being taller than wide or not) touches its edge.
+                System.Drawing.Size size = Forms.Control(form).ClientSize;
+                Point3D low = doc.GetWindowPoint(new Point3D(-10, 0, 0)), high = doc.GetWindowPoint(new Point3D(10, 20, 0));
+                foreach (Point3D corner in new[] { low, high })
+                {
+                    Assert.InRange(corner.x, -1, size.Width + 1);
+                    Assert.InRange(corner.y, -1, size.Height + 1);
+                }
+                Assert.True(Math.Abs(low.y - high.y) > size.Height - 2 || Math.Abs(low.x - high.x) > size.Width - 2);
             }, "btArc_Click");
         }
 
