@@ -14,6 +14,10 @@ namespace Tao.OpenGl
         public const int GL_COLOR_BUFFER_BIT = 0x4000;
         public const int GL_PACK_ALIGNMENT = 0x0D05;
         public const int GL_UNSIGNED_BYTE = 0x1401;
+        public const int GL_FLOAT = 0x1406;
+        public const int GL_VERTEX_ARRAY = 0x8074;
+        public const int GL_COLOR_ARRAY = 0x8076;
+        public const int GL_POLYGON_STIPPLE = 0x0B42;
         public const int GL_QUADS = 0x0007;
         public const int GL_MODELVIEW = 0x1700;
         public const int GL_PROJECTION = 0x1701;
@@ -269,5 +273,11 @@ namespace Tao.OpenGl
         public static void glStencilOp(int fail, int depthFail, int depthPass) { }
         public static void glFinish() { }
         public static void glPolygonOffset(float factor, float units) { }
+        public static void glEnableClientState(int array) { }
+        public static void glDisableClientState(int array) { }
+        public static void glVertexPointer(int size, int type, int stride, float[] pointer) { }
+        public static void glColorPointer(int size, int type, int stride, float[] pointer) { }
+        public static void glDrawArrays(int mode, int first, int count) { }
+        public static void glPolygonStipple(byte[] mask) { }
     }
 }

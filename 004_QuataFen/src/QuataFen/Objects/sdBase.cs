@@ -352,10 +352,92 @@ namespace QuataFen.Objects
         #endregion
 
         public void AqaUpGLQd(sdRender a0) { throw new NotImplementedException(); }
-        public void AddWireLine(float[] a0, float[] a1, ref int a2, ref int a3) { throw new NotImplementedException(); }
-        public void AddWireLine(float[] a0, float[] a1, ref int a2, ref int a3, sdMatrix a4) { throw new NotImplementedException(); }
-        public void CalExtendedVertexNum(ref int a0) { throw new NotImplementedException(); }
-        public void GeneratePatternPointsHoldObj(ref Point3D[] a0, ref Point3D[] a1, object a2, double a3) { throw new NotImplementedException(); }
+
+        #region Wire buffers
+
+        /// <summary>
+        /// Adds the vertices the entity takes in a wire buffer: two per segment of its generated
+        /// points, none when its line type has a dash pattern.
+        /// </summary>
+        public void CalExtendedVertexNum(ref int count)
+        {
+            Point3D[] points = WirePoints();
+            if (points != null)
+                count += 2 * WireSegments(points);
+        }
+
+        public void AddWireLine(float[] positions, float[] colors, ref int offset, ref int count)
+        {
+            AddWireLine(positions, colors, ref offset, ref count, null);
+        }
+
+        /// <summary>
+        /// Writes each segment as two xyz vertices placed by matrix, with the line colour at the
+        /// same offsets; offset advances by floats, count by vertices.
+        /// </summary>
+        public void AddWireLine(float[] positions, float[] colors, ref int offset, ref int count, sdMatrix matrix)
+        {
+            Point3D[] points = WirePoints();
+            if (points == null)
+                return;
+            points = (Point3D[])points.Clone();
+            if (matrix != null)
+                matrix.TransFormPts(points);
+            int segments = WireSegments(points);
+            for (int i = 0; i < segments; i++)
+            {
+                Point3D a = points[i];
+                Point3D b = points[(i + 1) % points.Length];
+                positions[offset] = (float)a.x;
+                positions[offset + 1] = (float)a.y;
+                positions[offset + 2] = (float)a.z;
+                positions[offset + 3] = (float)b.x;
+                positions[offset + 4] = (float)b.y;
+                positions[offset + 5] = (float)b.z;
+                Array.Copy(LineColor.gAsDv5ac0, 0, colors, offset, 3);
+                Array.Copy(LineColor.gAsDv5ac0, 0, colors, offset + 3, 3);
+                offset += 6;
+            }
+            count += 2 * segments;
+        }
+
+        private Point3D[] WirePoints()
+        {
+            if (LineType != null && LineType.X3NKiPkvV != null)
+                return null;
+            Point3D[] points = null;
+            GetGeneratedPoints(ref points);
+            if (points == null || points.Length < 2)
+                return null;
+            return points;
+        }
+
+        private int WireSegments(Point3D[] points)
+        {
+            return Closed ? points.Length : points.Length - 1;
+        }
+
+        /// <summary>
+        /// The dashes of the generated points under pattern (segment lengths, dashes positive,
+        /// gaps negative, dots 0) drawn at scale.
+        /// </summary>
+        public void GeneratePatternPointsHoldObj(ref Point3D[] starts, ref Point3D[] ends, object pattern, double scale)
+        {
+            double[] dashes = (double[])((double[])pattern).Clone();
+            for (int i = 0; i < dashes.Length; i++)
+                dashes[i] *= scale;
+            Point3D[] points = null;
+            GetGeneratedPoints(ref points);
+            Point3DList startList = new Point3DList();
+            Point3DList endList = new Point3DList();
+            if (points != null && points.Length > 1)
+                sdMath.ApplyDashPattern(dashes, points, Closed, startList, endList);
+            starts = startList.ToArray();
+            ends = endList.ToArray();
+        }
+
+        #endregion
+
         /// <summary>
         /// Writes the entity as one DXF record: its name under group 0, then Handle under group 5,
         /// which the caller has set from the context, then its own groups. Each kind of entity

@@ -229,8 +229,22 @@ namespace QuataFen.Objects
             return copy;
         }
 
-        public void AHwoF7miM() { throw new NotImplementedException(); }
+        /// <summary>
+        /// After the wire buffers were rebuilt, the placed entities drawn by block take the
+        /// insert's current colour and line type.
+        /// </summary>
+        public void AHwoF7miM()
+        {
+            SetBlockColor(LineColor.RGBColor);
+            pID5l3WiN();
+        }
+
         public void AOJQkIt4r() { throw new NotImplementedException(); }
-        public void DrawVertices(sdRender a0, bool a1) { throw new NotImplementedException(); }
+
+        /// <summary>Draws the placed entities, each in its own colour when color is set.</summary>
+        public void DrawVertices(sdRender render, bool color)
+        {
+            DrawOriginal(render, color);
+        }
     }
 }
