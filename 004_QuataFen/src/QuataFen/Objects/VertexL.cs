@@ -1,12 +1,26 @@
-using System;
 using System.Collections.Generic;
 
 namespace QuataFen.Objects
 {
-    public partial class VertexL
+    /// <summary>The vertices of a surface, in order.</summary>
+    public class VertexL
     {
-        public void Clear() { throw new NotImplementedException(); }
-        public int Count { get; set; }
-        public sdVertex this[int a0] { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
+        private readonly List<sdVertex> vertices = new List<sdVertex>();
+
+        public int Count
+        {
+            get { return vertices.Count; }
+        }
+
+        public sdVertex this[int index]
+        {
+            get { return vertices[index]; }
+            set { vertices[index] = value; }
+        }
+
+        public void Clear()
+        {
+            vertices.Clear();
+        }
     }
 }

@@ -351,7 +351,6 @@ namespace QuataFen.Objects
 
         #endregion
 
-        public void AqaUpGLQd(sdRender a0) { throw new NotImplementedException(); }
 
         #region Wire buffers
 

@@ -50,5 +50,12 @@ namespace QuataFen.Objects
         {
             render.DrawTexture(texture.textureIds[0], vertexList.ToArray());
         }
+
+        /// <summary>Draws the picture over its corners.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void AqaUpGLQd(sdRender render)
+        {
+            DrawWireObj(render);
+        }
     }
 }

@@ -200,7 +200,80 @@ namespace QuataFen.sdGeometry
             }
         }
 
-        public static void ComputeBoundOfBandLine(double[] a0, Point3DList a1, bool a2, Point3DList a3, Point3DList a4, double a5, double a6, double a7) { throw new NotImplementedException(); }
+        /// <summary>
+        /// The two edges of a band drawn along center from range[0] to range[1] (distances along
+        /// it), whose half width goes from startHalfWidth at the first point to endHalfWidth at
+        /// the last: inside on the left, outside on the right, one point on each per kept center
+        /// point (the ends of the range and the vertices between them), at elevation z.
+        /// </summary>
+        public static void ComputeBoundOfBandLine(double[] range, Point3DList center, bool closed, Point3DList inside, Point3DList outside, double startHalfWidth, double endHalfWidth, double z)
+        {
+            Point3D[] points = center.ToArray();
+            if (closed && points.Length > 1)
+            {
+                Array.Resize(ref points, points.Length + 1);
+                points[points.Length - 1] = points[0];
+            }
+            if (points.Length < 2)
+                return;
+            double[] along = new double[points.Length];
+            for (int i = 1; i < points.Length; i++)
+                along[i] = along[i - 1] + points[i - 1].Distance(points[i]);
+            double total = along[points.Length - 1];
+            double from = Math.Max(0, Math.Min(range[0], range[1]));
+            double to = Math.Min(total, Math.Max(range[0], range[1]));
+            if (total == 0 || from > to)
+                return;
+            int segment = 0;
+            while (segment < points.Length - 2 && along[segment + 1] <= from)
+                segment++;
+            AddBandPoints(points, along, segment, from, total, startHalfWidth, endHalfWidth, z, inside, outside);
+            for (int i = segment + 1; i < points.Length - 1 && along[i] < to; i++)
+                AddBandPoints(points, along, -i, along[i], total, startHalfWidth, endHalfWidth, z, inside, outside);
+            while (segment < points.Length - 2 && along[segment + 1] < to)
+                segment++;
+            AddBandPoints(points, along, segment, to, total, startHalfWidth, endHalfWidth, z, inside, outside);
+        }
+
+        /// <summary>
+        /// Adds the edge points at distance d: on segment (from points[segment]) when segment is 0
+        /// or more, at vertex -segment (its corner mitred) otherwise.
+        /// </summary>
+        private static void AddBandPoints(Point3D[] points, double[] along, int segment, double d, double total, double startHalfWidth, double endHalfWidth, double z, Point3DList inside, Point3DList outside)
+        {
+            double halfWidth = startHalfWidth + (endHalfWidth - startHalfWidth) * d / total;
+            Point3D at;
+            Point3D normal;
+            if (segment >= 0)
+            {
+                at = PointAt(points[segment], points[segment + 1], along[segment + 1] - along[segment], d - along[segment]);
+                normal = LeftNormal(points[segment], points[segment + 1]);
+            }
+            else
+            {
+                int vertex = -segment;
+                at = points[vertex];
+                Point3D before = LeftNormal(points[vertex - 1], points[vertex]);
+                Point3D after = LeftNormal(points[vertex], points[vertex + 1]);
+                normal = new Point3D(before.x + after.x, before.y + after.y, 0);
+                double cos = Dot(normal, after);
+                if (normal.x == 0 && normal.y == 0 || cos == 0)
+                    normal = after;
+                else
+                    normal = normal * (1 / cos);
+            }
+            inside.Add(new Point3D(at.x + normal.x * halfWidth, at.y + normal.y * halfWidth, z));
+            outside.Add(new Point3D(at.x - normal.x * halfWidth, at.y - normal.y * halfWidth, z));
+        }
+
+        private static Point3D LeftNormal(Point3D a, Point3D b)
+        {
+            double dx = b.x - a.x, dy = b.y - a.y;
+            double length = Math.Sqrt(dx * dx + dy * dy);
+            if (length == 0)
+                return new Point3D(0, 0, 0);
+            return new Point3D(-dy / length, dx / length, 0);
+        }
 
         private static Point3D PointAt(Point3D a, Point3D b, double length, double distance)
         {
