@@ -343,11 +343,12 @@ namespace QuataFen.Objects
             DrawVertices(Gl.GL_POLYGON, points, points.Length);
         }
 
-        /// <summary>Fills the boundary with the pattern SetHatchPattern chose.</summary>
+        /// <summary>Fills the boundary with the pattern SetHatchPattern chose, then turns it off.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void DrawAreaFill(Point3DList boundary)
         {
             DrawVertices(Gl.GL_POLYGON, boundary._array, boundary.Count);
+            Gl.glDisable(Gl.GL_POLYGON_STIPPLE);
         }
 
         private static void DrawVertices(int mode, Point3D[] points, int count)
