@@ -44,12 +44,10 @@ namespace QuataFen.Objects
         public void PrepareSolidOperation() { throw new NotImplementedException(); }
         public void Purge() { throw new NotImplementedException(); }
         public void PurgeErased() { throw new NotImplementedException(); }
-        public static void QCtrtaelK(ArrayList a0) { throw new NotImplementedException(); }
         public void rBEtI3ZTZg(MouseEventArgs a0, ViewNavigation a1) { throw new NotImplementedException(); }
         public void RegisterNewObject(sdImage a0) { throw new NotImplementedException(); }
         internal bool SplitSolids(List<SolidFace> a0, sd3dSolid a1, sd3dSolid a2, sd3dSolid a3, SolidCombiner a4, int a5) { throw new NotImplementedException(); }
         public void uQatCPpVL3() { throw new NotImplementedException(); }
-        public static void x2mz48qOp(List<sdBase> a0) { throw new NotImplementedException(); }
         public List<sd3dSolid> AddMultipleRevolveSolid(sd3dSolid a0, int a1, double a2, Point3D a3, Point3D a4) { throw new NotImplementedException(); }
         public void AddSolidBox(Point3D a0, int a1, int a2, int a3) { throw new NotImplementedException(); }
         public sd3dSolid AddSolidCone(Point3D a0, double a1, int a2, int a3) { throw new NotImplementedException(); }
