@@ -31,12 +31,6 @@ namespace QuataFen.Objects
         public sdBlock AddBlock(List<sdBase> a0, string a1, Point3D a2, AddBlockType a3) { throw new NotImplementedException(); }
         public sdImage AddImage(sdTextureItem a0, Point3D a1, double a2, int a3) { throw new NotImplementedException(); }
         public sdSolid AddSolid(Point3DList a0) { throw new NotImplementedException(); }
-        public sd3dSolid AddSolidIntersect(sd3dSolid a0, sd3dSolid a1) { throw new NotImplementedException(); }
-        public sd3dSolid AddSolidSubtract(sd3dSolid a0, sd3dSolid a1) { throw new NotImplementedException(); }
-        public sd3dSolid AddSolidUnion(sd3dSolid a0, sd3dSolid a1) { throw new NotImplementedException(); }
-        public sd3dSolid AddSolidUnion(sd3dSolid a0, List<sd3dSolid> a1) { throw new NotImplementedException(); }
-        public void CollectIntersections(List<SolidFace> a0, sd3dSolid a1, sd3dSolid a2) { throw new NotImplementedException(); }
-        public sd3dSolid CombineSolids(sd3dSolid a0, List<sd3dSolid> a1, int a2, bool a3, bool a4) { throw new NotImplementedException(); }
         public sdDimBase CreateAlignDimension(Point3D a0, Point3D a1, Point3D a2, string a3, string a4) { throw new NotImplementedException(); }
         public sdDimBase CreateAngularDimension(Point3D a0, Point3D a1, Point3D a2, Point3D a3, string a4, string a5) { throw new NotImplementedException(); }
         public sdCircle CreateCircle(Point3D a0, double a1) { throw new NotImplementedException(); }
@@ -57,13 +51,11 @@ namespace QuataFen.Objects
         public void nC2gyOotFZ(Point2D a0, Point2D a1) { throw new NotImplementedException(); }
         public bool o2qtEXMfDa(string a0) { throw new NotImplementedException(); }
         public void p9ItNqVk9L(MouseEventArgs a0, ViewNavigation a1) { throw new NotImplementedException(); }
-        public void PrepareSolidOperation() { throw new NotImplementedException(); }
         public void Purge() { throw new NotImplementedException(); }
         public void PurgeErased() { throw new NotImplementedException(); }
         public static void QCtrtaelK(ArrayList a0) { throw new NotImplementedException(); }
         public void rBEtI3ZTZg(MouseEventArgs a0, ViewNavigation a1) { throw new NotImplementedException(); }
         public void RegisterNewObject(sdImage a0) { throw new NotImplementedException(); }
-        internal bool SplitSolids(List<SolidFace> a0, sd3dSolid a1, sd3dSolid a2, sd3dSolid a3, SolidCombiner a4, int a5) { throw new NotImplementedException(); }
         public void uQatCPpVL3() { throw new NotImplementedException(); }
         public static void x2mz48qOp(List<sdBase> a0) { throw new NotImplementedException(); }
         public void Add3DFace(Point3D a0, Point3D a1, Point3D a2, Point3D a3) { throw new NotImplementedException(); }
@@ -78,7 +70,6 @@ namespace QuataFen.Objects
         public sdLwPolyline AddLwPolyline() { throw new NotImplementedException(); }
         public sdMline AddMline() { throw new NotImplementedException(); }
         public sdMText AddMText(string a0, Point3D a1, int a2) { throw new NotImplementedException(); }
-        public List<sd3dSolid> AddMultipleRevolveSolid(sd3dSolid a0, int a1, double a2, Point3D a3, Point3D a4) { throw new NotImplementedException(); }
         public sdPoint AddPoint(Point3D a0) { throw new NotImplementedException(); }
         public sdPolyface AddPolyface(Point3DList a0) { throw new NotImplementedException(); }
         public sdPolyhatch AddPolyhatch() { throw new NotImplementedException(); }
@@ -86,17 +77,8 @@ namespace QuataFen.Objects
         public sdPolyline AddPolyline(Point3DList a0) { throw new NotImplementedException(); }
         public sdRay AddRay(Point3D a0, Point3D a1) { throw new NotImplementedException(); }
         public sdDimRotated AddRotatedDimension(Point3D a0, Point3D a1, Point3D a2, int a3) { throw new NotImplementedException(); }
-        public void AddSolidBox(Point3D a0, int a1, int a2, int a3) { throw new NotImplementedException(); }
-        public sd3dSolid AddSolidCone(Point3D a0, double a1, int a2, int a3) { throw new NotImplementedException(); }
-        public sd3dSolid AddSolidCylinder(Point3D a0, double a1, double a2, int a3) { throw new NotImplementedException(); }
-        public sd3dSolid AddSolidExtruded(sdBase a0, double a1) { throw new NotImplementedException(); }
-        public sd3dSolid AddSolidExtruded(sdBase a0, Point3DList a1) { throw new NotImplementedException(); }
-        public sd3dSolid AddSolidExtruded(sdBase a0, double a1, double a2) { throw new NotImplementedException(); }
-        public void AddSolidSphere(Point3D a0, int a1) { throw new NotImplementedException(); }
-        public void AddSolidTorus(Point3D a0, int a1, int a2, int a3, int a4) { throw new NotImplementedException(); }
         public sdText AddText(string a0, Point3D a1, int a2) { throw new NotImplementedException(); }
         public sdPolyline CreatePolyline() { throw new NotImplementedException(); }
-        public sd3dSolid CreateSolidExtruded(sdCircle a0, int a1) { throw new NotImplementedException(); }
         public void OpenFile(string a0) { throw new NotImplementedException(); }
         public void SaveDxf(string a0, DXFVersion a1) { throw new NotImplementedException(); }
         public void SaveFile(string a0) { throw new NotImplementedException(); }

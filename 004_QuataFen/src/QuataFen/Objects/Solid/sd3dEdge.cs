@@ -3,9 +3,22 @@ using System.Collections.Generic;
 
 namespace QuataFen.Objects.Solid
 {
-    public partial class sd3dEdge
+    /// <summary>
+    /// A straight edge between two vertices. In a closed solid two edge pointers use it, one from
+    /// each face beside it, running in opposite directions.
+    /// </summary>
+    public class sd3dEdge
     {
-        public sd3dEdge(sd3dVertex a0, sd3dVertex a1) { }
+        internal sd3dVertex Start;
+        internal sd3dVertex End;
+        internal List<sd3dEdgePointer> Users = new List<sd3dEdgePointer>();
+
+        public sd3dEdge(sd3dVertex a0, sd3dVertex a1)
+        {
+            Start = a0;
+            End = a1;
+        }
+
         public void nIc195EZX(sd3dFace a0) { throw new NotImplementedException(); }
     }
 }

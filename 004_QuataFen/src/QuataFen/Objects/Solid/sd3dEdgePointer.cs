@@ -4,25 +4,96 @@ using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects.Solid
 {
-    public partial class sd3dEdgePointer
+    /// <summary>
+    /// One use of an edge in a face's loop: forward runs from the edge's start to its end.
+    /// </summary>
+    public class sd3dEdgePointer
     {
-        public sd3dEdgePointer(sd3dEdge a0, bool a1) { }
-        public void aep(List<sd3dVertex> a0) { throw new NotImplementedException(); }
+        internal sd3dEdge Edge;
+        internal bool Forward;
+
+        public sd3dEdgePointer(sd3dEdge a0, bool a1)
+        {
+            Edge = a0;
+            Forward = a1;
+        }
+
+        /// <summary>Adds the pointer's two vertices to the list, each once.</summary>
+        public void aep(List<sd3dVertex> a0)
+        {
+            if (!a0.Contains(pSRS1vl8H()))
+                a0.Add(pSRS1vl8H());
+            if (!a0.Contains(I8VBW6Tw4()))
+                a0.Add(I8VBW6Tw4());
+        }
+
         public bool comm_edge { get; set; }
-        public sd3dVertex End_pt() { throw new NotImplementedException(); }
-        public sd3dVertex End_Vertex() { throw new NotImplementedException(); }
-        public sd3dVertex I8VBW6Tw4() { throw new NotImplementedException(); }
+
+        public sd3dVertex End_pt()
+        {
+            return I8VBW6Tw4();
+        }
+
+        public sd3dVertex End_Vertex()
+        {
+            return I8VBW6Tw4();
+        }
+
+        /// <summary>The vertex the pointer runs to.</summary>
+        public sd3dVertex I8VBW6Tw4()
+        {
+            return Forward ? Edge.End : Edge.Start;
+        }
+
         public bool iL6nscHrC { get; set; }
         public bool IsStraightEdge { get; set; }
-        public void lwYeZ4N5C(List<sd3dFace> a0) { throw new NotImplementedException(); }
+
+        /// <summary>Adds the faces on either side of the edge to the list, each once.</summary>
+        public void lwYeZ4N5C(List<sd3dFace> a0)
+        {
+            for (int i = 0; i < Edge.Users.Count; i++)
+                if (!a0.Contains(Edge.Users[i].ParentFace))
+                    a0.Add(Edge.Users[i].ParentFace);
+        }
+
         public void MMjyLJaVA(sd3dEdge a0) { throw new NotImplementedException(); }
         public void plpuX3En3(int a0) { throw new NotImplementedException(); }
-        public sd3dVertex pSRS1vl8H() { throw new NotImplementedException(); }
+
+        /// <summary>The vertex the pointer runs from.</summary>
+        public sd3dVertex pSRS1vl8H()
+        {
+            return Forward ? Edge.Start : Edge.End;
+        }
+
         public bool Resolved_edge { get; set; }
-        public Point3D Start_Pt() { throw new NotImplementedException(); }
-        public sd3dVertex Start_Vertex() { throw new NotImplementedException(); }
-        public void SXaCN9Fyn(List<sd3dFace> a0, sd3dFace a1) { throw new NotImplementedException(); }
-        public sd3dEdge V4DL4QnAE() { throw new NotImplementedException(); }
+
+        public Point3D Start_Pt()
+        {
+            return pSRS1vl8H().Point;
+        }
+
+        public sd3dVertex Start_Vertex()
+        {
+            return pSRS1vl8H();
+        }
+
+        /// <summary>Adds the faces across the edge from face a1 to the list, each once.</summary>
+        public void SXaCN9Fyn(List<sd3dFace> a0, sd3dFace a1)
+        {
+            for (int i = 0; i < Edge.Users.Count; i++)
+            {
+                sd3dFace face = Edge.Users[i].ParentFace;
+                if (face != a1 && !a0.Contains(face))
+                    a0.Add(face);
+            }
+        }
+
+        /// <summary>The edge the pointer uses.</summary>
+        public sd3dEdge V4DL4QnAE()
+        {
+            return Edge;
+        }
+
         public sd3dFace ParentFace { get; set; }
     }
 }

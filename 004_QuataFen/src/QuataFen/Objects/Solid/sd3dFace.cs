@@ -2,40 +2,114 @@ using System;
 using System.Collections.Generic;
 using FaceMerging2;
 using Modeling;
+using NativeInterop;
 using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects.Solid
 {
-    public partial class sd3dFace
+    /// <summary>
+    /// A planar face of a solid. Arrows holds its loops one after another, the outer loop first
+    /// and counter-clockwise seen from outside the solid, then the holes; each loop ends where it
+    /// started. Facets is its triangulation.
+    /// </summary>
+    public class sd3dFace
     {
+        public sd3dFace()
+        {
+            Arrows = new List<sd3dEdgePointer>();
+            Vertexes = new List<sd3dVertex>();
+            mRelatedEdgeStructs = new List<sd3dEdge>();
+            Facets = new sd3dFacetList();
+        }
+
+        /// <summary>A face bounded by the loops, outer first; each pointer has an edge of its own until the solid links them.</summary>
+        internal sd3dFace(List<List<sd3dVertex>> loops, Point3D normal)
+            : this()
+        {
+            SetLoops(loops);
+            OPNormal = normal;
+        }
+
         public void Aixtn1EW1M() { throw new NotImplementedException(); }
         public List<sd3dEdgePointer> Arrows { get; set; }
-        public int aRuFkdi1Y() { throw new NotImplementedException(); }
+
+        /// <summary>The number of edge pointers in all loops.</summary>
+        public int aRuFkdi1Y()
+        {
+            return Arrows.Count;
+        }
+
         public void ComputeFaceLineArea() { throw new NotImplementedException(); }
         public void ComputeMoreThanOneKeyForEPList() { throw new NotImplementedException(); }
         public void DetermineGridType(sdMatrix a0) { throw new NotImplementedException(); }
         public int FaceAttribute { get; set; }
-        public T_sd3dFace_Facets Facets { get; set; }
-        public void FlipFacePoints() { throw new NotImplementedException(); }
+        public sd3dFacetList Facets { get; set; }
+
+        /// <summary>Turns the face over: every loop runs the other way and the normal points back.</summary>
+        public void FlipFacePoints()
+        {
+            List<List<sd3dVertex>> loops = GetLoops();
+            for (int i = 0; i < loops.Count; i++)
+                loops[i].Reverse();
+            SetLoops(loops);
+            OPNormal = OPNormal.InverseVec();
+            Facets.Reverse();
+        }
+
         public void FlipTheFace(sd3dSolid a0) { throw new NotImplementedException(); }
-        public int g4mtY1kLSX(sd3dEdge a0) { throw new NotImplementedException(); }
+
+        /// <summary>The index in Arrows of the first pointer that uses the edge, or -1.</summary>
+        public int g4mtY1kLSX(sd3dEdge a0)
+        {
+            for (int i = 0; i < Arrows.Count; i++)
+                if (Arrows[i].Edge == a0)
+                    return i;
+            return -1;
+        }
+
         public bool HaveBeenDetermined { get; set; }
         public List<sd3dVertex> hcugDsxPpL { get; set; }
         public int iAreaSign { get; set; }
         public List<sd3dFace> iIIg6ROe2E { get; set; }
         public bool IsFaceOver() { throw new NotImplementedException(); }
+
+        /// <summary>Set by a Boolean operation when the face lies inside the other solid.</summary>
         public bool IsInside { get; set; }
+
         public bool IsLnFacet { get; set; }
         public bool IsMatchingFace(sd3dFace a0) { throw new NotImplementedException(); }
         public bool IsMergedFace { get; set; }
         public bool IsTheSameFace(sd3dFace a0) { throw new NotImplementedException(); }
         public void k5MgqHg7uB(sd3dEdge a0) { throw new NotImplementedException(); }
         public void KEgtz4CVW1() { throw new NotImplementedException(); }
-        public void lC0t0R54lf(List<sd3dEdgePointer> a0, List<List<sd3dEdgePointer>> a1) { throw new NotImplementedException(); }
+
+        /// <summary>Splits Arrows into the outer loop and the hole loops.</summary>
+        public void lC0t0R54lf(List<sd3dEdgePointer> a0, List<List<sd3dEdgePointer>> a1)
+        {
+            List<sd3dEdgePointer> loop = null;
+            for (int i = 0; i < Arrows.Count; i++)
+            {
+                if (loop == null)
+                {
+                    loop = i == 0 ? a0 : new List<sd3dEdgePointer>();
+                    if (i > 0)
+                        a1.Add(loop);
+                }
+                loop.Add(Arrows[i]);
+                if (Arrows[i].I8VBW6Tw4() == loop[0].pSRS1vl8H())
+                    loop = null;
+            }
+        }
+
         public List<sd3dEdge> mRelatedEdgeStructs { get; set; }
         internal void N3lgtjRJHL(List<sd3dFace> a0, SolidCombiner a1) { throw new NotImplementedException(); }
+
+        /// <summary>The solid the face belongs to now.</summary>
         public sd3dSolid ontology { get; set; }
+
+        /// <summary>The unit normal, pointing out of the solid.</summary>
         public Point3D OPNormal { get; set; }
+
         public void PrepareEdgeKeys() { throw new NotImplementedException(); }
         public void PXQtNadT5x() { throw new NotImplementedException(); }
         public void RelevantFaceLines(sd3dFace a0) { throw new NotImplementedException(); }
@@ -43,18 +117,197 @@ namespace QuataFen.Objects.Solid
         public static sd3dEdgePointer Search(sd3dEdgePointer a0, List<sd3dEdgePointer> a1, double a2) { throw new NotImplementedException(); }
         public static sd3dEdgePointer SearchMaxAng(sd3dEdgePointer a0, List<sd3dEdgePointer> a1, Point3D a2) { throw new NotImplementedException(); }
         public void SetTheJudgeMark(Point3D a0) { throw new NotImplementedException(); }
+
+        /// <summary>The operand of a Boolean operation the face came from.</summary>
         public sd3dSolid SourceSolid { get; set; }
-        public List<sd3dEdgePointer> sy6gKUSjZW { get; set; }
+
+        /// <summary>The edge pointers of the loops, as the face wrapper edits them.</summary>
+        public List<sd3dEdgePointer> sy6gKUSjZW
+        {
+            get { return Arrows; }
+            set { Arrows = value; }
+        }
+
         public void UmJtGHTkFQ() { throw new NotImplementedException(); }
         public Point3D uov5IHvt9(Point3D a0) { throw new NotImplementedException(); }
+
+        /// <summary>The start vertex of every pointer, in loop order.</summary>
         public List<sd3dVertex> Vertexes { get; set; }
-        public T_sd3dFace_Vf2d Vf2d { get; set; }
+
+        public sd3dFaceView2d Vf2d { get; set; }
         public Point3D vk() { throw new NotImplementedException(); }
         internal bool vp(sd3dSolid a0, List<sd3dFace> a1, int a2, FaceMergeManager a3, sd3dSolid a4, sd3dSolid a5, List<sd3dFace> a6) { throw new NotImplementedException(); }
         public void vw() { throw new NotImplementedException(); }
         internal void vx(List<sd3dFace> a0, SolidCombiner a1) { throw new NotImplementedException(); }
-        public void x6vtEQFjGT(sd3dFace a0) { throw new NotImplementedException(); }
+
+        /// <summary>
+        /// Removes the straight-line vertices of the face: corners between two collinear edges
+        /// that no third edge meets, found where Boolean operations cut edges. They go from this
+        /// face and from the face across, which a0 names when it is not null.
+        /// </summary>
+        public void x6vtEQFjGT(sd3dFace a0)
+        {
+            double tol = ontology.Tolerance();
+            List<sd3dVertex> straight = new List<sd3dVertex>();
+            List<sd3dFace> across = new List<sd3dFace>();
+            List<sd3dEdgePointer> outer = new List<sd3dEdgePointer>();
+            List<List<sd3dEdgePointer>> loops = new List<List<sd3dEdgePointer>>();
+            lC0t0R54lf(outer, loops);
+            loops.Insert(0, outer);
+            foreach (List<sd3dEdgePointer> loop in loops)
+            {
+                int kept = loop.Count;
+                for (int i = 0; i < loop.Count && kept > 3; i++)
+                {
+                    sd3dEdgePointer into = loop[(i + loop.Count - 1) % loop.Count];
+                    sd3dEdgePointer from = loop[i];
+                    sd3dVertex v = from.pSRS1vl8H();
+                    if (v.Edges.Count != 2 || !FaceSplitter.OnSegment(v.Point, into.pSRS1vl8H().Point, from.I8VBW6Tw4().Point, tol))
+                        continue;
+                    List<sd3dFace> others = new List<sd3dFace>();
+                    from.SXaCN9Fyn(others, this);
+                    if (others.Count != 1 || a0 != null && others[0] != a0)
+                        continue;
+                    straight.Add(v);
+                    kept--;
+                    if (!across.Contains(others[0]))
+                        across.Add(others[0]);
+                }
+            }
+            if (straight.Count == 0)
+                return;
+            across.Add(this);
+            foreach (sd3dFace face in across)
+            {
+                List<List<sd3dVertex>> faceLoops = face.GetLoops();
+                for (int i = 0; i < faceLoops.Count; i++)
+                    faceLoops[i].RemoveAll(straight.Contains);
+                face.SetLoops(faceLoops);
+            }
+            ontology.BuildEdgeIndex();
+        }
+
         public void XX7ggP5vTx() { throw new NotImplementedException(); }
         public void xYCtWu64df(sd3dEdge a0) { throw new NotImplementedException(); }
+
+        /// <summary>The loops as runs of vertices, outer first.</summary>
+        internal List<List<sd3dVertex>> GetLoops()
+        {
+            List<sd3dEdgePointer> outer = new List<sd3dEdgePointer>();
+            List<List<sd3dEdgePointer>> holes = new List<List<sd3dEdgePointer>>();
+            lC0t0R54lf(outer, holes);
+            holes.Insert(0, outer);
+            List<List<sd3dVertex>> loops = new List<List<sd3dVertex>>();
+            foreach (List<sd3dEdgePointer> pointers in holes)
+            {
+                List<sd3dVertex> loop = new List<sd3dVertex>();
+                foreach (sd3dEdgePointer pointer in pointers)
+                    loop.Add(pointer.pSRS1vl8H());
+                loops.Add(loop);
+            }
+            return loops;
+        }
+
+        /// <summary>Replaces the loops; the owning solid links the new pointers to shared edges.</summary>
+        internal void SetLoops(List<List<sd3dVertex>> loops)
+        {
+            Arrows.Clear();
+            Vertexes.Clear();
+            foreach (List<sd3dVertex> loop in loops)
+            {
+                for (int i = 0; i < loop.Count; i++)
+                {
+                    sd3dEdgePointer pointer = new sd3dEdgePointer(new sd3dEdge(loop[i], loop[(i + 1) % loop.Count]), true);
+                    pointer.ParentFace = this;
+                    Arrows.Add(pointer);
+                    Vertexes.Add(loop[i]);
+                }
+            }
+        }
+
+        /// <summary>A copy with the same loops, normal and facets, its vertices mapped when map is given.</summary>
+        internal sd3dFace Copy(Dictionary<sd3dVertex, sd3dVertex> map)
+        {
+            List<List<sd3dVertex>> loops = GetLoops();
+            if (map != null)
+                foreach (List<sd3dVertex> loop in loops)
+                    for (int i = 0; i < loop.Count; i++)
+                        loop[i] = map[loop[i]];
+            sd3dFace copy = new sd3dFace(loops, OPNormal);
+            copy.Facets = Facets.Copy(map);
+            copy.SourceSolid = SourceSolid;
+            copy.FaceAttribute = FaceAttribute;
+            return copy;
+        }
+
+        /// <summary>Sets OPNormal from the outer loop and returns the outer loop's area.</summary>
+        internal double ComputePlane()
+        {
+            Point3D sum = new Point3D(0, 0, 0);
+            for (int i = 0; i < Arrows.Count; i++)
+            {
+                Point3D a = Arrows[i].pSRS1vl8H().Point, b = Arrows[i].I8VBW6Tw4().Point;
+                sum = sum + sdMath.CrossProduct(a, b);
+                if (Arrows[i].I8VBW6Tw4() == Arrows[0].pSRS1vl8H())
+                    break;
+            }
+            double length = Math.Sqrt(sdMath.Dot(sum, sum));
+            if (length > 0)
+                OPNormal = sum * (1 / length);
+            return length / 2;
+        }
+
+        /// <summary>Triangulates the loops into Facets, in the plane of the face.</summary>
+        internal void Triangulate()
+        {
+            List<List<sd3dVertex>> loops = GetLoops();
+            Point3D u, v;
+            FaceSplitter.Axes(OPNormal, out u, out v);
+            List<sd3dVertex> corners = new List<sd3dVertex>();
+            List<int> segments = new List<int>();
+            List<double> holes = new List<double>();
+            for (int l = 0; l < loops.Count; l++)
+            {
+                int first = corners.Count;
+                corners.AddRange(loops[l]);
+                for (int i = 0; i < loops[l].Count; i++)
+                {
+                    segments.Add(first + i);
+                    segments.Add(first + (i + 1) % loops[l].Count);
+                }
+                if (l > 0)
+                {
+                    List<List<Point2D>> hole = new List<List<Point2D>>();
+                    hole.Add(FaceSplitter.Project(loops[l], u, v));
+                    Point2D inside;
+                    double margin;
+                    if (FaceSplitter.InteriorPoint(hole, out inside, out margin))
+                    {
+                        holes.Add(inside.x);
+                        holes.Add(inside.y);
+                    }
+                }
+            }
+            List<Point2D> flat = FaceSplitter.Project(corners, u, v);
+            double[] points = new double[2 * flat.Count];
+            for (int i = 0; i < flat.Count; i++)
+            {
+                points[2 * i] = flat[i].x;
+                points[2 * i + 1] = flat[i].y;
+            }
+            double[] outPoints = new double[points.Length];
+            int[] triangles = new int[6 * corners.Count];
+            int outCount = 0, triangleCount = 0;
+            NativeSolverBinding.Solver("pzQY", points, corners.Count, segments.ToArray(), segments.Count / 2, holes.ToArray(), holes.Count / 2, outPoints, ref outCount, triangles, ref triangleCount);
+            Facets.Corners.Clear();
+            for (int i = 0; i < triangleCount; i++)
+            {
+                int a = triangles[3 * i], b = triangles[3 * i + 1], c = triangles[3 * i + 2];
+                double turn = (flat[b].x - flat[a].x) * (flat[c].y - flat[a].y) - (flat[b].y - flat[a].y) * (flat[c].x - flat[a].x);
+                Facets.Corners.Add(corners[a]);
+                Facets.Corners.Add(corners[turn < 0 ? c : b]);
+                Facets.Corners.Add(corners[turn < 0 ? b : c]);
+            }
+        }
     }
 }
