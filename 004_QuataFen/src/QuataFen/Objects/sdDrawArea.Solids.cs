@@ -320,10 +320,12 @@ namespace QuataFen.Objects
                 {
                     if (!FacetSet.Overlaps(a.Box, b.Box, tol))
                         continue;
+                    List<SolidFace> found = new List<SolidFace>();
                     for (int i = 0; i < a.Count; i++)
                         for (int j = 0; j < b.Count; j++)
                             if (FacetSet.Overlaps(a.Boxes[i], b.Boxes[j], tol))
-                                Intersect(intersections, a, i, b, j, tol);
+                                Intersect(found, a, i, b, j, tol);
+                    intersections.AddRange(Joined(found, tol));
                 }
             }
         }
@@ -340,6 +342,10 @@ namespace QuataFen.Objects
         {
             double tol = BooleanTolerance(solidA, solidB);
             VertexPool pool = new VertexPool(tol);
+            foreach (sd3dSolid solid in new sd3dSolid[] { solidA, solidB })
+                foreach (sd3dFace face in solid.Faces)
+                    foreach (sd3dVertex vertex in face.Vertexes)
+                        pool.Add(vertex);
             Dictionary<sd3dFace, List<sd3dVertex[]>> cuts = new Dictionary<sd3dFace, List<sd3dVertex[]>>();
             foreach (SolidFace intersection in intersections)
             {
@@ -473,6 +479,35 @@ namespace QuataFen.Objects
             if ((Math.Min(maxA, maxB) - Math.Max(minA, minB)) / length <= tol)
                 return;
             intersections.Add(new SolidFace(a.Face, b.Face, minA >= minB ? lowA : lowB, maxA <= maxB ? highA : highB));
+        }
+
+        /// <summary>
+        /// The segments with those that continue each other along one line, in the same faces,
+        /// made one: facets of a face cut by the same plane give a segment each.
+        /// </summary>
+        private static List<SolidFace> Joined(List<SolidFace> segments, double tol)
+        {
+            for (int i = 0; i < segments.Count; i++)
+                for (int j = segments.Count - 1; j > i; j--)
+                {
+                    SolidFace s = segments[i], t = segments[j];
+                    if (s.First != t.First || s.Second != t.Second)
+                        continue;
+                    Point3D line = sdMath.Vector(s.End, s.Start);
+                    double length = Math.Sqrt(sdMath.Dot(line, line));
+                    line = line * (1 / length);
+                    double a = sdMath.Dot(sdMath.Vector(t.Start, s.Start), line), b = sdMath.Dot(sdMath.Vector(t.End, s.Start), line);
+                    if ((s.Start + line * a).Distance(t.Start) > tol || (s.Start + line * b).Distance(t.End) > tol
+                        || Math.Max(a, b) < -tol || Math.Min(a, b) > length + tol)
+                        continue;
+                    if (Math.Min(a, b) < 0)
+                        s.Start = a < b ? t.Start : t.End;
+                    if (Math.Max(a, b) > length)
+                        s.End = a > b ? t.Start : t.End;
+                    segments.RemoveAt(j);
+                    j = segments.Count;
+                }
+            return segments;
         }
 
         private static bool Apart(double[] d)

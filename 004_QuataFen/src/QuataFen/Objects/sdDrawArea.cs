@@ -433,10 +433,9 @@ if (solidA.Faces.Count == 0) {
 	solidB.RestoreState();
 	return results;
 }
-// B's faces are added to A only when the combiner produced faces. Otherwise A is merged and
-// validated with its own faces alone.
-if (combiner.Faces.Count > 0)
-	solidB.AppendFacesTo(solidA);
+// B's faces left by the split are added to A even when the combiner produced none: B then lies
+// apart from A, all its faces kept, or inside A, none of them kept.
+solidB.AppendFacesTo(solidA);
 solidA.MergeCoplanarFaces();
 combiner.ProcessSideFaces();
 solidA.MergeCoplanarFaces();

@@ -144,7 +144,7 @@ namespace QuataFen.Objects.Solid
         {
             Point3D u, v;
             Axes(face.OPNormal, out u, out v);
-            List<List<sd3dVertex>> loops = face.GetLoops();
+            List<List<sd3dVertex>> loops = face.GetLoops().ConvertAll(loop => loop.ConvertAll(pool.Add));
             List<sd3dVertex> vertices = new List<sd3dVertex>();
             List<Point2D> xy = new List<Point2D>();
             Dictionary<sd3dVertex, int> index = new Dictionary<sd3dVertex, int>();
@@ -243,11 +243,13 @@ namespace QuataFen.Objects.Solid
                     List<int> around = outgoing[origin[twin]];
                     h = around[(position[twin] + around.Count - 1) % around.Count];
                 }
-                double area = Area(Points(xy, cycle));
-                if (area > 0)
-                    pieces.Add(cycle);
-                else if (component[cycle[0]] != outerComponent)
-                    holes.Add(cycle);
+                bool unbounded = Area(Points(xy, cycle)) <= 0 && component[cycle[0]] == outerComponent;
+                foreach (List<int> loop in Simple(cycle))
+                {
+                    if (unbounded)
+                        continue;
+                    (Area(Points(xy, loop)) > 0 ? pieces : holes).Add(loop);
+                }
             }
 
             List<List<int>>[] holesOf = new List<List<int>>[pieces.Count];
@@ -256,7 +258,7 @@ namespace QuataFen.Objects.Solid
                 int best = -1;
                 for (int p = 0; p < pieces.Count; p++)
                 {
-                    if (component[pieces[p][0]] == component[hole[0]] || !Contains(Points(xy, pieces[p]), Points(xy, hole)))
+                    if (!Contains(Points(xy, pieces[p]), Points(xy, hole)))
                         continue;
                     if (best < 0 || Area(Points(xy, pieces[p])) < Area(Points(xy, pieces[best])))
                         best = p;
@@ -291,6 +293,26 @@ namespace QuataFen.Objects.Solid
                 result.Add(piece);
             }
             return result;
+        }
+
+        /// <summary>A closed walk cut into simple loops where it passes a vertex again.</summary>
+        private static List<List<int>> Simple(List<int> cycle)
+        {
+            List<List<int>> loops = new List<List<int>>();
+            List<int> path = new List<int>();
+            foreach (int vertex in cycle)
+            {
+                int at = path.IndexOf(vertex);
+                if (at < 0)
+                {
+                    path.Add(vertex);
+                    continue;
+                }
+                loops.Add(path.GetRange(at, path.Count - at));
+                path.RemoveRange(at + 1, path.Count - at - 1);
+            }
+            loops.Add(path);
+            return loops;
         }
 
         /// <summary>Signed distance of p from the line through a and b, positive on the left.</summary>

@@ -78,10 +78,10 @@ namespace QuataFen.Objects.Solid
             {
                 Point3D inward = sdMath.CrossProduct(Face.OPNormal, sdMath.Vector(t[(k + 1) % 3], t[k]));
                 inward.Normalize();
-                double start = sdMath.Dot(inward, sdMath.Vector(p, t[k])) + tol, change = sdMath.Dot(inward, pq);
-                if (change == 0)
+                double start = sdMath.Dot(inward, sdMath.Vector(p, t[k])), change = sdMath.Dot(inward, pq);
+                if (Math.Abs(change) <= 1E-12 * Math.Sqrt(sdMath.Dot(pq, pq)))
                 {
-                    if (start < 0)
+                    if (start < -tol)
                         return null;
                 }
                 else if (change > 0)

@@ -147,7 +147,6 @@ namespace QuataFen.Objects.Solid
         /// </summary>
         public void x6vtEQFjGT(sd3dFace a0)
         {
-            double tol = ontology.Tolerance();
             List<sd3dVertex> straight = new List<sd3dVertex>();
             List<sd3dFace> across = new List<sd3dFace>();
             List<sd3dEdgePointer> outer = new List<sd3dEdgePointer>();
@@ -162,7 +161,8 @@ namespace QuataFen.Objects.Solid
                     sd3dEdgePointer into = loop[(i + loop.Count - 1) % loop.Count];
                     sd3dEdgePointer from = loop[i];
                     sd3dVertex v = from.pSRS1vl8H();
-                    if (v.Edges.Count != 2 || !FaceSplitter.OnSegment(v.Point, into.pSRS1vl8H().Point, from.I8VBW6Tw4().Point, tol))
+                    Point3D a = into.pSRS1vl8H().Point, b = from.I8VBW6Tw4().Point;
+                    if (v.Edges.Count != 2 || !FaceSplitter.OnSegment(v.Point, a, b, 1E-9 * Math.Max(1, a.Distance(b))))
                         continue;
                     List<sd3dFace> others = new List<sd3dFace>();
                     from.SXaCN9Fyn(others, this);

@@ -147,7 +147,6 @@ namespace QuataFen.Objects.Solid
                 welded2.FaceAttribute = face.FaceAttribute;
                 faces.Add(welded2);
             }
-
             // A corner of one face lying on an edge of another is put into that edge too.
             used.Sort((a, b) => a.Point.x.CompareTo(b.Point.x));
             double[] xs = used.ConvertAll(vertex => vertex.Point.x).ToArray();
@@ -214,7 +213,6 @@ namespace QuataFen.Objects.Solid
             foreach (sd3dFace face in merged)
                 AddFacet(face);
             BuildEdgeIndex();
-
             foreach (sd3dFace face in new List<sd3dFace>(Faces))
                 face.x6vtEQFjGT(null);
             foreach (sd3dFace face in Faces)
@@ -630,10 +628,12 @@ namespace QuataFen.Objects.Solid
                 first = ~first;
             while (first > 0 && xs[first - 1] >= low)
                 first--;
-            double length = a.Distance(b);
+            double lowY = Math.Min(a.y, b.y) - tol, highY = Math.Max(a.y, b.y) + tol, lowZ = Math.Min(a.z, b.z) - tol, highZ = Math.Max(a.z, b.z) + tol;
             for (int i = first; i < sorted.Count && xs[i] <= high; i++)
             {
                 Point3D p = sorted[i].Point;
+                if (p.y < lowY || p.y > highY || p.z < lowZ || p.z > highZ)
+                    continue;
                 if (p.Distance(a) > tol && p.Distance(b) > tol && FaceSplitter.OnSegment(p, a, b, tol))
                     found.Add(sorted[i]);
             }
