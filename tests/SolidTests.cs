@@ -147,7 +147,7 @@ namespace QuataFen.Tests
                 AssertClosed(solid);
                 double volume = Volume(solid);
                 Assert.InRange(volume, exact * (1 - 3 * FacetError(Math.Max(sides, 3))) - 1E-6, exact + 1E-6);
-                AssertExtents(solid, new Point3D(x0, y0, z0), new Point3D(x1, y1, z1), 0.05);
+                AssertExtents(solid, new Point3D(x0, y0, z0), new Point3D(x1, y1, z1), 1E-6);
             });
         }
 
@@ -265,6 +265,25 @@ namespace QuataFen.Tests
                 sd3dSolid a = Box(doc, 0, 0, 0), b = Box(doc, 50, 0, 0);
                 Assert.Null(doc.AddSolidIntersect(a, b));
                 Assert.Equal(new sdBase[] { a, b }, doc.Entities);
+            });
+        }
+
+        [Fact]
+        public void ASolidInsideAnotherIsTakenOutAsAVoidAndTakesNothingAway()
+        {
+            Run((form, doc) =>
+            {
+                sd3dSolid box = Box(doc, 0, 0, 0);
+                doc.AddSolidSphere(new Point3D(5, 5, 5), 3);
+                sd3dSolid ball = Solids(doc).Last();
+                double inner = Volume(ball);
+                sd3dSolid hollow = doc.CreateSolidSubtract(box, ball, true, true);
+                AssertClosed(hollow);
+                Assert.Equal(1000 - inner, Volume(hollow), 6);
+                Assert.Null(doc.CreateSolidSubtract(ball, box, true, true));
+                Assert.Equal(1000, Volume(doc.CreateSolidUnion(ball, box, true, true)), 6);
+                Assert.Equal(inner, Volume(doc.CreateSolidIntersect(box, ball, true, true)), 6);
+                Assert.Equal(new sdBase[] { box, ball }, doc.Entities);
             });
         }
 

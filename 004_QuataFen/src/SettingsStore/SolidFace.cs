@@ -6,8 +6,9 @@ using QuataFen.sdGeometry;
 namespace SettingsStore
 {
     /// <summary>
-    /// Where a face of the first operand of a Boolean operation meets a face of the second: the
-    /// segment the two share, or, when they lie in one plane, only the two faces.
+    /// A segment along which a Boolean operation cuts faces: where a face of the first operand
+    /// crosses one of the second, both; where two faces lie in one plane, an edge of one inside
+    /// the other cuts only that other face, and the face on the edge's side is null.
     /// </summary>
     public class SolidFace
     {
@@ -17,7 +18,6 @@ namespace SettingsStore
         internal sd3dFace Second;
         internal Point3D Start;
         internal Point3D End;
-        internal bool Coplanar;
 
         internal SolidFace(sd3dFace first, sd3dFace second, Point3D start, Point3D end)
         {
@@ -25,13 +25,6 @@ namespace SettingsStore
             Second = second;
             Start = start;
             End = end;
-        }
-
-        internal SolidFace(sd3dFace first, sd3dFace second)
-        {
-            First = first;
-            Second = second;
-            Coplanar = true;
         }
     }
 }

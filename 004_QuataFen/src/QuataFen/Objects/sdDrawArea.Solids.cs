@@ -146,26 +146,32 @@ namespace QuataFen.Objects
             List<Point3D> points = Distinct(path.ToArray());
             int n = points.Count;
             Point3D[] tangents = new Point3D[n], normals = new Point3D[n];
+            int bent = -1;
             for (int k = 0; k < n; k++)
             {
                 tangents[k] = sdMath.Vector(points[Math.Min(k + 1, n - 1)], points[Math.Max(k - 1, 0)]);
                 tangents[k].Normalize();
-                if (k > 0 && k < n - 1)
-                    normals[k] = Across(sdMath.Vector(points[k + 1], points[k]) + sdMath.Vector(points[k - 1], points[k]), tangents[k]);
+                if (k == 0 || k == n - 1)
+                    continue;
+                Point3D bend = sdMath.Vector(points[k + 1], points[k]) + sdMath.Vector(points[k - 1], points[k]);
+                bend = bend + tangents[k] * -sdMath.Dot(bend, tangents[k]);
+                if (Length(bend) <= 1E-9 * points[k + 1].Distance(points[k - 1]))
+                    continue;
+                normals[k] = bend * (1 / Length(bend));
+                if (bent < 0)
+                    bent = k;
             }
-            for (int k = 0; k < n; k++)
+            // Where the path runs straight, and at its ends, the normal of the neighbour is carried over.
+            if (bent < 0)
             {
-                Point3D near = k > 0 && !double.IsNaN(normals[k - 1].x) ? normals[k - 1] : k + 1 < n - 1 ? normals[k + 1] : new Point3D(double.NaN, 0, 0);
-                if (normals[k].x == 0 && normals[k].y == 0 && normals[k].z == 0 || double.IsNaN(normals[k].x))
-                    normals[k] = double.IsNaN(near.x) ? new Point3D(double.NaN, 0, 0) : Across(near, tangents[k]);
+                bent = 0;
+                normals[0] = Across(new Point3D(0, 0, 0), tangents[0]);
             }
-            for (int k = 0; k < n; k++)
-                if (double.IsNaN(normals[k].x))
-                {
-                    Point3D u, v;
-                    FaceSplitter.Axes(tangents[k], out u, out v);
-                    normals[k] = k > 0 ? Across(normals[k - 1], tangents[k]) : u;
-                }
+            for (int k = bent - 1; k >= 0; k--)
+                normals[k] = Across(normals[k + 1], tangents[k]);
+            for (int k = bent + 1; k < n; k++)
+                if (k == n - 1 || Length(normals[k]) == 0)
+                    normals[k] = Across(normals[k - 1], tangents[k]);
             List<Point3D[]> sections = new List<Point3D[]>();
             for (int k = 0; k < n; k++)
             {
@@ -340,7 +346,7 @@ namespace QuataFen.Objects
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal bool SplitSolids(List<SolidFace> intersections, sd3dSolid solidA, sd3dSolid solidB, sd3dSolid result, SolidCombiner combiner, int mode)
         {
-            double tol = BooleanTolerance(solidA, solidB);
+            double size = BooleanSize(solidA, solidB), tol = BooleanTolerance(solidA, solidB);
             VertexPool pool = new VertexPool(tol);
             foreach (sd3dSolid solid in new sd3dSolid[] { solidA, solidB })
                 foreach (sd3dFace face in solid.Faces)
@@ -362,7 +368,6 @@ namespace QuataFen.Objects
                     list.Add(new sd3dVertex[] { start, end });
                 }
             }
-            double size = tol * 1E9;
             List<sd3dFace> keptA = new List<sd3dFace>(), keptB = new List<sd3dFace>();
             foreach (sd3dSolid solid in new sd3dSolid[] { solidA, solidB })
             {
@@ -384,6 +389,8 @@ namespace QuataFen.Objects
                         }
                     else
                         pieces.Add(face);
+                    if (pieces.Count == 0)
+                        return false;
                     foreach (sd3dFace piece in pieces)
                     {
                         Point3D p;
@@ -433,11 +440,17 @@ namespace QuataFen.Objects
 
         #endregion
 
+        /// <summary>The diagonal of the box around A and B, 1 at least.</summary>
+        private static double BooleanSize(sd3dSolid solidA, sd3dSolid solidB)
+        {
+            sdBox box = FacetSet.Union(FacetSet.BoxOf(solidA), FacetSet.BoxOf(solidB));
+            return Math.Max(1, box.min.Distance(box.max));
+        }
+
         /// <summary>The length below which points of A and B count as one.</summary>
         private static double BooleanTolerance(sd3dSolid solidA, sd3dSolid solidB)
         {
-            sdBox box = FacetSet.Union(FacetSet.BoxOf(solidA), FacetSet.BoxOf(solidB));
-            return Math.Max(SolidFace.nomalLineLen, 1E-9 * Math.Max(1, box.min.Distance(box.max)));
+            return Math.Max(SolidFace.nomalLineLen, 1E-9 * BooleanSize(solidA, solidB));
         }
 
         /// <summary>
@@ -458,13 +471,13 @@ namespace QuataFen.Objects
                 {
                     Point3D[] clipped = a.Clip(i, edge[0], edge[1], tol);
                     if (clipped != null)
-                        intersections.Add(new SolidFace(a.Face, null, clipped[0], clipped[1]) { Coplanar = true });
+                        intersections.Add(new SolidFace(a.Face, null, clipped[0], clipped[1]));
                 }
                 foreach (Point3D[] edge in a.FaceEdges(i))
                 {
                     Point3D[] clipped = b.Clip(j, edge[0], edge[1], tol);
                     if (clipped != null)
-                        intersections.Add(new SolidFace(null, b.Face, clipped[0], clipped[1]) { Coplanar = true });
+                        intersections.Add(new SolidFace(null, b.Face, clipped[0], clipped[1]));
                 }
                 return;
             }
@@ -616,12 +629,24 @@ namespace QuataFen.Objects
             return left;
         }
 
-        /// <summary>The part of v square to the unit vector t, made a unit vector.</summary>
+        /// <summary>
+        /// The part of v square to the unit vector t, made a unit vector; any unit vector square to
+        /// t when v runs along t.
+        /// </summary>
         private static Point3D Across(Point3D v, Point3D t)
         {
             Point3D across = v + t * -sdMath.Dot(v, t);
-            double length = Math.Sqrt(sdMath.Dot(across, across));
-            return length < 1E-12 * Math.Max(1, Math.Sqrt(sdMath.Dot(v, v))) ? new Point3D(double.NaN, 0, 0) : across * (1 / length);
+            double length = Length(across);
+            if (length > 1E-12 * Math.Max(1, Length(v)))
+                return across * (1 / length);
+            Point3D u, w;
+            FaceSplitter.Axes(t, out u, out w);
+            return u;
+        }
+
+        private static double Length(Point3D v)
+        {
+            return Math.Sqrt(sdMath.Dot(v, v));
         }
 
         private static List<Point3D> Circle(Point3D centre, double radius, int segments)

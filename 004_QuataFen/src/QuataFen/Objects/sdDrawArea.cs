@@ -278,8 +278,8 @@ SolidCombiner combiner = new SolidCombiner();
 if (!SplitSolids(intersections,solidA,solidB,resultSolid,combiner,2))
 	return null;
 // Nothing was split off either solid, so the operands do not overlap and A comes back whole as a
-// copy.
-if (combiner.Faces.Count == 0 && resultSolid.Faces.Count == 0) {
+// copy; unless A lost all its faces, lying inside B.
+if (combiner.Faces.Count == 0 && resultSolid.Faces.Count == 0 && solidA.Faces.Count > 0) {
 	results.Add(solidA.Duplicate());
 	return results;
 }

@@ -13,10 +13,10 @@ namespace QuataFen.Objects.Solid
         internal sd3dVertex End;
         internal List<sd3dEdgePointer> Users = new List<sd3dEdgePointer>();
 
-        public sd3dEdge(sd3dVertex a0, sd3dVertex a1)
+        public sd3dEdge(sd3dVertex start, sd3dVertex end)
         {
-            Start = a0;
-            End = a1;
+            Start = start;
+            End = end;
         }
 
         public void nIc195EZX(sd3dFace a0) { throw new NotImplementedException(); }

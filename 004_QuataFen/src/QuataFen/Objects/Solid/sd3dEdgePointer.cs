@@ -12,19 +12,19 @@ namespace QuataFen.Objects.Solid
         internal sd3dEdge Edge;
         internal bool Forward;
 
-        public sd3dEdgePointer(sd3dEdge a0, bool a1)
+        public sd3dEdgePointer(sd3dEdge edge, bool forward)
         {
-            Edge = a0;
-            Forward = a1;
+            Edge = edge;
+            Forward = forward;
         }
 
         /// <summary>Adds the pointer's two vertices to the list, each once.</summary>
-        public void aep(List<sd3dVertex> a0)
+        public void aep(List<sd3dVertex> vertices)
         {
-            if (!a0.Contains(pSRS1vl8H()))
-                a0.Add(pSRS1vl8H());
-            if (!a0.Contains(I8VBW6Tw4()))
-                a0.Add(I8VBW6Tw4());
+            if (!vertices.Contains(pSRS1vl8H()))
+                vertices.Add(pSRS1vl8H());
+            if (!vertices.Contains(I8VBW6Tw4()))
+                vertices.Add(I8VBW6Tw4());
         }
 
         public bool comm_edge { get; set; }
@@ -49,11 +49,11 @@ namespace QuataFen.Objects.Solid
         public bool IsStraightEdge { get; set; }
 
         /// <summary>Adds the faces on either side of the edge to the list, each once.</summary>
-        public void lwYeZ4N5C(List<sd3dFace> a0)
+        public void lwYeZ4N5C(List<sd3dFace> faces)
         {
             for (int i = 0; i < Edge.Users.Count; i++)
-                if (!a0.Contains(Edge.Users[i].ParentFace))
-                    a0.Add(Edge.Users[i].ParentFace);
+                if (!faces.Contains(Edge.Users[i].ParentFace))
+                    faces.Add(Edge.Users[i].ParentFace);
         }
 
         public void MMjyLJaVA(sd3dEdge a0) { throw new NotImplementedException(); }
@@ -77,14 +77,14 @@ namespace QuataFen.Objects.Solid
             return pSRS1vl8H();
         }
 
-        /// <summary>Adds the faces across the edge from face a1 to the list, each once.</summary>
-        public void SXaCN9Fyn(List<sd3dFace> a0, sd3dFace a1)
+        /// <summary>Adds the faces across the edge from the given face to the list, each once.</summary>
+        public void SXaCN9Fyn(List<sd3dFace> faces, sd3dFace from)
         {
             for (int i = 0; i < Edge.Users.Count; i++)
             {
                 sd3dFace face = Edge.Users[i].ParentFace;
-                if (face != a1 && !a0.Contains(face))
-                    a0.Add(face);
+                if (face != from && !faces.Contains(face))
+                    faces.Add(face);
             }
         }
 

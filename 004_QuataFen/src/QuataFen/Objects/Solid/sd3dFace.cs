@@ -59,10 +59,10 @@ namespace QuataFen.Objects.Solid
         public void FlipTheFace(sd3dSolid a0) { throw new NotImplementedException(); }
 
         /// <summary>The index in Arrows of the first pointer that uses the edge, or -1.</summary>
-        public int g4mtY1kLSX(sd3dEdge a0)
+        public int g4mtY1kLSX(sd3dEdge edge)
         {
             for (int i = 0; i < Arrows.Count; i++)
-                if (Arrows[i].Edge == a0)
+                if (Arrows[i].Edge == edge)
                     return i;
             return -1;
         }
@@ -84,16 +84,16 @@ namespace QuataFen.Objects.Solid
         public void KEgtz4CVW1() { throw new NotImplementedException(); }
 
         /// <summary>Splits Arrows into the outer loop and the hole loops.</summary>
-        public void lC0t0R54lf(List<sd3dEdgePointer> a0, List<List<sd3dEdgePointer>> a1)
+        public void lC0t0R54lf(List<sd3dEdgePointer> outer, List<List<sd3dEdgePointer>> holes)
         {
             List<sd3dEdgePointer> loop = null;
             for (int i = 0; i < Arrows.Count; i++)
             {
                 if (loop == null)
                 {
-                    loop = i == 0 ? a0 : new List<sd3dEdgePointer>();
+                    loop = i == 0 ? outer : new List<sd3dEdgePointer>();
                     if (i > 0)
-                        a1.Add(loop);
+                        holes.Add(loop);
                 }
                 loop.Add(Arrows[i]);
                 if (Arrows[i].I8VBW6Tw4() == loop[0].pSRS1vl8H())
@@ -143,9 +143,9 @@ namespace QuataFen.Objects.Solid
         /// <summary>
         /// Removes the straight-line vertices of the face: corners between two collinear edges
         /// that no third edge meets, found where Boolean operations cut edges. They go from this
-        /// face and from the face across, which a0 names when it is not null.
+        /// face and from the face across, which only may be when it is not null.
         /// </summary>
-        public void x6vtEQFjGT(sd3dFace a0)
+        public void x6vtEQFjGT(sd3dFace only)
         {
             List<sd3dVertex> straight = new List<sd3dVertex>();
             List<sd3dFace> across = new List<sd3dFace>();
@@ -166,7 +166,7 @@ namespace QuataFen.Objects.Solid
                         continue;
                     List<sd3dFace> others = new List<sd3dFace>();
                     from.SXaCN9Fyn(others, this);
-                    if (others.Count != 1 || a0 != null && others[0] != a0)
+                    if (others.Count != 1 || only != null && others[0] != only)
                         continue;
                     straight.Add(v);
                     kept--;

@@ -23,17 +23,17 @@ namespace QuataFen.Objects.Solid
             oFwtMe8yge = new List<Face3d>();
         }
 
-        public void AddFacet(sd3dFace a0)
+        public void AddFacet(sd3dFace face)
         {
-            a0.ontology = this;
-            Faces.Add(a0);
+            face.ontology = this;
+            Faces.Add(face);
         }
 
-        /// <summary>Adds copies of the faces to a0; they keep this solid's vertices.</summary>
-        public void AppendFacesTo(sd3dSolid a0)
+        /// <summary>Adds copies of the faces to target; they keep this solid's vertices.</summary>
+        public void AppendFacesTo(sd3dSolid target)
         {
             foreach (sd3dFace face in Faces)
-                a0.AddFacet(face.Copy(null));
+                target.AddFacet(face.Copy(null));
         }
 
         public void B3w6ODb9h() { throw new NotImplementedException(); }
@@ -243,20 +243,20 @@ namespace QuataFen.Objects.Solid
             }
         }
 
-        /// <summary>Lets go of the faces, which other solids now hold; with a0 also of the vertices and triangles.</summary>
-        public void ReleaseFaces(bool a0)
+        /// <summary>Lets go of the faces, which other solids now hold; with withVertices also of the vertices and triangles.</summary>
+        public void ReleaseFaces(bool withVertices)
         {
             Faces = new List<sd3dFace>();
-            if (a0)
+            if (withVertices)
             {
                 IB8thObtZ6 = new List<sd3dVertex>();
                 oFwtMe8yge = new List<Face3d>();
             }
         }
 
-        public void RemoveTopFaces(sd3dFace a0)
+        public void RemoveTopFaces(sd3dFace face)
         {
-            Faces.Remove(a0);
+            Faces.Remove(face);
         }
 
         /// <summary>Clears the marks a Boolean operation leaves on the faces.</summary>
@@ -336,11 +336,11 @@ namespace QuataFen.Objects.Solid
             return parts;
         }
 
-        /// <summary>Moves the faces to a0; this solid is left without faces.</summary>
-        public void TransferFacesTo(sd3dSolid a0)
+        /// <summary>Moves the faces to target; this solid is left without faces.</summary>
+        public void TransferFacesTo(sd3dSolid target)
         {
             foreach (sd3dFace face in Faces)
-                a0.AddFacet(face);
+                target.AddFacet(face);
             Faces.Clear();
         }
 
