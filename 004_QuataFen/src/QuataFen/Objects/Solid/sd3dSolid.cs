@@ -142,10 +142,10 @@ namespace QuataFen.Objects.Solid
                     foreach (sd3dVertex vertex in loop)
                         if (seen.Add(vertex))
                             used.Add(vertex);
-                sd3dFace welded2 = new sd3dFace(loops, face.OPNormal);
-                welded2.SourceSolid = face.SourceSolid;
-                welded2.FaceAttribute = face.FaceAttribute;
-                faces.Add(welded2);
+                sd3dFace copy = new sd3dFace(loops, face.OPNormal);
+                copy.SourceSolid = face.SourceSolid;
+                copy.FaceAttribute = face.FaceAttribute;
+                faces.Add(copy);
             }
             // A corner of one face lying on an edge of another is put into that edge too.
             used.Sort((a, b) => a.Point.x.CompareTo(b.Point.x));
