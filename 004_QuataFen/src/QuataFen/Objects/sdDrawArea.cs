@@ -278,8 +278,8 @@ SolidCombiner combiner = new SolidCombiner();
 if (!SplitSolids(intersections,solidA,solidB,resultSolid,combiner,2))
 	return null;
 // Nothing was split off either solid, so the operands do not overlap and A comes back whole as a
-// copy.
-if (combiner.Faces.Count == 0 && resultSolid.Faces.Count == 0) {
+// copy; unless A lost all its faces, lying inside B.
+if (combiner.Faces.Count == 0 && resultSolid.Faces.Count == 0 && solidA.Faces.Count > 0) {
 	results.Add(solidA.Duplicate());
 	return results;
 }
@@ -433,10 +433,9 @@ if (solidA.Faces.Count == 0) {
 	solidB.RestoreState();
 	return results;
 }
-// B's faces are added to A only when the combiner produced faces. Otherwise A is merged and
-// validated with its own faces alone.
-if (combiner.Faces.Count > 0)
-	solidB.AppendFacesTo(solidA);
+// B's faces left by the split are added to A even when the combiner produced none: B then lies
+// apart from A, all its faces kept, or inside A, none of them kept.
+solidB.AppendFacesTo(solidA);
 solidA.MergeCoplanarFaces();
 combiner.ProcessSideFaces();
 solidA.MergeCoplanarFaces();
