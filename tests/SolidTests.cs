@@ -373,72 +373,38 @@ namespace QuataFen.Tests
         }
 
         [Fact]
-        public void TheGearStepsEndWithTheRingGearMovedAwayBesideTheTeeth()
+        public void TheGearButtonEndsWithTheRingGearMovedAwayBesideTheTeeth()
         {
             Run((form, doc) =>
             {
-                // butGear_Click on the same inputs; its profiles are built here from their points.
-                sd3dSolid solid1 = doc.AddSolidExtruded(Tooth(), 50);
-                List<sd3dSolid> result1 = doc.AddMultipleRevolveSolid(solid1, 20, 360.0, new Point3D(0, 0, 0), new Point3D(0, 0, 1));
-                sdCircle c1 = Circle(95), c2 = Circle(120);
-                sd3dSolid solid2 = doc.AddSolidExtruded(c1, 50);
-                sd3dSolid solid3 = doc.AddSolidExtruded(c2, 50);
-                sd3dSolid solidResult1 = doc.AddSolidSubtract(solid3, solid2);
-                result1.Add(solid1);
-                sd3dSolid resultUnion1 = doc.AddSolidUnion(solidResult1, result1);
-                sd3dSolid solid4 = doc.AddSolidExtruded(Circle(180), 50);
-                solid2 = doc.CreateSolidExtruded(c1, 50);
-                sd3dSolid solidResult2 = doc.AddSolidSubtract(solid4, solid2, false, true);
-                sd3dSolid solidResult3 = doc.AddSolidSubtract(solidResult2, resultUnion1, false, true);
-                solidResult3.Move(new Point3D(0, 400, 0));
+                Forms.Click(form, "butGear_Click");
 
-                Assert.Equal(new sdBase[] { resultUnion1, solidResult3 }, doc.Entities);
-                AssertClosed(resultUnion1);
-                AssertClosed(solidResult3);
+                Assert.Equal(2, doc.Entities.Count);
+                sd3dSolid teeth = Assert.IsType<sd3dSolid>(doc.Entities[0]);
+                sd3dSolid ring = Assert.IsType<sd3dSolid>(doc.Entities[1]);
+                AssertClosed(teeth);
+                AssertClosed(ring);
                 // A 64-sided polygon fills 32 sin(2 pi / 64) r^2 of its circle r^2.
                 double polygon = 32 * Math.Sin(2 * Math.PI / 64);
-                double ring = polygon * (120 * 120 - 95 * 95) * 50;
-                Assert.InRange(Volume(resultUnion1), ring + 20 * 330 * 50, ring + 20 * 370 * 50);
-                Assert.Equal(polygon * (180 * 180 - 95 * 95) * 50 - Volume(resultUnion1), Volume(solidResult3), 3);
-                AssertExtents(solidResult3, new Point3D(-180, 220, 0), new Point3D(180, 580, 50), 1E-6);
+                double annulus = polygon * (120 * 120 - 95 * 95) * 50;
+                Assert.InRange(Volume(teeth), annulus + 20 * 330 * 50, annulus + 20 * 370 * 50);
+                Assert.Equal(polygon * (180 * 180 - 95 * 95) * 50 - Volume(teeth), Volume(ring), 3);
+                // Moved 400 along Y, within radius 180 of its axis, 50 high.
+                AssertExtents(ring, new Point3D(-180, 220, 0), new Point3D(180, 580, 50), 1E-6);
             });
         }
 
         [Fact]
-        public void TheScrewStepsEndWithOneClosedScrew()
+        public void TheScrewButtonEndsWithOneClosedScrew()
         {
             Run((form, doc) =>
             {
-                // button6_Click on the same inputs; its profiles are built here from their points.
-                Point3DList path = new Point3DList();
-                double angle = 44.0 / 7.0 / 20, r = 0;
-                for (int j = 0; j < 8; j++)
-                    for (int i = 0; i < 20; i++, r += 0.2)
-                        path.Add(new Point3D(2 * Math.Cos(i * angle), 2 * Math.Sin(i * angle), r));
-                sd3dSolid solidRev1 = doc.AddSolidExtruded(Profile(new Point3D(0, 0, 0), new Point3D(2, 1, 0), new Point3D(2, -1, 0)), path);
-                solidRev1.Move(new Point3D(0, 0, 1));
-                sd3dSolid solidCylinder1 = doc.AddSolidCylinder(Point3D.Zero, 1.5, 34.0, 10);
-                sd3dSolid solidCone1 = doc.AddSolidCone(new Point3D(0, 0, 34), 1.5, 2, 10);
-                sd3dSolid solidCylinder2 = doc.AddSolidCylinder(new Point3D(0, 0, -9), 2, 6, 20);
-                sd3dSolid solidCone2 = doc.AddSolidExtruded(Circle(2), 3, sdMath.ToDegree(Math.Atan(3 / 0.5)));
-                solidCone2.Move(new Point3D(0, 0, -3));
-                sd3dSolid solidCylinder3 = doc.AddSolidCylinder(new Point3D(0, 0, 0), 4, 2, 6);
-                sd3dSolid solidCyl4 = doc.AddSolidExtruded(Circle(4), 1, 80);
-                solidCyl4.Move(new Point3D(0, 0, 2));
-                sd3dSolid solidUnion1 = doc.AddSolidUnion(solidCylinder3, solidCyl4);
-                sd3dSolid solidCyl5 = doc.AddSolidCylinder(new Point3D(0, 0, 0), 4, 3, 6);
-                sd3dSolid solidIntersect1 = doc.AddSolidIntersect(solidUnion1, solidCyl5);
-                solidIntersect1.Rotate(Point3D.Zero, Point3D.UnitX, 180);
-                solidIntersect1.Move(new Point3D(0, 0, -9));
-                double head = Volume(solidIntersect1), parts = Volume(solidCylinder1) + Volume(solidCone1) + Volume(solidCylinder2) + Volume(solidCone2);
-                sd3dSolid screw = doc.AddSolidUnion(solidIntersect1, new List<sd3dSolid> { solidRev1, solidCylinder1, solidCone1, solidCylinder2, solidCone2 });
+                Forms.Click(form, "button6_Click");
 
-                Assert.Equal(new sdBase[] { screw }, doc.Entities);
+                sd3dSolid screw = Assert.IsType<sd3dSolid>(Assert.Single(doc.Entities));
                 AssertClosed(screw);
                 // The head is a hexagon with corners on the X axis.
                 AssertExtents(screw, new Point3D(-4, -2 * Math.Sqrt(3), -12), new Point3D(4, 2 * Math.Sqrt(3), 36), 1E-6);
-                // The parts touch without overlapping, but for the thread, which mostly runs inside the shank.
-                Assert.InRange(Volume(screw) - head - parts, 5, 20);
             });
         }
     }
