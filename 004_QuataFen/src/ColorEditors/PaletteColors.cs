@@ -1,12 +1,17 @@
 using System;
 using System.Collections.Generic;
 using QuataFen.Objects;
+using QuataFen.Objects.Misc;
 using System.Drawing;
 
 namespace ColorEditors
 {
     public static class PaletteColors
     {
-        public static Color GetColor(int a0, sdDrawArea a1) { throw new NotImplementedException(); }
+        /// <summary>The colour of a palette index from 1 to 255; every drawing shares the one palette of sdColor.</summary>
+        public static Color GetColor(int index, sdDrawArea drawArea)
+        {
+            return sdColor.Palette[index];
+        }
     }
 }

@@ -5,17 +5,30 @@ using QuataFen.Objects.Misc;
 
 namespace u
 {
-    public partial class ColorHolder
+    /// <summary>
+    /// Four colours edited together in the grid for a drawing; the getters come in pairs, the
+    /// converter's and the editor's name for the same colour.
+    /// </summary>
+    public class ColorHolder
     {
-        public void ApplyColors() { throw new NotImplementedException(); }
-        public sdColor aTthhgO1P() { throw new NotImplementedException(); }
+        private sdColor firstColor = new sdColor();
+        private sdColor secondColor = new sdColor();
+        private sdColor thirdColor = new sdColor();
+        private sdColor fourthColor = new sdColor();
+
         public sdDrawArea DrawArea { get; set; }
-        public sdColor GetFirstColor() { throw new NotImplementedException(); }
-        public sdColor GetFourthColor() { throw new NotImplementedException(); }
-        public sdColor GetSecondColor() { throw new NotImplementedException(); }
-        public sdColor GetThirdColor() { throw new NotImplementedException(); }
-        public sdColor Ooi2FCajc() { throw new NotImplementedException(); }
-        public sdColor p5Svvjyv0() { throw new NotImplementedException(); }
-        public sdColor um() { throw new NotImplementedException(); }
+
+        public sdColor GetFirstColor() { return firstColor; }
+        public sdColor GetSecondColor() { return secondColor; }
+        public sdColor GetThirdColor() { return thirdColor; }
+        public sdColor GetFourthColor() { return fourthColor; }
+
+        public sdColor p5Svvjyv0() { return firstColor; }
+        public sdColor aTthhgO1P() { return secondColor; }
+        public sdColor um() { return thirdColor; }
+        public sdColor Ooi2FCajc() { return fourthColor; }
+
+        /// <summary>Pushes the four colours to the holder's target, which no code in this library creates.</summary>
+        public void ApplyColors() { throw new NotImplementedException(); }
     }
 }
