@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Drawing.Design;
 using System.IO;
 using System.Runtime.CompilerServices;
 using Display;
@@ -37,18 +38,21 @@ namespace QuataFen.Objects
 
         #region Owner, layer and style
 
+        [Browsable(false)]
         public sdDrawArea Document
         {
             get { return drawArea; }
             set { drawArea = value; }
         }
 
+        [Browsable(false)]
         public sdDrawArea fc
         {
             get { return drawArea; }
             set { drawArea = value; }
         }
 
+        [Browsable(false)]
         public sdDrawArea OwnerArea
         {
             get { return drawArea; }
@@ -59,6 +63,7 @@ namespace QuataFen.Objects
         /// The layer is looked up by name in the owning drawing; a name the drawing lacks is added
         /// to its layers.
         /// </summary>
+        [TypeConverter(typeof(LayerNameConverter))]
         public string LayerName
         {
             get { return layerName; }
@@ -69,6 +74,7 @@ namespace QuataFen.Objects
             }
         }
 
+        [Browsable(false)]
         public sdLayer OwnerLayer
         {
             get
@@ -84,15 +90,22 @@ namespace QuataFen.Objects
             }
         }
 
+        [Browsable(false)]
         public sdLayer urQ1DflQe
         {
             get { return OwnerLayer; }
             set { OwnerLayer = value; }
         }
 
+        [Editor(typeof(ColorEditors.ColorPickerEditor), typeof(UITypeEditor))]
+        [TypeConverter(typeof(ColorNameConverter))]
         public sdColor LineColor { get; set; }
+
+        [Editor(typeof(LineTypeEditors.LineTypeEditor), typeof(UITypeEditor))]
+        [TypeConverter(typeof(PropertyValueConverter))]
         public sdLineType LineType { get; set; }
 
+        [Browsable(false)]
         public sdLineType pID5l3WiN
         {
             get { return LineType; }
@@ -106,12 +119,17 @@ namespace QuataFen.Objects
         public bool Closed { get; set; }
         public int Handle { get; set; }
         public string Label { get; set; }
+        [Browsable(false)]
         public sdBase SourceObject { get; set; }
+        [Browsable(false)]
         public object KPXDtGWSX { get; set; }
+        [Browsable(false)]
         public object T3HfW2vZH { get; set; }
+        [Browsable(false)]
         public object X3NKiPkvV { get; set; }
 
         /// <summary>The entity's own frame: origin and the ends of its X, Y and Z axes.</summary>
+        [Browsable(false)]
         public Point3D[] kEIFujQ3O { get; set; }
 
         /// <summary>True when the entity takes its colour from the block it is inserted with.</summary>
@@ -124,6 +142,7 @@ namespace QuataFen.Objects
 
         #region Vertices and geometry
 
+        [Browsable(false)]
         public Point3DList VertexList
         {
             get { return vertexList; }

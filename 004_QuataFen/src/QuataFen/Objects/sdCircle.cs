@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects
@@ -46,6 +47,15 @@ namespace QuataFen.Objects
             }
         }
 
+        /// <summary>Setting the centre moves the whole circle there.</summary>
+        [TypeConverter(typeof(PropertyValueConverter))]
+        public Point3D Center
+        {
+            get { return vertexList[0]; }
+            set { Move(sdMath.Vector(value, vertexList[0])); }
+        }
+
+        [Browsable(false)]
         public double TbSnXk2VH { get; set; }
 
         public override void Regen()

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
+using System.Drawing.Design;
 using System.Globalization;
 using DimensionArrowBlocks;
 using DimensionArrows;
@@ -43,17 +45,42 @@ namespace QuataFen.Objects
         }
 
         /// <summary>The name of the dimension's block in a DXF file.</summary>
+        [Browsable(false)]
         public string abk { get; set; }
         public string ArrowBlock1 { get; set; }
         public string ArrowBlock2 { get; set; }
+        [Browsable(false)]
         public sdDimStyle DimStyle { get; set; }
+
+        /// <summary>The name of the dimension's style; naming a style of the drawing applies it.</summary>
+        [TypeConverter(typeof(DimStyleNameConverter))]
+        public string DimStyleName
+        {
+            get { return DimStyle.Name; }
+            set
+            {
+                sdDimStyle style = drawArea.DimStyles.Find(value);
+                if (style != null)
+                    SetDimStyle(style);
+            }
+        }
+
+        [Editor(typeof(ColorEditors.ColorPickerEditor), typeof(UITypeEditor))]
+        [TypeConverter(typeof(ColorNameConverter))]
         public sdColor DimLineColor { get; set; }
+        [Editor(typeof(ColorEditors.ColorPickerEditor), typeof(UITypeEditor))]
+        [TypeConverter(typeof(ColorNameConverter))]
         public sdColor ExtLineColor { get; set; }
+        [Editor(typeof(ColorEditors.ColorPickerEditor), typeof(UITypeEditor))]
+        [TypeConverter(typeof(ColorNameConverter))]
         public sdColor TextColor { get; set; }
+        [Editor(typeof(ColorEditors.ColorPickerEditor), typeof(UITypeEditor))]
+        [TypeConverter(typeof(ColorNameConverter))]
         public sdColor TextFillColor { get; set; }
         public bool Imported { get; set; }
 
         /// <summary>The text style of the dimension's text.</summary>
+        [Browsable(false)]
         public sdTextStyle iw7CB0UW1 { get; set; }
 
         /// <summary>Shown instead of the measurement when set; "&lt;&gt;" in it stands for the measurement.</summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using QuataFen.Objects.Constants;
 using QuataFen.Objects.Interface;
@@ -27,8 +28,24 @@ namespace QuataFen.Objects
             r4V4UDPD1 = new List<sdAttribute>();
         }
 
+        [Browsable(false)]
         public sdBlock Block { get; set; }
+
+        /// <summary>The name of the inserted block; naming another block of the drawing inserts that one.</summary>
+        [TypeConverter(typeof(BlockNameConverter))]
+        public string BlockName
+        {
+            get { return Block == null ? "" : Block.Name; }
+            set
+            {
+                AssignBlock(drawArea.Blocks.Find(value));
+                Regen();
+            }
+        }
+
+        [Browsable(false)]
         public List<sdAttribute> r4V4UDPD1 { get; set; }
+        [Browsable(false)]
         public object TEnAJU2kq { get; set; }
 
         public void AssignBlock(sdBlock block)

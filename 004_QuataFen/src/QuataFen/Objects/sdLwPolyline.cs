@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.ComponentModel;
 using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects
@@ -25,10 +26,14 @@ namespace QuataFen.Objects
         /// <summary>The number of points an arc segment is drawn from.</summary>
         public static int N { get; set; } = 16;
 
+        [Browsable(false)]
         public Point3DList allpointList { get; set; }
+        [Browsable(false)]
         public bool bBoundingValid { get; set; }
         public double GlobalWidth { get; set; }
+        [Browsable(false)]
         public Point3DList JoinOrFilletPoints { get; set; }
+        [Browsable(false)]
         public List<LineSection> LineSections { get; set; }
 
         /// <summary>Gives the segment that ends at the last vertex the widths and bulge of section.</summary>

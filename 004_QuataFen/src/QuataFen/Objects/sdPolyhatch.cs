@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing.Design;
 using System.Runtime.CompilerServices;
 using QuataFen.sdGeometry;
 
@@ -27,6 +28,8 @@ namespace QuataFen.Objects
             kEIFujQ3O = new Point3D[] { new Point3D(1, 0, 0), new Point3D(0, 1, 0), new Point3D(0, 0, 1), new Point3D(0, 0, 0) };
         }
 
+        [Editor(typeof(HatchEditors.HatchPatternEditor), typeof(UITypeEditor))]
+        [TypeConverter(typeof(PassThroughConverter))]
         public sdHatchPattern HatchPattern { get; set; }
 
         /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Drawing.Design;
 using System.Drawing.Drawing2D;
 using System.Runtime.CompilerServices;
 using QuataFen.sdGeometry;
@@ -50,6 +51,8 @@ namespace QuataFen.Objects
         /// <summary>Height of the capitals; the text takes it at the next Regen.</summary>
         public double Height { get; set; }
 
+        [Editor(typeof(StyleDropDownEditor), typeof(UITypeEditor))]
+        [TypeConverter(typeof(PropertyValueConverter))]
         public sdTextStyle FontType { get; set; }
 
         /// <summary>Rebuilds the text after its style was changed.</summary>
