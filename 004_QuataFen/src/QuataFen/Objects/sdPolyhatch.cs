@@ -20,6 +20,7 @@ namespace QuataFen.Objects
         private List<int> pathFlags = new List<int>();
         private Point3DList hatchStarts = new Point3DList();
         private Point3DList hatchEnds = new Point3DList();
+        private sdHatchPattern hatchPattern;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public sdPolyhatch()
@@ -30,7 +31,15 @@ namespace QuataFen.Objects
 
         [Editor(typeof(HatchEditors.HatchPatternEditor), typeof(UITypeEditor))]
         [TypeConverter(typeof(PassThroughConverter))]
-        public sdHatchPattern HatchPattern { get; set; }
+        public sdHatchPattern HatchPattern
+        {
+            get { return hatchPattern; }
+            set
+            {
+                hatchPattern = value;
+                Regen();
+            }
+        }
 
         /// <summary>
         /// Adds a closed boundary path (the last point joins the first) with its path type flag.
