@@ -414,5 +414,41 @@ namespace QuataFen.Tests
                 return 0;
             });
         }
+
+        /// <summary>
+        /// Every entity 003 draws can go into its grid: each listed row shows a text through its
+        /// converter, and no obfuscated or internal member is listed.
+        /// </summary>
+        [Theory]
+        [InlineData("btArc_Click")]
+        [InlineData("btEllipse_Click")]
+        [InlineData("btText_Click")]
+        [InlineData("btMText_Click")]
+        [InlineData("btLwpolyline_Click")]
+        [InlineData("btPolyhatch_Click")]
+        [InlineData("btPolyface_Click")]
+        [InlineData("btInsert_Click")]
+        [InlineData("butRotDim_Click")]
+        [InlineData("butAngDim_Click")]
+        [InlineData("butLeader_Click")]
+        [InlineData("butMLine_Click")]
+        public void EveryEntityOfSamplesShowsItsRowsThroughTheirConverters(string button)
+        {
+            OnForm(() => new Samples.Form1(), (form, doc) =>
+            {
+                sdBase entity = doc.Entities[doc.Entities.Count - 1];
+                PropertyGrid grid = Select003(form, entity);
+                List<string> labels = Labels(grid);
+                Assert.Contains("LineColor", labels);
+                foreach (string label in labels)
+                {
+                    PropertyDescriptor descriptor = Item(grid, label).PropertyDescriptor;
+                    Assert.NotNull(descriptor.Converter.ConvertToString(new Context(entity, descriptor), descriptor.GetValue(entity)));
+                }
+                Assert.Empty(labels.Intersect(new[] { "fc", "abk", "urQ1DflQe", "pID5l3WiN", "kEIFujQ3O", "KPXDtGWSX", "T3HfW2vZH", "X3NKiPkvV",
+                    "PR5QKQkym", "YJve6mZet", "iw7CB0UW1", "r4V4UDPD1", "TEnAJU2kq", "allpointList", "bBoundingValid", "VertexList", "OwnerLayer", "Block", "DimStyle" }));
+                return 0;
+            }, button);
+        }
     }
 }

@@ -27,11 +27,11 @@ namespace QuataFen.Objects
         public LineWeightEnum LineWeight { get; set; }
 
         /// <summary>The end angle, in degrees.</summary>
-[Browsable(false)]
+        [Browsable(false)]
         public double PR5QKQkym { get; set; }
 
         /// <summary>The start angle, in degrees.</summary>
-[Browsable(false)]
+        [Browsable(false)]
         public double YJve6mZet { get; set; }
 
         /// <summary>Sets the frame to the world axes at the origin.</summary>
