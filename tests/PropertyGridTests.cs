@@ -450,5 +450,38 @@ namespace QuataFen.Tests
                 return 0;
             }, button);
         }
+
+        /// <summary>
+        /// The colour dialog answers a palette index, from the preselection or a row of its list,
+        /// and counts as a true colour only when its colour is not that index's palette colour.
+        /// </summary>
+        [Theory]
+        [InlineData(5, -1, -1, 5, 0x0000FF, false)]
+        [InlineData(5, 0, -1, 1, 0xFF0000, false)]
+        [InlineData(5, 249, -1, 250, 0x000000, false)]
+        [InlineData(5, -1, 0x0000FF, 5, 0x0000FF, false)]
+        [InlineData(5, -1, 0x0A141E, 5, 0x0A141E, true)]
+        [InlineData(3, 0, 0x0A141E, 1, 0x0A141E, true)]
+        public void ColourDialogAnswersAPaletteIndexOrATrueColour(int preselected, int row, int rgb, int index, int answered, bool trueColor)
+        {
+            using (Licence.Granted())
+            {
+                Ui.Run(() =>
+                {
+                    using (ColorEditors.FormColor dialog = new ColorEditors.FormColor(null))
+                    {
+                        dialog.SelectColor(preselected);
+                        if (row >= 0)
+                            ((ListBox)Ui.Find(dialog, "paletteList")).SelectedIndex = row;
+                        if (rgb >= 0)
+                            dialog.selectedRGBColor = Color.FromArgb(255, Color.FromArgb(rgb));
+                        Assert.Equal(index, dialog.selectedColorIndex);
+                        Assert.Equal(trueColor, dialog.IsTrueColor());
+                        Assert.Equal(answered, dialog.selectedRGBColor.ToArgb() & 0xFFFFFF);
+                    }
+                    return 0;
+                });
+            }
+        }
     }
 }
