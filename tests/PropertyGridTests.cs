@@ -341,6 +341,12 @@ namespace QuataFen.Tests
                 Assert.Equal(doc.TextStyles.FontStyles.Select(s => s.Style), styles.Rows);
                 Assert.Equal("Narrow", text.FontType.Style);
                 Assert.Equal("Narrow", Shown(Item(grid, "FontType")));
+                Point3D[] glyphs = null;
+                text.GetGeneratedPoints(ref glyphs);
+                Enter(Item(grid, "Text"), "Simple Draw, longer");
+                Point3D[] longer = null;
+                text.GetGeneratedPoints(ref longer);
+                Assert.True(longer.Length > glyphs.Length, "the text was not laid out again");
 
                 grid = Select003(form, dim);
                 Assert.Equal(doc.DimStyles.DimStyleList.Select(s => s.Name), Offered(Item(grid, "DimStyleName")));

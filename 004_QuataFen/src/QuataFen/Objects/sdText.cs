@@ -25,6 +25,8 @@ namespace QuataFen.Objects
 
         internal List<List<sdTextRun>> lines = new List<List<sdTextRun>>();
         internal List<Point3D[]> loops = new List<Point3D[]>();
+        private string text;
+        private double height;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public sdText()
@@ -45,11 +47,29 @@ namespace QuataFen.Objects
             kEIFujQ3O = new Point3D[] { insertionPoint + xAxis, insertionPoint + yAxis, insertionPoint + new Point3D(0, 0, 1), insertionPoint };
         }
 
-        /// <summary>The text; it is laid out again at the next Regen.</summary>
-        public string Text { get; set; }
+        /// <summary>The text; once the text is placed, setting it lays the text out again.</summary>
+        public string Text
+        {
+            get { return text; }
+            set
+            {
+                text = value;
+                if (vertexList.Count > 0)
+                    Regen();
+            }
+        }
 
-        /// <summary>Height of the capitals; the text takes it at the next Regen.</summary>
-        public double Height { get; set; }
+        /// <summary>Height of the capitals; once the text is placed, setting it lays the text out again.</summary>
+        public double Height
+        {
+            get { return height; }
+            set
+            {
+                height = value;
+                if (vertexList.Count > 0)
+                    Regen();
+            }
+        }
 
         [Editor(typeof(StyleDropDownEditor), typeof(UITypeEditor))]
         [TypeConverter(typeof(PropertyValueConverter))]
