@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing.Design;
 using System.Runtime.CompilerServices;
 using QuataFen.sdGeometry;
 
@@ -19,6 +20,7 @@ namespace QuataFen.Objects
         private List<int> pathFlags = new List<int>();
         private Point3DList hatchStarts = new Point3DList();
         private Point3DList hatchEnds = new Point3DList();
+        private sdHatchPattern hatchPattern;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public sdPolyhatch()
@@ -27,7 +29,17 @@ namespace QuataFen.Objects
             kEIFujQ3O = new Point3D[] { new Point3D(1, 0, 0), new Point3D(0, 1, 0), new Point3D(0, 0, 1), new Point3D(0, 0, 0) };
         }
 
-        public sdHatchPattern HatchPattern { get; set; }
+        [Editor(typeof(HatchEditors.HatchPatternEditor), typeof(UITypeEditor))]
+        [TypeConverter(typeof(PassThroughConverter))]
+        public sdHatchPattern HatchPattern
+        {
+            get { return hatchPattern; }
+            set
+            {
+                hatchPattern = value;
+                Regen();
+            }
+        }
 
         /// <summary>
         /// Adds a closed boundary path (the last point joins the first) with its path type flag.
