@@ -1,9 +1,22 @@
-using System;
-using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using QuataFen.Objects;
+using QuataFen.Objects.Constants;
 
 namespace n
 {
-    public partial class IdleCommand : XlpmaOU2eiRO9f4GuD.DrawAreaClipItem
+    /// <summary>
+    /// The tool of the document when no command runs (DrawToolType.none): the interpreter takes
+    /// typed text as command names, and tools hand control back to it when they end.
+    /// </summary>
+    public class IdleCommand : XlpmaOU2eiRO9f4GuD.DrawAreaClipItem
     {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void Initialize(sdDrawArea doc)
+        {
+            base.Initialize(doc);
+            doc.drawTool = DrawToolType.none;
+            doc.Inter.SetCurrentCommand(this);
+            doc.Inter.UpdateCommandText(" R> ", false);
+        }
     }
 }

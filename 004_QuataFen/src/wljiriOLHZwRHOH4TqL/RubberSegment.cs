@@ -1,15 +1,32 @@
-using System;
-using System.Collections.Generic;
 using QuataFen.sdGeometry;
 
 namespace wljiriOLHZwRHOH4TqL
 {
-    public partial class RubberSegment
+    /// <summary>
+    /// The two window points a rubber band was last drawn between, so that drawing it there again
+    /// takes it away; QZ6trJYLr and os are the start and the end under the names the tools use.
+    /// </summary>
+    public class RubberSegment
     {
-        public RubberSegment(Point2D a0, Point2D a1) { }
-        public Point2D EndPoint { get; set; }
-        public Point2D os { get; set; }
-        public Point2D QZ6trJYLr { get; set; }
+        public RubberSegment(Point2D start, Point2D end)
+        {
+            StartPoint = start;
+            EndPoint = end;
+        }
+
         public Point2D StartPoint { get; set; }
+        public Point2D EndPoint { get; set; }
+
+        public Point2D QZ6trJYLr
+        {
+            get { return StartPoint; }
+            set { StartPoint = value; }
+        }
+
+        public Point2D os
+        {
+            get { return EndPoint; }
+            set { EndPoint = value; }
+        }
     }
 }

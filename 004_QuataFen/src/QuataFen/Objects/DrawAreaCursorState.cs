@@ -1,20 +1,100 @@
-using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects
 {
-    public partial class DrawAreaCursorState
+    /// <summary>
+    /// The rubber band of the active tool: objects not in the drawing that follow the cursor.
+    /// They are XOR-ed into the picture, so drawing them again takes them away; each cursor
+    /// move takes them away, lets the tool move them through aqz, and draws them again.
+    /// </summary>
+    public class DrawAreaCursorState
     {
+        private readonly sdDrawArea drawArea;
+        private readonly List<sdBase> rubberObjects = new List<sdBase>();
+        private bool isDrawn;
+
+        /// <summary>The cursor moved to a window point, after polar tracking.</summary>
         public event RubberXorMouseMove aqz;
-        public void B85goNlPe() { throw new NotImplementedException(); }
-        public void UGTLjrSCj() { throw new NotImplementedException(); }
-        public void wDbtTpb1i(List<sdBase> a0) { throw new NotImplementedException(); }
-        public void XKSjv9rMu() { throw new NotImplementedException(); }
-        public void ZyaTvIlhn(Point2D a0) { throw new NotImplementedException(); }
-        public void Reset() { throw new NotImplementedException(); }
-        public event RubberXorMouseMove RubberMouseMove;
-        public void SetMousePosition(Point2D a0) { throw new NotImplementedException(); }
-        public void SetRubberObjects(List<sdBase> a0) { throw new NotImplementedException(); }
+
+        public event RubberXorMouseMove RubberMouseMove
+        {
+            add { aqz += value; }
+            remove { aqz -= value; }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal DrawAreaCursorState(sdDrawArea drawArea)
+        {
+            this.drawArea = drawArea;
+        }
+
+        /// <summary>The rubber-band objects from now on, drawn at once.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void wDbtTpb1i(List<sdBase> objects)
+        {
+            UGTLjrSCj();
+            rubberObjects.Clear();
+            rubberObjects.AddRange(objects);
+            XKSjv9rMu();
+        }
+
+        public void SetRubberObjects(List<sdBase> objects)
+        {
+            wDbtTpb1i(objects);
+        }
+
+        /// <summary>Takes the rubber band out of the picture, before its objects change.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void UGTLjrSCj()
+        {
+            if (!isDrawn)
+                return;
+            drawArea.DrawRubberObjects(rubberObjects);
+            isDrawn = false;
+        }
+
+        /// <summary>Draws the rubber band into the picture, after its objects changed.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void XKSjv9rMu()
+        {
+            if (isDrawn || rubberObjects.Count == 0)
+                return;
+            drawArea.DrawRubberObjects(rubberObjects);
+            isDrawn = true;
+        }
+
+        /// <summary>The cursor is at a window point: the tool moves its rubber band there.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void ZyaTvIlhn(Point2D window)
+        {
+            UGTLjrSCj();
+            Point2D tracked = drawArea.TrackPolar(window);
+            if (aqz != null)
+                aqz(this, tracked);
+            XKSjv9rMu();
+        }
+
+        public void SetMousePosition(Point2D window)
+        {
+            ZyaTvIlhn(window);
+        }
+
+        /// <summary>Ends the rubber band: its objects leave the picture and are let go.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void B85goNlPe()
+        {
+            UGTLjrSCj();
+            rubberObjects.Clear();
+        }
+
+        /// <summary>Ends the rubber band and lets go of the tools that follow the cursor.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Reset()
+        {
+            B85goNlPe();
+            aqz = null;
+        }
     }
 }

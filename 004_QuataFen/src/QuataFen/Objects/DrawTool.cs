@@ -1,18 +1,62 @@
-using System;
-using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
+using QuataFen.Objects.Constants;
 
 namespace QuataFen.Objects
 {
-    public partial class DrawTool
+    /// <summary>
+    /// A tool that works on the drawing scene alone, such as the zoom window's rubber-band
+    /// rectangle: the document hands it the mouse while it is active and, once it reports
+    /// itself complete, takes its result.
+    /// </summary>
+    public class DrawTool
     {
-        public DrawTool(sdDrawArea a0) { }
-        public void InitializeDrawing(bool a0) { throw new NotImplementedException(); }
-        public void SetComplete(bool a0) { throw new NotImplementedException(); }
-        internal virtual void Cleanup() { throw new NotImplementedException(); }
-        internal virtual void MouseMove(MouseEventArgs e) { throw new NotImplementedException(); }
-        internal virtual void OnMouseDown(MouseEventArgs e) { throw new NotImplementedException(); }
-        internal virtual void OnMouseUp(MouseEventArgs e) { throw new NotImplementedException(); }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public DrawTool(sdDrawArea scene)
+        {
+            DrawingScene = scene;
+        }
+
         public sdDrawArea DrawingScene { get; set; }
+
+        internal bool IsComplete { get; private set; }
+
+        /// <summary>
+        /// Starts the tool over (false) or marks what it did as complete (true); the scene is
+        /// drawn again without the rubber band.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void InitializeDrawing(bool complete)
+        {
+            SetComplete(complete);
+            DrawingScene.Disable(DrawingState.RubberbandRect);
+            DrawingScene.Refresh();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void SetComplete(bool complete)
+        {
+            IsComplete = complete;
+        }
+
+        /// <summary>The tool is left: the rubber band it drew ends.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal virtual void Cleanup()
+        {
+            DrawingScene.cursorState.Reset();
+            DrawingScene.SetRubberbandMode(false);
+        }
+
+        internal virtual void MouseMove(MouseEventArgs e)
+        {
+        }
+
+        internal virtual void OnMouseDown(MouseEventArgs e)
+        {
+        }
+
+        internal virtual void OnMouseUp(MouseEventArgs e)
+        {
+        }
     }
 }

@@ -64,6 +64,7 @@ namespace QuataFen.Objects
             utility = new UtilityMethod();
             clipItems = new DrawAreaClipItem[(int)DrawToolType.NumberOfDrawTools];
             drawTool = DrawToolType.none;
+            InitializeCommands();
             lineScale = 1.0;
             isInputEnabled = true;
         }

@@ -61,9 +61,11 @@ namespace QuataFen.Objects
             isModified = true;
         }
 
-        /// <summary>Removes the entity and releases it.</summary>
+        /// <summary>Removes the entity and releases it; a tool with no pending entity passes null.</summary>
         public void DeleteObj(sdBase entity)
         {
+            if (entity == null)
+                return;
             RemoveObj(entity);
             entity.Dispose();
         }

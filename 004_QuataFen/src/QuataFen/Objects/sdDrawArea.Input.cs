@@ -13,6 +13,7 @@ namespace QuataFen.Objects
             isRightDown = e.Button == MouseButtons.Right;
             isMiddleDown = e.Button == MouseButtons.Middle;
             startPoint2D = new Point2D(e.X, e.Y);
+            CommandMouseDown(e);
             if (mouseDownHandler != null)
                 mouseDownHandler();
         }
@@ -20,6 +21,7 @@ namespace QuataFen.Objects
         internal void HandleMouseMove(MouseEventArgs e)
         {
             TrackMouse(e);
+            CommandMouseMove(e);
             if (mouseMoveHandler != null)
                 mouseMoveHandler();
         }
@@ -28,6 +30,7 @@ namespace QuataFen.Objects
         {
             TrackMouse(e);
             isLeftDown = isRightDown = isMiddleDown = false;
+            CommandMouseUp(e);
             if (mouseUpHandler != null)
                 mouseUpHandler();
         }
@@ -37,7 +40,6 @@ namespace QuataFen.Objects
             mouseArgs = e;
             mouseX = e.X;
             mouseY = e.Y;
-            lastPoint2D = new Point2D(e.X, e.Y);
         }
     }
 }

@@ -34,21 +34,12 @@ namespace QuataFen.Objects
         public sd3dSolid AddSolidUnion(sd3dSolid a0, List<sd3dSolid> a1) { throw new NotImplementedException(); }
         public void CollectIntersections(List<SolidFace> a0, sd3dSolid a1, sd3dSolid a2) { throw new NotImplementedException(); }
         public sd3dSolid CombineSolids(sd3dSolid a0, List<sd3dSolid> a1, int a2, bool a3, bool a4) { throw new NotImplementedException(); }
-        public void Disable(DrawingState a0) { throw new NotImplementedException(); }
-        public void Enable(DrawingState a0) { throw new NotImplementedException(); }
         public sdRubberBand GetRubberBand() { throw new NotImplementedException(); }
-        public void jb(MouseEventArgs a0, ViewNavigation a1) { throw new NotImplementedException(); }
-        public void nC2gyOotFZ(Point2D a0, Point2D a1) { throw new NotImplementedException(); }
-        public bool o2qtEXMfDa(string a0) { throw new NotImplementedException(); }
-        public void p9ItNqVk9L(MouseEventArgs a0, ViewNavigation a1) { throw new NotImplementedException(); }
         public void PrepareSolidOperation() { throw new NotImplementedException(); }
         public void Purge() { throw new NotImplementedException(); }
         public void PurgeErased() { throw new NotImplementedException(); }
         public static void QCtrtaelK(ArrayList a0) { throw new NotImplementedException(); }
-        public void rBEtI3ZTZg(MouseEventArgs a0, ViewNavigation a1) { throw new NotImplementedException(); }
-        public void RegisterNewObject(sdImage a0) { throw new NotImplementedException(); }
         internal bool SplitSolids(List<SolidFace> a0, sd3dSolid a1, sd3dSolid a2, sd3dSolid a3, SolidCombiner a4, int a5) { throw new NotImplementedException(); }
-        public void uQatCPpVL3() { throw new NotImplementedException(); }
         public static void x2mz48qOp(List<sdBase> a0) { throw new NotImplementedException(); }
         public List<sd3dSolid> AddMultipleRevolveSolid(sd3dSolid a0, int a1, double a2, Point3D a3, Point3D a4) { throw new NotImplementedException(); }
         public void AddSolidBox(Point3D a0, int a1, int a2, int a3) { throw new NotImplementedException(); }
@@ -60,8 +51,5 @@ namespace QuataFen.Objects
         public void AddSolidSphere(Point3D a0, int a1) { throw new NotImplementedException(); }
         public void AddSolidTorus(Point3D a0, int a1, int a2, int a3, int a4) { throw new NotImplementedException(); }
         public sd3dSolid CreateSolidExtruded(sdCircle a0, int a1) { throw new NotImplementedException(); }
-        public void SetCommandDrawEx(string a0) { throw new NotImplementedException(); }
-        public void DrawRubberbandLine(Point2D a0, Point2D a1) { throw new NotImplementedException(); }
-        public void SetRubberbandMode(bool a0) { throw new NotImplementedException(); }
     }
 }

@@ -14,7 +14,12 @@ namespace QuataFen.Objects
         }
 
         public void McQg7ANij() { throw new NotImplementedException(); }
-        public void Initialize() { throw new NotImplementedException(); }
+        /// <summary>Starts a new selection: nothing is selected.</summary>
+        public void Initialize()
+        {
+            SelectedObjs.Clear();
+        }
+
         public List<sdBase> SelectedObjs { get; set; }
     }
 }

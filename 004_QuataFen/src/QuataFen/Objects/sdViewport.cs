@@ -168,10 +168,19 @@ namespace QuataFen.Objects
             return found ? min.midPoint(max) : ViewCentre();
         }
 
-        /// <summary>Puts back a view matrix kept earlier.</summary>
+        /// <summary>
+        /// Puts back a view kept earlier: its 16 matrix values, then, when kept with them, its
+        /// half extents xMax and yMax.
+        /// </summary>
         public void MultiMatrixView(double[] matrix)
         {
-            mat = (double[])matrix.Clone();
+            mat = new double[16];
+            Array.Copy(matrix, mat, 16);
+            if (matrix.Length >= 18)
+            {
+                xMax = matrix[16];
+                yMax = matrix[17];
+            }
         }
 
         /// <summary>

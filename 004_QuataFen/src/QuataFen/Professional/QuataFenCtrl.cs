@@ -61,5 +61,11 @@ namespace QuataFen.Professional
             base.OnMouseUp(e);
             document.HandleMouseUp(e);
         }
+
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            base.OnKeyDown(e);
+            document.HandleKeyDown(e);
+        }
     }
 }

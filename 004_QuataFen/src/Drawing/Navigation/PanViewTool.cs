@@ -1,0 +1,44 @@
+using QuataFen.Objects;
+using QuataFen.Objects.Constants;
+using XlpmaOU2eiRO9f4GuD;
+using System.Windows.Forms;
+
+using System.ComponentModel;
+
+namespace Drawing.Navigation
+{
+    /// <summary>
+    /// Pans the view: a drag with the left button moves the drawing with the cursor.
+    /// </summary>
+    [LicenseProvider(typeof(Common.LicenseKeyProvider))]
+    internal class PanViewTool : DrawAreaClipItem
+    {
+        public PanViewTool()
+        {
+            LicenseManager.Validate(typeof(PanViewTool));
+        }
+
+        public override void OnMouseDown(sdDrawArea area, MouseEventArgs e)
+        {
+            area.p9ItNqVk9L(e, ViewNavigation.PAN);
+            area.ActiveView.NyaUrwHVj(false);
+        }
+
+        public override void OnMouseUp(sdDrawArea area, MouseEventArgs e)
+        {
+            area.jb(e, ViewNavigation.PAN);
+            area.ActiveView.NyaUrwHVj(true);
+            area.Refresh();
+        }
+
+        public override void OnMouseMove(sdDrawArea area, MouseEventArgs e)
+        {
+            if (e.Button == MouseButtons.Left)
+            {
+                area.ActiveView.NyaUrwHVj(true);
+                area.rBEtI3ZTZg(e, ViewNavigation.PAN);
+                area.Refresh();
+            }
+        }
+    }
+}

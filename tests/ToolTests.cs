@@ -1,0 +1,128 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using QuataFen.Objects;
+using QuataFen.Professional;
+using QuataFen.sdGeometry;
+using QuataFen.Tests.Support;
+using Xunit;
+
+namespace QuataFen.Tests
+{
+    public class ToolTests
+    {
+        /// <summary>Runs check on a shown control 400 by 200 pixels, its document drawn once.</summary>
+        private static T OnControl<T>(Func<QuataFenCtrl, sdDocument, T> check)
+        {
+            using (Licence.Granted())
+            {
+                return Ui.Run(() =>
+                {
+                    using (Form form = new Form())
+                    {
+                        QuataFenCtrl control = new QuataFenCtrl();
+                        control.ClientSize = new Size(400, 200);
+                        form.ClientSize = new Size(500, 300);
+                        form.Controls.Add(control);
+                        form.Show();
+                        Application.DoEvents();
+                        control.Document.Refresh();
+                        T result = check(control, control.Document);
+                        form.Close();
+                        return result;
+                    }
+                });
+            }
+        }
+
+        private static void AssertPoint(Point3D expected, Point3D actual)
+        {
+            Assert.Equal(expected.x, actual.x, 6);
+            Assert.Equal(expected.y, actual.y, 6);
+            Assert.Equal(expected.z, actual.z, 6);
+        }
+
+        private static List<string> Prompts(sdDocument doc)
+        {
+            List<string> prompts = new List<string>();
+            doc.Inter.OnUpdateCommandTextEx += (sender, text, clear) => prompts.Add(text);
+            return prompts;
+        }
+
+        [Fact]
+        public void ConstructionLineToolAddsALineThroughTheClickedPixels()
+        {
+            OnControl((control, doc) =>
+            {
+                List<string> prompts = Prompts(doc);
+                doc.SetCommandDrawEx("xline");
+                Pointer.Click(control, 120, 80);
+                Pointer.Click(control, 300, 40);
+                Pointer.Key(control, Keys.Escape);
+                sdConstructionLine line = Assert.IsType<sdConstructionLine>(Assert.Single(doc.Entities));
+                AssertPoint(doc.GetMapPoint(new Point2D(120, 80)), line.VertexList[0]);
+                AssertPoint(doc.GetMapPoint(new Point2D(300, 40)), line.VertexList[1]);
+                Assert.Equal(" R> ", prompts.Last());
+                return 0;
+            });
+        }
+
+        [Fact]
+        public void CircleToolTakesTheCentreThenAPointOnTheCircle()
+        {
+            OnControl((control, doc) =>
+            {
+                doc.SetCommandDrawEx("circle");
+                Pointer.Click(control, 200, 100);
+                Pointer.Click(control, 230, 140);
+                sdCircle circle = Assert.IsType<sdCircle>(Assert.Single(doc.Entities));
+                Point3D centre = doc.GetMapPoint(new Point2D(200, 100));
+                AssertPoint(centre, circle.VertexList[0]);
+                Assert.Equal(centre.Distance(doc.GetMapPoint(new Point2D(230, 140))), circle.Radius, 6);
+                return 0;
+            });
+        }
+
+        [Fact]
+        public void ThreePointToolMakesTheCircleThroughTheClickedPixels()
+        {
+            OnControl((control, doc) =>
+            {
+                List<string> prompts = Prompts(doc);
+                doc.SetCommandDrawEx("arc");
+                Pointer.Click(control, 150, 100);
+                Pointer.Click(control, 250, 100);
+                Pointer.Click(control, 200, 50);
+                sdCircle circle = Assert.IsType<sdCircle>(Assert.Single(doc.Entities));
+                Point3D a = doc.GetMapPoint(new Point2D(150, 100));
+                Point3D b = doc.GetMapPoint(new Point2D(250, 100));
+                Point3D c = doc.GetMapPoint(new Point2D(200, 50));
+                foreach (Point3D p in new[] { a, b, c })
+                    Assert.Equal(circle.Radius, circle.VertexList[0].Distance(p), 6);
+                Pointer.Key(control, Keys.Escape);
+                Assert.Equal(" R> ", prompts.Last());
+                Assert.Single(doc.Entities);
+                return 0;
+            });
+        }
+
+        [Fact]
+        public void CloudToolRunsFromTheFirstClickToTheLastUntilEscape()
+        {
+            OnControl((control, doc) =>
+            {
+                doc.SetCommandDrawEx("revcloud");
+                Pointer.Click(control, 100, 100);
+                Pointer.Click(control, 300, 60);
+                Assert.Empty(doc.Entities);
+                Pointer.Key(control, Keys.Escape);
+                sdLwPolyline cloud = Assert.IsType<sdLwPolyline>(Assert.Single(doc.Entities));
+                AssertPoint(doc.GetMapPoint(new Point2D(100, 100)), cloud.VertexList[0]);
+                AssertPoint(doc.GetMapPoint(new Point2D(300, 60)), cloud.VertexList[cloud.VertexList.Count - 1]);
+                return 0;
+            });
+        }
+    }
+}
