@@ -124,5 +124,60 @@ namespace QuataFen.Tests
                 return 0;
             });
         }
+        [Fact]
+        public void TypedPointsGoToTheWaitingToolAndMalformedOnesAreRefused()
+        {
+            OnControl((control, doc) =>
+            {
+                doc.Inter.ProcessString("arc");
+                doc.Inter.ProcessString("3 4");
+                doc.Inter.ProcessString("3  4");
+                doc.Inter.ProcessString("a b");
+                doc.Inter.ProcessString("13 4 5");
+                Assert.Empty(doc.Entities);
+                Pointer.Click(control, 200, 50);
+                sdCircle circle = Assert.IsType<sdCircle>(Assert.Single(doc.Entities));
+                Point3D[] through = { new Point3D(3, 4, 0), new Point3D(13, 4, 5), doc.GetMapPoint(new Point2D(200, 50)) };
+                foreach (Point3D p in through)
+                    Assert.Equal(circle.Radius, circle.VertexList[0].Distance(p), 6);
+                return 0;
+            });
+        }
+
+        [Theory]
+        [InlineData("3 4", true, 3, 4, 0)]
+        [InlineData("3 4 5", true, 3, 4, 5)]
+        [InlineData("-1.5 2e1", true, -1.5, 20, 0)]
+        [InlineData("3  4", false, 0, 0, 0)]
+        [InlineData(" 3 4", false, 0, 0, 0)]
+        [InlineData("a b", false, 0, 0, 0)]
+        [InlineData("3", false, 0, 0, 0)]
+        [InlineData("1 2 3 4", false, 0, 0, 0)]
+        [InlineData("3,4", false, 0, 0, 0)]
+        public void TypedTextIsAPointOfTwoOrThreeNumbersBetweenSingleSpaces(string text, bool accepted, double x, double y, double z)
+        {
+            using (Licence.Granted())
+            {
+                Point3D point = new Point3D(0, 0, 0);
+                Assert.Equal(accepted, new n.IdleCommand().GetPoint(ref point, text));
+                AssertPoint(new Point3D(x, y, z), point);
+            }
+        }
+
+        [Fact]
+        public void AnUnknownCommandNameIsReportedAndAKnownOneIsNot()
+        {
+            OnControl((control, doc) =>
+            {
+                List<string> messages = new List<string>();
+                doc.Inter.OnUpdateBigDisplayBox += (sender, text) => messages.Add(text);
+                doc.Inter.ProcessString("circle");
+                Assert.Empty(messages);
+                Pointer.Key(control, Keys.Escape);
+                doc.Inter.ProcessString("nosuchcommand");
+                Assert.StartsWith("Invalid command", Assert.Single(messages));
+                return 0;
+            });
+        }
     }
 }
