@@ -124,6 +124,7 @@ namespace QuataFen.Tests
                 return 0;
             });
         }
+
         [Fact]
         public void TypedPointsGoToTheWaitingToolAndMalformedOnesAreRefused()
         {
@@ -178,6 +179,84 @@ namespace QuataFen.Tests
                 Assert.StartsWith("Invalid command", Assert.Single(messages));
                 return 0;
             });
+        }
+
+        [Fact]
+        public void WithEndSnapAClickNearALinesEndTakesTheEndItself()
+        {
+            OnControl((control, doc) =>
+            {
+                sdLine line = doc.AddLine(new Point3D(-50.3, -30.2, 0), new Point3D(40.4, 20.1, 0));
+                doc.Refresh();
+                doc.Osnap.SnapType = QuataFen.Objects.Constants.OSnapType.end;
+                Point3D end = doc.GetWindowPoint(line.VertexList[1]);
+                doc.SetCommandDrawEx("circle");
+                Pointer.Click(control, (int)end.x + 3, (int)end.y - 2);
+                Pointer.Click(control, 300, 150);
+                sdCircle circle = Assert.IsType<sdCircle>(doc.Entities[1]);
+                AssertPoint(line.VertexList[1], circle.VertexList[0]);
+                return 0;
+            });
+        }
+
+        // The catch size is 10 pixels; the line runs from (100, 100) to (300, 50) on the control.
+        [Theory]
+        [InlineData(QuataFen.Objects.Constants.OSnapType.end, 104, 96, 100, 100)]
+        [InlineData(QuataFen.Objects.Constants.OSnapType.end, 296, 58, 300, 50)]
+        [InlineData(QuataFen.Objects.Constants.OSnapType.end, 115, 100, 115, 100)]
+        [InlineData(QuataFen.Objects.Constants.OSnapType.mid, 203, 70, 200, 75)]
+        [InlineData(QuataFen.Objects.Constants.OSnapType.mid, 104, 96, 104, 96)]
+        [InlineData(QuataFen.Objects.Constants.OSnapType.none, 104, 96, 104, 96)]
+        public void ObjectSnapTakesThePointOfItsKindWithinTheCatchSize(QuataFen.Objects.Constants.OSnapType kind, int x, int y, int snappedX, int snappedY)
+        {
+            Point3D[] points = OnControl((control, doc) =>
+            {
+                doc.AddLine(doc.GetMapPoint(new Point2D(100, 100)), doc.GetMapPoint(new Point2D(300, 50)));
+                doc.Osnap.SnapType = kind;
+                doc.SetCommandDrawEx("circle");
+                Pointer.Click(control, x, y);
+                Pointer.Key(control, Keys.Escape);
+                return new[] { doc.GetMapPoint(new Point2D(snappedX, snappedY)), doc.Osnap.WorldPoint };
+            });
+            AssertPoint(points[0], points[1]);
+        }
+
+        [Fact]
+        public void PolarTrackingPullsTheRadiusPointOntoTheHorizontal()
+        {
+            OnControl((control, doc) =>
+            {
+                doc.EnablePolar = true;
+                doc.SetCommandDrawEx("circle");
+                Pointer.Click(control, 100, 100);
+                Pointer.Click(control, 180, 104);
+                sdCircle circle = Assert.IsType<sdCircle>(Assert.Single(doc.Entities));
+                AssertPoint(doc.GetMapPoint(new Point2D(180, 100)), circle.VertexList[1]);
+                return 0;
+            });
+        }
+
+        // The step is 90 degrees and the pull reaches 10 pixels from a ray.
+        [Theory]
+        [InlineData(true, 80, 4, 80, 0)]
+        [InlineData(true, -3, -70, 0, -70)]
+        [InlineData(true, -90, 9, -90, 0)]
+        [InlineData(true, 2, 60, 0, 60)]
+        [InlineData(true, 60, 60, 60, 60)]
+        [InlineData(true, 80, 12, 80, 12)]
+        [InlineData(false, 80, 4, 80, 4)]
+        public void PolarTrackingSnapsNearAMultipleOfItsStepOnly(bool enabled, int dx, int dy, int trackedX, int trackedY)
+        {
+            Point3D[] points = OnControl((control, doc) =>
+            {
+                doc.EnablePolar = enabled;
+                doc.SetCommandDrawEx("circle");
+                Pointer.Click(control, 200, 100);
+                Pointer.Click(control, 200 + dx, 100 + dy);
+                sdCircle circle = Assert.IsType<sdCircle>(Assert.Single(doc.Entities));
+                return new[] { doc.GetMapPoint(new Point2D(200 + trackedX, 100 + trackedY)), circle.VertexList[1] };
+            });
+            AssertPoint(points[0], points[1]);
         }
     }
 }
