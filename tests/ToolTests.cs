@@ -258,5 +258,47 @@ namespace QuataFen.Tests
             });
             AssertPoint(points[0], points[1]);
         }
+
+        [Fact]
+        public void DraggingASelectedLinesGripMovesThatEndAndUndoPutsItBack()
+        {
+            OnControl((control, doc) =>
+            {
+                List<string> messages = new List<string>();
+                doc.Inter.OnUpdateBigDisplayBox += (sender, text) => messages.Add(text);
+                Point3D start = doc.GetMapPoint(new Point2D(100, 100)), end = doc.GetMapPoint(new Point2D(300, 50));
+                sdLine line = doc.AddLine(start, end);
+                doc.Selections.SelectedObjs.Add(line);
+                Pointer.Drag(control, 302, 52, 250, 150);
+                Point3D moved = doc.GetMapPoint(new Point2D(250, 150));
+                AssertPoint(start, line.VertexList[0]);
+                AssertPoint(moved, line.VertexList[1]);
+                doc.Inter.ProcessString("undo");
+                AssertPoint(end, line.VertexList[1]);
+                doc.Inter.ProcessString("redo");
+                AssertPoint(moved, line.VertexList[1]);
+                Assert.Empty(messages);
+                doc.Inter.ProcessString("redo");
+                Assert.Equal("Sorry, no more actions to refer back to!", Assert.Single(messages));
+                return 0;
+            });
+        }
+
+        [Fact]
+        public void APressAwayFromTheGripsOrOnAnUnselectedLineMovesNothing()
+        {
+            OnControl((control, doc) =>
+            {
+                Point3D end = doc.GetMapPoint(new Point2D(300, 50));
+                sdLine selected = doc.AddLine(doc.GetMapPoint(new Point2D(100, 100)), end);
+                sdLine other = doc.AddLine(doc.GetMapPoint(new Point2D(50, 150)), doc.GetMapPoint(new Point2D(150, 150)));
+                doc.Selections.SelectedObjs.Add(selected);
+                Pointer.Drag(control, 310, 50, 250, 120);
+                Pointer.Drag(control, 150, 150, 250, 120);
+                AssertPoint(end, selected.VertexList[1]);
+                AssertPoint(doc.GetMapPoint(new Point2D(150, 150)), other.VertexList[1]);
+                return 0;
+            });
+        }
     }
 }
