@@ -300,5 +300,113 @@ namespace QuataFen.Tests
                 return 0;
             });
         }
+
+        private static string Bin
+        {
+            get { return System.IO.Path.GetDirectoryName(new Uri(typeof(ToolTests).Assembly.CodeBase).LocalPath); }
+        }
+
+        /// <summary>Runs test on a shown Transformation form, started where its drawing lies.</summary>
+        private static T OnTransformation<T>(Func<Form, QuataFenCtrl, sdDocument, T> test)
+        {
+            using (Licence.Granted())
+            {
+                string previous = Environment.CurrentDirectory;
+                Environment.CurrentDirectory = Bin;
+                try
+                {
+                    return Forms.Run(() => new Transformation.Form1(), form => test(form, Forms.Control(form), Forms.Document(form)));
+                }
+                finally
+                {
+                    Environment.CurrentDirectory = previous;
+                }
+            }
+        }
+
+        private static T OnSolid<T>(Func<Form, QuataFenCtrl, sdDocument, T> test)
+        {
+            using (Licence.Granted())
+            {
+                return Forms.Run(() => new Solid.Form1(), form => test(form, Forms.Control(form), Forms.Document(form)));
+            }
+        }
+
+        [Fact]
+        public void ZoomWindowFitsTheClickedWindowAndZoomPreviousGoesBack()
+        {
+            OnTransformation((form, control, doc) =>
+            {
+                int w = control.ClientSize.Width, h = control.ClientSize.Height;
+                Point3D a = doc.GetMapPoint(new Point2D(w / 5, h / 3)), b = doc.GetMapPoint(new Point2D(w / 2, h / 2));
+                Point3D probe = doc.GetMapPoint(new Point2D(w / 7, h / 6));
+                Point3D before = doc.GetWindowPoint(probe);
+                Forms.Click(form, "button1_Click");
+                Pointer.Click(control, w / 5, h / 3);
+                Assert.Equal(before.x, doc.GetWindowPoint(probe).x, 6);
+                Pointer.Click(control, w / 2, h / 2);
+                Point3D wa = doc.GetWindowPoint(a), wb = doc.GetWindowPoint(b);
+                Assert.Equal(w / 2.0, (wa.x + wb.x) / 2, 6);
+                Assert.Equal(h / 2.0, (wa.y + wb.y) / 2, 6);
+                Assert.Equal(1, Math.Max(Math.Abs(wb.x - wa.x) / w, Math.Abs(wb.y - wa.y) / h), 6);
+                Forms.Click(form, "button2_Click");
+                AssertPoint(before, doc.GetWindowPoint(probe));
+                return 0;
+            });
+        }
+
+        [Fact]
+        public void PanMovesTheDrawingByTheDrag()
+        {
+            OnSolid((form, control, doc) =>
+            {
+                Point3D grabbed = doc.GetMapPoint(new Point2D(100, 100));
+                Forms.Click(form, "button4_Click");
+                Pointer.Drag(control, 100, 100, 160, 130);
+                Point3D now = doc.GetWindowPoint(grabbed);
+                Assert.Equal(160, now.x, 6);
+                Assert.Equal(130, now.y, 6);
+                return 0;
+            });
+        }
+
+        [Fact]
+        public void OrbitTurnsTheViewAboutItsCentre()
+        {
+            OnSolid((form, control, doc) =>
+            {
+                doc.AddLine(new Point3D(10, 10, 0), new Point3D(30, 20, 5));
+                doc.Refresh();
+                Point3D centre = new Point3D(20, 15, 2.5);
+                Point3D fixedBefore = doc.GetWindowPoint(centre);
+                Point3D aboveBefore = doc.GetWindowPoint(new Point3D(20, 15, 30));
+                Forms.Click(form, "button3_Click");
+                Pointer.Drag(control, 100, 100, 140, 100);
+                AssertPoint(centre, doc.Rotate3DCtr);
+                Point3D fixedAfter = doc.GetWindowPoint(centre);
+                Point3D aboveAfter = doc.GetWindowPoint(new Point3D(20, 15, 30));
+                Assert.Equal(fixedBefore.x, fixedAfter.x, 6);
+                Assert.Equal(fixedBefore.y, fixedAfter.y, 6);
+                Assert.Equal(aboveBefore.y, aboveAfter.y, 6);
+                Assert.True(aboveAfter.x > aboveBefore.x + 1);
+                return 0;
+            });
+        }
+
+        [Theory]
+        [InlineData(MouseButtons.Middle, true)]
+        [InlineData(MouseButtons.Left, false)]
+        public void AMiddleButtonDoubleClickZoomsAll(MouseButtons button, bool zooms)
+        {
+            bool fits = OnSolid((form, control, doc) =>
+            {
+                doc.AddLine(new Point3D(1000, 1000, 0), new Point3D(1400, 1100, 0));
+                Pointer.DoubleClick(control, 50, 50, button);
+                Point3D a = doc.GetWindowPoint(new Point3D(1000, 1000, 0)), b = doc.GetWindowPoint(new Point3D(1400, 1100, 0));
+                return Math.Abs((a.x + b.x) / 2 - control.ClientSize.Width / 2.0) < 1e-6
+                    && Math.Abs((a.y + b.y) / 2 - control.ClientSize.Height / 2.0) < 1e-6;
+            });
+            Assert.Equal(zooms, fits);
+        }
     }
 }
