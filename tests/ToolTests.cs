@@ -408,5 +408,74 @@ namespace QuataFen.Tests
             });
             Assert.Equal(zooms, fits);
         }
+
+        [Fact]
+        public void BlockDialogDefinesTheSelectionAsABlockAtThePickedBasePoint()
+        {
+            OnControl((control, doc) =>
+            {
+                sdLine first = doc.AddLine(new Point3D(10, 20, 0), new Point3D(30, 20, 0));
+                sdLine second = doc.AddLine(new Point3D(10, 20, 0), new Point3D(10, 50, 0));
+                doc.Selections.SelectedObjs.Add(first);
+                doc.Selections.SelectedObjs.Add(second);
+                Point3D picked = doc.GetMapPoint(new Point2D(210, 80));
+                List<string> shown = new List<string>();
+                DialogAnswers.Answering(form =>
+                {
+                    if (form.GetType().Name != "BlockInsertForm")
+                        return false;
+                    if (shown.Count == 0)
+                    {
+                        shown.Add("pick");
+                        DialogAnswers.Press(form, "pickPointButton");
+                        return true;
+                    }
+                    shown.Add(((Control)DialogAnswers.Field(form, "xCoordinateBox")).Text + " " + ((Control)DialogAnswers.Field(form, "yCoordinateBox")).Text);
+                    DialogAnswers.SetText(form, "BlockNameBox", "B1");
+                    DialogAnswers.Press(form, "okButton");
+                    return true;
+                }, () =>
+                {
+                    doc.SetCommandDrawEx("block");
+                    Pointer.Click(control, 210, 80);
+                });
+                Assert.Equal(new[] { "pick", picked.x + " " + picked.y }, shown);
+                sdBlock block = doc.Blocks.Find("B1");
+                Assert.Equal(2, block.Entities.Count);
+                AssertPoint(new Point3D(10 - picked.x, 20 - picked.y, 0), block.Entities[0].VertexList[0]);
+                sdInsert insert = Assert.IsType<sdInsert>(Assert.Single(doc.Entities));
+                AssertPoint(picked, insert.VertexList[0]);
+                return 0;
+            });
+        }
+
+        [Fact]
+        public void InsertDialogPlacesTheChosenBlockAtItsPointAndAngle()
+        {
+            OnControl((control, doc) =>
+            {
+                List<sdBase> shape = new List<sdBase>();
+                shape.Add(doc.AddLine(new Point3D(0, 0, 0), new Point3D(10, 0, 0)));
+                doc.AddBlock(shape, "B1", new Point3D(0, 0, 0), QuataFen.Objects.Constants.AddBlockType.delete);
+                DialogAnswers.Answering(form =>
+                {
+                    if (form.GetType().Name != "PointEditorForm")
+                        return false;
+                    DialogAnswers.SetText(form, "XTextBox", "5");
+                    DialogAnswers.SetText(form, "YTextBox", "6");
+                    DialogAnswers.SetText(form, "ZTextBox", "0");
+                    DialogAnswers.SetText(form, "ValueTextBox", "90");
+                    DialogAnswers.Press(form, "okButton");
+                    return true;
+                }, () => doc.SetCommandDrawEx("insert"));
+                sdInsert insert = Assert.IsType<sdInsert>(Assert.Single(doc.Entities));
+                Assert.Equal("B1", insert.Block.Name);
+                Point3D end = new Point3D(10, 0, 0);
+                insert.GetMatrix().TransFormPts(ref end);
+                AssertPoint(new Point3D(5, 6, 0), insert.VertexList[0]);
+                AssertPoint(new Point3D(5, 16, 0), end);
+                return 0;
+            });
+        }
     }
 }

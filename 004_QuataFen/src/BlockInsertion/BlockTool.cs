@@ -1,17 +1,101 @@
-using System;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
 using JBRfI4eRBg5M2qk1wuV;
 using QuataFen.Objects;
 using QuataFen.Objects.Constants;
+using QuataFen.sdGeometry;
+using XlpmaOU2eiRO9f4GuD;
 
 namespace BlockInsertion
 {
-    public partial class BlockTool
+    /// <summary>
+    /// Defines a block from the selected objects through the block dialog. b1mSDxBWA is the
+    /// block's name, cyZgdcOtX what becomes of the objects, gLbsJNCjT what a click in the drawing
+    /// does while the dialog is away: pick the base point (insert) or end the selection of the
+    /// objects (definition).
+    /// </summary>
+    [LicenseProvider(typeof(Common.LicenseKeyProvider))]
+    internal class BlockTool : DrawAreaClipItem
     {
+        private Point3D basePoint;
+
+        /// <summary>Set when the dialog hands the drawing to the tool for a pick.</summary>
+        private bool isPicking;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public BlockTool()
+        {
+            LicenseManager.Validate(typeof(BlockTool));
+            basePoint = new Point3D(0, 0, 0);
+            b1mSDxBWA = "";
+            cyZgdcOtX = AddBlockType.convert;
+        }
+
         public string b1mSDxBWA { get; set; }
         public AddBlockType cyZgdcOtX { get; set; }
         public InsertMode gLbsJNCjT { get; set; }
-        public void Initialize(sdDrawArea a0) { throw new NotImplementedException(); }
-        public void InitializeDrawing(sdDrawArea a0) { throw new NotImplementedException(); }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void InitialAction(sdInterpreter inter)
+        {
+            base.InitialAction(inter);
+            ShowDialog(inter.doc);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void Initialize(sdDrawArea doc)
+        {
+            base.Initialize(doc);
+            isPicking = true;
+        }
+
+        /// <summary>The click the dialog waits for: the base point, or the end of the selection.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void OnMouseDown(sdDrawArea doc, MouseEventArgs e)
+        {
+            if (gLbsJNCjT == InsertMode.insert)
+            {
+                basePoint = doc.Osnap.SnapType != OSnapType.none ? doc.Osnap.WorldPoint : doc.GetMapPoint(new Point2D(e.X, e.Y));
+            }
+            ShowDialog(doc);
+        }
+
+        /// <summary>
+        /// Shows the dialog until it is answered: OK defines the block from the selection at the
+        /// base point it shows, and the tool hands control back; a pick leaves the tool waiting
+        /// for its click.
+        /// </summary>
+        private void ShowDialog(sdDrawArea doc)
+        {
+            isPicking = false;
+            DialogResult result;
+            Point3D shownPoint = new Point3D(0, 0, 0);
+            using (BlockInsertForm form = new BlockInsertForm(this, doc, basePoint, cyZgdcOtX))
+            {
+                form.BlockNameBox.Text = b1mSDxBWA;
+                result = form.ShowDialog();
+                if (!isPicking)
+                {
+                    form.ApplySelectedMode();
+                    cyZgdcOtX = form.SelectedAddMode;
+                    b1mSDxBWA = form.BlockNameBox.Text;
+                    double.TryParse(form.xCoordinateBox.Text, out shownPoint.x);
+                    double.TryParse(form.yCoordinateBox.Text, out shownPoint.y);
+                    double.TryParse(form.zCoordinateBox.Text, out shownPoint.z);
+                }
+            }
+            if (isPicking)
+                return;
+            if (result == DialogResult.OK)
+            {
+                basePoint = shownPoint;
+                doc.AddBlock(new List<sdBase>(doc.Selections.SelectedObjs), b1mSDxBWA, basePoint, cyZgdcOtX);
+                doc.Selections.Initialize();
+            }
+            doc.clipItems[(int)DrawToolType.none].Initialize(doc);
+            doc.Refresh();
+        }
     }
 }

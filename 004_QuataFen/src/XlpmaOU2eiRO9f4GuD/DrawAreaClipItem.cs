@@ -82,7 +82,7 @@ namespace XlpmaOU2eiRO9f4GuD
 
         /// <summary>The interpreter starts the tool as a command.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void InitialAction(sdInterpreter inter)
+        public virtual void InitialAction(sdInterpreter inter)
         {
             Initialize(inter.doc);
         }

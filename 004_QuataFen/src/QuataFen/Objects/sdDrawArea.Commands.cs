@@ -24,6 +24,7 @@ namespace QuataFen.Objects
             { "image", DrawToolType.Image },
             { "pan", DrawToolType.Pan },
             { "3dorbit", DrawToolType.Orbit3D },
+            { "block", DrawToolType.AddBlock },
         };
 
         internal List<UndoableAction> undoActions = new List<UndoableAction>();
@@ -47,6 +48,7 @@ namespace QuataFen.Objects
             flags = new bool[(int)DrawingState.NumberOfState];
             angleStep = 90;
             GripSize = 5;
+            lastCommand = "";
             n.IdleCommand idle = new n.IdleCommand();
             clipItems[(int)DrawToolType.none] = idle;
             clipItems[(int)DrawToolType.ConstructionLine] = new App.Tools.Lines.LineTool();
@@ -56,6 +58,7 @@ namespace QuataFen.Objects
             clipItems[(int)DrawToolType.Image] = new ImageTools.ImageInsertTool();
             clipItems[(int)DrawToolType.Pan] = new Drawing.Navigation.PanViewTool();
             clipItems[(int)DrawToolType.Orbit3D] = new Drawing.Navigation.RotateViewTool();
+            clipItems[(int)DrawToolType.AddBlock] = new BlockInsertion.BlockTool();
         }
 
         /// <summary>
@@ -97,6 +100,15 @@ namespace QuataFen.Objects
                     EndCommand();
                     commandState.Undo();
                     return true;
+                case "insert":
+                    EndCommand();
+                    InsertBlockFromDialog();
+                    return true;
+                case "purge":
+                    EndCommand();
+                    using (Dialogs.Purge.PurgeForm purge = new Dialogs.Purge.PurgeForm(this))
+                        purge.ShowDialog();
+                    return true;
                 case "undo":
                 case "u":
                     EndCommand();
@@ -112,6 +124,34 @@ namespace QuataFen.Objects
                     return true;
             }
             return false;
+        }
+
+        /// <summary>
+        /// The insert dialog: OK inserts the block it names at its point, turned by its angle in
+        /// degrees about Z and scaled by its factors.
+        /// </summary>
+        private void InsertBlockFromDialog()
+        {
+            using (PointEditor.PointEditorForm form = new PointEditor.PointEditorForm(this))
+            {
+                if (form.ShowDialog() != DialogResult.OK || lastCommand == "")
+                    return;
+                Point3D scale = new Point3D(1, 1, 1);
+                double factor;
+                if (double.TryParse(form.FirstTextBox.Text, out factor))
+                    scale.x = factor;
+                if (double.TryParse(form.SecondTextBox.Text, out factor))
+                    scale.y = factor;
+                if (double.TryParse(form.ThirdTextBox.Text, out factor))
+                    scale.z = factor;
+                sdMatrix turn = new sdMatrix();
+                turn.Rotate(new Point3D(0, 0, 0), new Point3D(0, 0, 1), -form.ParsedValue);
+                sdInsert insert = CreateInsert(blocks.Find(lastCommand));
+                insert.SetTransform(form.CurrentPoint, scale, turn);
+                insert.RegenAll();
+                AddObject(insert);
+                Refresh();
+            }
         }
 
         /// <summary>Cancels the running command as Escape would, leaving the document idle.</summary>
