@@ -477,5 +477,44 @@ namespace QuataFen.Tests
                 return 0;
             });
         }
+
+        [Fact]
+        public void PurgeDialogShowsWhatNothingUsesAndPurgeRemovesIt()
+        {
+            OnControl((control, doc) =>
+            {
+                doc.Layers.Add("used");
+                doc.Layers.Add("spare");
+                doc.LineTypes.Add("HIDDEN", new double[] { 5, -2 });
+                doc.LineTypes.Add("DASHED", new double[] { 8, -3 });
+                sdLine line = doc.AddLine(new Point3D(0, 0, 0), new Point3D(10, 0, 0));
+                line.LayerName = "used";
+                line.LineType = doc.LineTypes.Find("HIDDEN");
+                List<sdBase> shape = new List<sdBase>();
+                shape.Add(doc.AddLine(new Point3D(0, 0, 0), new Point3D(0, 10, 0)));
+                doc.AddBlock(shape, "B1", new Point3D(0, 0, 0), QuataFen.Objects.Constants.AddBlockType.convert);
+                doc.AddBlock(shape, "B2", new Point3D(0, 0, 0), QuataFen.Objects.Constants.AddBlockType.retain);
+                List<string> purgeable = new List<string>();
+                DialogAnswers.Answering(form =>
+                {
+                    if (form.GetType().Name != "PurgeForm")
+                        return false;
+                    foreach (TreeNode category in ((TreeView)DialogAnswers.Field(form, "purgeableTreeView")).Nodes)
+                        foreach (TreeNode item in category.Nodes)
+                            purgeable.Add(item.Text);
+                    DialogAnswers.Press(form, "purgeButton");
+                    DialogAnswers.Press(form, "okButton");
+                    return true;
+                }, () => doc.SetCommandDrawEx("purge"));
+                Assert.Equal(new[] { "B2", "DASHED", "spare" }, purgeable.OrderBy(name => name, StringComparer.Ordinal));
+                Assert.Null(doc.Layers.Find("spare"));
+                Assert.Null(doc.LineTypes.Find("DASHED"));
+                Assert.Null(doc.Blocks.Find("B2"));
+                Assert.NotNull(doc.Layers.Find("used"));
+                Assert.NotNull(doc.LineTypes.Find("HIDDEN"));
+                Assert.NotNull(doc.Blocks.Find("B1"));
+                return 0;
+            });
+        }
     }
 }

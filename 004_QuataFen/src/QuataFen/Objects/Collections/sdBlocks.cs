@@ -57,6 +57,34 @@ namespace QuataFen.Objects.Collections
             return Find(name);
         }
 
-        public void PurgeElement(List<sdBase> a0, out ArrayList a1, out ArrayList a2) { throw new NotImplementedException(); }
+        /// <summary>
+        /// Sorts the blocks into those nothing inserts, which a purge removes, and those it keeps:
+        /// blocks inserted among entities or in another block, the arrowheads of dimension
+        /// styles, and the anonymous blocks, whose names start with *.
+        /// </summary>
+        public void PurgeElement(List<sdBase> entities, out ArrayList unused, out ArrayList used)
+        {
+            unused = new ArrayList();
+            used = new ArrayList();
+            HashSet<string> names = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            List<sdBase> inserting = new List<sdBase>(entities);
+            foreach (sdBlock block in blocks.Values)
+                inserting.AddRange(block.Entities);
+            foreach (sdBase entity in inserting)
+            {
+                sdInsert insert = entity as sdInsert;
+                if (insert != null && insert.Block != null)
+                    names.Add(insert.Block.Name);
+            }
+            foreach (sdDimStyle style in drawArea.DimStyles.GetStyleList())
+            {
+                if (!string.IsNullOrEmpty(style.TZRp1X8M4))
+                    names.Add(style.TZRp1X8M4);
+                if (!string.IsNullOrEmpty(style.bqgNwuk9H))
+                    names.Add(style.bqgNwuk9H);
+            }
+            foreach (sdBlock block in blocks.Values)
+                (names.Contains(block.Name) || block.Name.StartsWith("*", StringComparison.Ordinal) ? used : unused).Add(block);
+        }
     }
 }

@@ -46,6 +46,25 @@ namespace QuataFen.Objects.Collections
             return null;
         }
 
-        public void PurgeElement(out ArrayList a0, out ArrayList a1) { throw new NotImplementedException(); }
+        /// <summary>
+        /// Sorts the styles into those no dimension uses, which a purge removes, and those it
+        /// keeps; the standard and the active style are always kept.
+        /// </summary>
+        public void PurgeElement(out ArrayList unused, out ArrayList used)
+        {
+            unused = new ArrayList();
+            used = new ArrayList();
+            HashSet<string> names = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            names.Add(sdDimStyle.Standard);
+            names.Add(drawArea.ActiveDimStyle.Name);
+            foreach (sdBase entity in drawArea.AllEntities())
+            {
+                sdDimBase dimension = entity as sdDimBase;
+                if (dimension != null && dimension.DimStyle != null)
+                    names.Add(dimension.DimStyle.Name);
+            }
+            foreach (sdDimStyle style in styles)
+                (names.Contains(style.Name) ? used : unused).Add(style);
+        }
     }
 }

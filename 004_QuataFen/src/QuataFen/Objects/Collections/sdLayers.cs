@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.ComponentModel;
 
 namespace QuataFen.Objects.Collections
@@ -58,6 +59,21 @@ namespace QuataFen.Objects.Collections
             return layers[name] as sdLayer;
         }
 
-        public void PurgeElement(out ArrayList a0, out ArrayList a1) { throw new NotImplementedException(); }
+        /// <summary>
+        /// Sorts the layers into those no entity lies on, of the drawing or of a block, which a
+        /// purge removes, and those it keeps; layer "0" and the active layer are always kept.
+        /// </summary>
+        public void PurgeElement(out ArrayList unused, out ArrayList used)
+        {
+            unused = new ArrayList();
+            used = new ArrayList();
+            HashSet<string> names = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            names.Add(DefaultLayer);
+            names.Add(drawArea.ActiveLayer.Name);
+            foreach (sdBase entity in drawArea.AllEntities())
+                names.Add(entity.LayerName);
+            foreach (sdLayer layer in layers.Values)
+                (names.Contains(layer.Name) ? used : unused).Add(layer);
+        }
     }
 }

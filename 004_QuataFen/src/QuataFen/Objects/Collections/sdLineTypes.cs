@@ -76,7 +76,33 @@ namespace QuataFen.Objects.Collections
             return found;
         }
 
-        public void PurgeElement(out ArrayList a0, out ArrayList a1) { throw new NotImplementedException(); }
+        /// <summary>
+        /// Sorts the line types into those no entity or layer draws with, which a purge removes,
+        /// and those it keeps; ByLayer, ByBlock, Continuous and the active line type are always
+        /// kept.
+        /// </summary>
+        public void PurgeElement(out ArrayList unused, out ArrayList used)
+        {
+            unused = new ArrayList();
+            used = new ArrayList();
+            HashSet<string> names = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            names.Add(sdLineType.ByLayerName);
+            names.Add(sdLineType.ByBlockName);
+            names.Add(sdLineType.Continuous);
+            names.Add(drawArea.ActiveLineTypeStr);
+            foreach (sdBase entity in drawArea.AllEntities())
+            {
+                if (entity.LineType != null && entity.LineType.Name != null)
+                    names.Add(entity.LineType.Name);
+            }
+            foreach (sdLayer layer in drawArea.Layers.Layers.Values)
+            {
+                if (layer.LineType != null && layer.LineType.Name != null)
+                    names.Add(layer.LineType.Name);
+            }
+            foreach (sdLineType lineType in lineTypes)
+                (names.Contains(lineType.Name) ? used : unused).Add(lineType);
+        }
 
         private sdLineType FindEntry(string name)
         {

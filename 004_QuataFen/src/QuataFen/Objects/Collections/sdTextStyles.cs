@@ -87,6 +87,28 @@ namespace QuataFen.Objects.Collections
             styles.Clear();
         }
 
-        public void PurgeElement(out ArrayList a0, out ArrayList a1) { throw new NotImplementedException(); }
+        /// <summary>
+        /// Sorts the styles into those no text or dimension is written in, which a purge removes,
+        /// and those it keeps; the standard and the active style are always kept.
+        /// </summary>
+        public void PurgeElement(out ArrayList unused, out ArrayList used)
+        {
+            unused = new ArrayList();
+            used = new ArrayList();
+            HashSet<string> names = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            names.Add(sdTextStyle.Standard);
+            names.Add(drawArea.ActiveTextStyle.Style);
+            foreach (sdBase entity in drawArea.AllEntities())
+            {
+                sdText text = entity as sdText;
+                if (text != null && text.FontType != null)
+                    names.Add(text.FontType.Style);
+                sdDimBase dimension = entity as sdDimBase;
+                if (dimension != null && dimension.iw7CB0UW1 != null)
+                    names.Add(dimension.iw7CB0UW1.Style);
+            }
+            foreach (sdTextStyle style in styles)
+                (names.Contains(style.Style) ? used : unused).Add(style);
+        }
     }
 }
