@@ -516,5 +516,54 @@ namespace QuataFen.Tests
                 return 0;
             });
         }
+
+        /// <summary>
+        /// The lines drawn while the cursor moves to a pixel, from GL's feedback: each is its two
+        /// ends in window coordinates (y up) and its colour.
+        /// </summary>
+        private static List<float[]> LinesDrawnOnMove(QuataFenCtrl control, int x, int y)
+        {
+            float[] buffer = new float[4096];
+            Tao.OpenGl.Gl.glFeedbackBuffer(buffer.Length, Tao.OpenGl.Gl.GL_3D_COLOR, buffer);
+            Tao.OpenGl.Gl.glRenderMode(Tao.OpenGl.Gl.GL_FEEDBACK);
+            Pointer.Move(control, x, y);
+            int count = Tao.OpenGl.Gl.glRenderMode(Tao.OpenGl.Gl.GL_RENDER);
+            List<float[]> lines = new List<float[]>();
+            for (int i = 0; i < count;)
+            {
+                int token = (int)buffer[i++];
+                int vertices = token == Tao.OpenGl.Gl.GL_POINT_TOKEN ? 1 : token == Tao.OpenGl.Gl.GL_POLYGON_TOKEN ? (int)buffer[i++] : 2;
+                if (token == Tao.OpenGl.Gl.GL_LINE_TOKEN || token == Tao.OpenGl.Gl.GL_LINE_RESET_TOKEN)
+                    lines.Add(new[] { buffer[i], buffer[i + 1], buffer[i + 7], buffer[i + 8], buffer[i + 3], buffer[i + 4], buffer[i + 5] });
+                i += vertices * 7;
+            }
+            return lines;
+        }
+
+        private static string Describe(float[] line)
+        {
+            return string.Format("{0:0.##} {1:0.##} {2:0.##} {3:0.##} {4:0.##} {5:0.##} {6:0.##}", line[0], line[1], line[2], line[3], line[4], line[5], line[6]);
+        }
+
+        [Fact]
+        public void TheCursorIsDrawnWithTheCrossAndPickBoxSetOnIt()
+        {
+            OnControl((control, doc) =>
+            {
+                doc.MainCursor.SetCrossColor(Color.Red);
+                doc.MainCursor.SetCrossSize(25);
+                doc.MainCursor.SetPickBoxColor(Color.Blue);
+                doc.MainCursor.SetPickBoxSize(6);
+                doc.SetCommandDrawEx("circle");
+                doc.Refresh();
+                // At pixel (150, 80) of a control 200 high: window point (150, 120).
+                string[] box = { "144 114 156 114 0 0 1", "156 114 156 126 0 0 1", "156 126 144 126 0 0 1", "144 126 144 114 0 0 1" };
+                string[] cross = { "150 95 150 145 1 0 0", "125 120 175 120 1 0 0" };
+                Assert.Equal(cross.Concat(box), LinesDrawnOnMove(control, 150, 80).Select(Describe));
+                Pointer.Key(control, Keys.Escape);
+                Assert.Equal(box, LinesDrawnOnMove(control, 150, 80).Select(Describe));
+                return 0;
+            });
+        }
     }
 }

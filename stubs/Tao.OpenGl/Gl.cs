@@ -2,7 +2,9 @@
 // Only the members the library calls. Drawing calls draw nothing; the matrix mode, the
 // model-view and projection stacks and the viewport are kept, so that glGetDoublev and
 // glGetIntegerv read back the real products of what the code set; GL_MAX_CLIP_PLANES reads 6,
-// the least that OpenGL guarantees.
+// the least that OpenGL guarantees. In feedback mode (glRenderMode(GL_FEEDBACK)) the points, lines
+// and polygons drawn are written to the feedback buffer as GL does, in window coordinates with the
+// current colour, but unclipped.
 using System;
 using System.Collections.Generic;
 
@@ -56,6 +58,13 @@ namespace Tao.OpenGl
         public const int GL_LINE_LOOP = 0x0002;
         public const int GL_LINE_STRIP = 0x0003;
         public const int GL_POLYGON = 0x0009;
+        public const int GL_RENDER = 0x1C00;
+        public const int GL_FEEDBACK = 0x1C01;
+        public const int GL_3D_COLOR = 0x0602;
+        public const int GL_POINT_TOKEN = 0x0701;
+        public const int GL_LINE_TOKEN = 0x0702;
+        public const int GL_POLYGON_TOKEN = 0x0703;
+        public const int GL_LINE_RESET_TOKEN = 0x0707;
         public const int GL_EQUAL = 0x0202;
         public const int GL_ALWAYS = 0x0207;
         public const int GL_SRC_ALPHA = 0x0302;
@@ -88,6 +97,12 @@ namespace Tao.OpenGl
         private static readonly HashSet<int> enabled = new HashSet<int>();
         private static int nextTexture = 1;
         private static int nextList = 1;
+        private static readonly float[] color = { 1, 1, 1, 1 };
+        private static int renderMode = GL_RENDER;
+        private static float[] feedback;
+        private static int feedbackCount;
+        private static int primitive;
+        private static readonly List<float[]> primitiveVertices = new List<float[]>();
 
         private static Stack<double[]> Current
         {
@@ -234,11 +249,7 @@ namespace Tao.OpenGl
         public static void glRasterPos3d(double x, double y, double z) { }
         public static void glListBase(int listBase) { }
         public static void glCallLists(int n, int type, byte[] lists) { }
-        public static void glBegin(int mode) { }
-        public static void glEnd() { }
         public static void glFlush() { }
-        public static void glVertex3dv(double[] v) { }
-        public static void glColor3f(float r, float g, float b) { }
         public static void glBindTexture(int target, int texture) { }
         public static void glTexCoord2dv(double[] v) { }
         public static void glClearStencil(int s) { }
@@ -250,12 +261,8 @@ namespace Tao.OpenGl
         public static void glTexEnvf(int target, int name, float value) { }
         public static void glTexImage2D(int target, int level, int internalFormat, int width, int height, int border, int format, int type, object pixels) { }
         public static void glTexParameteri(int target, int name, int value) { }
-        public static void glVertex3d(double x, double y, double z) { }
         public static void glNormal3d(double x, double y, double z) { }
         public static void glTexCoord2d(double s, double t) { }
-        public static void glColor3fv(float[] v) { }
-        public static void glColor4fv(float[] v) { }
-        public static void glColor3ub(byte r, byte g, byte b) { }
         public static void glMaterialfv(int face, int name, float[] values) { }
         public static void glLineWidth(float width) { }
         public static void glPointSize(float size) { }
@@ -269,5 +276,103 @@ namespace Tao.OpenGl
         public static void glStencilOp(int fail, int depthFail, int depthPass) { }
         public static void glFinish() { }
         public static void glPolygonOffset(float factor, float units) { }
+
+        public static void glColor3f(float r, float g, float b) { color[0] = r; color[1] = g; color[2] = b; color[3] = 1; }
+        public static void glColor3fv(float[] v) { glColor3f(v[0], v[1], v[2]); }
+        public static void glColor4fv(float[] v) { glColor3f(v[0], v[1], v[2]); color[3] = v[3]; }
+        public static void glColor3ub(byte r, byte g, byte b) { glColor3f(r / 255f, g / 255f, b / 255f); }
+
+        public static void glFeedbackBuffer(int size, int type, float[] buffer) { feedback = buffer; }
+
+        /// <summary>Switches the mode; leaving feedback mode answers how many values were written.</summary>
+        public static int glRenderMode(int mode)
+        {
+            int written = renderMode == GL_FEEDBACK ? feedbackCount : 0;
+            renderMode = mode;
+            feedbackCount = 0;
+            return written;
+        }
+
+        public static void glBegin(int mode)
+        {
+            primitive = mode;
+            primitiveVertices.Clear();
+        }
+
+        public static void glVertex3d(double x, double y, double z)
+        {
+            if (renderMode != GL_FEEDBACK)
+                return;
+            double[] p = { x, y, z, 1 };
+            double[] modelView = stacks.ContainsKey(GL_MODELVIEW) ? stacks[GL_MODELVIEW].Peek() : Identity();
+            double[] projection = stacks.ContainsKey(GL_PROJECTION) ? stacks[GL_PROJECTION].Peek() : Identity();
+            double[] clip = Apply(projection, Apply(modelView, p));
+            primitiveVertices.Add(new float[] {
+                (float)(viewport[0] + viewport[2] * (clip[0] / clip[3] + 1) / 2),
+                (float)(viewport[1] + viewport[3] * (clip[1] / clip[3] + 1) / 2),
+                (float)((clip[2] / clip[3] + 1) / 2),
+                color[0], color[1], color[2], color[3] });
+        }
+
+        public static void glVertex3dv(double[] v) { glVertex3d(v[0], v[1], v[2]); }
+
+        public static void glEnd()
+        {
+            if (renderMode != GL_FEEDBACK)
+                return;
+            int count = primitiveVertices.Count;
+            if (primitive == GL_POINTS)
+            {
+                for (int i = 0; i < count; i++)
+                    Emit(GL_POINT_TOKEN, i);
+            }
+            else if (primitive == GL_LINES)
+            {
+                for (int i = 0; i + 1 < count; i += 2)
+                    Emit(GL_LINE_RESET_TOKEN, i, i + 1);
+            }
+            else if (primitive == GL_LINE_STRIP || primitive == GL_LINE_LOOP)
+            {
+                for (int i = 0; i + 1 < count; i++)
+                    Emit(i == 0 ? GL_LINE_RESET_TOKEN : GL_LINE_TOKEN, i, i + 1);
+                if (primitive == GL_LINE_LOOP && count > 2)
+                    Emit(GL_LINE_TOKEN, count - 1, 0);
+            }
+            else if (primitive == GL_POLYGON && count > 2)
+            {
+                Write(GL_POLYGON_TOKEN);
+                Write(count);
+                for (int i = 0; i < count; i++)
+                    WriteVertex(i);
+            }
+        }
+
+        private static double[] Apply(double[] m, double[] p)
+        {
+            double[] r = new double[4];
+            for (int row = 0; row < 4; row++)
+                for (int k = 0; k < 4; k++)
+                    r[row] += m[k * 4 + row] * p[k];
+            return r;
+        }
+
+        private static void Emit(int token, params int[] vertices)
+        {
+            Write(token);
+            foreach (int i in vertices)
+                WriteVertex(i);
+        }
+
+        private static void WriteVertex(int i)
+        {
+            foreach (float value in primitiveVertices[i])
+                Write(value);
+        }
+
+        private static void Write(float value)
+        {
+            if (feedback != null && feedbackCount < feedback.Length)
+                feedback[feedbackCount++] = value;
+        }
     }
 }

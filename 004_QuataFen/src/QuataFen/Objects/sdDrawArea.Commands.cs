@@ -200,6 +200,11 @@ namespace QuataFen.Objects
             Point2D pixel = new Point2D(e.X, e.Y);
             if (objectSnap.SnapType != OSnapType.none)
                 objectSnap.Update(this, pixel);
+            // A tool waiting for points shows the cross with the pick box, the idle document the
+            // pick box alone.
+            CursorMode mode = drawTool == DrawToolType.none && activeDrawTool == null ? CursorMode.sdOrthogonalCursor : CursorMode.sdPerspectiveCursor;
+            if (cursor.GetMode() != mode)
+                cursor.SetMode(mode);
             cursor.HandleMouseMove(e);
             if (activeDrawTool != null)
             {

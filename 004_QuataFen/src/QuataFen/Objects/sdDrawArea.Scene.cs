@@ -40,6 +40,9 @@ namespace QuataFen.Objects
             renderer.MakeContextCurrent();
             RefreshScene();
             renderer.RenderScene(host.ClientSize.Width, host.ClientSize.Height);
+            // The new picture holds no cursor: the next move draws it afresh.
+            cursor.isDrawn = false;
+            cursor.needsInitialDraw = true;
         }
 
         internal void RaiseDrawAfter()
