@@ -234,49 +234,6 @@ namespace Tao.OpenGl
         public static void glDisable(int cap) { enabled.Remove(cap); }
         public static bool glIsEnabled(int cap) { return enabled.Contains(cap); }
 
-        public static void glGenTextures(int n, int[] textures)
-        {
-            for (int i = 0; i < n; i++)
-                textures[i] = nextTexture++;
-        }
-
-        public static void glGenTextures(int n, out int texture) { texture = nextTexture; nextTexture += n; }
-
-        public static void glClear(int mask) { }
-        public static void glClearColor(float r, float g, float b, float a) { }
-        public static void glPixelStorei(int name, int value) { }
-        public static int glGenLists(int range) { int first = nextList; nextList += range; return first; }
-        public static void glRasterPos3d(double x, double y, double z) { }
-        public static void glListBase(int listBase) { }
-        public static void glCallLists(int n, int type, byte[] lists) { }
-        public static void glFlush() { }
-        public static void glBindTexture(int target, int texture) { }
-        public static void glTexCoord2dv(double[] v) { }
-        public static void glClearStencil(int s) { }
-        public static void glDepthFunc(int func) { }
-        public static void glHint(int target, int mode) { }
-        public static void glLightfv(int light, int name, float[] values) { }
-        public static void glLightModeli(int name, int value) { }
-        public static void glShadeModel(int mode) { }
-        public static void glTexEnvf(int target, int name, float value) { }
-        public static void glTexImage2D(int target, int level, int internalFormat, int width, int height, int border, int format, int type, object pixels) { }
-        public static void glTexParameteri(int target, int name, int value) { }
-        public static void glNormal3d(double x, double y, double z) { }
-        public static void glTexCoord2d(double s, double t) { }
-        public static void glMaterialfv(int face, int name, float[] values) { }
-        public static void glLineWidth(float width) { }
-        public static void glPointSize(float size) { }
-        public static void glClipPlane(int plane, double[] equation) { }
-        public static void glDrawBuffer(int mode) { }
-        public static void glLogicOp(int opcode) { }
-        public static void glBlendFunc(int source, int destination) { }
-        public static void glDepthMask(int flag) { }
-        public static void glColorMask(int red, int green, int blue, int alpha) { }
-        public static void glStencilFunc(int func, int reference, int mask) { }
-        public static void glStencilOp(int fail, int depthFail, int depthPass) { }
-        public static void glFinish() { }
-        public static void glPolygonOffset(float factor, float units) { }
-
         public static void glColor3f(float r, float g, float b) { color[0] = r; color[1] = g; color[2] = b; color[3] = 1; }
         public static void glColor3fv(float[] v) { glColor3f(v[0], v[1], v[2]); }
         public static void glColor4fv(float[] v) { glColor3f(v[0], v[1], v[2]); color[3] = v[3]; }
@@ -374,5 +331,48 @@ namespace Tao.OpenGl
             if (feedback != null && feedbackCount < feedback.Length)
                 feedback[feedbackCount++] = value;
         }
+
+        public static void glGenTextures(int n, int[] textures)
+        {
+            for (int i = 0; i < n; i++)
+                textures[i] = nextTexture++;
+        }
+
+        public static void glGenTextures(int n, out int texture) { texture = nextTexture; nextTexture += n; }
+
+        public static void glClear(int mask) { }
+        public static void glClearColor(float r, float g, float b, float a) { }
+        public static void glPixelStorei(int name, int value) { }
+        public static int glGenLists(int range) { int first = nextList; nextList += range; return first; }
+        public static void glRasterPos3d(double x, double y, double z) { }
+        public static void glListBase(int listBase) { }
+        public static void glCallLists(int n, int type, byte[] lists) { }
+        public static void glFlush() { }
+        public static void glBindTexture(int target, int texture) { }
+        public static void glTexCoord2dv(double[] v) { }
+        public static void glClearStencil(int s) { }
+        public static void glDepthFunc(int func) { }
+        public static void glHint(int target, int mode) { }
+        public static void glLightfv(int light, int name, float[] values) { }
+        public static void glLightModeli(int name, int value) { }
+        public static void glShadeModel(int mode) { }
+        public static void glTexEnvf(int target, int name, float value) { }
+        public static void glTexImage2D(int target, int level, int internalFormat, int width, int height, int border, int format, int type, object pixels) { }
+        public static void glTexParameteri(int target, int name, int value) { }
+        public static void glNormal3d(double x, double y, double z) { }
+        public static void glTexCoord2d(double s, double t) { }
+        public static void glMaterialfv(int face, int name, float[] values) { }
+        public static void glLineWidth(float width) { }
+        public static void glPointSize(float size) { }
+        public static void glClipPlane(int plane, double[] equation) { }
+        public static void glDrawBuffer(int mode) { }
+        public static void glLogicOp(int opcode) { }
+        public static void glBlendFunc(int source, int destination) { }
+        public static void glDepthMask(int flag) { }
+        public static void glColorMask(int red, int green, int blue, int alpha) { }
+        public static void glStencilFunc(int func, int reference, int mask) { }
+        public static void glStencilOp(int fail, int depthFail, int depthPass) { }
+        public static void glFinish() { }
+        public static void glPolygonOffset(float factor, float units) { }
     }
 }

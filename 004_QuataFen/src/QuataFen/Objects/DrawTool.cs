@@ -47,6 +47,7 @@ namespace QuataFen.Objects
             DrawingScene.SetRubberbandMode(false);
         }
 
+        /// <summary>The mouse in the control while the tool is active; a tool that takes none ignores it.</summary>
         internal virtual void MouseMove(MouseEventArgs e)
         {
         }
