@@ -28,20 +28,7 @@ namespace QuataFen.Objects
         public delegate void AfterAddObjectEventHandler();
         public delegate void AfterNewDocumentEventHandler();
         public delegate void PolarToolTipEventHandler();
-        public void Disable(DrawingState a0) { throw new NotImplementedException(); }
-        public void Enable(DrawingState a0) { throw new NotImplementedException(); }
         public sdRubberBand GetRubberBand() { throw new NotImplementedException(); }
-        public void jb(MouseEventArgs a0, ViewNavigation a1) { throw new NotImplementedException(); }
-        public void nC2gyOotFZ(Point2D a0, Point2D a1) { throw new NotImplementedException(); }
-        public bool o2qtEXMfDa(string a0) { throw new NotImplementedException(); }
-        public void p9ItNqVk9L(MouseEventArgs a0, ViewNavigation a1) { throw new NotImplementedException(); }
-        public void Purge() { throw new NotImplementedException(); }
         public void PurgeErased() { throw new NotImplementedException(); }
-        public void rBEtI3ZTZg(MouseEventArgs a0, ViewNavigation a1) { throw new NotImplementedException(); }
-        public void RegisterNewObject(sdImage a0) { throw new NotImplementedException(); }
-        public void uQatCPpVL3() { throw new NotImplementedException(); }
-        public void SetCommandDrawEx(string a0) { throw new NotImplementedException(); }
-        public void DrawRubberbandLine(Point2D a0, Point2D a1) { throw new NotImplementedException(); }
-        public void SetRubberbandMode(bool a0) { throw new NotImplementedException(); }
     }
 }
