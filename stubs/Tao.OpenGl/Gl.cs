@@ -55,6 +55,7 @@ namespace Tao.OpenGl
         public const int GL_LINES = 0x0001;
         public const int GL_LINE_LOOP = 0x0002;
         public const int GL_LINE_STRIP = 0x0003;
+        public const int GL_LINE_STIPPLE = 0x0B24;
         public const int GL_POLYGON = 0x0009;
         public const int GL_EQUAL = 0x0202;
         public const int GL_ALWAYS = 0x0207;
@@ -258,6 +259,7 @@ namespace Tao.OpenGl
         public static void glColor3ub(byte r, byte g, byte b) { }
         public static void glMaterialfv(int face, int name, float[] values) { }
         public static void glLineWidth(float width) { }
+        public static void glLineStipple(int factor, short pattern) { }
         public static void glPointSize(float size) { }
         public static void glClipPlane(int plane, double[] equation) { }
         public static void glDrawBuffer(int mode) { }

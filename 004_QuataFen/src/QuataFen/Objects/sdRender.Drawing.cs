@@ -254,9 +254,7 @@ namespace QuataFen.Objects
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void DrawPoint(Point3D point)
         {
-            Gl.glBegin(Gl.GL_POINTS);
-            Gl.glVertex3d(point.x, point.y, point.z);
-            Gl.glEnd();
+            DrawVertices(Gl.GL_POINTS, new Point3D[] { point }, 1);
         }
 
         /// <summary>An object too small to see, drawn as a point.</summary>
@@ -350,16 +348,26 @@ namespace QuataFen.Objects
             DrawVertices(Gl.GL_POLYGON, boundary._array, boundary.Count);
         }
 
-        private static void DrawVertices(int mode, Point3D[] points, int count)
+        private void DrawVertices(int mode, Point3D[] points, int count)
         {
+            if (pickLines != null)
+            {
+                KeepForPick(mode, points, count);
+                return;
+            }
             Gl.glBegin(mode);
             for (int i = 0; i < count; i++)
                 Gl.glVertex3d(points[i].x, points[i].y, points[i].z);
             Gl.glEnd();
         }
 
-        private static void DrawSegments(Point3D[] starts, Point3D[] ends, int count)
+        private void DrawSegments(Point3D[] starts, Point3D[] ends, int count)
         {
+            if (pickLines != null)
+            {
+                KeepSegmentsForPick(starts, ends, count);
+                return;
+            }
             Gl.glBegin(Gl.GL_LINES);
             for (int i = 0; i < count; i++)
             {

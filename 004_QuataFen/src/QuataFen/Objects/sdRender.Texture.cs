@@ -13,6 +13,11 @@ namespace QuataFen.Objects
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal void DrawTexture(int textureId, Point3D[] corners)
         {
+            if (pickLines != null)
+            {
+                KeepForPick(Gl.GL_QUADS, corners, 4);
+                return;
+            }
             double[][] coordinates = { new double[] { 0, 1 }, new double[] { 1, 1 }, new double[] { 1, 0 }, new double[] { 0, 0 } };
             Gl.glEnable(Gl.GL_TEXTURE_2D);
             Gl.glBindTexture(Gl.GL_TEXTURE_2D, textureId);
