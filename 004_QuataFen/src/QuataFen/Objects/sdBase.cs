@@ -310,8 +310,10 @@ namespace QuataFen.Objects
             DrawWireObj(render);
         }
 
+        /// <summary>The entity as a selected one, in its own colour.</summary>
         internal virtual void DrawSelectObj(sdRender render)
         {
+            render.DMgePVsY74(LineColor.gAsDv5ac0);
             DrawWireObj(render);
         }
 

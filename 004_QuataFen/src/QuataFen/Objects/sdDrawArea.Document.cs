@@ -61,9 +61,10 @@ namespace QuataFen.Objects
             textureManager = new sdTextureManager();
             visualProperty = new sdGlobalVisualProperty(this);
             printerAttribute = new PrinterAttribute();
-            utility = new UtilityMethod();
+            utility = new UtilityMethod(this);
             clipItems = new DrawAreaClipItem[(int)DrawToolType.NumberOfDrawTools];
             drawTool = DrawToolType.none;
+            flags = new bool[(int)DrawingState.NumberOfState];
             lineScale = 1.0;
             isInputEnabled = true;
         }

@@ -5,7 +5,10 @@ namespace QuataFen.Objects
 {
     public partial class sdDrawArea
     {
-        /// <summary>Mouse input from the control: the pointer state, then the listeners.</summary>
+        /// <summary>
+        /// Mouse input from the control: the pointer state; then a window that GetWindowSelect
+        /// waits for, or with AutoInput on the control's own picking; then the listeners.
+        /// </summary>
         internal void HandleMouseDown(MouseEventArgs e)
         {
             TrackMouse(e);
@@ -13,6 +16,10 @@ namespace QuataFen.Objects
             isRightDown = e.Button == MouseButtons.Right;
             isMiddleDown = e.Button == MouseButtons.Middle;
             startPoint2D = new Point2D(e.X, e.Y);
+            if (windowWait)
+                WindowMouseDown(e);
+            else if (isInputEnabled)
+                PickMouseDown(e);
             if (mouseDownHandler != null)
                 mouseDownHandler();
         }
@@ -20,6 +27,10 @@ namespace QuataFen.Objects
         internal void HandleMouseMove(MouseEventArgs e)
         {
             TrackMouse(e);
+            if (windowWait)
+                WindowMouseMove(e);
+            else if (isInputEnabled)
+                PickMouseMove(e);
             if (mouseMoveHandler != null)
                 mouseMoveHandler();
         }
@@ -28,6 +39,10 @@ namespace QuataFen.Objects
         {
             TrackMouse(e);
             isLeftDown = isRightDown = isMiddleDown = false;
+            if (windowWait)
+                WindowMouseUp(e);
+            else if (isInputEnabled)
+                PickMouseUp(e);
             if (mouseUpHandler != null)
                 mouseUpHandler();
         }

@@ -34,8 +34,6 @@ namespace QuataFen.Objects
         public sd3dSolid AddSolidUnion(sd3dSolid a0, List<sd3dSolid> a1) { throw new NotImplementedException(); }
         public void CollectIntersections(List<SolidFace> a0, sd3dSolid a1, sd3dSolid a2) { throw new NotImplementedException(); }
         public sd3dSolid CombineSolids(sd3dSolid a0, List<sd3dSolid> a1, int a2, bool a3, bool a4) { throw new NotImplementedException(); }
-        public void Disable(DrawingState a0) { throw new NotImplementedException(); }
-        public void Enable(DrawingState a0) { throw new NotImplementedException(); }
         public sdRubberBand GetRubberBand() { throw new NotImplementedException(); }
         public void jb(MouseEventArgs a0, ViewNavigation a1) { throw new NotImplementedException(); }
         public void nC2gyOotFZ(Point2D a0, Point2D a1) { throw new NotImplementedException(); }
@@ -61,7 +59,6 @@ namespace QuataFen.Objects
         public void AddSolidTorus(Point3D a0, int a1, int a2, int a3, int a4) { throw new NotImplementedException(); }
         public sd3dSolid CreateSolidExtruded(sdCircle a0, int a1) { throw new NotImplementedException(); }
         public void SetCommandDrawEx(string a0) { throw new NotImplementedException(); }
-        public void DrawRubberbandLine(Point2D a0, Point2D a1) { throw new NotImplementedException(); }
         public void SetRubberbandMode(bool a0) { throw new NotImplementedException(); }
     }
 }

@@ -14,6 +14,7 @@ namespace QuataFen.Objects
             undoState.ClearLists();
             for (int i = 0; i < addedObjects.Count; i++)
                 undoState.AddObjectToArrange(addedObjects[i]);
+            ArrangeSelected();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -59,7 +59,7 @@ namespace QuataFen.Objects
             Gl.glGetIntegerv(Gl.GL_VIEWPORT, viewportRect);
             drawingState.ExtractPlanes(projectionMatrix, modelMatrix);
             Gl.glClear(Gl.GL_COLOR_BUFFER_BIT | Gl.GL_DEPTH_BUFFER_BIT);
-            drawArea.undoState.DrawObjects();
+            drawArea.DrawFrameObjects();
             drawArea.RaiseDrawAfter();
             Gl.glFlush();
             Wgl.wglSwapBuffers(deviceContext);

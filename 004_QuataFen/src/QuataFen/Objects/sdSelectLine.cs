@@ -1,13 +1,27 @@
-using System;
-using System.Collections.Generic;
-using QuataFen.sdGeometry;
 using System.Collections;
+using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects
 {
-    public partial class sdSelectLine
+    /// <summary>One straight segment of something picked, between two world points.</summary>
+    public class sdSelectLine : sdSelectBase
     {
-        public sdSelectLine(Point3D a0, Point3D a1) { }
-        public void PickExtra(sdRender a0, ArrayList a1) { throw new NotImplementedException(); }
+        private readonly Point3D start, end;
+
+        public sdSelectLine(Point3D start, Point3D end)
+        {
+            this.start = start;
+            this.end = end;
+            LXC9wjtHA = BoundingCenter = start.midPoint(end);
+        }
+
+        /// <summary>Draws the segment in its pick colour and adds it to the list of the pass.</summary>
+        internal override void PickExtra(sdRender arx, ArrayList Selection)
+        {
+            SetID();
+            arx.DMgePVsY74(new float[] { ECeTyTpKN[0] / 255f, ECeTyTpKN[1] / 255f, ECeTyTpKN[2] / 255f });
+            arx.DrawLines(new Point3D[] { start }, new Point3D[] { end });
+            Selection.Add(this);
+        }
     }
 }

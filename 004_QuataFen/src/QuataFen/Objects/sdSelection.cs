@@ -1,20 +1,45 @@
-using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 
 namespace QuataFen.Objects
 {
+    /// <summary>
+    /// The entities selected in a drawing. Entities that the control's own picking selects are
+    /// flagged IsSelect, which draws them through the selected path, until they leave the
+    /// selection.
+    /// </summary>
+    [LicenseProvider(typeof(Common.LicenseKeyProvider))]
     public class sdSelection
     {
-        private readonly sdDrawArea drawArea;
-
         public sdSelection(sdDrawArea area)
         {
-            drawArea = area;
+            LicenseManager.Validate(typeof(sdSelection));
             SelectedObjs = new List<sdBase>();
         }
 
-        public void McQg7ANij() { throw new NotImplementedException(); }
-        public void Initialize() { throw new NotImplementedException(); }
         public List<sdBase> SelectedObjs { get; set; }
+
+        /// <summary>Empties the selection.</summary>
+        public void Initialize()
+        {
+            for (int i = 0; i < SelectedObjs.Count; i++)
+                SelectedObjs[i].IsSelect = false;
+            SelectedObjs.Clear();
+        }
+
+        /// <summary>Releases the selection: it is emptied, and its owner lets go of it.</summary>
+        public void McQg7ANij()
+        {
+            Initialize();
+        }
+
+        /// <summary>The selection becomes exactly these entities.</summary>
+        internal void Select(List<sdBase> entities)
+        {
+            Initialize();
+            for (int i = 0; i < entities.Count; i++)
+                entities[i].IsSelect = true;
+            SelectedObjs.AddRange(entities);
+        }
     }
 }

@@ -56,10 +56,11 @@ namespace QuataFen.Professional
             document.HandleMouseMove(e);
         }
 
+        /// <summary>The document takes the mouse first, so a program's MouseUp sees what it picked.</summary>
         protected override void OnMouseUp(MouseEventArgs e)
         {
-            base.OnMouseUp(e);
             document.HandleMouseUp(e);
+            base.OnMouseUp(e);
         }
     }
 }
