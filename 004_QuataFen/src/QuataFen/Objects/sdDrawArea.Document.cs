@@ -61,7 +61,7 @@ namespace QuataFen.Objects
             textureManager = new sdTextureManager();
             visualProperty = new sdGlobalVisualProperty(this);
             printerAttribute = new PrinterAttribute();
-            utility = new UtilityMethod();
+            utility = new UtilityMethod(this);
             clipItems = new DrawAreaClipItem[(int)DrawToolType.NumberOfDrawTools];
             drawTool = DrawToolType.none;
             InitializeCommands();

@@ -5,7 +5,11 @@ namespace QuataFen.Objects
 {
     public partial class sdDrawArea
     {
-        /// <summary>Mouse input from the control: the pointer state, then the listeners.</summary>
+        /// <summary>
+        /// Mouse input from the control: the pointer state; then a window that GetWindowSelect
+        /// waits for, or the active command, or with AutoInput on the control's own picking;
+        /// then the listeners.
+        /// </summary>
         internal void HandleMouseDown(MouseEventArgs e)
         {
             TrackMouse(e);
@@ -13,7 +17,10 @@ namespace QuataFen.Objects
             isRightDown = e.Button == MouseButtons.Right;
             isMiddleDown = e.Button == MouseButtons.Middle;
             startPoint2D = new Point2D(e.X, e.Y);
-            CommandMouseDown(e);
+            if (windowWait)
+                WindowMouseDown(e);
+            else if (!CommandMouseDown(e) && isInputEnabled)
+                PickMouseDown(e);
             if (mouseDownHandler != null)
                 mouseDownHandler();
         }
@@ -21,7 +28,10 @@ namespace QuataFen.Objects
         internal void HandleMouseMove(MouseEventArgs e)
         {
             TrackMouse(e);
-            CommandMouseMove(e);
+            if (windowWait)
+                WindowMouseMove(e);
+            else if (!CommandMouseMove(e) && isInputEnabled)
+                PickMouseMove(e);
             if (mouseMoveHandler != null)
                 mouseMoveHandler();
         }
@@ -30,7 +40,10 @@ namespace QuataFen.Objects
         {
             TrackMouse(e);
             isLeftDown = isRightDown = isMiddleDown = false;
-            CommandMouseUp(e);
+            if (windowWait)
+                WindowMouseUp(e);
+            else if (!CommandMouseUp(e) && isInputEnabled)
+                PickMouseUp(e);
             if (mouseUpHandler != null)
                 mouseUpHandler();
         }
