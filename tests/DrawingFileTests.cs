@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using QuataFen.Objects;
@@ -200,6 +201,127 @@ namespace QuataFen.Tests
                     Assert.Contains(new KeyValuePair<string, string>("10", (1.5).ToString()), pairs);
                     Assert.Contains(new KeyValuePair<string, string>("11", (-4.0).ToString()), pairs);
                     Assert.Contains(new KeyValuePair<string, string>("21", (8.25).ToString()), pairs);
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        /// <summary>
+        /// Each entity as its kind, layer, colour and the points it is drawn from, rounded; the
+        /// layers as name, colour, frozen and line type.
+        /// </summary>
+        private static List<string> Drawing(sdDocument document)
+        {
+            List<string> result = new List<string>();
+            foreach (sdBase entity in document.Entities)
+            {
+                Point3D[] points = null;
+                entity.GetGeneratedPoints(ref points);
+                result.Add(entity.GetType().Name + " " + entity.LayerName + " " + entity.LineColor.ByColor + " " + entity.LineColor.ColorIndex
+                    + " " + entity.LineColor.RGBColor.ToArgb() + " " + points.Length + ": "
+                    + string.Join(" ", Array.ConvertAll(points, p => Math.Round(p.x, 6) + "," + Math.Round(p.y, 6) + "," + Math.Round(p.z, 6))));
+            }
+            List<string> layers = new List<string>();
+            foreach (sdLayer layer in document.Layers.Layers.Values)
+                layers.Add(layer.Name + " " + layer.LineColor.ColorIndex + " " + layer.Frozen + " " + layer.LineType.Name);
+            layers.Sort();
+            result.AddRange(layers);
+            return result;
+        }
+
+        /// <summary>
+        /// A line, circle and arc on their own layers, a polyline with a bulge, a text, a hatch
+        /// with a hole, and an insert of a block of a circle and a line.
+        /// </summary>
+        private static void Draw(sdDocument document)
+        {
+            document.Layers.Add("Walls").LineColor.ColorIndex = 3;
+            document.Layers.Find("Walls").Frozen = true;
+            document.ActiveLayerStr = "Walls";
+            document.AddLine(new Point3D(1.5, 2, 0), new Point3D(-4, 8.25, 1));
+            document.ActiveLayerStr = "0";
+            document.AddCircle(new Point3D(3, 4, 0), 2.5).LineColor.ColorIndex = 5;
+            document.AddArc(new Point3D(-1, 1, 0), 30, 200, 4).LineColor.FromSystemColor(System.Drawing.Color.FromArgb(12, 34, 56));
+            sdLwPolyline polyline = document.AddLwPolyline();
+            polyline.AddVertex(new Point3D(0, 0, 0));
+            polyline.AddVertex(new Point3D(10, 0, 0));
+            polyline.AddVertex(new Point3D(10, 10, 0));
+            polyline.LineSections[1].Bulge = 0.5;
+            polyline.LineSections[0].SetValue(1, 2, 0);
+            document.AddText("Files", new Point3D(2, -3, 0), 1.5);
+            sdPolyhatch hatch = document.AddPolyhatch();
+            hatch.HatchPattern = document.HatchPatterns[1];
+            hatch.AddPolyPath(new Point3DList(new[] { new Point3D(0, 0, 0), new Point3D(10, 0, 0), new Point3D(10, 10, 0), new Point3D(0, 10, 0) }), 0);
+            hatch.AddPolyPath(sdCircle.GetCirclePoint(12, new Point3D(5, 5, 0), 2), 1);
+            hatch.RegenAll();
+            sdBlock block = document.AddBlock(new List<sdBase> { document.AddCircle(new Point3D(1, 1, 0), 1), document.AddLine(new Point3D(0, 0, 0), new Point3D(2, 0, 0)) },
+                "Mark", new Point3D(1, 0, 0), QuataFen.Objects.Constants.AddBlockType.delete);
+            sdInsert insert = document.AddInsert(block);
+            insert.Rotate(new Point3D(0, 0, 0), new Point3D(0, 0, 1), 30);
+            insert.Move(new Point3D(20, 5, 0));
+            insert.RegenAll();
+        }
+
+        [Fact]
+        public void DrawingSavedAsSdOpensInANewDocumentAsItWas()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sd");
+            try
+            {
+                using (Licence.Granted())
+                {
+                    List<string> saved = WithDocument(document =>
+                    {
+                        Draw(document);
+                        document.SaveFile(file);
+                        return Drawing(document);
+                    });
+                    List<string> opened = WithDocument(document =>
+                    {
+                        document.OpenFile(file);
+                        return Drawing(document);
+                    });
+                    Assert.Equal(7, saved.FindAll(line => line.Contains(":")).Count);
+                    Assert.Equal(saved, opened);
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Theory]
+        [InlineData(0, 0)]
+        [InlineData(3, 0)]
+        [InlineData(-1, 1)]
+        [InlineData(-1, 200)]
+        public void DamagedOrCutShortSdFileFailsAndLeavesTheDocumentAsItWas(int at, int cut)
+        {
+            // at: the byte set to a version no reader knows (the file's own version, 0, or none);
+            // cut: how many bytes in from the end the file stops.
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sd");
+            try
+            {
+                using (Licence.Granted())
+                {
+                    string[] result = WithDocument(document =>
+                    {
+                        Draw(document);
+                        document.SaveFile(file);
+                        byte[] bytes = File.ReadAllBytes(file);
+                        if (at >= 0)
+                            bytes[at] = 7;
+                        Array.Resize(ref bytes, bytes.Length - cut);
+                        File.WriteAllBytes(file, bytes);
+                        List<string> before = Drawing(document);
+                        Exception failure = Assert.ThrowsAny<Exception>(() => document.OpenFile(file));
+                        return new[] { failure.Message, Drawing(document).SequenceEqual(before).ToString() };
+                    });
+                    Assert.Equal(new[] { QuataFen.Objects.ResString.GetResString("ExceptionDeserialize"), "True" }, result);
                 }
             }
             finally

@@ -107,7 +107,8 @@ namespace DxfImport
 
         /// <summary>
         /// Reads the four corners of a SOLID, given in the object coordinate system of its
-        /// extrusion, into world coordinates; a missing fourth corner repeats the third.
+        /// extrusion, into world coordinates in the order of its outline; a missing fourth corner
+        /// repeats the third.
         /// </summary>
         public sdSolid ReadSolid(StreamReader a0)
         {
@@ -154,6 +155,10 @@ namespace DxfImport
             {
                 corners[3] = corners[2];
             }
+            // DXF gives the corners crosswise: the outline runs through the fourth before the third.
+            Point3D third = corners[2];
+            corners[2] = corners[3];
+            corners[3] = third;
             sdMatrix ocs = new sdMatrix();
             sdMath.GetOcsMatrix(extrusion, ocs);
             ocs.TransFormPts(corners, 4);

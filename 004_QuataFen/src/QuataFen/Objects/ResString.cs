@@ -1,10 +1,22 @@
-using System;
 using System.Collections.Generic;
 
 namespace QuataFen.Objects
 {
-    public partial class ResString
+    /// <summary>
+    /// The library's own resource strings, by their plain names. A name the library does not
+    /// have gives null, as a resource manager does.
+    /// </summary>
+    public class ResString
     {
-        public static string GetResString(string a0) { throw new NotImplementedException(); }
+        private static readonly Dictionary<string, string> Strings = new Dictionary<string, string>
+        {
+            { "ExceptionDeserialize", "The drawing data cannot be read: it is damaged, cut short or of an unknown version." },
+        };
+
+        public static string GetResString(string a0)
+        {
+            string text;
+            return Strings.TryGetValue(a0, out text) ? text : null;
+        }
     }
 }

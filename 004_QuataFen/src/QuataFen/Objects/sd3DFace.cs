@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using DxfOutput;
 using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects
@@ -34,6 +37,19 @@ namespace QuataFen.Objects
         internal override void DrawWireObj(sdRender render)
         {
             ywptLidHV(render, new Point3D(0, 0, 0), false);
+        }
+
+        /// <summary>A 3DFACE record: the four corners in their order, all edges visible.</summary>
+        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        {
+            WriteDxfHead(a1, "3DFACE");
+            a1.WriteString(100, "AcDbFace");
+            for (int i = 0; i < 4; i++)
+            {
+                Point3D p = vertexList[Math.Min(i, vertexList.Count - 1)];
+                a1.WriteCoordinates(10 + i, p.x, p.y, p.z);
+            }
+            a1.WriteInt(70, 0);
         }
     }
 }

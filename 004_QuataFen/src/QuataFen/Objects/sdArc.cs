@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using DxfOutput;
 using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects
@@ -93,6 +95,39 @@ namespace QuataFen.Objects
         internal override void DrawWireObj(sdRender render)
         {
             x66gUOZu7(render);
+        }
+
+        /// <summary>
+        /// An ARC record: centre and radius as a circle's, and the angles measured from the X
+        /// axis of the object coordinate system of the arc's plane.
+        /// </summary>
+        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        {
+            WriteDxfHead(a1, "ARC");
+            a1.WriteString(100, "AcDbCircle");
+            sdCircle.WriteDxfCircle(a1, this, radius);
+            a1.WriteString(100, "AcDbArc");
+            double turn = sdCircle.OcsAngle(sdCircle.FrameAxis(kEIFujQ3O, 0), sdCircle.FrameAxis(kEIFujQ3O, 2));
+            a1.WriteDouble(50, startAngle + turn);
+            a1.WriteDouble(51, endAngle + turn);
+        }
+
+        internal override void WriteBinary(BinaryWriter writer)
+        {
+            base.WriteBinary(writer);
+            writer.Write((short)1);
+            writer.Write(radius);
+            writer.Write(startAngle);
+            writer.Write(endAngle);
+        }
+
+        internal override void ReadBinary(BinaryReader reader, DrawingFile file)
+        {
+            base.ReadBinary(reader, file);
+            DrawingFile.ReadVersion(reader);
+            radius = reader.ReadDouble();
+            startAngle = reader.ReadDouble();
+            endAngle = reader.ReadDouble();
         }
 
         /// <summary>

@@ -356,11 +356,110 @@ namespace QuataFen.Objects
         public void AddWireLine(float[] a0, float[] a1, ref int a2, ref int a3, sdMatrix a4) { throw new NotImplementedException(); }
         public void CalExtendedVertexNum(ref int a0) { throw new NotImplementedException(); }
         public void GeneratePatternPointsHoldObj(ref Point3D[] a0, ref Point3D[] a1, object a2, double a3) { throw new NotImplementedException(); }
+
+        #region Files
+
         /// <summary>
         /// Writes the entity as one DXF record: its name under group 0, then Handle under group 5,
         /// which the caller has set from the context, then its own groups. Each kind of entity
-        /// writes its own record.
+        /// writes its own record; an entity drawn as the polyline through its vertices is written
+        /// as a 3D POLYLINE with a VERTEX record for each of them and its SEQEND, these under the
+        /// context's next handles.
         /// </summary>
-        internal virtual void WriteDxf(StreamWriter a0, DxfWriteContext a1) { throw new NotImplementedException(); }
+        internal virtual void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        {
+            WriteDxfHead(a1, "POLYLINE");
+            a1.WriteString(100, "AcDb3dPolyline");
+            a1.WriteInt(66, 1);
+            a1.WriteCoordinates(10, 0, 0, 0);
+            a1.WriteInt(70, 8 | (Closed ? 1 : 0));
+            for (int i = 0; i < vertexList.Count; i++)
+            {
+                a1.WriteString(0, "VERTEX");
+                a1.NextHandle();
+                a1.WriteString(100, "AcDbEntity");
+                a1.WriteString(8, layerName);
+                a1.WriteString(100, "AcDbVertex");
+                a1.WriteString(100, "AcDb3dPolylineVertex");
+                a1.WriteCoordinates(10, vertexList[i].x, vertexList[i].y, vertexList[i].z);
+                a1.WriteInt(70, 32);
+            }
+            WriteDxfEnd(a1);
+        }
+
+        /// <summary>
+        /// The groups every entity record starts with: name, handle, layer, line type and colour
+        /// number, and the true colour when the entity's own colour is not one of the palette.
+        /// </summary>
+        internal void WriteDxfHead(DxfWriteContext context, string name)
+        {
+            context.WriteString(0, name);
+            context.WriteHexValue(5, Handle);
+            context.WriteString(100, "AcDbEntity");
+            context.WriteString(8, layerName);
+            if (LineType != null)
+                context.WriteString(6, LineType.Name);
+            int index = context.GetColorIndex(LineColor, drawArea);
+            context.WriteInt(62, index);
+            if (LineColor.ByColor == ByType.ByOwn && sdColor.Palette[index].ToArgb() != LineColor.RGBColor.ToArgb())
+                context.WriteInt(420, LineColor.RGBColor.ToArgb() & 0xFFFFFF);
+        }
+
+        /// <summary>The SEQEND record that closes the records following a POLYLINE or an INSERT.</summary>
+        internal void WriteDxfEnd(DxfWriteContext context)
+        {
+            context.WriteString(0, "SEQEND");
+            context.NextHandle();
+            context.WriteString(100, "AcDbEntity");
+            context.WriteString(8, layerName);
+        }
+
+        /// <summary>
+        /// Writes what every entity has, after the version of this part: layer, colour, line type
+        /// and its scale, pen width, frozen and closed, the vertices and the frame. Each kind of
+        /// entity then writes its own part.
+        /// </summary>
+        internal virtual void WriteBinary(BinaryWriter writer)
+        {
+            writer.Write((short)1);
+            writer.Write(layerName);
+            LineColor.WriteBinary(writer);
+            writer.Write(LineType != null);
+            if (LineType != null)
+                LineType.WriteBinary(writer);
+            writer.Write(LineTypeScale);
+            writer.Write(PenWidth);
+            writer.Write(Frozen);
+            writer.Write(Closed);
+            DrawingFile.WritePoints(writer, vertexList.ToArray());
+            DrawingFile.WritePoints(writer, kEIFujQ3O);
+        }
+
+        /// <summary>
+        /// Reads what WriteBinary wrote. The entity belongs to no drawing yet: the layer is only
+        /// named, and is looked up once the entity is part of one.
+        /// </summary>
+        internal virtual void ReadBinary(BinaryReader reader, DrawingFile file)
+        {
+            DrawingFile.ReadVersion(reader);
+            layerName = reader.ReadString();
+            layer = null;
+            LineColor = new sdColor();
+            LineColor.ReadBinary(reader);
+            LineType = null;
+            if (reader.ReadBoolean())
+            {
+                LineType = new sdLineType();
+                LineType.ReadBinary(reader);
+            }
+            LineTypeScale = reader.ReadDouble();
+            PenWidth = reader.ReadInt32();
+            Frozen = reader.ReadBoolean();
+            Closed = reader.ReadBoolean();
+            vertexList = new Point3DList(DrawingFile.ReadPoints(reader) ?? new Point3D[0]);
+            kEIFujQ3O = DrawingFile.ReadPoints(reader);
+        }
+
+        #endregion
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.IO;
 using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects
@@ -46,6 +47,26 @@ namespace QuataFen.Objects
         {
             foreach (sdBase entity in entities)
                 entity.Move(offset);
+        }
+
+        /// <summary>The name and the entities, after the version of this record.</summary>
+        internal void WriteBinary(BinaryWriter writer)
+        {
+            writer.Write((short)1);
+            writer.Write(Name);
+            writer.Write(entities.Count);
+            foreach (sdBase entity in entities)
+                DrawingFile.WriteEntity(writer, entity);
+        }
+
+        internal void ReadBinary(BinaryReader reader, DrawingFile file)
+        {
+            DrawingFile.ReadVersion(reader);
+            Name = reader.ReadString();
+            entities = new List<sdBase>();
+            int count = reader.ReadInt32();
+            for (int i = 0; i < count; i++)
+                entities.Add(file.ReadEntity(reader));
         }
     }
 }

@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using DxfOutput;
 using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects
@@ -75,6 +77,54 @@ namespace QuataFen.Objects
         internal override void DrawWireObj(sdRender render)
         {
             vqr9ckCQm(render);
+        }
+
+        /// <summary>A CIRCLE record: the centre in the object coordinate system of the circle's plane, and the radius.</summary>
+        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        {
+            WriteDxfHead(a1, "CIRCLE");
+            a1.WriteString(100, "AcDbCircle");
+            WriteDxfCircle(a1, this, radius);
+        }
+
+        internal override void WriteBinary(BinaryWriter writer)
+        {
+            base.WriteBinary(writer);
+            writer.Write((short)1);
+            writer.Write(radius);
+        }
+
+        internal override void ReadBinary(BinaryReader reader, DrawingFile file)
+        {
+            base.ReadBinary(reader, file);
+            DrawingFile.ReadVersion(reader);
+            radius = reader.ReadDouble();
+        }
+
+        /// <summary>The centre, in the object coordinate system of the entity's plane, the radius and the plane's normal.</summary>
+        internal static void WriteDxfCircle(DxfWriteContext context, sdBase entity, double radius)
+        {
+            Point3D normal = FrameAxis(entity.kEIFujQ3O, 2);
+            Point3D centre = ToOcs(entity.VertexList[0], normal);
+            context.WriteCoordinates(10, centre.x, centre.y, centre.z);
+            context.WriteDouble(40, radius);
+            context.WriteCoordinates(210, normal.x, normal.y, normal.z);
+        }
+
+        /// <summary>point in the object coordinate system that DXF gives the plane of normal.</summary>
+        internal static Point3D ToOcs(Point3D point, Point3D normal)
+        {
+            sdMatrix ocs = new sdMatrix();
+            sdMath.GetOcsMatrix(normal, ocs);
+            ocs.Inverse().TransFormPts(ref point);
+            return point;
+        }
+
+        /// <summary>The angle in degrees of the direction, in the object coordinate system of the plane of normal.</summary>
+        internal static double OcsAngle(Point3D direction, Point3D normal)
+        {
+            Point3D local = ToOcs(direction, normal);
+            return Math.Atan2(local.y, local.x) * 180.0 / Math.PI;
         }
 
         /// <summary>The frame of the XY plane at origin: ends of the X, Y and Z axes, then the origin.</summary>

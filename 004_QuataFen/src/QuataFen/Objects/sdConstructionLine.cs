@@ -1,3 +1,5 @@
+using System.IO;
+using DxfOutput;
 using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects
@@ -27,6 +29,14 @@ namespace QuataFen.Objects
         internal override void GetForMakMinCalPts(ref Point3D[] Allpts)
         {
             Allpts = vertexList.ToArray();
+        }
+
+        /// <summary>An XLINE record: the first point and the unit direction towards the second.</summary>
+        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        {
+            WriteDxfHead(a1, "XLINE");
+            a1.WriteString(100, "AcDbXline");
+            sdRay.WriteDxfDirection(a1, this);
         }
     }
 }

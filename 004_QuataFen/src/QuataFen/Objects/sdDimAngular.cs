@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using DxfOutput;
 using QuataFen.Objects.Constants;
 using QuataFen.sdGeometry;
 
@@ -47,6 +49,33 @@ namespace QuataFen.Objects
             AddArrow(1, previous, Radial(xAxis, yAxis, start + sweep - Math.PI / 2));
             Point3D textPosition = center + Radial(xAxis, yAxis, start + sweep / 2) * (radius + TextLift());
             SetText(sweep * 180 / Math.PI, "°", textPosition);
+        }
+
+        /// <summary>
+        /// A three-point angular DIMENSION record: the point the arc runs through, the ends of the
+        /// two legs and the vertex.
+        /// </summary>
+        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        {
+            WriteDxfDimension(a1, 5, vertexList[3]);
+            a1.WriteString(100, "AcDb3PointAngularDimension");
+            a1.WriteCoordinates(13, vertexList[0].x, vertexList[0].y, vertexList[0].z);
+            a1.WriteCoordinates(14, vertexList[2].x, vertexList[2].y, vertexList[2].z);
+            a1.WriteCoordinates(15, vertexList[1].x, vertexList[1].y, vertexList[1].z);
+        }
+
+        internal override void WriteBinary(BinaryWriter writer)
+        {
+            base.WriteBinary(writer);
+            writer.Write((short)1);
+            writer.Write((int)DimAngType);
+        }
+
+        internal override void ReadBinary(BinaryReader reader, DrawingFile file)
+        {
+            base.ReadBinary(reader, file);
+            DrawingFile.ReadVersion(reader);
+            DimAngType = (DimAngularType)reader.ReadInt32();
         }
 
         /// <summary>An extension line along a leg when the arc lies beyond the leg's end.</summary>

@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
+using System.IO;
 using DimensionArrowBlocks;
 using DimensionArrows;
+using DxfOutput;
 using QuataFen.Objects.Constants;
 using QuataFen.Objects.Interface;
 using QuataFen.Objects.Misc;
@@ -272,6 +274,73 @@ namespace QuataFen.Objects
         internal override void DrawWireObj(sdRender render)
         {
             DrawDimension(render, true, boundingRadius, boundingRadius);
+        }
+
+        #endregion
+
+        #region Files
+
+        /// <summary>
+        /// The groups a DIMENSION record starts with: the dimension's block name, the definition
+        /// point, the middle of the text, the dimension type, the text override, the style's name
+        /// and the plane's normal.
+        /// </summary>
+        internal void WriteDxfDimension(DxfWriteContext context, int type, Point3D definition)
+        {
+            Point3D normal = FrameAxis(kEIFujQ3O, 2);
+            WriteDxfHead(context, "DIMENSION");
+            context.WriteString(100, "AcDbDimension");
+            context.WriteString(2, abk ?? "");
+            context.WriteCoordinates(10, definition.x, definition.y, definition.z);
+            context.WriteCoordinates(11, textPosition.x, textPosition.y, textPosition.z);
+            context.WriteInt(70, type);
+            context.WriteString(1, TextOverride ?? "");
+            context.WriteString(3, DimStyle.Name);
+            context.WriteCoordinates(210, normal.x, normal.y, normal.z);
+        }
+
+        /// <summary>
+        /// The dimension's own style, arrow blocks, text override, block name, colours and text
+        /// style, and whether it was imported.
+        /// </summary>
+        internal override void WriteBinary(BinaryWriter writer)
+        {
+            base.WriteBinary(writer);
+            writer.Write((short)1);
+            DimStyle.WriteBinary(writer);
+            writer.Write(ArrowBlock1 ?? "");
+            writer.Write(ArrowBlock2 ?? "");
+            writer.Write(TextOverride ?? "");
+            writer.Write(abk ?? "");
+            DimLineColor.WriteBinary(writer);
+            ExtLineColor.WriteBinary(writer);
+            TextColor.WriteBinary(writer);
+            TextFillColor.WriteBinary(writer);
+            iw7CB0UW1.WriteBinary(writer);
+            writer.Write(Imported);
+        }
+
+        internal override void ReadBinary(BinaryReader reader, DrawingFile file)
+        {
+            base.ReadBinary(reader, file);
+            DrawingFile.ReadVersion(reader);
+            DimStyle = new sdDimStyle(null);
+            DimStyle.ReadBinary(reader);
+            ArrowBlock1 = reader.ReadString();
+            ArrowBlock2 = reader.ReadString();
+            TextOverride = reader.ReadString();
+            abk = reader.ReadString();
+            DimLineColor = new sdColor();
+            DimLineColor.ReadBinary(reader);
+            ExtLineColor = new sdColor();
+            ExtLineColor.ReadBinary(reader);
+            TextColor = new sdColor();
+            TextColor.ReadBinary(reader);
+            TextFillColor = new sdColor();
+            TextFillColor.ReadBinary(reader);
+            iw7CB0UW1 = new sdTextStyle();
+            iw7CB0UW1.ReadBinary(reader);
+            Imported = reader.ReadBoolean();
         }
 
         #endregion

@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using DxfOutput;
 using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects
@@ -38,6 +40,24 @@ namespace QuataFen.Objects
             // The text reads from left to right and stands above the line.
             Point3D reading = direction.x < -1e-9 || (Math.Abs(direction.x) <= 1e-9 && direction.y < 0) ? direction.InverseVec() : direction;
             SetText(length, DimStyle.Suffix, middle + sdMath.CrossProduct(normal, reading) * TextLift());
+        }
+
+        /// <summary>
+        /// A rotated DIMENSION record: the definition point where the dimension line meets the
+        /// second extension line, the measured points and the angle of the measuring direction.
+        /// </summary>
+        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        {
+            Point3D first = vertexList[0];
+            Point3D second = vertexList[1];
+            Point3D location = vertexList[2];
+            Point3D direction = FrameAxis(kEIFujQ3O, 0);
+            WriteDxfDimension(a1, 0, location + direction * sdMath.Dot(sdMath.Vector(second, location), direction));
+            a1.WriteString(100, "AcDbAlignedDimension");
+            a1.WriteCoordinates(13, first.x, first.y, first.z);
+            a1.WriteCoordinates(14, second.x, second.y, second.z);
+            a1.WriteDouble(50, sdCircle.OcsAngle(direction, FrameAxis(kEIFujQ3O, 2)));
+            a1.WriteString(100, "AcDbRotatedDimension");
         }
     }
 }

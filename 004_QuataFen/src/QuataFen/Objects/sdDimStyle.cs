@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.IO;
 using DxfOutput;
 using QuataFen.Objects.Constants;
 using QuataFen.Objects.Misc;
@@ -168,6 +169,73 @@ namespace QuataFen.Objects
             a0.WriteInt(70, a0.GetColorIndex(TextColor, drawArea));
             a0.WriteString(9, "$DIMDEC");
             a0.WriteInt(70, Precision);
+        }
+
+        /// <summary>Every setting, its name first, after the version of this record.</summary>
+        internal void WriteBinary(BinaryWriter writer)
+        {
+            writer.Write((short)1);
+            writer.Write(Name);
+            writer.Write(OverallScale);
+            writer.Write(ArrowSize);
+            writer.Write(TZRp1X8M4 ?? "");
+            writer.Write(bqgNwuk9H ?? "");
+            writer.Write(SuppressArrows);
+            writer.Write(TextHeight);
+            writer.Write(DimGap);
+            writer.Write(Precision);
+            writer.Write(Suffix ?? "");
+            writer.Write((int)DimUnit);
+            writer.Write((int)DimFit);
+            writer.Write((int)TextMovement);
+            writer.Write((int)TextVerJust);
+            writer.Write(TextInside);
+            writer.Write(TextInsideAlign);
+            writer.Write(TextOutsideAlign);
+            writer.Write(DimLine1);
+            writer.Write(DimLine2);
+            writer.Write(DimLineForce);
+            writer.Write(DimLineInside);
+            writer.Write(ExtLine1);
+            writer.Write(ExtLine2);
+            writer.Write(ExtLineExt);
+            writer.Write(ExtLineOffset);
+            DimLineColor.WriteBinary(writer);
+            ExtLineColor.WriteBinary(writer);
+            TextColor.WriteBinary(writer);
+        }
+
+        internal void ReadBinary(BinaryReader reader)
+        {
+            DrawingFile.ReadVersion(reader);
+            Name = reader.ReadString();
+            OverallScale = reader.ReadDouble();
+            ArrowSize = reader.ReadDouble();
+            TZRp1X8M4 = reader.ReadString();
+            bqgNwuk9H = reader.ReadString();
+            SuppressArrows = reader.ReadBoolean();
+            TextHeight = reader.ReadDouble();
+            DimGap = reader.ReadDouble();
+            Precision = reader.ReadInt32();
+            Suffix = reader.ReadString();
+            DimUnit = (DimentionUnit)reader.ReadInt32();
+            DimFit = (DimFitEnum)reader.ReadInt32();
+            TextMovement = (TextMoveEnum)reader.ReadInt32();
+            TextVerJust = (DimTextVerJust)reader.ReadInt32();
+            TextInside = reader.ReadBoolean();
+            TextInsideAlign = reader.ReadBoolean();
+            TextOutsideAlign = reader.ReadBoolean();
+            DimLine1 = reader.ReadBoolean();
+            DimLine2 = reader.ReadBoolean();
+            DimLineForce = reader.ReadBoolean();
+            DimLineInside = reader.ReadBoolean();
+            ExtLine1 = reader.ReadBoolean();
+            ExtLine2 = reader.ReadBoolean();
+            ExtLineExt = reader.ReadDouble();
+            ExtLineOffset = reader.ReadDouble();
+            DimLineColor.ReadBinary(reader);
+            ExtLineColor.ReadBinary(reader);
+            TextColor.ReadBinary(reader);
         }
 
         private static sdColor NewByBlockColor()

@@ -13,8 +13,8 @@ namespace QuataFen.Objects
     {
         /// <summary>
         /// Adds the drawing of the file to the document, read by its extension: .dxf through the
-        /// DXF reader, .3ds as one polyface mesh for each triangle mesh of the file, .sd as the
-        /// library's own format.
+        /// DXF reader, .3ds as one polyface mesh for each triangle mesh of the file; a .sd file,
+        /// the library's own format, takes the place of the document's tables and entities.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void OpenFile(string a0)
@@ -28,7 +28,8 @@ namespace QuataFen.Objects
                     Open3ds(a0);
                     break;
                 case ".sd":
-                    throw new NotImplementedException();
+                    OpenSd(a0);
+                    break;
                 default:
                     throw new NotSupportedException(a0);
             }
@@ -47,7 +48,18 @@ namespace QuataFen.Objects
             new DxfReader().SaveEntities(a0, this);
         }
 
-        public void SaveFile(string a0) { throw new NotImplementedException(); }
+        /// <summary>
+        /// Writes the document as the library's own drawing file (.sd): its layers, line types,
+        /// text and dimension styles, blocks and entities.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void SaveFile(string a0)
+        {
+            using (BinaryWriter writer = new BinaryWriter(File.Create(a0)))
+            {
+                DrawingFile.Write(writer, this);
+            }
+        }
 
         /// <summary>
         /// Reads the file and adds its entities. A file that ends inside a section, before the
@@ -67,6 +79,51 @@ namespace QuataFen.Objects
             }
             foreach (sdBase entity in entities)
             {
+                AddObject(entity);
+            }
+        }
+
+        /// <summary>
+        /// Reads the whole file into tables and entities of its own, then takes them in place of
+        /// the document's, and the file's active layer and styles. A file that cannot be read,
+        /// damaged or cut short, fails with the ExceptionDeserialize message and leaves the
+        /// document as it was.
+        /// </summary>
+        private void OpenSd(string fileName)
+        {
+            DrawingFile file = new DrawingFile(this);
+            using (BinaryReader reader = new BinaryReader(File.OpenRead(fileName)))
+            {
+                try
+                {
+                    file.Read(reader);
+                }
+                catch (EndOfStreamException e)
+                {
+                    throw new Exception(ResString.GetResString("ExceptionDeserialize"), e);
+                }
+            }
+            NewDocument();
+            layers = file.Layers;
+            lineTypes = file.LineTypes;
+            textStyles = file.TextStyles;
+            dimStyles = file.DimStyles;
+            blocks = file.Blocks;
+            currentLayer = layers.Find(file.ActiveLayer);
+            currentTextStyle = textStyles.Find(file.ActiveTextStyle);
+            currentDimStyle = dimStyles.Find(file.ActiveDimStyle);
+            textureManager.Items.AddRange(file.Textures);
+            foreach (object block in blocks.m_blocks.Values)
+            {
+                foreach (sdBase entity in ((sdBlock)block).Entities)
+                {
+                    entity.drawArea = this;
+                }
+            }
+            foreach (sdBase entity in file.Entities)
+            {
+                entity.drawArea = this;
+                entity.RegenAll();
                 AddObject(entity);
             }
         }

@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using DxfOutput;
 using QuataFen.Objects.Constants;
 using QuataFen.sdGeometry;
 
@@ -82,6 +84,52 @@ namespace QuataFen.Objects
         internal override void DrawWireObj(sdRender render)
         {
             BGdvuL0Wc(render);
+        }
+
+        /// <summary>
+        /// An ELLIPSE record: centre, the end of the major axis from the centre, the ratio of the
+        /// minor radius to the major one and the parameters in radians from the major axis.
+        /// </summary>
+        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        {
+            WriteDxfHead(a1, "ELLIPSE");
+            a1.WriteString(100, "AcDbEllipse");
+            Point3D centre = vertexList[0];
+            Point3D normal = sdCircle.FrameAxis(kEIFujQ3O, 2);
+            // The major axis is the longer one; parameters count from it.
+            bool alongX = xRadius >= yRadius;
+            Point3D major = alongX ? sdCircle.FrameAxis(kEIFujQ3O, 0) * xRadius : sdCircle.FrameAxis(kEIFujQ3O, 1) * yRadius;
+            double ratio = alongX ? (xRadius == 0 ? 1 : yRadius / xRadius) : xRadius / yRadius;
+            double shift = alongX ? 0 : -90;
+            a1.WriteCoordinates(10, centre.x, centre.y, centre.z);
+            a1.WriteCoordinates(11, major.x, major.y, major.z);
+            a1.WriteCoordinates(210, normal.x, normal.y, normal.z);
+            a1.WriteDouble(40, ratio);
+            double start = (YJve6mZet + shift) * Math.PI / 180.0;
+            a1.WriteDouble(41, start);
+            a1.WriteDouble(42, start + sdCircle.Sweep(YJve6mZet, PR5QKQkym) * Math.PI / 180.0);
+        }
+
+        internal override void WriteBinary(BinaryWriter writer)
+        {
+            base.WriteBinary(writer);
+            writer.Write((short)1);
+            writer.Write(xRadius);
+            writer.Write(yRadius);
+            writer.Write(YJve6mZet);
+            writer.Write(PR5QKQkym);
+            writer.Write((int)LineWeight);
+        }
+
+        internal override void ReadBinary(BinaryReader reader, DrawingFile file)
+        {
+            base.ReadBinary(reader, file);
+            DrawingFile.ReadVersion(reader);
+            xRadius = reader.ReadDouble();
+            yRadius = reader.ReadDouble();
+            YJve6mZet = reader.ReadDouble();
+            PR5QKQkym = reader.ReadDouble();
+            LineWeight = (LineWeightEnum)reader.ReadInt32();
         }
     }
 }

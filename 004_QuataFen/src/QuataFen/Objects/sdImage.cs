@@ -1,6 +1,8 @@
 using System;
 using System.ComponentModel;
+using System.IO;
 using System.Runtime.CompilerServices;
+using DxfOutput;
 using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects
@@ -49,6 +51,58 @@ namespace QuataFen.Objects
         internal override void DrawWireObj(sdRender render)
         {
             render.DrawTexture(texture.textureIds[0], vertexList.ToArray());
+        }
+
+        /// <summary>
+        /// An IMAGE record under the context's next handle, as WriteReport writes the images: the
+        /// insertion point, the vectors of one pixel along the picture's width and height, its
+        /// size in pixels and the handle of its texture's image definition, clipped to the
+        /// whole picture.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        {
+            Handle = a1.MaxHandle++;
+            Point3D insertion = vertexList[0];
+            Point3D u = sdMath.Vector(vertexList[1], insertion) * (1.0 / texture.Width);
+            Point3D v = sdMath.Vector(vertexList[3], insertion) * (1.0 / texture.Height);
+            WriteDxfHead(a1, "IMAGE");
+            a1.WriteString(100, "AcDbRasterImage");
+            a1.WriteInt(90, 0);
+            a1.WriteCoordinates(10, insertion.x, insertion.y, insertion.z);
+            a1.WriteCoordinates(11, u.x, u.y, u.z);
+            a1.WriteCoordinates(12, v.x, v.y, v.z);
+            a1.WriteDouble(13, texture.Width);
+            a1.WriteDouble(23, texture.Height);
+            a1.WriteHexValue(340, drawArea.TextureMng.DefinitionHandle(texture, a1));
+            a1.WriteInt(70, 3);
+            a1.WriteInt(280, 0);
+            a1.WriteInt(281, 50);
+            a1.WriteInt(282, 50);
+            a1.WriteInt(283, 0);
+            a1.WriteInt(71, 1);
+            a1.WriteInt(91, 2);
+            a1.WriteDouble(14, -0.5);
+            a1.WriteDouble(24, -0.5);
+            a1.WriteDouble(14, texture.Width - 0.5);
+            a1.WriteDouble(24, texture.Height - 0.5);
+        }
+
+        /// <summary>The picture's file; the corners are the entity's vertices.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal override void WriteBinary(BinaryWriter writer)
+        {
+            base.WriteBinary(writer);
+            writer.Write((short)1);
+            writer.Write(texture.FileName);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal override void ReadBinary(BinaryReader reader, DrawingFile file)
+        {
+            base.ReadBinary(reader, file);
+            DrawingFile.ReadVersion(reader);
+            texture = file.FindTexture(reader.ReadString());
         }
     }
 }

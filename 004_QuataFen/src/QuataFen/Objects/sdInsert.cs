@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
+using DxfOutput;
 using QuataFen.Objects.Constants;
 using QuataFen.Objects.Interface;
 using QuataFen.sdGeometry;
@@ -227,6 +229,55 @@ namespace QuataFen.Objects
             copy.placedEntities = new List<sdBase>();
             copy.Regen();
             return copy;
+        }
+
+        /// <summary>
+        /// An INSERT record: the block's name, the insertion point in the object coordinate system
+        /// of the plane of the insert's X and Y axes, the scale of each axis with its mirror sign
+        /// and the turn of the X axis. The attributes are not written.
+        /// </summary>
+        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        {
+            Point3D origin = kEIFujQ3O[3];
+            Point3D normal = sdCircle.FrameAxis(kEIFujQ3O, 2);
+            Point3D insertion = sdCircle.ToOcs(origin, normal);
+            WriteDxfHead(a1, "INSERT");
+            a1.WriteString(100, "AcDbBlockReference");
+            a1.WriteString(2, Block != null ? Block.Name : Label ?? "");
+            a1.WriteCoordinates(10, insertion.x, insertion.y, insertion.z);
+            a1.WriteDouble(41, origin.Distance(kEIFujQ3O[0]) * QeP6JQ9yu.x);
+            a1.WriteDouble(42, origin.Distance(kEIFujQ3O[1]) * QeP6JQ9yu.y);
+            a1.WriteDouble(43, origin.Distance(kEIFujQ3O[2]) * QeP6JQ9yu.z);
+            a1.WriteDouble(50, sdCircle.OcsAngle(sdCircle.FrameAxis(kEIFujQ3O, 0), normal));
+            a1.WriteCoordinates(210, normal.x, normal.y, normal.z);
+        }
+
+        /// <summary>
+        /// The block's name, the mirror signs and the attributes; the block is looked up by name
+        /// once the file has been read.
+        /// </summary>
+        internal override void WriteBinary(BinaryWriter writer)
+        {
+            base.WriteBinary(writer);
+            writer.Write((short)1);
+            writer.Write(Block != null ? Block.Name : Label ?? "");
+            DrawingFile.WritePoint(writer, QeP6JQ9yu);
+            writer.Write(r4V4UDPD1.Count);
+            foreach (sdAttribute attribute in r4V4UDPD1)
+                DrawingFile.WriteEntity(writer, attribute);
+        }
+
+        internal override void ReadBinary(BinaryReader reader, DrawingFile file)
+        {
+            base.ReadBinary(reader, file);
+            DrawingFile.ReadVersion(reader);
+            Label = reader.ReadString();
+            file.AddInsert(this);
+            QeP6JQ9yu = DrawingFile.ReadPoint(reader);
+            r4V4UDPD1 = new List<sdAttribute>();
+            int count = reader.ReadInt32();
+            for (int i = 0; i < count; i++)
+                r4V4UDPD1.Add((sdAttribute)file.ReadEntity(reader));
         }
 
         public void AHwoF7miM() { throw new NotImplementedException(); }

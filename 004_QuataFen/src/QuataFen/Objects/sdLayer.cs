@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.IO;
 using QuataFen.Objects.Collections;
 using QuataFen.Objects.Constants;
 using QuataFen.Objects.Misc;
@@ -29,5 +30,28 @@ namespace QuataFen.Objects
         public bool Frozen { get; set; }
         public bool Locked { get; set; }
         public float PenWidth { get; set; }
+
+        /// <summary>Name, colour, line type, frozen, locked and pen width, after the version of this record.</summary>
+        internal void WriteBinary(BinaryWriter writer)
+        {
+            writer.Write((short)1);
+            writer.Write(Name);
+            LineColor.WriteBinary(writer);
+            LineType.WriteBinary(writer);
+            writer.Write(Frozen);
+            writer.Write(Locked);
+            writer.Write(PenWidth);
+        }
+
+        internal void ReadBinary(BinaryReader reader)
+        {
+            DrawingFile.ReadVersion(reader);
+            Name = reader.ReadString();
+            LineColor.ReadBinary(reader);
+            LineType.ReadBinary(reader);
+            Frozen = reader.ReadBoolean();
+            Locked = reader.ReadBoolean();
+            PenWidth = reader.ReadSingle();
+        }
     }
 }

@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using DimensionArrowBlocks;
+using DxfOutput;
 using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects
@@ -65,5 +67,44 @@ namespace QuataFen.Objects
         }
 
         public void AssignAnnotation(sdBase a0) { throw new NotImplementedException(); }
+
+        /// <summary>
+        /// A LEADER record: the style's name, an arrow, straight segments, the vertices and the
+        /// handle of the annotation when there is one.
+        /// </summary>
+        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        {
+            Point3D normal = sdDimBase.FrameAxis(kEIFujQ3O, 2);
+            WriteDxfHead(a1, "LEADER");
+            a1.WriteString(100, "AcDbLeader");
+            a1.WriteString(3, dimStyle.Name);
+            a1.WriteInt(71, 1);
+            a1.WriteInt(72, 0);
+            a1.WriteInt(73, string.IsNullOrEmpty(AnnotationHandle) ? 3 : 0);
+            a1.WriteInt(76, vertexList.Count);
+            for (int i = 0; i < vertexList.Count; i++)
+                a1.WriteCoordinates(10, vertexList[i].x, vertexList[i].y, vertexList[i].z);
+            a1.WriteCoordinates(210, normal.x, normal.y, normal.z);
+            if (!string.IsNullOrEmpty(AnnotationHandle))
+                a1.WriteString(340, AnnotationHandle);
+        }
+
+        /// <summary>The leader's own dimension style and the handle of its annotation.</summary>
+        internal override void WriteBinary(BinaryWriter writer)
+        {
+            base.WriteBinary(writer);
+            writer.Write((short)1);
+            dimStyle.WriteBinary(writer);
+            writer.Write(AnnotationHandle ?? "");
+        }
+
+        internal override void ReadBinary(BinaryReader reader, DrawingFile file)
+        {
+            base.ReadBinary(reader, file);
+            DrawingFile.ReadVersion(reader);
+            dimStyle = new sdDimStyle(null);
+            dimStyle.ReadBinary(reader);
+            AnnotationHandle = reader.ReadString();
+        }
     }
 }

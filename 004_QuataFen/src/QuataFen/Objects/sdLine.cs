@@ -1,7 +1,17 @@
+using System.IO;
+using DxfOutput;
+
 namespace QuataFen.Objects
 {
     /// <summary>A line segment between VertexList[0] and VertexList[1].</summary>
     public class sdLine : sdBase
     {
+        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        {
+            WriteDxfHead(a1, "LINE");
+            a1.WriteString(100, "AcDbLine");
+            a1.WriteCoordinates(10, vertexList[0].x, vertexList[0].y, vertexList[0].z);
+            a1.WriteCoordinates(11, vertexList[1].x, vertexList[1].y, vertexList[1].z);
+        }
     }
 }

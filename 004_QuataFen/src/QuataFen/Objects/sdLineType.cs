@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.IO;
 using QuataFen.Objects.Constants;
 
 namespace QuataFen.Objects
@@ -47,6 +49,43 @@ namespace QuataFen.Objects
             Comments = source.Comments;
             X3NKiPkvV = source.X3NKiPkvV;
             ByLineType = source.ByLineType;
+        }
+
+        /// <summary>Name, comments, mode and dash pattern, after the version of this record.</summary>
+        internal void WriteBinary(BinaryWriter writer)
+        {
+            writer.Write((short)1);
+            writer.Write(Name);
+            writer.Write(Comments ?? "");
+            writer.Write((short)ByLineType);
+            double[] pattern = X3NKiPkvV as double[];
+            writer.Write(pattern == null ? -1 : pattern.Length);
+            if (pattern != null)
+            {
+                foreach (double length in pattern)
+                {
+                    writer.Write(length);
+                }
+            }
+        }
+
+        internal void ReadBinary(BinaryReader reader)
+        {
+            DrawingFile.ReadVersion(reader);
+            Name = reader.ReadString();
+            Comments = reader.ReadString();
+            ByLineType = (ByType)reader.ReadInt16();
+            int count = reader.ReadInt32();
+            X3NKiPkvV = null;
+            if (count >= 0)
+            {
+                List<double> pattern = new List<double>();
+                for (int i = 0; i < count; i++)
+                {
+                    pattern.Add(reader.ReadDouble());
+                }
+                X3NKiPkvV = pattern.ToArray();
+            }
         }
     }
 }

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.IO;
+using DxfOutput;
 using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects
@@ -112,6 +114,61 @@ namespace QuataFen.Objects
                 copy.LineSections.Add(new LineSection(copy, section.StartIndex, section.EndIndex, section.StartWidth, section.EndWidth, section.Bulge));
             copy.Regen();
             return copy;
+        }
+
+        /// <summary>
+        /// An LWPOLYLINE record: the vertices in the XY plane at the elevation of the first, each
+        /// with the widths and bulge of the segment from it when they are not zero.
+        /// </summary>
+        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        {
+            SyncSections();
+            WriteDxfHead(a1, "LWPOLYLINE");
+            a1.WriteString(100, "AcDbPolyline");
+            a1.WriteInt(90, vertexList.Count);
+            a1.WriteInt(70, Closed ? 1 : 0);
+            a1.WriteDouble(43, GlobalWidth);
+            a1.WriteDouble(38, vertexList.Count > 0 ? vertexList[0].z : 0);
+            for (int i = 0; i < vertexList.Count; i++)
+            {
+                LineSection section = LineSections[i];
+                a1.WriteDouble(10, vertexList[i].x);
+                a1.WriteDouble(20, vertexList[i].y);
+                if (section.StartWidth != 0 || section.EndWidth != 0)
+                {
+                    a1.WriteDouble(40, section.StartWidth);
+                    a1.WriteDouble(41, section.EndWidth);
+                }
+                if (section.Bulge != 0)
+                    a1.WriteDouble(42, section.Bulge);
+            }
+        }
+
+        /// <summary>The global width, then each section as LineSection writes it.</summary>
+        internal override void WriteBinary(BinaryWriter writer)
+        {
+            base.WriteBinary(writer);
+            writer.Write((short)1);
+            writer.Write(GlobalWidth);
+            writer.Write(LineSections.Count);
+            foreach (LineSection section in LineSections)
+                section.WriteBinary(writer);
+        }
+
+        internal override void ReadBinary(BinaryReader reader, DrawingFile file)
+        {
+            base.ReadBinary(reader, file);
+            DrawingFile.ReadVersion(reader);
+            GlobalWidth = reader.ReadDouble();
+            LineSections = new List<LineSection>();
+            int count = reader.ReadInt32();
+            for (int i = 0; i < count; i++)
+            {
+                LineSection section = new LineSection();
+                section.ReadBinary(reader);
+                section.Polyline = this;
+                LineSections.Add(section);
+            }
         }
 
         internal override void Dispose(bool disposing)

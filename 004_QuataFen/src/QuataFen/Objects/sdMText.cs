@@ -1,7 +1,9 @@
 using System.Collections.Generic;
+using System.IO;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Text;
+using DxfOutput;
 using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects
@@ -85,6 +87,31 @@ namespace QuataFen.Objects
             if (line.Count > 0 || result.Count > 0)
                 result.Add(line);
             return result;
+        }
+
+        /// <summary>
+        /// An MTEXT record: the top left corner, height, text (its first parts under group 3, at
+        /// most 250 characters each, the rest under group 1), style, plane and reading direction.
+        /// </summary>
+        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        {
+            Point3D normal = sdCircle.FrameAxis(kEIFujQ3O, 2);
+            Point3D direction = sdCircle.FrameAxis(kEIFujQ3O, 0);
+            string text = Text ?? "";
+            WriteDxfHead(a1, "MTEXT");
+            a1.WriteString(100, "AcDbMText");
+            a1.WriteCoordinates(10, vertexList[0].x, vertexList[0].y, vertexList[0].z);
+            a1.WriteDouble(40, Height);
+            a1.WriteDouble(41, 0);
+            a1.WriteInt(71, 1);
+            a1.WriteInt(72, 1);
+            for (; text.Length > 250; text = text.Substring(250))
+                a1.WriteString(3, text.Substring(0, 250));
+            a1.WriteString(1, text);
+            if (FontType != null)
+                a1.WriteString(7, FontType.Style);
+            a1.WriteCoordinates(210, normal.x, normal.y, normal.z);
+            a1.WriteCoordinates(11, direction.x, direction.y, direction.z);
         }
 
         /// <summary>The font of a \f code: family|b1 for bold|i1 for italic|charset|pitch and family.</summary>

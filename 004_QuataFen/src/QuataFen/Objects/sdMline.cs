@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using DxfOutput;
 using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects
@@ -54,6 +57,60 @@ namespace QuataFen.Objects
         internal override void DrawWireObj(sdRender render)
         {
             Zbeyq39Ct(render);
+        }
+
+        /// <summary>
+        /// An MLINE record: the style's name, the vertices with the direction of the segment from
+        /// each and the direction its corner is mitred in, and the number of elements.
+        /// </summary>
+        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        {
+            Point3D normal = sdDimBase.FrameAxis(kEIFujQ3O, 2);
+            int count = vertexList.Count;
+            int elementCount = MlineStyle == null ? 0 : MlineStyle.offsets.Length;
+            WriteDxfHead(a1, "MLINE");
+            a1.WriteString(100, "AcDbMline");
+            a1.WriteString(2, MlineStyle == null ? "" : MlineStyle.name);
+            a1.WriteDouble(40, 1);
+            a1.WriteInt(70, 1);
+            a1.WriteInt(71, count > 0 ? (Closed ? 3 : 1) : 0);
+            a1.WriteInt(72, count);
+            a1.WriteInt(73, elementCount);
+            if (count > 0)
+                a1.WriteCoordinates(10, vertexList[0].x, vertexList[0].y, vertexList[0].z);
+            a1.WriteCoordinates(210, normal.x, normal.y, normal.z);
+            for (int i = 0; i < count; i++)
+            {
+                int segment = Math.Max(0, Math.Min(i, count - 2));
+                Point3D direction = count > 1 ? sdMath.Vector(vertexList[segment + 1], vertexList[segment]) : Point3D.UnitX;
+                direction.Normalize();
+                // The corner lies on the bisector of the sides before and after the vertex, as Regen mitres it.
+                Point3D miter = count > 1 ? LeftOf(Math.Max(0, i - 1), normal) + LeftOf(segment, normal) : sdMath.CrossProduct(normal, direction);
+                miter.Normalize();
+                a1.WriteCoordinates(11, vertexList[i].x, vertexList[i].y, vertexList[i].z);
+                a1.WriteCoordinates(12, direction.x, direction.y, direction.z);
+                a1.WriteCoordinates(13, miter.x, miter.y, miter.z);
+                for (int e = 0; e < elementCount; e++)
+                {
+                    a1.WriteInt(74, 0);
+                    a1.WriteInt(75, 0);
+                }
+            }
+        }
+
+        /// <summary>The name of the style, which the drawing's multiline styles hold.</summary>
+        internal override void WriteBinary(BinaryWriter writer)
+        {
+            base.WriteBinary(writer);
+            writer.Write((short)1);
+            writer.Write(MlineStyle == null ? "" : MlineStyle.name);
+        }
+
+        internal override void ReadBinary(BinaryReader reader, DrawingFile file)
+        {
+            base.ReadBinary(reader, file);
+            DrawingFile.ReadVersion(reader);
+            MlineStyle = file.FindMlineStyle(reader.ReadString());
         }
 
         /// <summary>Draws the element lines.</summary>

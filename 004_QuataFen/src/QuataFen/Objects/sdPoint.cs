@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.IO;
+using DxfOutput;
 using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects
@@ -48,6 +50,29 @@ namespace QuataFen.Objects
                 render.DrawLines(starts.ToArray(), ends.ToArray());
             if ((PointStyle & 32) != 0)
                 render.DrawPolyline(sdCircle.GetCirclePoint(sdCircle.Segments, p, half), true);
+        }
+
+        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        {
+            WriteDxfHead(a1, "POINT");
+            a1.WriteString(100, "AcDbPoint");
+            a1.WriteCoordinates(10, vertexList[0].x, vertexList[0].y, vertexList[0].z);
+        }
+
+        internal override void WriteBinary(BinaryWriter writer)
+        {
+            base.WriteBinary(writer);
+            writer.Write((short)1);
+            writer.Write(PointSize);
+            writer.Write(PointStyle);
+        }
+
+        internal override void ReadBinary(BinaryReader reader, DrawingFile file)
+        {
+            base.ReadBinary(reader, file);
+            DrawingFile.ReadVersion(reader);
+            PointSize = reader.ReadDouble();
+            PointStyle = reader.ReadInt32();
         }
 
         private double MarkerSize()

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.IO;
 using System.Runtime.CompilerServices;
+using DxfOutput;
 using QuataFen.sdGeometry;
 using SurfaceShading;
 
@@ -79,6 +81,97 @@ namespace QuataFen.Objects
         {
             for (int i = 0; i < FaceList.Count; i++)
                 FaceList[i].BKaCKbMSx(render);
+        }
+
+        /// <summary>
+        /// A polyface mesh POLYLINE: a VERTEX record for each point, then one for each face with
+        /// its corners counted from one (negative for an invisible edge), a repeated last corner
+        /// left out, and the SEQEND; these under the context's next handles.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        {
+            WriteDxfHead(a1, "POLYLINE");
+            a1.WriteString(100, "AcDbPolyFaceMesh");
+            a1.WriteInt(66, 1);
+            a1.WriteCoordinates(10, 0, 0, 0);
+            a1.WriteInt(70, 64);
+            a1.WriteInt(71, vertexList.Count);
+            a1.WriteInt(72, FaceList.Count);
+            for (int i = 0; i < vertexList.Count; i++)
+            {
+                WriteDxfVertex(a1, "AcDbPolyFaceMeshVertex", vertexList[i], 192);
+            }
+            foreach (Face3d face in FaceList)
+            {
+                WriteDxfVertex(a1, "AcDbFaceRecord", new Point3D(0, 0, 0), 128);
+                for (int i = 0; i < face.fy.Length; i++)
+                {
+                    int corner = face.fy[i] < 0 ? face.fy[i] - 1 : face.fy[i] + 1;
+                    if (i == 0 || face.fy[i] != face.fy[i - 1])
+                        a1.WriteInt(71 + i, corner);
+                }
+            }
+            WriteDxfEnd(a1);
+        }
+
+        private void WriteDxfVertex(DxfWriteContext context, string subclass, Point3D point, int flags)
+        {
+            context.WriteString(0, "VERTEX");
+            context.NextHandle();
+            context.WriteString(100, "AcDbEntity");
+            context.WriteString(8, LayerName);
+            context.WriteString(100, "AcDbVertex");
+            context.WriteString(100, subclass);
+            context.WriteCoordinates(10, point.x, point.y, point.z);
+            context.WriteInt(70, flags);
+        }
+
+        /// <summary>The faces by their corners, counted from zero, then whether shaded and how transparent.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal override void WriteBinary(BinaryWriter writer)
+        {
+            base.WriteBinary(writer);
+            writer.Write((short)1);
+            writer.Write(FaceList.Count);
+            foreach (Face3d face in FaceList)
+            {
+                writer.Write(face.fy.Length);
+                foreach (int corner in face.fy)
+                    writer.Write(corner);
+            }
+            writer.Write(ShadedOn);
+            writer.Write(Transparency);
+        }
+
+        /// <summary>Reads the faces over a vertex for each point, and their normals.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal override void ReadBinary(BinaryReader reader, DrawingFile file)
+        {
+            base.ReadBinary(reader, file);
+            DrawingFile.ReadVersion(reader);
+            Vertices = new List<sdVertex>();
+            for (int i = 0; i < vertexList.Count; i++)
+                Vertices.Add(new sdVertex(i, this));
+            FaceList = new List<Face3d>();
+            int count = reader.ReadInt32();
+            for (int i = 0; i < count; i++)
+            {
+                List<int> corners = new List<int>();
+                int cornerCount = reader.ReadInt32();
+                for (int k = 0; k < cornerCount; k++)
+                {
+                    // AddFace takes corners counted from one.
+                    int corner = reader.ReadInt32();
+                    corners.Add(corner < 0 ? corner - 1 : corner + 1);
+                }
+                Face3d face = new Face3d(0, 0, 0, 0);
+                face.fy = corners.ToArray();
+                AddFace(face);
+            }
+            ShadedOn = reader.ReadBoolean();
+            Transparency = reader.ReadInt32();
+            ReComputeFaceAndVertexNormal();
         }
 
         /// <summary>Each face filled in the line colour, lit by its own normal.</summary>

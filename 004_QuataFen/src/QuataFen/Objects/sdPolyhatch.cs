@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.IO;
 using System.Runtime.CompilerServices;
+using DxfOutput;
 using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects
@@ -80,6 +82,88 @@ namespace QuataFen.Objects
         public void kacigQ0Ru(sdRender render)
         {
             DrawWireObj(render);
+        }
+
+        /// <summary>
+        /// A HATCH record in the object coordinate system of the hatch's plane: each path as a
+        /// closed polyline path with its flag, then the pattern's lines as the pattern writes
+        /// them, or a solid fill when the hatch has no pattern.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        {
+            Point3D normal = sdCircle.FrameAxis(kEIFujQ3O, 2);
+            double elevation = paths.Count > 0 && paths[0].Count > 0 ? sdCircle.ToOcs(paths[0][0], normal).z : 0;
+            WriteDxfHead(a1, "HATCH");
+            a1.WriteString(100, "AcDbHatch");
+            a1.WriteCoordinates(10, 0, 0, elevation);
+            a1.WriteCoordinates(210, normal.x, normal.y, normal.z);
+            a1.WriteString(2, HatchPattern == null ? "SOLID" : HatchPattern.Name);
+            a1.WriteInt(70, HatchPattern == null ? 1 : 0);
+            a1.WriteInt(71, 0);
+            a1.WriteInt(91, paths.Count);
+            for (int i = 0; i < paths.Count; i++)
+            {
+                a1.WriteInt(92, pathFlags[i] | 2);
+                a1.WriteInt(72, 0);
+                a1.WriteInt(73, 1);
+                a1.WriteInt(93, paths[i].Count);
+                for (int k = 0; k < paths[i].Count; k++)
+                {
+                    Point3D p = sdCircle.ToOcs(paths[i][k], normal);
+                    a1.WriteDouble(10, p.x);
+                    a1.WriteDouble(20, p.y);
+                }
+                a1.WriteInt(97, 0);
+            }
+            a1.WriteInt(75, 0);
+            a1.WriteInt(76, 1);
+            if (HatchPattern != null)
+            {
+                a1.WriteDouble(52, sdCircle.OcsAngle(sdCircle.FrameAxis(kEIFujQ3O, 0), normal));
+                a1.WriteDouble(41, 1);
+                a1.WriteInt(77, 0);
+                HatchPattern.WriteDxf(a0, a1, this, 1);
+            }
+            a1.WriteInt(98, 0);
+        }
+
+        /// <summary>Each path with its flag, then the pattern as it serializes itself, when there is one.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal override void WriteBinary(BinaryWriter writer)
+        {
+            base.WriteBinary(writer);
+            writer.Write((short)1);
+            writer.Write(paths.Count);
+            for (int i = 0; i < paths.Count; i++)
+            {
+                DrawingFile.WritePoints(writer, paths[i].ToArray());
+                writer.Write(pathFlags[i]);
+            }
+            writer.Write(HatchPattern != null);
+            if (HatchPattern != null)
+                HatchPattern.Serialize(writer);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal override void ReadBinary(BinaryReader reader, DrawingFile file)
+        {
+            base.ReadBinary(reader, file);
+            DrawingFile.ReadVersion(reader);
+            paths = new List<Point3DList>();
+            pathFlags = new List<int>();
+            int count = reader.ReadInt32();
+            for (int i = 0; i < count; i++)
+            {
+                paths.Add(new Point3DList(DrawingFile.ReadPoints(reader) ?? new Point3D[0]));
+                pathFlags.Add(reader.ReadInt32());
+            }
+            HatchPattern = null;
+            if (reader.ReadBoolean())
+            {
+                HatchPattern = new sdHatchPattern();
+                HatchPattern.Deserialize(reader);
+            }
         }
 
         /// <summary>

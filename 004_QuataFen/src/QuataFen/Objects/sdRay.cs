@@ -1,3 +1,5 @@
+using System.IO;
+using DxfOutput;
 using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects
@@ -26,6 +28,24 @@ namespace QuataFen.Objects
         internal override void GetForMakMinCalPts(ref Point3D[] Allpts)
         {
             Allpts = vertexList.ToArray();
+        }
+
+        /// <summary>A RAY record: the first point and the unit direction towards the second.</summary>
+        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        {
+            WriteDxfHead(a1, "RAY");
+            a1.WriteString(100, "AcDbRay");
+            WriteDxfDirection(a1, this);
+        }
+
+        /// <summary>The first point, and the unit direction from it to the second.</summary>
+        internal static void WriteDxfDirection(DxfWriteContext context, sdBase entity)
+        {
+            Point3D start = entity.VertexList[0];
+            Point3D direction = sdMath.Vector(entity.VertexList[1], start);
+            direction.Normalize();
+            context.WriteCoordinates(10, start.x, start.y, start.z);
+            context.WriteCoordinates(11, direction.x, direction.y, direction.z);
         }
     }
 }

@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.IO;
 using System.Runtime.CompilerServices;
+using DxfOutput;
 using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects
@@ -193,6 +195,50 @@ namespace QuataFen.Objects
         {
             foreach (Point3D[] loop in loops)
                 render.DrawLineLoop(new Point3DList(loop));
+        }
+
+        /// <summary>
+        /// A TEXT record: the insertion point in the object coordinate system of the text's plane,
+        /// height, text, the turn of its reading direction and its style with the style's width
+        /// factor and slant.
+        /// </summary>
+        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        {
+            Point3D normal = sdCircle.FrameAxis(kEIFujQ3O, 2);
+            Point3D insertion = sdCircle.ToOcs(vertexList[0], normal);
+            WriteDxfHead(a1, "TEXT");
+            a1.WriteString(100, "AcDbText");
+            a1.WriteCoordinates(10, insertion.x, insertion.y, insertion.z);
+            a1.WriteDouble(40, Height);
+            a1.WriteString(1, Text ?? "");
+            a1.WriteDouble(50, sdCircle.OcsAngle(sdCircle.FrameAxis(kEIFujQ3O, 0), normal));
+            if (FontType != null)
+            {
+                a1.WriteDouble(41, FontType.WidthFactor);
+                a1.WriteDouble(51, FontType.obliqueAngle);
+                a1.WriteString(7, FontType.Style);
+            }
+            a1.WriteCoordinates(210, normal.x, normal.y, normal.z);
+            a1.WriteString(100, "AcDbText");
+        }
+
+        /// <summary>The text, its height and the name of its style, which the file's text styles hold.</summary>
+        internal override void WriteBinary(BinaryWriter writer)
+        {
+            base.WriteBinary(writer);
+            writer.Write((short)1);
+            writer.Write(Text ?? "");
+            writer.Write(Height);
+            writer.Write(FontType == null ? "" : FontType.Style);
+        }
+
+        internal override void ReadBinary(BinaryReader reader, DrawingFile file)
+        {
+            base.ReadBinary(reader, file);
+            DrawingFile.ReadVersion(reader);
+            Text = reader.ReadString();
+            Height = reader.ReadDouble();
+            FontType = file.TextStyles.Find(reader.ReadString());
         }
     }
 }

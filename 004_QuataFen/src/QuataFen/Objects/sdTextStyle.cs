@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.IO;
 using QuataFen.Objects.Constants;
 
 namespace QuataFen.Objects
@@ -62,6 +63,33 @@ namespace QuataFen.Objects
             WidthFactor = source.WidthFactor;
             obliqueAngle = source.obliqueAngle;
             w9O7elELs = source.w9O7elELs;
+        }
+
+        /// <summary>Every setting, its name first, after the version of this record.</summary>
+        internal void WriteBinary(BinaryWriter writer)
+        {
+            writer.Write((short)1);
+            writer.Write(Style);
+            writer.Write(fontName);
+            writer.Write(Sf4YDXpfy ?? "");
+            writer.Write((int)codePage);
+            writer.Write(Height);
+            writer.Write(WidthFactor);
+            writer.Write(obliqueAngle);
+            writer.Write(w9O7elELs);
+        }
+
+        internal void ReadBinary(BinaryReader reader)
+        {
+            DrawingFile.ReadVersion(reader);
+            Style = reader.ReadString();
+            fontName = reader.ReadString();
+            Sf4YDXpfy = reader.ReadString();
+            codePage = (CodePageEnum)reader.ReadInt32();
+            Height = reader.ReadDouble();
+            WidthFactor = reader.ReadDouble();
+            obliqueAngle = reader.ReadDouble();
+            w9O7elELs = reader.ReadDouble();
         }
     }
 }

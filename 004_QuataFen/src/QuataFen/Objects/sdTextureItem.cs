@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.IO;
 using System.Runtime.CompilerServices;
 using TextureTools;
 
@@ -20,6 +21,7 @@ namespace QuataFen.Objects
         internal sdTextureItem(string fileName)
         {
             LicenseManager.Validate(typeof(sdTextureItem));
+            FileName = Path.GetFullPath(fileName);
             image = new Bitmap(fileName);
             texture = new GlTexture();
             // 32 bits a pixel in memory order blue, green, red, alpha: the BGRA the upload takes.
@@ -28,6 +30,9 @@ namespace QuataFen.Objects
             image.UnlockBits(data);
             textureIds = new int[] { texture.GetTextureId() };
         }
+
+        /// <summary>The full path of the picture file.</summary>
+        internal string FileName { get; private set; }
 
         public Bitmap Image
         {

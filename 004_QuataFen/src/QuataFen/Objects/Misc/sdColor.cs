@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using QuataFen.Objects.Constants;
 
 namespace QuataFen.Objects.Misc
@@ -79,6 +80,21 @@ namespace QuataFen.Objects.Misc
         public void FromRGB(byte r, byte g, byte b)
         {
             FromSystemColor(Color.FromArgb(r, g, b));
+        }
+
+        /// <summary>How the colour is given, its index and the colour drawn with.</summary>
+        internal void WriteBinary(BinaryWriter writer)
+        {
+            writer.Write((short)byColor);
+            writer.Write(colorIndex);
+            writer.Write(rgbColor.ToArgb());
+        }
+
+        internal void ReadBinary(BinaryReader reader)
+        {
+            byColor = (ByType)reader.ReadInt16();
+            colorIndex = reader.ReadInt32();
+            RGBColor = Color.FromArgb(reader.ReadInt32());
         }
 
         /// <summary>
