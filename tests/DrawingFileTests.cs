@@ -330,6 +330,53 @@ namespace QuataFen.Tests
             }
         }
 
+        [Fact]
+        public void RecomputedBoundsAreTheDrawingsExtentsWithFourRedRectanglesOnThem()
+        {
+            using (Licence.Granted())
+            {
+                string previous = Environment.CurrentDirectory;
+                Environment.CurrentDirectory = Bin;
+                try
+                {
+                    string[] result = Forms.Run(() => new Transformation.Form1(), form =>
+                    {
+                        sdDocument document = Forms.Document(form);
+                        document.AddLine(new Point3D(-2, 1, 0), new Point3D(6, 3, 4));
+                        document.AddCircle(new Point3D(0, 0, 0), 5);
+                        int before = document.Entities.Count;
+                        Forms.Click(form, "button2_Click_2");
+                        sdBox box = document.GetBoundingBox();
+                        List<string> added = new List<string> { Text(Round(box.min)) + " " + Text(Round(box.max)) };
+                        for (int i = before; i < document.Entities.Count; i++)
+                        {
+                            sdPolyline rectangle = (sdPolyline)document.Entities[i];
+                            added.Add(rectangle.Closed + " " + rectangle.LineColor.RGBColor.Name + ": "
+                                + string.Join(", ", Array.ConvertAll(rectangle.VertexList.ToArray(), p => Text(Round(p)))));
+                        }
+                        return added.ToArray();
+                    });
+                    Assert.Equal(new[]
+                    {
+                        "-5 -5 0 6 5 4",
+                        "True Red: -5 -5 0, -5 5 0, 6 5 0, 6 -5 0",
+                        "True Red: -5 -5 4, -5 5 4, 6 5 4, 6 -5 4",
+                        "True Red: -5 -5 0, -5 -5 4, -5 5 4, -5 5 0",
+                        "True Red: 6 -5 0, 6 -5 4, 6 5 4, 6 5 0",
+                    }, result);
+                }
+                finally
+                {
+                    Environment.CurrentDirectory = previous;
+                }
+            }
+        }
+
+        private static Point3D Round(Point3D p)
+        {
+            return new Point3D(Math.Round(p.x, 9), Math.Round(p.y, 9), Math.Round(p.z, 9));
+        }
+
         /// <summary>
         /// A 3DS file: main chunk, a version chunk, the editor chunk with a material chunk to step
         /// over and two objects, each a triangle mesh with a local frame chunk before its vertices

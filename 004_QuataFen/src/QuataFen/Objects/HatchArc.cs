@@ -1,16 +1,26 @@
-using System;
-using System.Collections.Generic;
 using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects
 {
-    public partial class HatchArc
+    /// <summary>An arc edge of a hatch boundary: centre, radius, start and end angles in degrees and its direction.</summary>
+    public class HatchArc
     {
         public Point3D center { get; set; }
         public bool counterClockWiseFlag { get; set; }
         public double EndAngle { get; set; }
         public double Radius { get; set; }
         public double StartAngle { get; set; }
-        public void u1xtGGqB2() { throw new NotImplementedException(); }
+
+        /// <summary>
+        /// Takes the angles of a clockwise arc, which a HATCH gives as 360 less theirs, to the
+        /// angles the arc truly starts and ends at; a counter-clockwise arc keeps its own.
+        /// </summary>
+        public void u1xtGGqB2()
+        {
+            if (counterClockWiseFlag)
+                return;
+            StartAngle = 360 - StartAngle;
+            EndAngle = 360 - EndAngle;
+        }
     }
 }

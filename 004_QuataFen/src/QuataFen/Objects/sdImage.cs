@@ -45,6 +45,7 @@ namespace QuataFen.Objects
         public sdTextureItem Texture
         {
             get { return texture; }
+            internal set { texture = value; }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

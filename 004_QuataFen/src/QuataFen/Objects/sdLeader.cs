@@ -13,6 +13,7 @@ namespace QuataFen.Objects
     public class sdLeader : sdBase
     {
         internal sdDimStyle dimStyle;
+        internal sdBase annotation;
         private ArrowGlyph arrow;
 
         public sdLeader()
@@ -66,11 +67,15 @@ namespace QuataFen.Objects
             return copy;
         }
 
-        public void AssignAnnotation(sdBase a0) { throw new NotImplementedException(); }
+        /// <summary>The text or other entity the leader points out, once the reader has found it by AnnotationHandle.</summary>
+        public void AssignAnnotation(sdBase a0)
+        {
+            annotation = a0;
+        }
 
         /// <summary>
-        /// A LEADER record: the style's name, an arrow, straight segments, the vertices and the
-        /// handle of the annotation when there is one.
+        /// A LEADER record: the style's name, an arrow, straight segments, the vertices and, when
+        /// its annotation is a multiline text written before it, that text under its handle.
         /// </summary>
         internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
         {
@@ -80,13 +85,15 @@ namespace QuataFen.Objects
             a1.WriteString(3, dimStyle.Name);
             a1.WriteInt(71, 1);
             a1.WriteInt(72, 0);
-            a1.WriteInt(73, string.IsNullOrEmpty(AnnotationHandle) ? 3 : 0);
+            int at = drawArea == null ? -1 : drawArea.Entities.IndexOf(annotation);
+            bool text = annotation is sdMText && at >= 0 && at < drawArea.Entities.IndexOf(this);
+            a1.WriteInt(73, text ? 0 : 3);
             a1.WriteInt(76, vertexList.Count);
             for (int i = 0; i < vertexList.Count; i++)
                 a1.WriteCoordinates(10, vertexList[i].x, vertexList[i].y, vertexList[i].z);
             a1.WriteCoordinates(210, normal.x, normal.y, normal.z);
-            if (!string.IsNullOrEmpty(AnnotationHandle))
-                a1.WriteString(340, AnnotationHandle);
+            if (text)
+                a1.WriteHexValue(340, annotation.Handle);
         }
 
         /// <summary>The leader's own dimension style and the handle of its annotation.</summary>
