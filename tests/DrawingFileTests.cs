@@ -372,6 +372,175 @@ namespace QuataFen.Tests
             }
         }
 
+        /// <summary>The groups of the first record of that name in a saved DXF file, each code with its values.</summary>
+        private static Dictionary<string, List<string>> Record(string[] lines, string name)
+        {
+            Dictionary<string, List<string>> groups = new Dictionary<string, List<string>>();
+            int start = 0;
+            while (lines[start].Trim() != "0" || lines[start + 1] != name)
+                start++;
+            for (int i = start + 2; i + 1 < lines.Length && lines[i].Trim() != "0"; i += 2)
+            {
+                if (!groups.ContainsKey(lines[i].Trim()))
+                    groups[lines[i].Trim()] = new List<string>();
+                groups[lines[i].Trim()].Add(lines[i + 1]);
+            }
+            return groups;
+        }
+
+        [Theory]
+        [InlineData("LINE", "10 1.5|20 2|30 0|11 -4|21 8.25|31 1")]
+        [InlineData("CIRCLE", "10 3|20 4|40 2.5|230 1")]
+        [InlineData("ARC", "40 4|50 120|51 290")]
+        [InlineData("LWPOLYLINE", "90 3|70 1|10 0|10 10|20 10|40 1|41 2|42 0.5")]
+        [InlineData("SOLID", "10 0|20 0|11 1|21 0|12 0|22 1|13 1|23 1")]
+        [InlineData("TEXT", "1 Files|40 1.5|50 90|10 2|20 -3")]
+        [InlineData("INSERT", "2 Mark|41 2|42 2|50 30|10 20|20 5")]
+        public void EachEntityKindIsWrittenAsItsDxfRecord(string name, string groups)
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".dxf");
+            try
+            {
+                using (Licence.Granted())
+                {
+                    WithDocument(document =>
+                    {
+                        switch (name)
+                        {
+                            case "LINE": document.AddLine(new Point3D(1.5, 2, 0), new Point3D(-4, 8.25, 1)); break;
+                            case "CIRCLE": document.AddCircle(new Point3D(3, 4, 0), 2.5); break;
+                            case "ARC": document.AddArc(new Point3D(-1, 1, 0), 30, 200, 4).Rotate(new Point3D(-1, 1, 0), new Point3D(-1, 1, 1), -90); break;
+                            case "SOLID": document.AddSolid(new Point3DList(new[] { new Point3D(0, 0, 0), new Point3D(1, 0, 0), new Point3D(1, 1, 0), new Point3D(0, 1, 0) })); break;
+                            case "TEXT": document.AddText("Files", new Point3D(2, -3, 0), 1.5).Rotate(new Point3D(2, -3, 0), new Point3D(2, -3, 1), -90); break;
+                            case "LWPOLYLINE":
+                                sdLwPolyline polyline = document.AddLwPolyline();
+                                polyline.AddVertex(new Point3D(0, 0, 0));
+                                polyline.AddVertex(new Point3D(10, 0, 0));
+                                polyline.AddVertex(new Point3D(10, 10, 0));
+                                polyline.LineSections[1].Bulge = 0.5;
+                                polyline.LineSections[0].SetValue(1, 2, 0);
+                                polyline.Closed = true;
+                                break;
+                            case "INSERT":
+                                sdBlock block = document.AddBlock(new List<sdBase> { document.AddLine(new Point3D(0, 0, 0), new Point3D(2, 0, 0)) },
+                                    "Mark", new Point3D(0, 0, 0), QuataFen.Objects.Constants.AddBlockType.delete);
+                                sdInsert insert = document.AddInsert(block);
+                                insert.ApplyMatrix(Scale(2));
+                                insert.Rotate(new Point3D(0, 0, 0), new Point3D(0, 0, 1), -30);
+                                insert.Move(new Point3D(20, 5, 0));
+                                break;
+                        }
+                        document.SaveDxf(file, DXFVersion.ver2000);
+                        return 0;
+                    });
+                    Dictionary<string, List<string>> record = Record(File.ReadAllLines(file), name);
+                    foreach (string group in groups.Split('|'))
+                    {
+                        string code = group.Substring(0, group.IndexOf(' '));
+                        string value = group.Substring(group.IndexOf(' ') + 1);
+                        double number;
+                        Assert.True(record.ContainsKey(code), name + " " + code);
+                        Assert.Contains(record[code], written => double.TryParse(value, out number)
+                            ? Math.Abs(double.Parse(written) - number) < 1e-9 : written == value);
+                    }
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        private static readonly Type Reader = typeof(sdDrawArea).Assembly.GetType("DxfImport.DxfReader");
+
+        /// <summary>A reader of the DXF reader for document, as LoadEntities makes one.</summary>
+        private static object NewReader(sdDocument document)
+        {
+            object reader = System.Activator.CreateInstance(Reader);
+            Reader.GetField("DrawArea", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(reader, document);
+            return reader;
+        }
+
+        /// <summary>
+        /// Reads the groups of one record, given from after its name, with the reader method of
+        /// that name; the record ends at the next code 0. Values are whole and positive: the
+        /// number format's decimal separator and minus sign are hidden strings here.
+        /// </summary>
+        [Theory]
+        [InlineData("ReadText", "8|Walls|1|Files|10|2|20|3|40|2|50|90|62|3", "sdText Walls 3: 2 3 0, x 0 1 0")]
+        [InlineData("ReadMText", "8|Walls|1|Files|10|2|20|3|40|2|11|0|21|1", "sdMText Walls 256: 2 3 0, x 0 1 0")]
+        [InlineData("ReadMText", "3|Fi|1|les|10|2|20|3|40|2|50|0|210|1|220|0|230|0", "sdMText 0 256: 2 3 0, x 0 1 0")]
+        [InlineData("ReadSpline", "70|1|10|0|20|0|10|4|20|0|11|1|21|1|11|3|21|2", "sdPolyline 0 256: 1 1 0, 3 2 0, closed")]
+        [InlineData("ReadSpline", "10|0|20|0|30|1|10|4|20|0|30|1", "sdPolyline 0 256: 0 0 1, 4 0 1")]
+        [InlineData("ReadPoint", "8|Walls|10|1|20|2|30|3", "sdPolyhatch Walls 256: 1 2 3")]
+        public void DxfRecordsAreReadIntoTheirEntities(string method, string groups, string expected)
+        {
+            using (Licence.Granted())
+            {
+                string read = WithDocument(document =>
+                {
+                    byte[] bytes = System.Text.Encoding.ASCII.GetBytes(groups.Replace("|", "\n") + "\n0\n");
+                    sdBase entity;
+                    using (StreamReader stream = new StreamReader(new MemoryStream(bytes)))
+                        entity = (sdBase)Reader.GetMethod(method).Invoke(NewReader(document), new object[] { stream });
+                    string text = entity.GetType().Name + " " + entity.LayerName + " " + entity.LineColor.ColorIndex + ": "
+                        + string.Join(", ", Array.ConvertAll(entity.VertexList.ToArray(), p => Text(Round(p))));
+                    if (entity is sdText)
+                        text += ", x " + Text(Round(sdMath.Vector(entity.kEIFujQ3O[0], entity.kEIFujQ3O[3])))
+                            + (entity is sdMText ? " " + ((sdMText)entity).Text : "");
+                    if (entity.Closed)
+                        text += ", closed";
+                    return text;
+                });
+                Assert.Equal(expected, read.Replace(" Files", ""));
+            }
+        }
+
+        /// <summary>
+        /// An arc of a hatch boundary from the bulge of its polyline path: it runs from the first
+        /// point to the second, turning through four times the arc tangent of the bulge,
+        /// counter-clockwise when the bulge is positive.
+        /// </summary>
+        [Theory]
+        [InlineData(1.0)]
+        [InlineData(-1.0)]
+        [InlineData(0.25)]
+        [InlineData(-3.0)]
+        public void BulgeArcsRunFromTheirStartToTheirEndThroughTheirAngle(double bulge)
+        {
+            using (Licence.Granted())
+            {
+                double[] result = WithDocument(document =>
+                {
+                    Point3D start = new Point3D(1, 2, 0), end = new Point3D(4, -2, 0);
+                    sdMatrix identity = new sdMatrix();
+                    identity.SetIdentity();
+                    sdArc arc = (sdArc)Reader.GetMethod("ZiL15eu4Z").Invoke(NewReader(document), new object[] { start, end, identity, bulge });
+                    arc.ff(true);
+                    Point3DList points = new Point3DList();
+                    arc.GetAllPoint(points);
+                    Point3D centre = arc.VertexList[0];
+                    double turn = 0;
+                    for (int i = 0; i + 1 < points.Count; i++)
+                    {
+                        Point3D a = sdMath.Vector(points[i], centre), b = sdMath.Vector(points[i + 1], centre);
+                        turn += Math.Atan2(sdMath.CrossProduct(a, b).z, sdMath.Dot(a, b));
+                    }
+                    return new[] { points[0].Distance(start), points[points.Count - 1].Distance(end), turn };
+                });
+                Assert.Equal(0, result[0], 9);
+                Assert.Equal(0, result[1], 9);
+                Assert.Equal(4 * Math.Atan(bulge), result[2], 9);
+            }
+        }
+
+        private static sdMatrix Scale(double factor)
+        {
+            sdMatrix matrix = new sdMatrix();
+            matrix.Scale(factor, factor, factor, new Point3D(0, 0, 0));
+            return matrix;
+        }
+
         private static Point3D Round(Point3D p)
         {
             return new Point3D(Math.Round(p.x, 9), Math.Round(p.y, 9), Math.Round(p.z, 9));

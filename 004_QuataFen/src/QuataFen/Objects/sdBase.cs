@@ -405,7 +405,7 @@ namespace QuataFen.Objects
                 context.WriteInt(420, LineColor.RGBColor.ToArgb() & 0xFFFFFF);
         }
 
-        /// <summary>The SEQEND record that closes the records following a POLYLINE or an INSERT.</summary>
+        /// <summary>The SEQEND record that closes the VERTEX records following a POLYLINE.</summary>
         internal void WriteDxfEnd(DxfWriteContext context)
         {
             context.WriteString(0, "SEQEND");
