@@ -451,6 +451,47 @@ namespace QuataFen.Tests
             }
         }
 
+        [Fact]
+        public void SavedImagesNameTheDefinitionOfTheirPictureThatTheDictionaryLists()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".dxf");
+            string picture = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".png");
+            try
+            {
+                using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(4, 2))
+                    bitmap.Save(picture);
+                using (Licence.Granted())
+                {
+                    WithDocument(document =>
+                    {
+                        sdTextureItem texture = document.TextureMng.Add(picture);
+                        document.AddImage(texture, new Point3D(0, 0, 0), 8, 0);
+                        document.AddImage(texture, new Point3D(10, 0, 0), 4, 0);
+                        document.SaveDxf(file, DXFVersion.ver2000);
+                        return 0;
+                    });
+                    string[] lines = File.ReadAllLines(file);
+                    List<string> images = new List<string>();
+                    for (int i = 0; i + 1 < lines.Length; i++)
+                        if (lines[i].Trim() == "0" && lines[i + 1] == "IMAGE")
+                            images.Add(Pairs(lines, i + 2, lines.Length).TakeWhile(p => p.Key != "0").Where(p => p.Key == "340" || p.Key == "13" || p.Key == "11")
+                                .Aggregate("", (text, p) => text + " " + p.Key + "=" + p.Value));
+                    Dictionary<string, List<string>> definition = Record(lines, "IMAGEDEF");
+                    Dictionary<string, List<string>> dictionary = Record(lines, "DICTIONARY");
+                    string handle = definition["5"][0];
+                    Assert.Equal(new[] { " 11=2 13=4 340=" + handle, " 11=1 13=4 340=" + handle }, images);
+                    Assert.Equal(new[] { Path.GetFullPath(picture) }, definition["1"]);
+                    Assert.Equal(new[] { handle }, dictionary["350"]);
+                    Assert.Equal(dictionary["5"], definition["330"]);
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+                File.Delete(picture);
+            }
+        }
+
         private static readonly Type Reader = typeof(sdDrawArea).Assembly.GetType("DxfImport.DxfReader");
 
         /// <summary>A reader of the DXF reader for document, as LoadEntities makes one.</summary>
