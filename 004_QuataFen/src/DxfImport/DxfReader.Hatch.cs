@@ -115,14 +115,11 @@ namespace DxfImport
         /// </summary>
         private Point3DList ReadPolylinePath(StreamReader reader)
         {
-            int count = 0;
-            string code;
-            while ((code = ReadEntry(reader)) != "93")
+            while (ReadEntry(reader) != "93")
             {
                 ReadValue(reader);
             }
-            count = ParseInt(ReadValue(reader));
-            return ReadBulgePolyline(reader, count);
+            return ReadBulgePolyline(reader, ParseInt(ReadValue(reader)));
         }
 
         /// <summary>An edge path: the number of edges, then each edge after its type.</summary>
