@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using QuataFen.Objects;
@@ -206,6 +207,385 @@ namespace QuataFen.Tests
             {
                 File.Delete(file);
             }
+        }
+
+        /// <summary>
+        /// Each entity as its kind, layer, colour and the points it is drawn from, rounded; the
+        /// layers as name, colour, frozen and line type.
+        /// </summary>
+        private static List<string> Drawing(sdDocument document)
+        {
+            List<string> result = new List<string>();
+            foreach (sdBase entity in document.Entities)
+            {
+                Point3D[] points = null;
+                entity.GetGeneratedPoints(ref points);
+                result.Add(entity.GetType().Name + " " + entity.LayerName + " " + entity.LineColor.ByColor + " " + entity.LineColor.ColorIndex
+                    + " " + entity.LineColor.RGBColor.ToArgb() + " " + points.Length + ": "
+                    + string.Join(" ", Array.ConvertAll(points, p => Math.Round(p.x, 6) + "," + Math.Round(p.y, 6) + "," + Math.Round(p.z, 6))));
+            }
+            List<string> layers = new List<string>();
+            foreach (sdLayer layer in document.Layers.Layers.Values)
+                layers.Add(layer.Name + " " + layer.LineColor.ColorIndex + " " + layer.Frozen + " " + layer.LineType.Name);
+            layers.Sort();
+            result.AddRange(layers);
+            return result;
+        }
+
+        /// <summary>
+        /// A line, circle and arc on their own layers, a polyline with a bulge, a text, a hatch
+        /// with a hole, an insert of a block of a circle and a line, and a box solid.
+        /// </summary>
+        private static void Draw(sdDocument document)
+        {
+            document.Layers.Add("Walls").LineColor.ColorIndex = 3;
+            document.Layers.Find("Walls").Frozen = true;
+            document.ActiveLayerStr = "Walls";
+            document.AddLine(new Point3D(1.5, 2, 0), new Point3D(-4, 8.25, 1));
+            document.ActiveLayerStr = "0";
+            document.AddCircle(new Point3D(3, 4, 0), 2.5).LineColor.ColorIndex = 5;
+            document.AddArc(new Point3D(-1, 1, 0), 30, 200, 4).LineColor.FromSystemColor(System.Drawing.Color.FromArgb(12, 34, 56));
+            sdLwPolyline polyline = document.AddLwPolyline();
+            polyline.AddVertex(new Point3D(0, 0, 0));
+            polyline.AddVertex(new Point3D(10, 0, 0));
+            polyline.AddVertex(new Point3D(10, 10, 0));
+            polyline.LineSections[1].Bulge = 0.5;
+            polyline.LineSections[0].SetValue(1, 2, 0);
+            document.AddText("Files", new Point3D(2, -3, 0), 1.5);
+            sdPolyhatch hatch = document.AddPolyhatch();
+            hatch.HatchPattern = document.HatchPatterns[1];
+            hatch.AddPolyPath(new Point3DList(new[] { new Point3D(0, 0, 0), new Point3D(10, 0, 0), new Point3D(10, 10, 0), new Point3D(0, 10, 0) }), 0);
+            hatch.AddPolyPath(sdCircle.GetCirclePoint(12, new Point3D(5, 5, 0), 2), 1);
+            hatch.RegenAll();
+            sdBlock block = document.AddBlock(new List<sdBase> { document.AddCircle(new Point3D(1, 1, 0), 1), document.AddLine(new Point3D(0, 0, 0), new Point3D(2, 0, 0)) },
+                "Mark", new Point3D(1, 0, 0), QuataFen.Objects.Constants.AddBlockType.delete);
+            sdInsert insert = document.AddInsert(block);
+            insert.Rotate(new Point3D(0, 0, 0), new Point3D(0, 0, 1), 30);
+            insert.Move(new Point3D(20, 5, 0));
+            insert.RegenAll();
+            document.AddSolidBox(new Point3D(20, 20, 0), 10, 10, 10);
+        }
+
+        [Fact]
+        public void DrawingSavedAsSdOpensInANewDocumentAsItWas()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sd");
+            try
+            {
+                using (Licence.Granted())
+                {
+                    List<string> saved = WithDocument(document =>
+                    {
+                        Draw(document);
+                        document.SaveFile(file);
+                        return Drawing(document);
+                    });
+                    List<string> opened = WithDocument(document =>
+                    {
+                        document.OpenFile(file);
+                        return Drawing(document);
+                    });
+                    Assert.Equal(8, saved.FindAll(line => line.Contains(":")).Count);
+                    Assert.Equal(saved, opened);
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Theory]
+        [InlineData(0, 0)]
+        [InlineData(3, 0)]
+        [InlineData(-1, 1)]
+        [InlineData(-1, 200)]
+        public void DamagedOrCutShortSdFileFailsAndLeavesTheDocumentAsItWas(int at, int cut)
+        {
+            // at: the byte set to a version no reader knows (the file's own version, 0, or none);
+            // cut: how many bytes in from the end the file stops.
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sd");
+            try
+            {
+                using (Licence.Granted())
+                {
+                    string[] result = WithDocument(document =>
+                    {
+                        Draw(document);
+                        document.SaveFile(file);
+                        byte[] bytes = File.ReadAllBytes(file);
+                        if (at >= 0)
+                            bytes[at] = 7;
+                        Array.Resize(ref bytes, bytes.Length - cut);
+                        File.WriteAllBytes(file, bytes);
+                        List<string> before = Drawing(document);
+                        Exception failure = Assert.ThrowsAny<Exception>(() => document.OpenFile(file));
+                        return new[] { failure.Message, Drawing(document).SequenceEqual(before).ToString() };
+                    });
+                    Assert.Equal(new[] { QuataFen.Objects.ResString.GetResString("ExceptionDeserialize"), "True" }, result);
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void RecomputedBoundsAreTheDrawingsExtentsWithFourRedRectanglesOnThem()
+        {
+            using (Licence.Granted())
+            {
+                string previous = Environment.CurrentDirectory;
+                Environment.CurrentDirectory = Bin;
+                try
+                {
+                    string[] result = Forms.Run(() => new Transformation.Form1(), form =>
+                    {
+                        sdDocument document = Forms.Document(form);
+                        document.AddLine(new Point3D(-2, 1, 0), new Point3D(6, 3, 4));
+                        document.AddCircle(new Point3D(0, 0, 0), 5);
+                        int before = document.Entities.Count;
+                        Forms.Click(form, "button2_Click_2");
+                        sdBox box = document.GetBoundingBox();
+                        List<string> added = new List<string> { Text(Round(box.min)) + " " + Text(Round(box.max)) };
+                        for (int i = before; i < document.Entities.Count; i++)
+                        {
+                            sdPolyline rectangle = (sdPolyline)document.Entities[i];
+                            added.Add(rectangle.Closed + " " + rectangle.LineColor.RGBColor.Name + ": "
+                                + string.Join(", ", Array.ConvertAll(rectangle.VertexList.ToArray(), p => Text(Round(p)))));
+                        }
+                        return added.ToArray();
+                    });
+                    Assert.Equal(new[]
+                    {
+                        "-5 -5 0 6 5 4",
+                        "True Red: -5 -5 0, -5 5 0, 6 5 0, 6 -5 0",
+                        "True Red: -5 -5 4, -5 5 4, 6 5 4, 6 -5 4",
+                        "True Red: -5 -5 0, -5 -5 4, -5 5 4, -5 5 0",
+                        "True Red: 6 -5 0, 6 -5 4, 6 5 4, 6 5 0",
+                    }, result);
+                }
+                finally
+                {
+                    Environment.CurrentDirectory = previous;
+                }
+            }
+        }
+
+        /// <summary>The groups of the first record of that name in a saved DXF file, each code with its values.</summary>
+        private static Dictionary<string, List<string>> Record(string[] lines, string name)
+        {
+            Dictionary<string, List<string>> groups = new Dictionary<string, List<string>>();
+            int start = 0;
+            while (lines[start].Trim() != "0" || lines[start + 1] != name)
+                start++;
+            for (int i = start + 2; i + 1 < lines.Length && lines[i].Trim() != "0"; i += 2)
+            {
+                if (!groups.ContainsKey(lines[i].Trim()))
+                    groups[lines[i].Trim()] = new List<string>();
+                groups[lines[i].Trim()].Add(lines[i + 1]);
+            }
+            return groups;
+        }
+
+        [Theory]
+        [InlineData("LINE", "10 1.5|20 2|30 0|11 -4|21 8.25|31 1")]
+        [InlineData("CIRCLE", "10 3|20 4|40 2.5|230 1")]
+        [InlineData("ARC", "40 4|50 120|51 290")]
+        [InlineData("LWPOLYLINE", "90 3|70 1|10 0|10 10|20 10|40 1|41 2|42 0.5")]
+        [InlineData("SOLID", "10 0|20 0|11 1|21 0|12 0|22 1|13 1|23 1")]
+        [InlineData("TEXT", "1 Files|40 1.5|50 90|10 2|20 -3")]
+        [InlineData("INSERT", "2 Mark|41 2|42 2|50 30|10 20|20 5")]
+        public void EachEntityKindIsWrittenAsItsDxfRecord(string name, string groups)
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".dxf");
+            try
+            {
+                using (Licence.Granted())
+                {
+                    WithDocument(document =>
+                    {
+                        switch (name)
+                        {
+                            case "LINE": document.AddLine(new Point3D(1.5, 2, 0), new Point3D(-4, 8.25, 1)); break;
+                            case "CIRCLE": document.AddCircle(new Point3D(3, 4, 0), 2.5); break;
+                            case "ARC": document.AddArc(new Point3D(-1, 1, 0), 30, 200, 4).Rotate(new Point3D(-1, 1, 0), new Point3D(-1, 1, 1), -90); break;
+                            case "SOLID": document.AddSolid(new Point3DList(new[] { new Point3D(0, 0, 0), new Point3D(1, 0, 0), new Point3D(1, 1, 0), new Point3D(0, 1, 0) })); break;
+                            case "TEXT": document.AddText("Files", new Point3D(2, -3, 0), 1.5).Rotate(new Point3D(2, -3, 0), new Point3D(2, -3, 1), -90); break;
+                            case "LWPOLYLINE":
+                                sdLwPolyline polyline = document.AddLwPolyline();
+                                polyline.AddVertex(new Point3D(0, 0, 0));
+                                polyline.AddVertex(new Point3D(10, 0, 0));
+                                polyline.AddVertex(new Point3D(10, 10, 0));
+                                polyline.LineSections[1].Bulge = 0.5;
+                                polyline.LineSections[0].SetValue(1, 2, 0);
+                                polyline.Closed = true;
+                                break;
+                            case "INSERT":
+                                sdBlock block = document.AddBlock(new List<sdBase> { document.AddLine(new Point3D(0, 0, 0), new Point3D(2, 0, 0)) },
+                                    "Mark", new Point3D(0, 0, 0), QuataFen.Objects.Constants.AddBlockType.delete);
+                                sdInsert insert = document.AddInsert(block);
+                                insert.ApplyMatrix(Scale(2));
+                                insert.Rotate(new Point3D(0, 0, 0), new Point3D(0, 0, 1), -30);
+                                insert.Move(new Point3D(20, 5, 0));
+                                break;
+                        }
+                        document.SaveDxf(file, DXFVersion.ver2000);
+                        return 0;
+                    });
+                    Dictionary<string, List<string>> record = Record(File.ReadAllLines(file), name);
+                    foreach (string group in groups.Split('|'))
+                    {
+                        string code = group.Substring(0, group.IndexOf(' '));
+                        string value = group.Substring(group.IndexOf(' ') + 1);
+                        double number;
+                        Assert.True(record.ContainsKey(code), name + " " + code);
+                        Assert.Contains(record[code], written => double.TryParse(value, out number)
+                            ? Math.Abs(double.Parse(written) - number) < 1e-9 : written == value);
+                    }
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void SavedImagesNameTheDefinitionOfTheirPictureThatTheDictionaryLists()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".dxf");
+            string picture = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".png");
+            try
+            {
+                using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(4, 2))
+                    bitmap.Save(picture);
+                using (Licence.Granted())
+                {
+                    WithDocument(document =>
+                    {
+                        sdTextureItem texture = document.TextureMng.Add(picture);
+                        document.AddImage(texture, new Point3D(0, 0, 0), 8, 0);
+                        document.AddImage(texture, new Point3D(10, 0, 0), 4, 0);
+                        document.SaveDxf(file, DXFVersion.ver2000);
+                        return 0;
+                    });
+                    string[] lines = File.ReadAllLines(file);
+                    List<string> images = new List<string>();
+                    for (int i = 0; i + 1 < lines.Length; i++)
+                        if (lines[i].Trim() == "0" && lines[i + 1] == "IMAGE")
+                            images.Add(Pairs(lines, i + 2, lines.Length).TakeWhile(p => p.Key != "0").Where(p => p.Key == "340" || p.Key == "13" || p.Key == "11")
+                                .Aggregate("", (text, p) => text + " " + p.Key + "=" + p.Value));
+                    Dictionary<string, List<string>> definition = Record(lines, "IMAGEDEF");
+                    Dictionary<string, List<string>> dictionary = Record(lines, "DICTIONARY");
+                    string handle = definition["5"][0];
+                    Assert.Equal(new[] { " 11=2 13=4 340=" + handle, " 11=1 13=4 340=" + handle }, images);
+                    Assert.Equal(new[] { Path.GetFullPath(picture) }, definition["1"]);
+                    Assert.Equal(new[] { handle }, dictionary["350"]);
+                    Assert.Equal(dictionary["5"], definition["330"]);
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+                File.Delete(picture);
+            }
+        }
+
+        private static readonly Type Reader = typeof(sdDrawArea).Assembly.GetType("DxfImport.DxfReader");
+
+        /// <summary>A reader of the DXF reader for document, as LoadEntities makes one.</summary>
+        private static object NewReader(sdDocument document)
+        {
+            object reader = System.Activator.CreateInstance(Reader);
+            Reader.GetField("DrawArea", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(reader, document);
+            return reader;
+        }
+
+        /// <summary>
+        /// Reads the groups of one record, given from after its name, with the reader method of
+        /// that name; the record ends at the next code 0. Values are whole and positive: the
+        /// number format's decimal separator and minus sign are hidden strings here.
+        /// </summary>
+        [Theory]
+        [InlineData("ReadText", "8|Walls|1|Files|10|2|20|3|40|2|50|90|62|3", "sdText Walls 3: 2 3 0, x 0 1 0")]
+        [InlineData("ReadMText", "8|Walls|1|Files|10|2|20|3|40|2|11|0|21|1", "sdMText Walls 256: 2 3 0, x 0 1 0")]
+        [InlineData("ReadMText", "3|Fi|1|les|10|2|20|3|40|2|50|0|210|1|220|0|230|0", "sdMText 0 256: 2 3 0, x 0 1 0")]
+        [InlineData("ReadSpline", "70|1|10|0|20|0|10|4|20|0|11|1|21|1|11|3|21|2", "sdPolyline 0 256: 1 1 0, 3 2 0, closed")]
+        [InlineData("ReadSpline", "10|0|20|0|30|1|10|4|20|0|30|1", "sdPolyline 0 256: 0 0 1, 4 0 1")]
+        [InlineData("ReadPoint", "8|Walls|10|1|20|2|30|3", "sdPolyhatch Walls 256: 1 2 3")]
+        public void DxfRecordsAreReadIntoTheirEntities(string method, string groups, string expected)
+        {
+            using (Licence.Granted())
+            {
+                string read = WithDocument(document =>
+                {
+                    byte[] bytes = System.Text.Encoding.ASCII.GetBytes(groups.Replace("|", "\n") + "\n0\n");
+                    sdBase entity;
+                    using (StreamReader stream = new StreamReader(new MemoryStream(bytes)))
+                        entity = (sdBase)Reader.GetMethod(method).Invoke(NewReader(document), new object[] { stream });
+                    string text = entity.GetType().Name + " " + entity.LayerName + " " + entity.LineColor.ColorIndex + ": "
+                        + string.Join(", ", Array.ConvertAll(entity.VertexList.ToArray(), p => Text(Round(p))));
+                    if (entity is sdText)
+                        text += ", x " + Text(Round(sdMath.Vector(entity.kEIFujQ3O[0], entity.kEIFujQ3O[3])))
+                            + (entity is sdMText ? " " + ((sdMText)entity).Text : "");
+                    if (entity.Closed)
+                        text += ", closed";
+                    return text;
+                });
+                Assert.Equal(expected, read.Replace(" Files", ""));
+            }
+        }
+
+        /// <summary>
+        /// An arc of a hatch boundary from the bulge of its polyline path: it runs from the first
+        /// point to the second, turning through four times the arc tangent of the bulge,
+        /// counter-clockwise when the bulge is positive.
+        /// </summary>
+        [Theory]
+        [InlineData(1.0)]
+        [InlineData(-1.0)]
+        [InlineData(0.25)]
+        [InlineData(-3.0)]
+        public void BulgeArcsRunFromTheirStartToTheirEndThroughTheirAngle(double bulge)
+        {
+            using (Licence.Granted())
+            {
+                double[] result = WithDocument(document =>
+                {
+                    Point3D start = new Point3D(1, 2, 0), end = new Point3D(4, -2, 0);
+                    sdMatrix identity = new sdMatrix();
+                    identity.SetIdentity();
+                    sdArc arc = (sdArc)Reader.GetMethod("ZiL15eu4Z").Invoke(NewReader(document), new object[] { start, end, identity, bulge });
+                    arc.ff(true);
+                    Point3DList points = new Point3DList();
+                    arc.GetAllPoint(points);
+                    Point3D centre = arc.VertexList[0];
+                    double turn = 0;
+                    for (int i = 0; i + 1 < points.Count; i++)
+                    {
+                        Point3D a = sdMath.Vector(points[i], centre), b = sdMath.Vector(points[i + 1], centre);
+                        turn += Math.Atan2(sdMath.CrossProduct(a, b).z, sdMath.Dot(a, b));
+                    }
+                    return new[] { points[0].Distance(start), points[points.Count - 1].Distance(end), turn };
+                });
+                Assert.Equal(0, result[0], 9);
+                Assert.Equal(0, result[1], 9);
+                Assert.Equal(4 * Math.Atan(bulge), result[2], 9);
+            }
+        }
+
+        private static sdMatrix Scale(double factor)
+        {
+            sdMatrix matrix = new sdMatrix();
+            matrix.Scale(factor, factor, factor, new Point3D(0, 0, 0));
+            return matrix;
+        }
+
+        private static Point3D Round(Point3D p)
+        {
+            return new Point3D(Math.Round(p.x, 9), Math.Round(p.y, 9), Math.Round(p.z, 9));
         }
 
         /// <summary>

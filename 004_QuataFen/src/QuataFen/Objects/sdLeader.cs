@@ -1,5 +1,6 @@
-using System;
+using System.IO;
 using DimensionArrowBlocks;
+using DxfOutput;
 using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects
@@ -11,6 +12,7 @@ namespace QuataFen.Objects
     public class sdLeader : sdBase
     {
         internal sdDimStyle dimStyle;
+        internal sdBase annotation;
         private ArrowGlyph arrow;
 
         public sdLeader()
@@ -64,6 +66,51 @@ namespace QuataFen.Objects
             return copy;
         }
 
-        public void AssignAnnotation(sdBase a0) { throw new NotImplementedException(); }
+        /// <summary>The text or other entity the leader points out, once the reader has found it by AnnotationHandle.</summary>
+        public void AssignAnnotation(sdBase a0)
+        {
+            annotation = a0;
+        }
+
+        /// <summary>
+        /// A LEADER record: the style's name, an arrow, straight segments, the vertices and, when
+        /// its annotation is a multiline text written before it, that text under its handle.
+        /// </summary>
+        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        {
+            Point3D normal = sdDimBase.FrameAxis(kEIFujQ3O, 2);
+            WriteDxfHead(a1, "LEADER");
+            a1.WriteString(100, "AcDbLeader");
+            a1.WriteString(3, dimStyle.Name);
+            a1.WriteInt(71, 1);
+            a1.WriteInt(72, 0);
+            int at = drawArea == null ? -1 : drawArea.Entities.IndexOf(annotation);
+            bool text = annotation is sdMText && at >= 0 && at < drawArea.Entities.IndexOf(this);
+            a1.WriteInt(73, text ? 0 : 3);
+            a1.WriteInt(76, vertexList.Count);
+            for (int i = 0; i < vertexList.Count; i++)
+                a1.WriteCoordinates(10, vertexList[i].x, vertexList[i].y, vertexList[i].z);
+            a1.WriteCoordinates(210, normal.x, normal.y, normal.z);
+            if (text)
+                a1.WriteHexValue(340, annotation.Handle);
+        }
+
+        /// <summary>The leader's own dimension style and the handle of its annotation.</summary>
+        internal override void WriteBinary(BinaryWriter writer)
+        {
+            base.WriteBinary(writer);
+            writer.Write((short)1);
+            dimStyle.WriteBinary(writer);
+            writer.Write(AnnotationHandle ?? "");
+        }
+
+        internal override void ReadBinary(BinaryReader reader, DrawingFile file)
+        {
+            base.ReadBinary(reader, file);
+            DrawingFile.ReadVersion(reader);
+            dimStyle = new sdDimStyle(null);
+            dimStyle.ReadBinary(reader);
+            AnnotationHandle = reader.ReadString();
+        }
     }
 }

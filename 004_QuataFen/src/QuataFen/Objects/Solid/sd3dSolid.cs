@@ -12,7 +12,7 @@ namespace QuataFen.Objects.Solid
     /// edges shared by the two faces beside them (BuildEdgeIndex links them); IB8thObtZ6 holds the
     /// vertices and oFwtMe8yge the triangles of all facets, indexing them.
     /// </summary>
-    public class sd3dSolid : sdBase, ShadedObject, GouraudObject
+    public partial class sd3dSolid : sdBase, ShadedObject, GouraudObject
     {
         private List<sd3dFace> savedFaces;
 
