@@ -2,7 +2,9 @@
 // Only the members the library calls. Drawing calls draw nothing; the matrix mode, the
 // model-view and projection stacks and the viewport are kept, so that glGetDoublev and
 // glGetIntegerv read back the real products of what the code set; GL_MAX_CLIP_PLANES reads 6,
-// the least that OpenGL guarantees.
+// the least that OpenGL guarantees. The shade model, the list base and the raster position
+// (projected as glRasterPos does) are kept too; framebuffer objects are handed out as counters,
+// and glReadPixels reads the colour the buffer was last cleared to, as nothing is drawn on it.
 using System;
 using System.Collections.Generic;
 
@@ -78,6 +80,16 @@ namespace Tao.OpenGl
         public const int GL_TEXTURE_WRAP_T = 0x2803;
         public const int GL_CLIP_PLANE0 = 0x3000;
         public const int GL_POLYGON_OFFSET_FILL = 0x8037;
+        public const int GL_LIST_BASE = 0x0B32;
+        public const int GL_SHADE_MODEL = 0x0B54;
+        public const int GL_CURRENT_RASTER_POSITION = 0x0B07;
+        public const int GL_SCISSOR_TEST = 0x0C11;
+        public const int GL_RGBA8 = 0x8058;
+        public const int GL_FRAMEBUFFER_EXT = 0x8D40;
+        public const int GL_RENDERBUFFER_EXT = 0x8D41;
+        public const int GL_COLOR_ATTACHMENT0_EXT = 0x8CE0;
+        public const int GL_DEPTH_ATTACHMENT_EXT = 0x8D00;
+        public const int GL_FRAMEBUFFER_COMPLETE_EXT = 0x8CD5;
         public static int GL_RGB = 0x1907;
         public static int GL_DEPTH_COMPONENT24 = 0x81A6;
 
@@ -88,6 +100,12 @@ namespace Tao.OpenGl
         private static readonly HashSet<int> enabled = new HashSet<int>();
         private static int nextTexture = 1;
         private static int nextList = 1;
+        private static int nextFramebuffer = 1;
+        private static int shadeModel = GL_SMOOTH;
+        private static int listBase;
+        private static readonly double[] rasterPosition = { 0, 0, 0, 1 };
+        private static readonly float[] clearColor = new float[4];
+        private static readonly byte[] bufferColor = new byte[4];
 
         private static Stack<double[]> Current
         {
@@ -186,6 +204,11 @@ namespace Tao.OpenGl
 
         public static void glGetDoublev(int name, double[] values)
         {
+            if (name == GL_CURRENT_RASTER_POSITION)
+            {
+                Array.Copy(rasterPosition, values, 4);
+                return;
+            }
             int mode = name == GL_PROJECTION_MATRIX ? GL_PROJECTION : GL_MODELVIEW;
             int saved = matrixMode;
             matrixMode = mode;
@@ -199,6 +222,10 @@ namespace Tao.OpenGl
                 Array.Copy(viewport, values, 4);
             else if (name == GL_MAX_CLIP_PLANES)
                 values[0] = MaxClipPlanes;
+            else if (name == GL_SHADE_MODEL)
+                values[0] = shadeModel;
+            else if (name == GL_LIST_BASE)
+                values[0] = listBase;
         }
 
         public static string glGetString(int name)
@@ -212,7 +239,7 @@ namespace Tao.OpenGl
             }
         }
 
-        public static bool IsExtensionSupported(string name) { return false; }
+        public static bool IsExtensionSupported(string name) { return name == "GL_EXT_framebuffer_object"; }
         public static void ReloadFunctions() { }
 
         public static void glEnable(int cap) { enabled.Add(cap); }
@@ -227,12 +254,43 @@ namespace Tao.OpenGl
 
         public static void glGenTextures(int n, out int texture) { texture = nextTexture; nextTexture += n; }
 
-        public static void glClear(int mask) { }
-        public static void glClearColor(float r, float g, float b, float a) { }
+        public static void glClear(int mask)
+        {
+            if ((mask & GL_COLOR_BUFFER_BIT) == 0)
+                return;
+            for (int i = 0; i < 4; i++)
+                bufferColor[i] = (byte)Math.Round(Math.Max(0, Math.Min(1, clearColor[i])) * 255);
+        }
+
+        public static void glClearColor(float r, float g, float b, float a)
+        {
+            clearColor[0] = r; clearColor[1] = g; clearColor[2] = b; clearColor[3] = a;
+        }
+
         public static void glPixelStorei(int name, int value) { }
         public static int glGenLists(int range) { int first = nextList; nextList += range; return first; }
-        public static void glRasterPos3d(double x, double y, double z) { }
-        public static void glListBase(int listBase) { }
+        /// <summary>The point through model-view, projection and viewport, as glRasterPos places it.</summary>
+        public static void glRasterPos3d(double x, double y, double z)
+        {
+            double[] p = { x, y, z, 1 };
+            p = Transform(stacks.ContainsKey(GL_MODELVIEW) ? stacks[GL_MODELVIEW].Peek() : Identity(), p);
+            p = Transform(stacks.ContainsKey(GL_PROJECTION) ? stacks[GL_PROJECTION].Peek() : Identity(), p);
+            rasterPosition[0] = viewport[0] + viewport[2] * (p[0] / p[3] + 1) / 2;
+            rasterPosition[1] = viewport[1] + viewport[3] * (p[1] / p[3] + 1) / 2;
+            rasterPosition[2] = (p[2] / p[3] + 1) / 2;
+            rasterPosition[3] = p[3];
+        }
+
+        private static double[] Transform(double[] m, double[] p)
+        {
+            double[] r = new double[4];
+            for (int row = 0; row < 4; row++)
+                for (int k = 0; k < 4; k++)
+                    r[row] += m[k * 4 + row] * p[k];
+            return r;
+        }
+
+        public static void glListBase(int value) { listBase = value; }
         public static void glCallLists(int n, int type, byte[] lists) { }
         public static void glBegin(int mode) { }
         public static void glEnd() { }
@@ -246,7 +304,7 @@ namespace Tao.OpenGl
         public static void glHint(int target, int mode) { }
         public static void glLightfv(int light, int name, float[] values) { }
         public static void glLightModeli(int name, int value) { }
-        public static void glShadeModel(int mode) { }
+        public static void glShadeModel(int mode) { shadeModel = mode; }
         public static void glTexEnvf(int target, int name, float value) { }
         public static void glTexImage2D(int target, int level, int internalFormat, int width, int height, int border, int format, int type, object pixels) { }
         public static void glTexParameteri(int target, int name, int value) { }
@@ -269,5 +327,30 @@ namespace Tao.OpenGl
         public static void glStencilOp(int fail, int depthFail, int depthPass) { }
         public static void glFinish() { }
         public static void glPolygonOffset(float factor, float units) { }
+        public static void glScissor(int x, int y, int width, int height) { }
+        public static void glGenFramebuffersEXT(int n, out int framebuffer) { framebuffer = nextFramebuffer; nextFramebuffer += n; }
+        public static void glGenRenderbuffersEXT(int n, out int renderbuffer) { renderbuffer = nextFramebuffer; nextFramebuffer += n; }
+        public static void glBindFramebufferEXT(int target, int framebuffer) { }
+        public static void glBindRenderbufferEXT(int target, int renderbuffer) { }
+        public static void glRenderbufferStorageEXT(int target, int internalFormat, int width, int height) { }
+        public static void glFramebufferRenderbufferEXT(int target, int attachment, int renderbufferTarget, int renderbuffer) { }
+        public static int glCheckFramebufferStatusEXT(int target) { return GL_FRAMEBUFFER_COMPLETE_EXT; }
+        public static void glDeleteFramebuffersEXT(int n, ref int framebuffer) { }
+        public static void glDeleteRenderbuffersEXT(int n, ref int renderbuffer) { }
+
+        /// <summary>Fills the pixels (GL_BGRA_EXT bytes, packed) with the colour last cleared to.</summary>
+        public static void glReadPixels(int x, int y, int width, int height, int format, int type, IntPtr pixels)
+        {
+            byte[] row = new byte[width * 4];
+            for (int i = 0; i < width; i++)
+            {
+                row[i * 4] = bufferColor[2];
+                row[i * 4 + 1] = bufferColor[1];
+                row[i * 4 + 2] = bufferColor[0];
+                row[i * 4 + 3] = bufferColor[3];
+            }
+            for (int j = 0; j < height; j++)
+                System.Runtime.InteropServices.Marshal.Copy(row, 0, pixels + j * row.Length, row.Length);
+        }
     }
 }

@@ -3,17 +3,19 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using QuataFen.sdGeometry;
+using RenderEffects;
 using SurfaceShading;
 
 namespace QuataFen.Objects
 {
     /// <summary>
     /// A mesh of faces over shared vertices: VertexList holds the points, Vertices one sdVertex
-    /// for each, and every face lists its corners by index into both. Shaded, it is drawn with
-    /// its faces filled and lit; otherwise as the outlines of its faces.
+    /// for each, and every face lists its corners by index into both. It is drawn as the document's
+    /// SetShade chose: Gouraud shaded (lit through its vertex normals), flat shaded (each face lit
+    /// by its own normal) or as the outlines of its faces; ShadedOn shades it flat in wireframe too.
     /// </summary>
     [LicenseProvider(typeof(Common.LicenseKeyProvider))]
-    public class sdPolyface : sdBase, ShadedObject
+    public class sdPolyface : sdBase, ShadedObject, GouraudObject
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public sdPolyface()
@@ -68,7 +70,9 @@ namespace QuataFen.Objects
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal override void AddArrangeObject(Display.ArrangeContext geom)
         {
-            if (ShadedOn)
+            if (drawArea != null && drawArea.shadeGouraud)
+                geom.Y39vykXqn.Add(this);
+            else if (ShadedOn || (drawArea != null && drawArea.shadeFlat))
                 geom.KrErTykGF.Add(this);
             else
                 base.AddArrangeObject(geom);
@@ -85,13 +89,42 @@ namespace QuataFen.Objects
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void DrawShadedObj(sdRender render)
         {
-            float[] colour = (float[])LineColor.gAsDv5ac0.Clone();
-            colour[3] = 1f - Transparency / 255f;
+            render.sdin_Render_SetShadeModel();
+            float[] colour = FaceColour();
             for (int i = 0; i < FaceList.Count; i++)
             {
                 Face3d face = FaceList[i];
                 render.DrawPolygon(new Point3DList(face.GetCorners()), face.fz(), colour);
             }
         }
+
+        /// <summary>Each face filled in the line colour, lit by the normals of its corners.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void DrawGouroundObj(sdRender render)
+        {
+            render.sdin_Render_SetShadeModel();
+            float[] colour = FaceColour();
+            for (int i = 0; i < FaceList.Count; i++)
+            {
+                Face3d face = FaceList[i];
+                Point3D[] normals = new Point3D[face.fy.Length];
+                for (int j = 0; j < normals.Length; j++)
+                    normals[j] = Vertices[Math.Abs(face.fy[j])].nQqF4vTZ8;
+                render.DrawPolygon(face.GetCorners(), normals, colour);
+            }
+        }
+
+        private float[] FaceColour()
+        {
+            float[] colour = (float[])LineColor.gAsDv5ac0.Clone();
+            colour[3] = 1f - Transparency / 255f;
+            return colour;
+        }
+
+        public void DrawWireEx(sdRender render) { throw new NotImplementedException(); }
+        public bool DrawPolyfaceFast(sdRender render) { throw new NotImplementedException(); }
+        public void DrawReflection(sdRender render) { throw new NotImplementedException(); }
+        public void DrawShadow(sdRender render) { throw new NotImplementedException(); }
+        public void DrawShadowStencil(sdRender render) { throw new NotImplementedException(); }
     }
 }

@@ -336,6 +336,20 @@ namespace QuataFen.Objects
             DrawPolygon(points);
         }
 
+        /// <summary>A filled polygon lit through a normal at each corner, as smooth shading blends them.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void DrawPolygon(Point3D[] points, Point3D[] normals, float[] color)
+        {
+            TWpeYPT4f4(color);
+            Gl.glBegin(Gl.GL_POLYGON);
+            for (int i = 0; i < points.Length; i++)
+            {
+                Gl.glNormal3d(normals[i].x, normals[i].y, normals[i].z);
+                Gl.glVertex3d(points[i].x, points[i].y, points[i].z);
+            }
+            Gl.glEnd();
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void FillPolygon(Point3D[] points, float[] color)
         {

@@ -9,12 +9,8 @@ namespace QuataFen.Objects
     public partial class sdRender
     {
         internal void CFDTSTmMvw(WireBatch a0) { throw new NotImplementedException(); }
-        public void DrawPrint(int a0, int a1, bool a2) { throw new NotImplementedException(); }
         public IntPtr previousContext { get; set; }
-        public Image RenderBoxImage(sdBox a0, int a1, int a2, bool a3) { throw new NotImplementedException(); }
         public void SetHatchPattern(sdHatchPattern a0) { throw new NotImplementedException(); }
         internal void x3BTcXawka(WireBatch a0) { throw new NotImplementedException(); }
-        public Image SaveImage(sdBox a0, int a1, int a2, bool a3) { throw new NotImplementedException(); }
-        public Image SaveImage(sdBox a0, int a1, int a2) { throw new NotImplementedException(); }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
+using QuataFen.sdGeometry;
 using Tao.OpenGl;
 using Tao.Platform.Windows;
 
@@ -48,21 +49,58 @@ namespace QuataFen.Objects
 
         /// <summary>
         /// One frame: the view of the active viewport, the document's objects, the program's
-        /// own drawing through OnDrawAfter, then the buffers are swapped.
+        /// own drawing through OnDrawAfter, the magnifier over them while it is on, then the
+        /// buffers are swapped.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void RenderScene(int width, int height)
         {
-            SetupViewport(width, height);
-            Gl.glGetDoublev(Gl.GL_PROJECTION_MATRIX, projectionMatrix);
-            Gl.glGetDoublev(Gl.GL_MODELVIEW_MATRIX, modelMatrix);
-            Gl.glGetIntegerv(Gl.GL_VIEWPORT, viewportRect);
-            drawingState.ExtractPlanes(projectionMatrix, modelMatrix);
-            Gl.glClear(Gl.GL_COLOR_BUFFER_BIT | Gl.GL_DEPTH_BUFFER_BIT);
-            drawArea.undoState.DrawObjects();
-            drawArea.RaiseDrawAfter();
+            DrawPrint(width, height, true);
+            sdViewport view = drawArea.GetActiveView();
+            if (view.EnableMagnifierView && view.magnifierSize > 0)
+                DrawMagnifier(view, width, height);
             Gl.glFlush();
             Wgl.wglSwapBuffers(deviceContext);
+        }
+
+        /// <summary>
+        /// The drawing at a size in pixels into the buffer drawn on, in the active view: cleared
+        /// first when asked, the objects, then the program's drawing through OnDrawAfter.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void DrawPrint(int width, int height, bool clear)
+        {
+            SetupViewport(width, height);
+            ReadMatrices();
+            drawingState.ExtractPlanes(projectionMatrix, modelMatrix);
+            if (clear)
+                Gl.glClear(Gl.GL_COLOR_BUFFER_BIT | Gl.GL_DEPTH_BUFFER_BIT);
+            drawArea.undoState.DrawObjects();
+            drawArea.RaiseDrawAfter();
+        }
+
+        /// <summary>
+        /// The magnifier: a square viewport of its size drawn over the frame, showing the drawing
+        /// around its centre pixel enlarged. The frame's view is loaded again afterwards.
+        /// </summary>
+        private void DrawMagnifier(sdViewport view, int width, int height)
+        {
+            SetupViewport(width, height);
+            sdViewport magnifier = view.MagnifierView();
+            Point2D corner = view.MagnifierCorner();
+            int x = (int)Math.Round(corner.x), y = height - (int)Math.Round(corner.y), size = view.magnifierSize;
+            Gl.glEnable(Gl.GL_SCISSOR_TEST);
+            Gl.glScissor(x, y, size, size);
+            Gl.glViewport(x, y, size, size);
+            Gl.glClear(Gl.GL_COLOR_BUFFER_BIT | Gl.GL_DEPTH_BUFFER_BIT);
+            __n2d5e3387858401c57d33c246(magnifier);
+            ReadMatrices();
+            drawingState.ExtractPlanes(projectionMatrix, modelMatrix);
+            drawArea.undoState.DrawObjects();
+            drawArea.RaiseDrawAfter();
+            Gl.glDisable(Gl.GL_SCISSOR_TEST);
+            SetupViewport(width, height);
+            ReadMatrices();
         }
 
         /// <summary>

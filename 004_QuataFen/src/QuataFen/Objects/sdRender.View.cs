@@ -51,7 +51,8 @@ namespace QuataFen.Objects
 
         /// <summary>
         /// Loads the projection and model-view of the view, as a frame sets them up, for the size
-        /// of the current GL viewport.
+        /// of the current GL viewport, which stays where it is. A view that is none of the
+        /// document's (the magnifier's) stands in for the active one meanwhile.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void __n2d5e3387858401c57d33c246(sdViewport view)
@@ -59,8 +60,15 @@ namespace QuataFen.Objects
             int[] viewport = new int[4];
             Gl.glGetIntegerv(Gl.GL_VIEWPORT, viewport);
             int active = drawArea.viewIndex;
-            drawArea.viewIndex = drawArea.viewports.IndexOf(view);
+            sdViewport activeView = drawArea.viewports[active];
+            int index = drawArea.viewports.IndexOf(view);
+            if (index < 0)
+                drawArea.viewports[active] = view;
+            else
+                drawArea.viewIndex = index;
             SetupViewport(viewport[2], viewport[3]);
+            Gl.glViewport(viewport[0], viewport[1], viewport[2], viewport[3]);
+            drawArea.viewports[active] = activeView;
             drawArea.viewIndex = active;
         }
 

@@ -20,6 +20,7 @@ namespace QuataFen.Objects
         internal Point2D magnifierPosition;
         internal float magnifierCalibration;
         internal int magnifierSize;
+        internal bool magnifierPlaced;
 
         /// <summary>
         /// A new view looks down on the XY plane (top view, orthographic) over a 200 by 200
@@ -183,17 +184,60 @@ namespace QuataFen.Objects
             viewMoved = moved;
         }
 
+        /// <summary>
+        /// The lower left corner of the magnifier in window pixels (y down); until it is set the
+        /// magnifier is centred on the pixel it enlarges.
+        /// </summary>
         public void SetMagnifierPos(Point2D position)
         {
             magnifierPosition = position;
+            magnifierPlaced = true;
         }
 
-        /// <summary>The pixel the magnifier enlarges, its calibration size and its size in pixels.</summary>
+        /// <summary>
+        /// The pixel the magnifier enlarges, its calibration size (the side in window pixels of
+        /// the square it shows) and its size in pixels.
+        /// </summary>
         public void SetMagnifierScale(Point2D centre, float calibration, int size)
         {
             magnifierCentre = centre;
             magnifierCalibration = calibration;
             magnifierSize = size;
+        }
+
+        /// <summary>The lower left corner of the magnifier in window pixels (y down).</summary>
+        internal Point2D MagnifierCorner()
+        {
+            if (magnifierPlaced)
+                return magnifierPosition;
+            return new Point2D(magnifierCentre.x - magnifierSize / 2.0, magnifierCentre.y + magnifierSize / 2.0);
+        }
+
+        /// <summary>
+        /// The view the magnifier shows, from the frame's projection and viewport that GL holds:
+        /// this view moved across the line of sight to the point under the magnifier's centre, its
+        /// window the square of calibration pixels around it.
+        /// </summary>
+        internal sdViewport MagnifierView()
+        {
+            double half = magnifierCalibration / 2.0;
+            Point3D centre = ToViewPlane(magnifierCentre);
+            Point3D left = ToViewPlane(new Point2D(magnifierCentre.x - half, magnifierCentre.y));
+            Point3D right = ToViewPlane(new Point2D(magnifierCentre.x + half, magnifierCentre.y));
+            Point3D top = ToViewPlane(new Point2D(magnifierCentre.x, magnifierCentre.y - half));
+            Point3D bottom = ToViewPlane(new Point2D(magnifierCentre.x, magnifierCentre.y + half));
+            sdViewport magnifier = new sdViewport();
+            magnifier.Projection = Projection;
+            magnifier.view = view;
+            magnifier.mat = (double[])mat.Clone();
+            magnifier.mat[12] -= centre.x;
+            magnifier.mat[13] -= centre.y;
+            magnifier.xMax = Math.Abs(right.x - left.x) / 2;
+            magnifier.yMax = Math.Abs(top.y - bottom.y) / 2;
+            magnifier.nearplane = nearplane;
+            magnifier.farplane = farplane;
+            magnifier.eyeDist = eyeDist;
+            return magnifier;
         }
 
         public bool SnapGrid { get; set; }
