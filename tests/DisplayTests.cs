@@ -1,0 +1,324 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using QuataFen.Objects;
+using QuataFen.Professional;
+using QuataFen.sdGeometry;
+using QuataFen.Tests.Support;
+using Tao.OpenGl;
+using Xunit;
+
+namespace QuataFen.Tests
+{
+    public class DisplayTests
+    {
+        private static string Bin
+        {
+            get { return Path.GetDirectoryName(new Uri(typeof(DisplayTests).Assembly.CodeBase).LocalPath); }
+        }
+
+        /// <summary>Runs test on the shown form of 006 or 007 (which opens its drawing from the current folder).</summary>
+        private static T OnForm<T>(Type formType, Func<Form, sdDocument, T> test)
+        {
+            using (Licence.Granted())
+            {
+                string previous = Environment.CurrentDirectory;
+                Environment.CurrentDirectory = Bin;
+                try
+                {
+                    return Forms.Run(() => (Form)System.Activator.CreateInstance(formType), form => test(form, Forms.Document(form)));
+                }
+                finally
+                {
+                    Environment.CurrentDirectory = previous;
+                }
+            }
+        }
+
+        private static void MoveMouse(QuataFenCtrl control, int x, int y)
+        {
+            MethodInfo move = typeof(Control).GetMethod("OnMouseMove", BindingFlags.Instance | BindingFlags.NonPublic);
+            try
+            {
+                move.Invoke(control, new object[] { new MouseEventArgs(MouseButtons.None, 0, x, y, 0) });
+            }
+            catch (TargetInvocationException e)
+            {
+                throw e.InnerException;
+            }
+            Application.DoEvents();
+        }
+
+        private static IList ArrangeList(sdDocument doc, string name)
+        {
+            object renderer = typeof(sdDrawArea).GetField("undoState", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(doc);
+            object context = renderer.GetType().GetField("arrangeContext", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(renderer);
+            return (IList)context.GetType().GetField(name).GetValue(context);
+        }
+
+        private static sdPolyface AddSquare(sdDocument doc)
+        {
+            sdPolyface polyface = doc.AddPolyface(new Point3DList(new[] {
+                new Point3D(0, 0, 0), new Point3D(10, 0, 0), new Point3D(10, 10, 0), new Point3D(0, 10, 0) }));
+            polyface.AddFace(new Face3d(1, 2, 3, 4));
+            polyface.ReComputeFaceAndVertexNormal();
+            return polyface;
+        }
+
+        private static int ShadeModel()
+        {
+            int[] model = new int[1];
+            Gl.glGetIntegerv(Gl.GL_SHADE_MODEL, model);
+            return model[0];
+        }
+
+        /// <summary>What one pass of a frame was drawn with, read in an OnDrawAfter handler.</summary>
+        private class Pass
+        {
+            public int[] Viewport = new int[4];
+            public double[] Projection = new double[16];
+            public double[] ModelView = new double[16];
+            public double[] Raster = new double[4];
+
+            public static Pass Read()
+            {
+                Pass pass = new Pass();
+                Gl.glGetIntegerv(Gl.GL_VIEWPORT, pass.Viewport);
+                Gl.glGetDoublev(Gl.GL_PROJECTION_MATRIX, pass.Projection);
+                Gl.glGetDoublev(Gl.GL_MODELVIEW_MATRIX, pass.ModelView);
+                Gl.glGetDoublev(Gl.GL_CURRENT_RASTER_POSITION, pass.Raster);
+                return pass;
+            }
+
+            /// <summary>The normalised device coordinates of a world point in this pass.</summary>
+            public Point3D Ndc(Point3D p)
+            {
+                double[] v = Apply(Projection, Apply(ModelView, new[] { p.x, p.y, p.z, 1 }));
+                return new Point3D(v[0] / v[3], v[1] / v[3], v[2] / v[3]);
+            }
+
+            private static double[] Apply(double[] m, double[] v)
+            {
+                double[] r = new double[4];
+                for (int row = 0; row < 4; row++)
+                    for (int k = 0; k < 4; k++)
+                        r[row] += m[k * 4 + row] * v[k];
+                return r;
+            }
+        }
+
+        private static List<Pass> RecordPasses(sdDocument doc)
+        {
+            List<Pass> passes = new List<Pass>();
+            doc.OnDrawAfter += (sender, render) => passes.Add(Pass.Read());
+            return passes;
+        }
+
+        private static void AssertNear(double x, double y, Point3D actual, double tolerance)
+        {
+            Assert.True(Math.Abs(actual.x - x) < tolerance && Math.Abs(actual.y - y) < tolerance,
+                "expected " + x + ", " + y + " but was " + actual.x + ", " + actual.y);
+        }
+
+        #region The jobs, through the programs
+
+        [Theory]
+        [InlineData(typeof(Solid.Form1), "button1_Click")]
+        [InlineData(typeof(Transformation.Form1), "butWire_Click")]
+        public void ShadingButtonsSetTheListPolyfacesAreDrawnFromAndTheShadeModel(Type formType, string wire)
+        {
+            OnForm(formType, (form, doc) =>
+            {
+                sdPolyface polyface = AddSquare(doc);
+                Forms.Click(form, "butShade_Click");
+                Assert.Contains(polyface, ArrangeList(doc, "KrErTykGF").Cast<object>());
+                Assert.Equal(Gl.GL_FLAT, ShadeModel());
+                Forms.Click(form, "butGouraud_Click");
+                Assert.Contains(polyface, ArrangeList(doc, "Y39vykXqn").Cast<object>());
+                Assert.DoesNotContain(polyface, ArrangeList(doc, "KrErTykGF").Cast<object>());
+                Assert.Equal(Gl.GL_SMOOTH, ShadeModel());
+                Forms.Click(form, wire);
+                Assert.Contains(polyface, ArrangeList(doc, "qe").Cast<object>());
+                Assert.DoesNotContain(polyface, ArrangeList(doc, "Y39vykXqn").Cast<object>());
+                return 0;
+            });
+        }
+
+        [Theory]
+        [InlineData(typeof(Solid.Form1))]
+        [InlineData(typeof(Transformation.Form1))]
+        public void MouseMoveShowsTheWorldPointUnderTheCursorInTheStatusBar(Type formType)
+        {
+            OnForm(formType, (form, doc) =>
+            {
+                ToolStripStatusLabel label = (ToolStripStatusLabel)form.GetType()
+                    .GetField("toolStripStatusLabel1", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                MoveMouse(Forms.Control(form), 123, 87);
+                string[] parts = label.Text.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                Assert.Equal(new[] { "123", "87", "world" }, new[] { parts[0], parts[1], parts[2] });
+                Point3D world = new Point3D(double.Parse(parts[3]), double.Parse(parts[4]), double.Parse(parts[5]));
+                AssertNear(123, 87, doc.GetWindowPoint(world), 0.5);
+                return 0;
+            });
+        }
+
+        [Theory]
+        [InlineData(typeof(Solid.Form1))]
+        [InlineData(typeof(Transformation.Form1))]
+        public void TheMagnifierFollowsTheCursorFourTimesEnlargedAndGoesWhenOff(Type formType)
+        {
+            OnForm(formType, (form, doc) =>
+            {
+                QuataFenCtrl control = Forms.Control(form);
+                int height = control.ClientSize.Height;
+                List<Pass> passes = RecordPasses(doc);
+                ((CheckBox)Ui.Find(form, "chkMagnifier")).Checked = true;
+                foreach (Point cursor in new[] { new Point(300, 200), new Point(150, 260) })
+                {
+                    passes.Clear();
+                    MoveMouse(control, cursor.X, cursor.Y);
+                    Point3D centre = doc.GetMapPoint(new Point2D(cursor.X, cursor.Y));
+                    Point3D right = doc.GetMapPoint(new Point2D(cursor.X + 25, cursor.Y));
+                    Point3D up = doc.GetMapPoint(new Point2D(cursor.X, cursor.Y - 25));
+                    Pass magnifier = passes[passes.Count - 1];
+                    Assert.Equal(new[] { cursor.X - 100, height - cursor.Y - 100, 200, 200 }, magnifier.Viewport);
+                    // 50 pixels around the cursor fill the 200 of the magnifier.
+                    AssertNear(0, 0, magnifier.Ndc(centre), 1e-6);
+                    AssertNear(1, 0, magnifier.Ndc(right), 1e-6);
+                    AssertNear(0, 1, magnifier.Ndc(up), 1e-6);
+                    AssertNear(cursor.X * 2.0 / control.ClientSize.Width - 1, 1 - cursor.Y * 2.0 / height, passes[passes.Count - 2].Ndc(centre), 1e-6);
+                }
+                ((CheckBox)Ui.Find(form, "chkMagnifier")).Checked = false;
+                passes.Clear();
+                MoveMouse(control, 300, 200);
+                doc.Refresh();
+                Assert.Single(passes);
+                Assert.Equal(new[] { 0, 0, control.ClientSize.Width, height }, passes[0].Viewport);
+                return 0;
+            });
+        }
+
+        // The handlers ask for the file in a SaveFileDialog; the test makes the same call and saves the image itself.
+        [Theory]
+        [InlineData(typeof(Solid.Form1))]
+        [InlineData(typeof(Transformation.Form1))]
+        public void SaveImageGivesA1200SquareImageOfTheDrawingOnWhite(Type formType)
+        {
+            string file = Path.Combine(Path.GetTempPath(), "quatafen-image-" + Guid.NewGuid().ToString("N") + ".png");
+            try
+            {
+                OnForm(formType, (form, doc) =>
+                {
+                    Point3D before = doc.GetWindowPoint(new Point3D(5, 7, 0));
+                    List<Pass> passes = RecordPasses(doc);
+                    using (Image image = doc.RenderGraphic.SaveImage(null, 1200, 1200))
+                    {
+                        image.Save(file);
+                        Assert.Equal(Color.White.ToArgb(), ((Bitmap)image).GetPixel(600, 17).ToArgb());
+                    }
+                    Assert.Equal(new[] { 0, 0, 1200, 1200 }, passes.Single().Viewport);
+                    Point3D after = doc.GetWindowPoint(new Point3D(5, 7, 0));
+                    AssertNear(before.x, before.y, after, 1e-9);
+                    return 0;
+                });
+                using (Image saved = Image.FromFile(file))
+                    Assert.Equal(new Size(1200, 1200), saved.Size);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        // There is no printer here: the test draws the page that PrintDocument would ask for on a bitmap.
+        [Theory]
+        [InlineData(typeof(Solid.Form1))]
+        [InlineData(typeof(Transformation.Form1))]
+        public void PrintOpensAPreviewOfTheDocumentWhosePageIsTheDrawing(Type formType)
+        {
+            OnForm(formType, (form, doc) =>
+            {
+                Form print = null;
+                Exception error = null;
+                int pageColour = 0, marginColour = 0;
+                List<Pass> passes = RecordPasses(doc);
+                using (Timer timer = new Timer())
+                {
+                    timer.Interval = 100;
+                    timer.Tick += delegate
+                    {
+                        foreach (Form open in Application.OpenForms)
+                            if (open.GetType().Name == "FormPrint" && open.Visible)
+                                print = open;
+                        if (print == null)
+                            return;
+                        timer.Stop();
+                        try
+                        {
+                            FieldInfo field = print.GetType().GetField("printDocument", BindingFlags.Instance | BindingFlags.NonPublic);
+                            PrintDocument document = (PrintDocument)field.GetValue(print);
+                            Assert.Same(document, ((PrintPreviewControl)Ui.Find(print, "previewControl")).Document);
+                            using (Bitmap page = new Bitmap(850, 1100))
+                            using (Graphics graphics = Graphics.FromImage(page))
+                            {
+                                graphics.Clear(Color.Black);
+                                PrintPageEventArgs args = new PrintPageEventArgs(graphics, new Rectangle(100, 100, 650, 900), new Rectangle(0, 0, 850, 1100), null);
+                                print.GetType().GetMethod("PrintDocument_PrintPage", BindingFlags.Instance | BindingFlags.NonPublic)
+                                    .Invoke(print, new object[] { document, args });
+                                pageColour = page.GetPixel(425, 550).ToArgb();
+                                marginColour = page.GetPixel(50, 50).ToArgb();
+                            }
+                        }
+                        catch (Exception e)
+                        {
+                            error = e;
+                        }
+                        print.Close();
+                    };
+                    timer.Start();
+                    Forms.Click(form, "butPrint_Click");
+                }
+                if (error != null)
+                    throw new TargetInvocationException(error);
+                Assert.NotNull(print);
+                Assert.Equal(Color.White.ToArgb(), pageColour);
+                Assert.Equal(Color.Black.ToArgb(), marginColour);
+                Assert.Contains(passes, p => p.Viewport[2] == 650 && p.Viewport[3] == 900);
+                return 0;
+            });
+        }
+
+        [Fact]
+        public void TransformationLabelsTheBoundCornersInItsBitmapFontOfSize10()
+        {
+            OnForm(typeof(Transformation.Form1), (form, doc) =>
+            {
+                sdBox box = (sdBox)form.GetType().GetField("box", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                List<Pass> passes = RecordPasses(doc);
+                doc.Refresh();
+                Pass frame = passes.Single();
+                // The form's own handler ran first; the raster position is where "Bound max" went.
+                Point3D max = doc.GetWindowPoint(box.max);
+                int height = Forms.Control(form).ClientSize.Height;
+                Assert.Equal(max.x, frame.Raster[0], 6);
+                Assert.Equal(height - max.y, frame.Raster[1], 6);
+
+                FieldInfo size = typeof(sdBitTextStyle).GetField("bitmapSize", BindingFlags.Instance | BindingFlags.NonPublic);
+                Assert.Equal(10, (int)size.GetValue(doc.ActiveBitmapFont));
+                IDictionary lists = (IDictionary)typeof(sdRender).GetField("bitmapFontLists", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(doc.RenderGraphic);
+                int[] listBase = new int[1];
+                Gl.glGetIntegerv(Gl.GL_LIST_BASE, listBase);
+                Assert.Equal(lists[doc.ActiveBitmapFont.Style + "/10"], listBase[0]);
+                return 0;
+            });
+        }
+
+        #endregion
+    }
+}
