@@ -236,60 +236,34 @@ namespace QuataFen.Tests
             }
         }
 
-        // There is no printer here: the test draws the page that PrintDocument would ask for on a bitmap.
+        // There is no printer here, and Mono's preview of the page does not come back from its first
+        // look for one; the test makes the form the handler opens (not shown) and draws the page that
+        // its PrintDocument would ask for on a bitmap.
         [Theory]
         [InlineData(typeof(Solid.Form1))]
         [InlineData(typeof(Transformation.Form1))]
-        public void PrintOpensAPreviewOfTheDocumentWhosePageIsTheDrawing(Type formType)
+        public void PrintPreviewsTheDocumentWhosePageIsTheDrawing(Type formType)
         {
             OnForm(formType, (form, doc) =>
             {
-                Form print = null;
-                Exception error = null;
-                int pageColour = 0, marginColour = 0;
                 List<Pass> passes = RecordPasses(doc);
-                using (Timer timer = new Timer())
+                using (PrintSave.FormPrint print = new PrintSave.FormPrint(doc))
+                using (Bitmap page = new Bitmap(850, 1100))
+                using (Graphics graphics = Graphics.FromImage(page))
                 {
-                    timer.Interval = 100;
-                    timer.Tick += delegate
-                    {
-                        foreach (Form open in Application.OpenForms)
-                            if (open.GetType().Name == "FormPrint" && open.Visible)
-                                print = open;
-                        if (print == null)
-                            return;
-                        timer.Stop();
-                        try
-                        {
-                            FieldInfo field = print.GetType().GetField("printDocument", BindingFlags.Instance | BindingFlags.NonPublic);
-                            PrintDocument document = (PrintDocument)field.GetValue(print);
-                            Assert.Same(document, ((PrintPreviewControl)Ui.Find(print, "previewControl")).Document);
-                            using (Bitmap page = new Bitmap(850, 1100))
-                            using (Graphics graphics = Graphics.FromImage(page))
-                            {
-                                graphics.Clear(Color.Black);
-                                PrintPageEventArgs args = new PrintPageEventArgs(graphics, new Rectangle(100, 100, 650, 900), new Rectangle(0, 0, 850, 1100), null);
-                                print.GetType().GetMethod("PrintDocument_PrintPage", BindingFlags.Instance | BindingFlags.NonPublic)
-                                    .Invoke(print, new object[] { document, args });
-                                pageColour = page.GetPixel(425, 550).ToArgb();
-                                marginColour = page.GetPixel(50, 50).ToArgb();
-                            }
-                        }
-                        catch (Exception e)
-                        {
-                            error = e;
-                        }
-                        print.Close();
-                    };
-                    timer.Start();
-                    Forms.Click(form, "butPrint_Click");
+                    PrintDocument document = (PrintDocument)typeof(PrintSave.FormPrint)
+                        .GetField("printDocument", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(print);
+                    Assert.Same(document, ((PrintPreviewControl)Ui.Find(print, "previewControl")).Document);
+                    graphics.Clear(Color.Black);
+                    PrintPageEventArgs args = new PrintPageEventArgs(graphics, new Rectangle(100, 100, 650, 900), new Rectangle(0, 0, 850, 1100), null);
+                    MethodInfo printPage = typeof(PrintSave.FormPrint).GetMethod("PrintDocument_PrintPage", BindingFlags.Instance | BindingFlags.NonPublic);
+                    printPage.Invoke(print, new object[] { document, args });
+                    Assert.Equal(Color.White.ToArgb(), page.GetPixel(425, 550).ToArgb());
+                    Assert.Equal(Color.White.ToArgb(), page.GetPixel(101, 999).ToArgb());
+                    Assert.Equal(Color.Black.ToArgb(), page.GetPixel(50, 50).ToArgb());
+                    Assert.Equal(Color.Black.ToArgb(), page.GetPixel(425, 1050).ToArgb());
                 }
-                if (error != null)
-                    throw new TargetInvocationException(error);
-                Assert.NotNull(print);
-                Assert.Equal(Color.White.ToArgb(), pageColour);
-                Assert.Equal(Color.Black.ToArgb(), marginColour);
-                Assert.Contains(passes, p => p.Viewport[2] == 650 && p.Viewport[3] == 900);
+                Assert.Equal(new[] { 0, 0, 650, 900 }, passes.Single().Viewport);
                 return 0;
             });
         }
