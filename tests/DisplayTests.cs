@@ -294,5 +294,31 @@ namespace QuataFen.Tests
         }
 
         #endregion
+
+        #region The rules they rest on
+
+        // The square box between (-10, 0) and (10, 20) fills the narrower side of the image.
+        [Theory]
+        [InlineData(300, 200, 2.0 / 3, 1)]
+        [InlineData(200, 300, 1, 2.0 / 3)]
+        public void AnImageOfABoxShowsTheBoxAtTheImagesAspect(int width, int height, double x, double y)
+        {
+            OnForm(typeof(Solid.Form1), (form, doc) =>
+            {
+                List<Pass> passes = RecordPasses(doc);
+                sdBox box = new sdBox();
+                box.min = new Point3D(-10, 0, 0);
+                box.max = new Point3D(10, 20, 0);
+                using (Image image = doc.RenderGraphic.SaveImage(box, width, height))
+                    Assert.Equal(new Size(width, height), image.Size);
+                Pass pass = passes.Single();
+                Assert.Equal(new[] { 0, 0, width, height }, pass.Viewport);
+                AssertNear(-x, -y, pass.Ndc(box.min), 1e-9);
+                AssertNear(x, y, pass.Ndc(box.max), 1e-9);
+                return 0;
+            });
+        }
+
+        #endregion
     }
 }
