@@ -131,20 +131,25 @@ namespace QuataFen.Tests
         [Theory]
         [InlineData(typeof(Solid.Form1), "button1_Click")]
         [InlineData(typeof(Transformation.Form1), "butWire_Click")]
-        public void ShadingButtonsSetTheListPolyfacesAreDrawnFromAndTheShadeModel(Type formType, string wire)
+        public void ShadingButtonsSetTheListPolyfacesAndSolidsAreDrawnFromAndTheShadeModel(Type formType, string wire)
         {
             OnForm(formType, (form, doc) =>
             {
                 sdPolyface polyface = AddSquare(doc);
+                doc.AddSolidBox(new Point3D(20, 20, 0), 10, 10, 10);
+                object solid = doc.Entities[doc.Entities.Count - 1];
                 Forms.Click(form, "butShade_Click");
                 Assert.Contains(polyface, ArrangeList(doc, "KrErTykGF").Cast<object>());
+                Assert.Contains(solid, ArrangeList(doc, "KrErTykGF").Cast<object>());
                 Assert.Equal(Gl.GL_FLAT, ShadeModel());
                 Forms.Click(form, "butGouraud_Click");
                 Assert.Contains(polyface, ArrangeList(doc, "Y39vykXqn").Cast<object>());
+                Assert.Contains(solid, ArrangeList(doc, "Y39vykXqn").Cast<object>());
                 Assert.DoesNotContain(polyface, ArrangeList(doc, "KrErTykGF").Cast<object>());
                 Assert.Equal(Gl.GL_SMOOTH, ShadeModel());
                 Forms.Click(form, wire);
                 Assert.Contains(polyface, ArrangeList(doc, "qe").Cast<object>());
+                Assert.Contains(solid, ArrangeList(doc, "qe").Cast<object>());
                 Assert.DoesNotContain(polyface, ArrangeList(doc, "Y39vykXqn").Cast<object>());
                 return 0;
             });

@@ -392,9 +392,15 @@ namespace QuataFen.Objects.Solid
             ReComputeFaceAndVertexNormal();
         }
 
+        /// <summary>Drawn in the document's shading mode: Gouraud, flat, or as wire edges.</summary>
         internal override void AddArrangeObject(ArrangeContext geom)
         {
-            geom.qe.Add(this);
+            if (drawArea != null && drawArea.shadeGouraud)
+                geom.Y39vykXqn.Add(this);
+            else if (drawArea != null && drawArea.shadeFlat)
+                geom.KrErTykGF.Add(this);
+            else
+                base.AddArrangeObject(geom);
         }
 
         /// <summary>Draws every edge once.</summary>
@@ -414,6 +420,7 @@ namespace QuataFen.Objects.Solid
         /// <summary>Fills every facet, lit by the normal of its face.</summary>
         public void DrawShadedObj(sdRender render)
         {
+            render.sdin_Render_SetShadeModel();
             foreach (sd3dFace face in Faces)
             {
                 Point3DList points = face.Facets.GetFacetPoints();
