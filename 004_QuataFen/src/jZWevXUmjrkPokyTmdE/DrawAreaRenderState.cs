@@ -3,14 +3,54 @@ using System.Collections.Generic;
 using App.Tools.Capture;
 using QuataFen.Objects;
 using System.Drawing;
+using System.Windows.Forms;
 
 namespace jZWevXUmjrkPokyTmdE
 {
-    public partial class DrawAreaRenderState : System.IDisposable
+    /// <summary>
+    /// The modal window that shows a captured image at its own size; the image stays the
+    /// caller's to dispose.
+    /// </summary>
+    public class DrawAreaRenderState : System.IDisposable
     {
-        public void Dispose() { throw new NotImplementedException(); }
-        internal DrawAreaRenderState(ImageCaptureTool a0, sdDrawArea a1) { }
-        public void K6Xa5yHY1(Bitmap a0) { throw new NotImplementedException(); }
-        public void ShowDialog() { throw new NotImplementedException(); }
+        private Form form;
+        private PictureBox pictureBox;
+
+        internal DrawAreaRenderState(ImageCaptureTool a0, sdDrawArea a1)
+        {
+            form = new Form();
+            form.StartPosition = FormStartPosition.CenterParent;
+            form.ShowInTaskbar = false;
+            form.MinimizeBox = false;
+            form.AutoScroll = true;
+            pictureBox = new PictureBox();
+            pictureBox.Location = new Point(0, 0);
+            pictureBox.SizeMode = PictureBoxSizeMode.AutoSize;
+            form.Controls.Add(pictureBox);
+        }
+
+        public void K6Xa5yHY1(Bitmap a0)
+        {
+            pictureBox.Image = a0;
+            if (a0 != null)
+            {
+                Rectangle screen = Screen.PrimaryScreen.WorkingArea;
+                form.ClientSize = new Size(Math.Min(a0.Width, screen.Width * 3 / 4), Math.Min(a0.Height, screen.Height * 3 / 4));
+            }
+        }
+
+        public void ShowDialog()
+        {
+            form.ShowDialog();
+        }
+
+        public void Dispose()
+        {
+            if (form == null)
+                return;
+            pictureBox.Image = null;
+            form.Dispose();
+            form = null;
+        }
     }
 }

@@ -28,7 +28,27 @@ namespace u
         public sdColor um() { return thirdColor; }
         public sdColor Ooi2FCajc() { return fourthColor; }
 
-        /// <summary>Pushes the four colours to the holder's target, which no code in this library creates.</summary>
-        public void ApplyColors() { throw new NotImplementedException(); }
+        /// <summary>
+        /// Pushes the colours to the drawing's active dimension style: the first to its dimension
+        /// lines, the second to its extension lines and the fourth to its text; the third, the
+        /// text fill, has no place in a style (a dimension fills with its text colour).
+        /// </summary>
+        public void ApplyColors()
+        {
+            if (DrawArea == null || DrawArea.ActiveDimStyle == null)
+                return;
+            sdDimStyle style = DrawArea.ActiveDimStyle;
+            CopyColor(firstColor, style.DimLineColor);
+            CopyColor(secondColor, style.ExtLineColor);
+            CopyColor(fourthColor, style.TextColor);
+            DrawArea.Refresh();
+        }
+
+        private static void CopyColor(sdColor source, sdColor target)
+        {
+            target.ByColor = source.ByColor;
+            target.ColorIndex = source.ColorIndex;
+            target.RGBColor = source.RGBColor;
+        }
     }
 }

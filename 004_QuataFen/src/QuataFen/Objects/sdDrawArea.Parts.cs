@@ -28,7 +28,5 @@ namespace QuataFen.Objects
         public delegate void AfterAddObjectEventHandler();
         public delegate void AfterNewDocumentEventHandler();
         public delegate void PolarToolTipEventHandler();
-        public sdRubberBand GetRubberBand() { throw new NotImplementedException(); }
-        public void PurgeErased() { throw new NotImplementedException(); }
     }
 }

@@ -3,7 +3,8 @@ using System.Collections.Generic;
 
 namespace QuataFen.Objects
 {
-    public partial class sdRubberBand
+    /// <summary>The rubber band settings of a drawing, handed out through its visual properties.</summary>
+    public class sdRubberBand
     {
     }
 }
