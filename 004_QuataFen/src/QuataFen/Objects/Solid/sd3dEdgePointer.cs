@@ -56,8 +56,36 @@ namespace QuataFen.Objects.Solid
                     faces.Add(Edge.Users[i].ParentFace);
         }
 
-        public void MMjyLJaVA(sd3dEdge a0) { throw new NotImplementedException(); }
-        public void plpuX3En3(int a0) { throw new NotImplementedException(); }
+        /// <summary>
+        /// Moves the pointer onto another edge from the same start vertex: it leaves the users of
+        /// its old edge, which its vertices drop when no face uses it any more.
+        /// </summary>
+        public void MMjyLJaVA(sd3dEdge a0)
+        {
+            sd3dVertex start = pSRS1vl8H();
+            sd3dEdge old = Edge;
+            old.Users.Remove(this);
+            if (old.Users.Count == 0)
+            {
+                old.Start.Edges.Remove(old);
+                old.End.Edges.Remove(old);
+            }
+            Edge = a0;
+            Forward = a0.Start == start;
+            if (!a0.Users.Contains(this))
+                a0.Users.Add(this);
+            if (!a0.Start.Edges.Contains(a0))
+                a0.Start.Edges.Add(a0);
+            if (!a0.End.Edges.Contains(a0))
+                a0.End.Edges.Add(a0);
+        }
+
+        /// <summary>Lists the pointer among the users of its edge, at the given place.</summary>
+        public void plpuX3En3(int a0)
+        {
+            Edge.Users.Remove(this);
+            Edge.Users.Insert(Math.Min(Math.Max(a0, 0), Edge.Users.Count), this);
+        }
 
         /// <summary>The vertex the pointer runs from.</summary>
         public sd3dVertex pSRS1vl8H()

@@ -20,7 +20,14 @@ namespace QuataFen.Objects.Solid
 
         public bool adq { get; set; }
         public int iVijniGgq { get; set; }
-        public void nKfQdjyi6(sd3dSolid a0) { throw new NotImplementedException(); }
+        /// <summary>Makes the vertex one of the solid's vertices, at the end of its list, once.</summary>
+        public void nKfQdjyi6(sd3dSolid a0)
+        {
+            if (a0.IB8thObtZ6.Contains(this))
+                return;
+            Index = a0.IB8thObtZ6.Count;
+            a0.IB8thObtZ6.Add(this);
+        }
 
         /// <summary>The normal at the vertex: the area-weighted mean of the facets around it.</summary>
         public Point3D lwYeZ4N5C { get; set; }
@@ -34,7 +41,24 @@ namespace QuataFen.Objects.Solid
             set { Point = value; }
         }
 
-        public void sl65MUWNq(sd3dEdge a0) { throw new NotImplementedException(); }
-        public void ComputeRelatedEdges() { throw new NotImplementedException(); }
+        /// <summary>Lists the edge among the vertex's edges when it ends at the vertex, and drops it otherwise.</summary>
+        public void sl65MUWNq(sd3dEdge a0)
+        {
+            if (a0.Start == this || a0.End == this)
+            {
+                if (!Edges.Contains(a0))
+                    Edges.Add(a0);
+            }
+            else
+            {
+                Edges.Remove(a0);
+            }
+        }
+
+        /// <summary>Keeps of the vertex's edges those that still end at it and that a face still uses.</summary>
+        public void ComputeRelatedEdges()
+        {
+            Edges.RemoveAll(edge => edge.Users.Count == 0 || edge.Start != this && edge.End != this);
+        }
     }
 }
