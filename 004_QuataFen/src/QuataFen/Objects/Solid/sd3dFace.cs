@@ -39,9 +39,45 @@ namespace QuataFen.Objects.Solid
             return Arrows.Count;
         }
 
-        public void ComputeFaceLineArea() { throw new NotImplementedException(); }
-        public void ComputeMoreThanOneKeyForEPList() { throw new NotImplementedException(); }
-        public void DetermineGridType(sdMatrix a0) { throw new NotImplementedException(); }
+        /// <summary>Sets the normal from the outline, as a face walked from loose edges has none of its own.</summary>
+        public void ComputeFaceLineArea()
+        {
+            ComputePlane();
+        }
+
+        /// <summary>Lists the face's edges, each once, and makes the face the owner of its pointers.</summary>
+        public void ComputeMoreThanOneKeyForEPList()
+        {
+            mRelatedEdgeStructs.Clear();
+            Vertexes.Clear();
+            foreach (sd3dEdgePointer pointer in Arrows)
+            {
+                pointer.ParentFace = this;
+                Vertexes.Add(pointer.pSRS1vl8H());
+                if (!mRelatedEdgeStructs.Contains(pointer.Edge))
+                    mRelatedEdgeStructs.Add(pointer.Edge);
+            }
+        }
+
+        /// <summary>Lays the face flat in Vf2d: the matrix takes its points into the plane's frame.</summary>
+        public void DetermineGridType(sdMatrix a0)
+        {
+            List<List<Point2D>> flat = new List<List<Point2D>>();
+            double size = 0;
+            foreach (List<sd3dVertex> loop in GetLoops())
+            {
+                List<Point2D> points = new List<Point2D>();
+                foreach (sd3dVertex vertex in loop)
+                {
+                    Point3D p = vertex.Point;
+                    a0.TransFormPts(ref p);
+                    points.Add(new Point2D(p.x, p.y));
+                    size = Math.Max(size, Math.Max(Math.Abs(p.x), Math.Abs(p.y)));
+                }
+                flat.Add(points);
+            }
+            Vf2d = new sd3dFaceView2d(flat, 1E-9 * Math.Max(1, size));
+        }
         public int FaceAttribute { get; set; }
         public sd3dFacetList Facets { get; set; }
 
@@ -56,7 +92,12 @@ namespace QuataFen.Objects.Solid
             Facets.Reverse();
         }
 
-        public void FlipTheFace(sd3dSolid a0) { throw new NotImplementedException(); }
+        /// <summary>Links the face, turned over by FlipFacePoints, into the edges of its solid again.</summary>
+        public void FlipTheFace(sd3dSolid a0)
+        {
+            if (a0 != null && a0.Faces.Contains(this))
+                a0.BuildEdgeIndex();
+        }
 
         /// <summary>The index in Arrows of the first pointer that uses the edge, or -1.</summary>
         public int g4mtY1kLSX(sd3dEdge edge)
@@ -71,16 +112,37 @@ namespace QuataFen.Objects.Solid
         public List<sd3dVertex> hcugDsxPpL { get; set; }
         public int iAreaSign { get; set; }
         public List<sd3dFace> iIIg6ROe2E { get; set; }
-        public bool IsFaceOver() { throw new NotImplementedException(); }
+        /// <summary>Whether the loop walked so far has come back to where it began.</summary>
+        public bool IsFaceOver()
+        {
+            return Arrows.Count > 2 && Arrows[Arrows.Count - 1].I8VBW6Tw4() == Arrows[0].pSRS1vl8H();
+        }
 
         /// <summary>Set by a Boolean operation when the face lies inside the other solid.</summary>
         public bool IsInside { get; set; }
 
         public bool IsLnFacet { get; set; }
-        public bool IsMatchingFace(sd3dFace a0) { throw new NotImplementedException(); }
+        /// <summary>Whether the face has the other's corners and faces the other way, so the two cancel out.</summary>
+        public bool IsMatchingFace(sd3dFace a0)
+        {
+            return SameCorners(a0) && sdMath.Dot(OPNormal, a0.OPNormal) < 0;
+        }
         public bool IsMergedFace { get; set; }
-        public bool IsTheSameFace(sd3dFace a0) { throw new NotImplementedException(); }
-        public void k5MgqHg7uB(sd3dEdge a0) { throw new NotImplementedException(); }
+        /// <summary>Whether the face has the other's corners and faces the same way.</summary>
+        public bool IsTheSameFace(sd3dFace a0)
+        {
+            return SameCorners(a0) && sdMath.Dot(OPNormal, a0.OPNormal) > 0;
+        }
+
+        /// <summary>Takes the pointers that use the edge out of the loops and out of the edge's users.</summary>
+        public void k5MgqHg7uB(sd3dEdge a0)
+        {
+            Arrows.RemoveAll(pointer => pointer.Edge == a0);
+            a0.Users.RemoveAll(pointer => pointer.ParentFace == this);
+            Vertexes.Clear();
+            foreach (sd3dEdgePointer pointer in Arrows)
+                Vertexes.Add(pointer.pSRS1vl8H());
+        }
         public void KEgtz4CVW1() { throw new NotImplementedException(); }
 
         /// <summary>Splits Arrows into the outer loop and the hole loops.</summary>
@@ -110,13 +172,94 @@ namespace QuataFen.Objects.Solid
         /// <summary>The unit normal, pointing out of the solid.</summary>
         public Point3D OPNormal { get; set; }
 
-        public void PrepareEdgeKeys() { throw new NotImplementedException(); }
+        /// <summary>Readies the pointers for walking outlines: the face owns them, none is walked yet.</summary>
+        public void PrepareEdgeKeys()
+        {
+            foreach (sd3dEdgePointer pointer in Arrows)
+            {
+                pointer.Resolved_edge = false;
+                pointer.IsStraightEdge = false;
+            }
+            ComputeMoreThanOneKeyForEPList();
+        }
         public void PXQtNadT5x() { throw new NotImplementedException(); }
-        public void RelevantFaceLines(sd3dFace a0) { throw new NotImplementedException(); }
+        /// <summary>Takes in the loops of a face lying inside this one, facing the other way, as holes.</summary>
+        public void RelevantFaceLines(sd3dFace a0)
+        {
+            foreach (sd3dEdgePointer pointer in a0.Arrows)
+            {
+                pointer.ParentFace = this;
+                Arrows.Add(pointer);
+                Vertexes.Add(pointer.pSRS1vl8H());
+                if (!mRelatedEdgeStructs.Contains(pointer.Edge))
+                    mRelatedEdgeStructs.Add(pointer.Edge);
+            }
+        }
         public bool RemovableFacets { get; set; }
-        public static sd3dEdgePointer Search(sd3dEdgePointer a0, List<sd3dEdgePointer> a1, double a2) { throw new NotImplementedException(); }
-        public static sd3dEdgePointer SearchMaxAng(sd3dEdgePointer a0, List<sd3dEdgePointer> a1, Point3D a2) { throw new NotImplementedException(); }
-        public void SetTheJudgeMark(Point3D a0) { throw new NotImplementedException(); }
+        /// <summary>
+        /// The pointer not yet walked that goes on from where a0 ends, its start within a2 of that
+        /// end, one from the same vertex first; it is marked walked. Null when there is none.
+        /// </summary>
+        public static sd3dEdgePointer Search(sd3dEdgePointer a0, List<sd3dEdgePointer> a1, double a2)
+        {
+            sd3dVertex end = a0.I8VBW6Tw4();
+            sd3dEdgePointer found = null;
+            foreach (sd3dEdgePointer pointer in a1)
+            {
+                if (pointer.Resolved_edge || pointer == a0)
+                    continue;
+                if (pointer.pSRS1vl8H() == end)
+                {
+                    found = pointer;
+                    break;
+                }
+                if (found == null && pointer.Start_Pt().Distance(end.Point) <= a2)
+                    found = pointer;
+            }
+            if (found != null)
+                found.Resolved_edge = true;
+            return found;
+        }
+
+        /// <summary>
+        /// Of the pointers not yet walked that start where a0 ends, the one turning furthest to the
+        /// left about the normal; it is marked walked. Null when there is none.
+        /// </summary>
+        public static sd3dEdgePointer SearchMaxAng(sd3dEdgePointer a0, List<sd3dEdgePointer> a1, Point3D a2)
+        {
+            sd3dVertex end = a0.I8VBW6Tw4();
+            Point3D into = sdMath.Vector(end.Point, a0.Start_Pt());
+            sd3dEdgePointer found = null;
+            double best = double.NegativeInfinity;
+            foreach (sd3dEdgePointer pointer in a1)
+            {
+                if (pointer.Resolved_edge || pointer == a0 || pointer.pSRS1vl8H() != end)
+                    continue;
+                Point3D from = sdMath.Vector(pointer.I8VBW6Tw4().Point, end.Point);
+                double angle = Math.Atan2(sdMath.Dot(sdMath.CrossProduct(into, from), a2), sdMath.Dot(into, from));
+                if (angle > best)
+                {
+                    best = angle;
+                    found = pointer;
+                }
+            }
+            if (found != null)
+                found.Resolved_edge = true;
+            return found;
+        }
+
+        /// <summary>
+        /// Marks how the walked loop winds about the normal: iAreaSign 1 and the normal itself
+        /// when counter-clockwise, -1 and the reversed normal when clockwise.
+        /// </summary>
+        public void SetTheJudgeMark(Point3D a0)
+        {
+            Point3D sum = new Point3D(0, 0, 0);
+            foreach (sd3dEdgePointer pointer in Arrows)
+                sum = sum + sdMath.CrossProduct(pointer.Start_Pt(), pointer.I8VBW6Tw4().Point);
+            iAreaSign = sdMath.Dot(sum, a0) < 0 ? -1 : 1;
+            OPNormal = iAreaSign < 0 ? a0.InverseVec() : a0;
+        }
 
         /// <summary>The operand of a Boolean operation the face came from.</summary>
         public sd3dSolid SourceSolid { get; set; }
@@ -129,13 +272,21 @@ namespace QuataFen.Objects.Solid
         }
 
         public void UmJtGHTkFQ() { throw new NotImplementedException(); }
-        public Point3D uov5IHvt9(Point3D a0) { throw new NotImplementedException(); }
+        /// <summary>The offset of the point from the face's plane, along the normal.</summary>
+        public Point3D uov5IHvt9(Point3D a0)
+        {
+            return OPNormal * sdMath.Dot(OPNormal, sdMath.Vector(a0, vk()));
+        }
 
         /// <summary>The start vertex of every pointer, in loop order.</summary>
         public List<sd3dVertex> Vertexes { get; set; }
 
         public sd3dFaceView2d Vf2d { get; set; }
-        public Point3D vk() { throw new NotImplementedException(); }
+        /// <summary>The origin of the face: the first corner of its outer loop.</summary>
+        public Point3D vk()
+        {
+            return Arrows[0].Start_Pt();
+        }
         internal bool vp(sd3dSolid a0, List<sd3dFace> a1, int a2, FaceMergeManager a3, sd3dSolid a4, sd3dSolid a5, List<sd3dFace> a6) { throw new NotImplementedException(); }
         public void vw() { throw new NotImplementedException(); }
         internal void vx(List<sd3dFace> a0, SolidCombiner a1) { throw new NotImplementedException(); }
@@ -188,7 +339,90 @@ namespace QuataFen.Objects.Solid
         }
 
         public void XX7ggP5vTx() { throw new NotImplementedException(); }
-        public void xYCtWu64df(sd3dEdge a0) { throw new NotImplementedException(); }
+        /// <summary>
+        /// Puts the edge in place of the run of pointers lying along it, in each loop that has
+        /// one; a pointer of the run that already uses the edge is kept for it.
+        /// </summary>
+        public void xYCtWu64df(sd3dEdge a0)
+        {
+            Point3D a = a0.Start.Point, b = a0.End.Point;
+            double tolerance = 1E-9 * Math.Max(1, a.Distance(b));
+            List<sd3dEdgePointer> outer = new List<sd3dEdgePointer>();
+            List<List<sd3dEdgePointer>> loops = new List<List<sd3dEdgePointer>>();
+            lC0t0R54lf(outer, loops);
+            loops.Insert(0, outer);
+            bool changed = false;
+            foreach (List<sd3dEdgePointer> loop in loops)
+            {
+                List<bool> along = new List<bool>();
+                int count = 0;
+                foreach (sd3dEdgePointer pointer in loop)
+                {
+                    bool on = FaceSplitter.OnSegment(pointer.Start_Pt(), a, b, tolerance) && FaceSplitter.OnSegment(pointer.I8VBW6Tw4().Point, a, b, tolerance);
+                    along.Add(on);
+                    if (on)
+                        count++;
+                }
+                if (count == 0 || count == loop.Count || count == 1 && loop[along.IndexOf(true)].Edge == a0)
+                    continue;
+                int first = 0;
+                while (!along[first] || along[(first + loop.Count - 1) % loop.Count])
+                    first++;
+                sd3dEdgePointer merged = null;
+                for (int i = 0; i < loop.Count; i++)
+                    if (along[i] && loop[i].Edge == a0)
+                        merged = loop[i];
+                if (merged == null)
+                {
+                    merged = new sd3dEdgePointer(a0, true);
+                    merged.ParentFace = this;
+                }
+                merged.Forward = sdMath.Dot(sdMath.Vector(loop[first].I8VBW6Tw4().Point, loop[first].Start_Pt()), sdMath.Vector(b, a)) > 0;
+                List<sd3dEdgePointer> result = new List<sd3dEdgePointer>();
+                result.Add(merged);
+                for (int k = 1; k < loop.Count; k++)
+                {
+                    int i = (first + k) % loop.Count;
+                    if (!along[i])
+                        result.Add(loop[i]);
+                }
+                loop.Clear();
+                loop.AddRange(result);
+                changed = true;
+            }
+            if (!changed)
+                return;
+            Arrows.Clear();
+            Vertexes.Clear();
+            foreach (List<sd3dEdgePointer> loop in loops)
+                foreach (sd3dEdgePointer pointer in loop)
+                {
+                    Arrows.Add(pointer);
+                    Vertexes.Add(pointer.pSRS1vl8H());
+                }
+        }
+
+        /// <summary>Whether both faces have as many corners and each corner of this one lies on one of the other's.</summary>
+        private bool SameCorners(sd3dFace other)
+        {
+            if (Arrows.Count != other.Arrows.Count)
+                return false;
+            double tolerance = ontology != null ? ontology.Tolerance() : 1E-9;
+            foreach (sd3dEdgePointer pointer in Arrows)
+            {
+                Point3D p = pointer.Start_Pt();
+                bool found = false;
+                foreach (sd3dEdgePointer otherPointer in other.Arrows)
+                    if (otherPointer.Start_Pt().Distance(p) <= tolerance)
+                    {
+                        found = true;
+                        break;
+                    }
+                if (!found)
+                    return false;
+            }
+            return true;
+        }
 
         /// <summary>The loops as runs of vertices, outer first.</summary>
         internal List<List<sd3dVertex>> GetLoops()
