@@ -30,7 +30,18 @@ namespace QuataFen.Objects.Solid
             OPNormal = normal;
         }
 
-        public void Aixtn1EW1M() { throw new NotImplementedException(); }
+        /// <summary>Cleans the loops of repeated corners and spikes; a loop left with fewer than three corners goes.</summary>
+        public void Aixtn1EW1M()
+        {
+            List<List<sd3dVertex>> loops = new List<List<sd3dVertex>>();
+            foreach (List<sd3dVertex> loop in GetLoops())
+            {
+                List<sd3dVertex> clean = sd3dSolid.Clean(loop);
+                if (clean.Count >= 3)
+                    loops.Add(clean);
+            }
+            SetLoops(loops);
+        }
         public List<sd3dEdgePointer> Arrows { get; set; }
 
         /// <summary>The number of edge pointers in all loops.</summary>
@@ -143,7 +154,18 @@ namespace QuataFen.Objects.Solid
             foreach (sd3dEdgePointer pointer in Arrows)
                 Vertexes.Add(pointer.pSRS1vl8H());
         }
-        public void KEgtz4CVW1() { throw new NotImplementedException(); }
+        /// <summary>Marks how the outer loop winds about the normal, 1 counter-clockwise and -1 clockwise, and turns the normal to match.</summary>
+        public void KEgtz4CVW1()
+        {
+            List<sd3dEdgePointer> outer = new List<sd3dEdgePointer>();
+            lC0t0R54lf(outer, new List<List<sd3dEdgePointer>>());
+            Point3D sum = new Point3D(0, 0, 0);
+            foreach (sd3dEdgePointer pointer in outer)
+                sum = sum + sdMath.CrossProduct(pointer.Start_Pt(), pointer.I8VBW6Tw4().Point);
+            iAreaSign = sdMath.Dot(sum, OPNormal) < 0 ? -1 : 1;
+            if (iAreaSign < 0)
+                OPNormal = OPNormal.InverseVec();
+        }
 
         /// <summary>Splits Arrows into the outer loop and the hole loops.</summary>
         public void lC0t0R54lf(List<sd3dEdgePointer> outer, List<List<sd3dEdgePointer>> holes)
@@ -164,7 +186,42 @@ namespace QuataFen.Objects.Solid
         }
 
         public List<sd3dEdge> mRelatedEdgeStructs { get; set; }
-        internal void N3lgtjRJHL(List<sd3dFace> a0, SolidCombiner a1) { throw new NotImplementedException(); }
+        /// <summary>Holes that do not lie inside the outer loop become faces of their own, turned the other way, in a0.</summary>
+        internal void N3lgtjRJHL(List<sd3dFace> a0, SolidCombiner a1)
+        {
+            List<List<sd3dVertex>> loops = GetLoops();
+            if (loops.Count < 2)
+                return;
+            Point3D u, v;
+            FaceSplitter.Axes(OPNormal, out u, out v);
+            List<List<Point2D>> outer = new List<List<Point2D>>();
+            outer.Add(FaceSplitter.Project(loops[0], u, v));
+            List<List<sd3dVertex>> kept = new List<List<sd3dVertex>>();
+            kept.Add(loops[0]);
+            for (int i = 1; i < loops.Count; i++)
+            {
+                List<List<Point2D>> hole = new List<List<Point2D>>();
+                hole.Add(FaceSplitter.Project(loops[i], u, v));
+                Point2D inside;
+                double margin;
+                if (!FaceSplitter.InteriorPoint(hole, out inside, out margin) || FaceSplitter.Inside(inside, outer))
+                {
+                    kept.Add(loops[i]);
+                    continue;
+                }
+                List<sd3dVertex> loop = new List<sd3dVertex>(loops[i]);
+                loop.Reverse();
+                List<List<sd3dVertex>> own = new List<List<sd3dVertex>>();
+                own.Add(loop);
+                sd3dFace face = new sd3dFace(own, OPNormal);
+                face.SourceSolid = SourceSolid;
+                face.FaceAttribute = FaceAttribute;
+                if (!a1.ContainsFace(face))
+                    a0.Add(face);
+            }
+            if (kept.Count < loops.Count)
+                SetLoops(kept);
+        }
 
         /// <summary>The solid the face belongs to now.</summary>
         public sd3dSolid ontology { get; set; }
@@ -182,7 +239,13 @@ namespace QuataFen.Objects.Solid
             }
             ComputeMoreThanOneKeyForEPList();
         }
-        public void PXQtNadT5x() { throw new NotImplementedException(); }
+        /// <summary>Makes Vertexes the start vertices of the pointers again, after the loops were edited.</summary>
+        public void PXQtNadT5x()
+        {
+            Vertexes.Clear();
+            foreach (sd3dEdgePointer pointer in Arrows)
+                Vertexes.Add(pointer.pSRS1vl8H());
+        }
         /// <summary>Takes in the loops of a face lying inside this one, facing the other way, as holes.</summary>
         public void RelevantFaceLines(sd3dFace a0)
         {
@@ -271,7 +334,11 @@ namespace QuataFen.Objects.Solid
             set { Arrows = value; }
         }
 
-        public void UmJtGHTkFQ() { throw new NotImplementedException(); }
+        /// <summary>Makes the face the owner of its pointers and lists its edges.</summary>
+        public void UmJtGHTkFQ()
+        {
+            ComputeMoreThanOneKeyForEPList();
+        }
         /// <summary>The offset of the point from the face's plane, along the normal.</summary>
         public Point3D uov5IHvt9(Point3D a0)
         {
@@ -287,9 +354,69 @@ namespace QuataFen.Objects.Solid
         {
             return Arrows[0].Start_Pt();
         }
-        internal bool vp(sd3dSolid a0, List<sd3dFace> a1, int a2, FaceMergeManager a3, sd3dSolid a4, sd3dSolid a5, List<sd3dFace> a6) { throw new NotImplementedException(); }
-        public void vw() { throw new NotImplementedException(); }
-        internal void vx(List<sd3dFace> a0, SolidCombiner a1) { throw new NotImplementedException(); }
+        /// <summary>
+        /// Sorts the face into the solid the operation a2 puts it in, by its IsInside mark: 0
+        /// (union) keeps the outside faces in their operand, 1 (intersection) puts the inside ones
+        /// in the result a0, 2 (subtraction) keeps the first operand's outside faces in it and puts
+        /// the second's inside ones, turned over, in the result. A kept face goes to the coplanar
+        /// mergers a3 and to the faces a6 whose straight corners are removed later; a face not kept
+        /// leaves its operand. False when the face was never judged.
+        /// </summary>
+        internal bool vp(sd3dSolid a0, List<sd3dFace> a1, int a2, FaceMergeManager a3, sd3dSolid a4, sd3dSolid a5, List<sd3dFace> a6)
+        {
+            if (!HaveBeenDetermined)
+                return false;
+            bool first = SourceSolid != a5;
+            sd3dSolid source = first ? a4 : a5;
+            bool keep = a2 == 0 ? !IsInside : a2 == 1 ? IsInside : first ? !IsInside : IsInside;
+            source.RemoveTopFaces(this);
+            a1.Remove(this);
+            if (!keep)
+                return true;
+            if (a2 == 2 && !first)
+                FlipFacePoints();
+            sd3dSolid target = a2 == 0 || a2 == 2 && first ? source : a0;
+            target.AddFacet(this);
+            a3.ToggleFace(this);
+            if (!a6.Contains(this))
+                a6.Add(this);
+            return true;
+        }
+
+        /// <summary>Works out the normal again from the outer loop.</summary>
+        public void vw()
+        {
+            ComputePlane();
+        }
+
+        /// <summary>Loops after the first that wind the same way as the outer loop are outer loops of faces of their own, which go to a0.</summary>
+        internal void vx(List<sd3dFace> a0, SolidCombiner a1)
+        {
+            List<List<sd3dVertex>> loops = GetLoops();
+            if (loops.Count < 2)
+                return;
+            Point3D u, v;
+            FaceSplitter.Axes(OPNormal, out u, out v);
+            List<List<sd3dVertex>> kept = new List<List<sd3dVertex>>();
+            kept.Add(loops[0]);
+            for (int i = 1; i < loops.Count; i++)
+            {
+                if (FaceSplitter.Area(FaceSplitter.Project(loops[i], u, v)) <= 0)
+                {
+                    kept.Add(loops[i]);
+                    continue;
+                }
+                List<List<sd3dVertex>> own = new List<List<sd3dVertex>>();
+                own.Add(loops[i]);
+                sd3dFace face = new sd3dFace(own, OPNormal);
+                face.SourceSolid = SourceSolid;
+                face.FaceAttribute = FaceAttribute;
+                if (!a1.ContainsFace(face))
+                    a0.Add(face);
+            }
+            if (kept.Count < loops.Count)
+                SetLoops(kept);
+        }
 
         /// <summary>
         /// Removes the straight-line vertices of the face: corners between two collinear edges
@@ -338,7 +465,11 @@ namespace QuataFen.Objects.Solid
             ontology.BuildEdgeIndex();
         }
 
-        public void XX7ggP5vTx() { throw new NotImplementedException(); }
+        /// <summary>Triangulates the face again.</summary>
+        public void XX7ggP5vTx()
+        {
+            Triangulate();
+        }
         /// <summary>
         /// Puts the edge in place of the run of pointers lying along it, in each loop that has
         /// one; a pointer of the run that already uses the edge is kept for it.
