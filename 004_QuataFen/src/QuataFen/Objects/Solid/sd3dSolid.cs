@@ -36,7 +36,11 @@ namespace QuataFen.Objects.Solid
                 target.AddFacet(face.Copy(null));
         }
 
-        public void B3w6ODb9h() { throw new NotImplementedException(); }
+        /// <summary>Clears the Boolean marks of the faces the solid received as a result.</summary>
+        public void B3w6ODb9h()
+        {
+            ResetFaceFlags();
+        }
 
         /// <summary>
         /// Links the faces through their edges: the pointers of two faces along the same two
@@ -344,7 +348,17 @@ namespace QuataFen.Objects.Solid
             Faces.Clear();
         }
 
-        public void uR5P0w7oJ(sd3dSolid a0, sd3dSolid a1) { throw new NotImplementedException(); }
+        /// <summary>
+        /// Makes the result of combining a0 and a1 whole: its faces are linked through shared
+        /// edges, triangulated, and its mesh and normals worked out.
+        /// </summary>
+        public void uR5P0w7oJ(sd3dSolid a0, sd3dSolid a1)
+        {
+            BuildEdgeIndex();
+            foreach (sd3dFace face in Faces)
+                face.Triangulate();
+            ReComputeFaceAndVertexNormal();
+        }
 
         /// <summary>
         /// Whether the faces close the solid: every edge is used by exactly two faces, once in
@@ -367,9 +381,32 @@ namespace QuataFen.Objects.Solid
             return true;
         }
 
-        public void wHXF0jq4l() { throw new NotImplementedException(); }
+        /// <summary>An operand after the operation: it gets back the faces PrepareBoolean kept aside.</summary>
+        public void wHXF0jq4l()
+        {
+            RestoreState();
+        }
         public Tree_Node.CSG_Operation FacesGroupID { get; set; }
-        public void XGrNcGYdZ(sd3dSolid a0, sd3dSolid a1) { throw new NotImplementedException(); }
+        /// <summary>
+        /// Hands the faces an operation left in this operand to the result a1. A face lying back
+        /// to back with a face of the other operand a0 goes with that face, as the two bound
+        /// nothing; one the result holds already is not given twice.
+        /// </summary>
+        public void XGrNcGYdZ(sd3dSolid a0, sd3dSolid a1)
+        {
+            foreach (sd3dFace face in Faces)
+            {
+                sd3dFace match = a0.Faces.Find(other => face.IsMatchingFace(other));
+                if (match != null)
+                {
+                    a0.RemoveTopFaces(match);
+                    continue;
+                }
+                if (!a1.Faces.Contains(face) && !a1.Faces.Exists(other => face.IsTheSameFace(other)))
+                    a1.AddFacet(face);
+            }
+            Faces = new List<sd3dFace>();
+        }
 
         #region Entity
 
@@ -432,10 +469,82 @@ namespace QuataFen.Objects.Solid
             DrawWireObj(render);
         }
 
-        public bool DrawPolyfaceFast(sdRender render) { throw new NotImplementedException(); }
-        public void DrawReflection(sdRender render) { throw new NotImplementedException(); }
-        public void DrawShadow(sdRender render) { throw new NotImplementedException(); }
-        public void DrawShadowStencil(sdRender render) { throw new NotImplementedException(); }
+        /// <summary>Fills the triangles of the mesh, each lit by its own normal; false when there is no mesh to draw.</summary>
+        public bool DrawPolyfaceFast(sdRender render)
+        {
+            if (oFwtMe8yge.Count == 0)
+                return false;
+            foreach (Face3d triangle in oFwtMe8yge)
+            {
+                Point3D a = IB8thObtZ6[triangle.fy[0]].Point, b = IB8thObtZ6[triangle.fy[1]].Point, c = IB8thObtZ6[triangle.fy[2]].Point;
+                Point3D normal = sdMath.CrossProduct(sdMath.Vector(b, a), sdMath.Vector(c, a));
+                normal.Normalize();
+                render.DrawPolygon(new Point3DList(new Point3D[] { a, b, c }), normal, LineColor.gAsDv5ac0);
+            }
+            return true;
+        }
+
+        /// <summary>The solid mirrored in the floor it stands on, the plane through its lowest point.</summary>
+        public void DrawReflection(sdRender render)
+        {
+            double floor = FloorLevel();
+            foreach (sd3dFace face in Faces)
+            {
+                Point3DList points = face.Facets.GetFacetPoints();
+                Point3D normal = new Point3D(face.OPNormal.x, face.OPNormal.y, -face.OPNormal.z);
+                for (int i = 0; i + 2 < points.Count; i += 3)
+                {
+                    Point3D[] triangle = new Point3D[] { points[i], points[i + 2], points[i + 1] };
+                    for (int k = 0; k < 3; k++)
+                        triangle[k] = new Point3D(triangle[k].x, triangle[k].y, 2 * floor - triangle[k].z);
+                    render.DrawPolygon(new Point3DList(triangle), normal, LineColor.gAsDv5ac0);
+                }
+            }
+        }
+
+        /// <summary>The shadow of a light straight above: the upward facets laid flat on the floor, in a dark translucent grey.</summary>
+        public void DrawShadow(sdRender render)
+        {
+            float[] shadow = new float[] { 0.2f, 0.2f, 0.2f, 0.5f };
+            foreach (Point3D[] triangle in ShadowTriangles())
+                render.FillPolygon(triangle, shadow);
+        }
+
+        /// <summary>Writes the shadow into the stencil buffer, so that what follows is drawn only where it falls.</summary>
+        public void DrawShadowStencil(sdRender render)
+        {
+            render.BeginDrawStencilFloor();
+            foreach (Point3D[] triangle in ShadowTriangles())
+                render.DrawPolygon(new Point3DList(triangle));
+            render.EndDrawStencilFloor();
+        }
+
+        /// <summary>The lowest z of the vertices, 0 when there are none.</summary>
+        private double FloorLevel()
+        {
+            if (IB8thObtZ6.Count == 0)
+                return 0;
+            double floor = double.MaxValue;
+            foreach (sd3dVertex vertex in IB8thObtZ6)
+                floor = Math.Min(floor, vertex.Point.z);
+            return floor;
+        }
+
+        /// <summary>The facets that face upwards, laid flat on the floor.</summary>
+        private List<Point3D[]> ShadowTriangles()
+        {
+            double floor = FloorLevel();
+            List<Point3D[]> triangles = new List<Point3D[]>();
+            foreach (sd3dFace face in Faces)
+            {
+                if (face.OPNormal.z <= 0)
+                    continue;
+                Point3DList points = face.Facets.GetFacetPoints();
+                for (int i = 0; i + 2 < points.Count; i += 3)
+                    triangles.Add(new Point3D[] { new Point3D(points[i].x, points[i].y, floor), new Point3D(points[i + 1].x, points[i + 1].y, floor), new Point3D(points[i + 2].x, points[i + 2].y, floor) });
+            }
+            return triangles;
+        }
 
         public void ReComputeFaceAndVertexNormal()
         {
