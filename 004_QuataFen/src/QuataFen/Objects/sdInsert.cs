@@ -307,7 +307,16 @@ namespace QuataFen.Objects
                 r4V4UDPD1.Add((sdAttribute)file.ReadEntity(reader));
         }
 
-        public void AOJQkIt4r() { throw new NotImplementedException(); }
+        /// <summary>The attributes read with the insert become part of its drawing and are laid out again.</summary>
+        public void AOJQkIt4r()
+        {
+            foreach (sdAttribute attribute in r4V4UDPD1)
+            {
+                attribute.drawArea = drawArea;
+                attribute.Regen();
+            }
+            CalculateBoundingSphere();
+        }
 
         /// <summary>Draws the placed entities, each in its own colour when color is set.</summary>
         public void DrawVertices(sdRender render, bool color)

@@ -214,10 +214,78 @@ namespace QuataFen.Objects
             return colour;
         }
 
-        public void DrawWireEx(sdRender render) { throw new NotImplementedException(); }
-        public bool DrawPolyfaceFast(sdRender render) { throw new NotImplementedException(); }
-        public void DrawReflection(sdRender render) { throw new NotImplementedException(); }
-        public void DrawShadow(sdRender render) { throw new NotImplementedException(); }
-        public void DrawShadowStencil(sdRender render) { throw new NotImplementedException(); }
+        public void DrawWireEx(sdRender render)
+        {
+            DrawWireObj(render);
+        }
+
+        /// <summary>Fills each face lit by its own normal; false when there is no face to draw.</summary>
+        public bool DrawPolyfaceFast(sdRender render)
+        {
+            if (FaceList.Count == 0)
+                return false;
+            DrawShadedObj(render);
+            return true;
+        }
+
+        /// <summary>The mesh mirrored in the floor it stands on, the plane through its lowest point.</summary>
+        public void DrawReflection(sdRender render)
+        {
+            double floor = FloorLevel();
+            float[] colour = FaceColour();
+            for (int i = 0; i < FaceList.Count; i++)
+            {
+                Point3D[] corners = FaceList[i].GetCorners();
+                Array.Reverse(corners);
+                for (int k = 0; k < corners.Length; k++)
+                    corners[k] = new Point3D(corners[k].x, corners[k].y, 2 * floor - corners[k].z);
+                Point3D normal = FaceList[i].fz();
+                render.DrawPolygon(new Point3DList(corners), new Point3D(normal.x, normal.y, -normal.z), colour);
+            }
+        }
+
+        /// <summary>The faces that face upwards, laid flat on the floor in a dark half-transparent grey.</summary>
+        public void DrawShadow(sdRender render)
+        {
+            float[] shadow = new float[] { 0.2f, 0.2f, 0.2f, 0.5f };
+            foreach (Point3D[] outline in ShadowOutlines())
+                render.FillPolygon(outline, shadow);
+        }
+
+        /// <summary>Writes the shadow into the stencil buffer, so that what follows is drawn only where it falls.</summary>
+        public void DrawShadowStencil(sdRender render)
+        {
+            render.BeginDrawStencilFloor();
+            foreach (Point3D[] outline in ShadowOutlines())
+                render.DrawPolygon(new Point3DList(outline));
+            render.EndDrawStencilFloor();
+        }
+
+        /// <summary>The lowest z of the mesh points, 0 when there are none.</summary>
+        private double FloorLevel()
+        {
+            if (vertexList.Count == 0)
+                return 0;
+            double floor = double.MaxValue;
+            for (int i = 0; i < vertexList.Count; i++)
+                floor = Math.Min(floor, vertexList[i].z);
+            return floor;
+        }
+
+        private List<Point3D[]> ShadowOutlines()
+        {
+            double floor = FloorLevel();
+            List<Point3D[]> outlines = new List<Point3D[]>();
+            for (int i = 0; i < FaceList.Count; i++)
+            {
+                if (FaceList[i].fz().z <= 0)
+                    continue;
+                Point3D[] corners = FaceList[i].GetCorners();
+                for (int k = 0; k < corners.Length; k++)
+                    corners[k] = new Point3D(corners[k].x, corners[k].y, floor);
+                outlines.Add(corners);
+            }
+            return outlines;
+        }
     }
 }
