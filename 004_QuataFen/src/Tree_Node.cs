@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-public partial class Tree_Node
+public class Tree_Node
 {
 
     public enum CSG_Operation

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Diagnostics2
 {
-    public partial class GlStatus
+    public class GlStatus
     {
         public static bool RendererMatched { get; set; }
     }

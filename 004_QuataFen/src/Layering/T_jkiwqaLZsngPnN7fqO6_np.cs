@@ -4,7 +4,7 @@ using QuataFen.sdGeometry;
 
 namespace Layering
 {
-    public partial class T_jkiwqaLZsngPnN7fqO6_np
+    public class T_jkiwqaLZsngPnN7fqO6_np
     {
         public double Height { get; set; }
         public Point3DList kO5c84xUb { get; set; }

@@ -1,10 +1,10 @@
-using System;
 using System.Collections.Generic;
 
 namespace ModelParsing
 {
-    public partial class ModelContainer
+    /// <summary>The sections read from a model file.</summary>
+    public class ModelContainer
     {
-        public List<ModelSection> u1xtGGqB2 { get; set; }
+        public List<ModelSection> u1xtGGqB2 = new List<ModelSection>();
     }
 }

@@ -1,9 +1,7 @@
-using System;
-using System.Collections.Generic;
-
 namespace ModelParsing
 {
-    public partial class ModelSection
+    /// <summary>A section of a model file.</summary>
+    public class ModelSection
     {
     }
 }

@@ -1,10 +1,15 @@
-using System;
-using System.Collections.Generic;
-
 namespace ModelParsing
 {
-    public partial class Vertex
+    /// <summary>A point of a model file.</summary>
+    public class Vertex
     {
-        public Vertex(double a0, double a1, double a2) { }
+        public readonly double X, Y, Z;
+
+        public Vertex(double x, double y, double z)
+        {
+            X = x;
+            Y = y;
+            Z = z;
+        }
     }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Overlays
 {
-    public partial class SnapMarker
+    public class SnapMarker
     {
     }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace QuataFen.Objects
 {
-    public partial class BitmapInfo
+    public class BitmapInfo
     {
         public int BitCount { get; set; }
         public int Compression { get; set; }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace QuataFen.Objects
 {
-    public partial class DrawAreaInputState
+    public class DrawAreaInputState
     {
     }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace QuataFen.Objects
 {
-    public partial class LineWeightManipulate
+    public class LineWeightManipulate
     {
         public static float LineWeightRatio { get; set; }
     }

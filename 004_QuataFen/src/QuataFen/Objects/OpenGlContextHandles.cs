@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace QuataFen.Objects
 {
-    public partial class OpenGlContextHandles
+    public class OpenGlContextHandles
     {
         public IntPtr deviceContext { get; set; }
         public IntPtr renderContext { get; set; }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace QuataFen.Objects
 {
-    public partial class PrinterAttribute
+    public class PrinterAttribute
     {
         public int B85goNlPe { get; set; }
         public int ImageHeight { get; set; }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace QuataFen.Professional.Misc
 {
-    public partial class ZoomAnimate
+    public class ZoomAnimate
     {
     }
 }
