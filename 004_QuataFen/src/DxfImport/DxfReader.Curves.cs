@@ -14,11 +14,7 @@ namespace DxfImport
         public sdPolyhatch ReadPoint(StreamReader a0)
         {
             Point3D point = new Point3D(0, 0, 0);
-            string layer = "0";
-            string lineType = sdLineType.ByLayerName;
-            string label = "";
-            int color = -1;
-            EntityContext context = new EntityContext();
+            EntityHead head = new EntityHead();
             string code;
             while ((code = ReadEntry(a0)) != "0")
             {
@@ -27,26 +23,12 @@ namespace DxfImport
                     case "10": point.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
                     case "20": point.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
                     case "30": point.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "5": label = ReadValue(a0); break;
-                    case "8": layer = ReadUntilEntryStartsWith(a0); break;
-                    case "6": lineType = ReadUntilEntryStartsWith(a0); break;
-                    case "62": color = ParseInt(ReadValue(a0)); break;
-                    default:
-                        if (WiENnJW3J(code, a0, context) != 1)
-                        {
-                            ReadUntilEntryStartsWith(a0);
-                        }
-                        break;
+                    default: ReadHeadGroup(code, a0, head); break;
                 }
             }
             sdPolyhatch hatch = new sdPolyhatch();
-            hatch.fc = DrawArea;
             hatch.VertexList.Add(point);
-            hatch.Label = label;
-            hatch.LayerName = layer;
-            Mrs6PEmjM(hatch, color);
-            hatch.LineType = DrawArea.LineTypes.Find(lineType);
-            context.ApplyColor(hatch);
+            ApplyHead(hatch, head);
             return hatch;
         }
 
@@ -59,11 +41,7 @@ namespace DxfImport
             Point3DList controls = new Point3DList();
             Point3DList fits = new Point3DList();
             int flags = 0;
-            string layer = "0";
-            string lineType = sdLineType.ByLayerName;
-            string label = "";
-            int color = -1;
-            EntityContext context = new EntityContext();
+            EntityHead head = new EntityHead();
             string code;
             while ((code = ReadEntry(a0)) != "0")
             {
@@ -76,26 +54,17 @@ namespace DxfImport
                     case "21": SetLast(fits, 1, ParseDouble(ReadUntilEntryStartsWith(a0))); break;
                     case "31": SetLast(fits, 2, ParseDouble(ReadUntilEntryStartsWith(a0))); break;
                     case "70": flags = ParseInt(ReadValue(a0)); break;
-                    case "5": label = ReadValue(a0); break;
-                    case "8": layer = ReadUntilEntryStartsWith(a0); break;
-                    case "6": lineType = ReadUntilEntryStartsWith(a0); break;
-                    case "62": color = ParseInt(ReadValue(a0)); break;
-                    default:
-                        if (WiENnJW3J(code, a0, context) != 1)
-                        {
-                            ReadUntilEntryStartsWith(a0);
-                        }
-                        break;
+                    default: ReadHeadGroup(code, a0, head); break;
                 }
             }
             sdPolyline polyline = DrawArea.CreatePolyline();
             polyline.VertexList.AddRange(fits.Count > 0 ? fits : controls);
             polyline.Closed = (flags & 1) == 1;
-            polyline.Label = label;
-            polyline.LayerName = layer;
-            Mrs6PEmjM(polyline, color);
-            polyline.LineType = DrawArea.LineTypes.Find(lineType);
-            context.ApplyColor(polyline);
+            polyline.Label = head.Label;
+            polyline.LayerName = head.Layer;
+            Mrs6PEmjM(polyline, head.Color);
+            polyline.LineType = DrawArea.LineTypes.Find(head.LineType);
+            head.Context.ApplyColor(polyline);
             polyline.Regen();
             return polyline;
         }

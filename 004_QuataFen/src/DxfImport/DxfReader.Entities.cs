@@ -17,11 +17,7 @@ namespace DxfImport
         {
             Point3D start = new Point3D(0, 0, 0);
             Point3D end = new Point3D(0, 0, 0);
-            string layer = "0";
-            string lineType = sdLineType.ByLayerName;
-            string label = "";
-            int color = -1;
-            EntityContext context = new EntityContext();
+            EntityHead head = new EntityHead();
             string code;
             while ((code = ReadEntry(a0)) != "0")
             {
@@ -33,25 +29,11 @@ namespace DxfImport
                     case "11": end.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
                     case "21": end.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
                     case "31": end.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "5": label = ReadValue(a0); break;
-                    case "8": layer = ReadUntilEntryStartsWith(a0); break;
-                    case "6": lineType = ReadUntilEntryStartsWith(a0); break;
-                    case "62": color = ParseInt(ReadValue(a0)); break;
-                    default:
-                        if (WiENnJW3J(code, a0, context) != 1)
-                        {
-                            ReadUntilEntryStartsWith(a0);
-                        }
-                        break;
+                    default: ReadHeadGroup(code, a0, head); break;
                 }
             }
             sdLine line = DrawArea.CreateLine(start, end);
-            line.fc = DrawArea;
-            line.Label = label;
-            line.LayerName = layer;
-            Mrs6PEmjM(line, color);
-            line.LineType = DrawArea.LineTypes.Find(lineType);
-            context.ApplyColor(line);
+            ApplyHead(line, head);
             return line;
         }
 
@@ -64,11 +46,7 @@ namespace DxfImport
             Point3D center = new Point3D(0, 0, 0);
             Point3D extrusion = new Point3D(0, 0, 1);
             double radius = 1;
-            string layer = "0";
-            string lineType = sdLineType.ByLayerName;
-            string label = "";
-            int color = -1;
-            EntityContext context = new EntityContext();
+            EntityHead head = new EntityHead();
             string code;
             while ((code = ReadEntry(a0)) != "0")
             {
@@ -81,27 +59,13 @@ namespace DxfImport
                     case "210": extrusion.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
                     case "220": extrusion.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
                     case "230": extrusion.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "5": label = ReadValue(a0); break;
-                    case "8": layer = ReadUntilEntryStartsWith(a0); break;
-                    case "6": lineType = ReadUntilEntryStartsWith(a0); break;
-                    case "62": color = ParseInt(ReadValue(a0)); break;
-                    default:
-                        if (WiENnJW3J(code, a0, context) != 1)
-                        {
-                            ReadUntilEntryStartsWith(a0);
-                        }
-                        break;
+                    default: ReadHeadGroup(code, a0, head); break;
                 }
             }
             sdMatrix ocs = new sdMatrix();
             sdMath.GetOcsMatrix(extrusion, ocs);
             sdCircle circle = DrawArea.CreateCircle(center, radius, ocs);
-            circle.fc = DrawArea;
-            circle.Label = label;
-            circle.LayerName = layer;
-            Mrs6PEmjM(circle, color);
-            circle.LineType = DrawArea.LineTypes.Find(lineType);
-            context.ApplyColor(circle);
+            ApplyHead(circle, head);
             return circle;
         }
 
@@ -115,11 +79,7 @@ namespace DxfImport
             Point3D[] corners = new Point3D[4];
             bool fourth = false;
             Point3D extrusion = new Point3D(0, 0, 1);
-            string layer = "0";
-            string lineType = sdLineType.ByLayerName;
-            string label = "";
-            int color = -1;
-            EntityContext context = new EntityContext();
+            EntityHead head = new EntityHead();
             string code;
             while ((code = ReadEntry(a0)) != "0")
             {
@@ -139,16 +99,7 @@ namespace DxfImport
                     case "210": extrusion.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
                     case "220": extrusion.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
                     case "230": extrusion.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "5": label = ReadValue(a0); break;
-                    case "8": layer = ReadUntilEntryStartsWith(a0); break;
-                    case "6": lineType = ReadUntilEntryStartsWith(a0); break;
-                    case "62": color = ParseInt(ReadValue(a0)); break;
-                    default:
-                        if (WiENnJW3J(code, a0, context) != 1)
-                        {
-                            ReadUntilEntryStartsWith(a0);
-                        }
-                        break;
+                    default: ReadHeadGroup(code, a0, head); break;
                 }
             }
             if (!fourth)
@@ -163,13 +114,8 @@ namespace DxfImport
             sdMath.GetOcsMatrix(extrusion, ocs);
             ocs.TransFormPts(corners, 4);
             sdSolid solid = new sdSolid();
-            solid.fc = DrawArea;
             solid.VertexList.AddRange(corners);
-            solid.Label = label;
-            solid.LayerName = layer;
-            Mrs6PEmjM(solid, color);
-            solid.LineType = DrawArea.LineTypes.Find(lineType);
-            context.ApplyColor(solid);
+            ApplyHead(solid, head);
             return solid;
         }
 
@@ -181,11 +127,7 @@ namespace DxfImport
         {
             Point3D[] corners = new Point3D[4];
             bool fourth = false;
-            string layer = "0";
-            string lineType = sdLineType.ByLayerName;
-            string label = "";
-            int color = -1;
-            EntityContext context = new EntityContext();
+            EntityHead head = new EntityHead();
             string code;
             while ((code = ReadEntry(a0)) != "0")
             {
@@ -202,16 +144,7 @@ namespace DxfImport
                 }
                 switch (code)
                 {
-                    case "5": label = ReadValue(a0); break;
-                    case "8": layer = ReadUntilEntryStartsWith(a0); break;
-                    case "6": lineType = ReadUntilEntryStartsWith(a0); break;
-                    case "62": color = ParseInt(ReadValue(a0)); break;
-                    default:
-                        if (WiENnJW3J(code, a0, context) != 1)
-                        {
-                            ReadUntilEntryStartsWith(a0);
-                        }
-                        break;
+                    default: ReadHeadGroup(code, a0, head); break;
                 }
             }
             if (!fourth)
@@ -219,13 +152,8 @@ namespace DxfImport
                 corners[3] = corners[2];
             }
             sd3DFace face = new sd3DFace();
-            face.fc = DrawArea;
             face.VertexList.AddRange(corners);
-            face.Label = label;
-            face.LayerName = layer;
-            Mrs6PEmjM(face, color);
-            face.LineType = DrawArea.LineTypes.Find(lineType);
-            context.ApplyColor(face);
+            ApplyHead(face, head);
             return face;
         }
 
@@ -243,11 +171,7 @@ namespace DxfImport
             double width = 0;
             int flags = 0;
             Point3D extrusion = new Point3D(0, 0, 1);
-            string layer = "0";
-            string lineType = sdLineType.ByLayerName;
-            string label = "";
-            int color = -1;
-            EntityContext context = new EntityContext();
+            EntityHead head = new EntityHead();
             string code;
             while ((code = ReadEntry(a0)) != "0")
             {
@@ -272,22 +196,12 @@ namespace DxfImport
                     case "210": extrusion.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
                     case "220": extrusion.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
                     case "230": extrusion.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "5": label = ReadValue(a0); break;
-                    case "8": layer = ReadUntilEntryStartsWith(a0); break;
-                    case "6": lineType = ReadUntilEntryStartsWith(a0); break;
-                    case "62": color = ParseInt(ReadValue(a0)); break;
-                    default:
-                        if (WiENnJW3J(code, a0, context) != 1)
-                        {
-                            ReadUntilEntryStartsWith(a0);
-                        }
-                        break;
+                    default: ReadHeadGroup(code, a0, head); break;
                 }
             }
             sdMatrix ocs = new sdMatrix();
             sdMath.GetOcsMatrix(extrusion, ocs);
             sdLwPolyline polyline = DrawArea.CreateLwPolyline();
-            polyline.fc = DrawArea;
             polyline.Closed = (flags & 1) == 1;
             polyline.GlobalWidth = (int)width;
             for (int i = 0; i < vertices.Count; i++)
@@ -303,11 +217,7 @@ namespace DxfImport
                 double[] segment = segments[i];
                 polyline.LineSections.Add(new LineSection(polyline, i, (i + 1) % vertices.Count, segment[0], segment[1], segment[2]));
             }
-            polyline.Label = label;
-            polyline.LayerName = layer;
-            Mrs6PEmjM(polyline, color);
-            polyline.LineType = DrawArea.LineTypes.Find(lineType);
-            context.ApplyColor(polyline);
+            ApplyHead(polyline, head);
             return polyline;
         }
 
@@ -322,11 +232,7 @@ namespace DxfImport
             double elevation = 0;
             int flags = 0;
             Point3D extrusion = new Point3D(0, 0, 1);
-            string layer = "0";
-            string lineType = sdLineType.ByLayerName;
-            string label = "";
-            int color = -1;
-            EntityContext context = new EntityContext();
+            EntityHead head = new EntityHead();
             string code;
             while ((code = ReadEntry(a0)) != "0")
             {
@@ -337,16 +243,7 @@ namespace DxfImport
                     case "210": extrusion.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
                     case "220": extrusion.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
                     case "230": extrusion.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "5": label = ReadValue(a0); break;
-                    case "8": layer = ReadUntilEntryStartsWith(a0); break;
-                    case "6": lineType = ReadUntilEntryStartsWith(a0); break;
-                    case "62": color = ParseInt(ReadValue(a0)); break;
-                    default:
-                        if (WiENnJW3J(code, a0, context) != 1)
-                        {
-                            ReadUntilEntryStartsWith(a0);
-                        }
-                        break;
+                    default: ReadHeadGroup(code, a0, head); break;
                 }
             }
             // 8: 3D polyline, 16: polygon mesh, 64: polyface mesh
@@ -354,7 +251,6 @@ namespace DxfImport
             sdMatrix ocs = new sdMatrix();
             sdMath.GetOcsMatrix(extrusion, ocs);
             sdPolyline polyline = DrawArea.CreatePolyline();
-            polyline.fc = DrawArea;
             polyline.Closed = (flags & 1) == 1;
             string record = ReadValue(a0);
             while (record == "VERTEX")
@@ -389,11 +285,7 @@ namespace DxfImport
             {
                 ReadUntilEntryStartsWith(a0);
             }
-            polyline.Label = label;
-            polyline.LayerName = layer;
-            Mrs6PEmjM(polyline, color);
-            polyline.LineType = DrawArea.LineTypes.Find(lineType);
-            context.ApplyColor(polyline);
+            ApplyHead(polyline, head);
             return polyline;
         }
 
@@ -404,10 +296,7 @@ namespace DxfImport
         public sdBase ReadVertex(StreamReader a0)
         {
             Point3D point = new Point3D(0, 0, 0);
-            string layer = "0";
-            string label = "";
-            int color = -1;
-            EntityContext context = new EntityContext();
+            EntityHead head = new EntityHead();
             string code;
             while ((code = ReadEntry(a0)) != "0")
             {
@@ -416,24 +305,16 @@ namespace DxfImport
                     case "10": point.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
                     case "20": point.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
                     case "30": point.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "5": label = ReadValue(a0); break;
-                    case "8": layer = ReadUntilEntryStartsWith(a0); break;
-                    case "62": color = ParseInt(ReadValue(a0)); break;
-                    default:
-                        if (WiENnJW3J(code, a0, context) != 1)
-                        {
-                            ReadUntilEntryStartsWith(a0);
-                        }
-                        break;
+                    default: ReadHeadGroup(code, a0, head); break;
                 }
             }
             sdBase vertex = new sdBase();
             vertex.fc = DrawArea;
             vertex.VertexList.Add(point);
-            vertex.Label = label;
-            vertex.LayerName = layer;
-            Mrs6PEmjM(vertex, color);
-            context.ApplyColor(vertex);
+            vertex.Label = head.Label;
+            vertex.LayerName = head.Layer;
+            Mrs6PEmjM(vertex, head.Color);
+            head.Context.ApplyColor(vertex);
             return vertex;
         }
 
@@ -445,11 +326,7 @@ namespace DxfImport
         {
             Point3DList vertices = new Point3DList();
             string annotation = "";
-            string layer = "0";
-            string lineType = sdLineType.ByLayerName;
-            string label = "";
-            int color = -1;
-            EntityContext context = new EntityContext();
+            EntityHead head = new EntityHead();
             string code;
             while ((code = ReadEntry(a0)) != "0")
             {
@@ -467,27 +344,13 @@ namespace DxfImport
                         vertices[vertices.Count - 1] = last;
                         break;
                     case "340": annotation = ReadValue(a0); break;
-                    case "5": label = ReadValue(a0); break;
-                    case "8": layer = ReadUntilEntryStartsWith(a0); break;
-                    case "6": lineType = ReadUntilEntryStartsWith(a0); break;
-                    case "62": color = ParseInt(ReadValue(a0)); break;
-                    default:
-                        if (WiENnJW3J(code, a0, context) != 1)
-                        {
-                            ReadUntilEntryStartsWith(a0);
-                        }
-                        break;
+                    default: ReadHeadGroup(code, a0, head); break;
                 }
             }
             sdLeader leader = new sdLeader();
-            leader.fc = DrawArea;
             leader.VertexList.AddRange(vertices);
             leader.AnnotationHandle = annotation;
-            leader.Label = label;
-            leader.LayerName = layer;
-            Mrs6PEmjM(leader, color);
-            leader.LineType = DrawArea.LineTypes.Find(lineType);
-            context.ApplyColor(leader);
+            ApplyHead(leader, head);
             Leaders.Add(leader);
             return leader;
         }
@@ -499,10 +362,7 @@ namespace DxfImport
         {
             Point3D position = new Point3D(0, 0, 0);
             string text = null;
-            string layer = "0";
-            string label = "";
-            int color = -1;
-            EntityContext context = new EntityContext();
+            EntityHead head = new EntityHead();
             string code;
             while ((code = ReadEntry(a0)) != "0")
             {
@@ -512,25 +372,17 @@ namespace DxfImport
                     case "10": position.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
                     case "20": position.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
                     case "30": position.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "5": label = ReadValue(a0); break;
-                    case "8": layer = ReadUntilEntryStartsWith(a0); break;
-                    case "62": color = ParseInt(ReadValue(a0)); break;
-                    default:
-                        if (WiENnJW3J(code, a0, context) != 1)
-                        {
-                            ReadUntilEntryStartsWith(a0);
-                        }
-                        break;
+                    default: ReadHeadGroup(code, a0, head); break;
                 }
             }
             sdAttribute attribute = new sdAttribute();
             attribute.fc = DrawArea;
             attribute.Text = text;
             attribute.VertexList.Add(position);
-            attribute.Label = label;
-            attribute.LayerName = layer;
-            Mrs6PEmjM(attribute, color);
-            context.ApplyColor(attribute);
+            attribute.Label = head.Label;
+            attribute.LayerName = head.Layer;
+            Mrs6PEmjM(attribute, head.Color);
+            head.Context.ApplyColor(attribute);
             return attribute;
         }
 

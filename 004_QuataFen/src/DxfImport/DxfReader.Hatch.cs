@@ -25,11 +25,7 @@ namespace DxfImport
             bool solid = false;
             double elevation = 0;
             Point3D extrusion = new Point3D(0, 0, 1);
-            string layer = "0";
-            string lineType = sdLineType.ByLayerName;
-            string label = "";
-            int color = -1;
-            EntityContext context = new EntityContext();
+            EntityHead head = new EntityHead();
             string code;
             while ((code = ReadEntry(a0)) != "0")
             {
@@ -47,23 +43,13 @@ namespace DxfImport
                     case "210": extrusion.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
                     case "220": extrusion.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
                     case "230": extrusion.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "5": label = ReadValue(a0); break;
-                    case "8": layer = ReadUntilEntryStartsWith(a0); break;
-                    case "6": lineType = ReadUntilEntryStartsWith(a0); break;
-                    case "62": color = ParseInt(ReadValue(a0)); break;
-                    default:
-                        if (WiENnJW3J(code, a0, context) != 1)
-                        {
-                            ReadUntilEntryStartsWith(a0);
-                        }
-                        break;
+                    default: ReadHeadGroup(code, a0, head); break;
                 }
             }
             pattern.PatternName = name;
             sdMatrix ocs = new sdMatrix();
             sdMath.GetOcsMatrix(extrusion, ocs);
             sdPolyhatch hatch = new sdPolyhatch();
-            hatch.fc = DrawArea;
             hatch.HatchPattern = solid ? null : pattern;
             for (int i = 0; i < paths.Count; i++)
             {
@@ -76,11 +62,7 @@ namespace DxfImport
             }
             hatch.kEIFujQ3O = new Point3D[] { new Point3D(1, 0, 0), new Point3D(0, 1, 0), new Point3D(0, 0, 1), new Point3D(0, 0, 0) };
             hatch.ApplyMatrix(ocs);
-            hatch.Label = label;
-            hatch.LayerName = layer;
-            Mrs6PEmjM(hatch, color);
-            hatch.LineType = DrawArea.LineTypes.Find(lineType);
-            context.ApplyColor(hatch);
+            ApplyHead(hatch, head);
             return hatch;
         }
 

@@ -27,11 +27,7 @@ namespace DxfImport
             Point3D v = new Point3D(0, 1, 0);
             double width = 1, height = 1;
             string definition = "";
-            string layer = "0";
-            string lineType = sdLineType.ByLayerName;
-            string label = "";
-            int color = -1;
-            EntityContext context = new EntityContext();
+            EntityHead head = new EntityHead();
             string code;
             while ((code = ReadEntry(a0)) != "0")
             {
@@ -49,31 +45,17 @@ namespace DxfImport
                     case "13": width = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
                     case "23": height = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
                     case "340": definition = ReadValue(a0); break;
-                    case "5": label = ReadValue(a0); break;
-                    case "8": layer = ReadUntilEntryStartsWith(a0); break;
-                    case "6": lineType = ReadUntilEntryStartsWith(a0); break;
-                    case "62": color = ParseInt(ReadValue(a0)); break;
-                    default:
-                        if (WiENnJW3J(code, a0, context) != 1)
-                        {
-                            ReadUntilEntryStartsWith(a0);
-                        }
-                        break;
+                    default: ReadHeadGroup(code, a0, head); break;
                 }
             }
             Point3D along = u * width;
             Point3D up = v * height;
             sdImage image = new sdImage();
-            image.fc = DrawArea;
             image.VertexList.Add(insertion);
             image.VertexList.Add(insertion + along);
             image.VertexList.Add(insertion + along + up);
             image.VertexList.Add(insertion + up);
-            image.Label = label;
-            image.LayerName = layer;
-            Mrs6PEmjM(image, color);
-            image.LineType = DrawArea.LineTypes.Find(lineType);
-            context.ApplyColor(image);
+            ApplyHead(image, head);
             sdTextureItem picture;
             if (Pictures.TryGetValue(definition, out picture))
             {

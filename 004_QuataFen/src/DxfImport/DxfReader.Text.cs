@@ -22,11 +22,7 @@ namespace DxfImport
             double height = 1;
             double rotation = 0;
             string style = "";
-            string layer = "0";
-            string lineType = sdLineType.ByLayerName;
-            string label = "";
-            int color = -1;
-            EntityContext context = new EntityContext();
+            EntityHead head = new EntityHead();
             string code;
             while ((code = ReadEntry(a0)) != "0")
             {
@@ -42,16 +38,7 @@ namespace DxfImport
                     case "210": extrusion.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
                     case "220": extrusion.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
                     case "230": extrusion.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "5": label = ReadValue(a0); break;
-                    case "8": layer = ReadUntilEntryStartsWith(a0); break;
-                    case "6": lineType = ReadUntilEntryStartsWith(a0); break;
-                    case "62": color = ParseInt(ReadValue(a0)); break;
-                    default:
-                        if (WiENnJW3J(code, a0, context) != 1)
-                        {
-                            ReadUntilEntryStartsWith(a0);
-                        }
-                        break;
+                    default: ReadHeadGroup(code, a0, head); break;
                 }
             }
             sdText text = new sdText(value, insertion, height, rotation);
@@ -59,12 +46,7 @@ namespace DxfImport
             sdMatrix ocs = new sdMatrix();
             sdMath.GetOcsMatrix(extrusion, ocs);
             text.ApplyMatrix(ocs);
-            text.fc = DrawArea;
-            text.Label = label;
-            text.LayerName = layer;
-            Mrs6PEmjM(text, color);
-            text.LineType = DrawArea.LineTypes.Find(lineType);
-            context.ApplyColor(text);
+            ApplyHead(text, head);
             return text;
         }
 
@@ -84,11 +66,7 @@ namespace DxfImport
             double height = 1;
             double rotation = 0;
             string style = "";
-            string layer = "0";
-            string lineType = sdLineType.ByLayerName;
-            string label = "";
-            int color = -1;
-            EntityContext context = new EntityContext();
+            EntityHead head = new EntityHead();
             string code;
             while ((code = ReadEntry(a0)) != "0")
             {
@@ -108,16 +86,7 @@ namespace DxfImport
                     case "210": extrusion.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
                     case "220": extrusion.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
                     case "230": extrusion.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "5": label = ReadValue(a0); break;
-                    case "8": layer = ReadUntilEntryStartsWith(a0); break;
-                    case "6": lineType = ReadUntilEntryStartsWith(a0); break;
-                    case "62": color = ParseInt(ReadValue(a0)); break;
-                    default:
-                        if (WiENnJW3J(code, a0, context) != 1)
-                        {
-                            ReadUntilEntryStartsWith(a0);
-                        }
-                        break;
+                    default: ReadHeadGroup(code, a0, head); break;
                 }
             }
             value.Append(last);
@@ -136,14 +105,9 @@ namespace DxfImport
             sdMText text = new sdMText(value.ToString(), insertion, height);
             text.kEIFujQ3O = new Point3D[] { insertion + direction, insertion + up, insertion + normal, insertion };
             text.FontType = DrawArea.TextStyles.Find(style) ?? DrawArea.ActiveTextStyle;
-            text.fc = DrawArea;
-            text.Label = label;
-            text.LayerName = layer;
-            Mrs6PEmjM(text, color);
-            text.LineType = DrawArea.LineTypes.Find(lineType);
-            context.ApplyColor(text);
+            ApplyHead(text, head);
             text.Regen();
-            AnnotationsByHandle[label] = text;
+            AnnotationsByHandle[head.Label] = text;
             return text;
         }
     }
