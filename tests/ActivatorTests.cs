@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
+using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
 using QuataFen.Tests.Support;
@@ -37,15 +39,21 @@ namespace QuataFen.Tests
     public class ActivatorTests : IDisposable
     {
         private readonly Licence folder = Licence.Folder(null, false);
-        private readonly LicenseServer.LicenseServer server = new LicenseServer.LicenseServer(LicenseServer.LicenseServer.DefaultPrefix);
+        private readonly Process server;
         private readonly AppDomain domain;
         private readonly ActivatorDriver driver;
         private readonly Thread program;
 
         public ActivatorTests()
         {
-            server.Start();
             string bin = Path.GetDirectoryName(new Uri(typeof(ActivatorDriver).Assembly.CodeBase).LocalPath);
+            // The licence server stand-in started as the README's line does, from a script in the background.
+            ProcessStartInfo start = new ProcessStartInfo("bash", "-c 'mono \"$0\" > /dev/null & echo $!' \"" + Path.Combine(bin, "LicenseServer.exe") + "\"");
+            start.UseShellExecute = false;
+            start.RedirectStandardOutput = true;
+            using (Process script = Process.Start(start))
+                server = Process.GetProcessById(int.Parse(script.StandardOutput.ReadToEnd().Trim()));
+            WaitForServer();
             AppDomainSetup setup = new AppDomainSetup();
             setup.ApplicationBase = bin;
             setup.ConfigurationFile = Path.Combine(bin, "Activator.exe.config");
@@ -60,8 +68,25 @@ namespace QuataFen.Tests
             driver.Close();
             program.Join();
             AppDomain.Unload(domain);
-            server.Stop();
+            server.Kill();
             folder.Dispose();
+        }
+
+        private void WaitForServer()
+        {
+            for (DateTime until = DateTime.Now.AddSeconds(30); ; Thread.Sleep(100))
+            {
+                Assert.False(server.HasExited, "the licence server stand-in stopped");
+                try
+                {
+                    using (new TcpClient("127.0.0.1", 48780))
+                        return;
+                }
+                catch (SocketException)
+                {
+                    Assert.True(DateTime.Now < until, "the licence server stand-in does not listen");
+                }
+            }
         }
 
         [Theory]

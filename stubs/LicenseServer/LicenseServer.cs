@@ -37,9 +37,9 @@ namespace LicenseServer
         {
             LicenseServer server = new LicenseServer(args.Length > 0 ? args[0] : DefaultPrefix);
             server.Start();
-            Console.WriteLine("Licence server stand-in listening; press Enter to stop.");
-            Console.ReadLine();
-            server.Stop();
+            // Serves until the process is stopped (Ctrl+C, or kill): a script's background job has no input to wait on.
+            Console.WriteLine("Licence server stand-in listening; stop it with Ctrl+C.");
+            Thread.Sleep(Timeout.Infinite);
         }
 
         public void Start()
@@ -48,11 +48,6 @@ namespace LicenseServer
             Thread thread = new Thread(Serve);
             thread.IsBackground = true;
             thread.Start();
-        }
-
-        public void Stop()
-        {
-            listener.Close();
         }
 
         private void Serve()

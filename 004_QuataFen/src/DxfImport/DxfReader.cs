@@ -23,7 +23,7 @@ namespace DxfImport
 	{
 		/// <summary>
 		/// Each instance builds its own number format so that parsing does not follow the current
-		/// culture; the separators and signs come from the string table.
+		/// culture; the separators, signs and digits come from the string table.
 		/// </summary>
 		public DxfReader()
 		{
@@ -45,9 +45,19 @@ namespace DxfImport
 			InvariantFormat.PercentGroupSeparator = StringTable.StringTable.aml(32810);
 			InvariantFormat.PercentSymbol = StringTable.StringTable.aml(32816);
 			InvariantFormat.PerMilleSymbol = StringTable.StringTable.aml(32822);
-			// The digits must be the ten decimal digit characters: they are data of the number
-			// format, not text to look up.
-			InvariantFormat.NativeDigits = new string[] { "0", "1", "2", "3", "4", "5", "6", "7", "8", "9" };
+			InvariantFormat.NativeDigits = new string[]
+			{
+				StringTable.StringTable.aml(32828),
+				StringTable.StringTable.aml(32834),
+				StringTable.StringTable.aml(32840),
+				StringTable.StringTable.aml(32846),
+				StringTable.StringTable.aml(32852),
+				StringTable.StringTable.aml(32858),
+				StringTable.StringTable.aml(32864),
+				StringTable.StringTable.aml(32870),
+				StringTable.StringTable.aml(32876),
+				StringTable.StringTable.aml(32882)
+			};
 			InvariantFormat.NumberDecimalDigits = 2;
 			InvariantFormat.CurrencyDecimalDigits = 2;
 			InvariantFormat.NumberNegativePattern = 1;

@@ -63,7 +63,8 @@ namespace QuataFen.Objects
 
         /// <summary>
         /// Reads the file and adds its entities. A file that ends inside a section, before the
-        /// reader found the section's end, adds none; the error log records it.
+        /// reader found the section's end, adds none, and so does a reader whose number format
+        /// refuses its digits; the error log records it.
         /// </summary>
         private void OpenDxf(string fileName)
         {
@@ -72,7 +73,7 @@ namespace QuataFen.Objects
             {
                 entities = new DxfReader().LoadEntities(fileName, this);
             }
-            catch (EndOfStreamException e)
+            catch (Exception e) when (e is EndOfStreamException || e is ArgumentException)
             {
                 new ErrorLogger(e);
                 return;
