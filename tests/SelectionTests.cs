@@ -100,15 +100,19 @@ namespace QuataFen.Tests
             });
         }
 
-        // Two clicks give the window as well: one across the circle's left edge only.
-        [Fact]
-        public void SelectTakesAWindowOfTwoClicks()
+        // Two clicks give the window as well: one across the circle's left edge only. Select
+        // clicked again while the window is awaited waits for the same window.
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void SelectTakesAWindowOfTwoClicksAlsoWhenClickedAgainWhileItWaits(bool again)
         {
             Selection(SelectionMode.CrossWindow, false, (form, control, doc) =>
             {
                 Point3D first = Pixel(doc, -12, -2), second = Pixel(doc, -8, 2);
-                Mouse.FeedWhile(() => Forms.Click(form, "butSelect_Click"),
-                    () => Mouse.Click(control, first), () => Mouse.Move(control, second), () => Mouse.Click(control, second));
+                Action[] window = { () => Mouse.Click(control, first), () => Mouse.Move(control, second), () => Mouse.Click(control, second) };
+                Action select = () => Forms.Click(form, "butSelect_Click");
+                Mouse.FeedWhile(select, again ? new Action[] { () => Mouse.FeedWhile(select, window) } : window);
                 Assert.Equal(new[] { "sdCircle" }, Red(doc));
             });
         }

@@ -199,15 +199,20 @@ namespace QuataFen.Objects
 
         /// <summary>
         /// Waits, handling the program's messages, until a window is given on the control by two
-        /// clicks or a drag; false when the control is closed first.
+        /// clicks or a drag; false when the control is closed first. A wait begun while one waits
+        /// waits for the same window.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal bool WaitForWindow(out Point2D corner, out Point2D opposite)
         {
             corner = opposite = new Point2D();
-            windowTool = new RubberbandRectTool(this);
-            windowWait = true;
-            windowStarted = false;
+            bool nested = windowWait;
+            if (!nested)
+            {
+                windowTool = new RubberbandRectTool(this);
+                windowWait = true;
+                windowStarted = false;
+            }
             try
             {
                 while (!windowTool.IsComplete)
@@ -220,9 +225,12 @@ namespace QuataFen.Objects
             }
             finally
             {
-                windowWait = false;
-                windowTool = null;
-                Disable(DrawingState.RubberbandRect);
+                if (!nested)
+                {
+                    windowWait = false;
+                    windowTool = null;
+                    Disable(DrawingState.RubberbandRect);
+                }
             }
             corner = windowCorner;
             opposite = windowOpposite;
