@@ -63,11 +63,15 @@ namespace QuataFen.Tests
 
         #region The buttons of 003
 
-        [Fact]
-        public void InsertMakesBlockTestingOfTheEightObjectsAndOneInsertOfItAtTheOrigin()
+        // Clear starts a new document, without the blocks and textures of the one before.
+        [Theory]
+        [InlineData(new object[] { new[] { "btInsert_Click" } })]
+        [InlineData(new object[] { new[] { "btImage_Click", "btInsert_Click", "btClear_Click", "btInsert_Click" } })]
+        public void InsertMakesBlockTestingOfTheEightObjectsAndOneInsertOfItAtTheOrigin(string[] handlers)
         {
             AfterClicks(doc =>
             {
+                Assert.Empty(doc.TextureMng.Items);
                 sdBlock block = doc.Blocks.Find("testing");
                 Assert.Equal(8, block.Entities.Count);
                 sdInsert insert = Assert.IsType<sdInsert>(Assert.Single(doc.Entities));
@@ -81,7 +85,7 @@ namespace QuataFen.Tests
                     Assert.True(placed[i].Distance(blockPoints[i]) < 1e-9);
                 sdBox box = doc.GetBoundingBox();
                 Assert.True(box.min.x <= 0 && box.max.x >= 20 && box.min.y <= -10 && box.max.y >= 20);
-            }, "btInsert_Click");
+            }, handlers);
         }
 
         [Fact]

@@ -69,7 +69,7 @@ namespace QuataFen.Objects
             isInputEnabled = true;
         }
 
-        /// <summary>Empties the document of its entities and selection; the view stays.</summary>
+        /// <summary>Empties the document of its entities, selection, blocks and textures; the view stays.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void NewDocument()
         {
@@ -78,6 +78,8 @@ namespace QuataFen.Objects
             changedObjects.Clear();
             tempObjects.Clear();
             selection.SelectedObjs.Clear();
+            blocks.m_blocks.Clear();
+            textureManager.Items.Clear();
             if (afterNewDocumentHandler != null)
                 afterNewDocumentHandler();
         }
