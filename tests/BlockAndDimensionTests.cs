@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using QuataFen.Objects;
 using QuataFen.Objects.Constants;
@@ -122,6 +123,9 @@ namespace QuataFen.Tests
                 // The arc runs through the fourth point from the second leg to the first.
                 AssertHas(Points(dim), P(10, radius), P(10 - radius, 0), P(0, 10));
                 Assert.Equal(radius + 0.625 + 1.25, dim.TextPosition.Distance(P(10, 0)), 9);
+                // The first leg points to the left; the text reads from left to right all the same.
+                sdText text = (sdText)typeof(sdDimBase).GetField("textEntity", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dim);
+                Assert.True(sdMath.Vector(text.kEIFujQ3O[0], text.kEIFujQ3O[3]).Distance(P(1, 0)) < 1e-9);
             }, "butAngDim_Click");
         }
 

@@ -48,7 +48,7 @@ namespace QuataFen.Objects
             AddArrow(0, center + Radial(xAxis, yAxis, start) * radius, Radial(xAxis, yAxis, start + Math.PI / 2));
             AddArrow(1, previous, Radial(xAxis, yAxis, start + sweep - Math.PI / 2));
             Point3D textPosition = center + Radial(xAxis, yAxis, start + sweep / 2) * (radius + TextLift());
-            SetText(sweep * 180 / Math.PI, "°", textPosition, xAxis);
+            SetText(sweep * 180 / Math.PI, "°", textPosition, Reading(xAxis));
         }
 
         /// <summary>

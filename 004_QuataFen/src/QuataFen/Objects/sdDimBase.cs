@@ -225,6 +225,15 @@ namespace QuataFen.Objects
             }
         }
 
+        /// <summary>
+        /// The direction, turned around where it points to the left or straight down, so that text
+        /// along it reads from left to right.
+        /// </summary>
+        internal static Point3D Reading(Point3D direction)
+        {
+            return direction.x < -1e-9 || (Math.Abs(direction.x) <= 1e-9 && direction.y < 0) ? direction.InverseVec() : direction;
+        }
+
         /// <summary>An axis of the frame as a unit vector; the world axis when there is no frame.</summary>
         internal static Point3D FrameAxis(Point3D[] frame, int axis)
         {

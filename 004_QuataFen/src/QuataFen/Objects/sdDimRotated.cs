@@ -38,7 +38,7 @@ namespace QuataFen.Objects
                 AddArrow(1, end, along.InverseVec());
             }
             // The text reads from left to right and stands above the line.
-            Point3D reading = direction.x < -1e-9 || (Math.Abs(direction.x) <= 1e-9 && direction.y < 0) ? direction.InverseVec() : direction;
+            Point3D reading = Reading(direction);
             SetText(length, DimStyle.Suffix, middle + sdMath.CrossProduct(normal, reading) * TextLift(), reading);
         }
 
