@@ -113,6 +113,31 @@ namespace QuataFen.Tests
             }
         }
 
+        /// <summary>
+        /// The polygons drawn while draw runs, from GL's feedback: each corner its window x and y
+        /// (y up) and its red, green and blue.
+        /// </summary>
+        private static List<string[]> PolygonsDrawn(Action draw)
+        {
+            float[] buffer = new float[65536];
+            Gl.glFeedbackBuffer(buffer.Length, Gl.GL_3D_COLOR, buffer);
+            Gl.glRenderMode(Gl.GL_FEEDBACK);
+            draw();
+            int count = Gl.glRenderMode(Gl.GL_RENDER);
+            List<string[]> polygons = new List<string[]>();
+            for (int i = 0; i < count;)
+            {
+                int token = (int)buffer[i++];
+                int corners = token == Gl.GL_POINT_TOKEN ? 1 : token == Gl.GL_POLYGON_TOKEN ? (int)buffer[i++] : 2;
+                string[] polygon = new string[corners];
+                for (int k = 0; k < corners; k++, i += 7)
+                    polygon[k] = string.Format("{0:0.##} {1:0.##} {2:0.##} {3:0.##} {4:0.##}", buffer[i], buffer[i + 1], buffer[i + 3], buffer[i + 4], buffer[i + 5]);
+                if (token == Gl.GL_POLYGON_TOKEN)
+                    polygons.Add(polygon);
+            }
+            return polygons;
+        }
+
         private static List<Pass> RecordPasses(sdDocument doc)
         {
             List<Pass> passes = new List<Pass>();
@@ -269,6 +294,25 @@ namespace QuataFen.Tests
                     Assert.Equal(Color.Black.ToArgb(), page.GetPixel(425, 1050).ToArgb());
                 }
                 Assert.Equal(new[] { 0, 0, 650, 900 }, passes.Single().Viewport);
+                return 0;
+            });
+        }
+
+        // 006 starts with a background from white at the bottom to grey-blue at the top.
+        [Fact]
+        public void AFrameDrawsTheBackgroundBehindTheDrawingAndAnImageToSaveDoesNot()
+        {
+            OnForm(typeof(Solid.Form1), (form, doc) =>
+            {
+                Size size = Forms.Control(form).ClientSize;
+                Forms.Click(form, "butBox_Click");
+                Forms.Click(form, "butShade_Click");
+                List<string[]> frame = PolygonsDrawn(doc.Refresh);
+                string w = size.Width.ToString(), h = size.Height.ToString();
+                Assert.Equal(new[] { "0 0 1 1 1", w + " 0 1 1 1", w + " " + h + " 0.47 0.6 0.64", "0 " + h + " 0.47 0.6 0.64" }, frame[0]);
+                List<string[]> image = PolygonsDrawn(() => doc.RenderGraphic.SaveImage(null, 100, 100).Dispose());
+                Assert.Equal(frame.Count - 1, image.Count);
+                Assert.Equal(12, image.Count);
                 return 0;
             });
         }

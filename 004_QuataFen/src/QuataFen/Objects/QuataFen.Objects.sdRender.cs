@@ -375,7 +375,8 @@ namespace QuataFen.Objects
             InitializeScene();
             drawArea.RefreshScene();
 
-            RenderScene((int) width1, (int) height1);
+            DrawPrint((int) width1, (int) height1, true);
+            Gl.glFlush();
 
             Wgl.wglMakeCurrent(IntPtr.Zero, IntPtr.Zero);
             Wgl.wglDeleteContext(glContext);

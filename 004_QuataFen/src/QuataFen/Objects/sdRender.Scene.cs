@@ -48,14 +48,15 @@ namespace QuataFen.Objects
         }
 
         /// <summary>
-        /// One frame: the view of the active viewport, the document's objects, the program's
-        /// own drawing through OnDrawAfter, the magnifier over them while it is on, then the
-        /// buffers are swapped.
+        /// One frame: the background, the view of the active viewport, the document's objects,
+        /// the program's own drawing through OnDrawAfter, the magnifier over them while it is on,
+        /// then the buffers are swapped.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void RenderScene(int width, int height)
         {
-            DrawPrint(width, height, true);
+            DrawBackground(width, height);
+            DrawPrint(width, height, false);
             sdViewport view = drawArea.GetActiveView();
             if (view.EnableMagnifierView && view.magnifierSize > 0)
                 DrawMagnifier(view, width, height);
@@ -77,6 +78,34 @@ namespace QuataFen.Objects
                 Gl.glClear(Gl.GL_COLOR_BUFFER_BIT | Gl.GL_DEPTH_BUFFER_BIT);
             drawArea.DrawFrameObjects();
             drawArea.RaiseDrawAfter();
+        }
+
+        /// <summary>
+        /// Clears the buffer and fills it, unlit and without depth, with the draw area's background:
+        /// the gradient from its top colour at the top to its bottom colour at the bottom.
+        /// </summary>
+        private void DrawBackground(int width, int height)
+        {
+            Color top = drawArea.BackgroundColor.TopColor, bottom = drawArea.BackgroundColor.BottomColor;
+            Gl.glViewport(0, 0, width, height);
+            Gl.glClear(Gl.GL_COLOR_BUFFER_BIT | Gl.GL_DEPTH_BUFFER_BIT);
+            Gl.glMatrixMode(Gl.GL_PROJECTION);
+            Gl.glLoadIdentity();
+            Gl.glMatrixMode(Gl.GL_MODELVIEW);
+            Gl.glLoadIdentity();
+            DisableLight();
+            DisableDepthTest();
+            Gl.glShadeModel(Gl.GL_SMOOTH);
+            Gl.glBegin(Gl.GL_POLYGON);
+            Gl.glColor3ub(bottom.R, bottom.G, bottom.B);
+            Gl.glVertex3d(-1, -1, 0);
+            Gl.glVertex3d(1, -1, 0);
+            Gl.glColor3ub(top.R, top.G, top.B);
+            Gl.glVertex3d(1, 1, 0);
+            Gl.glVertex3d(-1, 1, 0);
+            Gl.glEnd();
+            EnableDepthTest();
+            sdin_Render_SetShadeModel();
         }
 
         /// <summary>
