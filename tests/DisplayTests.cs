@@ -8,6 +8,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using QuataFen.Objects;
+using QuataFen.Objects.Solid;
 using QuataFen.Professional;
 using QuataFen.sdGeometry;
 using QuataFen.Tests.Support;
@@ -294,6 +295,27 @@ namespace QuataFen.Tests
                     Assert.Equal(Color.Black.ToArgb(), page.GetPixel(425, 1050).ToArgb());
                 }
                 Assert.Equal(new[] { 0, 0, 650, 900 }, passes.Single().Viewport);
+                return 0;
+            });
+        }
+
+        // Flat shading lights each facet of 006's box by its face's normal, Gouraud each corner by its vertex's.
+        [Theory]
+        [InlineData("butShade_Click", false)]
+        [InlineData("butGouraud_Click", true)]
+        public void ShadingHandsASolidsFacetsTheNormalsOfItsFacesOrGouraudOfItsCorners(string shading, bool corners)
+        {
+            OnForm(typeof(Solid.Form1), (form, doc) =>
+            {
+                Forms.Click(form, "butBox_Click");
+                sd3dSolid box = (sd3dSolid)doc.Entities.Single();
+                Forms.Click(form, shading);
+                PolygonsDrawn(doc.Refresh);
+                Func<IEnumerable<Point3D>, string[]> distinct = normals => normals
+                    .Select(n => string.Format("{0:0.###} {1:0.###} {2:0.###}", Math.Round(n.x, 6) + 0, Math.Round(n.y, 6) + 0, Math.Round(n.z, 6) + 0))
+                    .Distinct().OrderBy(n => n).ToArray();
+                IEnumerable<Point3D> expected = corners ? box.IB8thObtZ6.Select(v => v.lwYeZ4N5C) : box.Faces.Select(f => f.OPNormal);
+                Assert.Equal(distinct(expected), distinct(Gl.FeedbackNormals.Select(n => new Point3D(n[0], n[1], n[2]))));
                 return 0;
             });
         }

@@ -8,6 +8,7 @@
 // the least that OpenGL guarantees. The shade model, the list base and the raster position
 // (projected as glRasterPos does) are kept too; framebuffer objects are handed out as counters,
 // and glReadPixels reads the colour the buffer was last cleared to, as nothing is drawn on it.
+// Not GL: FeedbackNormals lists the normals given (glNormal3d) since feedback mode was switched on.
 using System;
 using System.Collections.Generic;
 
@@ -127,6 +128,7 @@ namespace Tao.OpenGl
         private static readonly double[] rasterPosition = { 0, 0, 0, 1 };
         private static readonly float[] clearColor = new float[4];
         private static readonly byte[] bufferColor = new byte[4];
+        public static readonly List<double[]> FeedbackNormals = new List<double[]>();
 
         private static Stack<double[]> Current
         {
@@ -280,6 +282,8 @@ namespace Tao.OpenGl
             int written = renderMode == GL_FEEDBACK ? feedbackCount : 0;
             renderMode = mode;
             feedbackCount = 0;
+            if (mode == GL_FEEDBACK)
+                FeedbackNormals.Clear();
             return written;
         }
 
@@ -423,7 +427,11 @@ namespace Tao.OpenGl
         public static void glTexEnvf(int target, int name, float value) { }
         public static void glTexImage2D(int target, int level, int internalFormat, int width, int height, int border, int format, int type, object pixels) { }
         public static void glTexParameteri(int target, int name, int value) { }
-        public static void glNormal3d(double x, double y, double z) { }
+        public static void glNormal3d(double x, double y, double z)
+        {
+            if (renderMode == GL_FEEDBACK)
+                FeedbackNormals.Add(new[] { x, y, z });
+        }
         public static void glTexCoord2d(double s, double t) { }
         public static void glMaterialfv(int face, int name, float[] values) { }
         public static void glLineWidth(float width) { }

@@ -466,9 +466,17 @@ namespace QuataFen.Objects.Solid
             }
         }
 
+        /// <summary>Fills every facet, lit by the normals of its corners.</summary>
         public void DrawGouroundObj(sdRender render)
         {
-            DrawShadedObj(render);
+            render.sdin_Render_SetShadeModel();
+            foreach (sd3dFace face in Faces)
+            {
+                List<sd3dVertex> corners = face.Facets.Corners;
+                for (int i = 0; i + 2 < corners.Count; i += 3)
+                    render.DrawPolygon(new Point3D[] { corners[i].Point, corners[i + 1].Point, corners[i + 2].Point },
+                        new Point3D[] { corners[i].lwYeZ4N5C, corners[i + 1].lwYeZ4N5C, corners[i + 2].lwYeZ4N5C }, LineColor.gAsDv5ac0);
+            }
         }
 
         public void DrawWireEx(sdRender render)
