@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using QuataFen.Objects;
 using QuataFen.Objects.Constants;
@@ -63,11 +64,15 @@ namespace QuataFen.Tests
 
         #region The buttons of 003
 
-        [Fact]
-        public void InsertMakesBlockTestingOfTheEightObjectsAndOneInsertOfItAtTheOrigin()
+        // Clear starts a new document, without the blocks and textures of the one before.
+        [Theory]
+        [InlineData(new object[] { new[] { "btInsert_Click" } })]
+        [InlineData(new object[] { new[] { "btImage_Click", "btInsert_Click", "btClear_Click", "btInsert_Click" } })]
+        public void InsertMakesBlockTestingOfTheEightObjectsAndOneInsertOfItAtTheOrigin(string[] handlers)
         {
             AfterClicks(doc =>
             {
+                Assert.Empty(doc.TextureMng.Items);
                 sdBlock block = doc.Blocks.Find("testing");
                 Assert.Equal(8, block.Entities.Count);
                 sdInsert insert = Assert.IsType<sdInsert>(Assert.Single(doc.Entities));
@@ -81,7 +86,7 @@ namespace QuataFen.Tests
                     Assert.True(placed[i].Distance(blockPoints[i]) < 1e-9);
                 sdBox box = doc.GetBoundingBox();
                 Assert.True(box.min.x <= 0 && box.max.x >= 20 && box.min.y <= -10 && box.max.y >= 20);
-            }, "btInsert_Click");
+            }, handlers);
         }
 
         [Fact]
@@ -118,6 +123,9 @@ namespace QuataFen.Tests
                 // The arc runs through the fourth point from the second leg to the first.
                 AssertHas(Points(dim), P(10, radius), P(10 - radius, 0), P(0, 10));
                 Assert.Equal(radius + 0.625 + 1.25, dim.TextPosition.Distance(P(10, 0)), 9);
+                // The first leg points to the left; the text reads from left to right all the same.
+                sdText text = (sdText)typeof(sdDimBase).GetField("textEntity", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dim);
+                Assert.True(sdMath.Vector(text.kEIFujQ3O[0], text.kEIFujQ3O[3]).Distance(P(1, 0)) < 1e-9);
             }, "butAngDim_Click");
         }
 

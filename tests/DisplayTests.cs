@@ -8,6 +8,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using QuataFen.Objects;
+using QuataFen.Objects.Solid;
 using QuataFen.Professional;
 using QuataFen.sdGeometry;
 using QuataFen.Tests.Support;
@@ -111,6 +112,31 @@ namespace QuataFen.Tests
                         r[row] += m[k * 4 + row] * v[k];
                 return r;
             }
+        }
+
+        /// <summary>
+        /// The polygons drawn while draw runs, from GL's feedback: each corner its window x and y
+        /// (y up) and its red, green and blue.
+        /// </summary>
+        private static List<string[]> PolygonsDrawn(Action draw)
+        {
+            float[] buffer = new float[65536];
+            Gl.glFeedbackBuffer(buffer.Length, Gl.GL_3D_COLOR, buffer);
+            Gl.glRenderMode(Gl.GL_FEEDBACK);
+            draw();
+            int count = Gl.glRenderMode(Gl.GL_RENDER);
+            List<string[]> polygons = new List<string[]>();
+            for (int i = 0; i < count;)
+            {
+                int token = (int)buffer[i++];
+                int corners = token == Gl.GL_POINT_TOKEN ? 1 : token == Gl.GL_POLYGON_TOKEN ? (int)buffer[i++] : 2;
+                string[] polygon = new string[corners];
+                for (int k = 0; k < corners; k++, i += 7)
+                    polygon[k] = string.Format("{0:0.##} {1:0.##} {2:0.##} {3:0.##} {4:0.##}", buffer[i], buffer[i + 1], buffer[i + 3], buffer[i + 4], buffer[i + 5]);
+                if (token == Gl.GL_POLYGON_TOKEN)
+                    polygons.Add(polygon);
+            }
+            return polygons;
         }
 
         private static List<Pass> RecordPasses(sdDocument doc)
@@ -269,6 +295,46 @@ namespace QuataFen.Tests
                     Assert.Equal(Color.Black.ToArgb(), page.GetPixel(425, 1050).ToArgb());
                 }
                 Assert.Equal(new[] { 0, 0, 650, 900 }, passes.Single().Viewport);
+                return 0;
+            });
+        }
+
+        // Flat shading lights each facet of 006's box by its face's normal, Gouraud each corner by its vertex's.
+        [Theory]
+        [InlineData("butShade_Click", false)]
+        [InlineData("butGouraud_Click", true)]
+        public void ShadingHandsASolidsFacetsTheNormalsOfItsFacesOrGouraudOfItsCorners(string shading, bool corners)
+        {
+            OnForm(typeof(Solid.Form1), (form, doc) =>
+            {
+                Forms.Click(form, "butBox_Click");
+                sd3dSolid box = (sd3dSolid)doc.Entities.Single();
+                Forms.Click(form, shading);
+                PolygonsDrawn(doc.Refresh);
+                Func<IEnumerable<Point3D>, string[]> distinct = normals => normals
+                    .Select(n => string.Format("{0:0.###} {1:0.###} {2:0.###}", Math.Round(n.x, 6) + 0, Math.Round(n.y, 6) + 0, Math.Round(n.z, 6) + 0))
+                    .Distinct().OrderBy(n => n).ToArray();
+                IEnumerable<Point3D> expected = corners ? box.IB8thObtZ6.Select(v => v.lwYeZ4N5C) : box.Faces.Select(f => f.OPNormal);
+                Assert.Equal(distinct(expected), distinct(Gl.FeedbackNormals.Select(n => new Point3D(n[0], n[1], n[2]))));
+                return 0;
+            });
+        }
+
+        // 006 starts with a background from white at the bottom to grey-blue at the top.
+        [Fact]
+        public void AFrameDrawsTheBackgroundBehindTheDrawingAndAnImageToSaveDoesNot()
+        {
+            OnForm(typeof(Solid.Form1), (form, doc) =>
+            {
+                Size size = Forms.Control(form).ClientSize;
+                Forms.Click(form, "butBox_Click");
+                Forms.Click(form, "butShade_Click");
+                List<string[]> frame = PolygonsDrawn(doc.Refresh);
+                string w = size.Width.ToString(), h = size.Height.ToString();
+                Assert.Equal(new[] { "0 0 1 1 1", w + " 0 1 1 1", w + " " + h + " 0.47 0.6 0.64", "0 " + h + " 0.47 0.6 0.64" }, frame[0]);
+                List<string[]> image = PolygonsDrawn(() => doc.RenderGraphic.SaveImage(null, 100, 100).Dispose());
+                Assert.Equal(frame.Count - 1, image.Count);
+                Assert.Equal(12, image.Count);
                 return 0;
             });
         }
