@@ -85,6 +85,27 @@ namespace QuataFen.Tests
             });
         }
 
+        [Theory]
+        [InlineData(Keys.D5, 2)]
+        [InlineData(Keys.Escape, 1)]
+        public void OnlyEscapeEndsTheRunningCommand(Keys key, int circles)
+        {
+            OnControl((control, doc) =>
+            {
+                doc.SetCommandDrawEx("circle");
+                Pointer.Click(control, 200, 100);
+                Pointer.Key(control, key);
+                Pointer.Click(control, 230, 140);
+                doc.SetCommandDrawEx("circle");
+                Pointer.Click(control, 100, 100);
+                Pointer.Move(control, 110, 100);
+                Pointer.Click(control, 120, 100);
+                Assert.Equal(circles, doc.Entities.Count);
+                Assert.Equal(doc.GetMapPoint(new Point2D(100, 100)).Distance(doc.GetMapPoint(new Point2D(120, 100))), Assert.IsType<sdCircle>(doc.Entities.Last()).Radius, 6);
+                return 0;
+            });
+        }
+
         [Fact]
         public void ThreePointToolMakesTheCircleThroughTheClickedPixels()
         {

@@ -242,15 +242,15 @@ namespace QuataFen.Objects
             return true;
         }
 
-        /// <summary>A key pressed in the control: it ends the zoom window or a grip drag, and goes to the interpreter.</summary>
+        /// <summary>
+        /// A key pressed in the control: Escape, the key the tools answer, ends the running command
+        /// and goes to the interpreter; any other key leaves the command running.
+        /// </summary>
         internal void HandleKeyDown(KeyEventArgs e)
         {
-            if (activeDrawTool != null)
-            {
-                activeDrawTool.Cleanup();
-                activeDrawTool = null;
-            }
-            CancelGripEdit();
+            if (e.KeyCode != Keys.Escape)
+                return;
+            EndCommand();
             interpreter.KeyDown(e);
         }
 
