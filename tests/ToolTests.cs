@@ -130,6 +130,22 @@ namespace QuataFen.Tests
         }
 
         [Fact]
+        public void ThreePointToolMakesTheCircleThroughThreeTypedPoints()
+        {
+            OnControl((control, doc) =>
+            {
+                doc.Inter.ProcessString("arc");
+                doc.Inter.ProcessString("0 0");
+                doc.Inter.ProcessString("10 0");
+                doc.Inter.ProcessString("2 6");
+                sdCircle circle = Assert.IsType<sdCircle>(Assert.Single(doc.Entities));
+                AssertPoint(new Point3D(5, 5.0 / 3, 0), circle.VertexList[0]);
+                Assert.Equal(Math.Sqrt(25 + 25.0 / 9), circle.Radius, 6);
+                return 0;
+            });
+        }
+
+        [Fact]
         public void CloudToolRunsFromTheFirstClickToTheLastUntilEscape()
         {
             OnControl((control, doc) =>

@@ -130,12 +130,16 @@ namespace ArcTools
         private void FinishCircle(sdDrawArea doc, Point3D wpt)
         {
             // An active object snap overrides the raw point, so the snapped position is the one
-            // kept.
-            circle.SetWorldVertex(VertexCount, wpt);
+            // kept; the centre is taken again through all three points, as a typed point comes
+            // without a rubber move.
             if (doc.Osnap.SnapType != OSnapType.none)
             {
-                circle.SetWorldVertex(VertexCount, doc.Osnap.WorldPoint);
+                wpt = doc.Osnap.WorldPoint;
             }
+            points[1] = wpt;
+            sdArc.kxn7yIeHH(points[0], points[1], points[2], out center, out radius);
+            circle.VertexList[0] = center;
+            circle.SetWorldVertex(VertexCount, wpt);
             points.Clear();
             doc.AddObject(circle);
             doc.cursorState.B85goNlPe();
