@@ -70,6 +70,25 @@ namespace QuataFen.Tests
         }
 
         [Fact]
+        public void WithEndSnapTheConstructionLinesBasePointIsTheEndNearTheClick()
+        {
+            OnControl((control, doc) =>
+            {
+                sdLine line = doc.AddLine(new Point3D(0, 0, 0), new Point3D(10, 10, 0));
+                doc.Refresh();
+                doc.Osnap.SnapType = QuataFen.Objects.Constants.OSnapType.end;
+                Point3D end = doc.GetWindowPoint(line.VertexList[1]);
+                doc.SetCommandDrawEx("xline");
+                Pointer.Click(control, (int)Math.Round(end.x) + 5, (int)Math.Round(end.y));
+                Pointer.Click(control, 300, 150);
+                Pointer.Key(control, Keys.Escape);
+                sdConstructionLine xline = Assert.IsType<sdConstructionLine>(doc.Entities[1]);
+                AssertPoint(new Point3D(10, 10, 0), xline.VertexList[0]);
+                return 0;
+            });
+        }
+
+        [Fact]
         public void CircleToolTakesTheCentreThenAPointOnTheCircle()
         {
             OnControl((control, doc) =>

@@ -38,7 +38,7 @@ namespace App.Tools.Lines
             else
             {
                 doc.cursorState.aqz += this.OnRubberMove;
-                this.basePoint = doc.GetMapPoint(new Point2D((double)e.X, (double)e.Y));
+                this.basePoint = doc.Osnap.SnapType != OSnapType.none ? doc.Osnap.WorldPoint : doc.GetMapPoint(new Point2D((double)e.X, (double)e.Y));
             }
             doc.Selections.Initialize();
             Point2D pt = new Point2D((double)e.X, (double)e.Y);
