@@ -505,6 +505,28 @@ namespace QuataFen.Tests
             });
         }
 
+        [Theory]
+        [InlineData("pickPointButton")]
+        [InlineData("selectObjectsButton")]
+        public void TheBlockDialogStepsAsideForAPickLeavingTheProgramsFormEnabled(string button)
+        {
+            using (Licence.Granted())
+            {
+                bool enabled = Forms.Run(() => new Samples.Form1(), form =>
+                {
+                    DialogAnswers.Answering(dialog =>
+                    {
+                        if (dialog.GetType().Name != "BlockInsertForm")
+                            return false;
+                        DialogAnswers.Press(dialog, button);
+                        return true;
+                    }, () => Forms.Document(form).SetCommandDrawEx("block"));
+                    return form.Enabled;
+                });
+                Assert.True(enabled);
+            }
+        }
+
         [Fact]
         public void InsertDialogPlacesTheChosenBlockAtItsPointAndAngle()
         {

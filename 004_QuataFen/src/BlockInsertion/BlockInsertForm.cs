@@ -136,10 +136,8 @@ namespace BlockInsertion
 			this.blockTool.gLbsJNCjT = JBRfI4eRBg5M2qk1wuV.InsertMode.insert;
 			this.TransferSettings();
 			this.drawArea.Refresh();
-			// The dialog disposes and closes itself so the draw area can take input for the picked
-			// point; restoreDrawingOnClose is already false, so OnClosed leaves the tool state
-			// just set up.
-			this.Dispose(true);
+			// The dialog closes itself so the draw area can take input for the picked point;
+			// restoreDrawingOnClose is already false, so OnClosed leaves the tool state just set up.
 			base.Close();
 		}
 
@@ -154,7 +152,6 @@ namespace BlockInsertion
 			this.blockTool.gLbsJNCjT = JBRfI4eRBg5M2qk1wuV.InsertMode.definition;
 			this.TransferSettings();
 			this.drawArea.Refresh();
-			this.Dispose(true);
 			base.Close();
 		}
 
