@@ -527,6 +527,41 @@ namespace QuataFen.Tests
             }
         }
 
+        [Theory]
+        [InlineData("")]
+        [InlineData("B1")]
+        public void OkWithAnEmptyNameOrATakenOneAnsweredNoKeepsTheBlockDialogOpen(string name)
+        {
+            OnControl((control, doc) =>
+            {
+                List<sdBase> shape = new List<sdBase>();
+                shape.Add(doc.AddLine(new Point3D(0, 0, 0), new Point3D(10, 0, 0)));
+                doc.AddBlock(shape, "B1", new Point3D(0, 0, 0), QuataFen.Objects.Constants.AddBlockType.retain);
+                doc.Selections.SelectedObjs.Add(shape[0]);
+                int offered = 0;
+                // The message box is answered with OK, which is not Yes: the name is refused. The
+                // dialog is offered again while it stays open, and then cancelled.
+                List<string> boxes = Ui.AnsweringMessageBoxes(() => DialogAnswers.Answering(form =>
+                {
+                    if (form.GetType().Name != "BlockInsertForm")
+                        return false;
+                    if (offered++ > 0)
+                    {
+                        DialogAnswers.Press(form, "cancelButton");
+                        return true;
+                    }
+                    DialogAnswers.SetText(form, "BlockNameBox", name);
+                    DialogAnswers.Press(form, "okButton");
+                    return false;
+                }, () => doc.SetCommandDrawEx("block")));
+                Assert.Single(boxes);
+                Assert.Equal(2, offered);
+                Assert.Same(shape[0], Assert.Single(doc.Entities));
+                Assert.Null(doc.Blocks.Find(""));
+                return 0;
+            });
+        }
+
         [Fact]
         public void InsertDialogPlacesTheChosenBlockAtItsPointAndAngle()
         {

@@ -191,8 +191,9 @@ namespace BlockInsertion
 			string text = this.BlockNameBox.Text;
 			if (text == "")
 			{
-				// The empty-name prompt's answer is ignored; any choice keeps the dialog open,
-				// since OnClosing cancels while cancelClose is true.
+				// The empty-name prompt's answer is ignored; any choice keeps the dialog open, as
+				// only an accepted name sets the result that closes it, and OnClosing cancels while
+				// cancelClose is true.
 				this.cancelClose = true;
 				MessageBox.Show(StringTable.StringTable.aml(60984), StringTable.StringTable.aml(61046), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 				return;
@@ -206,6 +207,7 @@ namespace BlockInsertion
 				if (dialogResult == DialogResult.Yes)
 				{
 					this.cancelClose = false;
+					this.DialogResult = DialogResult.OK;
 					return;
 				}
 				this.cancelClose = true;
@@ -214,6 +216,7 @@ namespace BlockInsertion
 			else
 			{
 				this.cancelClose = false;
+				this.DialogResult = DialogResult.OK;
 			}
 		}
 
@@ -228,6 +231,7 @@ namespace BlockInsertion
 		{
 			// Clears a veto left by an earlier failed OK so Cancel can always close.
 			this.cancelClose = false;
+			this.DialogResult = DialogResult.Cancel;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -383,7 +387,6 @@ namespace BlockInsertion
 			this.selectObjectsButton.Text = StringTable.StringTable.aml(61740);
 			this.selectObjectsButton.UseVisualStyleBackColor = true;
 			this.selectObjectsButton.Click += new EventHandler(this.OnSelectObjectsClick);
-			this.okButton.DialogResult = DialogResult.OK;
 			this.okButton.Location = new Point(88, 265);
 			this.okButton.Name = StringTable.StringTable.aml(61762);
 			this.okButton.Size = new Size(66, 23);
@@ -391,7 +394,6 @@ namespace BlockInsertion
 			this.okButton.Text = StringTable.StringTable.aml(61780);
 			this.okButton.UseVisualStyleBackColor = true;
 			this.okButton.Click += new EventHandler(this.OnOkClick);
-			this.cancelButton.DialogResult = DialogResult.Cancel;
 			this.cancelButton.Location = new Point(180, 265);
 			this.cancelButton.Name = StringTable.StringTable.aml(61788);
 			this.cancelButton.Size = new Size(66, 23);
