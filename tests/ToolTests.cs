@@ -527,6 +527,46 @@ namespace QuataFen.Tests
             }
         }
 
+        [Fact]
+        public void SelectObjectsPicksByClickAndWindowUntilARightClickBringsTheBlockDialogBack()
+        {
+            OnControl((control, doc) =>
+            {
+                sdLine first = doc.AddLine(doc.GetMapPoint(new Point2D(100, 100)), doc.GetMapPoint(new Point2D(200, 100)));
+                doc.AddLine(doc.GetMapPoint(new Point2D(100, 150)), doc.GetMapPoint(new Point2D(200, 150)));
+                doc.Refresh();
+                List<string> counts = new List<string>();
+                List<sdBase> clicked = null;
+                DialogAnswers.Answering(form =>
+                {
+                    if (form.GetType().Name != "BlockInsertForm")
+                        return false;
+                    if (clicked == null)
+                    {
+                        DialogAnswers.Press(form, "selectObjectsButton");
+                        return true;
+                    }
+                    counts.Add(((Control)DialogAnswers.Field(form, "selectionCountLabel")).Text);
+                    DialogAnswers.SetText(form, "BlockNameBox", "B1");
+                    DialogAnswers.Press(form, "okButton");
+                    return true;
+                }, () =>
+                {
+                    doc.SetCommandDrawEx("block");
+                    clicked = new List<sdBase>();
+                    Pointer.Click(control, 150, 100);
+                    clicked.AddRange(doc.Selections.SelectedObjs);
+                    Pointer.Drag(control, 80, 80, 220, 170);
+                    Pointer.Down(control, 300, 50, MouseButtons.Right);
+                });
+                Assert.Same(first, Assert.Single(clicked));
+                Assert.StartsWith("2", Assert.Single(counts));
+                Assert.Equal(2, doc.Blocks.Find("B1").Entities.Count);
+                Assert.IsType<sdInsert>(Assert.Single(doc.Entities));
+                return 0;
+            });
+        }
+
         [Theory]
         [InlineData("")]
         [InlineData("B1")]

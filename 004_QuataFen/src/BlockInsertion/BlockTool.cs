@@ -13,8 +13,8 @@ namespace BlockInsertion
     /// <summary>
     /// Defines a block from the selected objects through the block dialog. b1mSDxBWA is the
     /// block's name, cyZgdcOtX what becomes of the objects, gLbsJNCjT what a click in the drawing
-    /// does while the dialog is away: pick the base point (insert) or end the selection of the
-    /// objects (definition).
+    /// does while the dialog is away: pick the base point (insert), or select the objects as the
+    /// control's own picking does until a right click ends the selection (definition).
     /// </summary>
     [LicenseProvider(typeof(Common.LicenseKeyProvider))]
     internal class BlockTool : DrawAreaClipItem
@@ -55,11 +55,33 @@ namespace BlockInsertion
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void OnMouseDown(sdDrawArea doc, MouseEventArgs e)
         {
+            if (gLbsJNCjT == InsertMode.definition && e.Button == MouseButtons.Left)
+            {
+                doc.PickMouseDown(e);
+                return;
+            }
+            if (e.Button != (gLbsJNCjT == InsertMode.insert ? MouseButtons.Left : MouseButtons.Right))
+                return;
             if (gLbsJNCjT == InsertMode.insert)
             {
                 basePoint = doc.Osnap.SnapType != OSnapType.none ? doc.Osnap.WorldPoint : doc.GetMapPoint(new Point2D(e.X, e.Y));
             }
             ShowDialog(doc);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void OnMouseMove(sdDrawArea doc, MouseEventArgs e)
+        {
+            if (gLbsJNCjT == InsertMode.definition)
+                doc.PickMouseMove(e);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void OnMouseUp(sdDrawArea doc, MouseEventArgs e)
+        {
+            base.OnMouseUp(doc, e);
+            if (gLbsJNCjT == InsertMode.definition)
+                doc.PickMouseUp(e);
         }
 
         /// <summary>

@@ -172,11 +172,12 @@ namespace QuataFen.Objects
 
         /// <summary>
         /// A press of the left button goes to the zoom window, the active tool, or, with no
-        /// command running, to the grip under it. False when nothing took it.
+        /// command running, to the grip under it; the block tool takes the right button too, which
+        /// ends its selection. False when nothing took it.
         /// </summary>
         internal bool CommandMouseDown(MouseEventArgs e)
         {
-            if (e.Button != MouseButtons.Left)
+            if (e.Button != MouseButtons.Left && drawTool != DrawToolType.AddBlock)
                 return false;
             Point2D pixel = new Point2D(e.X, e.Y);
             objectSnap.Update(this, pixel);
