@@ -632,6 +632,42 @@ namespace QuataFen.Tests
         }
 
         [Fact]
+        public void InsertDialogsPickTakesTheSnappedClickIntoItsPointAndShowsItAgainAsItWas()
+        {
+            OnControl((control, doc) =>
+            {
+                List<sdBase> shape = new List<sdBase>();
+                shape.Add(doc.AddLine(new Point3D(0, 0, 0), new Point3D(10, 0, 0)));
+                doc.AddBlock(shape, "B1", new Point3D(0, 0, 0), QuataFen.Objects.Constants.AddBlockType.delete);
+                sdLine line = doc.AddLine(new Point3D(20, 30, 0), new Point3D(40, 30, 0));
+                doc.Refresh();
+                doc.Osnap.SnapType = QuataFen.Objects.Constants.OSnapType.end;
+                Point3D end = doc.GetWindowPoint(line.VertexList[1]);
+                DialogAnswers.Answering(form =>
+                {
+                    if (form.GetType().Name != "PointEditorForm")
+                        return false;
+                    DialogAnswers.SetText(form, "ValueTextBox", "90");
+                    DialogAnswers.Press(form, "pickButton");
+                    return true;
+                }, () => doc.SetCommandDrawEx("insert"));
+                List<string> shown = new List<string>();
+                DialogAnswers.Answering(form =>
+                {
+                    if (form.GetType().Name != "PointEditorForm")
+                        return false;
+                    shown.Add(string.Join(" ", new[] { "XTextBox", "YTextBox", "ZTextBox", "ValueTextBox" }.Select(box => ((Control)DialogAnswers.Field(form, box)).Text)));
+                    DialogAnswers.Press(form, "okButton");
+                    return true;
+                }, () => Pointer.Click(control, (int)Math.Round(end.x) + 3, (int)Math.Round(end.y) - 2));
+                Assert.Equal(new[] { "40 30 0 90" }, shown);
+                sdInsert insert = Assert.IsType<sdInsert>(doc.Entities[1]);
+                AssertPoint(new Point3D(40, 30, 0), insert.VertexList[0]);
+                return 0;
+            });
+        }
+
+        [Fact]
         public void PurgeDialogShowsWhatNothingUsesAndPurgeRemovesIt()
         {
             OnControl((control, doc) =>

@@ -509,9 +509,15 @@ namespace PointEditor
 			double.TryParse( this.ValueTextBox.Text, out this.ParsedValue );
 		}
 
-		/// <summary></summary>
+		/// <summary>
+		/// Closes the dialog for a click in the drawing, as the block dialog's Pick point does: the
+		/// insert command puts the click into X, Y and Z and shows the dialog again as it was left.
+		/// </summary>
 		private void PickButton_Click( object sender, System.EventArgs e )
 		{
+			// Shown again, the dialog keeps its fields, which Load would fill afresh.
+			this.Load -= new System.EventHandler( Form_Load );
+			this.DialogResult = DialogResult.Retry;
 		}
 			
 		/// <summary></summary>

@@ -33,6 +33,9 @@ namespace QuataFen.Objects
         /// <summary>The zoom window's rubber-band rectangle while it waits for its corners.</summary>
         private DrawTool activeDrawTool;
 
+        /// <summary>The insert dialog while its Pick button waits for a click in the drawing.</summary>
+        private PointEditor.PointEditorForm insertPick;
+
         /// <summary>The selected entity whose vertex gripIndex is being dragged by its grip.</summary>
         private sdBase gripObject;
         private int gripIndex;
@@ -128,13 +131,20 @@ namespace QuataFen.Objects
 
         /// <summary>
         /// The insert dialog: OK inserts the block it names at its point, turned by its angle in
-        /// degrees about Z and scaled by its factors.
+        /// degrees about Z and scaled by its factors; Pick leaves it waiting for a click.
         /// </summary>
         private void InsertBlockFromDialog()
         {
-            using (PointEditor.PointEditorForm form = new PointEditor.PointEditorForm(this))
+            PointEditor.PointEditorForm form = insertPick ?? new PointEditor.PointEditorForm(this);
+            insertPick = null;
+            if (form.ShowDialog() == DialogResult.Retry)
             {
-                if (form.ShowDialog() != DialogResult.OK || lastCommand == "")
+                insertPick = form;
+                return;
+            }
+            using (form)
+            {
+                if (form.DialogResult != DialogResult.OK || lastCommand == "")
                     return;
                 Point3D scale = new Point3D(1, 1, 1);
                 double factor;
@@ -157,6 +167,11 @@ namespace QuataFen.Objects
         /// <summary>Cancels the running command as Escape would, leaving the document idle.</summary>
         private void EndCommand()
         {
+            if (insertPick != null)
+            {
+                insertPick.Dispose();
+                insertPick = null;
+            }
             if (activeDrawTool != null)
             {
                 activeDrawTool.Cleanup();
@@ -171,9 +186,9 @@ namespace QuataFen.Objects
         }
 
         /// <summary>
-        /// A press of the left button goes to the zoom window, the active tool, or, with no
-        /// command running, to the grip under it; the block tool takes the right button too, which
-        /// ends its selection. False when nothing took it.
+        /// A press of the left button goes to the insert dialog waiting for its pick, the zoom
+        /// window, the active tool, or, with no command running, to the grip under it; the block
+        /// tool takes the right button too, which ends its selection. False when nothing took it.
         /// </summary>
         internal bool CommandMouseDown(MouseEventArgs e)
         {
@@ -181,6 +196,15 @@ namespace QuataFen.Objects
                 return false;
             Point2D pixel = new Point2D(e.X, e.Y);
             objectSnap.Update(this, pixel);
+            if (insertPick != null)
+            {
+                // The snap's world point is the click's, snapped when a snap is on.
+                insertPick.XTextBox.Text = objectSnap.WorldPoint.x.ToString();
+                insertPick.YTextBox.Text = objectSnap.WorldPoint.y.ToString();
+                insertPick.ZTextBox.Text = objectSnap.WorldPoint.z.ToString();
+                InsertBlockFromDialog();
+                return true;
+            }
             if (activeDrawTool != null)
             {
                 // The rectangle's tool keeps its first corner in lastPoint2D until the second click.
