@@ -70,6 +70,25 @@ namespace QuataFen.Tests
         }
 
         [Fact]
+        public void WithEndSnapTheConstructionLinesBasePointIsTheEndNearTheClick()
+        {
+            OnControl((control, doc) =>
+            {
+                sdLine line = doc.AddLine(new Point3D(0, 0, 0), new Point3D(10, 10, 0));
+                doc.Refresh();
+                doc.Osnap.SnapType = QuataFen.Objects.Constants.OSnapType.end;
+                Point3D end = doc.GetWindowPoint(line.VertexList[1]);
+                doc.SetCommandDrawEx("xline");
+                Pointer.Click(control, (int)Math.Round(end.x) + 5, (int)Math.Round(end.y));
+                Pointer.Click(control, 300, 150);
+                Pointer.Key(control, Keys.Escape);
+                sdConstructionLine xline = Assert.IsType<sdConstructionLine>(doc.Entities[1]);
+                AssertPoint(new Point3D(10, 10, 0), xline.VertexList[0]);
+                return 0;
+            });
+        }
+
+        [Fact]
         public void CircleToolTakesTheCentreThenAPointOnTheCircle()
         {
             OnControl((control, doc) =>
@@ -81,6 +100,27 @@ namespace QuataFen.Tests
                 Point3D centre = doc.GetMapPoint(new Point2D(200, 100));
                 AssertPoint(centre, circle.VertexList[0]);
                 Assert.Equal(centre.Distance(doc.GetMapPoint(new Point2D(230, 140))), circle.Radius, 6);
+                return 0;
+            });
+        }
+
+        [Theory]
+        [InlineData(Keys.D5, 2)]
+        [InlineData(Keys.Escape, 1)]
+        public void OnlyEscapeEndsTheRunningCommand(Keys key, int circles)
+        {
+            OnControl((control, doc) =>
+            {
+                doc.SetCommandDrawEx("circle");
+                Pointer.Click(control, 200, 100);
+                Pointer.Key(control, key);
+                Pointer.Click(control, 230, 140);
+                doc.SetCommandDrawEx("circle");
+                Pointer.Click(control, 100, 100);
+                Pointer.Move(control, 110, 100);
+                Pointer.Click(control, 120, 100);
+                Assert.Equal(circles, doc.Entities.Count);
+                Assert.Equal(doc.GetMapPoint(new Point2D(100, 100)).Distance(doc.GetMapPoint(new Point2D(120, 100))), Assert.IsType<sdCircle>(doc.Entities.Last()).Radius, 6);
                 return 0;
             });
         }
@@ -104,6 +144,22 @@ namespace QuataFen.Tests
                 Pointer.Key(control, Keys.Escape);
                 Assert.Equal(" R> ", prompts.Last());
                 Assert.Single(doc.Entities);
+                return 0;
+            });
+        }
+
+        [Fact]
+        public void ThreePointToolMakesTheCircleThroughThreeTypedPoints()
+        {
+            OnControl((control, doc) =>
+            {
+                doc.Inter.ProcessString("arc");
+                doc.Inter.ProcessString("0 0");
+                doc.Inter.ProcessString("10 0");
+                doc.Inter.ProcessString("2 6");
+                sdCircle circle = Assert.IsType<sdCircle>(Assert.Single(doc.Entities));
+                AssertPoint(new Point3D(5, 5.0 / 3, 0), circle.VertexList[0]);
+                Assert.Equal(Math.Sqrt(25 + 25.0 / 9), circle.Radius, 6);
                 return 0;
             });
         }
@@ -449,6 +505,103 @@ namespace QuataFen.Tests
             });
         }
 
+        [Theory]
+        [InlineData("pickPointButton")]
+        [InlineData("selectObjectsButton")]
+        public void TheBlockDialogStepsAsideForAPickLeavingTheProgramsFormEnabled(string button)
+        {
+            using (Licence.Granted())
+            {
+                bool enabled = Forms.Run(() => new Samples.Form1(), form =>
+                {
+                    DialogAnswers.Answering(dialog =>
+                    {
+                        if (dialog.GetType().Name != "BlockInsertForm")
+                            return false;
+                        DialogAnswers.Press(dialog, button);
+                        return true;
+                    }, () => Forms.Document(form).SetCommandDrawEx("block"));
+                    return form.Enabled;
+                });
+                Assert.True(enabled);
+            }
+        }
+
+        [Fact]
+        public void SelectObjectsPicksByClickAndWindowUntilARightClickBringsTheBlockDialogBack()
+        {
+            OnControl((control, doc) =>
+            {
+                sdLine first = doc.AddLine(doc.GetMapPoint(new Point2D(100, 100)), doc.GetMapPoint(new Point2D(200, 100)));
+                doc.AddLine(doc.GetMapPoint(new Point2D(100, 150)), doc.GetMapPoint(new Point2D(200, 150)));
+                doc.Refresh();
+                List<string> counts = new List<string>();
+                List<sdBase> clicked = null;
+                DialogAnswers.Answering(form =>
+                {
+                    if (form.GetType().Name != "BlockInsertForm")
+                        return false;
+                    if (clicked == null)
+                    {
+                        DialogAnswers.Press(form, "selectObjectsButton");
+                        return true;
+                    }
+                    counts.Add(((Control)DialogAnswers.Field(form, "selectionCountLabel")).Text);
+                    DialogAnswers.SetText(form, "BlockNameBox", "B1");
+                    DialogAnswers.Press(form, "okButton");
+                    return true;
+                }, () =>
+                {
+                    doc.SetCommandDrawEx("block");
+                    clicked = new List<sdBase>();
+                    Pointer.Click(control, 150, 100);
+                    clicked.AddRange(doc.Selections.SelectedObjs);
+                    Pointer.Drag(control, 80, 80, 220, 170);
+                    Pointer.Down(control, 300, 50, MouseButtons.Right);
+                });
+                Assert.Same(first, Assert.Single(clicked));
+                Assert.StartsWith("2", Assert.Single(counts));
+                Assert.Equal(2, doc.Blocks.Find("B1").Entities.Count);
+                Assert.IsType<sdInsert>(Assert.Single(doc.Entities));
+                return 0;
+            });
+        }
+
+        [Theory]
+        [InlineData("")]
+        [InlineData("B1")]
+        public void OkWithAnEmptyNameOrATakenOneAnsweredNoKeepsTheBlockDialogOpen(string name)
+        {
+            OnControl((control, doc) =>
+            {
+                List<sdBase> shape = new List<sdBase>();
+                shape.Add(doc.AddLine(new Point3D(0, 0, 0), new Point3D(10, 0, 0)));
+                doc.AddBlock(shape, "B1", new Point3D(0, 0, 0), QuataFen.Objects.Constants.AddBlockType.retain);
+                doc.Selections.SelectedObjs.Add(shape[0]);
+                int offered = 0;
+                // The message box is answered with OK, which is not Yes: the name is refused. The
+                // dialog is offered again while it stays open, and then cancelled.
+                List<string> boxes = Ui.AnsweringMessageBoxes(() => DialogAnswers.Answering(form =>
+                {
+                    if (form.GetType().Name != "BlockInsertForm")
+                        return false;
+                    if (offered++ > 0)
+                    {
+                        DialogAnswers.Press(form, "cancelButton");
+                        return true;
+                    }
+                    DialogAnswers.SetText(form, "BlockNameBox", name);
+                    DialogAnswers.Press(form, "okButton");
+                    return false;
+                }, () => doc.SetCommandDrawEx("block")));
+                Assert.Single(boxes);
+                Assert.Equal(2, offered);
+                Assert.Same(shape[0], Assert.Single(doc.Entities));
+                Assert.Null(doc.Blocks.Find(""));
+                return 0;
+            });
+        }
+
         [Fact]
         public void InsertDialogPlacesTheChosenBlockAtItsPointAndAngle()
         {
@@ -474,6 +627,42 @@ namespace QuataFen.Tests
                 insert.GetMatrix().TransFormPts(ref end);
                 AssertPoint(new Point3D(5, 6, 0), insert.VertexList[0]);
                 AssertPoint(new Point3D(5, 16, 0), end);
+                return 0;
+            });
+        }
+
+        [Fact]
+        public void InsertDialogsPickTakesTheSnappedClickIntoItsPointAndShowsItAgainAsItWas()
+        {
+            OnControl((control, doc) =>
+            {
+                List<sdBase> shape = new List<sdBase>();
+                shape.Add(doc.AddLine(new Point3D(0, 0, 0), new Point3D(10, 0, 0)));
+                doc.AddBlock(shape, "B1", new Point3D(0, 0, 0), QuataFen.Objects.Constants.AddBlockType.delete);
+                sdLine line = doc.AddLine(new Point3D(20, 30, 0), new Point3D(40, 30, 0));
+                doc.Refresh();
+                doc.Osnap.SnapType = QuataFen.Objects.Constants.OSnapType.end;
+                Point3D end = doc.GetWindowPoint(line.VertexList[1]);
+                DialogAnswers.Answering(form =>
+                {
+                    if (form.GetType().Name != "PointEditorForm")
+                        return false;
+                    DialogAnswers.SetText(form, "ValueTextBox", "90");
+                    DialogAnswers.Press(form, "pickButton");
+                    return true;
+                }, () => doc.SetCommandDrawEx("insert"));
+                List<string> shown = new List<string>();
+                DialogAnswers.Answering(form =>
+                {
+                    if (form.GetType().Name != "PointEditorForm")
+                        return false;
+                    shown.Add(string.Join(" ", new[] { "XTextBox", "YTextBox", "ZTextBox", "ValueTextBox" }.Select(box => ((Control)DialogAnswers.Field(form, box)).Text)));
+                    DialogAnswers.Press(form, "okButton");
+                    return true;
+                }, () => Pointer.Click(control, (int)Math.Round(end.x) + 3, (int)Math.Round(end.y) - 2));
+                Assert.Equal(new[] { "40 30 0 90" }, shown);
+                sdInsert insert = Assert.IsType<sdInsert>(doc.Entities[1]);
+                AssertPoint(new Point3D(40, 30, 0), insert.VertexList[0]);
                 return 0;
             });
         }

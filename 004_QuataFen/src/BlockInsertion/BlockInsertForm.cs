@@ -136,10 +136,8 @@ namespace BlockInsertion
 			this.blockTool.gLbsJNCjT = JBRfI4eRBg5M2qk1wuV.InsertMode.insert;
 			this.TransferSettings();
 			this.drawArea.Refresh();
-			// The dialog disposes and closes itself so the draw area can take input for the picked
-			// point; restoreDrawingOnClose is already false, so OnClosed leaves the tool state
-			// just set up.
-			this.Dispose(true);
+			// The dialog closes itself so the draw area can take input for the picked point;
+			// restoreDrawingOnClose is already false, so OnClosed leaves the tool state just set up.
 			base.Close();
 		}
 
@@ -154,7 +152,6 @@ namespace BlockInsertion
 			this.blockTool.gLbsJNCjT = JBRfI4eRBg5M2qk1wuV.InsertMode.definition;
 			this.TransferSettings();
 			this.drawArea.Refresh();
-			this.Dispose(true);
 			base.Close();
 		}
 
@@ -194,8 +191,9 @@ namespace BlockInsertion
 			string text = this.BlockNameBox.Text;
 			if (text == "")
 			{
-				// The empty-name prompt's answer is ignored; any choice keeps the dialog open,
-				// since OnClosing cancels while cancelClose is true.
+				// The empty-name prompt's answer is ignored; any choice keeps the dialog open, as
+				// only an accepted name sets the result that closes it, and OnClosing cancels while
+				// cancelClose is true.
 				this.cancelClose = true;
 				MessageBox.Show(StringTable.StringTable.aml(60984), StringTable.StringTable.aml(61046), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 				return;
@@ -209,6 +207,7 @@ namespace BlockInsertion
 				if (dialogResult == DialogResult.Yes)
 				{
 					this.cancelClose = false;
+					this.DialogResult = DialogResult.OK;
 					return;
 				}
 				this.cancelClose = true;
@@ -217,6 +216,7 @@ namespace BlockInsertion
 			else
 			{
 				this.cancelClose = false;
+				this.DialogResult = DialogResult.OK;
 			}
 		}
 
@@ -231,6 +231,7 @@ namespace BlockInsertion
 		{
 			// Clears a veto left by an earlier failed OK so Cancel can always close.
 			this.cancelClose = false;
+			this.DialogResult = DialogResult.Cancel;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -386,7 +387,6 @@ namespace BlockInsertion
 			this.selectObjectsButton.Text = StringTable.StringTable.aml(61740);
 			this.selectObjectsButton.UseVisualStyleBackColor = true;
 			this.selectObjectsButton.Click += new EventHandler(this.OnSelectObjectsClick);
-			this.okButton.DialogResult = DialogResult.OK;
 			this.okButton.Location = new Point(88, 265);
 			this.okButton.Name = StringTable.StringTable.aml(61762);
 			this.okButton.Size = new Size(66, 23);
@@ -394,7 +394,6 @@ namespace BlockInsertion
 			this.okButton.Text = StringTable.StringTable.aml(61780);
 			this.okButton.UseVisualStyleBackColor = true;
 			this.okButton.Click += new EventHandler(this.OnOkClick);
-			this.cancelButton.DialogResult = DialogResult.Cancel;
 			this.cancelButton.Location = new Point(180, 265);
 			this.cancelButton.Name = StringTable.StringTable.aml(61788);
 			this.cancelButton.Size = new Size(66, 23);
