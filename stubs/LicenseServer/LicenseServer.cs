@@ -37,7 +37,7 @@ namespace LicenseServer
         {
             LicenseServer server = new LicenseServer(args.Length > 0 ? args[0] : DefaultPrefix);
             server.Start();
-            // Serves until the process is stopped (Ctrl+C, or kill): a script's background job has no input to wait on.
+            // Serves until the process is stopped (Ctrl+C, or kill).
             Console.WriteLine("Licence server stand-in listening; stop it with Ctrl+C.");
             Thread.Sleep(Timeout.Infinite);
         }
@@ -60,10 +60,6 @@ namespace LicenseServer
                     context = listener.GetContext();
                 }
                 catch (HttpListenerException)
-                {
-                    return;
-                }
-                catch (ObjectDisposedException)
                 {
                     return;
                 }
