@@ -568,9 +568,11 @@ namespace QuataFen.Tests
         }
 
         [Theory]
-        [InlineData("")]
-        [InlineData("B1")]
-        public void OkWithAnEmptyNameOrATakenOneAnsweredNoKeepsTheBlockDialogOpen(string name)
+        [InlineData("", "pickPointButton")]
+        [InlineData("B1", "pickPointButton")]
+        [InlineData("", "selectObjectsButton")]
+        [InlineData("B1", "selectObjectsButton")]
+        public void OkWithAnEmptyNameOrATakenOneAnsweredNoKeepsTheBlockDialogOpenAndItStillStepsAside(string name, string button)
         {
             OnControl((control, doc) =>
             {
@@ -580,24 +582,34 @@ namespace QuataFen.Tests
                 doc.Selections.SelectedObjs.Add(shape[0]);
                 int offered = 0;
                 // The message box is answered with OK, which is not Yes: the name is refused. The
-                // dialog is offered again while it stays open, and then cancelled.
+                // dialog is offered again while it stays open, steps aside for the button, and the
+                // click or right click that ends it brings it back to define B2.
                 List<string> boxes = Ui.AnsweringMessageBoxes(() => DialogAnswers.Answering(form =>
                 {
                     if (form.GetType().Name != "BlockInsertForm")
                         return false;
-                    if (offered++ > 0)
+                    if (++offered == 1)
                     {
-                        DialogAnswers.Press(form, "cancelButton");
+                        DialogAnswers.SetText(form, "BlockNameBox", name);
+                        DialogAnswers.Press(form, "okButton");
+                        return false;
+                    }
+                    if (offered == 2)
+                    {
+                        DialogAnswers.Press(form, button);
                         return true;
                     }
-                    DialogAnswers.SetText(form, "BlockNameBox", name);
+                    DialogAnswers.SetText(form, "BlockNameBox", "B2");
                     DialogAnswers.Press(form, "okButton");
-                    return false;
-                }, () => doc.SetCommandDrawEx("block")));
+                    return true;
+                }, () =>
+                {
+                    doc.SetCommandDrawEx("block");
+                    Pointer.Down(control, 210, 80, button == "pickPointButton" ? MouseButtons.Left : MouseButtons.Right);
+                }));
                 Assert.Single(boxes);
-                Assert.Equal(2, offered);
-                Assert.Same(shape[0], Assert.Single(doc.Entities));
-                Assert.Null(doc.Blocks.Find(""));
+                Assert.Equal(3, offered);
+                Assert.Single(doc.Blocks.Find("B2").Entities);
                 return 0;
             });
         }

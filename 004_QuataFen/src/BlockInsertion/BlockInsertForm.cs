@@ -129,8 +129,10 @@ namespace BlockInsertion
 		private void OnPickPointClick(object sender, EventArgs e)
 		{
 			// Cleared before closing so OnClosed does not re-run InitializeDrawing and undo the
-			// AddBlock tool set up below.
+			// AddBlock tool set up below; a veto left by an earlier refused OK is cleared too, so
+			// the dialog closes for the pick.
 			this.restoreDrawingOnClose = false;
+			this.cancelClose = false;
 			this.drawArea.ActiveTool = DrawToolType.AddBlock;
 			this.blockTool.Initialize(this.drawArea);
 			this.blockTool.gLbsJNCjT = JBRfI4eRBg5M2qk1wuV.InsertMode.insert;
@@ -147,6 +149,7 @@ namespace BlockInsertion
 			// Same order as OnPickPointClick, but the tool starts in definition mode to select
 			// objects instead of a point.
 			this.restoreDrawingOnClose = false;
+			this.cancelClose = false;
 			this.drawArea.ActiveTool = DrawToolType.AddBlock;
 			this.blockTool.Initialize(this.drawArea);
 			this.blockTool.gLbsJNCjT = JBRfI4eRBg5M2qk1wuV.InsertMode.definition;
