@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using QuataFen.Objects.Constants;
 using QuataFen.sdGeometry;
-using Tao.OpenGl;
 using XlpmaOU2eiRO9f4GuD;
 
 namespace QuataFen.Objects
@@ -383,12 +382,7 @@ namespace QuataFen.Objects
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void DrawRubberbandLine(Point2D corner, Point2D opposite)
         {
-            Point3DList outline = new Point3DList();
-            outline.Add(new Point3D(corner.x, corner.y, 0));
-            outline.Add(new Point3D(opposite.x, corner.y, 0));
-            outline.Add(new Point3D(opposite.x, opposite.y, 0));
-            outline.Add(new Point3D(corner.x, opposite.y, 0));
-            DrawInWindow(outline, true);
+            DrawInWindow(sdRender.PixelRectangle(corner, opposite), true);
         }
 
         /// <summary>The line between two window pixels, drawn as the caller set up.</summary>
@@ -405,20 +399,7 @@ namespace QuataFen.Objects
         private void DrawInWindow(Point3DList points, bool closed)
         {
             SetupFrameView();
-            int[] viewport = new int[4];
-            Gl.glGetIntegerv(Gl.GL_VIEWPORT, viewport);
-            Gl.glMatrixMode(Gl.GL_PROJECTION);
-            Gl.glPushMatrix();
-            Gl.glLoadIdentity();
-            Gl.glOrtho(0, viewport[2], viewport[3], 0, -1, 1);
-            Gl.glMatrixMode(Gl.GL_MODELVIEW);
-            Gl.glPushMatrix();
-            Gl.glLoadIdentity();
-            renderer.DrawPolyline(points, closed);
-            Gl.glPopMatrix();
-            Gl.glMatrixMode(Gl.GL_PROJECTION);
-            Gl.glPopMatrix();
-            Gl.glMatrixMode(Gl.GL_MODELVIEW);
+            renderer.DrawInPixels(points, closed);
             renderer.Lj4J2W9Tf1();
         }
 

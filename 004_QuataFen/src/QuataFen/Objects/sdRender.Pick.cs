@@ -83,6 +83,24 @@ namespace QuataFen.Objects
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal void DrawPickWindow(Point2D corner, Point2D opposite)
         {
+            DrawInPixels(PixelRectangle(corner, opposite), true);
+        }
+
+        /// <summary>The corners of the rectangle between two window pixels.</summary>
+        internal static Point3DList PixelRectangle(Point2D corner, Point2D opposite)
+        {
+            Point3DList outline = new Point3DList();
+            outline.Add(new Point3D(corner.x, corner.y, 0));
+            outline.Add(new Point3D(opposite.x, corner.y, 0));
+            outline.Add(new Point3D(opposite.x, opposite.y, 0));
+            outline.Add(new Point3D(corner.x, opposite.y, 0));
+            return outline;
+        }
+
+        /// <summary>Draws in window pixels, y down, over the view.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal void DrawInPixels(Point3DList points, bool closed)
+        {
             int[] viewport = new int[4];
             Gl.glGetIntegerv(Gl.GL_VIEWPORT, viewport);
             Gl.glMatrixMode(Gl.GL_PROJECTION);
@@ -92,12 +110,7 @@ namespace QuataFen.Objects
             Gl.glMatrixMode(Gl.GL_MODELVIEW);
             Gl.glPushMatrix();
             Gl.glLoadIdentity();
-            Point3DList outline = new Point3DList();
-            outline.Add(new Point3D(corner.x, corner.y, 0));
-            outline.Add(new Point3D(opposite.x, corner.y, 0));
-            outline.Add(new Point3D(opposite.x, opposite.y, 0));
-            outline.Add(new Point3D(corner.x, opposite.y, 0));
-            DrawLineLoop(outline);
+            DrawPolyline(points, closed);
             Gl.glPopMatrix();
             Gl.glMatrixMode(Gl.GL_PROJECTION);
             Gl.glPopMatrix();

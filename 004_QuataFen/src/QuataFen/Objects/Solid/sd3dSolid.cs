@@ -180,35 +180,20 @@ namespace QuataFen.Objects.Solid
             }
             BuildEdgeIndex();
 
-            int[] group = new int[Faces.Count];
-            Dictionary<sd3dFace, int> number = new Dictionary<sd3dFace, int>();
-            for (int i = 0; i < Faces.Count; i++)
-            {
-                group[i] = i;
-                number.Add(Faces[i], i);
-            }
-            Func<int, int> root = null;
-            root = i => group[i] == i ? i : (group[i] = root(group[i]));
-            foreach (sd3dVertex vertex in IB8thObtZ6)
-                foreach (sd3dEdge edge in vertex.Edges)
-                {
-                    if (edge.Start != vertex || edge.Users.Count != 2)
-                        continue;
-                    sd3dFace f = edge.Users[0].ParentFace, g = edge.Users[1].ParentFace;
-                    if (f != g && sdMath.Dot(f.OPNormal, g.OPNormal) > 1 - 1E-9
-                        && Math.Abs(sdMath.Dot(f.OPNormal, sdMath.Vector(g.Vertexes[0].Point, f.Vertexes[0].Point))) <= tol)
-                        group[root(number[f])] = root(number[g]);
-                }
-            Dictionary<int, List<sd3dFace>> groups = new Dictionary<int, List<sd3dFace>>();
-            for (int i = 0; i < Faces.Count; i++)
-            {
-                List<sd3dFace> members;
-                if (!groups.TryGetValue(root(i), out members))
-                    groups.Add(root(i), members = new List<sd3dFace>());
-                members.Add(Faces[i]);
-            }
             List<sd3dFace> merged = new List<sd3dFace>();
-            foreach (List<sd3dFace> members in groups.Values)
+            foreach (List<sd3dFace> members in FaceGroups(join =>
+            {
+                foreach (sd3dVertex vertex in IB8thObtZ6)
+                    foreach (sd3dEdge edge in vertex.Edges)
+                    {
+                        if (edge.Start != vertex || edge.Users.Count != 2)
+                            continue;
+                        sd3dFace f = edge.Users[0].ParentFace, g = edge.Users[1].ParentFace;
+                        if (f != g && sdMath.Dot(f.OPNormal, g.OPNormal) > 1 - 1E-9
+                            && Math.Abs(sdMath.Dot(f.OPNormal, sdMath.Vector(g.Vertexes[0].Point, f.Vertexes[0].Point))) <= tol)
+                            join(f, g);
+                    }
+            }))
             {
                 List<sd3dFace> joined = members.Count > 1 ? JoinFaces(members) : null;
                 merged.AddRange(joined ?? members);
@@ -289,12 +274,11 @@ namespace QuataFen.Objects.Solid
         }
 
         /// <summary>
-        /// Parts of the solid whose faces do not meet, each as a solid of its own that takes the
-        /// faces over. An inner surface, the boundary of a void, stays with the part around it.
+        /// The faces in groups, in the order of each group's first face: joinFaces is handed the
+        /// join that puts two faces, and all faces joined to either, into one group.
         /// </summary>
-        public List<sd3dSolid> SeparateUnConnectedPart()
+        private List<List<sd3dFace>> FaceGroups(Action<Action<sd3dFace, sd3dFace>> joinFaces)
         {
-            BuildEdgeIndex();
             int[] group = new int[Faces.Count];
             Dictionary<sd3dFace, int> number = new Dictionary<sd3dFace, int>();
             for (int i = 0; i < Faces.Count; i++)
@@ -304,22 +288,40 @@ namespace QuataFen.Objects.Solid
             }
             Func<int, int> root = null;
             root = i => group[i] == i ? i : (group[i] = root(group[i]));
-            foreach (sd3dFace face in Faces)
-                foreach (sd3dEdgePointer pointer in face.Arrows)
-                    foreach (sd3dEdgePointer user in pointer.Edge.Users)
-                        group[root(number[face])] = root(number[user.ParentFace]);
-            Dictionary<int, sd3dSolid> shells = new Dictionary<int, sd3dSolid>();
+            joinFaces((f, g) => group[root(number[f])] = root(number[g]));
+            Dictionary<int, List<sd3dFace>> groups = new Dictionary<int, List<sd3dFace>>();
             for (int i = 0; i < Faces.Count; i++)
             {
-                sd3dSolid shell;
-                if (!shells.TryGetValue(root(i), out shell))
-                    shells.Add(root(i), shell = EmptyCopy());
-                shell.AddFacet(Faces[i]);
+                List<sd3dFace> members;
+                if (!groups.TryGetValue(root(i), out members))
+                    groups.Add(root(i), members = new List<sd3dFace>());
+                members.Add(Faces[i]);
             }
+            return new List<List<sd3dFace>>(groups.Values);
+        }
+
+        /// <summary>
+        /// Parts of the solid whose faces do not meet, each as a solid of its own that takes the
+        /// faces over. An inner surface, the boundary of a void, stays with the part around it.
+        /// </summary>
+        public List<sd3dSolid> SeparateUnConnectedPart()
+        {
+            BuildEdgeIndex();
             List<sd3dSolid> parts = new List<sd3dSolid>();
             List<sd3dSolid> voids = new List<sd3dSolid>();
-            foreach (sd3dSolid shell in shells.Values)
+            foreach (List<sd3dFace> members in FaceGroups(join =>
+            {
+                foreach (sd3dFace face in Faces)
+                    foreach (sd3dEdgePointer pointer in face.Arrows)
+                        foreach (sd3dEdgePointer user in pointer.Edge.Users)
+                            join(face, user.ParentFace);
+            }))
+            {
+                sd3dSolid shell = EmptyCopy();
+                foreach (sd3dFace face in members)
+                    shell.AddFacet(face);
                 (shell.Volume() >= 0 ? parts : voids).Add(shell);
+            }
             foreach (sd3dSolid inner in voids)
             {
                 Point3D p = inner.Faces[0].Vertexes[0].Point;
