@@ -187,24 +187,11 @@ namespace QuataFen.Tests
         /// <summary>Runs test on a shown control 400 by 200 pixels: one world unit a pixel, the origin in its middle.</summary>
         private static void OnControl(Action<QuataFenCtrl, sdDocument> test)
         {
-            using (Licence.Granted())
+            Ui.OnControl(400, 200, (control, doc) =>
             {
-                Ui.Run(() =>
-                {
-                    using (Form form = new Form())
-                    {
-                        QuataFenCtrl control = new QuataFenCtrl();
-                        control.ClientSize = new Size(400, 200);
-                        form.ClientSize = new Size(500, 300);
-                        form.Controls.Add(control);
-                        form.Show();
-                        Application.DoEvents();
-                        test(control, control.Document);
-                        form.Close();
-                    }
-                    return 0;
-                });
-            }
+                test(control, doc);
+                return 0;
+            });
         }
 
         private static bool SelectsIn(sdDocument doc, SelectionMode mode, sdBase entity)

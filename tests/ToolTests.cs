@@ -16,25 +16,11 @@ namespace QuataFen.Tests
         /// <summary>Runs check on a shown control 400 by 200 pixels, its document drawn once.</summary>
         private static T OnControl<T>(Func<QuataFenCtrl, sdDocument, T> check)
         {
-            using (Licence.Granted())
+            return Ui.OnControl(400, 200, (control, doc) =>
             {
-                return Ui.Run(() =>
-                {
-                    using (Form form = new Form())
-                    {
-                        QuataFenCtrl control = new QuataFenCtrl();
-                        control.ClientSize = new Size(400, 200);
-                        form.ClientSize = new Size(500, 300);
-                        form.Controls.Add(control);
-                        form.Show();
-                        Application.DoEvents();
-                        control.Document.Refresh();
-                        T result = check(control, control.Document);
-                        form.Close();
-                        return result;
-                    }
-                });
-            }
+                doc.Refresh();
+                return check(control, doc);
+            });
         }
 
         private static void AssertPoint(Point3D expected, Point3D actual)

@@ -1,9 +1,6 @@
 using System;
-using System.Drawing;
-using System.Windows.Forms;
 using QuataFen.Objects;
 using QuataFen.Objects.Constants;
-using QuataFen.Professional;
 using QuataFen.sdGeometry;
 using QuataFen.Tests.Support;
 using Tao.OpenGl;
@@ -16,24 +13,7 @@ namespace QuataFen.Tests
         /// <summary>Runs check on the document of a control of the given size, shown and drawn.</summary>
         private static T OnControl<T>(int width, int height, Func<sdDocument, T> check)
         {
-            using (Licence.Granted())
-            {
-                return Ui.Run(() =>
-                {
-                    using (Form form = new Form())
-                    {
-                        QuataFenCtrl control = new QuataFenCtrl();
-                        control.ClientSize = new Size(width, height);
-                        form.ClientSize = new Size(width + 100, height + 100);
-                        form.Controls.Add(control);
-                        form.Show();
-                        Application.DoEvents();
-                        T result = check(control.Document);
-                        form.Close();
-                        return result;
-                    }
-                });
-            }
+            return Ui.OnControl(width, height, (control, doc) => check(doc));
         }
 
         private static void AssertPoint(double x, double y, double z, Point3D actual)

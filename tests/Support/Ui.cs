@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using QuataFen.Objects;
+using QuataFen.Professional;
 
 namespace QuataFen.Tests.Support
 {
@@ -29,6 +32,32 @@ namespace QuataFen.Tests.Support
             if (error != null)
                 throw new TargetInvocationException(error);
             return result;
+        }
+
+        /// <summary>
+        /// Runs check, behind the licence, on a control of the given size shown on a form 100
+        /// pixels larger each way.
+        /// </summary>
+        public static T OnControl<T>(int width, int height, Func<QuataFenCtrl, sdDocument, T> check)
+        {
+            using (Licence.Granted())
+            {
+                return Run(() =>
+                {
+                    using (Form form = new Form())
+                    {
+                        QuataFenCtrl control = new QuataFenCtrl();
+                        control.ClientSize = new Size(width, height);
+                        form.ClientSize = new Size(width + 100, height + 100);
+                        form.Controls.Add(control);
+                        form.Show();
+                        Application.DoEvents();
+                        T result = check(control, control.Document);
+                        form.Close();
+                        return result;
+                    }
+                });
+            }
         }
 
         /// <summary>
