@@ -79,15 +79,13 @@ namespace FaceRegions
             return 1;
         }
 
-        /// <summary>
-        /// Vertices and VertexCount are left as they are, so a later LoadFace appends to the old
-        /// list.
-        /// </summary>
         internal void Clear()
         {
             this.IsLoaded = false;
             this.MainLoop.Reset();
             this.HoleLoops.Clear();
+            this.Vertices.Clear();
+            this.VertexCount = 0;
         }
 
         internal void LoadFace(sd3dFace a)

@@ -80,10 +80,6 @@ namespace QuataFen.SolidEditing
             item.iL6nscHrC = flag;
         }
 
-        /// <summary>
-        /// Removing at i shifts the next pointer into slot i and the loop then moves on to i + 1,
-        /// so of two adjacent pointers to the same edge only the first is removed.
-        /// </summary>
         internal void RemoveEdgePointer(QuataFen.Objects.Solid.sd3dEdge edge)
         {
             for (int i = 0; i < this.Face.sy6gKUSjZW.Count; i++)
@@ -91,6 +87,7 @@ namespace QuataFen.SolidEditing
                 if (this.Face.sy6gKUSjZW[i].V4DL4QnAE() == edge)
                 {
                     this.Face.sy6gKUSjZW.RemoveAt(i);
+                    i--;
                 }
             }
         }
