@@ -248,13 +248,12 @@ namespace SolidFaceMerging
                 {
                     for (int j = i + 1; j < TemEdgeSto.Count; j++)
                     {
-                        // Two edges are shared only if they end on the very same point object,
-                        // compared by reference, and start at different points. Each edge is
-                        // paired at most once, so three edges meeting at one end leave one of them
-                        // on the boundary.
+                        // Two edges are shared only if they run between the very same vertex
+                        // objects, compared by reference, in opposite directions. Each edge is
+                        // paired at most once.
                         if (TemEdgeSto[j].Resolved_edge == false &&
-                            (object)TemEdgeSto[i].End_pt() == (object)TemEdgeSto[j].End_pt() &&
-                           TemEdgeSto[i].Start_Pt() != TemEdgeSto[j].Start_Pt())
+                            (object)TemEdgeSto[i].End_pt() == (object)TemEdgeSto[j].Start_Vertex() &&
+                            (object)TemEdgeSto[i].Start_Vertex() == (object)TemEdgeSto[j].End_pt())
                         {
                             TemEdgeSto[i].Resolved_edge = true;
                             TemEdgeSto[i].comm_edge = true;
@@ -532,9 +531,9 @@ namespace SolidFaceMerging
                             sd3dEdgePointer ep1 = sd3dFace.Search(ep, edgelist, dis1);
                             ep = ep1;
                         }
-                        // Each outline's winding mark is set from the normal of the face its first
-                        // edge came from, which then becomes the reference for later outlines.
-                        if (cloc.Arrows.Count > 0)
+                        // Without a reference normal the first outline takes the normal of the face
+                        // its first edge came from, which then marks every later outline.
+                        if (cloc.Arrows.Count > 0 && TemOPNormal == Point3D.Zero)
                             TemOPNormal = cloc.Arrows[0].ParentFace.OPNormal;
                         cloc.SetTheJudgeMark(TemOPNormal);
                         cloc.IsMergedFace = true;
@@ -654,8 +653,9 @@ namespace SolidFaceMerging
                         // face's plane coordinates, so TestPoint can work in 2D.
                         matrix = matrix.Inverse();
                         f2.DetermineGridType(matrix);
-                        matrix.TransFormPts(ref pp0);
-                        if (f2.Vf2d.TestPoint(pp0) == 1)
+                        var pp = pp0;
+                        matrix.TransFormPts(ref pp);
+                        if (f2.Vf2d.TestPoint(pp) == 1)
                         {
                             f1.iAreaSign = 1000;
                             f2.RelevantFaceLines(f1);
