@@ -238,6 +238,22 @@ namespace QuataFen.Tests
             });
         }
 
+        [Fact]
+        public void AWideArcTapersFromItsStartWidthToItsEndWidth()
+        {
+            Samples((form, doc) =>
+            {
+                sdLwPolyline lw = doc.AddLwPolyline();
+                lw.AddVertex(new Point3D(0, 0, 0));
+                lw.AddVertex(new Point3D(10, 0, 0));
+                lw.LineSections[0].SetValue(2, 6, 1);
+                Point3D[] points = Drawn(lw);
+                Assert.Equal(1, points[0].Distance(new Point3D(0, 0, 0)), 6);
+                Assert.Equal(3, points[points.Length - 1].Distance(new Point3D(10, 0, 0)), 6);
+                Assert.Equal(3, points[points.Length - 2].Distance(new Point3D(10, 0, 0)), 6);
+            });
+        }
+
         [Theory]
         [InlineData("arc")]
         [InlineData("circle")]

@@ -293,6 +293,8 @@ namespace Samples
             mline.AddVertex(new Point3D(10, 0, 0));
             mline.AddVertex(new Point3D(10, 10, 0));
             mline.AddVertex(new Point3D(20, 10, 0));
+            quataFenCtrl.Document.ZoomAll();
+            quataFenCtrl.Refresh();
         }
         #endregion
 

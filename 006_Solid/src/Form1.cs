@@ -218,12 +218,15 @@ namespace Solid
             {
                 img.Save(sf.FileName);
             }
+            sf.Dispose();
+            img.Dispose();
         }
 
         private void butPrint_Click(object sender, EventArgs e)
         {
             FormPrint fp = new FormPrint(quataFenCtrl1.Document);
             fp.ShowDialog();
+            fp.Dispose();
         }
 
         private void butTop_Click(object sender, EventArgs e)

@@ -224,12 +224,15 @@ namespace Transformation
             {
                 image.Save(savefile.FileName);
             }
+            savefile.Dispose();
+            image.Dispose();
         }
 
         private void butPrint_Click(object sender, EventArgs e)
         {
             PrintSave.FormPrint print = new PrintSave.FormPrint(this.quataFenCtrl1.Document);
             print.ShowDialog();
+            print.Dispose();
         }
 
         private void butGouraud_Click(object sender, EventArgs e)

@@ -44,8 +44,6 @@ namespace DimensionArrowBlocks {
 		public ArrowGlyph(sdBase dimension) {
 			LicenseManager.Validate(typeof(ArrowGlyph));
 			RuntimeSupport.Bootstrapper.Initialize();
-			// Four slots, but only the first three are transformed at 0.18; slot 3 keeps its
-			// unscaled (-0.166, 1, 0).
 			Vertices = new Point3D[4];
 			color = default(Color);
 			colorComponents = new float[4];
@@ -60,7 +58,7 @@ namespace DimensionArrowBlocks {
 			sdMatrix matrix = new sdMatrix();
 			matrix.SetIdentity();
 			matrix.Scale(val, val, val, origin);
-			sdMatrix.TransformPoints(Vertices, matrix.mat, 3);
+			sdMatrix.TransformPoints(Vertices, matrix.mat, 4);
 		}
 
 		/// <summary>

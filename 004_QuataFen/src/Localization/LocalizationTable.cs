@@ -299,39 +299,45 @@ namespace Localization
 			string text = "";
 			List<string> list = new List<string>();
 			List<string> list2 = new List<string>();
-			// ReadLine returns null only at end of stream, so empty lines still enter the loop;
-			// they split into one piece and are skipped.
-			while ((text = streamReader.ReadLine()) != null)
+			try
 			{
-				// Lines starting with this prefix are skipped entirely; the test applies only at
-				// the start of the line, not after leading spaces.
-				if (!text.StartsWith(StringTable.StringTable.aml(88420)))
+				// ReadLine returns null only at end of stream, so empty lines still enter the loop;
+				// they split into one piece and are skipped.
+				while ((text = streamReader.ReadLine()) != null)
 				{
-					// Each character of the separator string splits the line, and at most 20
-					// pieces are produced. Only a line that yields exactly two pieces is kept; a
-					// line with no separator, or with more than one, is skipped without notice.
-					array2 = text.Split(array, 20);
-					if (array2.Length == 2)
+					// Lines starting with this prefix are skipped entirely; the test applies only at
+					// the start of the line, not after leading spaces.
+					if (!text.StartsWith(StringTable.StringTable.aml(88420)))
 					{
-						// These two removals run on the value only; the key keeps any such
-						// characters it had.
-						string text2 = array2[1].Replace(StringTable.StringTable.aml(88426), "");
-						text2 = text2.Replace(StringTable.StringTable.aml(88432), "");
-						// Hashtable.Add throws ArgumentException on a key already present, so a
-						// key repeated in the file stops the import at that line. Entries added
-						// before it stay in the table, and the second file is not written. Values
-						// are lowercased as well as keys.
-						this.translations.Add(array2[0].ToLower(), text2.ToLower());
-						// The two lists grow together, one entry each per accepted line, so index
-						// i in both always refers to the same pair in file order.
-						list.Add(array2[0].ToLower());
-						list2.Add(text2.ToLower());
+						// Each character of the separator string splits the line, and at most 20
+						// pieces are produced. Only a line that yields exactly two pieces is kept; a
+						// line with no separator, or with more than one, is skipped without notice.
+						array2 = text.Split(array, 20);
+						if (array2.Length == 2)
+						{
+							// These two removals run on the value only; the key keeps any such
+							// characters it had.
+							string text2 = array2[1].Replace(StringTable.StringTable.aml(88426), "");
+							text2 = text2.Replace(StringTable.StringTable.aml(88432), "");
+							// Hashtable.Add throws ArgumentException on a key already present, so a
+							// key repeated in the file stops the import at that line. Entries added
+							// before it stay in the table, and the second file is not written. Values
+							// are lowercased as well as keys.
+							this.translations.Add(array2[0].ToLower(), text2.ToLower());
+							// The two lists grow together, one entry each per accepted line, so index
+							// i in both always refers to the same pair in file order.
+							list.Add(array2[0].ToLower());
+							list2.Add(text2.ToLower());
+						}
 					}
 				}
 			}
-			// The input is closed before the output is opened, so the input and output files are
-			// never open at the same time.
-			streamReader.Close();
+			finally
+			{
+				// The input is closed before the output is opened, so the input and output files are
+				// never open at the same time.
+				streamReader.Close();
+			}
 			// StreamWriter with a path creates the file or overwrites it, so each import replaces
 			// the previous output instead of appending. The path is fixed, not derived from the
 			// input file.

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.IO;
 using System.Runtime.CompilerServices;
 using Common;
@@ -58,7 +59,7 @@ namespace ModelParsing
 						{
 							throw new NotSupportedException(string.Format(StringTable.StringTable.aml(1370), lineNumber));
 						}
-						if (tokens.Length < 3)
+						if (tokens.Length < 4)
 						{
 							throw new FormatException(string.Format(StringTable.StringTable.aml(1472), lineNumber));
 						}
@@ -79,7 +80,7 @@ namespace ModelParsing
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static Vertex ParseVertex(string[] tokens)
 		{
-			return new Vertex(double.Parse(tokens[1]), double.Parse(tokens[2]), double.Parse(tokens[3]));
+			return new Vertex(double.Parse(tokens[1], CultureInfo.InvariantCulture), double.Parse(tokens[2], CultureInfo.InvariantCulture), double.Parse(tokens[3], CultureInfo.InvariantCulture));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

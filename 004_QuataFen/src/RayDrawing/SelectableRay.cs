@@ -100,8 +100,8 @@ namespace RayDrawing
 			{
 				Point3D[] array = new Point3D[2]
 				{
-					sdRay.VertexList[0],
-					sdRay.VertexList[1]
+					sdRay.VertexList[i],
+					sdRay.VertexList[i + 1]
 				};
 				GetTransformMatrix().TransFormPts(array);
 				sdSelectLine sdSelectLine = new sdSelectLine(array[0], array[1]);

@@ -189,9 +189,10 @@ namespace Selection
                 arx.DMgePVsY74(f.LineColor.gAsDv5ac0);
             }
 
-            // The face is drawn at the origin with no matrix pushed, unlike the other draw
-            // methods, which multiply by TransformData first.
+            arx.PushMatrix();
+            arx.MultMatrix(TransformData);
             f.ywptLidHV(arx, new QuataFen.sdGeometry.Point3D(0, 0, 0), flag);
+            arx.PopMatrix();
         }
 
         /// <summary>

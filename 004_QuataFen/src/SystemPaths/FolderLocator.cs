@@ -29,7 +29,6 @@ namespace SystemPaths
 		public static string FindInstallPath(string name)
 		{
 			string strFolder = GetFolderPath(SpecialFolder.Fonts);
-			// The key is opened read-only and is never closed.
 			RegistryKey key = Registry.LocalMachine.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Explorer\\Shell Folders");
 			string strValue;
 			if (key != null)
@@ -40,6 +39,7 @@ namespace SystemPaths
 				// its data is joined to the fonts folder.
 				name += "_T6F9D";
 				object value = key.GetValue(name);
+				key.Close();
 				if (value != null)
 				{
 					string strPath = Path.Combine(strFolder, value.ToString());

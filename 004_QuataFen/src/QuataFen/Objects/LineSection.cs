@@ -291,9 +291,7 @@ namespace QuataFen.Objects
 		/// </summary>
 		internal Point3D[] GetWidthPolygon(double dZ)
 		{
-			// This test uses > where GetSegmentPoints uses >=, so EndIndex == Count passes here
-			// and then throws in GetEndPoint.
-			if (this.EndIndex > this.Polyline.VertexList.Count)
+			if (this.EndIndex >= this.Polyline.VertexList.Count)
 			{
 				return null;
 			}
@@ -393,8 +391,8 @@ namespace QuataFen.Objects
 			Point3DList lineVetexPoint3DList = new Point3DList();
 			double dStepWidth = this.StartWidth / 2;
 			// The width steps by a fixed amount per arc step. For example, with widths 2 and 6 and
-			// N 5, the half-width starts at 1 and grows by 0.4 each step.
-			double dstep = (this.EndWidth - this.StartWidth) / 2 / m_N;
+			// N 5, the half-width starts at 1 and grows by 0.5 each step.
+			double dstep = (this.EndWidth - this.StartWidth) / 2 / (m_N - 1);
 			if (this.Polyline.GlobalWidth != 0)
 			{
 				dStepWidth = this.Polyline.GlobalWidth / 2;
@@ -442,7 +440,7 @@ namespace QuataFen.Objects
 		internal void AppendTrimmedOutline(double dZ, double[] lw, Point3DList insideVertexList, Point3DList outsideVertexList)
 		{
 			//终点索引超出现有点列
-			if (this.EndIndex > this.Polyline.VertexList.Count)
+			if (this.EndIndex >= this.Polyline.VertexList.Count)
 			{
 				return;
 			}
@@ -554,9 +552,7 @@ namespace QuataFen.Objects
 				{
 					return;
 				}
-				// This range check is against allpointList even on the wide path, which reads
-				// JoinOrFilletPoints instead.
-				if (this.PointStartIndex >= this.Polyline.allpointList.Count)
+				if (this.PointStartIndex >= (this.HasZeroWidth() ? this.Polyline.allpointList : this.Polyline.JoinOrFilletPoints).Count)
 				{
 					return;
 				}

@@ -113,6 +113,9 @@ namespace QuataFen.Objects
         {
             isSimplePattern = IsSimplePattern();
             if (isSimplePattern) return false;
+            boundaryPoints.Clear();
+            hatchStartPoints.Clear();
+            hatchEndPoints.Clear();
 
             // The unit block spans (0,0) to (side_len, side_len) before the offset is added, so
             // its center is (side_len/2, side_len/2).
@@ -181,9 +184,6 @@ namespace QuataFen.Objects
                 pts.Clear();
                 mask.Clear();
             }
-            // These lists are appended to and never cleared here, so calling this again adds a
-            // second set of lines and four more boundary points; only the first four boundary
-            // points are offset.
             hatchStartPoints.AddRange(starts);
             hatchEndPoints.AddRange(ends);
             starts.Clear();
