@@ -59,6 +59,30 @@ namespace QuataFen.Tests
             }
         }
 
+        /// <summary>The DXF output writes its reals with a point under a culture that uses a comma.</summary>
+        [Fact]
+        public void DxfOutputWritesRealsWithAPointWhateverTheCulture()
+        {
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                MemoryStream stream = new MemoryStream();
+                using (StreamWriter writer = new StreamWriter(stream))
+                {
+                    Type type = typeof(sdDrawArea).Assembly.GetType("DxfOutput.DxfWriteContext");
+                    object context = System.Activator.CreateInstance(type, writer);
+                    type.GetMethod("WriteCoordinates", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(context, new object[] { 10, 1.5, -2.25, 0.0 });
+                }
+                string[] lines = System.Text.Encoding.UTF8.GetString(stream.ToArray()).Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+                Assert.Equal(new[] { "10", "1.5", "20", "-2.25", "30", "0" }, lines);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
         /// <summary>
         /// Each entity as its kind, layer, colour and the points it is drawn from, rounded; the
         /// layers as name, colour, frozen and line type.

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using QuataFen.Objects;
 using QuataFen.Objects.Misc;
@@ -49,7 +50,7 @@ namespace DxfOutput
         public void WriteDouble(int type, double d)
         {
             sw.WriteLine(type.ToString());
-            sw.WriteLine(d.ToString());
+            sw.WriteLine(d.ToString(CultureInfo.InvariantCulture));
         }
         public void WriteInt(int type, int I)
         {
