@@ -782,9 +782,7 @@ namespace DxfImport {
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public QuataFen.sdGeometry.Point3DList ReadPoints(System.IO.StreamReader reader, int count) {
-			// Only vertices from the second coordinate pair count towards the total, and the first
-			// such vertex ends the loop through the break, so at most one counted point is read
-			// per call.
+			// Only vertices from the second coordinate pair count towards the total.
 			int readCount = 0;
 			double x = 0;
 			double y = 0;
@@ -820,7 +818,6 @@ namespace DxfImport {
 									y = ParseDouble(line);
 									points.Add(new QuataFen.sdGeometry.Point3D(x, y, 0));
 									readCount = (readCount + 1);
-									break;
 								}
 							}
 						}

@@ -788,7 +788,7 @@ namespace DxfImport
                 // Arrows from the style are resolved first, and the entity's own arrow names below
                 // then take precedence. A name with no block yet goes into uba1 or uba2 and is
                 // bound later, while the default arrow stays in place for now.
-                if (ods.TZRp1X8M4 != "")
+                if (ods != null && ods.TZRp1X8M4 != "")
                 {
                     sdBlock db = DrawArea.Blocks.ei1GSGVh4(ods.TZRp1X8M4);
                     if (db != null)
@@ -800,7 +800,7 @@ namespace DxfImport
                         uba1 = ods.TZRp1X8M4;
                     }
                 }
-                if (ods.bqgNwuk9H != "")
+                if (ods != null && ods.bqgNwuk9H != "")
                 {
                     sdBlock db = DrawArea.Blocks.ei1GSGVh4(ods.bqgNwuk9H);
                     if (db != null)

@@ -55,7 +55,7 @@ namespace DxfImport
                 CurrentDimStyle.Suffix = value;
                 return true;
             }
-            else if (value == "$DIMEXO")//dim distance
+            else if (value == "$DIMGAP")//dim distance
             {
                 ReadValue(reader);
                 value = ReadValue(reader);
@@ -137,9 +137,7 @@ namespace DxfImport
                 ReadValue(reader);
                 value = ReadValue(reader);
                 int suppressDim2 = ParseInt(value);
-                // This branch writes DimLine1, the same member as the branch above, so when both
-                // settings are present the one read last decides.
-                CurrentDimStyle.DimLine1 = (suppressDim2 != 1);
+                CurrentDimStyle.DimLine2 = (suppressDim2 != 1);
                 return true;
             }
             else if (value == "$DIMATFIT")//Fit
@@ -180,7 +178,8 @@ namespace DxfImport
             {
                 ReadValue(reader);
                 value = ReadValue(reader);
-                CurrentDimStyle.Name = value;
+                CurrentDimStyle.TZRp1X8M4 = value;
+                CurrentDimStyle.bqgNwuk9H = value;
                 return true;
             }
             else if (value == "$DIMDEC")//Dec
@@ -192,11 +191,9 @@ namespace DxfImport
             }
             else if (value == "$DIMDSEP")//Dsep
             {
+                // The style keeps no separator of its own, so its character code is read past.
                 ReadValue(reader);
-                value = ReadValue(reader);
-                // Writes Precision like the branch above, so whichever of the two settings comes
-                // later in the file wins.
-                CurrentDimStyle.Precision = ParseInt(value);
+                ReadValue(reader);
                 return true;
             }
             else if (value == "$DIMEXO")//dim distance
@@ -283,68 +280,74 @@ namespace DxfImport
             // so imported styles are added after it.
             DrawArea.TextStyles.ResetStyles();
             DrawArea.TextStyles.AddStandardStyle();//Add the standard text style
-            while (true)//Read the header and table sections
+            try
             {
-                // Keeps the Windows Forms message loop running during a long read; events handled
-                // here may re-enter the UI while the load is still going.
-                Application.DoEvents();
-                value = ReadValue(reader);
-                if (ReadHeaderVariable(reader, value) == false)
+                while (true)//Read the header and table sections
                 {
-                    if (value == "ENTITIES")
+                    // Keeps the Windows Forms message loop running during a long read; events handled
+                    // here may re-enter the UI while the load is still going.
+                    Application.DoEvents();
+                    value = ReadValue(reader);
+                    if (ReadHeaderVariable(reader, value) == false)
                     {
-                        // The branch bodies do not follow the names tested, for example ENTITIES
-                        // calls the text style reader and STYLE calls the layer table reader; keep
-                        // each pairing as it is when editing.
-                        ReadTextStyleTable(reader);
-                    }
-                    else if (value == "LAYER")
-                    {
-                        ReadLayers(reader);
-                    }
-                    else if (value == "BLOCK")
-                    {
-                        // A block that fails to read is dropped silently and the loop goes on with
-                        // the next value.
-                        try
+                        if (value == "ENTITIES")
                         {
-                            sdBlock block = ReadBlock(reader);
-                            if (block != null)
+                            // The entity pass reads on from here.
+                            break;
+                        }
+                        else if (value == "LAYER")
+                        {
+                            ReadLayers(reader);
+                        }
+                        else if (value == "BLOCK")
+                        {
+                            // A block that fails to read is dropped silently and the loop goes on with
+                            // the next value.
+                            try
                             {
-                                string blockName = block.Name.ToLower();
-                                // Names are compared in lower case, so the model and paper space
-                                // blocks are skipped whatever their case.
-                                if (blockName != "*model_space" && blockName != "*paper_space" && blockName != "*paper_space0")
-                                {//Model and paper space blocks are skipped
-                                    drawArea.Blocks.Add(block);
+                                sdBlock block = ReadBlock(reader);
+                                if (block != null)
+                                {
+                                    string blockName = block.Name.ToLower();
+                                    // Names are compared in lower case, so the model and paper space
+                                    // blocks are skipped whatever their case.
+                                    if (blockName != "*model_space" && blockName != "*paper_space" && blockName != "*paper_space0")
+                                    {//Model and paper space blocks are skipped
+                                        drawArea.Blocks.Add(block);
+                                    }
                                 }
                             }
+                            catch
+                            {
+                            }
                         }
-                        catch
+                        else if (value == "DIMSTYLE")
                         {
+                            ReadBlockSection(reader);
+                        }
+                        else if (value == "STYLE")
+                        {
+                            ReadTextStyleTable(reader);
+                        }
+                        else if (value == "LTYPE")
+                        {
+                            ReadLineTypeTable(reader);
+                        }
+                        else if (value == "APPID")
+                        {
+                            ReadAppIdTable(reader);
                         }
                     }
-                    else if (value == "DIMSTYLE")
-                    {
-                        ReadBlockSection(reader);
-                    }
-                    else if (value == "STYLE")
-                    {
-                        ReadLayerTable(reader);
-                    }
-                    else if (value == "LTYPE")
-                    {
-                        ReadLineTypeTable(reader);
-                    }
-                    else if (value == "APPID")
-                    {
-                        ReadAppIdTable(reader);
-                    }
-                }
-                // This pass stops at the first EOF; the entity pass then reads from wherever the
-                // reader has got to.
-                if (value == "EOF") break;
-            }            
+                    // This pass stops at the ENTITIES section, or at the EOF of a file without one.
+                    if (value == "EOF") break;
+                }            
+            }
+            catch
+            {
+                reader.Close();
+                if (File.Exists(tempFile) == true) File.Delete(tempFile);
+                throw;
+            }
             // Inserts gathered during the table pass get their block, transform, geometry and
             // color here, before the deferred items are resolved.
             foreach (sdInsert insert in Items)
@@ -484,9 +487,7 @@ namespace DxfImport
                         }
                         else if (value == "CIRCLE")
                         {
-                            // The readers look swapped: CIRCLE goes through ReadArc and ARC
-                            // through ReadCircle; keep each pairing if you change either reader.
-                            sdBase circle = ReadArc(reader);
+                            sdBase circle = ReadCircle(reader);
                             if (circle != null)
                             {
                                 entities.Add(circle);
@@ -506,7 +507,7 @@ namespace DxfImport
                         }
                         else if (value == "ARC")
                         {
-                            sdBase arc = ReadCircle(reader);
+                            sdBase arc = ReadArc(reader);
                             if (arc != null) entities.Add(arc);
                         }
                         else if (value == "ELLIPSE")
@@ -557,8 +558,7 @@ namespace DxfImport
             }
             catch (Exception readException)
             {//e.g. corrupted file or unsupported content
-                // The temp copy is deleted but the reader is not closed on this path, so the
-                // stream stays open.
+                reader.Close();
                 if (File.Exists(tempFile) == true) File.Delete(tempFile);
                 MessageBox.Show(readException.ToString());
                 return entities;
@@ -583,6 +583,7 @@ namespace DxfImport
             }
             catch (Exception classesException)
             {
+                reader.Close();
                 if (File.Exists(tempFile) == true) File.Delete(tempFile);
                 MessageBox.Show(classesException.ToString());
                 return entities;
@@ -638,13 +639,11 @@ namespace DxfImport
             context.WriteString(9, "$DIMSTYLE");
             context.WriteString(1, CurrentSectionName);
             context.WriteString(9, "$DIMBLK");
-            // $DIMBLK, $DIMSD1 and $DIMSD2 are written with fixed values, not values taken from
-            // the drawing.
-            context.WriteInt(5, 100000);
+            context.WriteString(1, DrawArea.ActiveDimStyle.TZRp1X8M4);
             context.WriteString(9, "$DIMSD1");
-            context.WriteInt(70, 1);
+            context.WriteInt(70, DrawArea.ActiveDimStyle.DimLine1 ? 0 : 1);
             context.WriteString(9, "$DIMSD2");
-            context.WriteInt(70, 2);
+            context.WriteInt(70, DrawArea.ActiveDimStyle.DimLine2 ? 0 : 1);
             context.WriteString(9, "$LTSCALE");
             context.WriteDouble(40, DrawArea.gLineTypeScale);
             context.WriteString(9, "$PDMODE");

@@ -38,14 +38,16 @@ namespace DxfImport
         }
 
         /// <summary>
-        /// Reads a circle: centre in the object coordinate system of the extrusion, and radius.
-        /// LoadEntities calls it for CIRCLE records.
+        /// Reads an arc: centre in the object coordinate system of the extrusion, radius, and the
+        /// start and end angles from that system's X axis. LoadEntities calls it for ARC records.
         /// </summary>
         public sdBase ReadArc(StreamReader a0)
         {
             Point3D center = new Point3D(0, 0, 0);
             Point3D extrusion = new Point3D(0, 0, 1);
             double radius = 1;
+            double startAngle = 0;
+            double endAngle = 360;
             EntityHead head = new EntityHead();
             string code;
             while ((code = ReadEntry(a0)) != "0")
@@ -56,6 +58,8 @@ namespace DxfImport
                     case "20": center.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
                     case "30": center.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
                     case "40": radius = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "50": startAngle = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "51": endAngle = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
                     case "210": extrusion.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
                     case "220": extrusion.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
                     case "230": extrusion.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
@@ -64,9 +68,16 @@ namespace DxfImport
             }
             sdMatrix ocs = new sdMatrix();
             sdMath.GetOcsMatrix(extrusion, ocs);
-            sdCircle circle = DrawArea.CreateCircle(center, radius, ocs);
-            ApplyHead(circle, head);
-            return circle;
+            sdArc arc = new sdArc();
+            arc.VertexList[0] = center;
+            arc.kEIFujQ3O = sdCircle.UnitFrame(center);
+            arc.Radius = radius;
+            arc.StartAngle = startAngle;
+            arc.EndAngle = endAngle;
+            arc.ApplyMatrix(ocs);
+            DrawArea.AttachEntity(arc);
+            ApplyHead(arc, head);
+            return arc;
         }
 
         /// <summary>

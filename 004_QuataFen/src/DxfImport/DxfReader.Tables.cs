@@ -49,7 +49,7 @@ namespace DxfImport
             layer.Frozen = (flags & 3) != 0 || color < 0;
             layer.Locked = (flags & 4) != 0;
             layer.LineColor.ColorIndex = color;
-            layer.PenWidth = LineWeightManipulate.LineWeightRatio * Math.Abs(lineWeight);
+            layer.PenWidth = LineWeightManipulate.LineWeightRatio * Math.Max(lineWeight, 0);
             layer.LineType.ahe(DrawArea.LineTypes.Find(lineType));
         }
 
@@ -109,8 +109,8 @@ namespace DxfImport
                 switch (record)
                 {
                     case "LINE": entity = ReadLine(a0); break;
-                    case "CIRCLE": entity = ReadArc(a0); break;
-                    case "ARC": entity = ReadCircle(a0); break;
+                    case "CIRCLE": entity = ReadCircle(a0); break;
+                    case "ARC": entity = ReadArc(a0); break;
                     case "ELLIPSE": entity = ReadEllipse(a0); break;
                     case "SOLID": entity = ReadSolid(a0); break;
                     case "3DFACE": entity = Read3DFace(a0); break;

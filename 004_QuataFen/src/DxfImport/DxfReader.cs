@@ -163,10 +163,8 @@ namespace DxfImport
 				}
 				else if (str == StringTable.StringTable.aml(32914))
 				{
-					// A single LicensedComponent object is shared by every name added to
-					// ObjectDefinitions in this section, so later changes to its fields show
-					// through all entries.
 					str = kn7er638l(fs);
+					component = new LicensedComponent();
 					component.statusText = str;
 
 					if (!ObjectDefinitions.Contains(str))
@@ -371,9 +369,8 @@ namespace DxfImport
 				sdLayer layer1 = DrawArea.Layers.Add(layer);
 				if (layer1 != null)
 				{
-					// A negative lineweight is turned positive before it is scaled into a pen
-					// width; for example, -25 and 25 give the same width.
-					LW = Math.Abs(LW);
+					// A negative lineweight is by layer, by block or the default: no width of its own.
+					LW = Math.Max(LW, 0);
 					layer1.Frozen = frozen;
 					layer1.LineColor.ColorIndex = Color;
 					layer1.Locked = locked;
@@ -496,6 +493,7 @@ namespace DxfImport
 				// Creating a Font from the file name without its extension can throw; the catch
 				// below logs the error and skips the style.
 				Font karahe = new Font(title, 10);
+				karahe.Dispose();
 
 				sdTextStyle TXStyle = DrawArea.TextStyles.Add(FontName, "", TextStyle, QuataFen.Objects.Constants.CodePageEnum.SYSTEM, pDbl6, pDbl5);
 
