@@ -239,8 +239,7 @@ namespace DxfImport
             {
                 ReadValue(reader);
                 value = ReadValue(reader);
-                // The dimension text style name is kept in CurrentSectionName, which WriteHeader
-                // later writes back as the $DIMSTYLE value.
+                // The dimension text style name is kept in CurrentSectionName.
                 CurrentSectionName = value;
                 return true;
             }       
@@ -637,7 +636,7 @@ namespace DxfImport
             context.WriteString(0, "SECTION");
             context.WriteString(2, "HEADER");
             context.WriteString(9, "$DIMSTYLE");
-            context.WriteString(1, CurrentSectionName);
+            context.WriteString(2, DrawArea.ActiveDimStyle.Name);
             context.WriteString(9, "$DIMBLK");
             context.WriteString(1, DrawArea.ActiveDimStyle.TZRp1X8M4);
             context.WriteString(9, "$DIMSD1");
