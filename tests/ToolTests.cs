@@ -112,6 +112,23 @@ namespace QuataFen.Tests
         }
 
         [Fact]
+        public void ARadiusTypedBeforeTheCentreIsIgnoredAndOneTypedAfterItMakesTheCircle()
+        {
+            OnControl((control, doc) =>
+            {
+                doc.SetCommandDrawEx("circle");
+                doc.Inter.ProcessString("5");
+                Assert.Empty(doc.Entities);
+                Pointer.Click(control, 200, 100);
+                doc.Inter.ProcessString("5");
+                sdCircle circle = Assert.IsType<sdCircle>(Assert.Single(doc.Entities));
+                AssertPoint(doc.GetMapPoint(new Point2D(200, 100)), circle.VertexList[0]);
+                Assert.Equal(5, circle.Radius, 6);
+                return 0;
+            });
+        }
+
+        [Fact]
         public void ThreePointToolMakesTheCircleThroughTheClickedPixels()
         {
             OnControl((control, doc) =>

@@ -40,7 +40,8 @@ namespace App.Tools.Circles
         public override void InputText(string Text, sdInterpreter inter)
         {
             double r = 0.0;
-            if (double.TryParse(Text, out r))
+            // Before the centre is picked there is no circle to take the radius.
+            if (this.circle != null && double.TryParse(Text, out r))
             {
                 sdDrawArea doc = inter.doc;
                 this.radius = r;
