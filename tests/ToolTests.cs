@@ -56,6 +56,25 @@ namespace QuataFen.Tests
         }
 
         [Fact]
+        public void AfterAKeyEndsAPendingConstructionLineTheNextOneStartsAtItsOwnClick()
+        {
+            OnControl((control, doc) =>
+            {
+                doc.SetCommandDrawEx("xline");
+                Pointer.Click(control, 120, 80);
+                doc.Inter.KeyDown(new KeyEventArgs(Keys.D5));
+                doc.SetCommandDrawEx("xline");
+                Pointer.Click(control, 100, 100);
+                Pointer.Click(control, 300, 40);
+                Pointer.Key(control, Keys.Escape);
+                sdConstructionLine line = Assert.IsType<sdConstructionLine>(Assert.Single(doc.Entities));
+                AssertPoint(doc.GetMapPoint(new Point2D(100, 100)), line.VertexList[0]);
+                AssertPoint(doc.GetMapPoint(new Point2D(300, 40)), line.VertexList[1]);
+                return 0;
+            });
+        }
+
+        [Fact]
         public void WithEndSnapTheConstructionLinesBasePointIsTheEndNearTheClick()
         {
             OnControl((control, doc) =>

@@ -82,15 +82,14 @@ namespace App.Tools.Lines
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void KeyDown(sdDrawArea doc, KeyEventArgs e)
         {
-            // Escape drops the pending line without adding it.
             if (e.KeyValue == 27)
             {
-                this.Initialize(doc);
-                this.constructionLine = null;
                 this.InitializeDrawing(doc);
             }
-            // Any key detaches the rubber handler and ends rubber drawing, so OnRubberMove stops
-            // updating the line.
+            // Any key drops the pending line without adding it, detaches the rubber handler and
+            // ends rubber drawing, so the next click starts a new line and attaches it again.
+            this.Initialize(doc);
+            this.constructionLine = null;
             doc.cursorState.aqz -= this.OnRubberMove;
             doc.cursorState.B85goNlPe();
         }
