@@ -17,8 +17,8 @@ namespace LineTools
         // Management of lines being drawn.
         QuataFen.Objects.sdLine m_pLine;
         /// <summary>
-        /// This list holds two points per click: the first click adds entries 0 and 1, and a later
-        /// click raises the count past 3.
+        /// This list holds two points per click: the first click adds entries 0 and 1, and the
+        /// second click raises the count past 3; a finished measurement clears it.
         /// </summary>
         Point3DList m_pPts;
         /// <summary>
@@ -78,7 +78,7 @@ namespace LineTools
                 m_pPts[1] = DrawingScene.Osnap.WorldPoint;
             }
 
-            // The count is exactly 2 only after the first click.
+            // The count is exactly 2 only after the first click of a measurement.
             if(m_pPts.Count == 2)
             {
                 DrawingScene.Disable(QuataFen.Objects.Constants.DrawingState.RubberbandRect);
@@ -105,6 +105,7 @@ namespace LineTools
                     MeasuredLength = m_pLine.VertexList[0].Distance(m_pLine.VertexList[1]);
                     m_pLine.Dispose(true);
                     m_pLine = null;
+                    m_pPts.Clear();
                     // InitializeDrawing is called with true, so the tool starts again for the next
                     // measurement.
                     InitializeDrawing(true);
