@@ -41,9 +41,11 @@ namespace RubberbandInteraction
 			DrawingScene.Enable(QuataFen.Objects.Constants.DrawingState.RubberbandRect);
 
 			Point2D dm = new Point2D(e.X, e.Y);
-			// Each click resets both points, so the first click's point becomes the fixed corner
-			// that later moves draw from.
-			DrawingScene.lastPoint2D = DrawingScene.startPoint2D = dm;
+			// The first click's point is the fixed corner that later moves draw from; the second
+			// click only sets the opposite corner.
+			if (_lpState == 0)
+				DrawingScene.lastPoint2D = dm;
+			DrawingScene.startPoint2D = dm;
 
 			_lpState++;
 			if (_lpState == 2)
