@@ -279,6 +279,7 @@ namespace QuataFen.Objects
             this.RefreshViewports3D(point);
             this.isDrawn = true;
             this.position = point;
+            this.screenPosition = new QuataFen.sdGeometry.Point2D((double) e.X, (double) e.Y);
             this.drawArea.renderer.DisableRubberBand();
             this.drawArea.UpdateScene();
         }
