@@ -109,6 +109,8 @@ namespace QuataFen.Commands
 					// set from the click.
 					circle.SetWorldVertex(GFLR9icCe, area.Osnap.WorldPoint);
 				}
+				// The centre is the midpoint of the diameter that ends at the point just set.
+				circle.SetWorldVertex(0, firstPoint.midPoint(circle.VertexList[GFLR9icCe]));
 				
 				// The circle is added before the handler is removed and the preview line deleted,
 				// so it does not vanish between the two steps.
