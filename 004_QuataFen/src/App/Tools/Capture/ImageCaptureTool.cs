@@ -74,6 +74,9 @@ namespace App.Tools.Capture
                     }
                 }
                 doc.hasLightMaps = false;
+                // The next click picks a new start point.
+                this.hasStartPoint = false;
+                this.rubberSegment = null;
                 return;
             }
             doc.startPoint2D = ptCur;
