@@ -56,6 +56,25 @@ namespace QuataFen.Tests
         }
 
         [Fact]
+        public void AfterAKeyEndsAPendingConstructionLineTheNextOneStartsAtItsOwnClick()
+        {
+            OnControl((control, doc) =>
+            {
+                doc.SetCommandDrawEx("xline");
+                Pointer.Click(control, 120, 80);
+                doc.Inter.KeyDown(new KeyEventArgs(Keys.D5));
+                doc.SetCommandDrawEx("xline");
+                Pointer.Click(control, 100, 100);
+                Pointer.Click(control, 300, 40);
+                Pointer.Key(control, Keys.Escape);
+                sdConstructionLine line = Assert.IsType<sdConstructionLine>(Assert.Single(doc.Entities));
+                AssertPoint(doc.GetMapPoint(new Point2D(100, 100)), line.VertexList[0]);
+                AssertPoint(doc.GetMapPoint(new Point2D(300, 40)), line.VertexList[1]);
+                return 0;
+            });
+        }
+
+        [Fact]
         public void WithEndSnapTheConstructionLinesBasePointIsTheEndNearTheClick()
         {
             OnControl((control, doc) =>
@@ -107,6 +126,23 @@ namespace QuataFen.Tests
                 Pointer.Click(control, 120, 100);
                 Assert.Equal(circles, doc.Entities.Count);
                 Assert.Equal(doc.GetMapPoint(new Point2D(100, 100)).Distance(doc.GetMapPoint(new Point2D(120, 100))), Assert.IsType<sdCircle>(doc.Entities.Last()).Radius, 6);
+                return 0;
+            });
+        }
+
+        [Fact]
+        public void ARadiusTypedBeforeTheCentreIsIgnoredAndOneTypedAfterItMakesTheCircle()
+        {
+            OnControl((control, doc) =>
+            {
+                doc.SetCommandDrawEx("circle");
+                doc.Inter.ProcessString("5");
+                Assert.Empty(doc.Entities);
+                Pointer.Click(control, 200, 100);
+                doc.Inter.ProcessString("5");
+                sdCircle circle = Assert.IsType<sdCircle>(Assert.Single(doc.Entities));
+                AssertPoint(doc.GetMapPoint(new Point2D(200, 100)), circle.VertexList[0]);
+                Assert.Equal(5, circle.Radius, 6);
                 return 0;
             });
         }
