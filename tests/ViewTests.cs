@@ -127,6 +127,22 @@ namespace QuataFen.Tests
             AssertPoint(400, 200, 0.5, corners[1]);
         }
 
+        // A unit is a pixel in the default window, a tenth of one once a box 20 units high fills 200 pixels.
+        [Fact]
+        public void ThePixelSizeIsTheWorldLengthOfAPixelAtTheZoom()
+        {
+            double[] sizes = OnControl(400, 200, doc =>
+            {
+                doc.Refresh();
+                double before = doc.GlobalVisualProperty.PixelSize;
+                doc.ActiveView.ZoomExtents(new Point3D(-10, 0, 0), new Point3D(10, 20, 0));
+                doc.Refresh();
+                return new[] { before, doc.GlobalVisualProperty.PixelSize };
+            });
+            Assert.Equal(1, sizes[0], 6);
+            Assert.Equal(0.1, sizes[1], 6);
+        }
+
         [Fact]
         public void ZoomAllOnAnEmptyDrawingKeepsTheView()
         {

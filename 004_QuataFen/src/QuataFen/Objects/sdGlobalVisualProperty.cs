@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Media;
 using Common;
+using QuataFen.sdGeometry;
 
 namespace QuataFen.Objects
 {
@@ -30,7 +31,7 @@ namespace QuataFen.Objects
         /// </summary>
         public double PixelSize
         {
-            get { return _Parent.renderer.viewCenterX; }
+            get { return _Parent.GetMapPoint(new Point2D(1, 0)).Distance(_Parent.GetMapPoint(new Point2D(0, 0))); }
         }
 
         private double _PickBoxSize;
