@@ -364,6 +364,30 @@ namespace QuataFen.Tests
             });
         }
 
+        // A transparent control draws through a context with an alpha channel; its image is drawn off the screen all the same.
+        [Fact]
+        public void ATransparentControlSavesAnImageOnWhite()
+        {
+            using (Licence.Granted())
+            {
+                Ui.Run(() =>
+                {
+                    using (Form form = new Form())
+                    {
+                        QuataFenCtrl control = new QuataFenCtrl();
+                        control.Document.isTransparent = true;
+                        form.Controls.Add(control);
+                        form.Show();
+                        control.Document.Refresh();
+                        using (Image image = control.Document.RenderGraphic.SaveImage(null, 100, 100))
+                            Assert.Equal(Color.White.ToArgb(), ((Bitmap)image).GetPixel(50, 50).ToArgb());
+                        form.Close();
+                        return 0;
+                    }
+                });
+            }
+        }
+
         #endregion
 
         #region The rules they rest on

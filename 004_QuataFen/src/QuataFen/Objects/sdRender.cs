@@ -391,10 +391,14 @@ namespace QuataFen.Objects {
 	
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal bool CreateRenderContext() { 
-			// If the transparent setup succeeds, this returns false early, so the texture creation
-			// and extension checks below run only on the plain path.
-			if (drawArea.isTransparent && CreateAlphaContext())
-				return false;
+			// If the transparent setup succeeds, the plain context below is skipped; the textures
+			// and extension flags are made for either context.
+			if (drawArea.isTransparent && CreateAlphaContext()) {
+				CreateRenderTextures();
+				supportsPixelFormat = Gl.IsExtensionSupported("GL_EXT_point_parameters");
+				supportsMultisample = Gl.IsExtensionSupported("GL_EXT_framebuffer_object");
+				return true;
+			}
 	
 			// The window handle is required; without one the process exits here, so the code below
 			// never sees a zero handle.
@@ -510,6 +514,7 @@ namespace QuataFen.Objects {
 			int format = Gdi.ChoosePixelFormat(dc, ref pfd);
 			// Zero means GDI found no format, so the dummy window is disposed before throwing.
 			if (format <= 0) {
+				User.ReleaseDC(dummyControl.Handle, dc);
 				dummyControl.Dispose();
 				throw (new Exception("GDI cant't find a suitable PIXELFORMAT"));
 			}
@@ -518,6 +523,7 @@ namespace QuataFen.Objects {
 			Gdi.SetPixelFormat(dc, format, ref pfd);
 			IntPtr tempContext = Wgl.wglCreateContext(dc);
 			if (tempContext == IntPtr.Zero) {
+				User.ReleaseDC(dummyControl.Handle, dc);
 				dummyControl.Dispose();
 				throw (new Exception("Wgl core profile DC creation failed!"));
 			}
@@ -529,7 +535,9 @@ namespace QuataFen.Objects {
 			Wgl.wglGetProcAddress("wglGetExtensionsStringARB");
 			if (!hasExtensions) {
 				MessageBox.Show("Hardware doesn't support WGL extensions.");
+				Wgl.wglMakeCurrent(IntPtr.Zero, IntPtr.Zero);
 				Wgl.wglDeleteContext(tempContext);
+				User.ReleaseDC(dummyControl.Handle, dc);
 				dummyControl.Dispose();
 				return false;
 			}
@@ -541,14 +549,18 @@ namespace QuataFen.Objects {
 			if (!hasCreateContext) {
 	
 				MessageBox.Show("Hardware doesn't support WGL_ARB_create_context extension!");
+				Wgl.wglMakeCurrent(IntPtr.Zero, IntPtr.Zero);
 				Wgl.wglDeleteContext(tempContext);
+				User.ReleaseDC(dummyControl.Handle, dc);
 				dummyControl.Dispose();
 				return false;
 			}
 			bool hasPixelFormat = extensions.Contains("WGL_ARB_pixel_format");
 			if (!hasPixelFormat) {
 				MessageBox.Show("Hardware doesn't support WGL_ARB_pixel_format extension!");
+				Wgl.wglMakeCurrent(IntPtr.Zero, IntPtr.Zero);
 				Wgl.wglDeleteContext(tempContext);
+				User.ReleaseDC(dummyControl.Handle, dc);
 				dummyControl.Dispose();
 				return false;
 			}
@@ -643,7 +655,7 @@ namespace QuataFen.Objects {
 				throw (new Exception("SetPixelFormat Failed!"));
 			}
 			glContext2 = Wgl.wglCreateContext(deviceContext);
-			if ((deviceContext == IntPtr.Zero)) {
+			if ((glContext2 == IntPtr.Zero)) {
 				throw (new Exception("Failed to create rendering context!"));
 			}
 			MakeContextCurrent();
@@ -692,7 +704,7 @@ namespace QuataFen.Objects {
 			// Index 19 is the value slot of the WGL_SAMPLES_ARB pair, so the retry asks for 2
 			// samples instead of 4 and keeps every other attribute.
 			permittedAttributes[19] = 2; // try with fewer samples
-			flag1 = Wgl.wglChoosePixelFormatARB(pixelDc, permittedAttributes, floatAttributes, 1, formats, numFormats);
+			flag1 = Wgl.wglChoosePixelFormatARB(deviceContext, permittedAttributes, floatAttributes, 1, formats, numFormats);
 			if (flag1 && (numFormats[0] >= 1))
 			{
 				hasArbPixelFormat = true;
