@@ -42,9 +42,7 @@ namespace QuataFen.Objects
                 view.GetMaxMinWin(ref maxCorner, ref minCorner);
                 extentX = System.Math.Abs(minCorner.x - maxCorner.x);
                 extentY = System.Math.Abs(minCorner.y - maxCorner.y);
-                largest = extentX > extentY ? extentX : extentY;
-                // NaN extents fall back to 400 units on that axis. largest was taken before this,
-                // so it can still be NaN here.
+                // NaN extents fall back to 400 units on that axis.
                 if (double.IsNaN(extentX))
                 {
                     extentX = 400d;
@@ -53,6 +51,7 @@ namespace QuataFen.Objects
                 {
                     extentY = 400d;
                 }
+                largest = extentX > extentY ? extentX : extentY;
                 // An empty drawing gives zero extents; the viewport's xMax and yMax then stand in,
                 // with corners rebuilt from the origin.
                 if (largest == 0d)
@@ -73,11 +72,11 @@ namespace QuataFen.Objects
             else
             {
                 // Zoom-window export: the extents come from the two picked screen points. If they
-                // coincide, largest is 0 and scale becomes infinite.
+                // coincide, largest is 0 and the image falls to the minimum size below.
                 extentX = System.Math.Abs(drawArea.lastPoint2D.x - drawArea.startPoint2D.x);
                 extentY = System.Math.Abs(drawArea.lastPoint2D.y - drawArea.startPoint2D.y);
                 largest = extentX > extentY ? extentX : extentY;
-                scale = drawArea.PrinterAtt.ImageWidth/largest;
+                scale = largest == 0d ? 0d : drawArea.PrinterAtt.ImageWidth/largest;
                 imageWidth = extentX*scale;
                 imageHeight = extentY*scale;
             }
@@ -127,12 +126,12 @@ namespace QuataFen.Objects
             // 1,500,000.
             bitmapInfo.SizeImage = bitmapSize.Width*bitmapSize.Height*3;
 
-            User.GetDC(drawArea.hostHandle);
+            IntPtr hostDc = User.GetDC(drawArea.hostHandle);
             // create the bitmap
-            IntPtr bitmap = CreateDIBSection(deviceContext, bitmapInfo, 0,
+            IntPtr bitmap = CreateDIBSection(hostDc, bitmapInfo, 0,
                 out compatibleDcHandle, IntPtr.Zero, 0);
 
-            User.ReleaseDC(drawArea.hostHandle, deviceContext);
+            User.ReleaseDC(drawArea.hostHandle, hostDc);
             // Creates a memory device context for the device
 
             memDc = CreateCompatibleDC(IntPtr.Zero);
@@ -151,9 +150,11 @@ namespace QuataFen.Objects
 
             // create an OpenGL rendering context
             glContext = Wgl.wglCreateContext(memDc);
-            // A failed context also leaves memDc undeleted and the previous context untouched.
+            // A failed context leaves the previous context untouched.
             if (glContext == IntPtr.Zero)
             {
+                DeleteDC(memDc);
+                memDc = IntPtr.Zero;
                 Gdi.DeleteObject(bitmap);
                 return null;
             }
@@ -259,8 +260,8 @@ namespace QuataFen.Objects
             // pass, because InitializeOpenGl and the scene setup ran against the memory context.
             ReleaseGlContext();
 
-            Gdi.DeleteObject(bitmap);
             DeleteDC(memDc);
+            Gdi.DeleteObject(bitmap);
             memDc = IntPtr.Zero;
             bitmapHandle = IntPtr.Zero;
 
@@ -335,11 +336,12 @@ namespace QuataFen.Objects
             bitmapInfo.Compression = 0;
             bitmapInfo.SizeImage = bitmapSize.Width*bitmapSize.Height*3;
 
+            IntPtr hostDc = User.GetDC(ownerWindow);
             // create the bitmap
-            IntPtr bitmap = CreateDIBSection(IntPtr.Zero, bitmapInfo, 0,
+            IntPtr bitmap = CreateDIBSection(hostDc, bitmapInfo, 0,
                 out compatibleDcHandle, IntPtr.Zero, 0);
 
-            User.ReleaseDC(ownerWindow, deviceContext);
+            User.ReleaseDC(ownerWindow, hostDc);
             // Creates a memory device context for the device
 
             memDc = CreateCompatibleDC(IntPtr.Zero);
@@ -358,6 +360,8 @@ namespace QuataFen.Objects
             glContext = Wgl.wglCreateContext(memDc);
             if (glContext == IntPtr.Zero)
             {
+                DeleteDC(memDc);
+                memDc = IntPtr.Zero;
                 Gdi.DeleteObject(bitmap);
                 return null;
             }
@@ -393,8 +397,8 @@ namespace QuataFen.Objects
             }
             ReleaseGlContext();
 
-            Gdi.DeleteObject(bitmap);
             DeleteDC(memDc);
+            Gdi.DeleteObject(bitmap);
             memDc = IntPtr.Zero;
             bitmapHandle = IntPtr.Zero;
 
