@@ -376,6 +376,7 @@ namespace Tao.OpenGl
         }
 
         public static void glGenTextures(int n, out int texture) { texture = nextTexture; nextTexture += n; }
+        public static void glDeleteTextures(int n, int[] textures) { }
 
         public static void glClear(int mask)
         {

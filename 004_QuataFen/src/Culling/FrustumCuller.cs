@@ -207,7 +207,7 @@ namespace Culling
                 // A zero or positive denominator means the ray runs parallel or moves inward, so
                 // the plane is skipped. A NaN denominator from a zero-length segment is skipped
                 // too.
-                if (!(denominator >= 0.0))
+                if (denominator < 0.0)
                 {
                     double t = numerator / denominator;
                     intersection.X = segment[0].X + direction.X * t;

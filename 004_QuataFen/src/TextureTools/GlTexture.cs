@@ -22,6 +22,8 @@ namespace TextureTools {
             // drawing.
             Gl.glEnable(Gl.GL_TEXTURE_2D);
             int[] ids = new int[1];
+            if (textureId != -1)
+                Gl.glDeleteTextures(1, new int[] { textureId });
             Gl.glGenTextures(1, ids);
             textureId = ids[0];
             Gl.glBindTexture(Gl.GL_TEXTURE_2D, textureId);

@@ -53,6 +53,7 @@ namespace WireBuffers
             ParameterBuffer = null;
             PositionBuffer = null;
             Indices = null;
+            Capacity = 0;
         }
         #endregion
 
