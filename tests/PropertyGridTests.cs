@@ -207,6 +207,12 @@ namespace QuataFen.Tests
             Assert.True(answered, typeof(T).Name + " did not open");
         }
 
+        /// <summary>An object of one of the library's internal types.</summary>
+        private static T Internal<T>(string type, params object[] args)
+        {
+            return (T)System.Activator.CreateInstance(typeof(sdDocument).Assembly.GetType(type, true), args);
+        }
+
         private static double Distance(Point3D a, Point3D b)
         {
             return a.Distance(b);
@@ -401,6 +407,32 @@ namespace QuataFen.Tests
                 Assert.All(new sdBase[] { circle, arc, line }, e => Assert.Equal(ByType.ByBlock, e.LineType.ByLineType));
                 return 0;
             });
+        }
+
+        [Fact]
+        public void MultiSelectionsListTheDrawingsTablesAndTakeALineType()
+        {
+            OnForm(() => new Samples.Form1(), (form, doc) =>
+            {
+                doc.LineTypes.Add("Dashed", new double[] { 0.5, -0.25 });
+                sdText[] texts = doc.Entities.OfType<sdText>().ToArray();
+                sdDimRotated[] dims = doc.Entities.OfType<sdDimRotated>().ToArray();
+                PropertyDescriptor dimStyleName = TypeDescriptor.GetProperties(dims[0])["DimStyleName"];
+                Assert.Equal(doc.DimStyles.DimStyleList.Select(s => s.Name),
+                    dimStyleName.Converter.GetStandardValues(new Context(new object[] { dims[0], dims[1] }, dimStyleName)).Cast<string>());
+                Assert.Equal(doc.TextStyles.FontStyles.Select(s => s.Style),
+                    Internal<TypeConverter>("TextStyleNameConverter").GetStandardValues(new Context(new object[] { texts[0], texts[1] }, null)).Cast<string>());
+                object[] layerStyles = { Internal<object>("LayerStyling.LayerStyle", doc), Internal<object>("LayerStyling.LayerStyle", doc) };
+                Assert.Equal(new[] { StringTable.StringTable.aml(18610), StringTable.StringTable.aml(18628) }.Concat(doc.LineTypes.LineTypeList.Select(t => t.Name)),
+                    Internal<TypeConverter>("LineTypeNameConverter").GetStandardValues(new Context(layerStyles, null)).Cast<string>());
+
+                // A layer first in the selection still lists the drawing's line types; the choice reaches the entities.
+                PropertyDescriptor lineType = TypeDescriptor.GetProperties(texts[0])["LineType"];
+                UITypeEditor editor = (UITypeEditor)lineType.GetEditor(typeof(UITypeEditor));
+                editor.EditValue(new Context(new object[] { doc.Layers.Find("0"), texts[0], texts[1] }, lineType), new EditorService(list => list.Items.IndexOf("Dashed")), texts[0].LineType);
+                Assert.All(texts, t => Assert.Equal("Dashed", t.LineType.Name));
+                return 0;
+            }, "btText_Click", "btText_Click", "butRotDim_Click", "butRotDim_Click");
         }
 
         [Fact]

@@ -3,8 +3,8 @@ using System.Runtime.CompilerServices;
 using QuataFen.Objects;
 
 /// <summary>
-/// Lists the names of the drawing's bitmap fonts. Only a drawing object or a drawing itself can
-/// give the drawing.
+/// Lists the names of the drawing's bitmap fonts. Only a drawing object or a drawing itself, or the
+/// first of a multi-selection of them, can give the drawing.
 /// </summary>
 [LicenseProvider(typeof(Common.LicenseKeyProvider))]
 internal class BitTextStyleNameConverter : TypeConverter
@@ -22,8 +22,20 @@ internal class BitTextStyleNameConverter : TypeConverter
 		{
 			drawArea = (context.Instance as sdDrawArea);
 		}
-		// Any other instance leaves drawArea null and throws here, including a multi-selection
-		// array.
+		else if (context.Instance is object[])
+		{
+			object[] instances = context.Instance as object[];
+			if (instances[0] is sdBase)
+			{
+				sdBase firstObject = instances[0] as sdBase;
+				drawArea = firstObject.fc;
+			}
+			else if (instances[0] is sdDrawArea)
+			{
+				drawArea = (instances[0] as sdDrawArea);
+			}
+		}
+		// Any other instance leaves drawArea null and throws here.
 		int count = drawArea.FontBitmapList.FontStyles.Count;
 		string[] names = new string[count];
 		for (int i = 0; i < count; i++)

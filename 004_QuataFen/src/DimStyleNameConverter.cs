@@ -4,7 +4,7 @@ using QuataFen.Objects;
 
 /// <summary>
 /// Lists dimension style names. It resolves the drawing only from a drawing object or the drawing
-/// itself.
+/// itself, or from the first of a multi-selection of them.
 /// </summary>
 [LicenseProvider(typeof(Common.LicenseKeyProvider))]
 internal class DimStyleNameConverter : TypeConverter
@@ -22,7 +22,20 @@ internal class DimStyleNameConverter : TypeConverter
 		{
 			drawArea = (context.Instance as sdDrawArea);
 		}
-		// A multi-selection array or other instance leaves drawArea null and throws here.
+		else if (context.Instance is object[])
+		{
+			object[] instances = context.Instance as object[];
+			if (instances[0] is sdBase)
+			{
+				sdBase firstObject = instances[0] as sdBase;
+				drawArea = firstObject.fc;
+			}
+			else if (instances[0] is sdDrawArea)
+			{
+				drawArea = (instances[0] as sdDrawArea);
+			}
+		}
+		// Any other instance leaves drawArea null and throws here.
 		int count = drawArea.DimStyles.DimStyleList.Count;
 		string[] names = new string[count];
 		for (int i = 0; i < count; i++)

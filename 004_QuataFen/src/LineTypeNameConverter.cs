@@ -29,12 +29,15 @@ internal class LineTypeNameConverter : TypeConverter
 		else if (context.Instance is object[])
 		{
 			object[] instances = context.Instance as object[];
-			// A layer style inside a multi-selection array is not resolved, unlike the
-			// single-instance case, and leaves drawArea null.
 			if (instances[0] is sdBase)
 			{
 				sdBase firstObject = instances[0] as sdBase;
 				drawArea = firstObject.fc;
+			}
+			else if (instances[0] is LayerStyling.LayerStyle)
+			{
+				LayerStyling.LayerStyle firstLayerStyle = instances[0] as LayerStyling.LayerStyle;
+				drawArea = firstLayerStyle.DrawArea;
 			}
 			else if (instances[0] is sdDrawArea)
 			{

@@ -3,8 +3,7 @@ using System.Runtime.CompilerServices;
 using QuataFen.Objects;
 
 /// <summary>
-/// Lists text style names. Unlike the block and layer converters, it handles no layer style or
-/// array instance.
+/// Lists text style names. Unlike the block and layer converters, it handles no layer style.
 /// </summary>
 [LicenseProvider(typeof(Common.LicenseKeyProvider))]
 internal class TextStyleNameConverter : TypeConverter
@@ -22,8 +21,20 @@ internal class TextStyleNameConverter : TypeConverter
 		{
 			drawArea = (context.Instance as sdDrawArea);
 		}
-		// Any other instance, such as a multi-selection array, leaves drawArea null and throws
-		// here.
+		else if (context.Instance is object[])
+		{
+			object[] instances = context.Instance as object[];
+			if (instances[0] is sdBase)
+			{
+				sdBase firstObject = instances[0] as sdBase;
+				drawArea = firstObject.fc;
+			}
+			else if (instances[0] is sdDrawArea)
+			{
+				drawArea = (instances[0] as sdDrawArea);
+			}
+		}
+		// Any other instance leaves drawArea null and throws here.
 		int count = drawArea.TextStyles.FontStyles.Count;
 		string[] names = new string[count];
 		for (int i = 0; i < count; i++)
