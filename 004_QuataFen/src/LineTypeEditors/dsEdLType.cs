@@ -56,7 +56,8 @@ namespace LineTypeEditors
                 QuataFen.Objects.sdDrawArea ch = null;
 
                 // The drawing area is needed only to list the line types. A shape leads to its
-                // document, and a multi-selection is judged by its first element.
+                // document, and a multi-selection is judged by its first element, a layer there
+                // leading to its drawing.
                 if (context.Instance is QuataFen.Objects.sdBase)
                 {
                     QuataFen.Objects.sdBase ss = context.Instance as QuataFen.Objects.sdBase;
@@ -77,6 +78,10 @@ namespace LineTypeEditors
                     else if (obs[0] is QuataFen.Objects.sdDrawArea)
                     {
                         ch = obs[0] as QuataFen.Objects.sdDrawArea;
+                    }
+                    else if (obs[0] is QuataFen.Objects.sdLayer)
+                    {
+                        ch = (obs[0] as QuataFen.Objects.sdLayer).Owner.DrawArea;
                     }
                 }
                 else
@@ -109,6 +114,7 @@ namespace LineTypeEditors
                 // This call returns only after CloseDropDown. The choice has already been written
                 // into the objects by then, so the value handed back is the one passed in.
                 editorService.DropDownControl(thumbnailComboBox);
+                thumbnailComboBox.Dispose();
             }
 
             // The base implementation returns the incoming value unchanged.
@@ -284,6 +290,7 @@ namespace LayerEditors
                 }
 
                 editorService.DropDownControl(thumbnailComboBox);
+                thumbnailComboBox.Dispose();
             }
 
             return base.EditValue(context, provider, value);
@@ -387,6 +394,7 @@ namespace DimStyleEditors
                 }
 
                 editorService.DropDownControl(thumbnailComboBox);
+                thumbnailComboBox.Dispose();
             }
 
             return base.EditValue(context, provider, value);
