@@ -436,6 +436,40 @@ namespace QuataFen.Tests
         }
 
         [Fact]
+        public void ColourEditorGivesLayersAndSelectionsTheClickedPaletteColour()
+        {
+            OnForm(() => new Samples.Form1(), (form, doc) =>
+            {
+                sdLayer walls = doc.Layers.Add("Walls");
+                sdLayer doors = doc.Layers.Add("Doors");
+                sdCircle circle = doc.AddCircle(new Point3D(0, 0, 0), 3);
+                sdLine line = doc.AddLine(new Point3D(0, 0, 0), new Point3D(1, 0, 0));
+                PropertyDescriptor lineColor = TypeDescriptor.GetProperties(circle)["LineColor"];
+                Context entities = new Context(new object[] { circle, line }, TypeDescriptor.CreateProperty(typeof(sdBase), lineColor, new DisplayNameAttribute(StringTable.StringTable.GetString(19304))));
+                UITypeEditor editor = (UITypeEditor)lineColor.GetEditor(typeof(UITypeEditor));
+
+                // Without the by-block and by-layer rows the first row is palette colour 1.
+                editor.EditValue(entities, new EditorService(list => 1), circle.LineColor);
+                Assert.All(new sdBase[] { circle, line }, e => Assert.Equal(ByType.ByOwn, e.LineColor.ByColor));
+                Assert.All(new sdBase[] { circle, line }, e => Assert.Equal(2, e.LineColor.ColorIndex));
+                Color[] swatches = null;
+                editor.EditValue(new Context(new object[] { walls, doors }, lineColor), new EditorService(list =>
+                {
+                    swatches = (Color[])list.GetType().GetField("colors", Any).GetValue(list);
+                    return 0;
+                }), walls.LineColor);
+                Assert.Equal(Color.Red, swatches[0]);
+                Assert.All(new[] { walls, doors }, l => Assert.Equal(1, l.LineColor.ColorIndex));
+
+                // A palette colour chosen in the dialog is given as it is.
+                Answering<ColorEditors.FormColor>(dialog => ((ListBox)Ui.Find(dialog, "paletteList")).SelectedIndex = 4,
+                    () => editor.EditValue(Labelled(circle, "LineColor", StringTable.StringTable.GetString(19304)), new EditorService(list => list.Items.Count - 1), circle.LineColor));
+                Assert.Equal(5, circle.LineColor.ColorIndex);
+                return 0;
+            });
+        }
+
+        [Fact]
         public void SelectionGridEditsTheModeAndFilterTheNextSelectionUses()
         {
             OnForm(() => new Selection.Form1(), (form, doc) =>

@@ -87,8 +87,7 @@ namespace ColorEditors
                 else if (context.Instance is object[])
                 {
                     // A multi-selection arrives as an array; only the first element decides the
-                    // swatches, and if it is not an sdBase the colour array keeps its value from
-                    // the previous call, possibly null.
+                    // swatches.
                     object[] instances = (object[])context.Instance;
                     if (instances[0] is sdBase)
                     {
@@ -96,6 +95,10 @@ namespace ColorEditors
                         contrast = GetContrastColor(first.OwnerArea);
                         // The second swatch shows the first entity's layer line colour.
                         colors = new Color[] { Color.Black, first.OwnerLayer.LineColor.RGBColor, Color.Red, Color.Blue, Color.Green, Color.Yellow, contrast, Color.Coral };
+                    }
+                    else if (instances[0] is sdLayer)
+                    {
+                        sdLayer first = instances[0] as sdLayer; contrast = GetContrastColor(first.Owner.DrawArea); colors = new Color[] { Color.Red, Color.Blue, Color.Green, Color.Yellow, contrast, Color.Coral };
                     }
                 }
                 swatchList = new ColorSwatchControls.ColorSwatchListBox(colors);
@@ -125,6 +128,7 @@ namespace ColorEditors
                 // This call blocks until CloseDropDown is called from the mouse handler or the
                 // user dismisses the drop-down.
                 editorService.DropDownControl(swatchList);
+                swatchList.Dispose();
             }
             return base.EditValue(context, provider, value);
         }
@@ -147,8 +151,10 @@ namespace ColorEditors
             {
                 color = GetPropertyColor(e.Context.Instance, e.Context.PropertyDescriptor.DisplayName);
             }
-            // The brush is never disposed here.
-            e.Graphics.FillRectangle(new SolidBrush(color), e.Bounds);
+            using (SolidBrush brush = new SolidBrush(color))
+            {
+                e.Graphics.FillRectangle(brush, e.Bounds);
+            }
             base.PaintValue(e);
         }
         /// <summary>
@@ -197,31 +203,38 @@ namespace ColorEditors
                     }
                     else
                     {
+                        // ApplyColorIndex takes a row, and row n + 1 is palette colour n.
                         if (editContext.Instance is object[])
                         {
                             object[] instances = editContext.Instance as object[];
                             int n;
                             for (n = 0; n < instances.Length; n++)
                             {
-                                ApplyColorIndex(editContext.PropertyDescriptor.DisplayName, instances[n], colorForm.selectedColorIndex);
+                                ApplyColorIndex(editContext.PropertyDescriptor.DisplayName, instances[n], colorForm.selectedColorIndex + 1);
                             }
                         }
                         else
                         {
-                            ApplyColorIndex(editContext.PropertyDescriptor.DisplayName, editContext.Instance, colorForm.selectedColorIndex);
+                            ApplyColorIndex(editContext.PropertyDescriptor.DisplayName, editContext.Instance, colorForm.selectedColorIndex + 1);
                         }
                     }
                 }
             }
             else
             {
+                // Layers and arrays have no by-block and by-layer rows, so their rows are moved
+                // past those two.
+                if (!(editContext.Instance is sdBase || editContext.Instance is sdDrawArea || editContext.Instance is ColorHolder))
+                {
+                    index += 2;
+                }
                 if (editContext.Instance is object[])
                 {
                     object[] instances = editContext.Instance as object[];
                     int n;
                     for (n = 0; n < instances.Length; n++)
                     {
-                        // The raw row index is passed on, and ApplyColorIndex converts it to a
+                        // The row index is passed on, and ApplyColorIndex converts it to a
                         // colour index.
                         ApplyColorIndex(editContext.PropertyDescriptor.DisplayName, instances[n], index);
                     }
@@ -342,8 +355,8 @@ namespace ColorEditors
         /// </summary>
         public static void ApplyColorIndex(string propertyName, object instance, int index)
         {
-            // This conversion also runs for kinds without the two leading rows, such as layers and
-            // arrays, so their first row becomes by-block and their second by-layer.
+            // Kinds without the two leading rows, layers and arrays, come with their rows moved
+            // past those two.
             if (index == 0) { index = 0; }
             else if (index == 1) { index = 256; }
             else { index--; }
