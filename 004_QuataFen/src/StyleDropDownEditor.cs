@@ -83,6 +83,7 @@ internal class StyleDropDownEditor : UITypeEditor
 			// DropDownControl blocks until CloseDropDown is called from the mouse handler or the
 			// drop-down is dismissed.
 			editorService.DropDownControl(dropDownList);
+			dropDownList.Dispose();
 		}
 		// The selection is applied directly to the objects in the mouse handler, so the value
 		// passed in goes back through the base unchanged.

@@ -69,22 +69,28 @@ namespace ColorSwatchControls
 				int y = e.Bounds.Y;
 				if (e.Index == 8)
 				{
-					e.Graphics.DrawRectangle(new Pen(Color.Black), e.Bounds.X, e.Bounds.Y, num, num);
+					e.Graphics.DrawRectangle(Pens.Black, e.Bounds.X, e.Bounds.Y, num, num);
 					array[0] = new Point(e.Bounds.Left, e.Bounds.Top);
 					array[1] = new Point(e.Bounds.Left + num, e.Bounds.Top);
 					array[2] = new Point(e.Bounds.Left, e.Bounds.Bottom);
-					e.Graphics.FillPolygon(new SolidBrush(Color.Black), array);
+					e.Graphics.FillPolygon(Brushes.Black, array);
 					array[0] = new Point(e.Bounds.Left, e.Bounds.Bottom);
 					array[1] = new Point(e.Bounds.Left + num, e.Bounds.Bottom);
 					array[2] = new Point(e.Bounds.Left + num, e.Bounds.Top);
-					e.Graphics.FillPolygon(new SolidBrush(Color.White), array);
+					e.Graphics.FillPolygon(Brushes.White, array);
 				}
 				else
 				{
-					e.Graphics.DrawRectangle(new Pen(Color.Black), e.Bounds.X, e.Bounds.Y, num, num);
-					e.Graphics.FillRectangle(new SolidBrush(colors[e.Index]), e.Bounds.X, e.Bounds.Y, num, num);
+					e.Graphics.DrawRectangle(Pens.Black, e.Bounds.X, e.Bounds.Y, num, num);
+					using (SolidBrush brush = new SolidBrush(colors[e.Index]))
+					{
+						e.Graphics.FillRectangle(brush, e.Bounds.X, e.Bounds.Y, num, num);
+					}
 				}
-				e.Graphics.DrawString(Items[e.Index].ToString(), new Font("", 8f), Brushes.Black, x + num + 2, y);
+				using (Font font = new Font("", 8f))
+				{
+					e.Graphics.DrawString(Items[e.Index].ToString(), font, Brushes.Black, x + num + 2, y);
+				}
 			}
 			catch (Exception)
 			{
