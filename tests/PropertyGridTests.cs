@@ -422,6 +422,10 @@ namespace QuataFen.Tests
                     dimStyleName.Converter.GetStandardValues(new Context(new object[] { dims[0], dims[1] }, dimStyleName)).Cast<string>());
                 Assert.Equal(doc.TextStyles.FontStyles.Select(s => s.Style),
                     Internal<TypeConverter>("TextStyleNameConverter").GetStandardValues(new Context(new object[] { texts[0], texts[1] }, null)).Cast<string>());
+                PropertyDescriptor fontType = TypeDescriptor.GetProperties(texts[0])["FontType"];
+                EditorService styles = new EditorService(list => -1);
+                ((UITypeEditor)fontType.GetEditor(typeof(UITypeEditor))).EditValue(new Context(new object[] { texts[0], texts[1] }, fontType), styles, texts[0].FontType);
+                Assert.Equal(doc.TextStyles.FontStyles.Select(s => s.Style), styles.Rows);
                 object[] layerStyles = { Internal<object>("LayerStyling.LayerStyle", doc), Internal<object>("LayerStyling.LayerStyle", doc) };
                 Assert.Equal(new[] { StringTable.StringTable.aml(18610), StringTable.StringTable.aml(18628) }.Concat(doc.LineTypes.LineTypeList.Select(t => t.Name)),
                     Internal<TypeConverter>("LineTypeNameConverter").GetStandardValues(new Context(layerStyles, null)).Cast<string>());

@@ -61,6 +61,18 @@ internal class StyleDropDownEditor : UITypeEditor
 				{
 					sdDrawArea = (context.Instance as sdDrawArea);
 				}
+				else if (context.Instance is object[])
+				{
+					object[] instances = context.Instance as object[];
+					if (instances[0] is sdBase)
+					{
+						sdDrawArea = (instances[0] as sdBase).fc;
+					}
+					else if (instances[0] is sdDrawArea)
+					{
+						sdDrawArea = (instances[0] as sdDrawArea);
+					}
+				}
 				int count = sdDrawArea.TextStyles.FontStyles.Count;
 				for (int i = 0; i < count; i++)
 				{
