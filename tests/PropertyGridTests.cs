@@ -207,6 +207,12 @@ namespace QuataFen.Tests
             Assert.True(answered, typeof(T).Name + " did not open");
         }
 
+        /// <summary>An object of one of the library's internal types.</summary>
+        private static T Internal<T>(string type, params object[] args)
+        {
+            return (T)System.Activator.CreateInstance(typeof(sdDocument).Assembly.GetType(type, true), args);
+        }
+
         private static double Distance(Point3D a, Point3D b)
         {
             return a.Distance(b);
@@ -399,6 +405,70 @@ namespace QuataFen.Tests
                 Assert.All(new sdBase[] { circle, arc, line }, e => Assert.Equal("Walls", e.OwnerLayer.Name));
                 Edit(grid, Item(grid, "LineType"), new EditorService(list => 0));
                 Assert.All(new sdBase[] { circle, arc, line }, e => Assert.Equal(ByType.ByBlock, e.LineType.ByLineType));
+                return 0;
+            });
+        }
+
+        [Fact]
+        public void MultiSelectionsListTheDrawingsTablesAndTakeALineType()
+        {
+            OnForm(() => new Samples.Form1(), (form, doc) =>
+            {
+                doc.LineTypes.Add("Dashed", new double[] { 0.5, -0.25 });
+                sdText[] texts = doc.Entities.OfType<sdText>().ToArray();
+                sdDimRotated[] dims = doc.Entities.OfType<sdDimRotated>().ToArray();
+                PropertyDescriptor dimStyleName = TypeDescriptor.GetProperties(dims[0])["DimStyleName"];
+                Assert.Equal(doc.DimStyles.DimStyleList.Select(s => s.Name),
+                    dimStyleName.Converter.GetStandardValues(new Context(new object[] { dims[0], dims[1] }, dimStyleName)).Cast<string>());
+                Assert.Equal(doc.TextStyles.FontStyles.Select(s => s.Style),
+                    Internal<TypeConverter>("TextStyleNameConverter").GetStandardValues(new Context(new object[] { texts[0], texts[1] }, null)).Cast<string>());
+                PropertyDescriptor fontType = TypeDescriptor.GetProperties(texts[0])["FontType"];
+                EditorService styles = new EditorService(list => -1);
+                ((UITypeEditor)fontType.GetEditor(typeof(UITypeEditor))).EditValue(new Context(new object[] { texts[0], texts[1] }, fontType), styles, texts[0].FontType);
+                Assert.Equal(doc.TextStyles.FontStyles.Select(s => s.Style), styles.Rows);
+                object[] layerStyles = { Internal<object>("LayerStyling.LayerStyle", doc), Internal<object>("LayerStyling.LayerStyle", doc) };
+                Assert.Equal(new[] { StringTable.StringTable.aml(18610), StringTable.StringTable.aml(18628) }.Concat(doc.LineTypes.LineTypeList.Select(t => t.Name)),
+                    Internal<TypeConverter>("LineTypeNameConverter").GetStandardValues(new Context(layerStyles, null)).Cast<string>());
+
+                // A layer first in the selection still lists the drawing's line types; the choice reaches the entities.
+                PropertyDescriptor lineType = TypeDescriptor.GetProperties(texts[0])["LineType"];
+                UITypeEditor editor = (UITypeEditor)lineType.GetEditor(typeof(UITypeEditor));
+                editor.EditValue(new Context(new object[] { doc.Layers.Find("0"), texts[0], texts[1] }, lineType), new EditorService(list => list.Items.IndexOf("Dashed")), texts[0].LineType);
+                Assert.All(texts, t => Assert.Equal("Dashed", t.LineType.Name));
+                return 0;
+            }, "btText_Click", "btText_Click", "butRotDim_Click", "butRotDim_Click");
+        }
+
+        [Fact]
+        public void ColourEditorGivesLayersAndSelectionsTheClickedPaletteColour()
+        {
+            OnForm(() => new Samples.Form1(), (form, doc) =>
+            {
+                sdLayer walls = doc.Layers.Add("Walls");
+                sdLayer doors = doc.Layers.Add("Doors");
+                sdCircle circle = doc.AddCircle(new Point3D(0, 0, 0), 3);
+                sdLine line = doc.AddLine(new Point3D(0, 0, 0), new Point3D(1, 0, 0));
+                PropertyDescriptor lineColor = TypeDescriptor.GetProperties(circle)["LineColor"];
+                Context entities = new Context(new object[] { circle, line }, TypeDescriptor.CreateProperty(typeof(sdBase), lineColor, new DisplayNameAttribute(StringTable.StringTable.GetString(19304))));
+                UITypeEditor editor = (UITypeEditor)lineColor.GetEditor(typeof(UITypeEditor));
+
+                // Without the by-block and by-layer rows the first row is palette colour 1.
+                editor.EditValue(entities, new EditorService(list => 1), circle.LineColor);
+                Assert.All(new sdBase[] { circle, line }, e => Assert.Equal(ByType.ByOwn, e.LineColor.ByColor));
+                Assert.All(new sdBase[] { circle, line }, e => Assert.Equal(2, e.LineColor.ColorIndex));
+                Color[] swatches = null;
+                editor.EditValue(new Context(new object[] { walls, doors }, lineColor), new EditorService(list =>
+                {
+                    swatches = (Color[])list.GetType().GetField("colors", Any).GetValue(list);
+                    return 0;
+                }), walls.LineColor);
+                Assert.Equal(Color.Red, swatches[0]);
+                Assert.All(new[] { walls, doors }, l => Assert.Equal(1, l.LineColor.ColorIndex));
+
+                // A palette colour chosen in the dialog is given as it is.
+                Answering<ColorEditors.FormColor>(dialog => ((ListBox)Ui.Find(dialog, "paletteList")).SelectedIndex = 4,
+                    () => editor.EditValue(Labelled(circle, "LineColor", StringTable.StringTable.GetString(19304)), new EditorService(list => list.Items.Count - 1), circle.LineColor));
+                Assert.Equal(5, circle.LineColor.ColorIndex);
                 return 0;
             });
         }

@@ -61,6 +61,18 @@ internal class StyleDropDownEditor : UITypeEditor
 				{
 					sdDrawArea = (context.Instance as sdDrawArea);
 				}
+				else if (context.Instance is object[])
+				{
+					object[] instances = context.Instance as object[];
+					if (instances[0] is sdBase)
+					{
+						sdDrawArea = (instances[0] as sdBase).fc;
+					}
+					else if (instances[0] is sdDrawArea)
+					{
+						sdDrawArea = (instances[0] as sdDrawArea);
+					}
+				}
 				int count = sdDrawArea.TextStyles.FontStyles.Count;
 				for (int i = 0; i < count; i++)
 				{
@@ -83,6 +95,7 @@ internal class StyleDropDownEditor : UITypeEditor
 			// DropDownControl blocks until CloseDropDown is called from the mouse handler or the
 			// drop-down is dismissed.
 			editorService.DropDownControl(dropDownList);
+			dropDownList.Dispose();
 		}
 		// The selection is applied directly to the objects in the mouse handler, so the value
 		// passed in goes back through the base unchanged.
