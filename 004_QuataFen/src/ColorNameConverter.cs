@@ -62,24 +62,24 @@ internal class ColorNameConverter : TypeConverter
 					sdDrawArea sdDrawArea = context.Instance as sdDrawArea;
 					return sdDrawArea.ActiveLineColor.vaakBusX6();
 				}
-				if (context.Instance is u.ColorHolder)
+				if (context.Instance is ColorEditors.ColorHolder)
 				{
-					u.ColorHolder colorHolder = context.Instance as u.ColorHolder;
+					ColorEditors.ColorHolder colorHolder = context.Instance as ColorEditors.ColorHolder;
 					if (context.PropertyDescriptor.DisplayName == StringTable.StringTable.aml(18902))
 					{
-						return colorHolder.p5Svvjyv0().vaakBusX6();
+						return colorHolder.GetDimLineColor().vaakBusX6();
 					}
 					if (context.PropertyDescriptor.DisplayName == StringTable.StringTable.aml(18930))
 					{
-						return colorHolder.aTthhgO1P().vaakBusX6();
+						return colorHolder.GetExtLineColor().vaakBusX6();
 					}
 					if (context.PropertyDescriptor.DisplayName == StringTable.StringTable.aml(18958))
 					{
-						return colorHolder.um().vaakBusX6();
+						return colorHolder.GetTextFillColor().vaakBusX6();
 					}
 					if (context.PropertyDescriptor.DisplayName == StringTable.StringTable.aml(18988))
 					{
-						return colorHolder.Ooi2FCajc().vaakBusX6();
+						return colorHolder.GetTextColor().vaakBusX6();
 					}
 				}
 			}

@@ -9,7 +9,6 @@ using System.Windows.Forms.Design;
 using QuataFen.Objects;
 using QuataFen.Objects.Misc;
 using QuataFen.Objects.cForm;
-using u;
 using Objects = QuataFen.Objects;
 using Constants = QuataFen.Objects.Constants;
 

@@ -449,7 +449,7 @@ namespace TextStyleConverters
         {
             QuataFen.Objects.sdDrawArea ch = null;
             // Only a ColorHolder instance supplies a drawing area to read the text styles from.
-            if (context.Instance is u.ColorHolder center)
+            if (context.Instance is ColorEditors.ColorHolder center)
             {
                 ch = center.DrawArea;
             }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using QuataFen.Objects;
 using QuataFen.Objects.Misc;
 
-namespace u
+namespace ColorEditors
 {
     /// <summary>
     /// Four colours edited together in the grid for a drawing; the getters come in pairs, the
@@ -23,10 +23,10 @@ namespace u
         public sdColor GetThirdColor() { return thirdColor; }
         public sdColor GetFourthColor() { return fourthColor; }
 
-        public sdColor p5Svvjyv0() { return firstColor; }
-        public sdColor aTthhgO1P() { return secondColor; }
-        public sdColor um() { return thirdColor; }
-        public sdColor Ooi2FCajc() { return fourthColor; }
+        public sdColor GetDimLineColor() { return firstColor; }
+        public sdColor GetExtLineColor() { return secondColor; }
+        public sdColor GetTextFillColor() { return thirdColor; }
+        public sdColor GetTextColor() { return fourthColor; }
 
         /// <summary>
         /// Pushes the colours to the drawing's active dimension style: the first to its dimension
