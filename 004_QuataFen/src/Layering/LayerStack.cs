@@ -13,7 +13,7 @@ namespace Layering
 
         public int LayerCount;
 
-        internal List<jkiwqaLZsngPnN7fqO6> Layers;
+        internal List<StackedLayer> Layers;
         #endregion
 
         #region construct
@@ -21,7 +21,7 @@ namespace Layering
         public LayerStack()
         {
             LicenseManager.Validate(typeof(LayerStack));
-            Layers = new List<jkiwqaLZsngPnN7fqO6>();
+            Layers = new List<StackedLayer>();
         }
         #endregion
 
@@ -35,15 +35,15 @@ namespace Layering
             if (Layers.Count == 0)
                 return 0;
             double minLocalY = 0;
-            jkiwqaLZsngPnN7fqO6 dp = Layers[0];
+            StackedLayer dp = Layers[0];
 
-            minLocalY = dp.np.kO5c84xUb[0].y;
+            minLocalY = dp.np.Points[0].y;
 
             for (int i = 1; i < Layers.Count; i++)
             {
                 dp = Layers[i];
 
-                double localMinY = dp.np.kO5c84xUb[0].y;
+                double localMinY = dp.np.Points[0].y;
 
                 if (localMinY < minLocalY)
                     minLocalY = localMinY;
@@ -55,13 +55,13 @@ namespace Layering
         /// <summary>
         /// Ties keep the earliest layer, and an empty list gives null.
         /// </summary>
-        public jkiwqaLZsngPnN7fqO6 GetTallestLayer()
+        public StackedLayer GetTallestLayer()
         { 
            if(Layers.Count==0)
            {
               return null;
            }
-           jkiwqaLZsngPnN7fqO6 maxHeighPanel = Layers[0];
+           StackedLayer maxHeighPanel = Layers[0];
            double maxH = Layers [0].np.Height;
            for (int i = 1; i < Layers.Count; i++)
            { 
@@ -85,7 +85,7 @@ namespace Layering
             if(Layers.Count==0)
                 return 0;
             double maxH =0 ;
-            jkiwqaLZsngPnN7fqO6  dp = Layers [0];
+            StackedLayer  dp = Layers [0];
            
             maxH = dp.np.Height;
                       
@@ -112,13 +112,13 @@ namespace Layering
 
             double dRmLow = System.Math.Abs(maxH) * LayerCount * (5.0 / 3)*offset;
 
-            jkiwqaLZsngPnN7fqO6 dp = null;
+            StackedLayer dp = null;
             for (int i = 0; i < Layers.Count; i++)
             {
                 dp= Layers[i];
 
-                dp.II76FPfdv = currentLeft;
-                dp.II76FPfdv -= LayerCount * (5.0 / 3)*offset;
+                dp.Left = currentLeft;
+                dp.Left -= LayerCount * (5.0 / 3)*offset;
 
             }
 
@@ -141,21 +141,21 @@ namespace Layering
             if (gapCount < 0)
                 gapCount = 0;
             double dRmLow = System.Math.Abs(bottomOffset) * gapCount * (5.0 / 3) * offset;
-            jkiwqaLZsngPnN7fqO6 mDp = GetTallestLayer();
+            StackedLayer mDp = GetTallestLayer();
 
-            jkiwqaLZsngPnN7fqO6 dp = null;
+            StackedLayer dp = null;
             for (int i = 0; i < Layers.Count; i++)
             {
                 dp = Layers[i];
-                dp.II76FPfdv = 0;
-                dp.II76FPfdv = currentLeft;
-                dp.II76FPfdv -= dRmLow;
+                dp.Left = 0;
+                dp.Left = currentLeft;
+                dp.Left -= dRmLow;
                 // Shorter layers are shifted by their height difference from the tallest. For
                 // example, heights 10 and 6 put the shorter layer 4 further left.
                 if (dp != mDp)
                 {
                     double localMes = -mDp.np .Height+dp .np .Height ;
-                    dp.II76FPfdv += localMes;
+                    dp.Left += localMes;
                 }
             }
 
@@ -177,18 +177,18 @@ namespace Layering
             if (bottomOffset == 0 && LayerCount > 0 && currentLeft == 0)
                 bottomOffset = topYOff;
             double dRmLow = System.Math.Abs(bottomOffset) * LayerCount * (5.0 / 3) * offset;
-            jkiwqaLZsngPnN7fqO6 mDp = GetTallestLayer();
+            StackedLayer mDp = GetTallestLayer();
 
-            jkiwqaLZsngPnN7fqO6 dp = null;
+            StackedLayer dp = null;
             for (int i = 0; i < Layers.Count; i++)
             {
                 dp = Layers[i];
-                dp.II76FPfdv = currentLeft;
-                dp.II76FPfdv -= dRmLow;
+                dp.Left = currentLeft;
+                dp.Left -= dRmLow;
                 if (dp != mDp)
                 {
                     double localMes = -mDp.np.Height + dp.np.Height;
-                    dp.II76FPfdv += localMes;
+                    dp.Left += localMes;
                 }
             }
 

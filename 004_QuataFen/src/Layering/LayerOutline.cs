@@ -4,9 +4,9 @@ using QuataFen.sdGeometry;
 
 namespace Layering
 {
-    public class T_jkiwqaLZsngPnN7fqO6_np
+    public class LayerOutline
     {
         public double Height { get; set; }
-        public Point3DList kO5c84xUb { get; set; }
+        public Point3DList Points { get; set; }
     }
 }

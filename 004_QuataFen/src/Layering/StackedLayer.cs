@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace Layering
+{
+    public class StackedLayer
+    {
+        public double Left { get; set; }
+        public LayerOutline np { get; set; }
+    }
+}
