@@ -13,7 +13,7 @@ namespace ColorSwatchControls
 	{
 		private Color[] colors;
 
-		private uldsEXjpQZP0S56wgU extendedStyle;
+		private ListViewExtendedStyles extendedStyle;
 
 		[DllImport("user32.dll", EntryPoint = "SendMessage", CharSet = CharSet.Auto)]
 		public static extern int SendMessage(IntPtr hWnd, int msg, int wParam, int lParam);
@@ -21,15 +21,15 @@ namespace ColorSwatchControls
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void AddDefaultStyles()
 		{
-			extendedStyle = (uldsEXjpQZP0S56wgU)(int)SendMessage(base.Handle, 4151, 0, 0);
-			extendedStyle |= (uldsEXjpQZP0S56wgU)98304;
+			extendedStyle = (ListViewExtendedStyles)(int)SendMessage(base.Handle, 4151, 0, 0);
+			extendedStyle |= ListViewExtendedStyles.BorderSelect | ListViewExtendedStyles.DoubleBuffer;
 			SendMessage(base.Handle, 4150, 0, (int)extendedStyle);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void AddStyle(uldsEXjpQZP0S56wgU style)
+		public void AddStyle(ListViewExtendedStyles style)
 		{
-			extendedStyle = (uldsEXjpQZP0S56wgU)(int)SendMessage(base.Handle, 4151, 0, 0);
+			extendedStyle = (ListViewExtendedStyles)(int)SendMessage(base.Handle, 4151, 0, 0);
 			extendedStyle |= style;
 			SendMessage(base.Handle, 4150, 0, (int)extendedStyle);
 		}

@@ -5,7 +5,7 @@ namespace ColorSwatchControls
 {
     /// <summary>The list view extended styles (LVS_EX_*) that AddStyle and AddDefaultStyles send to the control.</summary>
     [Flags]
-    public enum uldsEXjpQZP0S56wgU
+    public enum ListViewExtendedStyles
     {
         GridLines = 0x1,
         SubItemImages = 0x2,
