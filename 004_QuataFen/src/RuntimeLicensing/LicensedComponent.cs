@@ -1,7 +1,7 @@
 using System.Text;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-namespace Licensing2
+namespace RuntimeLicensing
 {
     [LicenseProvider(typeof(Common.LicenseKeyProvider))]
 internal class LicensedComponent
