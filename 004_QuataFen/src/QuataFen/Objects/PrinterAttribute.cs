@@ -5,10 +5,10 @@ namespace QuataFen.Objects
 {
     public class PrinterAttribute
     {
-        public int B85goNlPe { get; set; }
+        public int CaptureHeight { get; set; }
         public int ImageHeight { get; set; }
         public int ImageWidth { get; set; }
         public double PrintExtent { get; set; }
-        public int wDbtTpb1i { get; set; }
+        public int CaptureWidth { get; set; }
     }
 }

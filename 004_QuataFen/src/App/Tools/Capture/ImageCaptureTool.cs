@@ -59,7 +59,7 @@ namespace App.Tools.Capture
                 box.max.y += pixelSize * ZOOM_GAP;
                 box.min.x -= pixelSize * ZOOM_GAP;
                 box.min.y -= pixelSize * ZOOM_GAP;
-                Image img = doc.RenderGraphic.SaveImage(box, doc.PrinterAtt.wDbtTpb1i, doc.PrinterAtt.B85goNlPe, true);
+                Image img = doc.RenderGraphic.SaveImage(box, doc.PrinterAtt.CaptureWidth, doc.PrinterAtt.CaptureHeight, true);
                 if (img != null)
                 {
                     // The dialog is modal, so the image stays in use until the dialog closes and
