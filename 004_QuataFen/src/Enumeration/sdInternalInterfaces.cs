@@ -44,7 +44,7 @@ namespace Lists
     }
 }
 
-namespace Rendering2
+namespace Rendering
 {
     internal interface GripBase
     {
@@ -52,7 +52,7 @@ namespace Rendering2
     }
 }
 
-namespace Shading2
+namespace Shading
 {
     /// <summary>
     /// These are three independent flags. Nothing here keeps them mutually exclusive, so any
@@ -66,7 +66,7 @@ namespace Shading2
     }
 }
 
-namespace VertexCollections2
+namespace VertexCollections
 {
     [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
     internal interface IVertexCollection
@@ -79,7 +79,7 @@ namespace VertexCollections2
     }
 }
 
-namespace Records2
+namespace Records
 {
     /// <summary>
     /// This is a value type holding references: copying a Record copies the Payload reference, so

@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using VertexCollections2;
 
 namespace VertexCollections
 {

@@ -1,4 +1,4 @@
-using Rendering2;
+using Rendering;
 namespace QuataFen.GripRendering
 {
     using Common;
