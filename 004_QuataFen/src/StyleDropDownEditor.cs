@@ -86,7 +86,7 @@ internal class StyleDropDownEditor : UITypeEditor
 				dropDownList.Items.Add(StringTable.StringTable.aml(18718));
 				// Offers the first 32 enum values by their enum names, after the two fixed
 				// entries.
-				for (int j = 0; j < 32; j++)
+				for (int j = 0; j < (int)Constants.EnumLineType.count; j++)
 				{
 					Constants.EnumLineType enumLineType = (Constants.EnumLineType)j;
 					dropDownList.Items.Add(enumLineType.ToString());
