@@ -125,7 +125,7 @@ namespace QuataFen.Tests
                 Assert.Equal(radius + 0.625 + 1.25, dim.TextPosition.Distance(P(10, 0)), 9);
                 // The first leg points to the left; the text reads from left to right all the same.
                 sdText text = (sdText)typeof(sdDimBase).GetField("textEntity", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dim);
-                Assert.True(sdMath.Vector(text.kEIFujQ3O[0], text.kEIFujQ3O[3]).Distance(P(1, 0)) < 1e-9);
+                Assert.True(sdMath.Vector(text.Frame[0], text.Frame[3]).Distance(P(1, 0)) < 1e-9);
             }, "butAngDim_Click");
         }
 

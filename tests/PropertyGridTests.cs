@@ -227,7 +227,7 @@ namespace QuataFen.Tests
                 PropertyGrid grid = Select003(form, circle);
                 List<string> labels = Labels(grid);
                 Assert.Subset(new HashSet<string>(labels), new HashSet<string> { "LineColor", "LayerName", "LineType", "Center", "Radius", "LineTypeScale", "PenWidth" });
-                Assert.Empty(labels.Intersect(new[] { "fc", "Document", "OwnerArea", "OwnerLayer", "urQ1DflQe", "pID5l3WiN", "kEIFujQ3O", "VertexList", "TbSnXk2VH", "SourceObject" }));
+                Assert.Empty(labels.Intersect(new[] { "DrawArea", "Document", "OwnerArea", "OwnerLayer", "Layer", "EntityLineType", "Frame", "VertexList", "TbSnXk2VH", "SourceObject" }));
                 Assert.Equal("0", Shown(Item(grid, "LayerName")));
                 Assert.Equal(circle.LineType.ByLineType == ByType.ByLayer ? StringTable.StringTable.aml(18664) : circle.LineType.Name, Shown(Item(grid, "LineType")));
                 Assert.Equal(StringTable.StringTable.aml(18682), Shown(Item(grid, "Center")));
@@ -521,7 +521,7 @@ namespace QuataFen.Tests
                     PropertyDescriptor descriptor = Item(grid, label).PropertyDescriptor;
                     Assert.NotNull(descriptor.Converter.ConvertToString(new Context(entity, descriptor), descriptor.GetValue(entity)));
                 }
-                Assert.Empty(labels.Intersect(new[] { "fc", "abk", "urQ1DflQe", "pID5l3WiN", "kEIFujQ3O", "KPXDtGWSX", "T3HfW2vZH", "X3NKiPkvV",
+                Assert.Empty(labels.Intersect(new[] { "DrawArea", "abk", "Layer", "EntityLineType", "Frame", "PatternStartPoints", "PatternEndPoints", "DashPattern",
                     "PR5QKQkym", "YJve6mZet", "iw7CB0UW1", "r4V4UDPD1", "TEnAJU2kq", "allpointList", "bBoundingValid", "VertexList", "OwnerLayer", "Block", "DimStyle" }));
                 return 0;
             }, button);

@@ -25,7 +25,7 @@ namespace QuataFen.Tests
             sdColor color = new sdColor();
             color.ColorIndex = index;
             Assert.Equal(Color.FromArgb(r, g, b).ToArgb(), color.RGBColor.ToArgb());
-            Assert.Equal(new float[] { r / 255f, g / 255f, b / 255f, 1f }, color.gAsDv5ac0);
+            Assert.Equal(new float[] { r / 255f, g / 255f, b / 255f, 1f }, color.Components);
         }
 
         [Theory]
@@ -43,13 +43,13 @@ namespace QuataFen.Tests
         public void TrueColourIsOwnAndShownAsRgb()
         {
             sdColor color = new sdColor();
-            Assert.Equal("ByLayer", color.vaakBusX6());
+            Assert.Equal("ByLayer", color.GetDisplayName());
             color.FromRGB(10, 20, 30);
             Assert.Equal(ByType.ByOwn, color.ByColor);
-            Assert.Equal("10,20,30", color.vaakBusX6());
-            Assert.Equal(20 / 255f, color.gAsDv5ac0[1]);
+            Assert.Equal("10,20,30", color.GetDisplayName());
+            Assert.Equal(20 / 255f, color.Components[1]);
             color.ColorIndex = 1;
-            Assert.Equal("Red", color.vaakBusX6());
+            Assert.Equal("Red", color.GetDisplayName());
         }
 
         [Fact]
@@ -85,7 +85,7 @@ namespace QuataFen.Tests
                 double[] dashes = { 0.5, -0.25 };
                 lineTypes.Add("DASHED", dashes);
                 sdLineType found = lineTypes.Find("dashed");
-                Assert.Same(dashes, found.X3NKiPkvV);
+                Assert.Same(dashes, found.DashPattern);
                 found.ByLineType = ByType.ByBlock;
                 Assert.Equal(ByType.ByOwn, lineTypes.Find("DASHED").ByLineType);
                 Assert.Equal(ByType.ByLayer, lineTypes.Find("BYLAYER").ByLineType);

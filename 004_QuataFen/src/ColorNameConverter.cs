@@ -23,22 +23,22 @@ internal class ColorNameConverter : TypeConverter
 				sdDimBase sdDimBase = context.Instance as sdDimBase;
 				if (context.PropertyDescriptor.DisplayName == StringTable.StringTable.aml(18772))
 				{
-					return sdDimBase.DimLineColor.vaakBusX6();
+					return sdDimBase.DimLineColor.GetDisplayName();
 				}
 				if (context.PropertyDescriptor.DisplayName == StringTable.StringTable.aml(18800))
 				{
 					// If a dimension does not implement IDimExtension, the cast gives null and the
 					// catch falls back to base conversion.
 					IDimExtension dimExtension = context.Instance as IDimExtension;
-					return dimExtension.ExtLineColor.vaakBusX6();
+					return dimExtension.ExtLineColor.GetDisplayName();
 				}
 				if (context.PropertyDescriptor.DisplayName == StringTable.StringTable.aml(18828))
 				{
-					return sdDimBase.TextFillColor.vaakBusX6();
+					return sdDimBase.TextFillColor.GetDisplayName();
 				}
 				if (context.PropertyDescriptor.DisplayName == StringTable.StringTable.aml(18858))
 				{
-					return sdDimBase.TextColor.vaakBusX6();
+					return sdDimBase.TextColor.GetDisplayName();
 				}
 			}
 			else if (context.Instance is sdBase)
@@ -46,40 +46,40 @@ internal class ColorNameConverter : TypeConverter
 				if (context.PropertyDescriptor.DisplayName == StringTable.StringTable.aml(18880))
 				{
 					sdBase sdBase = context.Instance as sdBase;
-					return sdBase.LineColor.vaakBusX6();
+					return sdBase.LineColor.GetDisplayName();
 				}
 			}
 			else
 			{
 				if (context.Instance is sdLayer)
 				{
-					// Layers show the name of the RGB colour, not the vaakBusX6 text the other
+					// Layers show the name of the RGB colour, not the GetDisplayName text the other
 					// branches use.
 					return (context.Instance as sdLayer).LineColor.RGBColor.Name;
 				}
 				if (context.Instance is sdDrawArea)
 				{
 					sdDrawArea sdDrawArea = context.Instance as sdDrawArea;
-					return sdDrawArea.ActiveLineColor.vaakBusX6();
+					return sdDrawArea.ActiveLineColor.GetDisplayName();
 				}
 				if (context.Instance is ColorEditors.ColorHolder)
 				{
 					ColorEditors.ColorHolder colorHolder = context.Instance as ColorEditors.ColorHolder;
 					if (context.PropertyDescriptor.DisplayName == StringTable.StringTable.aml(18902))
 					{
-						return colorHolder.GetDimLineColor().vaakBusX6();
+						return colorHolder.GetDimLineColor().GetDisplayName();
 					}
 					if (context.PropertyDescriptor.DisplayName == StringTable.StringTable.aml(18930))
 					{
-						return colorHolder.GetExtLineColor().vaakBusX6();
+						return colorHolder.GetExtLineColor().GetDisplayName();
 					}
 					if (context.PropertyDescriptor.DisplayName == StringTable.StringTable.aml(18958))
 					{
-						return colorHolder.GetTextFillColor().vaakBusX6();
+						return colorHolder.GetTextFillColor().GetDisplayName();
 					}
 					if (context.PropertyDescriptor.DisplayName == StringTable.StringTable.aml(18988))
 					{
-						return colorHolder.GetTextColor().vaakBusX6();
+						return colorHolder.GetTextColor().GetDisplayName();
 					}
 				}
 			}

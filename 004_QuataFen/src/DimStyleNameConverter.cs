@@ -16,7 +16,7 @@ internal class DimStyleNameConverter : TypeConverter
 		if (context.Instance is sdBase)
 		{
 			sdBase baseObject = context.Instance as sdBase;
-			drawArea = baseObject.fc;
+			drawArea = baseObject.DrawArea;
 		}
 		else if (context.Instance is sdDrawArea)
 		{
@@ -28,7 +28,7 @@ internal class DimStyleNameConverter : TypeConverter
 			if (instances[0] is sdBase)
 			{
 				sdBase firstObject = instances[0] as sdBase;
-				drawArea = firstObject.fc;
+				drawArea = firstObject.DrawArea;
 			}
 			else if (instances[0] is sdDrawArea)
 			{

@@ -22,7 +22,7 @@ internal class PropertyValueConverter : TypeConverter
 			if (context.Instance is sdBase)
 			{
 				sdBase sdBase = context.Instance as sdBase;
-				sdLineType = sdBase.pID5l3WiN;
+				sdLineType = sdBase.EntityLineType;
 			}
 			else if (context.Instance is sdDrawArea)
 			{

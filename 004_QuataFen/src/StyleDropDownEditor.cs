@@ -55,7 +55,7 @@ internal class StyleDropDownEditor : UITypeEditor
 				if (context.Instance is sdBase)
 				{
 					sdBase sdBase = context.Instance as sdBase;
-					sdDrawArea = sdBase.fc;
+					sdDrawArea = sdBase.DrawArea;
 				}
 				else if (context.Instance is sdDrawArea)
 				{
@@ -66,7 +66,7 @@ internal class StyleDropDownEditor : UITypeEditor
 					object[] instances = context.Instance as object[];
 					if (instances[0] is sdBase)
 					{
-						sdDrawArea = (instances[0] as sdBase).fc;
+						sdDrawArea = (instances[0] as sdBase).DrawArea;
 					}
 					else if (instances[0] is sdDrawArea)
 					{
@@ -171,7 +171,7 @@ internal class StyleDropDownEditor : UITypeEditor
 			if (currentContext.Instance is sdText)
 			{
 				sdText = (currentContext.Instance as sdText);
-				sdDrawArea = sdText.fc;
+				sdDrawArea = sdText.DrawArea;
 				// Choosing the style the text already has returns early and leaves the drop-down
 				// open.
 				if (sdText.FontType.Style == text)

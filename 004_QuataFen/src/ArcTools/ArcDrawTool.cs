@@ -213,7 +213,7 @@ namespace ArcTools
             }
             if (circle != null)
             {
-                Point3D wpt = circle.fc.GetMapPoint(windowPoint);
+                Point3D wpt = circle.DrawArea.GetMapPoint(windowPoint);
                 // Only point 1 follows the cursor. The three points are recomputed into a center
                 // and radius each time, so the preview always passes through both fixed clicks.
                 points[1] = wpt;

@@ -97,7 +97,7 @@ namespace CircleSelections
 
             // By-block circles use the pre-generated dashes only when both pattern arrays exist;
             // all other cases draw the full circle.
-            if (c.pID5l3WiN.ByLineType == QuataFen.Objects.Constants.ByType.ByBlock)
+            if (c.EntityLineType.ByLineType == QuataFen.Objects.Constants.ByType.ByBlock)
             {
                 if (this.PatternStartPoints != null && this.PatternEndPoints != null)
                 {
@@ -108,7 +108,7 @@ namespace CircleSelections
                     c.vqr9ckCQm(arx);
                 }
             }
-            else if (c.pID5l3WiN.ByLineType == QuataFen.Objects.Constants.ByType.ByLayer)
+            else if (c.EntityLineType.ByLineType == QuataFen.Objects.Constants.ByType.ByLayer)
             {
                 c.vqr9ckCQm(arx);
             }
@@ -153,7 +153,7 @@ namespace CircleSelections
             arx.PushMatrix();
             arx.MultMatrix(TransformData);
 
-            if (c.pID5l3WiN.ByLineType == QuataFen.Objects.Constants.ByType.ByBlock)
+            if (c.EntityLineType.ByLineType == QuataFen.Objects.Constants.ByType.ByBlock)
             {
                 if (this.PatternStartPoints != null && this.PatternEndPoints != null)
                 {
@@ -164,7 +164,7 @@ namespace CircleSelections
                     c.vqr9ckCQm(arx);
                 }
             }
-            else if (c.pID5l3WiN.ByLineType == QuataFen.Objects.Constants.ByType.ByLayer)
+            else if (c.EntityLineType.ByLineType == QuataFen.Objects.Constants.ByType.ByLayer)
             {
                 c.vqr9ckCQm(arx);
             }

@@ -114,7 +114,7 @@ namespace DrawAreaHelpers
             {
                 sdBase sdDrawObj = RelationListUnSelectedWire[i];
 
-                drawArea.renderer.DMgePVsY74(sdDrawObj.LineColor.gAsDv5ac0);
+                drawArea.renderer.DMgePVsY74(sdDrawObj.LineColor.Components);
                 sdDrawObj.DrawWireObj(drawArea.renderer);
             }
             #endregion
@@ -138,7 +138,7 @@ namespace DrawAreaHelpers
                 if (RelationListUnSelectedShade[i] is ShadedObject)
                 {
                     //set line color
-                    drawArea.renderer.TWpeYPT4f4(RelationListUnSelectedShade[i].LineColor.gAsDv5ac0);
+                    drawArea.renderer.TWpeYPT4f4(RelationListUnSelectedShade[i].LineColor.Components);
 
                     (RelationListUnSelectedShade[i] as ShadedObject).DrawShadedObj(drawArea.renderer);
                 }
@@ -156,7 +156,7 @@ namespace DrawAreaHelpers
                 if (RelationListUnSelectedGouround[i] is GouraudObject)
                 {
                     //set line color
-                    drawArea.renderer.TWpeYPT4f4(RelationListUnSelectedGouround[i].LineColor.gAsDv5ac0);
+                    drawArea.renderer.TWpeYPT4f4(RelationListUnSelectedGouround[i].LineColor.Components);
                     (RelationListUnSelectedGouround[i] as GouraudObject).DrawGouroundObj(drawArea.renderer);
                 }
             }
@@ -198,7 +198,7 @@ namespace DrawAreaHelpers
                     {
                         // The line color is set per object before each draw, so a color never
                         // carries over from the previous object.
-                        drawArea.renderer.DMgePVsY74(RelationListWire[j].LineColor.gAsDv5ac0);
+                        drawArea.renderer.DMgePVsY74(RelationListWire[j].LineColor.Components);
                         RelationListWire[j].DrawWireObj(drawArea.renderer);
                     }
                 }
@@ -235,7 +235,7 @@ namespace DrawAreaHelpers
                 for (int i = 0; i < RelationListWire.Count; i++)
                 {
                     //set line color
-                    drawArea.renderer.DMgePVsY74(RelationListWire[i].LineColor.gAsDv5ac0);
+                    drawArea.renderer.DMgePVsY74(RelationListWire[i].LineColor.Components);
                     RelationListWire[i].DrawWireObj(drawArea.renderer);
                 }
             }
@@ -246,7 +246,7 @@ namespace DrawAreaHelpers
                     if (!RelationListWire[i].IsSelect)
                     {
                         //set line color
-                        drawArea.renderer.DMgePVsY74(RelationListWire[i].LineColor.gAsDv5ac0);
+                        drawArea.renderer.DMgePVsY74(RelationListWire[i].LineColor.Components);
                         RelationListWire[i].DrawWireObj(drawArea.renderer);
                     }
                 }
@@ -268,7 +268,7 @@ namespace DrawAreaHelpers
                     if (RelationListShade[i] is ShadedObject)
                     {
                         //set line color
-                        drawArea.renderer.TWpeYPT4f4(RelationListShade[i].LineColor.gAsDv5ac0);
+                        drawArea.renderer.TWpeYPT4f4(RelationListShade[i].LineColor.Components);
 
                         (RelationListShade[i] as ShadedObject).DrawShadedObj(drawArea.renderer);
                     }
@@ -284,7 +284,7 @@ namespace DrawAreaHelpers
                     if (RelationListShade[i] is ShadedObject)
                     {
                         //set line color
-                        drawArea.renderer.TWpeYPT4f4(RelationListShade[i].LineColor.gAsDv5ac0);
+                        drawArea.renderer.TWpeYPT4f4(RelationListShade[i].LineColor.Components);
 
                         (RelationListShade[i] as ShadedObject).DrawShadedObj(drawArea.renderer);
                     }
@@ -311,7 +311,7 @@ namespace DrawAreaHelpers
                         if (RelationListGouround[i] is GouraudObject)
                         {
                             //set line color
-                            drawArea.renderer.TWpeYPT4f4(RelationListGouround[i].LineColor.gAsDv5ac0);
+                            drawArea.renderer.TWpeYPT4f4(RelationListGouround[i].LineColor.Components);
                             (RelationListGouround[i] as GouraudObject).DrawGouroundObj(drawArea.renderer);
                         }
                     }
@@ -324,7 +324,7 @@ namespace DrawAreaHelpers
                 if (RelationListGouround[i] is GouraudObject)
                 {
                     //set line color
-                    drawArea.renderer.TWpeYPT4f4(RelationListGouround[i].LineColor.gAsDv5ac0);
+                    drawArea.renderer.TWpeYPT4f4(RelationListGouround[i].LineColor.Components);
                     (RelationListGouround[i] as GouraudObject).DrawGouroundObj(drawArea.renderer);
                 }
             }
@@ -362,7 +362,7 @@ namespace DrawAreaHelpers
                 if (!RelationListUnSelectedWire[i].IsSelect)
                 {
                     //set line color
-                    drawArea.renderer.DMgePVsY74(RelationListUnSelectedWire[i].LineColor.gAsDv5ac0);
+                    drawArea.renderer.DMgePVsY74(RelationListUnSelectedWire[i].LineColor.Components);
                     RelationListUnSelectedWire[i].DrawWireObj(drawArea.renderer);
                 }
             }
@@ -391,7 +391,7 @@ namespace DrawAreaHelpers
                     if (RelationListUnSelectedShade[i] is ShadedObject)
                     {
                         //set line color
-                        drawArea.renderer.TWpeYPT4f4(RelationListUnSelectedShade[i].LineColor.gAsDv5ac0);
+                        drawArea.renderer.TWpeYPT4f4(RelationListUnSelectedShade[i].LineColor.Components);
 
                         (RelationListUnSelectedShade[i] as ShadedObject).DrawShadedObj(drawArea.renderer);
                     }
@@ -410,7 +410,7 @@ namespace DrawAreaHelpers
                     if (RelationListUnSelectedGouround[i] is GouraudObject)
                     {
                         //set line color
-                        drawArea.renderer.TWpeYPT4f4(RelationListUnSelectedGouround[i].LineColor.gAsDv5ac0);
+                        drawArea.renderer.TWpeYPT4f4(RelationListUnSelectedGouround[i].LineColor.Components);
                         (RelationListUnSelectedGouround[i] as GouraudObject).DrawGouroundObj(drawArea.renderer);
                     }
                 }

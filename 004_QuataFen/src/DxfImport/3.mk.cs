@@ -750,15 +750,15 @@ namespace DxfImport {
 			QuataFen.sdGeometry.sdMath.GetMatrixAx(extrusion, majorAxis, axisMatrix);
 			// The ellipse's four axis points are rotated into the plane given by the extrusion and
 			// major axis, then moved to the center in the loop below.
-			axisMatrix.TransFormPts(ellipse.kEIFujQ3O, 4);
+			axisMatrix.TransFormPts(ellipse.Frame, 4);
 			int index;
 			index = 0;
 			for (; (index < 4); index++) {
-				ref QuataFen.sdGeometry.Point3D xPoint = ref ellipse.kEIFujQ3O[index];
+				ref QuataFen.sdGeometry.Point3D xPoint = ref ellipse.Frame[index];
 				xPoint.x = (xPoint.x + center.x);
-				ref QuataFen.sdGeometry.Point3D yPoint = ref ellipse.kEIFujQ3O[index];
+				ref QuataFen.sdGeometry.Point3D yPoint = ref ellipse.Frame[index];
 				yPoint.y = (yPoint.y + center.y);
-				ref QuataFen.sdGeometry.Point3D zPoint = ref ellipse.kEIFujQ3O[index];
+				ref QuataFen.sdGeometry.Point3D zPoint = ref ellipse.Frame[index];
 				zPoint.z = (zPoint.z + center.z);
 			}
 			double majorRadius = majorEnd.Distance(center);
@@ -771,7 +771,7 @@ namespace DxfImport {
 			// 0.
 			ellipse.XGrNcGYdZ(majorRadius, (majorRadius * ratio));
 			ellipse.MouseUpEvent();
-			ellipse.fc = DrawArea;
+			ellipse.DrawArea = DrawArea;
 			ellipse.LayerName = layerName;
 			Mrs6PEmjM(ellipse, color);
 			ellipse.LineType = DrawArea.LineTypes.Find(lineType);

@@ -209,7 +209,7 @@ namespace DxfImport
                 sdInsert i1 = new sdInsert();
                 i1.Label = handle;
                 i1.kxn7yIeHH(db);
-                i1.fc = DrawArea;
+                i1.DrawArea = DrawArea;
 
 
                 //set attribute
@@ -255,21 +255,21 @@ namespace DxfImport
 
                 // Only the first three entries, the axis vectors, are scaled. Entry 3, the base
                 // point, is left alone.
-                sdMatrix.oc2NQB6Ah(i1.kEIFujQ3O, m1.mat, 3);
+                sdMatrix.oc2NQB6Ah(i1.Frame, m1.mat, 3);
 
                 //然后绕yaw旋转z轴
                 m1.SetIdentity();
                 // The rotation turns about the third axis vector after scaling, by the negated yaw
                 // angle.
-                m1.Rotate(ori, i1.kEIFujQ3O[2], -yaw_angle);
-                sdMatrix.oc2NQB6Ah(i1.kEIFujQ3O, m1.mat, 3);
+                m1.Rotate(ori, i1.Frame[2], -yaw_angle);
+                sdMatrix.oc2NQB6Ah(i1.Frame, m1.mat, 3);
 
                 //基点在新坐标系下重置
                 m1.SetIdentity();
                 // The extrusion matrix is applied to all four entries: the three axes and the base
                 // point.
                 sdMath.GetMatrixDxf(extrusion, m1);
-                m1.TransFormPts(i1.kEIFujQ3O, 4);
+                m1.TransFormPts(i1.Frame, 4);
 
 
                 //平移
@@ -277,14 +277,14 @@ namespace DxfImport
                 {
                     // The axes become points relative to the base, so each one is offset by entry
                     // 3. Example: base (10,5,0) and x axis (2,0,0) give (12,5,0).
-                    i1.kEIFujQ3O[k].x += i1.kEIFujQ3O[3].x;
-                    i1.kEIFujQ3O[k].y += i1.kEIFujQ3O[3].y;
-                    i1.kEIFujQ3O[k].z += i1.kEIFujQ3O[3].z;
+                    i1.Frame[k].x += i1.Frame[3].x;
+                    i1.Frame[k].y += i1.Frame[3].y;
+                    i1.Frame[k].z += i1.Frame[3].z;
                 }
 
 
                 //加入基点
-                i1.VertexList.Add(i1.kEIFujQ3O[3]);
+                i1.VertexList.Add(i1.Frame[3]);
 
                 i1.LineType = DrawArea.LineTypes.Find(LineType);
 

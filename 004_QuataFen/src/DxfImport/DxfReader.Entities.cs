@@ -70,7 +70,7 @@ namespace DxfImport
             sdMath.GetOcsMatrix(extrusion, ocs);
             sdArc arc = new sdArc();
             arc.VertexList[0] = center;
-            arc.kEIFujQ3O = sdCircle.UnitFrame(center);
+            arc.Frame = sdCircle.UnitFrame(center);
             arc.Radius = radius;
             arc.StartAngle = startAngle;
             arc.EndAngle = endAngle;
@@ -320,7 +320,7 @@ namespace DxfImport
                 }
             }
             sdBase vertex = new sdBase();
-            vertex.fc = DrawArea;
+            vertex.DrawArea = DrawArea;
             vertex.VertexList.Add(point);
             vertex.Label = head.Label;
             vertex.LayerName = head.Layer;
@@ -387,7 +387,7 @@ namespace DxfImport
                 }
             }
             sdAttribute attribute = new sdAttribute();
-            attribute.fc = DrawArea;
+            attribute.DrawArea = DrawArea;
             attribute.Text = text;
             attribute.VertexList.Add(position);
             attribute.Label = head.Label;

@@ -60,7 +60,7 @@ namespace DxfImport
                 }
                 hatch.AddPolyPath(new Point3DList(points), flags[i]);
             }
-            hatch.kEIFujQ3O = new Point3D[] { new Point3D(1, 0, 0), new Point3D(0, 1, 0), new Point3D(0, 0, 1), new Point3D(0, 0, 0) };
+            hatch.Frame = new Point3D[] { new Point3D(1, 0, 0), new Point3D(0, 1, 0), new Point3D(0, 0, 1), new Point3D(0, 0, 0) };
             hatch.ApplyMatrix(ocs);
             ApplyHead(hatch, head);
             return hatch;
@@ -80,7 +80,7 @@ namespace DxfImport
             double turn = a3 < 0 ? -1 : 1;
             sdArc arc = new sdArc();
             arc.VertexList[0] = center;
-            arc.kEIFujQ3O = new Point3D[]
+            arc.Frame = new Point3D[]
             {
                 center + new Point3D(1, 0, 0), center + new Point3D(0, turn, 0), center + new Point3D(0, 0, turn), center
             };

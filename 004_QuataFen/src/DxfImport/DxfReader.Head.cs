@@ -37,7 +37,7 @@ namespace DxfImport
         /// <summary>The entity takes the drawing and the head's handle, layer, colour and line type.</summary>
         private void ApplyHead(sdBase entity, EntityHead head)
         {
-            entity.fc = DrawArea;
+            entity.DrawArea = DrawArea;
             entity.Label = head.Label;
             entity.LayerName = head.Layer;
             Mrs6PEmjM(entity, head.Color);

@@ -50,7 +50,7 @@ namespace DxfImport
             layer.Locked = (flags & 4) != 0;
             layer.LineColor.ColorIndex = color;
             layer.PenWidth = LineWeightManipulate.LineWeightRatio * Math.Max(lineWeight, 0);
-            layer.LineType.ahe(DrawArea.LineTypes.Find(lineType));
+            layer.LineType.CopyFrom(DrawArea.LineTypes.Find(lineType));
         }
 
         /// <summary>

@@ -103,7 +103,7 @@ namespace DxfImport
             Point3D up = sdMath.CrossProduct(normal, direction);
             up.Normalize();
             sdMText text = new sdMText(value.ToString(), insertion, height);
-            text.kEIFujQ3O = new Point3D[] { insertion + direction, insertion + up, insertion + normal, insertion };
+            text.Frame = new Point3D[] { insertion + direction, insertion + up, insertion + normal, insertion };
             text.FontType = DrawArea.TextStyles.Find(style) ?? DrawArea.ActiveTextStyle;
             ApplyHead(text, head);
             text.Regen();

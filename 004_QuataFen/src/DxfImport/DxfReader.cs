@@ -379,7 +379,7 @@ namespace DxfImport
 					// handed to ahe.
 					sdLineType lt = DrawArea.LineTypes.Find(Lt);
 
-					layer1.LineType.ahe(lt);
+					layer1.LineType.CopyFrom(lt);
 				}
 			}
 		}

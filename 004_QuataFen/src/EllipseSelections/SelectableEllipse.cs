@@ -104,7 +104,7 @@ namespace EllipseSelections
 
             // By-block ellipses draw their dashes only when both pattern arrays are present; every
             // other case draws the full ellipse.
-            if (f.pID5l3WiN.ByLineType == QuataFen.Objects.Constants.ByType.ByBlock)
+            if (f.EntityLineType.ByLineType == QuataFen.Objects.Constants.ByType.ByBlock)
             {
                 if (this.PatternStartPoints != null && this.PatternEndPoints != null)
                 {
@@ -115,7 +115,7 @@ namespace EllipseSelections
                     f.BGdvuL0Wc(arx);
                 }
             }
-            else if (f.pID5l3WiN.ByLineType == QuataFen.Objects.Constants.ByType.ByLayer)
+            else if (f.EntityLineType.ByLineType == QuataFen.Objects.Constants.ByType.ByLayer)
             {
                 f.BGdvuL0Wc(arx);
             }
@@ -151,7 +151,7 @@ namespace EllipseSelections
             arx.PushMatrix();
             arx.MultMatrix(TransformData);
 
-            if (f.pID5l3WiN.ByLineType == QuataFen.Objects.Constants.ByType.ByBlock)
+            if (f.EntityLineType.ByLineType == QuataFen.Objects.Constants.ByType.ByBlock)
             {
                 if (this.PatternStartPoints != null && this.PatternEndPoints != null)
                 {
@@ -162,7 +162,7 @@ namespace EllipseSelections
                     f.BGdvuL0Wc(arx);
                 }
             }
-            else if (f.pID5l3WiN.ByLineType == QuataFen.Objects.Constants.ByType.ByLayer)
+            else if (f.EntityLineType.ByLineType == QuataFen.Objects.Constants.ByType.ByLayer)
             {
                 f.BGdvuL0Wc(arx);
             }

@@ -75,7 +75,7 @@ namespace MultilineObjects
 			render.PushMatrix();
 			render.MultMatrix(base.TransformData);
 			mline.DrawWireObj(render);
-			if (mline.pID5l3WiN.ByLineType == QuataFen.Objects.Constants.ByType.ByBlock)
+			if (mline.EntityLineType.ByLineType == QuataFen.Objects.Constants.ByType.ByBlock)
 			{
 				// ByBlock line types fall back to the other draw routine when the pattern end
 				// arrays have not been built.
@@ -88,7 +88,7 @@ namespace MultilineObjects
 					mline.DrawWireObj(render);
 				}
 			}
-			else if (mline.pID5l3WiN.ByLineType != QuataFen.Objects.Constants.ByType.ByLayer)
+			else if (mline.EntityLineType.ByLineType != QuataFen.Objects.Constants.ByType.ByLayer)
 			{
 				mline.DrawWireObj(render);
 			}
@@ -114,7 +114,7 @@ namespace MultilineObjects
 			render.PushMatrix();
 			render.MultMatrix(base.TransformData);
 			mline.DrawWireObj(render);
-			if (mline.pID5l3WiN.ByLineType == QuataFen.Objects.Constants.ByType.ByBlock)
+			if (mline.EntityLineType.ByLineType == QuataFen.Objects.Constants.ByType.ByBlock)
 			{
 				if (base.PatternStartPoints == null || base.PatternEndPoints == null)
 				{
@@ -125,7 +125,7 @@ namespace MultilineObjects
 					mline.DrawWireObj(render);
 				}
 			}
-			else if (mline.pID5l3WiN.ByLineType != QuataFen.Objects.Constants.ByType.ByLayer)
+			else if (mline.EntityLineType.ByLineType != QuataFen.Objects.Constants.ByType.ByLayer)
 			{
 				mline.DrawWireObj(render);
 			}

@@ -109,9 +109,9 @@ namespace Selection
                     inputNormals[index + 1] = (float)normal.Y;
                     inputNormals[index + 2] = (float)normal.Z;
 
-                    inputColors[index] = sdface.LineColor.gAsDv5ac0[0];
-                    inputColors[index + 1] = sdface.LineColor.gAsDv5ac0[1];
-                    inputColors[index + 2] = sdface.LineColor.gAsDv5ac0[2];
+                    inputColors[index] = sdface.LineColor.Components[0];
+                    inputColors[index + 1] = sdface.LineColor.Components[1];
+                    inputColors[index + 2] = sdface.LineColor.Components[2];
 
                     // vertexCount grows by one per point while pointIndex grows by three; for
                     // example four points add 4 and 12.
@@ -134,7 +134,7 @@ namespace Selection
 
             if (isbylayer)
             {
-                arx.DMgePVsY74(attribute.LineColor.gAsDv5ac0);
+                arx.DMgePVsY74(attribute.LineColor.Components);
             }
 
             // The push and pop pair confines TransformData to this one object so later draws see
@@ -186,7 +186,7 @@ namespace Selection
 
             if (isbylayer)
             {
-                arx.DMgePVsY74(f.LineColor.gAsDv5ac0);
+                arx.DMgePVsY74(f.LineColor.Components);
             }
 
             arx.PushMatrix();
@@ -391,9 +391,9 @@ namespace Selection
         {
             // Patterns are generated only for by-block line types and only when the source object
             // supplies a pattern; otherwise both arrays keep their previous values.
-            if (SelectedObject.pID5l3WiN.ByLineType == QuataFen.Objects.Constants.ByType.ByBlock && SourceObject.pID5l3WiN.X3NKiPkvV != null)
+            if (SelectedObject.EntityLineType.ByLineType == QuataFen.Objects.Constants.ByType.ByBlock && SourceObject.EntityLineType.DashPattern != null)
             {
-                SelectedObject.GeneratePatternPointsHoldObj(ref PatternStartPoints, ref PatternEndPoints, SourceObject.pID5l3WiN.X3NKiPkvV, SourceObject.LineTypeScale);
+                SelectedObject.GeneratePatternPointsHoldObj(ref PatternStartPoints, ref PatternEndPoints, SourceObject.EntityLineType.DashPattern, SourceObject.LineTypeScale);
             }
         }
 
@@ -523,22 +523,22 @@ namespace Selection
 
             // A by-block object counts as having a visible stroke when either pattern array is
             // set, even if only one of them is.
-            if (_m.pID5l3WiN.ByLineType == QuataFen.Objects.Constants.ByType.ByBlock)
+            if (_m.EntityLineType.ByLineType == QuataFen.Objects.Constants.ByType.ByBlock)
             {
                 if (this.PatternStartPoints != null || this.PatternEndPoints != null)
                 {
                     return true;
                 }
             }
-            else if (_m.pID5l3WiN.ByLineType == QuataFen.Objects.Constants.ByType.ByLayer)
+            else if (_m.EntityLineType.ByLineType == QuataFen.Objects.Constants.ByType.ByLayer)
             {
                 // Errors while reading the layer's line type are logged and swallowed, and the
                 // method then returns false.
                 try
                 {
-                    if (_m.urQ1DflQe.LineType != null)
+                    if (_m.Layer.LineType != null)
                     {
-                        if (_m.urQ1DflQe.LineType.X3NKiPkvV != null)
+                        if (_m.Layer.LineType.DashPattern != null)
                         {
                             return true;
                         }
@@ -551,7 +551,7 @@ namespace Selection
             }
             else
             {
-                if (_m.KPXDtGWSX != null || _m.T3HfW2vZH != null)
+                if (_m.PatternStartPoints != null || _m.PatternEndPoints != null)
                 {
                     return true;
                 }
@@ -567,10 +567,10 @@ namespace Selection
         {
             // In this case the source object's colour is resolved into its own array, and that
             // array is returned as is.
-            if (SelectedObject.x66gUOZu7())
+            if (SelectedObject.IsColorByBlock())
             {
-                SourceObject.LineColor.ywptLidHV(ref SourceObject.LineColor.gAsDv5ac0);
-                return SourceObject.LineColor.gAsDv5ac0;
+                SourceObject.LineColor.GetComponents(ref SourceObject.LineColor.Components);
+                return SourceObject.LineColor.Components;
             }
             
             if (
@@ -582,16 +582,16 @@ namespace Selection
                 // used; otherwise the source object's layer colour is used.
                 if (SourceObject == ContainerObject)
                 {
-                    return ContainerObject.urQ1DflQe.LineColor.gAsDv5ac0;
+                    return ContainerObject.Layer.LineColor.Components;
                 }
                 else
                 {
-                    return SourceObject.urQ1DflQe.LineColor.gAsDv5ac0;
+                    return SourceObject.Layer.LineColor.Components;
                 }
             }
             else
             {
-                return SelectedObject.LineColor.gAsDv5ac0;
+                return SelectedObject.LineColor.Components;
             }
            
         }
@@ -622,7 +622,7 @@ namespace Selection
         internal virtual bool IsFrozenEffective()
         {
             bool frozen = false;
-            if (SelectedObject.x66gUOZu7())
+            if (SelectedObject.IsColorByBlock())
             {
                 frozen = this.SourceObject.Frozen;
             }
@@ -637,11 +637,11 @@ namespace Selection
                 {
                     if (SourceObject == ContainerObject)
                     {
-                        frozen = this.ContainerObject.urQ1DflQe.Frozen;
+                        frozen = this.ContainerObject.Layer.Frozen;
                     }
                     else
                     {
-                        frozen = this.SourceObject.urQ1DflQe.Frozen;
+                        frozen = this.SourceObject.Layer.Frozen;
                     }
                 }
                 else
@@ -677,7 +677,7 @@ namespace Selection
             {
                 return;
             }
-            if (SelectedObject.pID5l3WiN.X3NKiPkvV != null)
+            if (SelectedObject.EntityLineType.DashPattern != null)
             {
                 return;
             }

@@ -204,7 +204,7 @@ namespace WireBuffers
                             // 3D faces and wide pens are excluded.
                             if (obj is QuataFen.Objects.sd3DFace == false && obj.PenWidth <= 1)
                             {
-                                if (obj.SourceObject == null || (obj.SourceObject != null && obj.SourceObject.X3NKiPkvV == null))
+                                if (obj.SourceObject == null || (obj.SourceObject != null && obj.SourceObject.DashPattern == null))
                                 {
                                     if (obj is QuataFen.Objects.sdLine || obj is QuataFen.Objects.sdPolyline)
                                     {
@@ -227,7 +227,7 @@ namespace WireBuffers
                     {
                         if (obj is QuataFen.Objects.sd3DFace == false && obj.PenWidth <= 1)
                         {
-                            if (obj.SourceObject == null || (obj.SourceObject != null && obj.SourceObject.X3NKiPkvV == null))
+                            if (obj.SourceObject == null || (obj.SourceObject != null && obj.SourceObject.DashPattern == null))
                             {
                                 if (obj is QuataFen.Objects.sdLine || obj is QuataFen.Objects.sdPolyline)
                                 {

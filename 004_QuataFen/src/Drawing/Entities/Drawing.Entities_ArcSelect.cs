@@ -68,7 +68,7 @@ namespace Drawing.Entities
             }
             render.PushMatrix();
             render.MultMatrix(this.TransformData);
-            if (dbArc.pID5l3WiN.ByLineType == Constants.ByType.ByBlock)
+            if (dbArc.EntityLineType.ByLineType == Constants.ByType.ByBlock)
             {
                 // ByBlock line types use the precomputed pattern segments when both arrays exist
                 // and otherwise fall back to the plain arc.
@@ -81,7 +81,7 @@ namespace Drawing.Entities
                     dbArc.x66gUOZu7(render);
                 }
             }
-            else if (dbArc.pID5l3WiN.ByLineType == Constants.ByType.ByLayer)
+            else if (dbArc.EntityLineType.ByLineType == Constants.ByType.ByLayer)
             {
                 dbArc.x66gUOZu7(render);
             }
@@ -117,7 +117,7 @@ namespace Drawing.Entities
             }
             render.PushMatrix();
             render.MultMatrix(this.TransformData);
-            if (dbArc.pID5l3WiN.ByLineType == Constants.ByType.ByBlock)
+            if (dbArc.EntityLineType.ByLineType == Constants.ByType.ByBlock)
             {
                 if (this.PatternStartPoints != null && this.PatternEndPoints != null)
                 {
@@ -128,7 +128,7 @@ namespace Drawing.Entities
                     dbArc.x66gUOZu7(render);
                 }
             }
-            else if (dbArc.pID5l3WiN.ByLineType == Constants.ByType.ByLayer)
+            else if (dbArc.EntityLineType.ByLineType == Constants.ByType.ByLayer)
             {
                 dbArc.x66gUOZu7(render);
             }

@@ -78,7 +78,7 @@ namespace Drawing.Shapes
                     // it.
                     if (useColor)
                     {
-                        render.DMgePVsY74(currentImage.LineColor.gAsDv5ac0);
+                        render.DMgePVsY74(currentImage.LineColor.Components);
                     }
                     if (this.BoundingRadius >= render.viewCenterX)
                     {
@@ -107,7 +107,7 @@ namespace Drawing.Shapes
                 sdImage currentImage = this.SelectedObject as sdImage;
                 if (useColor)
                 {
-                    render.DMgePVsY74(currentImage.LineColor.gAsDv5ac0);
+                    render.DMgePVsY74(currentImage.LineColor.Components);
                 }
                 render.PushMatrix();
                 render.MultMatrix(this.TransformData);

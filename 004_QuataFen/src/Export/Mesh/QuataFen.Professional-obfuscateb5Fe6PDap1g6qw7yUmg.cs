@@ -60,7 +60,7 @@ namespace Export.Mesh {
 						sdPolyface polyface=m_objects[index]as sdPolyface;
 						writer.WriteLine(Strings.aml(7044)+meshIndex.ToString()+Strings.aml(7068));
 						writer.WriteLine(Strings.aml(7104)+meshIndex.ToString()+Strings.aml(7128));
-						WriteColor(writer,polyface.LineColor.gAsDv5ac0);
+						WriteColor(writer,polyface.LineColor.Components);
 						writer.WriteLine(Strings.aml(7142));
 						writer.WriteLine(Strings.aml(7150)+meshIndex.ToString()+Strings.aml(7210));
 						writer.WriteLine(Strings.aml(7258)+meshIndex.ToString()+Strings.aml(7382));
@@ -112,12 +112,12 @@ namespace Export.Mesh {
 						// One colour per emitted vertex, six per face, so the colour array has the
 						// same length as the vertex and normal arrays.
 						for(int j=0;j<polyface.FaceList.Count;++j) {
-							WriteColor(writer,polyface.LineColor.gAsDv5ac0);
-							WriteColor(writer,polyface.LineColor.gAsDv5ac0);
-							WriteColor(writer,polyface.LineColor.gAsDv5ac0);
-							WriteColor(writer,polyface.LineColor.gAsDv5ac0);
-							WriteColor(writer,polyface.LineColor.gAsDv5ac0);
-							WriteColor(writer,polyface.LineColor.gAsDv5ac0);
+							WriteColor(writer,polyface.LineColor.Components);
+							WriteColor(writer,polyface.LineColor.Components);
+							WriteColor(writer,polyface.LineColor.Components);
+							WriteColor(writer,polyface.LineColor.Components);
+							WriteColor(writer,polyface.LineColor.Components);
+							WriteColor(writer,polyface.LineColor.Components);
 						}
 						writer.WriteLine(Strings.aml(8628));
 						writer.WriteLine(Strings.aml(8636));
@@ -128,7 +128,7 @@ namespace Export.Mesh {
 						sd3dSolid solid=m_objects[index]as sd3dSolid;
 						writer.WriteLine(Strings.aml(8956)+meshIndex.ToString()+Strings.aml(8980));
 						writer.WriteLine(Strings.aml(9016)+meshIndex.ToString()+Strings.aml(9040));
-						WriteColor(writer,solid.LineColor.gAsDv5ac0);
+						WriteColor(writer,solid.LineColor.Components);
 						writer.WriteLine(Strings.aml(9054));
 						writer.WriteLine(Strings.aml(9062)+meshIndex.ToString()+Strings.aml(9122));
 						writer.WriteLine(Strings.aml(9170)+meshIndex.ToString()+Strings.aml(9294));
@@ -162,9 +162,9 @@ namespace Export.Mesh {
 						writer.WriteLine(Strings.aml(10392)+meshIndex.ToString()+Strings.aml(10508));
 						writer.WriteLine(Strings.aml(10518));
 						for(int j=0;j<solid.oFwtMe8yge.Count;++j) {
-							WriteColor(writer,solid.LineColor.gAsDv5ac0);
-							WriteColor(writer,solid.LineColor.gAsDv5ac0);
-							WriteColor(writer,solid.LineColor.gAsDv5ac0);
+							WriteColor(writer,solid.LineColor.Components);
+							WriteColor(writer,solid.LineColor.Components);
+							WriteColor(writer,solid.LineColor.Components);
 						}
 						writer.WriteLine(Strings.aml(10540));
 						writer.WriteLine(Strings.aml(10548));

@@ -203,7 +203,7 @@ namespace QuataFen.Commands
 			if(circle != null)
 			{
 				Point3D p;
-				p=circle.fc.GetMapPoint(m_Cur);
+				p=circle.DrawArea.GetMapPoint(m_Cur);
 				
 				// Vertex 1 follows the cursor while vertex 0, the center, is recomputed as the
 				// midpoint.

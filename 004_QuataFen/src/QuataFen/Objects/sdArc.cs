@@ -20,7 +20,7 @@ namespace QuataFen.Objects
         public sdArc()
         {
             vertexList.Add(new Point3D(0, 0, 0));
-            kEIFujQ3O = sdCircle.UnitFrame(new Point3D(0, 0, 0));
+            Frame = sdCircle.UnitFrame(new Point3D(0, 0, 0));
         }
 
         /// <summary>The number of points an arc is drawn from.</summary>
@@ -59,7 +59,7 @@ namespace QuataFen.Objects
         public override void Regen()
         {
             double sweep = sdCircle.Sweep(startAngle, endAngle);
-            drawnPoints = sdCircle.GetConicPoints(vertexList[0], kEIFujQ3O, radius, radius, startAngle, sweep / (AOJQkIt4r - 1), AOJQkIt4r);
+            drawnPoints = sdCircle.GetConicPoints(vertexList[0], Frame, radius, radius, startAngle, sweep / (AOJQkIt4r - 1), AOJQkIt4r);
             base.Regen();
         }
 
@@ -83,7 +83,7 @@ namespace QuataFen.Objects
 
         public override void ApplyMatrix(sdMatrix matrix)
         {
-            radius *= sdCircle.AxisScale(matrix, kEIFujQ3O, 0);
+            radius *= sdCircle.AxisScale(matrix, Frame, 0);
             base.ApplyMatrix(matrix);
         }
 
@@ -107,7 +107,7 @@ namespace QuataFen.Objects
             a1.WriteString(100, "AcDbCircle");
             sdCircle.WriteDxfCircle(a1, this, radius);
             a1.WriteString(100, "AcDbArc");
-            double turn = sdCircle.OcsAngle(sdCircle.FrameAxis(kEIFujQ3O, 0), sdCircle.FrameAxis(kEIFujQ3O, 2));
+            double turn = sdCircle.OcsAngle(sdCircle.FrameAxis(Frame, 0), sdCircle.FrameAxis(Frame, 2));
             a1.WriteDouble(50, startAngle + turn);
             a1.WriteDouble(51, endAngle + turn);
         }

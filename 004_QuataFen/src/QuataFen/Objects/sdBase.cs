@@ -46,7 +46,7 @@ namespace QuataFen.Objects
         }
 
         [Browsable(false)]
-        public sdDrawArea fc
+        public sdDrawArea DrawArea
         {
             get { return drawArea; }
             set { drawArea = value; }
@@ -91,7 +91,7 @@ namespace QuataFen.Objects
         }
 
         [Browsable(false)]
-        public sdLayer urQ1DflQe
+        public sdLayer Layer
         {
             get { return OwnerLayer; }
             set { OwnerLayer = value; }
@@ -106,7 +106,7 @@ namespace QuataFen.Objects
         public sdLineType LineType { get; set; }
 
         [Browsable(false)]
-        public sdLineType pID5l3WiN
+        public sdLineType EntityLineType
         {
             get { return LineType; }
             set { LineType = value; }
@@ -122,18 +122,18 @@ namespace QuataFen.Objects
         [Browsable(false)]
         public sdBase SourceObject { get; set; }
         [Browsable(false)]
-        public object KPXDtGWSX { get; set; }
+        public object PatternStartPoints { get; set; }
         [Browsable(false)]
-        public object T3HfW2vZH { get; set; }
+        public object PatternEndPoints { get; set; }
         [Browsable(false)]
-        public object X3NKiPkvV { get; set; }
+        public object DashPattern { get; set; }
 
         /// <summary>The entity's own frame: origin and the ends of its X, Y and Z axes.</summary>
         [Browsable(false)]
-        public Point3D[] kEIFujQ3O { get; set; }
+        public Point3D[] Frame { get; set; }
 
         /// <summary>True when the entity takes its colour from the block it is inserted with.</summary>
-        public bool x66gUOZu7()
+        public bool IsColorByBlock()
         {
             return LineColor.ByColor == ByType.ByBlock;
         }
@@ -212,8 +212,8 @@ namespace QuataFen.Objects
         public virtual void ApplyMatrix(sdMatrix matrix)
         {
             matrix.TransFormPts(vertexList._array, vertexList.Count);
-            if (kEIFujQ3O != null)
-                matrix.TransFormPts(kEIFujQ3O, kEIFujQ3O.Length);
+            if (Frame != null)
+                matrix.TransFormPts(Frame, Frame.Length);
             Regen();
         }
 
@@ -320,7 +320,7 @@ namespace QuataFen.Objects
         internal virtual void DrawOriginal(sdRender render, bool color)
         {
             if (color)
-                render.DMgePVsY74(LineColor.gAsDv5ac0);
+                render.DMgePVsY74(LineColor.Components);
             DrawWireObj(render);
         }
 
@@ -332,7 +332,7 @@ namespace QuataFen.Objects
         /// <summary>The entity as a selected one, in its own colour.</summary>
         internal virtual void DrawSelectObj(sdRender render)
         {
-            render.DMgePVsY74(LineColor.gAsDv5ac0);
+            render.DMgePVsY74(LineColor.Components);
             DrawWireObj(render);
         }
 
@@ -350,8 +350,8 @@ namespace QuataFen.Objects
         {
             sdBase copy = (sdBase)MemberwiseClone();
             copy.vertexList = new Point3DList(vertexList.ToArray());
-            if (kEIFujQ3O != null)
-                copy.kEIFujQ3O = (Point3D[])kEIFujQ3O.Clone();
+            if (Frame != null)
+                copy.Frame = (Point3D[])Frame.Clone();
             copy.LineColor = new sdColor();
             copy.LineColor.ByColor = LineColor.ByColor;
             copy.LineColor.ColorIndex = LineColor.ColorIndex;
@@ -414,8 +414,8 @@ namespace QuataFen.Objects
                 positions[offset + 3] = (float)b.x;
                 positions[offset + 4] = (float)b.y;
                 positions[offset + 5] = (float)b.z;
-                Array.Copy(LineColor.gAsDv5ac0, 0, colors, offset, 3);
-                Array.Copy(LineColor.gAsDv5ac0, 0, colors, offset + 3, 3);
+                Array.Copy(LineColor.Components, 0, colors, offset, 3);
+                Array.Copy(LineColor.Components, 0, colors, offset + 3, 3);
                 offset += 6;
             }
             count += 2 * segments;
@@ -423,7 +423,7 @@ namespace QuataFen.Objects
 
         private Point3D[] WirePoints()
         {
-            if (LineType != null && LineType.X3NKiPkvV != null)
+            if (LineType != null && LineType.DashPattern != null)
                 return null;
             Point3D[] points = null;
             GetGeneratedPoints(ref points);
@@ -533,7 +533,7 @@ namespace QuataFen.Objects
             writer.Write(Frozen);
             writer.Write(Closed);
             DrawingFile.WritePoints(writer, vertexList.ToArray());
-            DrawingFile.WritePoints(writer, kEIFujQ3O);
+            DrawingFile.WritePoints(writer, Frame);
         }
 
         /// <summary>
@@ -558,7 +558,7 @@ namespace QuataFen.Objects
             Frozen = reader.ReadBoolean();
             Closed = reader.ReadBoolean();
             vertexList = new Point3DList(DrawingFile.ReadPoints(reader) ?? new Point3D[0]);
-            kEIFujQ3O = DrawingFile.ReadPoints(reader);
+            Frame = DrawingFile.ReadPoints(reader);
         }
 
         #endregion

@@ -9,7 +9,7 @@ namespace QuataFen.Objects
     /// <summary>
     /// A circle: VertexList[0] is the centre; a second vertex, as the drawing tools place it, is a
     /// point on the circle and sets the radius. The circle lies in the plane of its frame
-    /// kEIFujQ3O (ends of the X, Y and Z axes, then the origin) and is drawn as a closed run of
+    /// Frame (ends of the X, Y and Z axes, then the origin) and is drawn as a closed run of
     /// points.
     /// </summary>
     public class sdCircle : sdBase
@@ -22,7 +22,7 @@ namespace QuataFen.Objects
         public sdCircle()
         {
             vertexList.Add(new Point3D(0, 0, 0));
-            kEIFujQ3O = UnitFrame(new Point3D(0, 0, 0));
+            Frame = UnitFrame(new Point3D(0, 0, 0));
         }
 
         /// <summary>count points of the circle in the XY plane, counter-clockwise from angle 0.</summary>
@@ -41,7 +41,7 @@ namespace QuataFen.Objects
                 {
                     Point3D direction = sdMath.Vector(vertexList[1], vertexList[0]);
                     if (direction.x == 0 && direction.y == 0 && direction.z == 0)
-                        direction = FrameAxis(kEIFujQ3O, 0);
+                        direction = FrameAxis(Frame, 0);
                     direction.Normalize();
                     vertexList[1] = vertexList[0] + direction * value;
                 }
@@ -64,7 +64,7 @@ namespace QuataFen.Objects
         {
             if (vertexList.Count > 1)
                 radius = vertexList[0].Distance(vertexList[1]);
-            drawnPoints = GetConicPoints(vertexList[0], kEIFujQ3O, radius, radius, 0, 360.0 / Segments, Segments);
+            drawnPoints = GetConicPoints(vertexList[0], Frame, radius, radius, 0, 360.0 / Segments, Segments);
             base.Regen();
         }
 
@@ -75,7 +75,7 @@ namespace QuataFen.Objects
 
         public override void ApplyMatrix(sdMatrix matrix)
         {
-            radius *= AxisScale(matrix, kEIFujQ3O, 0);
+            radius *= AxisScale(matrix, Frame, 0);
             base.ApplyMatrix(matrix);
         }
 
@@ -114,7 +114,7 @@ namespace QuataFen.Objects
         /// <summary>The centre, in the object coordinate system of the entity's plane, the radius and the plane's normal.</summary>
         internal static void WriteDxfCircle(DxfWriteContext context, sdBase entity, double radius)
         {
-            Point3D normal = FrameAxis(entity.kEIFujQ3O, 2);
+            Point3D normal = FrameAxis(entity.Frame, 2);
             Point3D centre = ToOcs(entity.VertexList[0], normal);
             context.WriteCoordinates(10, centre.x, centre.y, centre.z);
             context.WriteDouble(40, radius);

@@ -80,7 +80,7 @@ namespace QuataFen.Objects
         /// </summary>
         internal void SetPrimaryColor(Color value) {
             primaryColor = value;
-            sdColor.g2P9egMpU(value, primaryColorComponents);
+            sdColor.ToComponents(value, primaryColorComponents);
         }
 
         internal Color GetSecondaryColor() {
@@ -89,7 +89,7 @@ namespace QuataFen.Objects
 
         internal void SetSecondaryColor(Color value) {
             secondaryColor = value;
-            sdColor.g2P9egMpU(value, secondaryColorComponents);
+            sdColor.ToComponents(value, secondaryColorComponents);
         }
 
         public QuataFen.sdGeometry.Point3D Position {

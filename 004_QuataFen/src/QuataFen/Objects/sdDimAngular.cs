@@ -20,7 +20,7 @@ namespace QuataFen.Objects
             Point3D first = vertexList[0];
             Point3D center = vertexList[1];
             Point3D second = vertexList[2];
-            Point3D normal = FrameAxis(kEIFujQ3O, 2);
+            Point3D normal = FrameAxis(Frame, 2);
             Point3D xAxis = InPlane(sdMath.Vector(first, center), normal);
             xAxis.Normalize();
             Point3D yAxis = sdMath.CrossProduct(normal, xAxis);

@@ -19,7 +19,7 @@ namespace QuataFen.Objects
     /// The base of the dimensions. Regen measures and builds, with the dimension's own copy of its
     /// style, what is drawn: extension lines, the dimension line, an arrow at each end of it and
     /// the measured text. An arrow is an insert of the block ArrowBlock1 or ArrowBlock2 names when
-    /// the drawing holds that block, otherwise a filled triangle. The frame kEIFujQ3O (ends of the
+    /// the drawing holds that block, otherwise a filled triangle. The frame Frame (ends of the
     /// X, Y and Z axes, then the origin) gives the dimension's direction and plane.
     /// </summary>
     public class sdDimBase : sdBase, IDimExtension, IDimension, IRegenAll
@@ -179,7 +179,7 @@ namespace QuataFen.Objects
                 return;
             double size = Scaled(DimStyle.ArrowSize);
             Color color = PartColor(DimLineColor).RGBColor;
-            Point3D normal = FrameAxis(kEIFujQ3O, 2);
+            Point3D normal = FrameAxis(Frame, 2);
             string name = index == 0 ? ArrowBlock1 : ArrowBlock2;
             if (drawArea != null && !string.IsNullOrEmpty(name) && drawArea.Blocks.Find(name) != null)
             {
@@ -311,12 +311,12 @@ namespace QuataFen.Objects
         public void DrawDimension(sdRender render, bool color, double radius, double extent)
         {
             if (color)
-                render.DMgePVsY74(PartColor(ExtLineColor).gAsDv5ac0);
+                render.DMgePVsY74(PartColor(ExtLineColor).Components);
             if (extStarts.Count > 0)
                 render.DrawLines(extStarts.ToArray(), extEnds.ToArray());
             sdColor lineColor = PartColor(DimLineColor);
             if (color)
-                render.DMgePVsY74(lineColor.gAsDv5ac0);
+                render.DMgePVsY74(lineColor.Components);
             if (dimStarts.Count > 0)
                 render.DrawLines(dimStarts.ToArray(), dimEnds.ToArray());
             foreach (ArrowGlyph glyph in glyphs)
@@ -330,7 +330,7 @@ namespace QuataFen.Objects
             if (textEntity != null)
             {
                 if (color)
-                    render.DMgePVsY74(PartColor(TextColor).gAsDv5ac0);
+                    render.DMgePVsY74(PartColor(TextColor).Components);
                 textEntity.DrawWireObj(render);
             }
         }
@@ -351,7 +351,7 @@ namespace QuataFen.Objects
         /// </summary>
         internal void WriteDxfDimension(DxfWriteContext context, int type, Point3D definition)
         {
-            Point3D normal = FrameAxis(kEIFujQ3O, 2);
+            Point3D normal = FrameAxis(Frame, 2);
             WriteDxfHead(context, "DIMENSION");
             context.WriteString(100, "AcDbDimension");
             context.WriteString(2, abk ?? "");

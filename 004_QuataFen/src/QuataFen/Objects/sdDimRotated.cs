@@ -16,8 +16,8 @@ namespace QuataFen.Objects
             Point3D first = vertexList[0];
             Point3D second = vertexList[1];
             Point3D location = vertexList[2];
-            Point3D direction = FrameAxis(kEIFujQ3O, 0);
-            Point3D normal = FrameAxis(kEIFujQ3O, 2);
+            Point3D direction = FrameAxis(Frame, 0);
+            Point3D normal = FrameAxis(Frame, 2);
             Point3D start = location + direction * sdMath.Dot(sdMath.Vector(first, location), direction);
             Point3D end = location + direction * sdMath.Dot(sdMath.Vector(second, location), direction);
             Point3D middle = start.midPoint(end);
@@ -50,12 +50,12 @@ namespace QuataFen.Objects
             Point3D first = vertexList[0];
             Point3D second = vertexList[1];
             Point3D location = vertexList[2];
-            Point3D direction = FrameAxis(kEIFujQ3O, 0);
+            Point3D direction = FrameAxis(Frame, 0);
             WriteDxfDimension(a1, 0, location + direction * sdMath.Dot(sdMath.Vector(second, location), direction));
             a1.WriteString(100, "AcDbAlignedDimension");
             a1.WriteCoordinates(13, first.x, first.y, first.z);
             a1.WriteCoordinates(14, second.x, second.y, second.z);
-            a1.WriteDouble(50, sdCircle.OcsAngle(direction, FrameAxis(kEIFujQ3O, 2)));
+            a1.WriteDouble(50, sdCircle.OcsAngle(direction, FrameAxis(Frame, 2)));
             a1.WriteString(100, "AcDbRotatedDimension");
         }
     }

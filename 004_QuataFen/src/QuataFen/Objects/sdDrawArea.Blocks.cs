@@ -68,7 +68,7 @@ namespace QuataFen.Objects
             leader.VertexList.Add(arrowPoint);
             leader.VertexList.Add(middle);
             leader.VertexList.Add(end);
-            leader.kEIFujQ3O = PlaneFrame(arrowPoint, 0);
+            leader.Frame = PlaneFrame(arrowPoint, 0);
             AddObject(leader);
             return leader;
         }
@@ -79,7 +79,7 @@ namespace QuataFen.Objects
         {
             sdMline mline = new sdMline();
             mline.MlineStyle = multiLineStyles.Find(sdMLineStyle.Standard);
-            mline.kEIFujQ3O = PlaneFrame(new Point3D(0, 0, 0), 0);
+            mline.Frame = PlaneFrame(new Point3D(0, 0, 0), 0);
             AddObject(mline);
             return mline;
         }
@@ -117,7 +117,7 @@ namespace QuataFen.Objects
             dimension.VertexList.Add(first);
             dimension.VertexList.Add(second);
             dimension.VertexList.Add(location);
-            dimension.kEIFujQ3O = PlaneFrame(first, rotation);
+            dimension.Frame = PlaneFrame(first, rotation);
             PrepareDimension(dimension, arrowBlock1, arrowBlock2);
             dimension.ApplyMatrix(ocs);
             return dimension;
@@ -143,7 +143,7 @@ namespace QuataFen.Objects
             dimension.VertexList.Add(vertex);
             dimension.VertexList.Add(second);
             dimension.VertexList.Add(arcPoint);
-            dimension.kEIFujQ3O = PlaneFrame(vertex, 0);
+            dimension.Frame = PlaneFrame(vertex, 0);
             PrepareDimension(dimension, arrowBlock1, arrowBlock2);
             return dimension;
         }

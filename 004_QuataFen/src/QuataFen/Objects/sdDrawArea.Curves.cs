@@ -30,7 +30,7 @@ namespace QuataFen.Objects
         {
             sdCircle circle = new sdCircle();
             circle.VertexList[0] = centre;
-            circle.kEIFujQ3O = sdCircle.UnitFrame(centre);
+            circle.Frame = sdCircle.UnitFrame(centre);
             circle.Radius = radius;
             AttachEntity(circle);
             return circle;
@@ -41,7 +41,7 @@ namespace QuataFen.Objects
         {
             sdCircle circle = new sdCircle();
             circle.VertexList[0] = centre;
-            circle.kEIFujQ3O = sdCircle.UnitFrame(centre);
+            circle.Frame = sdCircle.UnitFrame(centre);
             circle.Radius = radius;
             circle.ApplyMatrix(matrix);
             AttachEntity(circle);
@@ -59,7 +59,7 @@ namespace QuataFen.Objects
         {
             sdArc arc = new sdArc();
             arc.VertexList[0] = centre;
-            arc.kEIFujQ3O = sdCircle.UnitFrame(centre);
+            arc.Frame = sdCircle.UnitFrame(centre);
             arc.StartAngle = startAngle;
             arc.EndAngle = endAngle;
             arc.Radius = radius;
@@ -74,7 +74,7 @@ namespace QuataFen.Objects
             ellipse.VertexList[0] = centre;
             double angle = rotation * Math.PI / 180.0;
             double cos = Math.Cos(angle), sin = Math.Sin(angle);
-            ellipse.kEIFujQ3O = new Point3D[]
+            ellipse.Frame = new Point3D[]
             {
                 centre + new Point3D(cos, sin, 0),
                 centre + new Point3D(-sin, cos, 0),

@@ -39,7 +39,7 @@ namespace QuataFen.Objects
         /// <summary>Sets the frame to the world axes at the origin.</summary>
         public void InitializeOCSAxis()
         {
-            kEIFujQ3O = sdCircle.UnitFrame(new Point3D(0, 0, 0));
+            Frame = sdCircle.UnitFrame(new Point3D(0, 0, 0));
         }
 
         /// <summary>Sets the radii along the frame's X and Y axes.</summary>
@@ -61,9 +61,9 @@ namespace QuataFen.Objects
             double sweep = sdCircle.Sweep(YJve6mZet, PR5QKQkym);
             full = sweep == 360;
             if (full)
-                drawnPoints = sdCircle.GetConicPoints(vertexList[0], kEIFujQ3O, xRadius, yRadius, YJve6mZet, 360.0 / sdCircle.Segments, sdCircle.Segments);
+                drawnPoints = sdCircle.GetConicPoints(vertexList[0], Frame, xRadius, yRadius, YJve6mZet, 360.0 / sdCircle.Segments, sdCircle.Segments);
             else
-                drawnPoints = sdCircle.GetConicPoints(vertexList[0], kEIFujQ3O, xRadius, yRadius, YJve6mZet, sweep / (sdArc.AOJQkIt4r - 1), sdArc.AOJQkIt4r);
+                drawnPoints = sdCircle.GetConicPoints(vertexList[0], Frame, xRadius, yRadius, YJve6mZet, sweep / (sdArc.AOJQkIt4r - 1), sdArc.AOJQkIt4r);
             base.Regen();
         }
 
@@ -74,8 +74,8 @@ namespace QuataFen.Objects
 
         public override void ApplyMatrix(sdMatrix matrix)
         {
-            xRadius *= sdCircle.AxisScale(matrix, kEIFujQ3O, 0);
-            yRadius *= sdCircle.AxisScale(matrix, kEIFujQ3O, 1);
+            xRadius *= sdCircle.AxisScale(matrix, Frame, 0);
+            yRadius *= sdCircle.AxisScale(matrix, Frame, 1);
             base.ApplyMatrix(matrix);
         }
 
@@ -98,10 +98,10 @@ namespace QuataFen.Objects
             WriteDxfHead(a1, "ELLIPSE");
             a1.WriteString(100, "AcDbEllipse");
             Point3D centre = vertexList[0];
-            Point3D normal = sdCircle.FrameAxis(kEIFujQ3O, 2);
+            Point3D normal = sdCircle.FrameAxis(Frame, 2);
             // The major axis is the longer one; parameters count from it.
             bool alongX = xRadius >= yRadius;
-            Point3D major = alongX ? sdCircle.FrameAxis(kEIFujQ3O, 0) * xRadius : sdCircle.FrameAxis(kEIFujQ3O, 1) * yRadius;
+            Point3D major = alongX ? sdCircle.FrameAxis(Frame, 0) * xRadius : sdCircle.FrameAxis(Frame, 1) * yRadius;
             double ratio = alongX ? (xRadius == 0 ? 1 : yRadius / xRadius) : xRadius / yRadius;
             double shift = alongX ? 0 : -90;
             a1.WriteCoordinates(10, centre.x, centre.y, centre.z);

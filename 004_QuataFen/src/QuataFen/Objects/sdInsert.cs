@@ -11,7 +11,7 @@ using QuataFen.sdGeometry;
 namespace QuataFen.Objects
 {
     /// <summary>
-    /// A block placed in the drawing. The frame kEIFujQ3O holds the ends of the insert's X, Y and
+    /// A block placed in the drawing. The frame Frame holds the ends of the insert's X, Y and
     /// Z axes and, last, the insertion point, which is also VertexList[0]; the axes' lengths are
     /// the scale factors and QeP6JQ9yu the mirror sign of each axis. Regen places a copy of every
     /// entity of the block with that transform; those placed entities are what is drawn and what
@@ -66,7 +66,7 @@ namespace QuataFen.Objects
         /// </summary>
         public void InipaksiOCS(Point3D basePoint)
         {
-            kEIFujQ3O = new Point3D[] { new Point3D(1, 0, 0), new Point3D(0, 1, 0), new Point3D(0, 0, 1), basePoint };
+            Frame = new Point3D[] { new Point3D(1, 0, 0), new Point3D(0, 1, 0), new Point3D(0, 0, 1), basePoint };
         }
 
         /// <summary>
@@ -84,7 +84,7 @@ namespace QuataFen.Objects
                 frame[axis] = insertionPoint + direction * factors[axis];
             }
             frame[3] = insertionPoint;
-            kEIFujQ3O = frame;
+            Frame = frame;
             if (vertexList.Count == 0)
                 vertexList.Add(insertionPoint);
             else
@@ -95,13 +95,13 @@ namespace QuataFen.Objects
         public sdMatrix GetMatrix()
         {
             sdMatrix matrix = new sdMatrix();
-            if (kEIFujQ3O == null)
+            if (Frame == null)
                 return matrix;
-            Point3D origin = kEIFujQ3O[3];
+            Point3D origin = Frame[3];
             double[] mirror = { QeP6JQ9yu.x, QeP6JQ9yu.y, QeP6JQ9yu.z };
             for (int axis = 0; axis < 3; axis++)
             {
-                Point3D column = sdMath.Vector(kEIFujQ3O[axis], origin) * mirror[axis];
+                Point3D column = sdMath.Vector(Frame[axis], origin) * mirror[axis];
                 matrix.mat[0, axis] = column.x;
                 matrix.mat[1, axis] = column.y;
                 matrix.mat[2, axis] = column.z;
@@ -144,7 +144,7 @@ namespace QuataFen.Objects
         {
             foreach (sdBase placed in placedEntities)
             {
-                if (placed.x66gUOZu7())
+                if (placed.IsColorByBlock())
                     placed.LineColor.RGBColor = color;
             }
         }
@@ -265,17 +265,17 @@ namespace QuataFen.Objects
         /// </summary>
         internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
         {
-            Point3D origin = kEIFujQ3O[3];
-            Point3D normal = sdCircle.FrameAxis(kEIFujQ3O, 2);
+            Point3D origin = Frame[3];
+            Point3D normal = sdCircle.FrameAxis(Frame, 2);
             Point3D insertion = sdCircle.ToOcs(origin, normal);
             WriteDxfHead(a1, "INSERT");
             a1.WriteString(100, "AcDbBlockReference");
             a1.WriteString(2, Block != null ? Block.Name : Label ?? "");
             a1.WriteCoordinates(10, insertion.x, insertion.y, insertion.z);
-            a1.WriteDouble(41, origin.Distance(kEIFujQ3O[0]) * QeP6JQ9yu.x);
-            a1.WriteDouble(42, origin.Distance(kEIFujQ3O[1]) * QeP6JQ9yu.y);
-            a1.WriteDouble(43, origin.Distance(kEIFujQ3O[2]) * QeP6JQ9yu.z);
-            a1.WriteDouble(50, sdCircle.OcsAngle(sdCircle.FrameAxis(kEIFujQ3O, 0), normal));
+            a1.WriteDouble(41, origin.Distance(Frame[0]) * QeP6JQ9yu.x);
+            a1.WriteDouble(42, origin.Distance(Frame[1]) * QeP6JQ9yu.y);
+            a1.WriteDouble(43, origin.Distance(Frame[2]) * QeP6JQ9yu.z);
+            a1.WriteDouble(50, sdCircle.OcsAngle(sdCircle.FrameAxis(Frame, 0), normal));
             a1.WriteCoordinates(210, normal.x, normal.y, normal.z);
         }
 

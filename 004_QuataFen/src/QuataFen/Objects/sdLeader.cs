@@ -7,7 +7,7 @@ namespace QuataFen.Objects
 {
     /// <summary>
     /// A leader: a polyline through its vertices with an arrow at the first vertex, pointing at
-    /// it, of the size its dimension style gives. The frame kEIFujQ3O gives its plane.
+    /// it, of the size its dimension style gives. The frame Frame gives its plane.
     /// </summary>
     public class sdLeader : sdBase
     {
@@ -30,7 +30,7 @@ namespace QuataFen.Objects
                 Point3D body = sdMath.Vector(vertexList[1], vertexList[0]);
                 body.Normalize();
                 arrow = new ArrowGlyph(this);
-                arrow.SetPlacement(sdDimBase.FrameAxis(kEIFujQ3O, 2), body, vertexList[0], LineColor.RGBColor, dimStyle.ArrowSize * dimStyle.OverallScale);
+                arrow.SetPlacement(sdDimBase.FrameAxis(Frame, 2), body, vertexList[0], LineColor.RGBColor, dimStyle.ArrowSize * dimStyle.OverallScale);
             }
             base.Regen();
         }
@@ -78,7 +78,7 @@ namespace QuataFen.Objects
         /// </summary>
         internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
         {
-            Point3D normal = sdDimBase.FrameAxis(kEIFujQ3O, 2);
+            Point3D normal = sdDimBase.FrameAxis(Frame, 2);
             WriteDxfHead(a1, "LEADER");
             a1.WriteString(100, "AcDbLeader");
             a1.WriteString(3, dimStyle.Name);

@@ -33,13 +33,13 @@ namespace QuataFen.Objects
         /// The dash pattern as a double[] of segment lengths, dashes positive, gaps negative and
         /// dots 0; null for a continuous line.
         /// </summary>
-        public object X3NKiPkvV { get; set; }
+        public object DashPattern { get; set; }
 
         /// <summary>
         /// Takes over name, comments, pattern and mode of source. A null source, a line type that
         /// was not found, leaves this one as it is.
         /// </summary>
-        public void ahe(sdLineType source)
+        public void CopyFrom(sdLineType source)
         {
             if (source == null)
             {
@@ -47,7 +47,7 @@ namespace QuataFen.Objects
             }
             Name = source.Name;
             Comments = source.Comments;
-            X3NKiPkvV = source.X3NKiPkvV;
+            DashPattern = source.DashPattern;
             ByLineType = source.ByLineType;
         }
 
@@ -58,7 +58,7 @@ namespace QuataFen.Objects
             writer.Write(Name);
             writer.Write(Comments ?? "");
             writer.Write((short)ByLineType);
-            double[] pattern = X3NKiPkvV as double[];
+            double[] pattern = DashPattern as double[];
             writer.Write(pattern == null ? -1 : pattern.Length);
             if (pattern != null)
             {
@@ -76,7 +76,7 @@ namespace QuataFen.Objects
             Comments = reader.ReadString();
             ByLineType = (ByType)reader.ReadInt16();
             int count = reader.ReadInt32();
-            X3NKiPkvV = null;
+            DashPattern = null;
             if (count >= 0)
             {
                 List<double> pattern = new List<double>();
@@ -84,7 +84,7 @@ namespace QuataFen.Objects
                 {
                     pattern.Add(reader.ReadDouble());
                 }
-                X3NKiPkvV = pattern.ToArray();
+                DashPattern = pattern.ToArray();
             }
         }
     }

@@ -95,8 +95,8 @@ namespace QuataFen.Objects
         /// </summary>
         internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
         {
-            Point3D normal = sdCircle.FrameAxis(kEIFujQ3O, 2);
-            Point3D direction = sdCircle.FrameAxis(kEIFujQ3O, 0);
+            Point3D normal = sdCircle.FrameAxis(Frame, 2);
+            Point3D direction = sdCircle.FrameAxis(Frame, 0);
             string text = Text ?? "";
             WriteDxfHead(a1, "MTEXT");
             a1.WriteString(100, "AcDbMText");

@@ -8,7 +8,7 @@ namespace QuataFen.Objects
     /// <summary>
     /// A multiline: one polyline for each element of its style, offset from the vertices to the
     /// left (positive offsets) or right, with mitred corners, in the plane of the frame
-    /// kEIFujQ3O.
+    /// Frame.
     /// </summary>
     public class sdMline : sdBase
     {
@@ -19,7 +19,7 @@ namespace QuataFen.Objects
         public override void Regen()
         {
             double[] offsets = MlineStyle == null || vertexList.Count < 2 ? new double[0] : MlineStyle.offsets;
-            Point3D normal = sdDimBase.FrameAxis(kEIFujQ3O, 2);
+            Point3D normal = sdDimBase.FrameAxis(Frame, 2);
             int count = vertexList.Count;
             elements = new Point3DList[offsets.Length];
             for (int e = 0; e < offsets.Length; e++)
@@ -65,7 +65,7 @@ namespace QuataFen.Objects
         /// </summary>
         internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
         {
-            Point3D normal = sdDimBase.FrameAxis(kEIFujQ3O, 2);
+            Point3D normal = sdDimBase.FrameAxis(Frame, 2);
             int count = vertexList.Count;
             int elementCount = MlineStyle == null ? 0 : MlineStyle.offsets.Length;
             WriteDxfHead(a1, "MLINE");

@@ -103,7 +103,7 @@ namespace QuataFen.Objects
         /// </summary>
         internal void WriteDxf(StreamWriter a0, DxfWriteContext a1, sdPolyhatch a2, double a3)
         {
-            Point3D[] frame = a2.kEIFujQ3O;
+            Point3D[] frame = a2.Frame;
             Point3D normal = sdCircle.FrameAxis(frame, 2);
             double angle = Angle + sdCircle.OcsAngle(sdCircle.FrameAxis(frame, 0), normal);
             Point3D basePoint = frame[3] + sdCircle.FrameAxis(frame, 0) * (BaseX * a3) + sdCircle.FrameAxis(frame, 1) * (BaseY * a3);

@@ -209,7 +209,7 @@ namespace QuataFen.Objects
 
         private float[] FaceColour()
         {
-            float[] colour = (float[])LineColor.gAsDv5ac0.Clone();
+            float[] colour = (float[])LineColor.Components.Clone();
             colour[3] = 1f - Transparency / 255f;
             return colour;
         }

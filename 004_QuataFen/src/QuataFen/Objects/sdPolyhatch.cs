@@ -12,7 +12,7 @@ namespace QuataFen.Objects
     /// <summary>
     /// A hatch: the lines of its pattern clipped to its boundary paths. A point is hatched when it
     /// lies inside an odd number of paths, so a path inside another one makes a hole. The pattern
-    /// is laid out in the hatch's own frame (kEIFujQ3O: the ends of the X, Y and Z axes, then the
+    /// is laid out in the hatch's own frame (Frame: the ends of the X, Y and Z axes, then the
     /// origin), which turns with the hatch; Regen builds the lines from the paths and the pattern.
     /// </summary>
     [LicenseProvider(typeof(Common.LicenseKeyProvider))]
@@ -28,7 +28,7 @@ namespace QuataFen.Objects
         public sdPolyhatch()
         {
             LicenseManager.Validate(typeof(sdPolyhatch));
-            kEIFujQ3O = new Point3D[] { new Point3D(1, 0, 0), new Point3D(0, 1, 0), new Point3D(0, 0, 1), new Point3D(0, 0, 0) };
+            Frame = new Point3D[] { new Point3D(1, 0, 0), new Point3D(0, 1, 0), new Point3D(0, 0, 1), new Point3D(0, 0, 0) };
         }
 
         [Editor(typeof(HatchEditors.HatchPatternEditor), typeof(UITypeEditor))]
@@ -104,7 +104,7 @@ namespace QuataFen.Objects
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
         {
-            Point3D normal = sdCircle.FrameAxis(kEIFujQ3O, 2);
+            Point3D normal = sdCircle.FrameAxis(Frame, 2);
             double elevation = paths.Count > 0 && paths[0].Count > 0 ? sdCircle.ToOcs(paths[0][0], normal).z : 0;
             WriteDxfHead(a1, "HATCH");
             a1.WriteString(100, "AcDbHatch");
@@ -132,7 +132,7 @@ namespace QuataFen.Objects
             a1.WriteInt(76, 1);
             if (HatchPattern != null)
             {
-                a1.WriteDouble(52, sdCircle.OcsAngle(sdCircle.FrameAxis(kEIFujQ3O, 0), normal));
+                a1.WriteDouble(52, sdCircle.OcsAngle(sdCircle.FrameAxis(Frame, 0), normal));
                 a1.WriteDouble(41, 1);
                 a1.WriteInt(77, 0);
                 HatchPattern.WriteDxf(a0, a1, this, 1);
@@ -186,9 +186,9 @@ namespace QuataFen.Objects
         private void BuildHatch()
         {
             sdMatrix toWorld = new sdMatrix();
-            Point3D origin = kEIFujQ3O[3];
-            sdMath.Thf9PM33f(new Point3D[] { sdMath.Vector(kEIFujQ3O[0], origin), sdMath.Vector(kEIFujQ3O[1], origin),
-                sdMath.Vector(kEIFujQ3O[2], origin), origin }, toWorld);
+            Point3D origin = Frame[3];
+            sdMath.Thf9PM33f(new Point3D[] { sdMath.Vector(Frame[0], origin), sdMath.Vector(Frame[1], origin),
+                sdMath.Vector(Frame[2], origin), origin }, toWorld);
             sdMatrix toLocal = toWorld.Inverse();
             List<Point3D[]> local = new List<Point3D[]>();
             for (int i = 0; i < paths.Count; i++)

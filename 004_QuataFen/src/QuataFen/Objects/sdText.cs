@@ -13,7 +13,7 @@ namespace QuataFen.Objects
 {
     /// <summary>
     /// A line of text. VertexList[0] is the insertion point, the left end of the baseline; the
-    /// frame kEIFujQ3O holds the ends of the unit X (reading direction), Y (up) and Z axes and the
+    /// frame Frame holds the ends of the unit X (reading direction), Y (up) and Z axes and the
     /// origin. Height is the height of the capitals. Regen lays the text out in runs and builds
     /// the glyph outlines, flattened into closed loops, from the fonts GDI+ gives for them.
     /// </summary>
@@ -34,7 +34,7 @@ namespace QuataFen.Objects
         public sdText()
         {
             LicenseManager.Validate(typeof(sdText));
-            kEIFujQ3O = new Point3D[] { Point3D.UnitX, new Point3D(0, 1, 0), new Point3D(0, 0, 1), Point3D.O };
+            Frame = new Point3D[] { Point3D.UnitX, new Point3D(0, 1, 0), new Point3D(0, 0, 1), Point3D.O };
         }
 
         /// <summary>A text at insertionPoint, turned counter-clockwise by rotation degrees.</summary>
@@ -46,7 +46,7 @@ namespace QuataFen.Objects
             double angle = rotation * Math.PI / 180.0;
             Point3D xAxis = new Point3D(Math.Cos(angle), Math.Sin(angle), 0);
             Point3D yAxis = new Point3D(-Math.Sin(angle), Math.Cos(angle), 0);
-            kEIFujQ3O = new Point3D[] { insertionPoint + xAxis, insertionPoint + yAxis, insertionPoint + new Point3D(0, 0, 1), insertionPoint };
+            Frame = new Point3D[] { insertionPoint + xAxis, insertionPoint + yAxis, insertionPoint + new Point3D(0, 0, 1), insertionPoint };
         }
 
         /// <summary>The text; once the text is placed, setting it lays the text out again.</summary>
@@ -132,8 +132,8 @@ namespace QuataFen.Objects
             if (vertexList.Count > 0)
             {
                 Point3D origin = vertexList[0];
-                Point3D xAxis = sdMath.Vector(kEIFujQ3O[0], kEIFujQ3O[3]);
-                Point3D yAxis = sdMath.Vector(kEIFujQ3O[1], kEIFujQ3O[3]);
+                Point3D xAxis = sdMath.Vector(Frame[0], Frame[3]);
+                Point3D yAxis = sdMath.Vector(Frame[1], Frame[3]);
                 double widthFactor = FontType == null ? 1 : FontType.WidthFactor;
                 double slant = FontType == null ? 0 : Math.Tan(FontType.obliqueAngle * Math.PI / 180.0);
                 foreach (Point2D[] outline in outlines)
@@ -204,12 +204,12 @@ namespace QuataFen.Objects
         public override void ApplyMatrix(sdMatrix matrix)
         {
             matrix.TransFormPts(vertexList._array, vertexList.Count);
-            matrix.TransFormPts(kEIFujQ3O, kEIFujQ3O.Length);
-            Point3D origin = kEIFujQ3O[3];
-            double scale = origin.Distance(kEIFujQ3O[1]);
+            matrix.TransFormPts(Frame, Frame.Length);
+            Point3D origin = Frame[3];
+            double scale = origin.Distance(Frame[1]);
             Height *= scale;
             for (int i = 0; i < 3; i++)
-                kEIFujQ3O[i] = origin + sdMath.Vector(kEIFujQ3O[i], origin) * (1 / scale);
+                Frame[i] = origin + sdMath.Vector(Frame[i], origin) * (1 / scale);
             Regen();
         }
 
@@ -227,14 +227,14 @@ namespace QuataFen.Objects
         /// </summary>
         internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
         {
-            Point3D normal = sdCircle.FrameAxis(kEIFujQ3O, 2);
+            Point3D normal = sdCircle.FrameAxis(Frame, 2);
             Point3D insertion = sdCircle.ToOcs(vertexList[0], normal);
             WriteDxfHead(a1, "TEXT");
             a1.WriteString(100, "AcDbText");
             a1.WriteCoordinates(10, insertion.x, insertion.y, insertion.z);
             a1.WriteDouble(40, Height);
             a1.WriteString(1, Text ?? "");
-            a1.WriteDouble(50, sdCircle.OcsAngle(sdCircle.FrameAxis(kEIFujQ3O, 0), normal));
+            a1.WriteDouble(50, sdCircle.OcsAngle(sdCircle.FrameAxis(Frame, 0), normal));
             if (FontType != null)
             {
                 a1.WriteDouble(41, FontType.WidthFactor);

@@ -44,7 +44,7 @@ namespace QuataFen.Objects.Collections
                 lineType.Name = name;
                 lineTypes.Add(lineType);
             }
-            lineType.X3NKiPkvV = pattern;
+            lineType.DashPattern = pattern;
             return lineType;
         }
 
@@ -72,7 +72,7 @@ namespace QuataFen.Objects.Collections
             {
                 return null;
             }
-            found.ahe(entry);
+            found.CopyFrom(entry);
             return found;
         }
 

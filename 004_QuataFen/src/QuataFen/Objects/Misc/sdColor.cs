@@ -7,7 +7,7 @@ namespace QuataFen.Objects.Misc
 {
     /// <summary>
     /// A colour given by palette index, by true colour, or taken from the layer or the block.
-    /// RGBColor always holds the colour to draw with, and gAsDv5ac0 holds the same colour as
+    /// RGBColor always holds the colour to draw with, and Components holds the same colour as
     /// red, green, blue and alpha floats from 0 to 1 for the renderer.
     /// </summary>
     public class sdColor
@@ -23,11 +23,11 @@ namespace QuataFen.Objects.Misc
         private ByType byColor;
         private int colorIndex;
         private Color rgbColor;
-        public float[] gAsDv5ac0;
+        public float[] Components;
 
         public sdColor()
         {
-            gAsDv5ac0 = new float[4];
+            Components = new float[4];
             byColor = ByType.ByLayer;
             colorIndex = 256;
             RGBColor = Color.White;
@@ -64,7 +64,7 @@ namespace QuataFen.Objects.Misc
             set
             {
                 rgbColor = value;
-                g2P9egMpU(value, gAsDv5ac0);
+                ToComponents(value, Components);
             }
         }
 
@@ -100,7 +100,7 @@ namespace QuataFen.Objects.Misc
         /// <summary>
         /// Writes the colour into the first four slots of components as floats from 0 to 1.
         /// </summary>
-        public static void g2P9egMpU(Color color, float[] components)
+        public static void ToComponents(Color color, float[] components)
         {
             components[0] = color.R / 255f;
             components[1] = color.G / 255f;
@@ -112,20 +112,20 @@ namespace QuataFen.Objects.Misc
         /// Fills components with the current colour, allocating the array if it is missing or too
         /// short.
         /// </summary>
-        public void ywptLidHV(ref float[] components)
+        public void GetComponents(ref float[] components)
         {
             if (components == null || components.Length < 4)
             {
                 components = new float[4];
             }
-            g2P9egMpU(rgbColor, components);
+            ToComponents(rgbColor, components);
         }
 
         /// <summary>
         /// The text shown for the colour: ByLayer, ByBlock, the name or number of a palette colour,
         /// or "r,g,b" for a true colour.
         /// </summary>
-        public object vaakBusX6()
+        public object GetDisplayName()
         {
             if (byColor == ByType.ByLayer)
             {

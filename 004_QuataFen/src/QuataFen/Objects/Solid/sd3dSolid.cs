@@ -464,7 +464,7 @@ namespace QuataFen.Objects.Solid
             {
                 Point3DList points = face.Facets.GetFacetPoints();
                 for (int i = 0; i + 2 < points.Count; i += 3)
-                    render.DrawPolygon(new Point3DList(new Point3D[] { points[i], points[i + 1], points[i + 2] }), face.OPNormal, LineColor.gAsDv5ac0);
+                    render.DrawPolygon(new Point3DList(new Point3D[] { points[i], points[i + 1], points[i + 2] }), face.OPNormal, LineColor.Components);
             }
         }
 
@@ -477,7 +477,7 @@ namespace QuataFen.Objects.Solid
                 List<sd3dVertex> corners = face.Facets.Corners;
                 for (int i = 0; i + 2 < corners.Count; i += 3)
                     render.DrawPolygon(new Point3D[] { corners[i].Point, corners[i + 1].Point, corners[i + 2].Point },
-                        new Point3D[] { corners[i].lwYeZ4N5C, corners[i + 1].lwYeZ4N5C, corners[i + 2].lwYeZ4N5C }, LineColor.gAsDv5ac0);
+                        new Point3D[] { corners[i].lwYeZ4N5C, corners[i + 1].lwYeZ4N5C, corners[i + 2].lwYeZ4N5C }, LineColor.Components);
             }
         }
 
@@ -496,7 +496,7 @@ namespace QuataFen.Objects.Solid
                 Point3D a = IB8thObtZ6[triangle.fy[0]].Point, b = IB8thObtZ6[triangle.fy[1]].Point, c = IB8thObtZ6[triangle.fy[2]].Point;
                 Point3D normal = sdMath.CrossProduct(sdMath.Vector(b, a), sdMath.Vector(c, a));
                 normal.Normalize();
-                render.DrawPolygon(new Point3DList(new Point3D[] { a, b, c }), normal, LineColor.gAsDv5ac0);
+                render.DrawPolygon(new Point3DList(new Point3D[] { a, b, c }), normal, LineColor.Components);
             }
             return true;
         }
@@ -514,7 +514,7 @@ namespace QuataFen.Objects.Solid
                     Point3D[] triangle = new Point3D[] { points[i], points[i + 2], points[i + 1] };
                     for (int k = 0; k < 3; k++)
                         triangle[k] = new Point3D(triangle[k].x, triangle[k].y, 2 * floor - triangle[k].z);
-                    render.DrawPolygon(new Point3DList(triangle), normal, LineColor.gAsDv5ac0);
+                    render.DrawPolygon(new Point3DList(triangle), normal, LineColor.Components);
                 }
             }
         }
