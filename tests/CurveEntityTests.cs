@@ -176,7 +176,7 @@ namespace QuataFen.Tests
                 Assert.Equal(new[] { new Point3D(0, 0, 0), new Point3D(10, 0, 0), new Point3D(10, 10, 0) }, solid.VertexList.ToArray());
                 sd3DFace face = (sd3DFace)doc.Entities[1];
                 Assert.Equal(new[] { new Point3D(0, 0, 0), new Point3D(10, 0, 0), new Point3D(10, 10, 0), new Point3D(0, 10, 0) }, face.VertexList.ToArray());
-                AssertPoint(0, 0, 1, face.AqaUpGLQd());
+                AssertPoint(0, 0, 1, face.FaceNormal());
             }, "btPolygon_Click", "bt3DFace_Click");
         }
 

@@ -314,7 +314,7 @@ namespace QuataFen.Tests
                 Func<IEnumerable<Point3D>, string[]> distinct = normals => normals
                     .Select(n => string.Format("{0:0.###} {1:0.###} {2:0.###}", Math.Round(n.x, 6) + 0, Math.Round(n.y, 6) + 0, Math.Round(n.z, 6) + 0))
                     .Distinct().OrderBy(n => n).ToArray();
-                IEnumerable<Point3D> expected = corners ? box.IB8thObtZ6.Select(v => v.lwYeZ4N5C) : box.Faces.Select(f => f.OPNormal);
+                IEnumerable<Point3D> expected = corners ? box.Vertices.Select(v => v.Normal) : box.Faces.Select(f => f.OPNormal);
                 Assert.Equal(distinct(expected), distinct(Gl.FeedbackNormals.Select(n => new Point3D(n[0], n[1], n[2]))));
                 return 0;
             });

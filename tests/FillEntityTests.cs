@@ -134,7 +134,7 @@ namespace QuataFen.Tests
                     AssertPoints(new[] { P(0, 0, 1), P(1, 0, 0) }, polyface.FaceList.Select(f => f.fz()).ToArray());
                     double h = Math.Sqrt(0.5);
                     AssertPoints(new[] { P(0, 0, 1), P(h, 0, h), P(h, 0, h), P(0, 0, 1), P(1, 0, 0), P(1, 0, 0) },
-                        polyface.Vertices.Select(v => v.nQqF4vTZ8).ToArray());
+                        polyface.Vertices.Select(v => v.VertexNormal).ToArray());
 
                     Assert.True(polyface.ShadedOn);
                     Assert.Equal(Color.Magenta.ToArgb(), polyface.LineColor.RGBColor.ToArgb());
@@ -221,7 +221,7 @@ namespace QuataFen.Tests
                     Point3D shared = P(0, -h, 1 + h);
                     shared.Normalize();
                     AssertPoints(new[] { P(0, -h, h), P(0, -h, h), shared, shared, P(0, 0, 1), P(0, 0, 1) },
-                        polyface.Vertices.Select(v => v.nQqF4vTZ8).ToArray());
+                        polyface.Vertices.Select(v => v.VertexNormal).ToArray());
                     return 0;
                 });
             }

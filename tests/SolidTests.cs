@@ -61,9 +61,9 @@ namespace QuataFen.Tests
             foreach (sd3dFace face in solid.Faces)
                 foreach (sd3dEdgePointer pointer in face.Arrows)
                 {
-                    if (!uses.ContainsKey(pointer.V4DL4QnAE()))
-                        uses.Add(pointer.V4DL4QnAE(), new List<sd3dEdgePointer>());
-                    uses[pointer.V4DL4QnAE()].Add(pointer);
+                    if (!uses.ContainsKey(pointer.GetEdge()))
+                        uses.Add(pointer.GetEdge(), new List<sd3dEdgePointer>());
+                    uses[pointer.GetEdge()].Add(pointer);
                 }
             foreach (List<sd3dEdgePointer> use in uses.Values)
             {
@@ -303,7 +303,7 @@ namespace QuataFen.Tests
                 {
                     List<sd3dEdgePointer> outer = new List<sd3dEdgePointer>();
                     List<List<sd3dEdgePointer>> holes = new List<List<sd3dEdgePointer>>();
-                    face.lC0t0R54lf(outer, holes);
+                    face.SplitLoops(outer, holes);
                     Assert.Equal(4, outer.Count);
                     Assert.Equal(20, Assert.Single(holes).Count);
                 }

@@ -38,27 +38,27 @@ namespace FaceRegions
         /// Returns 1 inside the region, 0 outside and -1 on an edge. A point inside a hole counts
         /// as outside the face, so hole results of 1 map to 0.
         /// </summary>
-        internal int LocatePoint(Point3D a)
+        internal int LocatePoint(Point3D point)
         {
-            int b = MainLoop.Classify(a, IncludeBoundary);
+            int location = MainLoop.Classify(point, IncludeBoundary);
             // Outside or on the outer outline settles the answer without looking at the holes.
-            if (b == 0) return 0;
-            if (b == -1) return -1;
+            if (location == 0) return 0;
+            if (location == -1) return -1;
             for (int i = 0; i < this.HoleLoops.Count; i++)
             {
-                b = HoleLoops[i].Classify(a, IncludeBoundary);
-                if (b == 1) return 0;
-                else if (b == -1) return -1;
+                location = HoleLoops[i].Classify(point, IncludeBoundary);
+                if (location == 1) return 0;
+                else if (location == -1) return -1;
             }
             // Reached only when the point is inside the outer outline and outside every hole.
             return 1;
         }
 
-        internal int LocateInMainLoop(Point3D a)
+        internal int LocateInMainLoop(Point3D point)
         {
-            int b = MainLoop.Classify(a, IncludeBoundary);
-            if (b == 0) return 0;
-            if (b == -1) return -1;
+            int location = MainLoop.Classify(point, IncludeBoundary);
+            if (location == 0) return 0;
+            if (location == -1) return -1;
             return 1;
         }
 
@@ -67,14 +67,14 @@ namespace FaceRegions
         /// leaves the point outside, so 1 means inside all holes and is also the result when there
         /// are no holes.
         /// </summary>
-        internal int LocateInHoles(Point3D a)
+        internal int LocateInHoles(Point3D point)
         {
-            int b;
+            int location;
             for (int i = 0; i < this.HoleLoops.Count; i++)
             {
-                b = HoleLoops[i].Classify(a, IncludeBoundary);
-                if (b == 0) return 0;
-                else if (b == -1) return -1;
+                location = HoleLoops[i].Classify(point, IncludeBoundary);
+                if (location == 0) return 0;
+                else if (location == -1) return -1;
             }
             return 1;
         }
@@ -88,7 +88,7 @@ namespace FaceRegions
             this.VertexCount = 0;
         }
 
-        internal void LoadFace(sd3dFace a)
+        internal void LoadFace(sd3dFace face)
         {
             // Reloading only clears when a main loop is already present, so hole loops from an
             // earlier load survive if the main loop was empty.
@@ -97,27 +97,27 @@ namespace FaceRegions
             int Count = 0;
             // Faces with edge pointers take the outer loop and hole loops from them. Otherwise the
             // plain vertex list becomes a single outline with no holes.
-            if (a.iIIg6ROe2E.Count > 0)
+            if (face.RelatedFaces.Count > 0)
             {
-                List<sd3dEdgePointer> c0 = new List<sd3dEdgePointer>();
-                List<List<sd3dEdgePointer>> c1 = new List<List<sd3dEdgePointer>>();
-                a.lC0t0R54lf(c0, c1);
-                this.MainLoop.Allocate(c0.Count);
+                List<sd3dEdgePointer> outer = new List<sd3dEdgePointer>();
+                List<List<sd3dEdgePointer>> holes = new List<List<sd3dEdgePointer>>();
+                face.SplitLoops(outer, holes);
+                this.MainLoop.Allocate(outer.Count);
                 VertexCount = 0;
                 for (int i = 0; i < this.MainLoop.PointCount; i++)
                 {
-                    this.MainLoop.Points[i] = c0[i].pSRS1vl8H().SXaCN9Fyn;
+                    this.MainLoop.Points[i] = outer[i].FromVertex().Position;
                     this.Vertices.Add(this.MainLoop.Points[i]);
                     Count++;
                 }
-                int Count2 = c1.Count;
+                int Count2 = holes.Count;
                 for (int j = 0; j < Count2; j++)
                 {
                     PointLoops.PointLoop holeLoop = new PointLoops.PointLoop();
-                    holeLoop.Allocate(c1[j].Count);
+                    holeLoop.Allocate(holes[j].Count);
                     for (int k = 0; k < holeLoop.PointCount; k++)
                     {
-                        holeLoop.Points[k] = c1[j][k].pSRS1vl8H().SXaCN9Fyn;
+                        holeLoop.Points[k] = holes[j][k].FromVertex().Position;
                         this.Vertices.Add(holeLoop.Points[k]);
                         Count++;
                     }
@@ -126,11 +126,11 @@ namespace FaceRegions
             }
             else
             {
-                MainLoop.Allocate(a.hcugDsxPpL.Count);
+                MainLoop.Allocate(face.OutlineVertices.Count);
                 VertexCount = 0;
                 for (int i = 0; i < this.MainLoop.PointCount; i++)
                 {
-                    this.MainLoop.Points[i] = a.hcugDsxPpL[i].SXaCN9Fyn;
+                    this.MainLoop.Points[i] = face.OutlineVertices[i].Position;
                     this.Vertices.Add(this.MainLoop.Points[i]);
                     Count++;
                 }
@@ -140,14 +140,14 @@ namespace FaceRegions
             VertexCount = Count;
         }
 
-        internal void Transform(sdMatrix a)
+        internal void Transform(sdMatrix matrix)
         {
             // Hole and loop arrays are transformed through their full length, spare slots
             // included, while Vertices is limited to VertexCount.
-            a.TransFormPts(ref this.Vertices,VertexCount);
-            a.TransFormPts(this.MainLoop.Points);
+            matrix.TransFormPts(ref this.Vertices,VertexCount);
+            matrix.TransFormPts(this.MainLoop.Points);
             for (int i = 0; i < this.HoleLoops.Count; i++)
-                a.TransFormPts(this.HoleLoops[i].Points);
+                matrix.TransFormPts(this.HoleLoops[i].Points);
         }
     }
 }

@@ -1,7 +1,7 @@
 namespace Modeling
 {
     using Common;
-    using FaceMerging2;
+    using FaceMerging;
     using QuataFen.Objects.Solid;
     using System;
     using System.Collections.Generic;
@@ -65,43 +65,43 @@ namespace Modeling
             List<sd3dFace> list = new List<sd3dFace>();
             for (int i = 0; i < this.Faces.Count; i++)
             {
-                this.Faces[i].vw();
+                this.Faces[i].RecomputeNormal();
             }
             for (int j = 0; j < this.Faces.Count; j++)
             {
-                this.Faces[j].Aixtn1EW1M();
+                this.Faces[j].CleanLoops();
             }
             for (int k = 0; k < this.Faces.Count; k++)
             {
-                this.Faces[k].UmJtGHTkFQ();
+                this.Faces[k].AdoptPointers();
             }
             for (int m = 0; m < this.Faces.Count; m++)
             {
-                this.Faces[m].vx(list, this);
+                this.Faces[m].SeparateOuterLoops(list, this);
             }
             for (int n = 0; n < this.Faces.Count; n++)
             {
-                this.Faces[n].KEgtz4CVW1();
+                this.Faces[n].MarkOuterWinding();
             }
             for (int num6 = 0; num6 < this.Faces.Count; num6++)
             {
-                this.Faces[num6].XX7ggP5vTx();
+                this.Faces[num6].Retriangulate();
             }
             for (int num7 = 0; num7 < this.Faces.Count; num7++)
             {
-                this.Faces[num7].N3lgtjRJHL(list, this);
+                this.Faces[num7].SeparateStrayHoles(list, this);
             }
             for (int num8 = 0; num8 < this.Faces.Count; num8++)
             {
-                this.Faces[num8].PXQtNadT5x();
+                this.Faces[num8].UpdateVertexes();
             }
             for (int num9 = 0; num9 < this.Faces.Count; num9++)
             {
-                this.Faces[num9].Aixtn1EW1M();
+                this.Faces[num9].CleanLoops();
             }
             for (int num10 = 0; num10 < this.Faces.Count; num10++)
             {
-                this.Faces[num10].vx(list, this);
+                this.Faces[num10].SeparateOuterLoops(list, this);
             }
             this.Faces.AddRange(list);
         }
@@ -114,17 +114,17 @@ namespace Modeling
                 this.RefineFaces();
                 for (int num5 = 0; num5 < this.Faces.Count; num5++)
                 {
-                    if (!this.Faces[num5].vp(result, this.PendingFaces, operation, this.Topology, first, second, this.sideFaces))
+                    if (!this.Faces[num5].SortIntoSolid(result, this.PendingFaces, operation, this.Topology, first, second, this.sideFaces))
                     {
                         return false;
                     }
                 }
-                result.B3w6ODb9h();
-                first.XGrNcGYdZ(second, result);
-                second.XGrNcGYdZ(first, result);
-                result.uR5P0w7oJ(first, second);
-                first.wHXF0jq4l();
-                second.wHXF0jq4l();
+                result.ResetResultFlags();
+                first.HandOverFaces(second, result);
+                second.HandOverFaces(first, result);
+                result.CompleteResult(first, second);
+                first.RestoreOperand();
+                second.RestoreOperand();
                 return this.Topology.TryRemoveStraightLines(first, second, result, operation, this.sideFaces);
             }
             catch (Exception)
@@ -138,11 +138,11 @@ namespace Modeling
         {
             for (int i = 0; i < this.Topology.Vertices.Count; i++)
             {
-                if (!this.Topology.Vertices[i].adq && (this.Topology.Vertices[i].iVijniGgq != 1))
+                if (!this.Topology.Vertices[i].IsAdded && (this.Topology.Vertices[i].Status != 1))
                 {
-                    this.Topology.Vertices[i].nKfQdjyi6(solid);
-                    this.Topology.Vertices[i].adq = true;
-                    this.Topology.Vertices[i].nKfQdjyi6(solid);
+                    this.Topology.Vertices[i].AddToSolid(solid);
+                    this.Topology.Vertices[i].IsAdded = true;
+                    this.Topology.Vertices[i].AddToSolid(solid);
                 }
             }
         }
@@ -152,7 +152,7 @@ namespace Modeling
         {
             for (int i = 0; i < this.sideFaces.Count; i++)
             {
-                this.sideFaces[i].x6vtEQFjGT(null);
+                this.sideFaces[i].RemoveStraightVertices(null);
             }
         }
 

@@ -27,20 +27,20 @@ namespace PointLoops
             this.PointCount = 0;
         }
 
-        internal void Allocate(int a)
+        internal void Allocate(int count)
         {
-            this.PointCount = a;
+            this.PointCount = count;
             // Ten spare slots are allocated past the count, so only the first PointCount entries
             // are real points.
-            this.Points = new Point3D[a + 10];
+            this.Points = new Point3D[count + 10];
         }
 
         /// <summary>
         /// The flag is not passed on, so boundary handling is left to sdMath alone.
         /// </summary>
-        internal int Classify(Point3D a, bool b)
+        internal int Classify(Point3D point, bool includeBoundary)
         {
-            return sdMath.IGHhMKMP1(a, Points, this.PointCount);
+            return sdMath.IGHhMKMP1(point, Points, this.PointCount);
         }
     }
 }

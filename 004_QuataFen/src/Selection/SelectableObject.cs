@@ -87,7 +87,7 @@ namespace Selection
             if (f != null)
             {
                 sd3DFace sdface = f as sd3DFace;
-                QuataFen.sdGeometry.Point3D normal = sdface.AqaUpGLQd();
+                QuataFen.sdGeometry.Point3D normal = sdface.FaceNormal();
 
                 QuataFen.sdGeometry.Point3D[] pp = null;
                 sdface.GetGeneratedPoints(ref pp);
@@ -191,7 +191,7 @@ namespace Selection
 
             arx.PushMatrix();
             arx.MultMatrix(TransformData);
-            f.ywptLidHV(arx, new QuataFen.sdGeometry.Point3D(0, 0, 0), flag);
+            f.DrawOffset(arx, new QuataFen.sdGeometry.Point3D(0, 0, 0), flag);
             arx.PopMatrix();
         }
 

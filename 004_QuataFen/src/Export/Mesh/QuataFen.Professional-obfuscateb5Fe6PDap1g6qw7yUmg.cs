@@ -95,12 +95,12 @@ namespace Export.Mesh {
 							// The face method is called before the normals are read, on every face in
 							// this pass.
 							face.JlnPN7N1k();
-							WritePoint(writer,polyface.Vertices[Math.Abs(face.fy[2])].nQqF4vTZ8);
-							WritePoint(writer,polyface.Vertices[Math.Abs(face.fy[3])].nQqF4vTZ8);
-							WritePoint(writer,polyface.Vertices[Math.Abs(face.fy[0])].nQqF4vTZ8);
-							WritePoint(writer,polyface.Vertices[Math.Abs(face.fy[0])].nQqF4vTZ8);
-							WritePoint(writer,polyface.Vertices[Math.Abs(face.fy[1])].nQqF4vTZ8);
-							WritePoint(writer,polyface.Vertices[Math.Abs(face.fy[2])].nQqF4vTZ8);
+							WritePoint(writer,polyface.Vertices[Math.Abs(face.fy[2])].VertexNormal);
+							WritePoint(writer,polyface.Vertices[Math.Abs(face.fy[3])].VertexNormal);
+							WritePoint(writer,polyface.Vertices[Math.Abs(face.fy[0])].VertexNormal);
+							WritePoint(writer,polyface.Vertices[Math.Abs(face.fy[0])].VertexNormal);
+							WritePoint(writer,polyface.Vertices[Math.Abs(face.fy[1])].VertexNormal);
+							WritePoint(writer,polyface.Vertices[Math.Abs(face.fy[2])].VertexNormal);
 						}
 						writer.WriteLine(Strings.aml(8032));
 						writer.WriteLine(Strings.aml(8040));
@@ -133,35 +133,35 @@ namespace Export.Mesh {
 						writer.WriteLine(Strings.aml(9062)+meshIndex.ToString()+Strings.aml(9122));
 						writer.WriteLine(Strings.aml(9170)+meshIndex.ToString()+Strings.aml(9294));
 						writer.WriteLine(Strings.aml(9304));
-						for(int j=0;j<solid.oFwtMe8yge.Count;++j) {
-							Face3d face=solid.oFwtMe8yge[j];
-							WritePoint(writer,solid.IB8thObtZ6[Math.Abs(face.fy[0])].SXaCN9Fyn);
-							WritePoint(writer,solid.IB8thObtZ6[Math.Abs(face.fy[1])].SXaCN9Fyn);
-							WritePoint(writer,solid.IB8thObtZ6[Math.Abs(face.fy[2])].SXaCN9Fyn);
+						for(int j=0;j<solid.Triangles.Count;++j) {
+							Face3d face=solid.Triangles[j];
+							WritePoint(writer,solid.Vertices[Math.Abs(face.fy[0])].Position);
+							WritePoint(writer,solid.Vertices[Math.Abs(face.fy[1])].Position);
+							WritePoint(writer,solid.Vertices[Math.Abs(face.fy[2])].Position);
 						}
 						writer.WriteLine(Strings.aml(9332));
 						writer.WriteLine(Strings.aml(9340));
 						writer.WriteLine(Strings.aml(9494)+meshIndex.ToString()+Strings.aml(9554));
 						// Example: a solid with 8 triangles declares 24 entries here and in the normal
 						// and colour blocks.
-						writer.WriteLine(Strings.aml(9584)+meshIndex.ToString()+Strings.aml(9644)+(solid.oFwtMe8yge.Count*3).ToString()+Strings.aml(9670));
+						writer.WriteLine(Strings.aml(9584)+meshIndex.ToString()+Strings.aml(9644)+(solid.Triangles.Count*3).ToString()+Strings.aml(9670));
 						writer.WriteLine(Strings.aml(9676)+meshIndex.ToString()+Strings.aml(9732));
 						writer.WriteLine(Strings.aml(9780)+meshIndex.ToString()+Strings.aml(9898));
 						writer.WriteLine(Strings.aml(9908));
-						for(int j=0;j<solid.oFwtMe8yge.Count;++j) {
-							Face3d face=solid.oFwtMe8yge[j];
-							WritePoint(writer,solid.IB8thObtZ6[Math.Abs(face.fy[0])].lwYeZ4N5C);
-							WritePoint(writer,solid.IB8thObtZ6[Math.Abs(face.fy[1])].lwYeZ4N5C);
-							WritePoint(writer,solid.IB8thObtZ6[Math.Abs(face.fy[2])].lwYeZ4N5C);
+						for(int j=0;j<solid.Triangles.Count;++j) {
+							Face3d face=solid.Triangles[j];
+							WritePoint(writer,solid.Vertices[Math.Abs(face.fy[0])].Normal);
+							WritePoint(writer,solid.Vertices[Math.Abs(face.fy[1])].Normal);
+							WritePoint(writer,solid.Vertices[Math.Abs(face.fy[2])].Normal);
 						}
 						writer.WriteLine(Strings.aml(9944));
 						writer.WriteLine(Strings.aml(9952));
 						writer.WriteLine(Strings.aml(10116)+meshIndex.ToString()+Strings.aml(10172));
-						writer.WriteLine(Strings.aml(10202)+meshIndex.ToString()+Strings.aml(10258)+(solid.oFwtMe8yge.Count*3).ToString()+Strings.aml(10284));
+						writer.WriteLine(Strings.aml(10202)+meshIndex.ToString()+Strings.aml(10258)+(solid.Triangles.Count*3).ToString()+Strings.aml(10284));
 						writer.WriteLine(Strings.aml(10290)+meshIndex.ToString()+Strings.aml(10344));
 						writer.WriteLine(Strings.aml(10392)+meshIndex.ToString()+Strings.aml(10508));
 						writer.WriteLine(Strings.aml(10518));
-						for(int j=0;j<solid.oFwtMe8yge.Count;++j) {
+						for(int j=0;j<solid.Triangles.Count;++j) {
 							WriteColor(writer,solid.LineColor.Components);
 							WriteColor(writer,solid.LineColor.Components);
 							WriteColor(writer,solid.LineColor.Components);
@@ -169,7 +169,7 @@ namespace Export.Mesh {
 						writer.WriteLine(Strings.aml(10540));
 						writer.WriteLine(Strings.aml(10548));
 						writer.WriteLine(Strings.aml(10698)+meshIndex.ToString()+Strings.aml(10752));
-						writer.WriteLine(Strings.aml(10782)+meshIndex.ToString()+Strings.aml(10836)+(solid.oFwtMe8yge.Count*3).ToString()+Strings.aml(10862));
+						writer.WriteLine(Strings.aml(10782)+meshIndex.ToString()+Strings.aml(10836)+(solid.Triangles.Count*3).ToString()+Strings.aml(10862));
 						meshIndex++;
 					}
 				}

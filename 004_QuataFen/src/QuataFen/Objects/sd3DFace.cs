@@ -17,13 +17,13 @@ namespace QuataFen.Objects
         }
 
         /// <summary>The unit normal of the face, from its first three corners.</summary>
-        public Point3D AqaUpGLQd()
+        public Point3D FaceNormal()
         {
             return sdMath.Face_Normal(vertexList.ToArray());
         }
 
         /// <summary>Draws the face moved by offset: filled when fill is true, else its edges.</summary>
-        public void ywptLidHV(sdRender render, Point3D offset, bool fill)
+        public void DrawOffset(sdRender render, Point3D offset, bool fill)
         {
             Point3DList corners = new Point3DList();
             for (int i = 0; i < vertexList.Count; i++)
@@ -36,7 +36,7 @@ namespace QuataFen.Objects
 
         internal override void DrawWireObj(sdRender render)
         {
-            ywptLidHV(render, new Point3D(0, 0, 0), false);
+            DrawOffset(render, new Point3D(0, 0, 0), false);
         }
 
         /// <summary>A 3DFACE record: the four corners in their order, all edges visible.</summary>

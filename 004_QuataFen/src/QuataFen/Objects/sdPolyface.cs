@@ -202,7 +202,7 @@ namespace QuataFen.Objects
                 Face3d face = FaceList[i];
                 Point3D[] normals = new Point3D[face.fy.Length];
                 for (int j = 0; j < normals.Length; j++)
-                    normals[j] = Vertices[Math.Abs(face.fy[j])].nQqF4vTZ8;
+                    normals[j] = Vertices[Math.Abs(face.fy[j])].VertexNormal;
                 render.DrawPolygon(face.GetCorners(), normals, colour);
             }
         }

@@ -47,12 +47,12 @@ namespace QuataFen.SolidEditing
 
         internal int CountEdges()
         {
-            return this.Face.aRuFkdi1Y();
+            return this.Face.PointerCount();
         }
 
         internal Point3D GetOrigin()
         {
-            return this.Face.vk();
+            return this.Face.Origin();
         }
 
         /// <summary>
@@ -60,7 +60,7 @@ namespace QuataFen.SolidEditing
         /// </summary>
         internal Point3D GetEdgeOrigin(QuataFen.Objects.Solid.sd3dEdge edge)
         {
-            return this.Face.vk();
+            return this.Face.Origin();
         }
 
         internal QuataFen.Objects.Solid.sd3dFace GetFace()
@@ -75,18 +75,18 @@ namespace QuataFen.SolidEditing
         internal void AddEdgePointer(QuataFen.Objects.Solid.sd3dEdge edge, bool forward, bool flag)
         {
             QuataFen.Objects.Solid.sd3dEdgePointer item = new QuataFen.Objects.Solid.sd3dEdgePointer(edge, forward);
-            this.Face.sy6gKUSjZW.Add(item);
-            item.plpuX3En3(0);
-            item.iL6nscHrC = flag;
+            this.Face.EdgePointers.Add(item);
+            item.PlaceInEdgeUsers(0);
+            item.EdgeFlag = flag;
         }
 
         internal void RemoveEdgePointer(QuataFen.Objects.Solid.sd3dEdge edge)
         {
-            for (int i = 0; i < this.Face.sy6gKUSjZW.Count; i++)
+            for (int i = 0; i < this.Face.EdgePointers.Count; i++)
             {
-                if (this.Face.sy6gKUSjZW[i].V4DL4QnAE() == edge)
+                if (this.Face.EdgePointers[i].GetEdge() == edge)
                 {
-                    this.Face.sy6gKUSjZW.RemoveAt(i);
+                    this.Face.EdgePointers.RemoveAt(i);
                     i--;
                 }
             }
@@ -94,7 +94,7 @@ namespace QuataFen.SolidEditing
 
         internal void DeleteEdge(QuataFen.Objects.Solid.sd3dEdge edge)
         {
-            this.Face.k5MgqHg7uB(edge);
+            this.Face.RemoveEdge(edge);
         }
 
         /// <summary>
@@ -104,11 +104,11 @@ namespace QuataFen.SolidEditing
         internal bool GetEdgeFlag(QuataFen.Objects.Solid.sd3dEdge edge)
         {
             int num = 0;
-            while (num < this.Face.sy6gKUSjZW.Count)
+            while (num < this.Face.EdgePointers.Count)
             {
-                if (this.Face.sy6gKUSjZW[num].V4DL4QnAE() == edge)
+                if (this.Face.EdgePointers[num].GetEdge() == edge)
                 {
-                    return this.Face.sy6gKUSjZW[num].iL6nscHrC;
+                    return this.Face.EdgePointers[num].EdgeFlag;
                 }
                 num++;
             }
@@ -117,7 +117,7 @@ namespace QuataFen.SolidEditing
 
         internal int IndexOfEdge(QuataFen.Objects.Solid.sd3dEdge edge)
         {
-            return this.Face.g4mtY1kLSX(edge);
+            return this.Face.IndexOfEdge(edge);
         }
 
         /// <summary>
@@ -127,9 +127,9 @@ namespace QuataFen.SolidEditing
         internal void InsertEdgePointer(QuataFen.Objects.Solid.sd3dEdge edge, bool forward, bool flag, int index)
         {
             QuataFen.Objects.Solid.sd3dEdgePointer item = new QuataFen.Objects.Solid.sd3dEdgePointer(edge, forward);
-            this.Face.sy6gKUSjZW.Insert(index, item);
-            item.plpuX3En3(0);
-            item.iL6nscHrC = flag;
+            this.Face.EdgePointers.Insert(index, item);
+            item.PlaceInEdgeUsers(0);
+            item.EdgeFlag = flag;
         }
 
         /// <summary>
@@ -138,7 +138,7 @@ namespace QuataFen.SolidEditing
         /// </summary>
         internal Point3D GetOrientedPoint(Point3D point)
         {
-            Point3D result = this.Face.uov5IHvt9(point);
+            Point3D result = this.Face.OffsetFromPlane(point);
             if (this.Reversed)
             {
                 return result;

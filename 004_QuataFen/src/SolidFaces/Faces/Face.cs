@@ -17,7 +17,7 @@ namespace SolidFaces.Faces
         internal double[] Normal;
         internal double PlaneOffset;
         internal List<int> VertexIndices;
-        internal SolidFaces2 Owner;
+        internal SolidMesh Owner;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal Face()

@@ -23,10 +23,10 @@ namespace QuataFen.Objects.Solid
         /// Brings the edge's users up to date with the face: the face's pointers that use the edge
         /// are listed, those of the face it no longer holds are dropped.
         /// </summary>
-        public void nIc195EZX(sd3dFace a0)
+        public void UpdateUsers(sd3dFace face)
         {
-            Users.RemoveAll(pointer => pointer.ParentFace == a0 && !a0.Arrows.Contains(pointer));
-            foreach (sd3dEdgePointer pointer in a0.Arrows)
+            Users.RemoveAll(pointer => pointer.ParentFace == face && !face.Arrows.Contains(pointer));
+            foreach (sd3dEdgePointer pointer in face.Arrows)
                 if (pointer.Edge == this && !Users.Contains(pointer))
                     Users.Add(pointer);
         }

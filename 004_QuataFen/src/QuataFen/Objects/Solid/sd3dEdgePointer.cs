@@ -19,37 +19,37 @@ namespace QuataFen.Objects.Solid
         }
 
         /// <summary>Adds the pointer's two vertices to the list, each once.</summary>
-        public void aep(List<sd3dVertex> vertices)
+        public void AddVertices(List<sd3dVertex> vertices)
         {
-            if (!vertices.Contains(pSRS1vl8H()))
-                vertices.Add(pSRS1vl8H());
-            if (!vertices.Contains(I8VBW6Tw4()))
-                vertices.Add(I8VBW6Tw4());
+            if (!vertices.Contains(FromVertex()))
+                vertices.Add(FromVertex());
+            if (!vertices.Contains(ToVertex()))
+                vertices.Add(ToVertex());
         }
 
         public bool comm_edge { get; set; }
 
         public sd3dVertex End_pt()
         {
-            return I8VBW6Tw4();
+            return ToVertex();
         }
 
         public sd3dVertex End_Vertex()
         {
-            return I8VBW6Tw4();
+            return ToVertex();
         }
 
         /// <summary>The vertex the pointer runs to.</summary>
-        public sd3dVertex I8VBW6Tw4()
+        public sd3dVertex ToVertex()
         {
             return Forward ? Edge.End : Edge.Start;
         }
 
-        public bool iL6nscHrC { get; set; }
+        public bool EdgeFlag { get; set; }
         public bool IsStraightEdge { get; set; }
 
         /// <summary>Adds the faces on either side of the edge to the list, each once.</summary>
-        public void lwYeZ4N5C(List<sd3dFace> faces)
+        public void AddFaces(List<sd3dFace> faces)
         {
             for (int i = 0; i < Edge.Users.Count; i++)
                 if (!faces.Contains(Edge.Users[i].ParentFace))
@@ -60,9 +60,9 @@ namespace QuataFen.Objects.Solid
         /// Moves the pointer onto another edge from the same start vertex: it leaves the users of
         /// its old edge, which its vertices drop when no face uses it any more.
         /// </summary>
-        public void MMjyLJaVA(sd3dEdge a0)
+        public void MoveToEdge(sd3dEdge edge)
         {
-            sd3dVertex start = pSRS1vl8H();
+            sd3dVertex start = FromVertex();
             sd3dEdge old = Edge;
             old.Users.Remove(this);
             if (old.Users.Count == 0)
@@ -70,25 +70,25 @@ namespace QuataFen.Objects.Solid
                 old.Start.Edges.Remove(old);
                 old.End.Edges.Remove(old);
             }
-            Edge = a0;
-            Forward = a0.Start == start;
-            if (!a0.Users.Contains(this))
-                a0.Users.Add(this);
-            if (!a0.Start.Edges.Contains(a0))
-                a0.Start.Edges.Add(a0);
-            if (!a0.End.Edges.Contains(a0))
-                a0.End.Edges.Add(a0);
+            Edge = edge;
+            Forward = edge.Start == start;
+            if (!edge.Users.Contains(this))
+                edge.Users.Add(this);
+            if (!edge.Start.Edges.Contains(edge))
+                edge.Start.Edges.Add(edge);
+            if (!edge.End.Edges.Contains(edge))
+                edge.End.Edges.Add(edge);
         }
 
         /// <summary>Lists the pointer among the users of its edge, at the given place.</summary>
-        public void plpuX3En3(int a0)
+        public void PlaceInEdgeUsers(int index)
         {
             Edge.Users.Remove(this);
-            Edge.Users.Insert(Math.Min(Math.Max(a0, 0), Edge.Users.Count), this);
+            Edge.Users.Insert(Math.Min(Math.Max(index, 0), Edge.Users.Count), this);
         }
 
         /// <summary>The vertex the pointer runs from.</summary>
-        public sd3dVertex pSRS1vl8H()
+        public sd3dVertex FromVertex()
         {
             return Forward ? Edge.Start : Edge.End;
         }
@@ -97,16 +97,16 @@ namespace QuataFen.Objects.Solid
 
         public Point3D Start_Pt()
         {
-            return pSRS1vl8H().Point;
+            return FromVertex().Point;
         }
 
         public sd3dVertex Start_Vertex()
         {
-            return pSRS1vl8H();
+            return FromVertex();
         }
 
         /// <summary>Adds the faces across the edge from the given face to the list, each once.</summary>
-        public void SXaCN9Fyn(List<sd3dFace> faces, sd3dFace from)
+        public void AddFacesAcross(List<sd3dFace> faces, sd3dFace from)
         {
             for (int i = 0; i < Edge.Users.Count; i++)
             {
@@ -117,7 +117,7 @@ namespace QuataFen.Objects.Solid
         }
 
         /// <summary>The edge the pointer uses.</summary>
-        public sd3dEdge V4DL4QnAE()
+        public sd3dEdge GetEdge()
         {
             return Edge;
         }

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using FaceMerging2;
+using FaceMerging;
 using Modeling;
 using NativeInterop;
 using QuataFen.sdGeometry;
@@ -31,7 +31,7 @@ namespace QuataFen.Objects.Solid
         }
 
         /// <summary>Cleans the loops of repeated corners and spikes; a loop left with fewer than three corners goes.</summary>
-        public void Aixtn1EW1M()
+        public void CleanLoops()
         {
             List<List<sd3dVertex>> loops = new List<List<sd3dVertex>>();
             foreach (List<sd3dVertex> loop in GetLoops())
@@ -45,7 +45,7 @@ namespace QuataFen.Objects.Solid
         public List<sd3dEdgePointer> Arrows { get; set; }
 
         /// <summary>The number of edge pointers in all loops.</summary>
-        public int aRuFkdi1Y()
+        public int PointerCount()
         {
             return Arrows.Count;
         }
@@ -64,14 +64,14 @@ namespace QuataFen.Objects.Solid
             foreach (sd3dEdgePointer pointer in Arrows)
             {
                 pointer.ParentFace = this;
-                Vertexes.Add(pointer.pSRS1vl8H());
+                Vertexes.Add(pointer.FromVertex());
                 if (!mRelatedEdgeStructs.Contains(pointer.Edge))
                     mRelatedEdgeStructs.Add(pointer.Edge);
             }
         }
 
         /// <summary>Lays the face flat in Vf2d: the matrix takes its points into the plane's frame.</summary>
-        public void DetermineGridType(sdMatrix a0)
+        public void DetermineGridType(sdMatrix matrix)
         {
             List<List<Point2D>> flat = new List<List<Point2D>>();
             double size = 0;
@@ -81,7 +81,7 @@ namespace QuataFen.Objects.Solid
                 foreach (sd3dVertex vertex in loop)
                 {
                     Point3D p = vertex.Point;
-                    a0.TransFormPts(ref p);
+                    matrix.TransFormPts(ref p);
                     points.Add(new Point2D(p.x, p.y));
                     size = Math.Max(size, Math.Max(Math.Abs(p.x), Math.Abs(p.y)));
                 }
@@ -104,14 +104,14 @@ namespace QuataFen.Objects.Solid
         }
 
         /// <summary>Links the face, turned over by FlipFacePoints, into the edges of its solid again.</summary>
-        public void FlipTheFace(sd3dSolid a0)
+        public void FlipTheFace(sd3dSolid solid)
         {
-            if (a0 != null && a0.Faces.Contains(this))
-                a0.BuildEdgeIndex();
+            if (solid != null && solid.Faces.Contains(this))
+                solid.BuildEdgeIndex();
         }
 
         /// <summary>The index in Arrows of the first pointer that uses the edge, or -1.</summary>
-        public int g4mtY1kLSX(sd3dEdge edge)
+        public int IndexOfEdge(sd3dEdge edge)
         {
             for (int i = 0; i < Arrows.Count; i++)
                 if (Arrows[i].Edge == edge)
@@ -120,55 +120,55 @@ namespace QuataFen.Objects.Solid
         }
 
         public bool HaveBeenDetermined { get; set; }
-        public List<sd3dVertex> hcugDsxPpL { get; set; }
+        public List<sd3dVertex> OutlineVertices { get; set; }
         public int iAreaSign { get; set; }
-        public List<sd3dFace> iIIg6ROe2E { get; set; }
+        public List<sd3dFace> RelatedFaces { get; set; }
         /// <summary>Whether the loop walked so far has come back to where it began.</summary>
         public bool IsFaceOver()
         {
-            return Arrows.Count > 2 && Arrows[Arrows.Count - 1].I8VBW6Tw4() == Arrows[0].pSRS1vl8H();
+            return Arrows.Count > 2 && Arrows[Arrows.Count - 1].ToVertex() == Arrows[0].FromVertex();
         }
 
         /// <summary>Set by a Boolean operation when the face lies inside the other solid.</summary>
         public bool IsInside { get; set; }
 
-        public bool IsLnFacet { get; set; }
+        public bool IsLineFacet { get; set; }
         /// <summary>Whether the face has the other's corners and faces the other way, so the two cancel out.</summary>
-        public bool IsMatchingFace(sd3dFace a0)
+        public bool IsMatchingFace(sd3dFace other)
         {
-            return SameCorners(a0) && sdMath.Dot(OPNormal, a0.OPNormal) < 0;
+            return SameCorners(other) && sdMath.Dot(OPNormal, other.OPNormal) < 0;
         }
         public bool IsMergedFace { get; set; }
         /// <summary>Whether the face has the other's corners and faces the same way.</summary>
-        public bool IsTheSameFace(sd3dFace a0)
+        public bool IsTheSameFace(sd3dFace other)
         {
-            return SameCorners(a0) && sdMath.Dot(OPNormal, a0.OPNormal) > 0;
+            return SameCorners(other) && sdMath.Dot(OPNormal, other.OPNormal) > 0;
         }
 
         /// <summary>Takes the pointers that use the edge out of the loops and out of the edge's users.</summary>
-        public void k5MgqHg7uB(sd3dEdge a0)
+        public void RemoveEdge(sd3dEdge edge)
         {
-            Arrows.RemoveAll(pointer => pointer.Edge == a0);
-            a0.Users.RemoveAll(pointer => pointer.ParentFace == this);
+            Arrows.RemoveAll(pointer => pointer.Edge == edge);
+            edge.Users.RemoveAll(pointer => pointer.ParentFace == this);
             Vertexes.Clear();
             foreach (sd3dEdgePointer pointer in Arrows)
-                Vertexes.Add(pointer.pSRS1vl8H());
+                Vertexes.Add(pointer.FromVertex());
         }
         /// <summary>Marks how the outer loop winds about the normal, 1 counter-clockwise and -1 clockwise, and turns the normal to match.</summary>
-        public void KEgtz4CVW1()
+        public void MarkOuterWinding()
         {
             List<sd3dEdgePointer> outer = new List<sd3dEdgePointer>();
-            lC0t0R54lf(outer, new List<List<sd3dEdgePointer>>());
+            SplitLoops(outer, new List<List<sd3dEdgePointer>>());
             Point3D sum = new Point3D(0, 0, 0);
             foreach (sd3dEdgePointer pointer in outer)
-                sum = sum + sdMath.CrossProduct(pointer.Start_Pt(), pointer.I8VBW6Tw4().Point);
+                sum = sum + sdMath.CrossProduct(pointer.Start_Pt(), pointer.ToVertex().Point);
             iAreaSign = sdMath.Dot(sum, OPNormal) < 0 ? -1 : 1;
             if (iAreaSign < 0)
                 OPNormal = OPNormal.InverseVec();
         }
 
         /// <summary>Splits Arrows into the outer loop and the hole loops.</summary>
-        public void lC0t0R54lf(List<sd3dEdgePointer> outer, List<List<sd3dEdgePointer>> holes)
+        public void SplitLoops(List<sd3dEdgePointer> outer, List<List<sd3dEdgePointer>> holes)
         {
             List<sd3dEdgePointer> loop = null;
             for (int i = 0; i < Arrows.Count; i++)
@@ -180,14 +180,14 @@ namespace QuataFen.Objects.Solid
                         holes.Add(loop);
                 }
                 loop.Add(Arrows[i]);
-                if (Arrows[i].I8VBW6Tw4() == loop[0].pSRS1vl8H())
+                if (Arrows[i].ToVertex() == loop[0].FromVertex())
                     loop = null;
             }
         }
 
         public List<sd3dEdge> mRelatedEdgeStructs { get; set; }
-        /// <summary>Holes that do not lie inside the outer loop become faces of their own, turned the other way, in a0.</summary>
-        internal void N3lgtjRJHL(List<sd3dFace> a0, SolidCombiner a1)
+        /// <summary>Holes that do not lie inside the outer loop become faces of their own, turned the other way, in faces.</summary>
+        internal void SeparateStrayHoles(List<sd3dFace> faces, SolidCombiner combiner)
         {
             List<List<sd3dVertex>> loops = GetLoops();
             if (loops.Count < 2)
@@ -216,15 +216,15 @@ namespace QuataFen.Objects.Solid
                 sd3dFace face = new sd3dFace(own, OPNormal);
                 face.SourceSolid = SourceSolid;
                 face.FaceAttribute = FaceAttribute;
-                if (!a1.ContainsFace(face))
-                    a0.Add(face);
+                if (!combiner.ContainsFace(face))
+                    faces.Add(face);
             }
             if (kept.Count < loops.Count)
                 SetLoops(kept);
         }
 
         /// <summary>The solid the face belongs to now.</summary>
-        public sd3dSolid ontology { get; set; }
+        public sd3dSolid OwnerSolid { get; set; }
 
         /// <summary>The unit normal, pointing out of the solid.</summary>
         public Point3D OPNormal { get; set; }
@@ -240,43 +240,43 @@ namespace QuataFen.Objects.Solid
             ComputeMoreThanOneKeyForEPList();
         }
         /// <summary>Makes Vertexes the start vertices of the pointers again, after the loops were edited.</summary>
-        public void PXQtNadT5x()
+        public void UpdateVertexes()
         {
             Vertexes.Clear();
             foreach (sd3dEdgePointer pointer in Arrows)
-                Vertexes.Add(pointer.pSRS1vl8H());
+                Vertexes.Add(pointer.FromVertex());
         }
         /// <summary>Takes in the loops of a face lying inside this one, facing the other way, as holes.</summary>
-        public void RelevantFaceLines(sd3dFace a0)
+        public void RelevantFaceLines(sd3dFace inner)
         {
-            foreach (sd3dEdgePointer pointer in a0.Arrows)
+            foreach (sd3dEdgePointer pointer in inner.Arrows)
             {
                 pointer.ParentFace = this;
                 Arrows.Add(pointer);
-                Vertexes.Add(pointer.pSRS1vl8H());
+                Vertexes.Add(pointer.FromVertex());
                 if (!mRelatedEdgeStructs.Contains(pointer.Edge))
                     mRelatedEdgeStructs.Add(pointer.Edge);
             }
         }
         public bool RemovableFacets { get; set; }
         /// <summary>
-        /// The pointer not yet walked that goes on from where a0 ends, its start within a2 of that
+        /// The pointer not yet walked that goes on from where previous ends, its start within tolerance of that
         /// end, one from the same vertex first; it is marked walked. Null when there is none.
         /// </summary>
-        public static sd3dEdgePointer Search(sd3dEdgePointer a0, List<sd3dEdgePointer> a1, double a2)
+        public static sd3dEdgePointer Search(sd3dEdgePointer previous, List<sd3dEdgePointer> pointers, double tolerance)
         {
-            sd3dVertex end = a0.I8VBW6Tw4();
+            sd3dVertex end = previous.ToVertex();
             sd3dEdgePointer found = null;
-            foreach (sd3dEdgePointer pointer in a1)
+            foreach (sd3dEdgePointer pointer in pointers)
             {
-                if (pointer.Resolved_edge || pointer == a0)
+                if (pointer.Resolved_edge || pointer == previous)
                     continue;
-                if (pointer.pSRS1vl8H() == end)
+                if (pointer.FromVertex() == end)
                 {
                     found = pointer;
                     break;
                 }
-                if (found == null && pointer.Start_Pt().Distance(end.Point) <= a2)
+                if (found == null && pointer.Start_Pt().Distance(end.Point) <= tolerance)
                     found = pointer;
             }
             if (found != null)
@@ -285,21 +285,21 @@ namespace QuataFen.Objects.Solid
         }
 
         /// <summary>
-        /// Of the pointers not yet walked that start where a0 ends, the one turning furthest to the
+        /// Of the pointers not yet walked that start where previous ends, the one turning furthest to the
         /// left about the normal; it is marked walked. Null when there is none.
         /// </summary>
-        public static sd3dEdgePointer SearchMaxAng(sd3dEdgePointer a0, List<sd3dEdgePointer> a1, Point3D a2)
+        public static sd3dEdgePointer SearchMaxAng(sd3dEdgePointer previous, List<sd3dEdgePointer> pointers, Point3D normal)
         {
-            sd3dVertex end = a0.I8VBW6Tw4();
-            Point3D into = sdMath.Vector(end.Point, a0.Start_Pt());
+            sd3dVertex end = previous.ToVertex();
+            Point3D into = sdMath.Vector(end.Point, previous.Start_Pt());
             sd3dEdgePointer found = null;
             double best = double.NegativeInfinity;
-            foreach (sd3dEdgePointer pointer in a1)
+            foreach (sd3dEdgePointer pointer in pointers)
             {
-                if (pointer.Resolved_edge || pointer == a0 || pointer.pSRS1vl8H() != end)
+                if (pointer.Resolved_edge || pointer == previous || pointer.FromVertex() != end)
                     continue;
-                Point3D from = sdMath.Vector(pointer.I8VBW6Tw4().Point, end.Point);
-                double angle = Math.Atan2(sdMath.Dot(sdMath.CrossProduct(into, from), a2), sdMath.Dot(into, from));
+                Point3D from = sdMath.Vector(pointer.ToVertex().Point, end.Point);
+                double angle = Math.Atan2(sdMath.Dot(sdMath.CrossProduct(into, from), normal), sdMath.Dot(into, from));
                 if (angle > best)
                 {
                     best = angle;
@@ -315,34 +315,34 @@ namespace QuataFen.Objects.Solid
         /// Marks how the walked loop winds about the normal: iAreaSign 1 and the normal itself
         /// when counter-clockwise, -1 and the reversed normal when clockwise.
         /// </summary>
-        public void SetTheJudgeMark(Point3D a0)
+        public void SetTheJudgeMark(Point3D normal)
         {
             Point3D sum = new Point3D(0, 0, 0);
             foreach (sd3dEdgePointer pointer in Arrows)
-                sum = sum + sdMath.CrossProduct(pointer.Start_Pt(), pointer.I8VBW6Tw4().Point);
-            iAreaSign = sdMath.Dot(sum, a0) < 0 ? -1 : 1;
-            OPNormal = iAreaSign < 0 ? a0.InverseVec() : a0;
+                sum = sum + sdMath.CrossProduct(pointer.Start_Pt(), pointer.ToVertex().Point);
+            iAreaSign = sdMath.Dot(sum, normal) < 0 ? -1 : 1;
+            OPNormal = iAreaSign < 0 ? normal.InverseVec() : normal;
         }
 
         /// <summary>The operand of a Boolean operation the face came from.</summary>
         public sd3dSolid SourceSolid { get; set; }
 
         /// <summary>The edge pointers of the loops, as the face wrapper edits them.</summary>
-        public List<sd3dEdgePointer> sy6gKUSjZW
+        public List<sd3dEdgePointer> EdgePointers
         {
             get { return Arrows; }
             set { Arrows = value; }
         }
 
         /// <summary>Makes the face the owner of its pointers and lists its edges.</summary>
-        public void UmJtGHTkFQ()
+        public void AdoptPointers()
         {
             ComputeMoreThanOneKeyForEPList();
         }
         /// <summary>The offset of the point from the face's plane, along the normal.</summary>
-        public Point3D uov5IHvt9(Point3D a0)
+        public Point3D OffsetFromPlane(Point3D point)
         {
-            return OPNormal * sdMath.Dot(OPNormal, sdMath.Vector(a0, vk()));
+            return OPNormal * sdMath.Dot(OPNormal, sdMath.Vector(point, Origin()));
         }
 
         /// <summary>The start vertex of every pointer, in loop order.</summary>
@@ -350,47 +350,47 @@ namespace QuataFen.Objects.Solid
 
         public sd3dFaceView2d Vf2d { get; set; }
         /// <summary>The origin of the face: the first corner of its outer loop.</summary>
-        public Point3D vk()
+        public Point3D Origin()
         {
             return Arrows[0].Start_Pt();
         }
         /// <summary>
-        /// Sorts the face into the solid the operation a2 puts it in, by its IsInside mark: 0
+        /// Sorts the face into the solid the operation puts it in, by its IsInside mark: 0
         /// (union) keeps the outside faces in their operand, 1 (intersection) puts the inside ones
-        /// in the result a0, 2 (subtraction) keeps the first operand's outside faces in it and puts
+        /// in the result, 2 (subtraction) keeps the first operand's outside faces in it and puts
         /// the second's inside ones, turned over, in the result. A kept face goes to the coplanar
-        /// mergers a3 and to the faces a6 whose straight corners are removed later; a face not kept
+        /// merger and to the sideFaces whose straight corners are removed later; a face not kept
         /// leaves its operand. False when the face was never judged.
         /// </summary>
-        internal bool vp(sd3dSolid a0, List<sd3dFace> a1, int a2, FaceMergeManager a3, sd3dSolid a4, sd3dSolid a5, List<sd3dFace> a6)
+        internal bool SortIntoSolid(sd3dSolid result, List<sd3dFace> pendingFaces, int operation, FaceMergeManager merger, sd3dSolid firstSolid, sd3dSolid secondSolid, List<sd3dFace> sideFaces)
         {
             if (!HaveBeenDetermined)
                 return false;
-            bool first = SourceSolid != a5;
-            sd3dSolid source = first ? a4 : a5;
-            bool keep = a2 == 0 ? !IsInside : a2 == 1 ? IsInside : first ? !IsInside : IsInside;
+            bool first = SourceSolid != secondSolid;
+            sd3dSolid source = first ? firstSolid : secondSolid;
+            bool keep = operation == 0 ? !IsInside : operation == 1 ? IsInside : first ? !IsInside : IsInside;
             source.RemoveTopFaces(this);
-            a1.Remove(this);
+            pendingFaces.Remove(this);
             if (!keep)
                 return true;
-            if (a2 == 2 && !first)
+            if (operation == 2 && !first)
                 FlipFacePoints();
-            sd3dSolid target = a2 == 0 || a2 == 2 && first ? source : a0;
+            sd3dSolid target = operation == 0 || operation == 2 && first ? source : result;
             target.AddFacet(this);
-            a3.ToggleFace(this);
-            if (!a6.Contains(this))
-                a6.Add(this);
+            merger.ToggleFace(this);
+            if (!sideFaces.Contains(this))
+                sideFaces.Add(this);
             return true;
         }
 
         /// <summary>Works out the normal again from the outer loop.</summary>
-        public void vw()
+        public void RecomputeNormal()
         {
             ComputePlane();
         }
 
-        /// <summary>Loops after the first that wind the same way as the outer loop are outer loops of faces of their own, which go to a0.</summary>
-        internal void vx(List<sd3dFace> a0, SolidCombiner a1)
+        /// <summary>Loops after the first that wind the same way as the outer loop are outer loops of faces of their own, which go to faces.</summary>
+        internal void SeparateOuterLoops(List<sd3dFace> faces, SolidCombiner combiner)
         {
             List<List<sd3dVertex>> loops = GetLoops();
             if (loops.Count < 2)
@@ -411,8 +411,8 @@ namespace QuataFen.Objects.Solid
                 sd3dFace face = new sd3dFace(own, OPNormal);
                 face.SourceSolid = SourceSolid;
                 face.FaceAttribute = FaceAttribute;
-                if (!a1.ContainsFace(face))
-                    a0.Add(face);
+                if (!combiner.ContainsFace(face))
+                    faces.Add(face);
             }
             if (kept.Count < loops.Count)
                 SetLoops(kept);
@@ -423,13 +423,13 @@ namespace QuataFen.Objects.Solid
         /// that no third edge meets, found where Boolean operations cut edges. They go from this
         /// face and from the face across, which only may be when it is not null.
         /// </summary>
-        public void x6vtEQFjGT(sd3dFace only)
+        public void RemoveStraightVertices(sd3dFace only)
         {
             List<sd3dVertex> straight = new List<sd3dVertex>();
             List<sd3dFace> across = new List<sd3dFace>();
             List<sd3dEdgePointer> outer = new List<sd3dEdgePointer>();
             List<List<sd3dEdgePointer>> loops = new List<List<sd3dEdgePointer>>();
-            lC0t0R54lf(outer, loops);
+            SplitLoops(outer, loops);
             loops.Insert(0, outer);
             foreach (List<sd3dEdgePointer> loop in loops)
             {
@@ -438,12 +438,12 @@ namespace QuataFen.Objects.Solid
                 {
                     sd3dEdgePointer into = loop[(i + loop.Count - 1) % loop.Count];
                     sd3dEdgePointer from = loop[i];
-                    sd3dVertex v = from.pSRS1vl8H();
-                    Point3D a = into.pSRS1vl8H().Point, b = from.I8VBW6Tw4().Point;
+                    sd3dVertex v = from.FromVertex();
+                    Point3D a = into.FromVertex().Point, b = from.ToVertex().Point;
                     if (v.Edges.Count != 2 || !FaceSplitter.OnSegment(v.Point, a, b, 1E-9 * Math.Max(1, a.Distance(b))))
                         continue;
                     List<sd3dFace> others = new List<sd3dFace>();
-                    from.SXaCN9Fyn(others, this);
+                    from.AddFacesAcross(others, this);
                     if (others.Count != 1 || only != null && others[0] != only)
                         continue;
                     straight.Add(v);
@@ -462,11 +462,11 @@ namespace QuataFen.Objects.Solid
                     faceLoops[i].RemoveAll(straight.Contains);
                 face.SetLoops(faceLoops);
             }
-            ontology.BuildEdgeIndex();
+            OwnerSolid.BuildEdgeIndex();
         }
 
         /// <summary>Triangulates the face again.</summary>
-        public void XX7ggP5vTx()
+        public void Retriangulate()
         {
             Triangulate();
         }
@@ -474,13 +474,13 @@ namespace QuataFen.Objects.Solid
         /// Puts the edge in place of the run of pointers lying along it, in each loop that has
         /// one; a pointer of the run that already uses the edge is kept for it.
         /// </summary>
-        public void xYCtWu64df(sd3dEdge a0)
+        public void ReplaceRunByEdge(sd3dEdge edge)
         {
-            Point3D a = a0.Start.Point, b = a0.End.Point;
+            Point3D a = edge.Start.Point, b = edge.End.Point;
             double tolerance = 1E-9 * Math.Max(1, a.Distance(b));
             List<sd3dEdgePointer> outer = new List<sd3dEdgePointer>();
             List<List<sd3dEdgePointer>> loops = new List<List<sd3dEdgePointer>>();
-            lC0t0R54lf(outer, loops);
+            SplitLoops(outer, loops);
             loops.Insert(0, outer);
             bool changed = false;
             foreach (List<sd3dEdgePointer> loop in loops)
@@ -489,26 +489,26 @@ namespace QuataFen.Objects.Solid
                 int count = 0;
                 foreach (sd3dEdgePointer pointer in loop)
                 {
-                    bool on = FaceSplitter.OnSegment(pointer.Start_Pt(), a, b, tolerance) && FaceSplitter.OnSegment(pointer.I8VBW6Tw4().Point, a, b, tolerance);
+                    bool on = FaceSplitter.OnSegment(pointer.Start_Pt(), a, b, tolerance) && FaceSplitter.OnSegment(pointer.ToVertex().Point, a, b, tolerance);
                     along.Add(on);
                     if (on)
                         count++;
                 }
-                if (count == 0 || count == loop.Count || count == 1 && loop[along.IndexOf(true)].Edge == a0)
+                if (count == 0 || count == loop.Count || count == 1 && loop[along.IndexOf(true)].Edge == edge)
                     continue;
                 int first = 0;
                 while (!along[first] || along[(first + loop.Count - 1) % loop.Count])
                     first++;
                 sd3dEdgePointer merged = null;
                 for (int i = 0; i < loop.Count; i++)
-                    if (along[i] && loop[i].Edge == a0)
+                    if (along[i] && loop[i].Edge == edge)
                         merged = loop[i];
                 if (merged == null)
                 {
-                    merged = new sd3dEdgePointer(a0, true);
+                    merged = new sd3dEdgePointer(edge, true);
                     merged.ParentFace = this;
                 }
-                merged.Forward = sdMath.Dot(sdMath.Vector(loop[first].I8VBW6Tw4().Point, loop[first].Start_Pt()), sdMath.Vector(b, a)) > 0;
+                merged.Forward = sdMath.Dot(sdMath.Vector(loop[first].ToVertex().Point, loop[first].Start_Pt()), sdMath.Vector(b, a)) > 0;
                 List<sd3dEdgePointer> result = new List<sd3dEdgePointer>();
                 result.Add(merged);
                 for (int k = 1; k < loop.Count; k++)
@@ -529,7 +529,7 @@ namespace QuataFen.Objects.Solid
                 foreach (sd3dEdgePointer pointer in loop)
                 {
                     Arrows.Add(pointer);
-                    Vertexes.Add(pointer.pSRS1vl8H());
+                    Vertexes.Add(pointer.FromVertex());
                 }
         }
 
@@ -538,7 +538,7 @@ namespace QuataFen.Objects.Solid
         {
             if (Arrows.Count != other.Arrows.Count)
                 return false;
-            double tolerance = ontology != null ? ontology.Tolerance() : 1E-9;
+            double tolerance = OwnerSolid != null ? OwnerSolid.Tolerance() : 1E-9;
             foreach (sd3dEdgePointer pointer in Arrows)
             {
                 Point3D p = pointer.Start_Pt();
@@ -560,14 +560,14 @@ namespace QuataFen.Objects.Solid
         {
             List<sd3dEdgePointer> outer = new List<sd3dEdgePointer>();
             List<List<sd3dEdgePointer>> holes = new List<List<sd3dEdgePointer>>();
-            lC0t0R54lf(outer, holes);
+            SplitLoops(outer, holes);
             holes.Insert(0, outer);
             List<List<sd3dVertex>> loops = new List<List<sd3dVertex>>();
             foreach (List<sd3dEdgePointer> pointers in holes)
             {
                 List<sd3dVertex> loop = new List<sd3dVertex>();
                 foreach (sd3dEdgePointer pointer in pointers)
-                    loop.Add(pointer.pSRS1vl8H());
+                    loop.Add(pointer.FromVertex());
                 loops.Add(loop);
             }
             return loops;
@@ -611,9 +611,9 @@ namespace QuataFen.Objects.Solid
             Point3D sum = new Point3D(0, 0, 0);
             for (int i = 0; i < Arrows.Count; i++)
             {
-                Point3D a = Arrows[i].pSRS1vl8H().Point, b = Arrows[i].I8VBW6Tw4().Point;
+                Point3D a = Arrows[i].FromVertex().Point, b = Arrows[i].ToVertex().Point;
                 sum = sum + sdMath.CrossProduct(a, b);
-                if (Arrows[i].I8VBW6Tw4() == Arrows[0].pSRS1vl8H())
+                if (Arrows[i].ToVertex() == Arrows[0].FromVertex())
                     break;
             }
             double length = Math.Sqrt(sdMath.Dot(sum, sum));

@@ -21,14 +21,14 @@ namespace QuataFen.Objects.Solid
         public bool isCheck { get; set; }
 
         /// <summary>1 when the point lies inside the face, 0 on its outline, -1 outside; z is ignored.</summary>
-        public int TestPoint(Point3D a0)
+        public int TestPoint(Point3D point)
         {
-            Point3D p = new Point3D(a0.x, a0.y, 0);
+            Point3D p = new Point3D(point.x, point.y, 0);
             foreach (List<Point2D> loop in loops)
                 for (int i = 0, j = loop.Count - 1; i < loop.Count; j = i++)
                     if (FaceSplitter.OnSegment(p, new Point3D(loop[j].x, loop[j].y, 0), new Point3D(loop[i].x, loop[i].y, 0), tolerance))
                         return 0;
-            return FaceSplitter.Inside(new Point2D(a0.x, a0.y), loops) ? 1 : -1;
+            return FaceSplitter.Inside(new Point2D(point.x, point.y), loops) ? 1 : -1;
         }
     }
 }

@@ -49,10 +49,10 @@ namespace QuataFen.Objects.Solid
         {
             base.ReadBinary(reader, file);
             DrawingFile.ReadVersion(reader);
-            IB8thObtZ6 = new List<sd3dVertex>();
+            Vertices = new List<sd3dVertex>();
             int count = reader.ReadInt32();
             for (int i = 0; i < count; i++)
-                IB8thObtZ6.Add(new sd3dVertex(DrawingFile.ReadPoint(reader)));
+                Vertices.Add(new sd3dVertex(DrawingFile.ReadPoint(reader)));
             Faces = new List<sd3dFace>();
             count = reader.ReadInt32();
             for (int i = 0; i < count; i++)
@@ -65,11 +65,11 @@ namespace QuataFen.Objects.Solid
                     List<sd3dVertex> loop = new List<sd3dVertex>();
                     int corners = reader.ReadInt32();
                     for (int c = 0; c < corners; c++)
-                        loop.Add(IB8thObtZ6[reader.ReadInt32()]);
+                        loop.Add(Vertices[reader.ReadInt32()]);
                     loops.Add(loop);
                 }
                 sd3dFace face = new sd3dFace(loops, normal);
-                face.ontology = this;
+                face.OwnerSolid = this;
                 face.Triangulate();
                 Faces.Add(face);
             }

@@ -9,8 +9,8 @@ namespace QuataFen.Objects.Solid
 {
     /// <summary>
     /// A closed solid bounded by planar faces. The faces' loops run through edge pointers to
-    /// edges shared by the two faces beside them (BuildEdgeIndex links them); IB8thObtZ6 holds the
-    /// vertices and oFwtMe8yge the triangles of all facets, indexing them.
+    /// edges shared by the two faces beside them (BuildEdgeIndex links them); Vertices holds the
+    /// vertices and Triangles the triangles of all facets, indexing them.
     /// </summary>
     public partial class sd3dSolid : sdBase, ShadedObject, GouraudObject
     {
@@ -19,13 +19,13 @@ namespace QuataFen.Objects.Solid
         public sd3dSolid()
         {
             Faces = new List<sd3dFace>();
-            IB8thObtZ6 = new List<sd3dVertex>();
-            oFwtMe8yge = new List<Face3d>();
+            Vertices = new List<sd3dVertex>();
+            Triangles = new List<Face3d>();
         }
 
         public void AddFacet(sd3dFace face)
         {
-            face.ontology = this;
+            face.OwnerSolid = this;
             Faces.Add(face);
         }
 
@@ -37,7 +37,7 @@ namespace QuataFen.Objects.Solid
         }
 
         /// <summary>Clears the Boolean marks of the faces the solid received as a result.</summary>
-        public void B3w6ODb9h()
+        public void ResetResultFlags()
         {
             ResetFaceFlags();
         }
@@ -45,29 +45,29 @@ namespace QuataFen.Objects.Solid
         /// <summary>
         /// Links the faces through their edges: the pointers of two faces along the same two
         /// vertices come to share one edge, each edge lists its pointers and each vertex its
-        /// edges, and IB8thObtZ6 is made the list of the vertices used.
+        /// edges, and Vertices is made the list of the vertices used.
         /// </summary>
         public void BuildEdgeIndex()
         {
-            IB8thObtZ6.Clear();
+            Vertices.Clear();
             HashSet<sd3dVertex> seen = new HashSet<sd3dVertex>();
             foreach (sd3dFace face in Faces)
                 foreach (sd3dEdgePointer pointer in face.Arrows)
                 {
-                    sd3dVertex vertex = pointer.pSRS1vl8H();
+                    sd3dVertex vertex = pointer.FromVertex();
                     if (seen.Add(vertex))
                     {
-                        vertex.Index = IB8thObtZ6.Count;
+                        vertex.Index = Vertices.Count;
                         vertex.Edges.Clear();
-                        IB8thObtZ6.Add(vertex);
+                        Vertices.Add(vertex);
                     }
                 }
-            long count = IB8thObtZ6.Count;
+            long count = Vertices.Count;
             Dictionary<long, sd3dEdge> edges = new Dictionary<long, sd3dEdge>();
             foreach (sd3dFace face in Faces)
                 foreach (sd3dEdgePointer pointer in face.Arrows)
                 {
-                    sd3dVertex start = pointer.pSRS1vl8H(), end = pointer.I8VBW6Tw4();
+                    sd3dVertex start = pointer.FromVertex(), end = pointer.ToVertex();
                     long key = Math.Min(start.Index, end.Index) * count + Math.Max(start.Index, end.Index);
                     sd3dEdge edge;
                     if (!edges.TryGetValue(key, out edge))
@@ -87,8 +87,8 @@ namespace QuataFen.Objects.Solid
         public void ClearFaces()
         {
             Faces.Clear();
-            IB8thObtZ6.Clear();
-            oFwtMe8yge.Clear();
+            Vertices.Clear();
+            Triangles.Clear();
         }
 
         /// <summary>A copy with faces and vertices of its own, owned by the same drawing.</summary>
@@ -115,7 +115,7 @@ namespace QuataFen.Objects.Solid
         public List<sd3dFace> Faces { get; set; }
 
         /// <summary>The vertices of the solid, in the order of their Index.</summary>
-        public List<sd3dVertex> IB8thObtZ6 { get; set; }
+        public List<sd3dVertex> Vertices { get; set; }
 
         /// <summary>
         /// Welds the faces into one surface and joins neighbouring faces that lie in one plane and
@@ -183,7 +183,7 @@ namespace QuataFen.Objects.Solid
             List<sd3dFace> merged = new List<sd3dFace>();
             foreach (List<sd3dFace> members in FaceGroups(join =>
             {
-                foreach (sd3dVertex vertex in IB8thObtZ6)
+                foreach (sd3dVertex vertex in Vertices)
                     foreach (sd3dEdge edge in vertex.Edges)
                     {
                         if (edge.Start != vertex || edge.Users.Count != 2)
@@ -203,14 +203,14 @@ namespace QuataFen.Objects.Solid
                 AddFacet(face);
             BuildEdgeIndex();
             foreach (sd3dFace face in new List<sd3dFace>(Faces))
-                face.x6vtEQFjGT(null);
+                face.RemoveStraightVertices(null);
             foreach (sd3dFace face in Faces)
                 face.Triangulate();
             UpdateMesh();
         }
 
-        /// <summary>The triangles of all facets, as polyface faces indexing IB8thObtZ6.</summary>
-        public List<Face3d> oFwtMe8yge { get; set; }
+        /// <summary>The triangles of all facets, as polyface faces indexing Vertices.</summary>
+        public List<Face3d> Triangles { get; set; }
 
         /// <summary>Which operand of a Boolean operation the solid is: 10 the first, 11 the second, 12 the result.</summary>
         public int OperandTag { get; set; }
@@ -238,8 +238,8 @@ namespace QuataFen.Objects.Solid
             Faces = new List<sd3dFace>();
             if (withVertices)
             {
-                IB8thObtZ6 = new List<sd3dVertex>();
-                oFwtMe8yge = new List<Face3d>();
+                Vertices = new List<sd3dVertex>();
+                Triangles = new List<Face3d>();
             }
         }
 
@@ -351,10 +351,10 @@ namespace QuataFen.Objects.Solid
         }
 
         /// <summary>
-        /// Makes the result of combining a0 and a1 whole: its faces are linked through shared
+        /// Makes the result of combining first and second whole: its faces are linked through shared
         /// edges, triangulated, and its mesh and normals worked out.
         /// </summary>
-        public void uR5P0w7oJ(sd3dSolid a0, sd3dSolid a1)
+        public void CompleteResult(sd3dSolid first, sd3dSolid second)
         {
             BuildEdgeIndex();
             foreach (sd3dFace face in Faces)
@@ -384,28 +384,28 @@ namespace QuataFen.Objects.Solid
         }
 
         /// <summary>An operand after the operation: it gets back the faces PrepareBoolean kept aside.</summary>
-        public void wHXF0jq4l()
+        public void RestoreOperand()
         {
             RestoreState();
         }
         public Tree_Node.CSG_Operation FacesGroupID { get; set; }
         /// <summary>
-        /// Hands the faces an operation left in this operand to the result a1. A face lying back
-        /// to back with a face of the other operand a0 goes with that face, as the two bound
+        /// Hands the faces an operation left in this operand to the result. A face lying back
+        /// to back with a face of the other operand, opposite, goes with that face, as the two bound
         /// nothing; one the result holds already is not given twice.
         /// </summary>
-        public void XGrNcGYdZ(sd3dSolid a0, sd3dSolid a1)
+        public void HandOverFaces(sd3dSolid opposite, sd3dSolid result)
         {
             foreach (sd3dFace face in Faces)
             {
-                sd3dFace match = a0.Faces.Find(other => face.IsMatchingFace(other));
+                sd3dFace match = opposite.Faces.Find(other => face.IsMatchingFace(other));
                 if (match != null)
                 {
-                    a0.RemoveTopFaces(match);
+                    opposite.RemoveTopFaces(match);
                     continue;
                 }
-                if (!a1.Faces.Contains(face) && !a1.Faces.Exists(other => face.IsTheSameFace(other)))
-                    a1.AddFacet(face);
+                if (!result.Faces.Contains(face) && !result.Faces.Exists(other => face.IsTheSameFace(other)))
+                    result.AddFacet(face);
             }
             Faces = new List<sd3dFace>();
         }
@@ -415,14 +415,14 @@ namespace QuataFen.Objects.Solid
         /// <summary>The vertices, in world coordinates.</summary>
         public override void GetGeneratedPoints(ref Point3D[] points)
         {
-            points = IB8thObtZ6.ConvertAll(vertex => vertex.Point).ToArray();
+            points = Vertices.ConvertAll(vertex => vertex.Point).ToArray();
         }
 
         /// <summary>Moves the vertices; the faces follow, and their normals are worked out again.</summary>
         public override void ApplyMatrix(sdMatrix matrix)
         {
             BuildEdgeIndex();
-            foreach (sd3dVertex vertex in IB8thObtZ6)
+            foreach (sd3dVertex vertex in Vertices)
             {
                 Point3D p = vertex.Point;
                 matrix.TransFormPts(ref p);
@@ -450,8 +450,8 @@ namespace QuataFen.Objects.Solid
                 foreach (sd3dEdgePointer pointer in face.Arrows)
                     if (pointer.Forward || pointer.Edge.Users.Count < 2)
                     {
-                        starts.Add(pointer.pSRS1vl8H().Point);
-                        ends.Add(pointer.I8VBW6Tw4().Point);
+                        starts.Add(pointer.FromVertex().Point);
+                        ends.Add(pointer.ToVertex().Point);
                     }
             render.DrawLines(starts.ToArray(), ends.ToArray());
         }
@@ -477,7 +477,7 @@ namespace QuataFen.Objects.Solid
                 List<sd3dVertex> corners = face.Facets.Corners;
                 for (int i = 0; i + 2 < corners.Count; i += 3)
                     render.DrawPolygon(new Point3D[] { corners[i].Point, corners[i + 1].Point, corners[i + 2].Point },
-                        new Point3D[] { corners[i].lwYeZ4N5C, corners[i + 1].lwYeZ4N5C, corners[i + 2].lwYeZ4N5C }, LineColor.Components);
+                        new Point3D[] { corners[i].Normal, corners[i + 1].Normal, corners[i + 2].Normal }, LineColor.Components);
             }
         }
 
@@ -489,11 +489,11 @@ namespace QuataFen.Objects.Solid
         /// <summary>Fills the triangles of the mesh, each lit by its own normal; false when there is no mesh to draw.</summary>
         public bool DrawPolyfaceFast(sdRender render)
         {
-            if (oFwtMe8yge.Count == 0)
+            if (Triangles.Count == 0)
                 return false;
-            foreach (Face3d triangle in oFwtMe8yge)
+            foreach (Face3d triangle in Triangles)
             {
-                Point3D a = IB8thObtZ6[triangle.fy[0]].Point, b = IB8thObtZ6[triangle.fy[1]].Point, c = IB8thObtZ6[triangle.fy[2]].Point;
+                Point3D a = Vertices[triangle.fy[0]].Point, b = Vertices[triangle.fy[1]].Point, c = Vertices[triangle.fy[2]].Point;
                 Point3D normal = sdMath.CrossProduct(sdMath.Vector(b, a), sdMath.Vector(c, a));
                 normal.Normalize();
                 render.DrawPolygon(new Point3DList(new Point3D[] { a, b, c }), normal, LineColor.Components);
@@ -539,10 +539,10 @@ namespace QuataFen.Objects.Solid
         /// <summary>The lowest z of the vertices, 0 when there are none.</summary>
         private double FloorLevel()
         {
-            if (IB8thObtZ6.Count == 0)
+            if (Vertices.Count == 0)
                 return 0;
             double floor = double.MaxValue;
-            foreach (sd3dVertex vertex in IB8thObtZ6)
+            foreach (sd3dVertex vertex in Vertices)
                 floor = Math.Min(floor, vertex.Point.z);
             return floor;
         }
@@ -712,17 +712,17 @@ namespace QuataFen.Objects.Solid
         {
             sd3dSolid copy = (sd3dSolid)base.Clone();
             copy.Faces = new List<sd3dFace>();
-            copy.IB8thObtZ6 = new List<sd3dVertex>();
-            copy.oFwtMe8yge = new List<Face3d>();
+            copy.Vertices = new List<sd3dVertex>();
+            copy.Triangles = new List<Face3d>();
             copy.savedFaces = null;
             return copy;
         }
 
-        /// <summary>The normals of the vertices and the triangles of oFwtMe8yge, from the facets.</summary>
+        /// <summary>The normals of the vertices and the triangles of Triangles, from the facets.</summary>
         private void UpdateMesh()
         {
-            Point3D[] normals = new Point3D[IB8thObtZ6.Count];
-            oFwtMe8yge = new List<Face3d>();
+            Point3D[] normals = new Point3D[Vertices.Count];
+            Triangles = new List<Face3d>();
             foreach (sd3dFace face in Faces)
             {
                 List<sd3dVertex> corners = face.Facets.Corners;
@@ -733,13 +733,13 @@ namespace QuataFen.Objects.Solid
                     normals[a.Index] = normals[a.Index] + n;
                     normals[b.Index] = normals[b.Index] + n;
                     normals[c.Index] = normals[c.Index] + n;
-                    oFwtMe8yge.Add(new Face3d(a.Index, b.Index, c.Index, c.Index));
+                    Triangles.Add(new Face3d(a.Index, b.Index, c.Index, c.Index));
                 }
             }
             for (int i = 0; i < normals.Length; i++)
             {
                 double length = Math.Sqrt(sdMath.Dot(normals[i], normals[i]));
-                IB8thObtZ6[i].lwYeZ4N5C = length > 0 ? normals[i] * (1 / length) : normals[i];
+                Vertices[i].Normal = length > 0 ? normals[i] * (1 / length) : normals[i];
             }
             Regen();
         }
@@ -782,7 +782,7 @@ namespace QuataFen.Objects.Solid
             foreach (sd3dFace face in members)
                 foreach (sd3dEdgePointer pointer in face.Arrows)
                 {
-                    sd3dVertex a = pointer.pSRS1vl8H(), b = pointer.I8VBW6Tw4();
+                    sd3dVertex a = pointer.FromVertex(), b = pointer.ToVertex();
                     List<sd3dVertex> back;
                     if (outgoing.TryGetValue(b, out back) && back.Remove(a))
                         continue;

@@ -18,40 +18,40 @@ namespace QuataFen.Objects.Solid
             Point = point;
         }
 
-        public bool adq { get; set; }
-        public int iVijniGgq { get; set; }
+        public bool IsAdded { get; set; }
+        public int Status { get; set; }
         /// <summary>Makes the vertex one of the solid's vertices, at the end of its list, once.</summary>
-        public void nKfQdjyi6(sd3dSolid a0)
+        public void AddToSolid(sd3dSolid solid)
         {
-            if (a0.IB8thObtZ6.Contains(this))
+            if (solid.Vertices.Contains(this))
                 return;
-            Index = a0.IB8thObtZ6.Count;
-            a0.IB8thObtZ6.Add(this);
+            Index = solid.Vertices.Count;
+            solid.Vertices.Add(this);
         }
 
         /// <summary>The normal at the vertex: the area-weighted mean of the facets around it.</summary>
-        public Point3D lwYeZ4N5C { get; set; }
+        public Point3D Normal { get; set; }
 
         public Point3D Point { get; set; }
 
         /// <summary>The position, as the mesh readers name it.</summary>
-        public Point3D SXaCN9Fyn
+        public Point3D Position
         {
             get { return Point; }
             set { Point = value; }
         }
 
         /// <summary>Lists the edge among the vertex's edges when it ends at the vertex, and drops it otherwise.</summary>
-        public void sl65MUWNq(sd3dEdge a0)
+        public void UpdateEdge(sd3dEdge edge)
         {
-            if (a0.Start == this || a0.End == this)
+            if (edge.Start == this || edge.End == this)
             {
-                if (!Edges.Contains(a0))
-                    Edges.Add(a0);
+                if (!Edges.Contains(edge))
+                    Edges.Add(edge);
             }
             else
             {
-                Edges.Remove(a0);
+                Edges.Remove(edge);
             }
         }
 

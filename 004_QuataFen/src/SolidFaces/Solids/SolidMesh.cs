@@ -9,7 +9,7 @@ using QuataFen.Objects.Solid;
 namespace SolidFaces.Solids
 {
     [LicenseProvider(typeof(Common.LicenseKeyProvider))]
-    internal class SolidFaces2
+    internal class SolidMesh
     {
         internal sd3dSolid Solid;
         internal int VertexCount;
@@ -18,23 +18,23 @@ namespace SolidFaces.Solids
         internal double[,] Vertices;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal SolidFaces2(sd3dSolid a)
+        internal SolidMesh(sd3dSolid solid)
             {
-            global::System.ComponentModel.LicenseManager.Validate(typeof(SolidFaces2));
+            global::System.ComponentModel.LicenseManager.Validate(typeof(SolidMesh));
             Faces = new List<Face>();
-            this.Solid = a;
+            this.Solid = solid;
             // VertexCount and FaceCount are taken once here and are not updated if the solid
             // changes later.
-            VertexCount = Solid.IB8thObtZ6.Count;
-            FaceCount = Solid.oFwtMe8yge.Count;
-            this.Vertices = new double[Solid.IB8thObtZ6.Count, 3];
-            for (int i = 0; i < Solid.IB8thObtZ6.Count; i++)
+            VertexCount = Solid.Vertices.Count;
+            FaceCount = Solid.Triangles.Count;
+            this.Vertices = new double[Solid.Vertices.Count, 3];
+            for (int i = 0; i < Solid.Vertices.Count; i++)
                 {
-                this.Vertices[i, 0] = Solid.IB8thObtZ6[i].SXaCN9Fyn.x;
-                this.Vertices[i, 1] = Solid.IB8thObtZ6[i].SXaCN9Fyn.y;
-                this.Vertices[i, 2] = Solid.IB8thObtZ6[i].SXaCN9Fyn.z;
+                this.Vertices[i, 0] = Solid.Vertices[i].Position.x;
+                this.Vertices[i, 1] = Solid.Vertices[i].Position.y;
+                this.Vertices[i, 2] = Solid.Vertices[i].Position.z;
                 }
-            for (int i = 0; i < Solid.oFwtMe8yge.Count; i++)
+            for (int i = 0; i < Solid.Triangles.Count; i++)
                 {
                 Face newFace = new Face();
                 this.Faces.Add(newFace);
@@ -42,9 +42,9 @@ namespace SolidFaces.Solids
                 newFace.SideCount = 3;
                 // The last entry of each fy array is never copied, so a four-entry array yields
                 // three vertex indices.
-                for (int j = 0; j < Solid.oFwtMe8yge[i].fy.Length - 1; j++)
+                for (int j = 0; j < Solid.Triangles[i].fy.Length - 1; j++)
                     {
-                    newFace.VertexIndices.Add(Solid.oFwtMe8yge[i].fy[j]);
+                    newFace.VertexIndices.Add(Solid.Triangles[i].fy[j]);
                     }
                 }
             int xIndex = 0;

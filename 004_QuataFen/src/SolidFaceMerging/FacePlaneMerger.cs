@@ -38,22 +38,22 @@ namespace SolidFaceMerging
             return IsCoplanar(f, 1E-7, 1E-8);
         }
 
-        internal bool IsCoplanar(sd3dFace f, double the1, double the2)
+        internal bool IsCoplanar(sd3dFace f, double normalTolerance, double distanceTolerance)
         {
             var v = f.OPNormal;
 
             // A face whose normal points the opposite way still counts as coplanar, so both
             // orientations are tried before the offset test.
-            if (v.Distance(PlaneNormal) > the1)
+            if (v.Distance(PlaneNormal) > normalTolerance)
             {
-                if (f.OPNormal.Distance(PlaneNormal.InverseVec()) > the1)
+                if (f.OPNormal.Distance(PlaneNormal.InverseVec()) > normalTolerance)
                     return false;
             }
 
             // Only the first vertex is tested against the plane, so the caller must ensure the
             // whole face lies flat.
             var p = f.Vertexes[0].Point;
-            var dis = the2;
+            var dis = distanceTolerance;
             double B = 0;
             double D = 0;
 
@@ -111,7 +111,7 @@ namespace SolidFaceMerging
                             {
                                 if( Faces[i].IsTheSameFace(Faces[j]))
                                 {
-                                    if (Faces[i].ontology.FacesGroupID == Tree_Node.CSG_Operation.ANDOPT)
+                                    if (Faces[i].OwnerSolid.FacesGroupID == Tree_Node.CSG_Operation.ANDOPT)
                                     {
                                         redundantfaces.Add(Faces[i]);
                                         ANDface.Add(Faces[j]);
@@ -160,12 +160,12 @@ namespace SolidFaceMerging
             {
                 // Faces not owned by so have their points and orientation reversed so all faces
                 // share one winding before edges are paired.
-                if (Faces[k].ontology != so)
+                if (Faces[k].OwnerSolid != so)
                 {
                     Faces[k].FlipFacePoints();
                 }
-                if (Faces[k].ontology != so)
-                    Faces[k].FlipTheFace(Faces[k].ontology);
+                if (Faces[k].OwnerSolid != so)
+                    Faces[k].FlipTheFace(Faces[k].OwnerSolid);
             }
 
             ExtractBoundaryEdges(TemEdgeSto, edgelist);
@@ -336,7 +336,7 @@ namespace SolidFaceMerging
             {
                 for (int i = 0; i < Faces.Count; i++)
                 {
-                    if (Faces[i].IsLnFacet)
+                    if (Faces[i].IsLineFacet)
                     {
                         isLn = true;
                         break;
@@ -351,7 +351,7 @@ namespace SolidFaceMerging
             {
                 for (int i = 0; i < Faces.Count; i++)
                 {
-                    if (Faces[i].ontology == so1 && Faces[i].IsInside==false)
+                    if (Faces[i].OwnerSolid == so1 && Faces[i].IsInside==false)
                     {
                         TemOPNormal = Faces[i].OPNormal;
                         break;
@@ -395,20 +395,20 @@ namespace SolidFaceMerging
             for (int i = 0; i < ANDfaces.Count; i++)
             {
                 topSo.RemoveTopFaces(ANDfaces[i]);
-                ANDfaces[i].ontology.RemoveTopFaces(ANDfaces[i]);
+                ANDfaces[i].OwnerSolid.RemoveTopFaces(ANDfaces[i]);
             }
             for (int i = 0; i < NoRedundantANDface.Count; i++)
             {
                 topSo.RemoveTopFaces(NoRedundantANDface[i]);
-                NoRedundantANDface[i].ontology.RemoveTopFaces(NoRedundantANDface[i]);
+                NoRedundantANDface[i].OwnerSolid.RemoveTopFaces(NoRedundantANDface[i]);
             }
             for (int i = 0; i < redundantfaces.Count; i++)
             {
-                redundantfaces[i].ontology.RemoveTopFaces(redundantfaces[i]);
+                redundantfaces[i].OwnerSolid.RemoveTopFaces(redundantfaces[i]);
             }
             for (int i = 0; i < otherFaces.Count; i++)
             {
-                otherFaces[i].ontology.RemoveTopFaces(otherFaces[i]);
+                otherFaces[i].OwnerSolid.RemoveTopFaces(otherFaces[i]);
             }
 
 
@@ -472,7 +472,7 @@ namespace SolidFaceMerging
                     if (edgelist[i].Resolved_edge == false)
                     {
                         edgelist[i].Resolved_edge = true;
-                        var cloc = new sd3dFace();
+                        var outline = new sd3dFace();
                         sd3dEdgePointer ep = edgelist[i];
                         while (true)
                         {                           
@@ -490,17 +490,17 @@ namespace SolidFaceMerging
                                             Faces[j].ComputeMoreThanOneKeyForEPList();
                                         if(opt==0)
                                         {
-                                            Faces[j].ontology = so1;
+                                            Faces[j].OwnerSolid = so1;
                                             so1.AddFacet(Faces[j]);
                                         }
                                         if (opt == 1)
                                         {
-                                            Faces[j].ontology = topSo;
+                                            Faces[j].OwnerSolid = topSo;
                                             topSo.AddFacet(Faces[j]);
                                         }
                                         else if(opt==2)
                                         {
-                                            Faces[j].ontology = so1;
+                                            Faces[j].OwnerSolid = so1;
                                             so1.AddFacet(Faces[j]);
                                         }
                                     }
@@ -508,8 +508,8 @@ namespace SolidFaceMerging
                                 }
                                 return false;
                             }
-                            cloc.Arrows.Add(ep);
-                            cloc.Vertexes.Add(ep.Start_Vertex());
+                            outline.Arrows.Add(ep);
+                            outline.Vertexes.Add(ep.Start_Vertex());
                             // The outline is closed once an edge ends at the start vertex of the
                             // edge it began from. SearchMaxAng picks a continuing edge by the
                             // largest angle about TemOPNormal, so the loop can keep walking
@@ -523,7 +523,7 @@ namespace SolidFaceMerging
                                 // Without this test a chain that keeps finding edges would loop
                                 // forever; it stops once the outline reports itself complete or
                                 // has used as many edges as exist.
-                                if (cloc.IsFaceOver() || cloc.Arrows.Count == edgelist.Count)
+                                if (outline.IsFaceOver() || outline.Arrows.Count == edgelist.Count)
                                     break;
                             }
                             // Search returns null when no edge within dis1 continues the outline,
@@ -533,11 +533,11 @@ namespace SolidFaceMerging
                         }
                         // Without a reference normal the first outline takes the normal of the face
                         // its first edge came from, which then marks every later outline.
-                        if (cloc.Arrows.Count > 0 && TemOPNormal == Point3D.Zero)
-                            TemOPNormal = cloc.Arrows[0].ParentFace.OPNormal;
-                        cloc.SetTheJudgeMark(TemOPNormal);
-                        cloc.IsMergedFace = true;
-                        edgepRelations.AddFace(cloc);
+                        if (outline.Arrows.Count > 0 && TemOPNormal == Point3D.Zero)
+                            TemOPNormal = outline.Arrows[0].ParentFace.OPNormal;
+                        outline.SetTheJudgeMark(TemOPNormal);
+                        outline.IsMergedFace = true;
+                        edgepRelations.AddFace(outline);
                     }
                 }
                 // Outlines are grouped by normal. One group means all outlines face the same way;
@@ -558,7 +558,7 @@ namespace SolidFaceMerging
                             f.FaceAttribute = Faces[0].FaceAttribute;
                             f.RemovableFacets = false;
 
-                            f.ontology = topSo;
+                            f.OwnerSolid = topSo;
                             topSo.AddFacet(f);
                         }
                     }
@@ -572,7 +572,7 @@ namespace SolidFaceMerging
 
                             f.FaceAttribute = Faces[0].FaceAttribute;
 
-                            f.ontology = so1;
+                            f.OwnerSolid = so1;
                             so1.AddFacet(f);
                         }
                     }
@@ -609,17 +609,17 @@ namespace SolidFaceMerging
                         RemoveStraightLineFromFaces.Add(faces[i]);
                         if (opt == 0)
                         {
-                            faces[i].ontology = so1;
+                            faces[i].OwnerSolid = so1;
                             so1.AddFacet(faces[i]);
                         }
                         if (opt == 1)
                         {
-                            faces[i].ontology = topSo;
+                            faces[i].OwnerSolid = topSo;
                             topSo.AddFacet(faces[i]);
                         }
                         else if (opt == 2)
                         {
-                            faces[i].ontology = so1;
+                            faces[i].OwnerSolid = so1;
                             so1.AddFacet(faces[i]);
                         }
                     }

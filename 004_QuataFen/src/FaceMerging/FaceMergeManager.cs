@@ -5,7 +5,7 @@ using Common;
 using QuataFen.Objects.Solid;
 using SolidFaceMerging;
 
-namespace FaceMerging2
+namespace FaceMerging
 {
 	[LicenseProvider(typeof(LicenseKeyProvider))]
 	internal class FaceMergeManager

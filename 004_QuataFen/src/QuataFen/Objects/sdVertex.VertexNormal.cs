@@ -7,7 +7,7 @@ namespace QuataFen.Objects
     public partial class sdVertex
     {
         /// <summary>The vertex normal.</summary>
-        public Point3D nQqF4vTZ8
+        public Point3D VertexNormal
         {
             get { return Normal; }
             set { Normal = value; }
