@@ -53,7 +53,7 @@ namespace QuataFen.Tests
             sdDocument doc = Forms.Document(form);
             doc.Selections.SelectedObjs.Clear();
             doc.Selections.SelectedObjs.AddRange(entities);
-            form.GetType().GetMethod("sharpDrawUs1_MouseUp", Any).Invoke(form, new object[] { Forms.Control(form), new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0) });
+            form.GetType().GetMethod("quataFenCtrl_MouseUp", Any).Invoke(form, new object[] { Forms.Control(form), new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0) });
             Application.DoEvents();
             return Grid(form);
         }

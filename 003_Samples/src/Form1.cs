@@ -18,11 +18,11 @@ namespace Samples
             InitializeComponent();
             // Subscribe only after InitializeComponent, since quataFenCtrl is created there.
             // Hooking up earlier would throw a NullReferenceException.
-            quataFenCtrl.MouseUp += new MouseEventHandler(sharpDrawUs1_MouseUp);
+            quataFenCtrl.MouseUp += new MouseEventHandler(quataFenCtrl_MouseUp);
         }
 
         #region utilities
-        private void sharpDrawUs1_MouseUp(object sender, MouseEventArgs e)
+        private void quataFenCtrl_MouseUp(object sender, MouseEventArgs e)
         {
             // The grid is refreshed only here, on mouse up. A selection changed any other way
             // shows in the grid only after the next click on the canvas.
