@@ -479,8 +479,8 @@ namespace QuataFen.Tests
             OnForm(() => new Selection.Form1(), (form, doc) =>
             {
                 PropertyGrid grid = Grid(form);
-                Selection.TempClass temp = (Selection.TempClass)grid.SelectedObject;
-                Assert.Same(form.GetType().GetField("temp", Any).GetValue(form), temp);
+                Selection.SelectionSettings temp = (Selection.SelectionSettings)grid.SelectedObject;
+                Assert.Same(form.GetType().GetField("settings", Any).GetValue(form), temp);
                 GridItem mode = Item(grid, "CurSelMode");
                 Assert.Equal(Enum.GetNames(typeof(SelectionMode)), Offered(mode));
                 Enter(mode, "CrossWindow");

@@ -28,7 +28,7 @@ namespace QuataFen.Tests
             {
                 Forms.Run(() => new Selection.Form1(), form =>
                 {
-                    global::Selection.TempClass settings = Field<global::Selection.TempClass>(form, "temp");
+                    global::Selection.SelectionSettings settings = Field<global::Selection.SelectionSettings>(form, "settings");
                     settings.CurSelMode = mode;
                     settings.Filter = filter;
                     test(form, Forms.Control(form), Forms.Document(form));

@@ -11,7 +11,7 @@ namespace Selection
         private bool selectAuto = false;
         private QuataFen.sdGeometry.Point3DList regionSelection = new QuataFen.sdGeometry.Point3DList();
 
-        private TempClass temp = new TempClass();
+        private SelectionSettings settings = new SelectionSettings();
 
         public Form1()
         {
@@ -35,7 +35,7 @@ namespace Selection
             regionSelection.Add(new QuataFen.sdGeometry.Point3D(10, 10, 0));
             regionSelection.Add(new QuataFen.sdGeometry.Point3D(-10, 10, 0));
 
-            this.propertyGrid1.SelectedObject = temp;
+            this.propertyGrid1.SelectedObject = settings;
             // Zoom after the entities are added so all three fit in view.
             this.quataFenCtrl.Document.ZoomAll();
         }
@@ -65,9 +65,9 @@ namespace Selection
             // Hides the red outline; it reappears only after Auto Select.
             this.selectAuto = false;
 
-            sdSelect select = this.quataFenCtrl.Document.UtilityMethodEx.GetWindowSelect(temp.CurSelMode);
+            sdSelect select = this.quataFenCtrl.Document.UtilityMethodEx.GetWindowSelect(settings.CurSelMode);
 
-            if (temp.Filter)
+            if (settings.Filter)
             {
                 sdFilterObject filter = new sdFilterObject();
                 filter.Types.Add("sdCircle");
@@ -103,7 +103,7 @@ namespace Selection
             QuataFen.sdGeometry.Point3D pnt1 = this.quataFenCtrl.Document.GetWindowPoint(new QuataFen.sdGeometry.Point3D(-10, 0, 0));
             QuataFen.sdGeometry.Point3D pnt2 = this.quataFenCtrl.Document.GetWindowPoint(new QuataFen.sdGeometry.Point3D(10, 10, 0));
 
-            select.SelectRect(temp.CurSelMode, new QuataFen.sdGeometry.Point2D(pnt1), new QuataFen.sdGeometry.Point2D(pnt2));
+            select.SelectRect(settings.CurSelMode, new QuataFen.sdGeometry.Point2D(pnt1), new QuataFen.sdGeometry.Point2D(pnt2));
 
             for (int i = 0; i < select.SelectedObjs.Count; i++)
             {

@@ -6,7 +6,7 @@ namespace Selection
     /// The settings that 005's property grid edits: how a window selects and whether the
     /// selection is filtered.
     /// </summary>
-    public class TempClass
+    public class SelectionSettings
     {
         public SelectionMode CurSelMode { get; set; }
 
