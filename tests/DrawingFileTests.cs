@@ -220,7 +220,7 @@ namespace QuataFen.Tests
                         document.AddLine(new Point3D(-2, 1, 0), new Point3D(6, 3, 4));
                         document.AddCircle(new Point3D(0, 0, 0), 5);
                         int before = document.Entities.Count;
-                        Forms.Click(form, "button2_Click_2");
+                        Forms.Click(form, "button2_Click");
                         sdBox box = document.GetBoundingBox();
                         List<string> added = new List<string> { Text(Round(box.min)) + " " + Text(Round(box.max)) };
                         for (int i = before; i < document.Entities.Count; i++)

@@ -427,7 +427,7 @@ namespace QuataFen.Tests
                 Assert.Equal(w / 2.0, (wa.x + wb.x) / 2, 6);
                 Assert.Equal(h / 2.0, (wa.y + wb.y) / 2, 6);
                 Assert.Equal(1, Math.Max(Math.Abs(wb.x - wa.x) / w, Math.Abs(wb.y - wa.y) / h), 6);
-                Forms.Click(form, "button2_Click");
+                Forms.Click(form, "butZoomPrevious_Click");
                 AssertPoint(before, doc.GetWindowPoint(probe));
                 return 0;
             });

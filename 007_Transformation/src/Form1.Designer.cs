@@ -126,7 +126,7 @@ namespace Transformation
             this.butOrtho.TabIndex = 21;
             this.butOrtho.Text = "Orthographic";
             this.butOrtho.UseVisualStyleBackColor = true;
-            this.butOrtho.Click += new System.EventHandler(this.button2_Click_1);
+            this.butOrtho.Click += new System.EventHandler(this.butOrtho_Click);
             // 
             // butPerspective
             // 
@@ -136,7 +136,7 @@ namespace Transformation
             this.butPerspective.TabIndex = 20;
             this.butPerspective.Text = "Perspective";
             this.butPerspective.UseVisualStyleBackColor = true;
-            this.butPerspective.Click += new System.EventHandler(this.button6_Click);
+            this.butPerspective.Click += new System.EventHandler(this.butPerspective_Click);
             // 
             // chkMagnifier
             // 
@@ -341,7 +341,7 @@ namespace Transformation
             this.button2.TabIndex = 24;
             this.button2.Text = "Bounding Box Recalculation";
             this.button2.UseVisualStyleBackColor = true;
-            this.button2.Click += new System.EventHandler(this.button2_Click_2);
+            this.button2.Click += new System.EventHandler(this.button2_Click);
             // 
             // Form1
             // 

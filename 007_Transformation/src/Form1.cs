@@ -148,7 +148,7 @@ namespace Transformation
             quataFenCtrl1.Document.SetCommandDrawEx("ZoomWindow");
         }
 
-        private void button2_Click(object sender, EventArgs e)
+        private void butZoomPrevious_Click(object sender, EventArgs e)
         {
             quataFenCtrl1.Document.SetCommandDrawEx("ZoomPrevious");
         }
@@ -263,7 +263,7 @@ namespace Transformation
         /// <summary>
         /// Handles the Orthographic button.
         /// </summary>
-        private void button2_Click_1(object sender, EventArgs e)
+        private void butOrtho_Click(object sender, EventArgs e)
         {
             this.quataFenCtrl1.Document.ActiveView.Projection = Constants.ProjType.Orthographic;
             this.quataFenCtrl1.Refresh();
@@ -272,7 +272,7 @@ namespace Transformation
         /// <summary>
         /// Handles the Perspective button.
         /// </summary>
-        private void button6_Click(object sender, EventArgs e)
+        private void butPerspective_Click(object sender, EventArgs e)
         {
             this.quataFenCtrl1.Document.ActiveView.Projection = Constants.ProjType.Perspective;
             this.quataFenCtrl1.Refresh();
@@ -331,7 +331,7 @@ namespace Transformation
         /// <summary>
         /// Handles the bounding box recalculation button.
         /// </summary>
-        private void button2_Click_2(object sender, EventArgs e)
+        private void button2_Click(object sender, EventArgs e)
         {
             this.AddBoundingBox();
             quataFenCtrl1.Refresh();
