@@ -121,8 +121,7 @@ namespace Transformation
             // previously shown object stays.
             if (objs.Count == 1)
             {
-                sdBase objSel = objs[0];
-                this.propertyGrid1.SelectedObject = objSel;
+                this.propertyGrid1.SelectedObject = objs[0];
             }
         }
 
@@ -217,8 +216,8 @@ namespace Transformation
         private void butImage_Click(object sender, EventArgs e)
         {
             // The 1200x1200 image is rendered before the dialog opens, so it is rendered even when
-            // the user cancels. The cast selects the sdBox overload for the null argument.
-            System.Drawing.Image image = this.quataFenCtrl1.Document.RenderGraphic.SaveImage((sdBox)null, 1200, 1200);
+            // the user cancels.
+            System.Drawing.Image image = this.quataFenCtrl1.Document.RenderGraphic.SaveImage(null, 1200, 1200);
             SaveFileDialog savefile = new SaveFileDialog();
             if (savefile.ShowDialog() == DialogResult.OK)
             {
