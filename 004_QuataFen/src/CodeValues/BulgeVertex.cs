@@ -6,16 +6,16 @@ using QuataFen.sdGeometry;
 namespace CodeValues
 {
     /// <summary>
-    /// Pairs one group code with its numeric value.
+    /// Pairs the index of a polyline vertex with the bulge read for it.
     /// </summary>
     class BulgeVertex
     {
-        public int Code;
-        public double Value;
+        public int VertexIndex;
+        public double Bulge;
         internal BulgeVertex(int a, double b)
         {
-            Code = a;
-            Value = b;
+            VertexIndex = a;
+            Bulge = b;
         }
     }
 }

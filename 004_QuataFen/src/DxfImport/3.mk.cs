@@ -39,65 +39,65 @@ namespace DxfImport {
 				QuataFen.Objects.sdDimStyle dimStyle = new QuataFen.Objects.sdDimStyle(null);
 				QuataFen.Objects.sdDimStyle foundStyle = null;
 				do {
-					line = kn7er638l(reader);
+					line = ReadValue(reader);
 					if ((line == StringTable.StringTable.aml(36738))) {
-						line = qz(reader);
+						line = ReadRawValue(reader);
 						definitionPoints[3].x = ParseDouble(line);
-						line = qz(reader);
+						line = ReadRawValue(reader);
 						// Group code and value come as separate lines, so every second read is the
 						// code of the next coordinate and is discarded.
-						line = qz(reader);
+						line = ReadRawValue(reader);
 						definitionPoints[3].y = ParseDouble(line);
-						line = qz(reader);
-						line = qz(reader);
+						line = ReadRawValue(reader);
+						line = ReadRawValue(reader);
 						definitionPoints[3].z = ParseDouble(line);
 						line = "";
 					}
 					else {
 						if ((line == StringTable.StringTable.aml(36746))) {
-							line = qz(reader);
+							line = ReadRawValue(reader);
 							definitionPoints[2].x = ParseDouble(line);
-							line = qz(reader);
-							line = qz(reader);
+							line = ReadRawValue(reader);
+							line = ReadRawValue(reader);
 							definitionPoints[2].y = ParseDouble(line);
-							line = qz(reader);
-							line = qz(reader);
+							line = ReadRawValue(reader);
+							line = ReadRawValue(reader);
 							definitionPoints[2].z = ParseDouble(line);
 							line = "";
 						}
 						else {
 							if ((line == StringTable.StringTable.aml(36754))) {
-								line = qz(reader);
+								line = ReadRawValue(reader);
 								definitionPoints[0].x = ParseDouble(line);
-								line = qz(reader);
-								line = qz(reader);
+								line = ReadRawValue(reader);
+								line = ReadRawValue(reader);
 								definitionPoints[0].y = ParseDouble(line);
-								line = qz(reader);
-								line = qz(reader);
+								line = ReadRawValue(reader);
+								line = ReadRawValue(reader);
 								definitionPoints[0].z = ParseDouble(line);
 								line = "";
 							}
 							else {
 								if ((line == StringTable.StringTable.aml(36762))) {
-									line = qz(reader);
+									line = ReadRawValue(reader);
 									definitionPoints[1].x = ParseDouble(line);
-									line = qz(reader);
-									line = qz(reader);
+									line = ReadRawValue(reader);
+									line = ReadRawValue(reader);
 									definitionPoints[1].y = ParseDouble(line);
-									line = qz(reader);
-									line = qz(reader);
+									line = ReadRawValue(reader);
+									line = ReadRawValue(reader);
 									definitionPoints[1].z = ParseDouble(line);
 									line = "";
 								}
 								else {
 									if ((line == StringTable.StringTable.aml(36770))) {
-										line = qz(reader);
+										line = ReadRawValue(reader);
 										definitionPoints[4].x = ParseDouble(line);
-										line = qz(reader);
-										line = qz(reader);
+										line = ReadRawValue(reader);
+										line = ReadRawValue(reader);
 										definitionPoints[4].y = ParseDouble(line);
-										line = qz(reader);
-										line = qz(reader);
+										line = ReadRawValue(reader);
+										line = ReadRawValue(reader);
 										definitionPoints[4].z = ParseDouble(line);
 										line = "";
 									}
@@ -105,46 +105,46 @@ namespace DxfImport {
 										// This point is read and ignored: five lines are consumed
 										// to keep the reader aligned.
 										if ((line == StringTable.StringTable.aml(36778))) {
-											line = qz(reader);
-											line = qz(reader);
-											line = qz(reader);
-											line = qz(reader);
-											line = qz(reader);
+											line = ReadRawValue(reader);
+											line = ReadRawValue(reader);
+											line = ReadRawValue(reader);
+											line = ReadRawValue(reader);
+											line = ReadRawValue(reader);
 											line = "";
 										}
 										else {
 											if ((line == StringTable.StringTable.aml(36786))) {
-												line = qz(reader);
+												line = ReadRawValue(reader);
 												ParseDouble(line);
 												line = "";
 											}
 											else {
 												if ((line == StringTable.StringTable.aml(36794))) {
-													line = qz(reader);
+													line = ReadRawValue(reader);
 													extrusion.x = ParseDouble(line);
-													line = qz(reader);
-													line = qz(reader);
+													line = ReadRawValue(reader);
+													line = ReadRawValue(reader);
 													extrusion.y = ParseDouble(line);
-													line = qz(reader);
-													line = qz(reader);
+													line = ReadRawValue(reader);
+													line = ReadRawValue(reader);
 													extrusion.z = ParseDouble(line);
 													line = "";
 												}
 												else {
 													if ((line == StringTable.StringTable.aml(36804))) {
-														line = qz(reader);
+														line = ReadRawValue(reader);
 														layerName = line;
 														line = "";
 													}
 													else {
 														if ((line == StringTable.StringTable.aml(36810))) {
-															line = qz(reader);
+															line = ReadRawValue(reader);
 															color = ParseInt(line);
 															line = "";
 														}
 														else {
 															if ((line == StringTable.StringTable.aml(36818))) {
-																line = qz(reader);
+																line = ReadRawValue(reader);
 																int typeValue;
 																typeValue = ParseInt(line);
 																dimensionType = typeValue;
@@ -152,42 +152,42 @@ namespace DxfImport {
 															}
 															else {
 																if ((line == StringTable.StringTable.aml(36826))) {
-																	line = qz(reader);
+																	line = ReadRawValue(reader);
 																	line = "";
 																}
 																else {
 																	if ((line == StringTable.StringTable.aml(36834))) {
-																		line = qz(reader);
+																		line = ReadRawValue(reader);
 																		line = "";
 																	}
 																	else {
 																		if ((line == StringTable.StringTable.aml(36842))) {
-																			line = qz(reader);
+																			line = ReadRawValue(reader);
 																			line = "";
 																		}
 																		else {
 																			if ((line == StringTable.StringTable.aml(36850))) {
-																				line = qz(reader);
+																				line = ReadRawValue(reader);
 																				line = "";
 																			}
 																			else {
 																				if ((line == StringTable.StringTable.aml(36858))) {
-																					textOverride = qz(reader);
+																					textOverride = ReadRawValue(reader);
 																					line = "";
 																				}
 																				else {
 																					if ((line == StringTable.StringTable.aml(36864))) {
-																						line = qz(reader);
+																						line = ReadRawValue(reader);
 																						line = "";
 																					}
 																					else {
 																						if ((line == StringTable.StringTable.aml(36872))) {
-																							line = qz(reader);
+																							line = ReadRawValue(reader);
 																							line = "";
 																						}
 																						else {
 																							if ((line == StringTable.StringTable.aml(36880))) {
-																								line = qz(reader);
+																								line = ReadRawValue(reader);
 																								styleName = line;
 																								foundStyle = DrawArea.DimStyles.Find(styleName);
 																								// The copy is taken as soon as the style name is
@@ -199,7 +199,7 @@ namespace DxfImport {
 																							}
 																							else {
 																								if ((line == StringTable.StringTable.aml(36886))) {
-																									line = qz(reader);
+																									line = ReadRawValue(reader);
 																									blockName = line;
 																									// The block name is recorded as used by the drawing
 																									// as soon as it is read, even if the dimension is
@@ -209,13 +209,13 @@ namespace DxfImport {
 																								}
 																								else {
 																									if ((line == StringTable.StringTable.aml(36892))) {
-																										line = qz(reader);
+																										line = ReadRawValue(reader);
 																										rotation = ParseDouble(line);
 																										line = "";
 																									}
 																									else {
 																										if ((line == StringTable.StringTable.aml(36900))) {
-																											line = qz(reader);
+																											line = ReadRawValue(reader);
 																											lineWeight = ((QuataFen.Objects.Constants.LineWeightEnum)(ParseInt(line)));
 																											line = "";
 																										}
@@ -224,11 +224,11 @@ namespace DxfImport {
 																											// value pairs until its closing marker, collecting
 																											// style overrides.
 																											if ((line == StringTable.StringTable.aml(36910))) {
-																												line = kn7er638l(reader);
+																												line = ReadValue(reader);
 																												if ((line == StringTable.StringTable.aml(36922))) {
 																													string key = "";
 																													do {
-																														line = kn7er638l(reader);
+																														line = ReadValue(reader);
 																														// A key is read first; when one of these markers
 																														// comes with a key already held, the next line is
 																														// that key's value.
@@ -237,7 +237,7 @@ namespace DxfImport {
 																																    || (line == StringTable.StringTable.aml(36962)))) {
 																															
 																															if (!(key == "")) {
-																																line = kn7er638l(reader);
+																																line = ReadValue(reader);
 																																if ((key == StringTable.StringTable.aml(36974))) {
 																																	dimStyle.TextInsideAlign = !(line == StringTable.StringTable.aml(36982));
 																																}
@@ -303,19 +303,19 @@ namespace DxfImport {
 																																															if ((key == StringTable.StringTable.aml(37146))) {
 																																																int dimLineColor;
 																																																dimLineColor = ParseInt(line);
-																																																VLNH96qfs(dimStyle.DimLineColor, dimLineColor);
+																																																ApplyColorIndex(dimStyle.DimLineColor, dimLineColor);
 																																															}
 																																															else {
 																																																if ((key == StringTable.StringTable.aml(37156))) {
 																																																	int extLineColor;
 																																																	extLineColor = ParseInt(line);
-																																																	VLNH96qfs(dimStyle.ExtLineColor, extLineColor);
+																																																	ApplyColorIndex(dimStyle.ExtLineColor, extLineColor);
 																																																}
 																																																else {
 																																																	if ((key == StringTable.StringTable.aml(37166))) {
 																																																		int textColor;
 																																																		textColor = ParseInt(line);
-																																																		VLNH96qfs(dimStyle.TextColor, textColor);
+																																																		ApplyColorIndex(dimStyle.TextColor, textColor);
 																																																	}
 																																																	else {
 																																																		if ((key == StringTable.StringTable.aml(37176))) {
@@ -369,7 +369,7 @@ namespace DxfImport {
 																																key = "";
 																															}
 																															else {
-																																key = kn7er638l(reader);
+																																key = ReadValue(reader);
 																															}
 																														}
 																													}
@@ -380,7 +380,7 @@ namespace DxfImport {
 																												// Group codes not handled above go to the shared
 																												// handler; a return of 1 means it consumed the
 																												// group.
-																												if ((nQ9W3uOnI(line, reader, context) == 1)) {
+																												if ((SkipCommonGroup(line, reader, context) == 1)) {
 																													line = "";
 																												}
 																											}
@@ -548,7 +548,7 @@ namespace DxfImport {
 						dimension.iw7CB0UW1.Zp69yrjbP(textStyle);
 					}
 				}
-				Mrs6PEmjM(dimension, color);
+				ApplyEntityColor(dimension, color);
 				// Minus one marks that no text factor override was read, so the style value is
 				// left alone.
 				if (!(textFactor == -1)) {
@@ -612,33 +612,33 @@ namespace DxfImport {
 			double lineTypeScale = 1;
 			EntityContext context = new EntityContext();
 			do {
-				line = kn7er638l(reader);
+				line = ReadValue(reader);
 				if ((line == StringTable.StringTable.aml(37272))) {
-					line = kn7er638l(reader);
+					line = ReadValue(reader);
 					center.x = ParseDouble(line);
 					line = "";
 				}
 				else {
 					if ((line == StringTable.StringTable.aml(37280))) {
-						line = kn7er638l(reader);
+						line = ReadValue(reader);
 						center.y = ParseDouble(line);
 						line = "";
 					}
 					else {
 						if ((line == StringTable.StringTable.aml(37288))) {
-							line = kn7er638l(reader);
+							line = ReadValue(reader);
 							center.z = ParseDouble(line);
 							line = "";
 						}
 						else {
 							if ((line == StringTable.StringTable.aml(37296))) {
-								line = qz(reader);
+								line = ReadRawValue(reader);
 								lineTypeScale = ParseDouble(line);
 								line = "";
 							}
 							else {
 								if ((line == StringTable.StringTable.aml(37304))) {
-									line = qz(reader);
+									line = ReadRawValue(reader);
 									int weightValue;
 									weightValue = ParseInt(line);
 									lineWeight = ((QuataFen.Objects.Constants.LineWeightEnum)(weightValue));
@@ -646,61 +646,61 @@ namespace DxfImport {
 								}
 								else {
 									if ((line == StringTable.StringTable.aml(37314))) {
-										line = kn7er638l(reader);
+										line = ReadValue(reader);
 										majorAxis.x = ParseDouble(line);
 										line = "";
 									}
 									else {
 										if ((line == StringTable.StringTable.aml(37322))) {
-											line = kn7er638l(reader);
+											line = ReadValue(reader);
 											majorAxis.y = ParseDouble(line);
 											line = "";
 										}
 										else {
 											if ((line == StringTable.StringTable.aml(37330))) {
-												line = kn7er638l(reader);
+												line = ReadValue(reader);
 												majorAxis.z = ParseDouble(line);
 												line = "";
 											}
 											else {
 												if ((line == StringTable.StringTable.aml(37338))) {
-													line = kn7er638l(reader);
+													line = ReadValue(reader);
 													ratio = ParseDouble(line);
 													line = "";
 												}
 												else {
 													if ((line == StringTable.StringTable.aml(37346))) {
-														line = kn7er638l(reader);
+														line = ReadValue(reader);
 														startParam = ParseDouble(line);
 														line = "";
 													}
 													else {
 														if ((line == StringTable.StringTable.aml(37354))) {
-															line = kn7er638l(reader);
+															line = ReadValue(reader);
 															endParam = ParseDouble(line);
 															line = "";
 														}
 														else {
 															if ((line == StringTable.StringTable.aml(37362))) {
-																line = kn7er638l(reader);
+																line = ReadValue(reader);
 																extrusion.x = ParseDouble(line);
 																line = "";
 															}
 															else {
 																if ((line == StringTable.StringTable.aml(37372))) {
-																	line = kn7er638l(reader);
+																	line = ReadValue(reader);
 																	extrusion.y = ParseDouble(line);
 																	line = "";
 																}
 																else {
 																	if ((line == StringTable.StringTable.aml(37382))) {
-																		line = kn7er638l(reader);
+																		line = ReadValue(reader);
 																		extrusion.z = ParseDouble(line);
 																		line = "";
 																	}
 																	else {
 																		if ((line == StringTable.StringTable.aml(37392))) {
-																			line = qz(reader);
+																			line = ReadRawValue(reader);
 																			layerName = line;
 																			line = "";
 																		}
@@ -709,17 +709,17 @@ namespace DxfImport {
 																			// so a line type equal to the end marker would end
 																			// the loop.
 																			if ((line == StringTable.StringTable.aml(37398))) {
-																				line = qz(reader);
+																				line = ReadRawValue(reader);
 																				lineType = line;
 																			}
 																			else {
 																				if ((line == StringTable.StringTable.aml(37404))) {
-																					line = qz(reader);
+																					line = ReadRawValue(reader);
 																					color = ParseInt(line);
 																					line = "";
 																				}
 																				else {
-																					if ((WiENnJW3J(line, reader, context) == 1)) {
+																					if ((SkipEntityGroup(line, reader, context) == 1)) {
 																						line = "";
 																					}
 																				}
@@ -773,7 +773,7 @@ namespace DxfImport {
 			ellipse.MouseUpEvent();
 			ellipse.DrawArea = DrawArea;
 			ellipse.LayerName = layerName;
-			Mrs6PEmjM(ellipse, color);
+			ApplyEntityColor(ellipse, color);
 			ellipse.LineType = DrawArea.LineTypes.Find(lineType);
 			ellipse.LineWeight = lineWeight;
 			ellipse.LineTypeScale = lineTypeScale;
@@ -790,18 +790,18 @@ namespace DxfImport {
 			string line;
 			EntityContext context = new EntityContext();
 			do {
-				line = kn7er638l(reader);
-				if ((nQ9W3uOnI(line, reader, context) == 1)) {
+				line = ReadValue(reader);
+				if ((SkipCommonGroup(line, reader, context) == 1)) {
 					line = "";
 				}
 				else {
 					if ((line == StringTable.StringTable.aml(37418))) {
-						line = kn7er638l(reader);
+						line = ReadValue(reader);
 						x = ParseDouble(line);
 					}
 					else {
 						if ((line == StringTable.StringTable.aml(37426))) {
-							line = kn7er638l(reader);
+							line = ReadValue(reader);
 							y = ParseDouble(line);
 							// A vertex is added whenever the y value arrives, pairing it with the
 							// last x read; a missing x reuses the previous one.
@@ -809,12 +809,12 @@ namespace DxfImport {
 						}
 						else {
 							if ((line == StringTable.StringTable.aml(37434))) {
-								line = kn7er638l(reader);
+								line = ReadValue(reader);
 								x = ParseDouble(line);
 							}
 							else {
 								if ((line == StringTable.StringTable.aml(37442))) {
-									line = kn7er638l(reader);
+									line = ReadValue(reader);
 									y = ParseDouble(line);
 									points.Add(new QuataFen.sdGeometry.Point3D(x, y, 0));
 									readCount = (readCount + 1);
@@ -838,25 +838,25 @@ namespace DxfImport {
 			EntityContext context = new EntityContext();
 			BulgeVertex bulge;
 			do {
-				line = kn7er638l(reader);
-				if ((nQ9W3uOnI(line, reader, context) == 1)) {
+				line = ReadValue(reader);
+				if ((SkipCommonGroup(line, reader, context) == 1)) {
 					line = "";
 				}
 				else {
 					if ((line == StringTable.StringTable.aml(37450))) {
-						line = kn7er638l(reader);
+						line = ReadValue(reader);
 						x = ParseDouble(line);
 					}
 					else {
 						if ((line == StringTable.StringTable.aml(37458))) {
-							line = kn7er638l(reader);
+							line = ReadValue(reader);
 							y = ParseDouble(line);
 							vertices.Add(new QuataFen.sdGeometry.Point3D(x, y, 0));
 							items.Add(new QuataFen.sdGeometry.Point3D(x, y, 0));
 						}
 						else {
 							if ((line == StringTable.StringTable.aml(37466))) {
-								line = kn7er638l(reader);
+								line = ReadValue(reader);
 								// The bulge belongs to the last vertex read; a bulge before any
 								// vertex gets index minus one.
 								bulge = new BulgeVertex((vertices.Count - 1), ParseDouble(line));
@@ -868,7 +868,7 @@ namespace DxfImport {
 			}
 			while (!(line == StringTable.StringTable.aml(37474)));
 			// The line after the end marker is read and dropped to keep the reader aligned.
-			line = kn7er638l(reader);
+			line = ReadValue(reader);
 			QuataFen.sdGeometry.sdMatrix matrix = new QuataFen.sdGeometry.sdMatrix();
 			matrix.SetIdentity();
 			for (int index = 0; (index < items.Count); index++) {
@@ -876,27 +876,27 @@ namespace DxfImport {
 					BulgeVertex vertex = (items[index] as BulgeVertex);
 					QuataFen.sdGeometry.Point3D startPoint;
 					// A negative vertex index takes the last vertex as the arc start.
-					if ((vertex.Code <= -1)) {
+					if ((vertex.VertexIndex <= -1)) {
 						startPoint = vertices[(vertices.Count - 1)];
 					}
 					else {
-						startPoint = vertices[vertex.Code];
+						startPoint = vertices[vertex.VertexIndex];
 					}
 					QuataFen.sdGeometry.Point3D endPoint;
 					// A bulge on the last vertex closes the shape by arcing back to the first
 					// vertex.
-					if (((vertex.Code + 1) 
+					if (((vertex.VertexIndex + 1) 
 								>= vertices.Count)) {
 						endPoint = vertices[0];
 					}
 					else {
-						endPoint = vertices[(vertex.Code + 1)];
+						endPoint = vertices[(vertex.VertexIndex + 1)];
 					}
-					double bulgeValue = vertex.Value;
+					double bulgeValue = vertex.Bulge;
 					// A zero bulge means a straight segment, so nothing extra is added and the
 					// plain vertices carry the line.
 					if (!((bulgeValue == 0))) {
-						QuataFen.Objects.sdArc arc = ZiL15eu4Z(startPoint, endPoint, matrix, bulgeValue);
+						QuataFen.Objects.sdArc arc = ArcFromBulge(startPoint, endPoint, matrix, bulgeValue);
 						arc.ff(true);
 						QuataFen.sdGeometry.Point3DList arcPoints = new QuataFen.sdGeometry.Point3DList();
 						arc.GetAllPoint(arcPoints);
@@ -923,33 +923,33 @@ namespace DxfImport {
 			EntityContext context = new EntityContext();
 			// The loop only ends on the end marker; a stream without it keeps reading.
 			while (true) {
-				line = kn7er638l(reader);
-				if ((nQ9W3uOnI(line, reader, context) == 1)) {
+				line = ReadValue(reader);
+				if ((SkipCommonGroup(line, reader, context) == 1)) {
 					line = "";
 				}
 				else {
 					if ((line == StringTable.StringTable.aml(37482))) {
-						line = kn7er638l(reader);
+						line = ReadValue(reader);
 						centerX = ParseDouble(line);
 					}
 					else {
 						if ((line == StringTable.StringTable.aml(37490))) {
-							line = kn7er638l(reader);
+							line = ReadValue(reader);
 							centerY = ParseDouble(line);
 						}
 						else {
 							if ((line == StringTable.StringTable.aml(37498))) {
-								line = kn7er638l(reader);
+								line = ReadValue(reader);
 								radius = ParseDouble(line);
 							}
 							else {
 								if ((line == StringTable.StringTable.aml(37506))) {
-									line = kn7er638l(reader);
+									line = ReadValue(reader);
 									startAngle = ParseDouble(line);
 								}
 								else {
 									if ((line == StringTable.StringTable.aml(37514))) {
-										line = kn7er638l(reader);
+										line = ReadValue(reader);
 										endAngle = ParseDouble(line);
 									}
 									else {
@@ -963,7 +963,7 @@ namespace DxfImport {
 					}
 				}
 			}
-			line = kn7er638l(reader);
+			line = ReadValue(reader);
 			int flag = ParseInt(line);
 			// Only a flag of exactly 1 means counterclockwise; any other value, including a parse
 			// fallback, gives clockwise.

@@ -47,11 +47,11 @@ namespace DxfImport
 
 
                 String buf = "";
-                string buf2 = StringTable.StringTable.aml(36002);
+                string endMarker = StringTable.StringTable.aml(36002);
                 string handle = "";
 
 
-                EntityContext artu = new EntityContext();
+                EntityContext context = new EntityContext();
 
                 // get block data
                 List<sdBase> attribdefs = new List<sdBase>();
@@ -65,7 +65,7 @@ namespace DxfImport
                     buf = ReadEntry(a);
                     if (buf == StringTable.StringTable.aml(36008))
                     {
-                        blockname = ReadUntilEntryStartsWith(a);
+                        blockname = ReadRawValue(a);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36014))
@@ -74,17 +74,17 @@ namespace DxfImport
                     }
                     else if (buf == StringTable.StringTable.aml(36020))
                     {
-                        layer = ReadUntilEntryStartsWith(a);
+                        layer = ReadRawValue(a);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36026))
                     {
-                        LineType = ReadUntilEntryStartsWith(a);
+                        LineType = ReadRawValue(a);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36032))
                     {
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
                         colo = ParseInt(buf);
                         buf = "";
                     }
@@ -92,45 +92,45 @@ namespace DxfImport
                     {//坐标点
                         // A point is stored as three code/value pairs: x value, y code, y value, z
                         // code, z value. The extra reads skip the code lines between the values.
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
                         pbase.x = ParseDouble(buf);
-                        buf = ReadUntilEntryStartsWith(a);
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(a);
                         pbase.y = ParseDouble(buf);
-                        buf = ReadUntilEntryStartsWith(a);
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(a);
                         pbase.z = ParseDouble(buf);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36048))
                     {
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
                         int flags = ParseInt(buf);
                         // Flag value 1 swaps the end marker held in buf2, so the loop keeps
                         // reading past the usual end and collects the attribute entries that
                         // follow. Any other flag value keeps the default marker.
                         if (flags == 1)
                         {
-                            buf2 = StringTable.StringTable.aml(36056);
+                            endMarker = StringTable.StringTable.aml(36056);
                         }
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36072))
                     {
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
                         scale.x = ParseDouble(buf);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36080))
                     {
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
                         scale.y = ParseDouble(buf);
 
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36088))
                     {
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
                         scale.z = ParseDouble(buf);
 
                         buf = "";
@@ -138,14 +138,14 @@ namespace DxfImport
                     }
                     else if (buf == StringTable.StringTable.aml(36096))
                     {
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
                         yaw_angle = ParseDouble(buf);
 
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36104))
                     {
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
                         // The value is parsed and thrown away. The read still has to happen so the
                         // value line is consumed and not taken for a group code.
                         ParseDouble(buf);
@@ -154,35 +154,35 @@ namespace DxfImport
                     }
                     else if (buf == StringTable.StringTable.aml(36112))
                     {
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
                         ParseDouble(buf);
 
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36120))
                     {
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
                         ParseDouble(buf);
 
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36128))
                     {
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
                         ParseDouble(buf);
 
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36136))
                     {
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
                         extrusion.x = ParseDouble(buf);
-                        buf = ReadUntilEntryStartsWith(a);
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(a);
                         extrusion.y = ParseDouble(buf);
 
-                        buf = ReadUntilEntryStartsWith(a);
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(a);
                         extrusion.z = ParseDouble(buf);
 
                         buf = "";
@@ -191,20 +191,20 @@ namespace DxfImport
                     {
                         // Each attribute entry is parsed on the spot and collected. Only those
                         // with non-null Text are attached to the insert further down.
-                        sdBase ad =  cndolAIvq(a);
+                        sdBase ad =  ReadAttribute(a);
                         attribdefs.Add(ad);
                         buf = "";
                     }
-                    else if (nQ9W3uOnI(buf, a, artu) == 1)
+                    else if (SkipCommonGroup(buf, a, context) == 1)
                     {
                         buf = "";
                     }
 
-                } while (buf != buf2);  // end of insert entry
+                } while (buf != endMarker);  // end of insert entry
 
                 // The block is looked up only after the loop, because its name can appear anywhere
                 // in the entry.
-                sdBlock db = GFiqVOxjl(blockname);
+                sdBlock db = FindBlock(blockname);
 
                 sdInsert i1 = new sdInsert();
                 i1.Label = handle;
@@ -221,7 +221,7 @@ namespace DxfImport
                 // A failure while applying the color is ignored, and the insert is still built
                 // with its other properties.
                 try {
-                    Mrs6PEmjM(i1, colo);
+                    ApplyEntityColor(i1, colo);
                 }catch {
 
               }
@@ -290,7 +290,7 @@ namespace DxfImport
 
 
                 i1.pID5l3WiN();
-                artu.ApplyColor(i1);
+                context.ApplyColor(i1);
                 // The as cast assumes every collected entry is an sdAttribute.
                 for (int k=0;k<attribdefs.Count;k++)
                 {
@@ -330,7 +330,7 @@ namespace DxfImport
             double circleParam = 1;
 
 
-            EntityContext vout = new EntityContext();
+            EntityContext context = new EntityContext();
             do
             {//define circle entry
                 // Same code/value pattern as in ReadInsert. Clearing buf keeps a value from ending
@@ -338,70 +338,70 @@ namespace DxfImport
                 buf = ReadEntry(a);
                 if (buf == StringTable.StringTable.aml(36186))
                 {
-                    buf = ReadUntilEntryStartsWith(a);
+                    buf = ReadRawValue(a);
                     Center.x = ParseDouble(buf);
-                    buf = ReadUntilEntryStartsWith(a);
-                    buf = ReadUntilEntryStartsWith(a);
+                    buf = ReadRawValue(a);
+                    buf = ReadRawValue(a);
                     Center.y = ParseDouble(buf);
-                    buf = ReadUntilEntryStartsWith(a);
-                    buf = ReadUntilEntryStartsWith(a);
+                    buf = ReadRawValue(a);
+                    buf = ReadRawValue(a);
                     Center.z = ParseDouble(buf);
                     buf = "";
                 }
                 else if (buf == StringTable.StringTable.aml(36194))
                 {
-                    label = ReadUntilEntryStartsWith(a);
+                    label = ReadRawValue(a);
                 }
                 else if (buf == StringTable.StringTable.aml(36200))
                 {
-                    buf = ReadUntilEntryStartsWith(a);
+                    buf = ReadRawValue(a);
                     Radius = ParseDouble(buf);
 
                     buf = "";
                 }
                 else if (buf == StringTable.StringTable.aml(36208))
                 {
-                    buf = ReadUntilEntryStartsWith(a);
+                    buf = ReadRawValue(a);
                     circleParam = ParseDouble(buf);
 
                     buf = "";
                 }
                 else if (buf == StringTable.StringTable.aml(36216))
                 {
-                    buf = ReadUntilEntryStartsWith(a);
+                    buf = ReadRawValue(a);
                     extrusion1.x = ParseDouble(buf);
-                    buf = ReadUntilEntryStartsWith(a);
-                    buf = ReadUntilEntryStartsWith(a);
+                    buf = ReadRawValue(a);
+                    buf = ReadRawValue(a);
                     extrusion1.y = ParseDouble(buf);
-                    buf = ReadUntilEntryStartsWith(a);
-                    buf = ReadUntilEntryStartsWith(a);
+                    buf = ReadRawValue(a);
+                    buf = ReadRawValue(a);
                     extrusion1.z = ParseDouble(buf);
                     buf = "";
                 }
                 else if (buf == StringTable.StringTable.aml(36226))
                 {
-                    buf = ReadUntilEntryStartsWith(a);
+                    buf = ReadRawValue(a);
                     layer = buf;
                     buf = "";
                 }
                 else if (buf == StringTable.StringTable.aml(36232))
                 {
-                    buf = ReadUntilEntryStartsWith(a);
+                    buf = ReadRawValue(a);
                     color = ParseInt(buf);
                     buf = "";
                 }
                 else if (buf == StringTable.StringTable.aml(36240))
                 {
-                    buf = ReadUntilEntryStartsWith(a);
+                    buf = ReadRawValue(a);
                     LineType = buf;
                 }
                 else if (buf == StringTable.StringTable.aml(36246))
                 {
-                    buf = ReadUntilEntryStartsWith(a);
+                    buf = ReadRawValue(a);
                     lw = (QuataFen.Objects.Constants.LineWeightEnum)ParseInt(buf);
                     buf = "";
                 }
-                else if (WiENnJW3J(buf, a, vout) == 1)
+                else if (SkipEntityGroup(buf, a, context) == 1)
                 {
                     buf = "";
                 }
@@ -420,8 +420,8 @@ namespace DxfImport
             sdCircle c = DrawArea.CreateCircle(Center, Radius, m);
             c.TbSnXk2VH = circleParam;
             c.Label = label;
-            Mrs6PEmjM(c, color);
-            vout.ApplyColor(c);
+            ApplyEntityColor(c, color);
+            context.ApplyColor(c);
             return c;
         }
 
@@ -463,7 +463,7 @@ namespace DxfImport
                 }
 
 
-                EntityContext vout39 = new EntityContext();
+                EntityContext context = new EntityContext();
                 // ds starts as a copy of the named style once the style handle is read, and then
                 // takes the per-entity overrides from the extended data.
                 sdDimStyle ds = new sdDimStyle(null);
@@ -474,140 +474,140 @@ namespace DxfImport
                     buf = ReadEntry(a);
                     if (buf == StringTable.StringTable.aml(36268))
                     {
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
                         p[3].x = ParseDouble(buf);
-                        buf = ReadUntilEntryStartsWith(a);
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(a);
                         p[3].y = ParseDouble(buf);
-                        buf = ReadUntilEntryStartsWith(a);
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(a);
                         p[3].z = ParseDouble(buf);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36276))
                     {
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
                         p[2].x = ParseDouble(buf);
-                        buf = ReadUntilEntryStartsWith(a);
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(a);
                         p[2].y = ParseDouble(buf);
-                        buf = ReadUntilEntryStartsWith(a);
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(a);
                         p[2].z = ParseDouble(buf);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36284))
                     {
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
                         p[0].x = ParseDouble(buf);
-                        buf = ReadUntilEntryStartsWith(a);
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(a);
                         p[0].y = ParseDouble(buf);
-                        buf = ReadUntilEntryStartsWith(a);
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(a);
                         p[0].z = ParseDouble(buf);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36292))
                     {
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
                         p[1].x = ParseDouble(buf);
-                        buf = ReadUntilEntryStartsWith(a);
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(a);
                         p[1].y = ParseDouble(buf);
-                        buf = ReadUntilEntryStartsWith(a);
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(a);
                         p[1].z = ParseDouble(buf);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36300))
                     {
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
                         p[4].x = ParseDouble(buf);
-                        buf = ReadUntilEntryStartsWith(a);
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(a);
                         p[4].y = ParseDouble(buf);
-                        buf = ReadUntilEntryStartsWith(a);
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(a);
                         p[4].z = ParseDouble(buf);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36308))
                     {
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
                         ParseDouble(buf);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36316))
                     {
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
                         extrusion1.x = ParseDouble(buf);
-                        buf = ReadUntilEntryStartsWith(a);
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(a);
                         extrusion1.y = ParseDouble(buf);
-                        buf = ReadUntilEntryStartsWith(a);
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(a);
                         extrusion1.z = ParseDouble(buf);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36326))
                     {
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
                         layer = buf;
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36332))
                     {
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
                         color = ParseInt(buf);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36340))
                     {
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
                         int t = ParseInt(buf);
                         DimType = t;
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36348))
                     {
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36356))
                     {
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36364))
                     {
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36372))
                     {
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36380))
                     {
-                        textOverride = ReadUntilEntryStartsWith(a);
+                        textOverride = ReadRawValue(a);
 
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36386))
                     {
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36394))
                     {
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36402))
                     {
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
                         handle = buf;
                         // handle is reused here for the style lookup and again, later, as the key
                         // in the extended data loop.
@@ -617,7 +617,7 @@ namespace DxfImport
                     }
                     else if (buf == StringTable.StringTable.aml(36408))
                     {
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
                         blockName = buf;
                         // The dimension's block name is recorded in selectedNames on the draw
                         // area.
@@ -626,13 +626,13 @@ namespace DxfImport
                     }
                     else if (buf == StringTable.StringTable.aml(36414))
                     {
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
                         rot = ParseDouble(buf);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36422))
                     {
-                        buf = ReadUntilEntryStartsWith(a);
+                        buf = ReadRawValue(a);
                         lw = (Constants.LineWeightEnum)ParseInt(buf);
                         buf = "";
                     }
@@ -669,9 +669,9 @@ namespace DxfImport
                                         else if (handle == StringTable.StringTable.aml(36610)) { ds.DimLineForce = (ParseInt(buf) == 1); }
                                         else if (handle == StringTable.StringTable.aml(36620)) { ds.TextInside = (ParseInt(buf) == 1); }
                                         else if (handle == StringTable.StringTable.aml(36630)) { ds.DimLineInside = (ParseInt(buf) == 1); }
-                                        else if (handle == StringTable.StringTable.aml(36640)) { int j1 = ParseInt(buf); VLNH96qfs(ds.DimLineColor, j1); }
-                                        else if (handle == StringTable.StringTable.aml(36650)) { int j2 = ParseInt(buf); VLNH96qfs(ds.ExtLineColor, j2); }
-                                        else if (handle == StringTable.StringTable.aml(36660)) { int j3 = ParseInt(buf); VLNH96qfs(ds.TextColor, j3); }
+                                        else if (handle == StringTable.StringTable.aml(36640)) { int j1 = ParseInt(buf); ApplyColorIndex(ds.DimLineColor, j1); }
+                                        else if (handle == StringTable.StringTable.aml(36650)) { int j2 = ParseInt(buf); ApplyColorIndex(ds.ExtLineColor, j2); }
+                                        else if (handle == StringTable.StringTable.aml(36660)) { int j3 = ParseInt(buf); ApplyColorIndex(ds.TextColor, j3); }
                                         else if (handle == StringTable.StringTable.aml(36670)) { ds.TextMovement = (Constants.TextMoveEnum)ParseInt(buf); }
                                         else if (handle == StringTable.StringTable.aml(36680)) { ds.DimFit = (Constants.DimFitEnum)ParseInt(buf); }
                                         else if (handle == StringTable.StringTable.aml(36690)) { styleName = buf; }
@@ -689,7 +689,7 @@ namespace DxfImport
                             } while (buf != StringTable.StringTable.aml(36720));
                         }
                     }
-                    else if (nQ9W3uOnI(buf, a, vout39) == 1)
+                    else if (SkipCommonGroup(buf, a, context) == 1)
                     {
                         buf = "";
                     }
@@ -890,7 +890,7 @@ namespace DxfImport
                 }
 
 
-                Mrs6PEmjM(DimX, color);
+                ApplyEntityColor(DimX, color);
 
                 // The stored measurement is replaced only when extended data supplied one.
                 if (Meas != -1)
@@ -942,7 +942,7 @@ namespace DxfImport
 
                 //add to list
 
-                vout39.ApplyColor(DimX);
+                context.ApplyColor(DimX);
            
                 return DimX;
          

@@ -20,7 +20,7 @@ namespace DxfImport
         /// takes each line's meaning from its position.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal void WriteReport(StreamWriter writer, DxfWriteContext context, List<sdImage> images)
+        internal void WriteSections(StreamWriter writer, DxfWriteContext context, List<sdImage> images)
         {
             // texturePath is passed unchanged to the conditional code-350 write, to
             // WriteDictionary and to WriteDefinitions. All three must get the same number so the

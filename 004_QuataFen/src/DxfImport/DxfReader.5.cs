@@ -108,7 +108,7 @@ namespace DxfImport
         /// Most handles here are fixed numbers: 12 to 15, 23 to 26, 30, 34 and 38. The last three
         /// objects take theirs from MaxHandle.
         /// </summary>
-        internal void WriteDimensionStyles(DxfWriteContext a)
+        internal void WriteObjects(DxfWriteContext a)
         {
             a.WriteString(0, ObjectText(57568));
             a.WriteString(2, ObjectText(57586));

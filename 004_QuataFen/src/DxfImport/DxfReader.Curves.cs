@@ -20,9 +20,9 @@ namespace DxfImport
             {
                 switch (code)
                 {
-                    case "10": point.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "20": point.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "30": point.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "10": point.x = ParseDouble(ReadRawValue(a0)); break;
+                    case "20": point.y = ParseDouble(ReadRawValue(a0)); break;
+                    case "30": point.z = ParseDouble(ReadRawValue(a0)); break;
                     default: ReadHeadGroup(code, a0, head); break;
                 }
             }
@@ -47,12 +47,12 @@ namespace DxfImport
             {
                 switch (code)
                 {
-                    case "10": controls.Add(new Point3D(ParseDouble(ReadUntilEntryStartsWith(a0)), 0, 0)); break;
-                    case "20": SetLast(controls, 1, ParseDouble(ReadUntilEntryStartsWith(a0))); break;
-                    case "30": SetLast(controls, 2, ParseDouble(ReadUntilEntryStartsWith(a0))); break;
-                    case "11": fits.Add(new Point3D(ParseDouble(ReadUntilEntryStartsWith(a0)), 0, 0)); break;
-                    case "21": SetLast(fits, 1, ParseDouble(ReadUntilEntryStartsWith(a0))); break;
-                    case "31": SetLast(fits, 2, ParseDouble(ReadUntilEntryStartsWith(a0))); break;
+                    case "10": controls.Add(new Point3D(ParseDouble(ReadRawValue(a0)), 0, 0)); break;
+                    case "20": SetLast(controls, 1, ParseDouble(ReadRawValue(a0))); break;
+                    case "30": SetLast(controls, 2, ParseDouble(ReadRawValue(a0))); break;
+                    case "11": fits.Add(new Point3D(ParseDouble(ReadRawValue(a0)), 0, 0)); break;
+                    case "21": SetLast(fits, 1, ParseDouble(ReadRawValue(a0))); break;
+                    case "31": SetLast(fits, 2, ParseDouble(ReadRawValue(a0))); break;
                     case "70": flags = ParseInt(ReadValue(a0)); break;
                     default: ReadHeadGroup(code, a0, head); break;
                 }
@@ -62,7 +62,7 @@ namespace DxfImport
             polyline.Closed = (flags & 1) == 1;
             polyline.Label = head.Label;
             polyline.LayerName = head.Layer;
-            Mrs6PEmjM(polyline, head.Color);
+            ApplyEntityColor(polyline, head.Color);
             polyline.LineType = DrawArea.LineTypes.Find(head.LineType);
             head.Context.ApplyColor(polyline);
             polyline.Regen();

@@ -23,12 +23,12 @@ namespace DxfImport
             {
                 switch (code)
                 {
-                    case "10": start.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "20": start.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "30": start.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "11": end.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "21": end.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "31": end.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "10": start.x = ParseDouble(ReadRawValue(a0)); break;
+                    case "20": start.y = ParseDouble(ReadRawValue(a0)); break;
+                    case "30": start.z = ParseDouble(ReadRawValue(a0)); break;
+                    case "11": end.x = ParseDouble(ReadRawValue(a0)); break;
+                    case "21": end.y = ParseDouble(ReadRawValue(a0)); break;
+                    case "31": end.z = ParseDouble(ReadRawValue(a0)); break;
                     default: ReadHeadGroup(code, a0, head); break;
                 }
             }
@@ -54,15 +54,15 @@ namespace DxfImport
             {
                 switch (code)
                 {
-                    case "10": center.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "20": center.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "30": center.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "40": radius = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "50": startAngle = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "51": endAngle = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "210": extrusion.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "220": extrusion.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "230": extrusion.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "10": center.x = ParseDouble(ReadRawValue(a0)); break;
+                    case "20": center.y = ParseDouble(ReadRawValue(a0)); break;
+                    case "30": center.z = ParseDouble(ReadRawValue(a0)); break;
+                    case "40": radius = ParseDouble(ReadRawValue(a0)); break;
+                    case "50": startAngle = ParseDouble(ReadRawValue(a0)); break;
+                    case "51": endAngle = ParseDouble(ReadRawValue(a0)); break;
+                    case "210": extrusion.x = ParseDouble(ReadRawValue(a0)); break;
+                    case "220": extrusion.y = ParseDouble(ReadRawValue(a0)); break;
+                    case "230": extrusion.z = ParseDouble(ReadRawValue(a0)); break;
                     default: ReadHeadGroup(code, a0, head); break;
                 }
             }
@@ -97,7 +97,7 @@ namespace DxfImport
                 int corner;
                 if (int.TryParse(code, out corner) && corner >= 10 && corner <= 33 && corner % 10 <= 3)
                 {
-                    double value = ParseDouble(ReadUntilEntryStartsWith(a0));
+                    double value = ParseDouble(ReadRawValue(a0));
                     int index = corner % 10;
                     if (corner < 20) corners[index].x = value;
                     else if (corner < 30) corners[index].y = value;
@@ -107,9 +107,9 @@ namespace DxfImport
                 }
                 switch (code)
                 {
-                    case "210": extrusion.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "220": extrusion.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "230": extrusion.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "210": extrusion.x = ParseDouble(ReadRawValue(a0)); break;
+                    case "220": extrusion.y = ParseDouble(ReadRawValue(a0)); break;
+                    case "230": extrusion.z = ParseDouble(ReadRawValue(a0)); break;
                     default: ReadHeadGroup(code, a0, head); break;
                 }
             }
@@ -145,7 +145,7 @@ namespace DxfImport
                 int corner;
                 if (int.TryParse(code, out corner) && corner >= 10 && corner <= 33 && corner % 10 <= 3)
                 {
-                    double value = ParseDouble(ReadUntilEntryStartsWith(a0));
+                    double value = ParseDouble(ReadRawValue(a0));
                     int index = corner % 10;
                     if (corner < 20) corners[index].x = value;
                     else if (corner < 30) corners[index].y = value;
@@ -189,24 +189,24 @@ namespace DxfImport
                 switch (code)
                 {
                     case "10":
-                        vertices.Add(new Point3D(ParseDouble(ReadUntilEntryStartsWith(a0)), 0, 0));
+                        vertices.Add(new Point3D(ParseDouble(ReadRawValue(a0)), 0, 0));
                         // start width, end width and bulge of the segment from this vertex
                         segments.Add(new double[3]);
                         break;
                     case "20":
                         Point3D last = vertices[vertices.Count - 1];
-                        last.y = ParseDouble(ReadUntilEntryStartsWith(a0));
+                        last.y = ParseDouble(ReadRawValue(a0));
                         vertices[vertices.Count - 1] = last;
                         break;
-                    case "40": segments[segments.Count - 1][0] = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "41": segments[segments.Count - 1][1] = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "42": segments[segments.Count - 1][2] = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "38": elevation = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "43": width = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "40": segments[segments.Count - 1][0] = ParseDouble(ReadRawValue(a0)); break;
+                    case "41": segments[segments.Count - 1][1] = ParseDouble(ReadRawValue(a0)); break;
+                    case "42": segments[segments.Count - 1][2] = ParseDouble(ReadRawValue(a0)); break;
+                    case "38": elevation = ParseDouble(ReadRawValue(a0)); break;
+                    case "43": width = ParseDouble(ReadRawValue(a0)); break;
                     case "70": flags = ParseInt(ReadValue(a0)); break;
-                    case "210": extrusion.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "220": extrusion.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "230": extrusion.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "210": extrusion.x = ParseDouble(ReadRawValue(a0)); break;
+                    case "220": extrusion.y = ParseDouble(ReadRawValue(a0)); break;
+                    case "230": extrusion.z = ParseDouble(ReadRawValue(a0)); break;
                     default: ReadHeadGroup(code, a0, head); break;
                 }
             }
@@ -249,11 +249,11 @@ namespace DxfImport
             {
                 switch (code)
                 {
-                    case "30": elevation = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "30": elevation = ParseDouble(ReadRawValue(a0)); break;
                     case "70": flags = ParseInt(ReadValue(a0)); break;
-                    case "210": extrusion.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "220": extrusion.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "230": extrusion.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "210": extrusion.x = ParseDouble(ReadRawValue(a0)); break;
+                    case "220": extrusion.y = ParseDouble(ReadRawValue(a0)); break;
+                    case "230": extrusion.z = ParseDouble(ReadRawValue(a0)); break;
                     default: ReadHeadGroup(code, a0, head); break;
                 }
             }
@@ -272,11 +272,11 @@ namespace DxfImport
                 {
                     switch (code)
                     {
-                        case "10": point.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                        case "20": point.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                        case "30": point.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                        case "10": point.x = ParseDouble(ReadRawValue(a0)); break;
+                        case "20": point.y = ParseDouble(ReadRawValue(a0)); break;
+                        case "30": point.z = ParseDouble(ReadRawValue(a0)); break;
                         case "70": vertexFlags = ParseInt(ReadValue(a0)); break;
-                        default: ReadUntilEntryStartsWith(a0); break;
+                        default: ReadRawValue(a0); break;
                     }
                 }
                 // 128 without 64 marks a face record of a polyface mesh
@@ -294,7 +294,7 @@ namespace DxfImport
             // the SEQEND record that closes the vertices
             while (ReadEntry(a0) != "0")
             {
-                ReadUntilEntryStartsWith(a0);
+                ReadRawValue(a0);
             }
             ApplyHead(polyline, head);
             return polyline;
@@ -313,9 +313,9 @@ namespace DxfImport
             {
                 switch (code)
                 {
-                    case "10": point.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "20": point.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "30": point.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "10": point.x = ParseDouble(ReadRawValue(a0)); break;
+                    case "20": point.y = ParseDouble(ReadRawValue(a0)); break;
+                    case "30": point.z = ParseDouble(ReadRawValue(a0)); break;
                     default: ReadHeadGroup(code, a0, head); break;
                 }
             }
@@ -324,7 +324,7 @@ namespace DxfImport
             vertex.VertexList.Add(point);
             vertex.Label = head.Label;
             vertex.LayerName = head.Layer;
-            Mrs6PEmjM(vertex, head.Color);
+            ApplyEntityColor(vertex, head.Color);
             head.Context.ApplyColor(vertex);
             return vertex;
         }
@@ -344,12 +344,12 @@ namespace DxfImport
                 switch (code)
                 {
                     case "10":
-                        vertices.Add(new Point3D(ParseDouble(ReadUntilEntryStartsWith(a0)), 0, 0));
+                        vertices.Add(new Point3D(ParseDouble(ReadRawValue(a0)), 0, 0));
                         break;
                     case "20":
                     case "30":
                         Point3D last = vertices[vertices.Count - 1];
-                        double value = ParseDouble(ReadUntilEntryStartsWith(a0));
+                        double value = ParseDouble(ReadRawValue(a0));
                         if (code == "20") last.y = value;
                         else last.z = value;
                         vertices[vertices.Count - 1] = last;
@@ -369,7 +369,7 @@ namespace DxfImport
         /// <summary>
         /// Reads an ATTRIB that follows an INSERT: its text, and its insertion point as its vertex.
         /// </summary>
-        public sdBase cndolAIvq(StreamReader a0)
+        public sdBase ReadAttribute(StreamReader a0)
         {
             Point3D position = new Point3D(0, 0, 0);
             string text = null;
@@ -379,10 +379,10 @@ namespace DxfImport
             {
                 switch (code)
                 {
-                    case "1": text = ReadUntilEntryStartsWith(a0); break;
-                    case "10": position.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "20": position.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "30": position.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "1": text = ReadRawValue(a0); break;
+                    case "10": position.x = ParseDouble(ReadRawValue(a0)); break;
+                    case "20": position.y = ParseDouble(ReadRawValue(a0)); break;
+                    case "30": position.z = ParseDouble(ReadRawValue(a0)); break;
                     default: ReadHeadGroup(code, a0, head); break;
                 }
             }
@@ -392,7 +392,7 @@ namespace DxfImport
             attribute.VertexList.Add(position);
             attribute.Label = head.Label;
             attribute.LayerName = head.Layer;
-            Mrs6PEmjM(attribute, head.Color);
+            ApplyEntityColor(attribute, head.Color);
             head.Context.ApplyColor(attribute);
             return attribute;
         }
@@ -405,7 +405,7 @@ namespace DxfImport
         {
             while (ReadEntry(a0) != "0")
             {
-                ReadUntilEntryStartsWith(a0);
+                ReadRawValue(a0);
             }
             return null;
         }

@@ -31,18 +31,18 @@ namespace DxfImport
             {
                 switch (code)
                 {
-                    case "2": name = ReadUntilEntryStartsWith(a0); break;
+                    case "2": name = ReadRawValue(a0); break;
                     case "70": solid = ParseInt(ReadValue(a0)) == 1; break;
-                    case "30": elevation = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "30": elevation = ParseDouble(ReadRawValue(a0)); break;
                     case "92":
                         int flag = ParseInt(ReadValue(a0));
                         flags.Add(flag);
                         paths.Add((flag & 2) != 0 ? ReadPolylinePath(a0) : ReadEdgePath(a0));
                         break;
                     case "53": pattern.Lines.Add(ReadPatternLine(a0)); break;
-                    case "210": extrusion.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "220": extrusion.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "230": extrusion.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "210": extrusion.x = ParseDouble(ReadRawValue(a0)); break;
+                    case "220": extrusion.y = ParseDouble(ReadRawValue(a0)); break;
+                    case "230": extrusion.z = ParseDouble(ReadRawValue(a0)); break;
                     default: ReadHeadGroup(code, a0, head); break;
                 }
             }
@@ -72,7 +72,7 @@ namespace DxfImport
         /// counter-clockwise in its frame; a clockwise one has its frame turned over, so its points
         /// always run from a0 to a1.
         /// </summary>
-        public sdArc ZiL15eu4Z(Point3D a0, Point3D a1, sdMatrix a2, double a3)
+        public sdArc ArcFromBulge(Point3D a0, Point3D a1, sdMatrix a2, double a3)
         {
             double chordX = a1.x - a0.x, chordY = a1.y - a0.y;
             double offset = (1 - a3 * a3) / (4 * a3);

@@ -16,19 +16,19 @@ namespace DxfImport
             internal EntityContext Context = new EntityContext();
         }
 
-        /// <summary>Reads one of the head's groups, a group that WiENnJW3J takes, or passes over the group.</summary>
+        /// <summary>Reads one of the head's groups, a group that SkipEntityGroup takes, or passes over the group.</summary>
         private void ReadHeadGroup(string code, StreamReader reader, EntityHead head)
         {
             switch (code)
             {
                 case "5": head.Label = ReadValue(reader); break;
-                case "8": head.Layer = ReadUntilEntryStartsWith(reader); break;
-                case "6": head.LineType = ReadUntilEntryStartsWith(reader); break;
+                case "8": head.Layer = ReadRawValue(reader); break;
+                case "6": head.LineType = ReadRawValue(reader); break;
                 case "62": head.Color = ParseInt(ReadValue(reader)); break;
                 default:
-                    if (WiENnJW3J(code, reader, head.Context) != 1)
+                    if (SkipEntityGroup(code, reader, head.Context) != 1)
                     {
-                        ReadUntilEntryStartsWith(reader);
+                        ReadRawValue(reader);
                     }
                     break;
             }
@@ -40,7 +40,7 @@ namespace DxfImport
             entity.DrawArea = DrawArea;
             entity.Label = head.Label;
             entity.LayerName = head.Layer;
-            Mrs6PEmjM(entity, head.Color);
+            ApplyEntityColor(entity, head.Color);
             entity.LineType = DrawArea.LineTypes.Find(head.LineType);
             head.Context.ApplyColor(entity);
         }

@@ -33,17 +33,17 @@ namespace DxfImport
             {
                 switch (code)
                 {
-                    case "10": insertion.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "20": insertion.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "30": insertion.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "11": u.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "21": u.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "31": u.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "12": v.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "22": v.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "32": v.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "13": width = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "23": height = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "10": insertion.x = ParseDouble(ReadRawValue(a0)); break;
+                    case "20": insertion.y = ParseDouble(ReadRawValue(a0)); break;
+                    case "30": insertion.z = ParseDouble(ReadRawValue(a0)); break;
+                    case "11": u.x = ParseDouble(ReadRawValue(a0)); break;
+                    case "21": u.y = ParseDouble(ReadRawValue(a0)); break;
+                    case "31": u.z = ParseDouble(ReadRawValue(a0)); break;
+                    case "12": v.x = ParseDouble(ReadRawValue(a0)); break;
+                    case "22": v.y = ParseDouble(ReadRawValue(a0)); break;
+                    case "32": v.z = ParseDouble(ReadRawValue(a0)); break;
+                    case "13": width = ParseDouble(ReadRawValue(a0)); break;
+                    case "23": height = ParseDouble(ReadRawValue(a0)); break;
                     case "340": definition = ReadValue(a0); break;
                     default: ReadHeadGroup(code, a0, head); break;
                 }
@@ -89,11 +89,11 @@ namespace DxfImport
                 switch (code)
                 {
                     case "5": handle = ReadValue(a0); break;
-                    case "1": fileName = ReadUntilEntryStartsWith(a0); break;
+                    case "1": fileName = ReadRawValue(a0); break;
                     default:
-                        if (nQ9W3uOnI(code, a0, context) != 1)
+                        if (SkipCommonGroup(code, a0, context) != 1)
                         {
-                            ReadUntilEntryStartsWith(a0);
+                            ReadRawValue(a0);
                         }
                         break;
                 }

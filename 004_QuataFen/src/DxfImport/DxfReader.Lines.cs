@@ -13,7 +13,7 @@ namespace DxfImport
         public static int Jg0tJOM9F9 { get; set; }
 
         /// <summary>
-        /// The textures of the drawing being written; WriteReport writes their dictionary and
+        /// The textures of the drawing being written; WriteSections writes their dictionary and
         /// definitions.
         /// </summary>
         public sdTextureManager TextureMng { get; set; }
@@ -38,16 +38,11 @@ namespace DxfImport
             return ReadValue(a0);
         }
 
-        public string kn7er638l(StreamReader a0)
-        {
-            return ReadValue(a0);
-        }
-
         /// <summary>
         /// Reads one value line as the file holds it, so a text keeps its blanks. Reading past the
         /// end of the file throws, as ReadValue does.
         /// </summary>
-        public string ReadUntilEntryStartsWith(StreamReader a0)
+        public string ReadRawValue(StreamReader a0)
         {
             string line = a0.ReadLine();
             if (line == null)
@@ -57,18 +52,13 @@ namespace DxfImport
             return line;
         }
 
-        public string qz(StreamReader a0)
-        {
-            return ReadUntilEntryStartsWith(a0);
-        }
-
         /// <summary>
         /// Takes a group that any table record or entity may carry and whose value the caller does
         /// not need: the true colour (420, read as 0xRRGGBB into a2), subclass markers (100),
         /// application groups (102), owner handles (330, 360) and extended data (1000 to 1071).
         /// Returns 1 when a0 is such a group code, its value then read; 0 otherwise, nothing read.
         /// </summary>
-        internal int nQ9W3uOnI(string a0, StreamReader a1, EntityContext a2)
+        internal int SkipCommonGroup(string a0, StreamReader a1, EntityContext a2)
         {
             int code;
             if (!int.TryParse(a0, out code))
@@ -82,20 +72,20 @@ namespace DxfImport
             }
             if (code == 100 || code == 102 || code == 330 || code == 360 || (code >= 1000 && code <= 1071))
             {
-                ReadUntilEntryStartsWith(a1);
+                ReadRawValue(a1);
                 return 1;
             }
             return 0;
         }
 
         /// <summary>
-        /// As nQ9W3uOnI, and also takes the entity groups that the readers do not keep: handle (5),
+        /// As SkipCommonGroup, and also takes the entity groups that the readers do not keep: handle (5),
         /// thickness (39), line type scale (48), visibility (60), space (67), shadow (284),
         /// material (347), plot style (390), layout (410), transparency (440) and line weight (370).
         /// </summary>
-        internal int WiENnJW3J(string a0, StreamReader a1, EntityContext a2)
+        internal int SkipEntityGroup(string a0, StreamReader a1, EntityContext a2)
         {
-            if (nQ9W3uOnI(a0, a1, a2) == 1)
+            if (SkipCommonGroup(a0, a1, a2) == 1)
             {
                 return 1;
             }
@@ -112,7 +102,7 @@ namespace DxfImport
                 case "390":
                 case "410":
                 case "440":
-                    ReadUntilEntryStartsWith(a1);
+                    ReadRawValue(a1);
                     return 1;
             }
             return 0;
@@ -139,16 +129,11 @@ namespace DxfImport
             a0.ColorIndex = a1;
         }
 
-        public void VLNH96qfs(sdColor a0, int a1)
-        {
-            ApplyColorIndex(a0, a1);
-        }
-
         /// <summary>
         /// Sets the entity's colour from its colour group; the readers pass -1 when the entity has
         /// none, which DXF reads as by layer.
         /// </summary>
-        public void Mrs6PEmjM(sdBase a0, int a1)
+        public void ApplyEntityColor(sdBase a0, int a1)
         {
             ApplyColorIndex(a0.LineColor, a1 < 0 ? 256 : a1);
         }
@@ -179,11 +164,6 @@ namespace DxfImport
         public sdBlock FindBlock(string a0)
         {
             return DrawArea.Blocks.FindBlock(a0);
-        }
-
-        public sdBlock GFiqVOxjl(string a0)
-        {
-            return DrawArea.Blocks.ei1GSGVh4(a0);
         }
     }
 }

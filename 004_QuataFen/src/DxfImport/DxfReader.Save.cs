@@ -11,7 +11,7 @@ namespace DxfImport
     {
         /// <summary>
         /// Writes drawArea to fileName, replacing the file: the HEADER section, then the rest of
-        /// the file as WriteReport lays it out, with the drawing's images among its image objects.
+        /// the file as WriteSections lays it out, with the drawing's images among its image objects.
         /// Handles come from one DxfWriteContext, so they are unique within the file.
         /// </summary>
         internal void SaveEntities(string fileName, sdDrawArea drawArea)
@@ -30,7 +30,7 @@ namespace DxfImport
             {
                 DxfWriteContext context = new DxfWriteContext(writer);
                 WriteHeader(writer, context);
-                WriteReport(writer, context, images);
+                WriteSections(writer, context, images);
             }
         }
 

@@ -28,15 +28,15 @@ namespace DxfImport
             {
                 switch (code)
                 {
-                    case "2": name = ReadUntilEntryStartsWith(a0); break;
+                    case "2": name = ReadRawValue(a0); break;
                     case "70": flags = ParseInt(ReadValue(a0)); break;
                     case "62": color = ParseInt(ReadValue(a0)); break;
-                    case "6": lineType = ReadUntilEntryStartsWith(a0); break;
+                    case "6": lineType = ReadRawValue(a0); break;
                     case "370": lineWeight = ParseInt(ReadValue(a0)); break;
                     default:
-                        if (nQ9W3uOnI(code, a0, context) != 1)
+                        if (SkipCommonGroup(code, a0, context) != 1)
                         {
-                            ReadUntilEntryStartsWith(a0);
+                            ReadRawValue(a0);
                         }
                         break;
                 }
@@ -61,7 +61,7 @@ namespace DxfImport
         {
             while (ReadEntry(a0) != "0")
             {
-                ReadUntilEntryStartsWith(a0);
+                ReadRawValue(a0);
             }
         }
 
@@ -94,11 +94,11 @@ namespace DxfImport
             {
                 switch (code)
                 {
-                    case "2": name = ReadUntilEntryStartsWith(a0); break;
-                    case "10": basePoint.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "20": basePoint.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "30": basePoint.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    default: ReadUntilEntryStartsWith(a0); break;
+                    case "2": name = ReadRawValue(a0); break;
+                    case "10": basePoint.x = ParseDouble(ReadRawValue(a0)); break;
+                    case "20": basePoint.y = ParseDouble(ReadRawValue(a0)); break;
+                    case "30": basePoint.z = ParseDouble(ReadRawValue(a0)); break;
+                    default: ReadRawValue(a0); break;
                 }
             }
             List<sdBase> entities = new List<sdBase>();
@@ -127,7 +127,7 @@ namespace DxfImport
                     default:
                         while (ReadEntry(a0) != "0")
                         {
-                            ReadUntilEntryStartsWith(a0);
+                            ReadRawValue(a0);
                         }
                         break;
                 }
@@ -140,7 +140,7 @@ namespace DxfImport
             }
             while (ReadEntry(a0) != "0")
             {
-                ReadUntilEntryStartsWith(a0);
+                ReadRawValue(a0);
             }
             sdBlock block = new sdBlock();
             block.Name = name;

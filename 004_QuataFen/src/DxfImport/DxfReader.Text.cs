@@ -28,16 +28,16 @@ namespace DxfImport
             {
                 switch (code)
                 {
-                    case "1": value = ReadUntilEntryStartsWith(a0); break;
-                    case "10": insertion.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "20": insertion.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "30": insertion.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "40": height = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "50": rotation = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "7": style = ReadUntilEntryStartsWith(a0); break;
-                    case "210": extrusion.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "220": extrusion.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "230": extrusion.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "1": value = ReadRawValue(a0); break;
+                    case "10": insertion.x = ParseDouble(ReadRawValue(a0)); break;
+                    case "20": insertion.y = ParseDouble(ReadRawValue(a0)); break;
+                    case "30": insertion.z = ParseDouble(ReadRawValue(a0)); break;
+                    case "40": height = ParseDouble(ReadRawValue(a0)); break;
+                    case "50": rotation = ParseDouble(ReadRawValue(a0)); break;
+                    case "7": style = ReadRawValue(a0); break;
+                    case "210": extrusion.x = ParseDouble(ReadRawValue(a0)); break;
+                    case "220": extrusion.y = ParseDouble(ReadRawValue(a0)); break;
+                    case "230": extrusion.z = ParseDouble(ReadRawValue(a0)); break;
                     default: ReadHeadGroup(code, a0, head); break;
                 }
             }
@@ -72,20 +72,20 @@ namespace DxfImport
             {
                 switch (code)
                 {
-                    case "1": last = ReadUntilEntryStartsWith(a0); break;
-                    case "3": value.Append(ReadUntilEntryStartsWith(a0)); break;
-                    case "10": insertion.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "20": insertion.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "30": insertion.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "11": direction.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "21": direction.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "31": direction.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "40": height = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "50": rotation = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "7": style = ReadUntilEntryStartsWith(a0); break;
-                    case "210": extrusion.x = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "220": extrusion.y = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
-                    case "230": extrusion.z = ParseDouble(ReadUntilEntryStartsWith(a0)); break;
+                    case "1": last = ReadRawValue(a0); break;
+                    case "3": value.Append(ReadRawValue(a0)); break;
+                    case "10": insertion.x = ParseDouble(ReadRawValue(a0)); break;
+                    case "20": insertion.y = ParseDouble(ReadRawValue(a0)); break;
+                    case "30": insertion.z = ParseDouble(ReadRawValue(a0)); break;
+                    case "11": direction.x = ParseDouble(ReadRawValue(a0)); break;
+                    case "21": direction.y = ParseDouble(ReadRawValue(a0)); break;
+                    case "31": direction.z = ParseDouble(ReadRawValue(a0)); break;
+                    case "40": height = ParseDouble(ReadRawValue(a0)); break;
+                    case "50": rotation = ParseDouble(ReadRawValue(a0)); break;
+                    case "7": style = ReadRawValue(a0); break;
+                    case "210": extrusion.x = ParseDouble(ReadRawValue(a0)); break;
+                    case "220": extrusion.y = ParseDouble(ReadRawValue(a0)); break;
+                    case "230": extrusion.z = ParseDouble(ReadRawValue(a0)); break;
                     default: ReadHeadGroup(code, a0, head); break;
                 }
             }

@@ -145,25 +145,25 @@ namespace DxfImport
 			{
 				// Each key is followed by its value line; branches that only skip the value read
 				// one more line and clear str so it cannot match the end marker by chance.
-				str = kn7er638l(fs);
+				str = ReadValue(fs);
 				if (str == StringTable.StringTable.aml(32888))
 				{
-					str = kn7er638l(fs);
+					str = ReadValue(fs);
 					str = "";
 				}
 				else if (str == StringTable.StringTable.aml(32894))
 				{
-					str = kn7er638l(fs);
+					str = ReadValue(fs);
 					str = "";
 				}
 				else if (str == StringTable.StringTable.aml(32904))
 				{
-					str = kn7er638l(fs);
+					str = ReadValue(fs);
 					str = "";
 				}
 				else if (str == StringTable.StringTable.aml(32914))
 				{
-					str = kn7er638l(fs);
+					str = ReadValue(fs);
 					component = new LicensedComponent();
 					component.statusText = str;
 
@@ -176,12 +176,12 @@ namespace DxfImport
 				}
 				else if (str == StringTable.StringTable.aml(32934))
 				{
-					str = kn7er638l(fs);
+					str = ReadValue(fs);
 					str = "";
 				}
 				else if (str == StringTable.StringTable.aml(32944))
 				{
-					str = kn7er638l(fs);
+					str = ReadValue(fs);
 					str = "";
 				}
 				else if (str == StringTable.StringTable.aml(32954))
@@ -190,7 +190,7 @@ namespace DxfImport
 					// ever be set to true here. If the stream ends first, the loop does not stop.
 					do
 					{
-						str = kn7er638l(fs);
+						str = ReadValue(fs);
 						if (str.Contains(StringTable.StringTable.aml(32964)))
 						{
 							if (str.Contains(StringTable.StringTable.aml(32970)))
@@ -216,34 +216,34 @@ namespace DxfImport
 
 			if (ls == StringTable.StringTable.aml(33018))       //线型比例
 			{
-				ls = kn7er638l(sr);
-				ls = kn7er638l(sr);
+				ls = ReadValue(sr);
+				ls = ReadValue(sr);
 				DrawArea.gLineTypeScale = ParseDouble(ls);
 			}
 			else if (ls == StringTable.StringTable.aml(33038))    //点类型
 			{
-				ls = kn7er638l(sr);
-				ls = kn7er638l(sr);
+				ls = ReadValue(sr);
+				ls = ReadValue(sr);
 				// Unlike the other header values this uses Int16.Parse, so text that is not a
 				// number or lies outside the short range throws instead of falling back to 0.
 				DrawArea.ActivePointStyle = Int16.Parse(ls);					//实际要求的是short int 越界检查错立刻导致异常
 			}
 			else if (ls == StringTable.StringTable.aml(33056))   //点大小
 			{
-				ls = kn7er638l(sr);
-				ls = kn7er638l(sr);
+				ls = ReadValue(sr);
+				ls = ReadValue(sr);
 				DrawArea.ActivePointSize = ParseDouble(ls);
 			}
 			else if (ls == StringTable.StringTable.aml(33074))
 			{
-				ls = kn7er638l(sr);
-				ls = kn7er638l(sr);
+				ls = ReadValue(sr);
+				ls = ReadValue(sr);
 				ActiveLayerName = ls;
 			}
 			else if (ls == StringTable.StringTable.aml(33092))
 			{
-				ls = kn7er638l(sr);
-				ls = kn7er638l(sr);
+				ls = ReadValue(sr);
+				ls = ReadValue(sr);
 				ActiveTextStyleName = ls;
 			}
 		}
@@ -263,25 +263,25 @@ namespace DxfImport
 
 			do
 			{
-				str = this.kn7er638l(fs);
+				str = this.ReadValue(fs);
 
 				// The two-line branches below read their value, then replace str with a fixed
 				// string rather than leaving the value, so a value that equals the end marker
 				// cannot end the loop.
 				if (str == StringTable.StringTable.aml(33116))       // layer name
 				{
-					layer = qz(fs);
+					layer = ReadRawValue(fs);
 					str = StringTable.StringTable.aml(33122);
 				}
 				else if (str == StringTable.StringTable.aml(33134))  // layer flags
 				{
-					str = this.kn7er638l(fs);
+					str = this.ReadValue(fs);
 					Flags = ParseInt(str);
 					str = StringTable.StringTable.aml(33142);
 				}
 				else if (str == StringTable.StringTable.aml(33154))  // linecolor
 				{
-					str = this.kn7er638l(fs);
+					str = this.ReadValue(fs);
 					Color = ParseInt(str);
 					str = StringTable.StringTable.aml(33162);
 
@@ -295,17 +295,17 @@ namespace DxfImport
 				}
 				else if (str == StringTable.StringTable.aml(33174))  // Line type name
 				{
-					str = qz(fs);
+					str = ReadRawValue(fs);
 					Lt = str;
 
 				}
 				else if (str == StringTable.StringTable.aml(33180))  // Lineweight enum value 
 				{
-					str = qz(fs);
+					str = ReadRawValue(fs);
 					LW = ParseInt(str);
 					str = "";
 				}
-				else if (this.nQ9W3uOnI(str, fs, des) == 1)
+				else if (this.SkipCommonGroup(str, fs, des) == 1)
 				{
 
 					str = "";
@@ -397,77 +397,77 @@ namespace DxfImport
 			EntityContext des = new EntityContext();
 			do
 			{
-				str = this.kn7er638l(fs);
+				str = this.ReadValue(fs);
 
 				if (str == StringTable.StringTable.aml(33196))
 				{
 
-					TextStyle = qz(fs);
+					TextStyle = ReadRawValue(fs);
 					str = "";
 				}
 				else if (str == StringTable.StringTable.aml(33202))
 				{
-					BigFontName = qz(fs);
+					BigFontName = ReadRawValue(fs);
 					str = "";
 				}
 				else if (str == StringTable.StringTable.aml(33208))
 				{
-					str = this.kn7er638l(fs);
+					str = this.ReadValue(fs);
 					str = "";
 				}
 				else if (str == StringTable.StringTable.aml(33216))  //文本高度
 				{
-					str = this.kn7er638l(fs);
+					str = this.ReadValue(fs);
 					pDbl5 = ParseDouble(str);
 					str = "";
 				}
 				else if (str == StringTable.StringTable.aml(33224))//x方向伸缩比例
 				{
-					str = this.kn7er638l(fs);					//获取X比例
+					str = this.ReadValue(fs);					//获取X比例
 					pDbl6 = ParseDouble(str);
 					str = "";
 				}
 				else if (str == StringTable.StringTable.aml(33232))
 				{
-					str = this.kn7er638l(fs);
+					str = this.ReadValue(fs);
 					str = "";
 				}
 				else if (str == StringTable.StringTable.aml(33240))
 				{
-					str = this.kn7er638l(fs);
+					str = this.ReadValue(fs);
 					str = "";
 				}
 				else if (str == StringTable.StringTable.aml(33248))
 				{
-					str = this.kn7er638l(fs);
+					str = this.ReadValue(fs);
 					str = "";
 				}
 				else if (str == StringTable.StringTable.aml(33256))
 				{
-					str = this.kn7er638l(fs);
+					str = this.ReadValue(fs);
 					str = "";
 				}
 				else if (str == StringTable.StringTable.aml(33262))
 				{
-					FontName = qz(fs);
+					FontName = ReadRawValue(fs);
 					str = "";
 				}
 				else if (str == StringTable.StringTable.aml(33268))
 				{
-					str = this.kn7er638l(fs);
+					str = this.ReadValue(fs);
 					str = "";
 				}
 				else if (str == StringTable.StringTable.aml(33280))
 				{
-					str = this.kn7er638l(fs);
+					str = this.ReadValue(fs);
 					str = "";
 				}
 				else if (str == StringTable.StringTable.aml(33292))
 				{
-					FontName = qz(fs);
+					FontName = ReadRawValue(fs);
 					str = "";
 				}
-				else if (this.nQ9W3uOnI(str, fs, des) == 1)
+				else if (this.SkipCommonGroup(str, fs, des) == 1)
 				{
 
 					str = "";
@@ -527,31 +527,31 @@ namespace DxfImport
 			EntityContext des = new EntityContext();
 			do
 			{
-				str = this.kn7er638l(fs);
+				str = this.ReadValue(fs);
 
 				if (str == StringTable.StringTable.aml(33350))       // Line type name
 				{
-					LineType = qz(fs);
+					LineType = ReadRawValue(fs);
 					str = "";
 				}
 				else if (str == StringTable.StringTable.aml(33356))
 				{
-					str = this.kn7er638l(fs);
+					str = this.ReadValue(fs);
 					str = "";
 				}
 				else if (str == StringTable.StringTable.aml(33364))  //说明文字
 				{
-					lineText = this.kn7er638l(fs);
+					lineText = this.ReadValue(fs);
 					str = "";
 				}
 				else if (str == StringTable.StringTable.aml(33370))
 				{
-					str = this.kn7er638l(fs);
+					str = this.ReadValue(fs);
 					str = "";
 				}
 				else if (str == StringTable.StringTable.aml(33378))
 				{
-					str = qz(fs);
+					str = ReadRawValue(fs);
 					// The count is read as a double and truncated toward zero; a negative count
 					// becomes 0, which leaves an empty array, and no line type is added.
 					NumVals = (int)ParseDouble(str);
@@ -567,12 +567,12 @@ namespace DxfImport
 				}
 				else if (str == StringTable.StringTable.aml(33386))
 				{
-					str = this.kn7er638l(fs);
+					str = this.ReadValue(fs);
 					str = "";
 				}
 				else if (str == StringTable.StringTable.aml(33394))  //length of segment
 				{
-					str = this.kn7er638l(fs);
+					str = this.ReadValue(fs);
 					// Segment lengths beyond the declared count are dropped rather than growing
 					// the array; if fewer arrive, the rest stay 0.
 					if (LT != null && LT_index < LT.Length)
@@ -583,46 +583,46 @@ namespace DxfImport
 				}
 				else if (str == StringTable.StringTable.aml(33402))
 				{
-					str = this.kn7er638l(fs);
+					str = this.ReadValue(fs);
 					str = "";
 				}
 				else if (str == StringTable.StringTable.aml(33410))
 				{
-					str = this.kn7er638l(fs);
+					str = this.ReadValue(fs);
 					str = "";
 				}
 				else if (str == StringTable.StringTable.aml(33418))
 				{
-					str = this.kn7er638l(fs);
+					str = this.ReadValue(fs);
 					str = "";
 				}
 				else if (str == StringTable.StringTable.aml(33428))
 				{
-					str = this.kn7er638l(fs);
+					str = this.ReadValue(fs);
 					str = "";
 				}
 				else if (str == StringTable.StringTable.aml(33436))
 				{
-					str = this.kn7er638l(fs);
+					str = this.ReadValue(fs);
 					str = "";
 				}
 				else if (str == StringTable.StringTable.aml(33444))
 				{
-					str = this.kn7er638l(fs);
+					str = this.ReadValue(fs);
 					str = "";
 				}
 				else
 					if (str == StringTable.StringTable.aml(33452))
 					{
-						str = this.kn7er638l(fs);
+						str = this.ReadValue(fs);
 						str = "";
 					}
 					else if (str == StringTable.StringTable.aml(33460))
 					{
-						str = this.kn7er638l(fs);
+						str = this.ReadValue(fs);
 						str = "";
 					}
-					else if (this.nQ9W3uOnI(str, fs, des) == 1)
+					else if (this.SkipCommonGroup(str, fs, des) == 1)
 					{
 
 						str = "";

@@ -8,7 +8,7 @@ namespace DxfImport
     {
         /// <summary>
         /// Writes the drawing's entities in list order, each through its own WriteDxf after taking
-        /// the next handle of context as its Handle. Images are left out: WriteReport writes them
+        /// the next handle of context as its Handle. Images are left out: WriteSections writes them
         /// with the image objects.
         /// </summary>
         internal static void Write(StreamWriter a0, DxfWriteContext a1, sdDrawArea a2)

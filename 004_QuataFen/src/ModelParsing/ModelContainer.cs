@@ -5,6 +5,6 @@ namespace ModelParsing
     /// <summary>The sections read from a model file.</summary>
     public class ModelContainer
     {
-        public List<ModelSection> u1xtGGqB2 = new List<ModelSection>();
+        public List<ModelSection> Sections = new List<ModelSection>();
     }
 }

@@ -27,7 +27,7 @@ namespace ModelParsing
 			}
 			ModelContainer container = new ModelContainer();
 			ModelSection section = new ModelSection();
-			container.u1xtGGqB2.Add(section);
+			container.Sections.Add(section);
 			List<Vertex> vertices = new List<Vertex>();
 			List<Vertex> extraVertices = new List<Vertex>();
 			List<ArrowIndexSet> quadFaces = new List<ArrowIndexSet>();

@@ -62,7 +62,7 @@ namespace QuataFen.Objects
         }
 
         /// <summary>
-        /// An IMAGE record under the context's next handle, as WriteReport writes the images: the
+        /// An IMAGE record under the context's next handle, as WriteSections writes the images: the
         /// insertion point, the vectors of one pixel along the picture's width and height, its
         /// size in pixels and the handle of its texture's image definition, clipped to the
         /// whole picture.

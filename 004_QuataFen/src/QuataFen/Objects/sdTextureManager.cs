@@ -34,7 +34,7 @@ namespace QuataFen.Objects
         /// <summary>
         /// Writes an image definition object for each texture, owned by the dictionary under
         /// handle a2: its picture file, size in pixels and the size of a pixel. a2 is written as
-        /// WriteReport writes it where it names the dictionary. Nothing when there are no textures.
+        /// WriteSections writes it where it names the dictionary. Nothing when there are no textures.
         /// </summary>
         internal void WriteDefinitions(StreamWriter a0, DxfWriteContext a1, int a2)
         {
@@ -58,7 +58,7 @@ namespace QuataFen.Objects
         /// <summary>
         /// Writes the dictionary of the image definitions under handle a2, each entry the name of
         /// its picture file and the handle of its definition; nothing when there are no textures,
-        /// as then WriteReport names no such dictionary. a2 is written as WriteReport writes it
+        /// as then WriteSections names no such dictionary. a2 is written as WriteSections writes it
         /// where it names the dictionary.
         /// </summary>
         internal void WriteDictionary(StreamWriter a0, DxfWriteContext a1, int a2)
