@@ -15,7 +15,7 @@ namespace NativeInterop
 		{
 			if (IntPtr.Size == 4)
 			{
-				Solver = ay.NativeSolver32.AiKsFEtIm;
+				Solver = Triangulation32.NativeSolver32.Triangulation;
 			}
 			else
 			{
