@@ -329,9 +329,9 @@ namespace QuataFen.Tests
                     List<List<Face3d>> faces = (List<List<Face3d>>)type.GetField("Faces", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(reader);
                     Assert.Equal(2, vertices.Count);
                     Assert.Equal(Quad, Array.ConvertAll(vertices[0].ToArray(), Text));
-                    Assert.Equal(QuadFaces, faces[0].ConvertAll(f => string.Join(" ", f.fy)).ToArray());
+                    Assert.Equal(QuadFaces, faces[0].ConvertAll(f => string.Join(" ", f.VertexIndices)).ToArray());
                     Assert.Equal(new[] { "-1 -2 -3", "4 5 6", "7 8 9.5" }, Array.ConvertAll(vertices[1].ToArray(), Text));
-                    Assert.Equal(new[] { "3 2 1 1" }, faces[1].ConvertAll(f => string.Join(" ", f.fy)).ToArray());
+                    Assert.Equal(new[] { "3 2 1 1" }, faces[1].ConvertAll(f => string.Join(" ", f.VertexIndices)).ToArray());
 
                     // a chunk longer than what holds it is refused
                     byte[] bytes = File.ReadAllBytes(file);
@@ -363,7 +363,7 @@ namespace QuataFen.Tests
                         {
                             document.Entities.Count.ToString(),
                             string.Join(",", Array.ConvertAll(quad.VertexList.ToArray(), Text)),
-                            string.Join(",", quad.FaceList.ConvertAll(f => string.Join(" ", f.fy))),
+                            string.Join(",", quad.FaceList.ConvertAll(f => string.Join(" ", f.VertexIndices))),
                         };
                     });
                     // The polyface keeps the one-based face indices it is given as zero-based.

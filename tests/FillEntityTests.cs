@@ -106,7 +106,7 @@ namespace QuataFen.Tests
             {
                 Point3D middle = points[i].midPoint(points[i + 1]);
                 bool inSquare = middle.x > 0 && middle.x < 10 && middle.y > 0 && middle.y < 10;
-                bool inCircle = sdMath.IGHhMKMP1(middle, circle, circle.Length) == 1;
+                bool inCircle = sdMath.PointInPolygon(middle, circle, circle.Length) == 1;
                 Assert.True(inSquare ^ inCircle, "segment at " + middle.x + ", " + middle.y);
                 length += points[i].Distance(points[i + 1]);
             }
@@ -129,9 +129,9 @@ namespace QuataFen.Tests
 
                     Assert.Equal(6, polyface.VertexList.Count);
                     Assert.Equal(6, polyface.Vertices.Count);
-                    Assert.Equal(new[] { 0, 1, 2, 3 }, polyface.FaceList[0].fy);
-                    Assert.Equal(new[] { 1, 2, 5, 4 }, polyface.FaceList[1].fy);
-                    AssertPoints(new[] { P(0, 0, 1), P(1, 0, 0) }, polyface.FaceList.Select(f => f.fz()).ToArray());
+                    Assert.Equal(new[] { 0, 1, 2, 3 }, polyface.FaceList[0].VertexIndices);
+                    Assert.Equal(new[] { 1, 2, 5, 4 }, polyface.FaceList[1].VertexIndices);
+                    AssertPoints(new[] { P(0, 0, 1), P(1, 0, 0) }, polyface.FaceList.Select(f => f.GetNormal()).ToArray());
                     double h = Math.Sqrt(0.5);
                     AssertPoints(new[] { P(0, 0, 1), P(h, 0, h), P(h, 0, h), P(0, 0, 1), P(1, 0, 0), P(1, 0, 0) },
                         polyface.Vertices.Select(v => v.VertexNormal).ToArray());
@@ -213,10 +213,10 @@ namespace QuataFen.Tests
                         P(0, 0, 0), P(10, 0, 0), P(10, 10, 10), P(0, 10, 10), P(0, 20, 10), P(10, 20, 10) }));
                     polyface.AddFace(new Face3d(1, 2, 3, -4));
                     polyface.AddFace(new Face3d(4, 3, 6, 5));
-                    Assert.Equal(new[] { 0, 1, 2, -3 }, polyface.FaceList[0].fy);
+                    Assert.Equal(new[] { 0, 1, 2, -3 }, polyface.FaceList[0].VertexIndices);
 
                     double h = Math.Sqrt(0.5);
-                    AssertPoints(new[] { P(0, -h, h), P(0, 0, 1) }, polyface.FaceList.Select(f => f.fz()).ToArray());
+                    AssertPoints(new[] { P(0, -h, h), P(0, 0, 1) }, polyface.FaceList.Select(f => f.GetNormal()).ToArray());
                     polyface.ReComputeFaceAndVertexNormal();
                     Point3D shared = P(0, -h, 1 + h);
                     shared.Normalize();

@@ -118,7 +118,7 @@ namespace QuataFen.Tests
                 Assert.Equal(gl[i], ours[i], 9);
 
             sdMatrix back = new sdMatrix();
-            sdMatrix.wqCCIAga1(ours, back.mat);
+            sdMatrix.ArrayToMatrix(ours, back.mat);
             Assert.Equal(m.mat, back.mat);
         }
 
@@ -204,7 +204,7 @@ namespace QuataFen.Tests
         public void PointIsClassifiedAgainstAnOutline(double x, double y, int expected)
         {
             Point3D[] square = { new Point3D(0, 0, 0), new Point3D(2, 0, 0), new Point3D(2, 2, 0), new Point3D(0, 2, 0), new Point3D(9, 9, 0) };
-            Assert.Equal(expected, sdMath.IGHhMKMP1(new Point3D(x, y, 0), square, 4));
+            Assert.Equal(expected, sdMath.PointInPolygon(new Point3D(x, y, 0), square, 4));
         }
 
         [Theory]

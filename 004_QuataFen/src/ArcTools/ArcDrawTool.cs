@@ -115,7 +115,7 @@ namespace ArcTools
             {
                 // Polar tracking is measured from the circle's current vertex, so angles follow
                 // the point being placed.
-                doc.Polar.VIbyEeCjq(circle.VertexList[VertexCount - 1]);
+                doc.Polar.SetBasePoint(circle.VertexList[VertexCount - 1]);
             }
         }
 

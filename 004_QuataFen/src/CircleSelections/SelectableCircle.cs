@@ -22,9 +22,9 @@ namespace CircleSelections
         /// Initializes a new instance of the <see cref="SelectableCircle"/> class.
         /// </summary>
         /// <param name="inputObj">The input obj.</param>
-        /// <param name="nameObj">The obj.</param>
-        public SelectableCircle(QuataFen.Objects.sdBase inputObj, QuataFen.Objects.sdBase nameObj)
-            : base(inputObj, nameObj)
+        /// <param name="containerObj">The obj.</param>
+        public SelectableCircle(QuataFen.Objects.sdBase inputObj, QuataFen.Objects.sdBase containerObj)
+            : base(inputObj, containerObj)
         {
             // The base constructor has already validated and counted this object, so the base
             // counter and CircleCount both grow by one for each circle.
@@ -33,7 +33,7 @@ namespace CircleSelections
 
             // These assignments repeat what the base constructor has already set.
             SourceObject = inputObj;
-            ContainerObject = nameObj;
+            ContainerObject = containerObj;
         }
 
         /// <summary>
@@ -61,7 +61,7 @@ namespace CircleSelections
             // Below the size threshold only a point at the sphere centre is drawn for picking.
             if (BoundingRadius < arx.viewCenterX)
             {
-                arx.s0lsfNIDKv(base.LXC9wjtHA);
+                arx.s0lsfNIDKv(base.SphereCenter);
                 return;
             }
 

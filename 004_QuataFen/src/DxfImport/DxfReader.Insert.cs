@@ -255,14 +255,14 @@ namespace DxfImport
 
                 // Only the first three entries, the axis vectors, are scaled. Entry 3, the base
                 // point, is left alone.
-                sdMatrix.oc2NQB6Ah(i1.Frame, m1.mat, 3);
+                sdMatrix.TransformPointArray(i1.Frame, m1.mat, 3);
 
                 //然后绕yaw旋转z轴
                 m1.SetIdentity();
                 // The rotation turns about the third axis vector after scaling, by the negated yaw
                 // angle.
                 m1.Rotate(ori, i1.Frame[2], -yaw_angle);
-                sdMatrix.oc2NQB6Ah(i1.Frame, m1.mat, 3);
+                sdMatrix.TransformPointArray(i1.Frame, m1.mat, 3);
 
                 //基点在新坐标系下重置
                 m1.SetIdentity();
@@ -730,7 +730,7 @@ namespace DxfImport
 
                 sdGeometry.sdMatrix unocs = new sdGeometry.sdMatrix();
 
-                sdGeometry.sdMath.Thf9PM33f(ocs, unocs);
+                sdGeometry.sdMath.GetMatrixFrame(ocs, unocs);
                 unocs.Inverse();
 
                 // m2 is the inverse of the extrusion matrix, so it maps the definition points into

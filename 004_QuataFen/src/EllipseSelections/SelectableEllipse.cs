@@ -21,15 +21,15 @@ namespace EllipseSelections
         /// Initializes a new instance of the <see cref="SelectableEllipse"/> class.
         /// </summary>
         /// <param name="inputObj">The input obj.</param>
-        /// <param name="nameObj">The obj.</param>
-        public SelectableEllipse(QuataFen.Objects.sdBase inputObj, QuataFen.Objects.sdBase nameObj)
-            : base(inputObj, nameObj)
+        /// <param name="containerObj">The obj.</param>
+        public SelectableEllipse(QuataFen.Objects.sdBase inputObj, QuataFen.Objects.sdBase containerObj)
+            : base(inputObj, containerObj)
         {
             License license = LicenseManager.Validate(typeof(SelectableEllipse), this);
             count++;
 
             SourceObject = inputObj;
-            ContainerObject = nameObj;
+            ContainerObject = containerObj;
         }
 
         /// <summary>
@@ -56,7 +56,7 @@ namespace EllipseSelections
             // Below the size threshold only a point at the sphere centre is drawn for picking.
             if (BoundingRadius < arx.viewCenterX)
             {
-                arx.s0lsfNIDKv(base.LXC9wjtHA);
+                arx.s0lsfNIDKv(base.SphereCenter);
                 return;
             }
 
@@ -95,7 +95,7 @@ namespace EllipseSelections
 
             if (BoundingRadius < arx.viewCenterX)
             {
-                arx.s0lsfNIDKv(base.LXC9wjtHA);
+                arx.s0lsfNIDKv(base.SphereCenter);
                 return;
             }
 

@@ -12,14 +12,14 @@ namespace MultilineObjects
 	[LicenseProvider(typeof(Common.LicenseKeyProvider))]
 	internal class MultilineWireObject : SelectableObject
 	{
-		public static int InstanceCount3;
+		public static int MultilineCount;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public MultilineWireObject(sdBase source, sdBase container) : base(source, container)
 		{
 			LicenseManager.Validate(typeof(MultilineWireObject));
 			// Counts every instance ever built; it is never decremented here.
-			MultilineWireObject.InstanceCount3 = MultilineWireObject.InstanceCount3 + 1;
+			MultilineWireObject.MultilineCount = MultilineWireObject.MultilineCount + 1;
 			base.SourceObject = source;
 			base.ContainerObject = container;
 		}
@@ -40,7 +40,7 @@ namespace MultilineObjects
 			// single marker at its centre instead of full geometry.
 			if (base.BoundingRadius < render.viewCenterX)
 			{
-				render.s0lsfNIDKv(base.LXC9wjtHA);
+				render.s0lsfNIDKv(base.SphereCenter);
 				return;
 			}
 			// The transform push and pop must stay paired so later objects are not drawn with this
@@ -69,7 +69,7 @@ namespace MultilineObjects
 			}
 			if (base.BoundingRadius < render.viewCenterX)
 			{
-				render.s0lsfNIDKv(base.LXC9wjtHA);
+				render.s0lsfNIDKv(base.SphereCenter);
 				return;
 			}
 			render.PushMatrix();

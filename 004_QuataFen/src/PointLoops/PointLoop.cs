@@ -40,7 +40,7 @@ namespace PointLoops
         /// </summary>
         internal int Classify(Point3D point, bool includeBoundary)
         {
-            return sdMath.IGHhMKMP1(point, Points, this.PointCount);
+            return sdMath.PointInPolygon(point, Points, this.PointCount);
         }
     }
 }

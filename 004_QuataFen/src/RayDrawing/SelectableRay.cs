@@ -13,14 +13,14 @@ namespace RayDrawing
 	[LicenseProvider(typeof(LicenseKeyProvider))]
 	internal class SelectableRay : SelectableObject
 	{
-		public static int InstanceCount7;
+		public static int RayCount;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public SelectableRay(sdBase source, sdBase container)
 			: base(source, container)
 		{
 			LicenseManager.Validate(typeof(SelectableRay));
-			InstanceCount7++;
+			RayCount++;
 			SourceObject = source;
 			ContainerObject = container;
 		}
@@ -37,7 +37,7 @@ namespace RayDrawing
 			{
 				if (BoundingRadius < render.viewCenterX)
 				{
-					render.s0lsfNIDKv(LXC9wjtHA);
+					render.s0lsfNIDKv(SphereCenter);
 					return;
 				}
 				render.PushMatrix();
@@ -65,7 +65,7 @@ namespace RayDrawing
 			}
 			if (BoundingRadius < render.viewCenterX)
 			{
-				render.s0lsfNIDKv(LXC9wjtHA);
+				render.s0lsfNIDKv(SphereCenter);
 				return;
 			}
 			render.PushMatrix();

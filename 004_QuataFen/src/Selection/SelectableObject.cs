@@ -55,7 +55,7 @@ namespace Selection
             // A fresh matrix is built on every call, so callers may transform points with it
             // without changing Transform.
             QuataFen.sdGeometry.sdMatrix matrix = new QuataFen.sdGeometry.sdMatrix();
-            QuataFen.sdGeometry.sdMatrix.wqCCIAga1(TransformData, matrix.mat);
+            QuataFen.sdGeometry.sdMatrix.ArrayToMatrix(TransformData, matrix.mat);
             return matrix;
         }
 
@@ -63,8 +63,8 @@ namespace Selection
         /// Initializes a new instance of the <see cref="SelectableObject"/> class.
         /// </summary>
         /// <param name="inputObj">The input obj.</param>
-        /// <param name="nameObj">The obj.</param>
-        public SelectableObject(QuataFen.Objects.sdBase inputObj, QuataFen.Objects.sdBase nameObj)
+        /// <param name="containerObj">The obj.</param>
+        public SelectableObject(QuataFen.Objects.sdBase inputObj, QuataFen.Objects.sdBase containerObj)
         {
             // Validation runs before the counter is incremented, so an instance that fails
             // validation is not counted.
@@ -72,7 +72,7 @@ namespace Selection
             InstanceCount++;
 
             SourceObject = inputObj;
-            ContainerObject = nameObj;
+            ContainerObject = containerObj;
         }
 
         /// <summary>
@@ -213,7 +213,7 @@ namespace Selection
             // sphere centre and its pattern is skipped.
             if (BoundingRadius < arx.viewCenterX)
             {
-                arx.s0lsfNIDKv(base.LXC9wjtHA);
+                arx.s0lsfNIDKv(base.SphereCenter);
                 return;
             }
 
@@ -227,8 +227,8 @@ namespace Selection
         /// Draws the object body.
         /// </summary>
         /// <param name="arx">The arx.</param>
-        /// <param name="b">if set to <c>true</c> [b].</param>
-        internal virtual void DrawBody(QuataFen.Objects.sdRender arx, bool b)
+        /// <param name="isbylayer">if set to <c>true</c> [isbylayer].</param>
+        internal virtual void DrawBody(QuataFen.Objects.sdRender arx, bool isbylayer)
         {
 
         }
@@ -338,15 +338,15 @@ namespace Selection
                 sdm.mat = (double[,])Transform.mat.Clone();
                 matrix.matrix4x4PreMultiply(matrix.mat, sdm.mat);
             }
-            double Radius = 0;
+            double extent = 0;
             // The selected object fills the base sphere centre and BoundingRadius through this
-            // call; the third output, Radius, is discarded.
-            SelectedObject.CalculateBoundingSphereMatrix(ref base.LXC9wjtHA, ref BoundingRadius, ref Radius, sdm);
+            // call; the third output, extent, is discarded.
+            SelectedObject.CalculateBoundingSphereMatrix(ref base.SphereCenter, ref BoundingRadius, ref extent, sdm);
 
             // A new array is allocated on every call rather than reused, so references to an
             // earlier TransformData still hold the old values.
             TransformData = new double[16];
-            QuataFen.sdGeometry.sdMatrix.XdHDhAbRc(sdm.mat, TransformData);
+            QuataFen.sdGeometry.sdMatrix.FlattenMatrix(sdm.mat, TransformData);
         }
 
         /// <summary>
@@ -358,14 +358,14 @@ namespace Selection
         {
             // The state set here is what PickExtra checks, so picking depends on IsInView having
             // run during a draw beforehand.
-            if (!arx.drawingState.IsSphereInside((float)base.LXC9wjtHA.x, (float)base.LXC9wjtHA.y, (float)base.LXC9wjtHA.z, (float)BoundingRadius))
+            if (!arx.drawingState.IsSphereInside((float)base.SphereCenter.x, (float)base.SphereCenter.y, (float)base.SphereCenter.z, (float)BoundingRadius))
             {
-                base.plqCvvHSg = O8lK1pOddvDVRq5Spx7.SelectState.Culled;
+                base.ViewState = QuataFen.Objects.Constants.SelectState.Culled;
                 return false;
             }
             else
             {
-                base.plqCvvHSg = O8lK1pOddvDVRq5Spx7.SelectState.Visible;
+                base.ViewState = QuataFen.Objects.Constants.SelectState.Visible;
             }
             return true;
         }
@@ -373,11 +373,11 @@ namespace Selection
         /// <summary>
         /// Determines whether the bounding sphere lies inside the given surface.
         /// </summary>
-        /// <param name="matrix">The surface.</param>
+        /// <param name="surface">The surface.</param>
         /// <returns></returns>
-        internal override bool InFrustumEx(fd9FcmvIVgZ5tRg0YiD.IRenderSurface matrix)
+        internal override bool InFrustumEx(fd9FcmvIVgZ5tRg0YiD.IRenderSurface surface)
         {
-            if (!matrix.gLbsJNCjT(base.LXC9wjtHA.x, base.LXC9wjtHA.y, base.LXC9wjtHA.z, BoundingRadius))
+            if (!surface.gLbsJNCjT(base.SphereCenter.x, base.SphereCenter.y, base.SphereCenter.z, BoundingRadius))
             {
                 return false;
             }
@@ -403,19 +403,19 @@ namespace Selection
         internal override void PickExtra(QuataFen.Objects.sdRender arx, ArrayList Selection)
         {
             // Culled objects are skipped here and never reach the selection list.
-            if (base.plqCvvHSg == O8lK1pOddvDVRq5Spx7.SelectState.Culled)
+            if (base.ViewState == QuataFen.Objects.Constants.SelectState.Culled)
             {
                return;
             }
             this.SetID();
             // Channels run from 0 to 255 and are scaled into 0 to 1; for example 51 becomes 0.2.
-            arx.DMgePVsY74(new float[] { (float)base.ECeTyTpKN[0] / 255.0f, (float)base.ECeTyTpKN[1] / 255.0f, (float)base.ECeTyTpKN[2] / 255.0f });
+            arx.DMgePVsY74(new float[] { (float)base.PickColor[0] / 255.0f, (float)base.PickColor[1] / 255.0f, (float)base.PickColor[2] / 255.0f });
 
             // TooSmall objects still take part in picking, drawn as a single point in the pick
             // colour.
-            if (base.plqCvvHSg == O8lK1pOddvDVRq5Spx7.SelectState.TooSmall)
+            if (base.ViewState == QuataFen.Objects.Constants.SelectState.TooSmall)
             {
-                arx.s0lsfNIDKv(base.LXC9wjtHA);
+                arx.s0lsfNIDKv(base.SphereCenter);
             }
             else
             {
@@ -450,7 +450,7 @@ namespace Selection
         /// </summary>
         internal virtual void GetMaxMinWorld(Handles.DistanceMarker pMin, Handles.DistanceMarker pMax,
             Handles.DistanceMarker uMin, Handles.DistanceMarker uMax,
-            Culling.FrustumCuller matrix)
+            Culling.FrustumCuller culler)
         {
             if (SelectedObject == null)
             {
@@ -472,7 +472,7 @@ namespace Selection
             for (int i = 0, s = point3ds.Length; i < s; i++)
             {
                 QuataFen.sdGeometry.Point3D p = point3ds[i];
-                matrix.ProjectPoint(ref p, ref MaxP, ref MinP);
+                culler.ProjectPoint(ref p, ref MaxP, ref MinP);
 
                 // The markers are only lowered or raised, so callers must seed the minimum markers
                 // high and the maximum markers low before the first call.
@@ -656,11 +656,11 @@ namespace Selection
         /// <summary>
         /// Adds the wire lines.
         /// </summary>
-        /// <param name="pointsN">The pointsN.</param>
-        /// <param name="pointsP">The pointsP.</param>
-        /// <param name="pCsN">The p cs N.</param>
-        /// <param name="pCsP">The p cs P.</param>
-        internal virtual void AddWireLine(float[] pointsN, float[] pointsP, ref int pCsN, ref int pCsP, QuataFen.sdGeometry.sdMatrix inputMatrix)
+        /// <param name="vertices">The vertices.</param>
+        /// <param name="colors">The colors.</param>
+        /// <param name="vertexIndex">The vertex index.</param>
+        /// <param name="vertexCount">The vertex count.</param>
+        internal virtual void AddWireLine(float[] vertices, float[] colors, ref int vertexIndex, ref int vertexCount, QuataFen.sdGeometry.sdMatrix inputMatrix)
         {
 
         }

@@ -26,7 +26,7 @@ namespace Snapping
        /// </summary>
        internal void Release()
        {
-           Selection.McQg7ANij();
+           Selection.Release();
            Selection = null;
        }
    }

@@ -11,7 +11,7 @@ namespace TextObjects
 	[LicenseProvider(typeof(Common.LicenseKeyProvider))]
 	internal class TextSelectObject : SelectableObject
 	{
-		public static int InstanceCount6;
+		public static int TextCount;
 
 		/// <summary>
 		/// Extent written by UpdateBoundingSphere and passed to the text draw calls with the
@@ -23,7 +23,7 @@ namespace TextObjects
 		public TextSelectObject(sdBase source, sdBase container) : base(source, container)
 		{
 			LicenseManager.Validate(typeof(TextSelectObject));
-			TextSelectObject.InstanceCount6 = TextSelectObject.InstanceCount6 + 1;
+			TextSelectObject.TextCount = TextSelectObject.TextCount + 1;
 			base.SourceObject = source;
 			base.ContainerObject = container;
 		}
@@ -125,10 +125,10 @@ namespace TextObjects
 			}
 			// The bounding sphere must be recomputed before TransformData is replaced, because
 			// both use the same combined matrix.
-			base.SelectedObject.CalculateBoundingSphereMatrix(ref base.LXC9wjtHA, ref base.BoundingRadius, ref this.boundingExtent, matrix);
+			base.SelectedObject.CalculateBoundingSphereMatrix(ref base.SphereCenter, ref base.BoundingRadius, ref this.boundingExtent, matrix);
 			// Flattens the 4x4 matrix into the 16 values used by MultMatrix when drawing.
 			base.TransformData = new double[16];
-			sdMatrix.XdHDhAbRc(matrix.mat, base.TransformData);
+			sdMatrix.FlattenMatrix(matrix.mat, base.TransformData);
 		}
 	}
 }

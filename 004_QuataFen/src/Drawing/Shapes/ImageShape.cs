@@ -60,7 +60,7 @@ namespace Drawing.Shapes
                     }
                     else
                     {
-                        render.s0lsfNIDKv(((sdSelectBase)this).LXC9wjtHA);
+                        render.s0lsfNIDKv(((sdSelectBase)this).SphereCenter);
                     }
                 }
             }
@@ -89,7 +89,7 @@ namespace Drawing.Shapes
                     }
                     else
                     {
-                        render.s0lsfNIDKv(((sdSelectBase)this).LXC9wjtHA);
+                        render.s0lsfNIDKv(((sdSelectBase)this).SphereCenter);
                     }
                 }
             }

@@ -112,7 +112,7 @@ namespace Drawing.Tools
 
             if (GFLR9icCe - 1 >= 0 && area.EnablePolar)
             {
-                area.Polar.VIbyEeCjq(testLine.VertexList[GFLR9icCe - 1]);
+                area.Polar.SetBasePoint(testLine.VertexList[GFLR9icCe - 1]);
             }
 
             startScreenPt = new Point2D(e.X, e.Y);

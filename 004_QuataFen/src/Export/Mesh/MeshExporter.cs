@@ -72,12 +72,12 @@ namespace Export.Mesh {
 							Face3d face=polyface.FaceList[j];
 							// Math.Abs is applied because the face indices may be negative; only their
 							// magnitude selects the vertex.
-							WritePoint(writer,polyface.VertexList[Math.Abs(face.fy[2])]);
-							WritePoint(writer,polyface.VertexList[Math.Abs(face.fy[3])]);
-							WritePoint(writer,polyface.VertexList[Math.Abs(face.fy[0])]);
-							WritePoint(writer,polyface.VertexList[Math.Abs(face.fy[0])]);
-							WritePoint(writer,polyface.VertexList[Math.Abs(face.fy[1])]);
-							WritePoint(writer,polyface.VertexList[Math.Abs(face.fy[2])]);
+							WritePoint(writer,polyface.VertexList[Math.Abs(face.VertexIndices[2])]);
+							WritePoint(writer,polyface.VertexList[Math.Abs(face.VertexIndices[3])]);
+							WritePoint(writer,polyface.VertexList[Math.Abs(face.VertexIndices[0])]);
+							WritePoint(writer,polyface.VertexList[Math.Abs(face.VertexIndices[0])]);
+							WritePoint(writer,polyface.VertexList[Math.Abs(face.VertexIndices[1])]);
+							WritePoint(writer,polyface.VertexList[Math.Abs(face.VertexIndices[2])]);
 						}
 						writer.WriteLine(Strings.aml(7420));
 						writer.WriteLine(Strings.aml(7428));
@@ -94,13 +94,13 @@ namespace Export.Mesh {
 							Face3d face=polyface.FaceList[j];
 							// The face method is called before the normals are read, on every face in
 							// this pass.
-							face.JlnPN7N1k();
-							WritePoint(writer,polyface.Vertices[Math.Abs(face.fy[2])].VertexNormal);
-							WritePoint(writer,polyface.Vertices[Math.Abs(face.fy[3])].VertexNormal);
-							WritePoint(writer,polyface.Vertices[Math.Abs(face.fy[0])].VertexNormal);
-							WritePoint(writer,polyface.Vertices[Math.Abs(face.fy[0])].VertexNormal);
-							WritePoint(writer,polyface.Vertices[Math.Abs(face.fy[1])].VertexNormal);
-							WritePoint(writer,polyface.Vertices[Math.Abs(face.fy[2])].VertexNormal);
+							face.RecalculateVertexNormals();
+							WritePoint(writer,polyface.Vertices[Math.Abs(face.VertexIndices[2])].VertexNormal);
+							WritePoint(writer,polyface.Vertices[Math.Abs(face.VertexIndices[3])].VertexNormal);
+							WritePoint(writer,polyface.Vertices[Math.Abs(face.VertexIndices[0])].VertexNormal);
+							WritePoint(writer,polyface.Vertices[Math.Abs(face.VertexIndices[0])].VertexNormal);
+							WritePoint(writer,polyface.Vertices[Math.Abs(face.VertexIndices[1])].VertexNormal);
+							WritePoint(writer,polyface.Vertices[Math.Abs(face.VertexIndices[2])].VertexNormal);
 						}
 						writer.WriteLine(Strings.aml(8032));
 						writer.WriteLine(Strings.aml(8040));
@@ -135,9 +135,9 @@ namespace Export.Mesh {
 						writer.WriteLine(Strings.aml(9304));
 						for(int j=0;j<solid.Triangles.Count;++j) {
 							Face3d face=solid.Triangles[j];
-							WritePoint(writer,solid.Vertices[Math.Abs(face.fy[0])].Position);
-							WritePoint(writer,solid.Vertices[Math.Abs(face.fy[1])].Position);
-							WritePoint(writer,solid.Vertices[Math.Abs(face.fy[2])].Position);
+							WritePoint(writer,solid.Vertices[Math.Abs(face.VertexIndices[0])].Position);
+							WritePoint(writer,solid.Vertices[Math.Abs(face.VertexIndices[1])].Position);
+							WritePoint(writer,solid.Vertices[Math.Abs(face.VertexIndices[2])].Position);
 						}
 						writer.WriteLine(Strings.aml(9332));
 						writer.WriteLine(Strings.aml(9340));
@@ -150,9 +150,9 @@ namespace Export.Mesh {
 						writer.WriteLine(Strings.aml(9908));
 						for(int j=0;j<solid.Triangles.Count;++j) {
 							Face3d face=solid.Triangles[j];
-							WritePoint(writer,solid.Vertices[Math.Abs(face.fy[0])].Normal);
-							WritePoint(writer,solid.Vertices[Math.Abs(face.fy[1])].Normal);
-							WritePoint(writer,solid.Vertices[Math.Abs(face.fy[2])].Normal);
+							WritePoint(writer,solid.Vertices[Math.Abs(face.VertexIndices[0])].Normal);
+							WritePoint(writer,solid.Vertices[Math.Abs(face.VertexIndices[1])].Normal);
+							WritePoint(writer,solid.Vertices[Math.Abs(face.VertexIndices[2])].Normal);
 						}
 						writer.WriteLine(Strings.aml(9944));
 						writer.WriteLine(Strings.aml(9952));

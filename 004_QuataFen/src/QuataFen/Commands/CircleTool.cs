@@ -148,7 +148,7 @@ namespace QuataFen.Commands
 			// Polar tracking is anchored on vertex 0.
 			if ((GFLR9icCe - 1 >= 0)&&(area.EnablePolar))
 			{
-				area.Polar.VIbyEeCjq(circle.VertexList[GFLR9icCe - 1]);
+				area.Polar.SetBasePoint(circle.VertexList[GFLR9icCe - 1]);
 			}
 		}
 

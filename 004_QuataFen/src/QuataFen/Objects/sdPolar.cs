@@ -25,7 +25,7 @@ namespace QuataFen.Objects
 
         /// <summary>The point the rays start from.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void VIbyEeCjq(Point3D point)
+        public void SetBasePoint(Point3D point)
         {
             basePoint = point;
             hasBasePoint = true;

@@ -49,13 +49,13 @@ namespace QuataFen.Objects
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void AddFace(Face3d face)
         {
-            for (int i = 0; i < face.fy.Length; i++)
-                face.fy[i] = face.fy[i] < 0 ? face.fy[i] + 1 : face.fy[i] - 1;
+            for (int i = 0; i < face.VertexIndices.Length; i++)
+                face.VertexIndices[i] = face.VertexIndices[i] < 0 ? face.VertexIndices[i] + 1 : face.VertexIndices[i] - 1;
             face.Owner = this;
             FaceList.Add(face);
-            for (int i = 0; i < face.fy.Length; i++)
+            for (int i = 0; i < face.VertexIndices.Length; i++)
             {
-                sdVertex vertex = Vertices[Math.Abs(face.fy[i])];
+                sdVertex vertex = Vertices[Math.Abs(face.VertexIndices[i])];
                 if (!vertex.GetFaces().Contains(face))
                     vertex.GetFaces().Add(face);
             }
@@ -66,7 +66,7 @@ namespace QuataFen.Objects
         public void ReComputeFaceAndVertexNormal()
         {
             for (int i = 0; i < FaceList.Count; i++)
-                FaceList[i].JlnPN7N1k();
+                FaceList[i].RecalculateVertexNormals();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -84,7 +84,7 @@ namespace QuataFen.Objects
         internal override void DrawWireObj(sdRender render)
         {
             for (int i = 0; i < FaceList.Count; i++)
-                FaceList[i].BKaCKbMSx(render);
+                FaceList[i].DrawOutline(render);
         }
 
         /// <summary>
@@ -109,10 +109,10 @@ namespace QuataFen.Objects
             foreach (Face3d face in FaceList)
             {
                 WriteDxfVertex(a1, "AcDbFaceRecord", new Point3D(0, 0, 0), 128);
-                for (int i = 0; i < face.fy.Length; i++)
+                for (int i = 0; i < face.VertexIndices.Length; i++)
                 {
-                    int corner = face.fy[i] < 0 ? face.fy[i] - 1 : face.fy[i] + 1;
-                    if (i == 0 || face.fy[i] != face.fy[i - 1])
+                    int corner = face.VertexIndices[i] < 0 ? face.VertexIndices[i] - 1 : face.VertexIndices[i] + 1;
+                    if (i == 0 || face.VertexIndices[i] != face.VertexIndices[i - 1])
                         a1.WriteInt(71 + i, corner);
                 }
             }
@@ -140,8 +140,8 @@ namespace QuataFen.Objects
             writer.Write(FaceList.Count);
             foreach (Face3d face in FaceList)
             {
-                writer.Write(face.fy.Length);
-                foreach (int corner in face.fy)
+                writer.Write(face.VertexIndices.Length);
+                foreach (int corner in face.VertexIndices)
                     writer.Write(corner);
             }
             writer.Write(ShadedOn);
@@ -170,7 +170,7 @@ namespace QuataFen.Objects
                     corners.Add(corner < 0 ? corner - 1 : corner + 1);
                 }
                 Face3d face = new Face3d(0, 0, 0, 0);
-                face.fy = corners.ToArray();
+                face.VertexIndices = corners.ToArray();
                 AddFace(face);
             }
             ShadedOn = reader.ReadBoolean();
@@ -187,7 +187,7 @@ namespace QuataFen.Objects
             for (int i = 0; i < FaceList.Count; i++)
             {
                 Face3d face = FaceList[i];
-                render.DrawPolygon(new Point3DList(face.GetCorners()), face.fz(), colour);
+                render.DrawPolygon(new Point3DList(face.GetCorners()), face.GetNormal(), colour);
             }
         }
 
@@ -200,9 +200,9 @@ namespace QuataFen.Objects
             for (int i = 0; i < FaceList.Count; i++)
             {
                 Face3d face = FaceList[i];
-                Point3D[] normals = new Point3D[face.fy.Length];
+                Point3D[] normals = new Point3D[face.VertexIndices.Length];
                 for (int j = 0; j < normals.Length; j++)
-                    normals[j] = Vertices[Math.Abs(face.fy[j])].VertexNormal;
+                    normals[j] = Vertices[Math.Abs(face.VertexIndices[j])].VertexNormal;
                 render.DrawPolygon(face.GetCorners(), normals, colour);
             }
         }
@@ -239,7 +239,7 @@ namespace QuataFen.Objects
                 Array.Reverse(corners);
                 for (int k = 0; k < corners.Length; k++)
                     corners[k] = new Point3D(corners[k].x, corners[k].y, 2 * floor - corners[k].z);
-                Point3D normal = FaceList[i].fz();
+                Point3D normal = FaceList[i].GetNormal();
                 render.DrawPolygon(new Point3DList(corners), new Point3D(normal.x, normal.y, -normal.z), colour);
             }
         }
@@ -278,7 +278,7 @@ namespace QuataFen.Objects
             List<Point3D[]> outlines = new List<Point3D[]>();
             for (int i = 0; i < FaceList.Count; i++)
             {
-                if (FaceList[i].fz().z <= 0)
+                if (FaceList[i].GetNormal().z <= 0)
                     continue;
                 Point3D[] corners = FaceList[i].GetCorners();
                 for (int k = 0; k < corners.Length; k++)

@@ -187,7 +187,7 @@ namespace QuataFen.Objects
         {
             sdMatrix toWorld = new sdMatrix();
             Point3D origin = Frame[3];
-            sdMath.Thf9PM33f(new Point3D[] { sdMath.Vector(Frame[0], origin), sdMath.Vector(Frame[1], origin),
+            sdMath.GetMatrixFrame(new Point3D[] { sdMath.Vector(Frame[0], origin), sdMath.Vector(Frame[1], origin),
                 sdMath.Vector(Frame[2], origin), origin }, toWorld);
             sdMatrix toLocal = toWorld.Inverse();
             List<Point3D[]> local = new List<Point3D[]>();

@@ -82,7 +82,7 @@ namespace QuataFen.Objects
             double[] turn = (double[])view.mat.Clone();
             turn[12] = turn[13] = turn[14] = 0;
             sdMatrix rotation = new sdMatrix();
-            sdMatrix.wqCCIAga1(turn, rotation.mat);
+            sdMatrix.ArrayToMatrix(turn, rotation.mat);
             Gl.glPushMatrix();
             Gl.glTranslated(point.x, point.y, point.z);
             MultMatrix44(rotation.Inverse().mat);
@@ -135,7 +135,7 @@ namespace QuataFen.Objects
         internal static Point3D Project(double[] clip, int[] viewport, Point3D world)
         {
             sdMatrix matrix = new sdMatrix();
-            sdMatrix.wqCCIAga1(clip, matrix.mat);
+            sdMatrix.ArrayToMatrix(clip, matrix.mat);
             Point3D ndc = Transform(matrix.mat, world);
             return new Point3D(viewport[0] + viewport[2] * (ndc.x + 1) / 2,
                 viewport[1] + viewport[3] * (1 - ndc.y) / 2, (ndc.z + 1) / 2);
@@ -144,7 +144,7 @@ namespace QuataFen.Objects
         internal static Point3D Unproject(double[] clip, int[] viewport, Point3D window)
         {
             sdMatrix matrix = new sdMatrix();
-            sdMatrix.wqCCIAga1(clip, matrix.mat);
+            sdMatrix.ArrayToMatrix(clip, matrix.mat);
             Point3D ndc = new Point3D((window.x - viewport[0]) / viewport[2] * 2 - 1,
                 1 - (window.y - viewport[1]) / viewport[3] * 2, window.z * 2 - 1);
             return Transform(matrix.Inverse().mat, ndc);

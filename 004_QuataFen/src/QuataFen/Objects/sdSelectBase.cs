@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using O8lK1pOddvDVRq5Spx7;
+using QuataFen.Objects.Constants;
 using QuataFen.sdGeometry;
 using SnapPoints;
 using fd9FcmvIVgZ5tRg0YiD;
@@ -8,24 +8,24 @@ using fd9FcmvIVgZ5tRg0YiD;
 namespace QuataFen.Objects
 {
     /// <summary>
-    /// Something a pick pass draws: LXC9wjtHA is the centre of its bounding sphere, ECeTyTpKN the
+    /// Something a pick pass draws: SphereCenter is the centre of its bounding sphere, PickColor the
     /// colour that identifies it in the pass (red, green and blue from 0 to 255, the low byte of
-    /// its id in red), plqCvvHSg what the last view test found; Culled until one has run.
+    /// its id in red), ViewState what the last view test found; Culled until one has run.
     /// </summary>
     public class sdSelectBase
     {
         private static int lastID;
 
         public Point3D BoundingCenter;
-        public float[] ECeTyTpKN { get; set; }
-        public Point3D LXC9wjtHA;
-        public SelectState plqCvvHSg { get; set; }
+        public float[] PickColor { get; set; }
+        public Point3D SphereCenter;
+        public SelectState ViewState { get; set; }
 
         /// <summary>Gives the object the next pick id and the colour of that id.</summary>
         public void SetID()
         {
             int id = ++lastID & 0xFFFFFF;
-            ECeTyTpKN = new float[] { id & 0xFF, (id >> 8) & 0xFF, (id >> 16) & 0xFF };
+            PickColor = new float[] { id & 0xFF, (id >> 8) & 0xFF, (id >> 16) & 0xFF };
         }
 
         /// <summary>Adds the object's centre snap points; one with no centre adds none.</summary>
@@ -49,9 +49,9 @@ namespace QuataFen.Objects
         }
 
         /// <summary>Whether the bounding centre lies inside the surface's view.</summary>
-        internal virtual bool InFrustumEx(IRenderSurface matrix)
+        internal virtual bool InFrustumEx(IRenderSurface surface)
         {
-            return matrix.gLbsJNCjT(LXC9wjtHA.x, LXC9wjtHA.y, LXC9wjtHA.z, 0);
+            return surface.gLbsJNCjT(SphereCenter.x, SphereCenter.y, SphereCenter.z, 0);
         }
 
         /// <summary>
@@ -61,8 +61,8 @@ namespace QuataFen.Objects
         internal virtual void PickExtra(sdRender arx, ArrayList Selection)
         {
             SetID();
-            arx.DMgePVsY74(new float[] { ECeTyTpKN[0] / 255f, ECeTyTpKN[1] / 255f, ECeTyTpKN[2] / 255f });
-            arx.s0lsfNIDKv(LXC9wjtHA);
+            arx.DMgePVsY74(new float[] { PickColor[0] / 255f, PickColor[1] / 255f, PickColor[2] / 255f });
+            arx.s0lsfNIDKv(SphereCenter);
             Selection.Add(this);
         }
     }

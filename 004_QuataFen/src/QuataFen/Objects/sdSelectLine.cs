@@ -12,14 +12,14 @@ namespace QuataFen.Objects
         {
             this.start = start;
             this.end = end;
-            LXC9wjtHA = BoundingCenter = start.midPoint(end);
+            SphereCenter = BoundingCenter = start.midPoint(end);
         }
 
         /// <summary>Draws the segment in its pick colour and adds it to the list of the pass.</summary>
         internal override void PickExtra(sdRender arx, ArrayList Selection)
         {
             SetID();
-            arx.DMgePVsY74(new float[] { ECeTyTpKN[0] / 255f, ECeTyTpKN[1] / 255f, ECeTyTpKN[2] / 255f });
+            arx.DMgePVsY74(new float[] { PickColor[0] / 255f, PickColor[1] / 255f, PickColor[2] / 255f });
             arx.DrawLines(new Point3D[] { start }, new Point3D[] { end });
             Selection.Add(this);
         }

@@ -28,7 +28,7 @@ namespace QuataFen.Objects
         }
 
         /// <summary>Releases the selection: it is emptied, and its owner lets go of it.</summary>
-        public void McQg7ANij()
+        public void Release()
         {
             Initialize();
         }

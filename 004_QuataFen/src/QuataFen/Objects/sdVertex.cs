@@ -257,7 +257,7 @@ namespace QuataFen.Objects
 				for (int i = 0; i < count; i++)
 				{
 					Face3d face = this.GetFaces()[i] as Face3d;
-					Point3D point3d = face.fz();
+					Point3D point3d = face.GetNormal();
 					pt.X += point3d.X;
 					pt.Y += point3d.Y;
 					pt.Z += point3d.Z;
@@ -283,7 +283,7 @@ namespace QuataFen.Objects
 				Face3d face = this.GetFaces()[i] as Face3d;
 				// faceEdges is reused across faces, so each face call is expected to refill it
 				// rather than append.
-				face.UGTLjrSCj(this.VertexIndex, faceEdges);
+				face.GetVertexEdges(this.VertexIndex, faceEdges);
 				for (int j = 0; j < faceEdges.Count; j++)
 				{
 					Line3D line3D = faceEdges[j] as Line3D;
@@ -313,7 +313,7 @@ namespace QuataFen.Objects
 			for (int i = 0; i < count; i++)
 			{
 				Face3d face = this.GetFaces()[i] as Face3d;
-				face.BKaCKbMSx(render);
+				face.DrawOutline(render);
 			}
 		}
 

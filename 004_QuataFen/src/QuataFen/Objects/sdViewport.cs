@@ -344,7 +344,7 @@ namespace QuataFen.Objects
         private sdMatrix ViewMatrix()
         {
             sdMatrix matrix = new sdMatrix();
-            sdMatrix.wqCCIAga1(mat, matrix.mat);
+            sdMatrix.ArrayToMatrix(mat, matrix.mat);
             return matrix;
         }
 

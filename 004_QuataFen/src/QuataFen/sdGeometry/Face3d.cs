@@ -15,22 +15,22 @@ namespace QuataFen.sdGeometry
 
         public Face3d(int i0, int i1, int i2, int i3)
         {
-            fy = new int[] { i0, i1, i2, i3 };
+            VertexIndices = new int[] { i0, i1, i2, i3 };
         }
 
-        public int[] fy { get; set; }
+        public int[] VertexIndices { get; set; }
 
         /// <summary>The corners of the face in the owner's vertex list.</summary>
         internal Point3D[] GetCorners()
         {
-            Point3D[] corners = new Point3D[fy.Length];
-            for (int i = 0; i < fy.Length; i++)
-                corners[i] = Owner.VertexList[Math.Abs(fy[i])];
+            Point3D[] corners = new Point3D[VertexIndices.Length];
+            for (int i = 0; i < VertexIndices.Length; i++)
+                corners[i] = Owner.VertexList[Math.Abs(VertexIndices[i])];
             return corners;
         }
 
         /// <summary>Draws the outline of the face.</summary>
-        public void BKaCKbMSx(sdRender render)
+        public void DrawOutline(sdRender render)
         {
             render.DrawPolygon(GetCorners());
         }
@@ -40,7 +40,7 @@ namespace QuataFen.sdGeometry
         /// quad that is not quite flat still gets its mean normal): counter-clockwise corners seen
         /// from above give an upward normal.
         /// </summary>
-        public Point3D fz()
+        public Point3D GetNormal()
         {
             Point3D[] corners = GetCorners();
             Point3D normal = new Point3D(0, 0, 0);
@@ -56,21 +56,21 @@ namespace QuataFen.sdGeometry
         }
 
         /// <summary>Recomputes the normals of the face's corner vertices from their faces.</summary>
-        public void JlnPN7N1k()
+        public void RecalculateVertexNormals()
         {
-            for (int i = 0; i < fy.Length; i++)
-                Owner.Vertices[Math.Abs(fy[i])].RecalculateNormal();
+            for (int i = 0; i < VertexIndices.Length; i++)
+                Owner.Vertices[Math.Abs(VertexIndices[i])].RecalculateNormal();
         }
 
         /// <summary>Refills edges with the face's two edges that meet at the vertex of that index.</summary>
-        public void UGTLjrSCj(int vertexIndex, ArrayList edges)
+        public void GetVertexEdges(int vertexIndex, ArrayList edges)
         {
             edges.Clear();
             Point3D[] corners = GetCorners();
             int count = corners.Length;
             for (int i = 0; i < count; i++)
             {
-                if (Math.Abs(fy[i]) != vertexIndex)
+                if (Math.Abs(VertexIndices[i]) != vertexIndex)
                     continue;
                 edges.Add(new Line3D(corners[(i + count - 1) % count], corners[i]));
                 edges.Add(new Line3D(corners[i], corners[(i + 1) % count]));

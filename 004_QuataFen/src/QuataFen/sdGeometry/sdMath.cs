@@ -84,7 +84,7 @@ namespace QuataFen.sdGeometry
         }
 
         /// <summary>The matrix of a frame given as its three axes and its origin.</summary>
-        public static void Thf9PM33f(Point3D[] frame, sdMatrix matrix)
+        public static void GetMatrixFrame(Point3D[] frame, sdMatrix matrix)
         {
             SetAxes(matrix, frame[0], frame[1], frame[2], frame[3]);
         }
@@ -93,7 +93,7 @@ namespace QuataFen.sdGeometry
         /// Where point lies against the closed outline of the first count points, in the XY
         /// plane: 1 inside, 0 outside, -1 on an edge.
         /// </summary>
-        public static int IGHhMKMP1(Point3D point, Point3D[] outline, int count)
+        public static int PointInPolygon(Point3D point, Point3D[] outline, int count)
         {
             const double tolerance = 1E-8;
             bool inside = false;

@@ -155,7 +155,7 @@ namespace QuataFen.sdGeometry
                 points[i] = Transform(m, points[i]);
         }
 
-        public static void oc2NQB6Ah(Point3D[] points, double[,] m, int count)
+        public static void TransformPointArray(Point3D[] points, double[,] m, int count)
         {
             TransformPoints(points, m, count);
         }
@@ -180,13 +180,13 @@ namespace QuataFen.sdGeometry
             sdToglMatrix(m, gl);
         }
 
-        public static void XdHDhAbRc(double[,] m, double[] gl)
+        public static void FlattenMatrix(double[,] m, double[] gl)
         {
             sdToglMatrix(m, gl);
         }
 
         /// <summary>The reverse of sdToglMatrix: a column-major array into m.</summary>
-        public static void wqCCIAga1(double[] gl, double[,] m)
+        public static void ArrayToMatrix(double[] gl, double[,] m)
         {
             for (int r = 0; r < 4; r++)
                 for (int c = 0; c < 4; c++)

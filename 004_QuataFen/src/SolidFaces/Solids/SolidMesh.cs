@@ -42,9 +42,9 @@ namespace SolidFaces.Solids
                 newFace.SideCount = 3;
                 // The last entry of each fy array is never copied, so a four-entry array yields
                 // three vertex indices.
-                for (int j = 0; j < Solid.Triangles[i].fy.Length - 1; j++)
+                for (int j = 0; j < Solid.Triangles[i].VertexIndices.Length - 1; j++)
                     {
-                    newFace.VertexIndices.Add(Solid.Triangles[i].fy[j]);
+                    newFace.VertexIndices.Add(Solid.Triangles[i].VertexIndices[j]);
                     }
                 }
             int xIndex = 0;

@@ -113,7 +113,7 @@ namespace App.Tools.Circles
             this.x66gUOZu7 = SelectMode.size;
             if (this.GFLR9icCe - 1 >= 0 && doc.EnablePolar)
             {
-                doc.Polar.VIbyEeCjq(this.circle.VertexList[this.GFLR9icCe - 1]);
+                doc.Polar.SetBasePoint(this.circle.VertexList[this.GFLR9icCe - 1]);
             }
         }
 

@@ -339,7 +339,7 @@ namespace QuataFen.Objects.Solid
             Point3D[] outline = outer.ConvertAll(p => new Point3D(p.x, p.y, 0)).ToArray();
             foreach (Point2D p in inner)
             {
-                int where = sdMath.IGHhMKMP1(new Point3D(p.x, p.y, 0), outline, outline.Length);
+                int where = sdMath.PointInPolygon(new Point3D(p.x, p.y, 0), outline, outline.Length);
                 if (where >= 0)
                     return where == 1;
             }

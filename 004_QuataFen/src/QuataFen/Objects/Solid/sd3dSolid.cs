@@ -493,7 +493,7 @@ namespace QuataFen.Objects.Solid
                 return false;
             foreach (Face3d triangle in Triangles)
             {
-                Point3D a = Vertices[triangle.fy[0]].Point, b = Vertices[triangle.fy[1]].Point, c = Vertices[triangle.fy[2]].Point;
+                Point3D a = Vertices[triangle.VertexIndices[0]].Point, b = Vertices[triangle.VertexIndices[1]].Point, c = Vertices[triangle.VertexIndices[2]].Point;
                 Point3D normal = sdMath.CrossProduct(sdMath.Vector(b, a), sdMath.Vector(c, a));
                 normal.Normalize();
                 render.DrawPolygon(new Point3DList(new Point3D[] { a, b, c }), normal, LineColor.Components);

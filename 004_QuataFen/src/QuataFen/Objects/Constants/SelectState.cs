@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace O8lK1pOddvDVRq5Spx7
+namespace QuataFen.Objects.Constants
 {
     public enum SelectState
     {

@@ -12,12 +12,12 @@ namespace Drawing.Entities
         /// <summary>
         /// Counts every ArcSelect ever built and is never decremented.
         /// </summary>
-        public static int InstanceCount5 = 0;
+        public static int ArcCount = 0;
 
         public ArcSelect(QuataFen.Objects.sdBase source, QuataFen.Objects.sdBase container)
             :base(source,container)
         {
-            ArcSelect.InstanceCount5 ++;
+            ArcSelect.ArcCount ++;
             this.SourceObject = source;
             this.ContainerObject = container;
         }
@@ -37,10 +37,10 @@ namespace Drawing.Entities
                 return;
             }
             // When BoundingRadius is below render.viewCenterX, the full arc is skipped and a
-            // single call with LXC9wjtHA is made instead.
+            // single call with SphereCenter is made instead.
             if (this.BoundingRadius < render.viewCenterX)
             {
-                render.s0lsfNIDKv(this.LXC9wjtHA);
+                render.s0lsfNIDKv(this.SphereCenter);
                 return;
             }
 
@@ -52,7 +52,7 @@ namespace Drawing.Entities
             render.PopMatrix();
         }
 
-        internal override void DrawBody(sdRender render, bool ppp)
+        internal override void DrawBody(sdRender render, bool useColor)
         {
             if (IsFrozenEffective())
             {
@@ -62,7 +62,7 @@ namespace Drawing.Entities
             sdArc dbArc = SelectedObject as sdArc;
 
             // ppp decides whether this method sets the color or keeps the one already current.
-            if (ppp)
+            if (useColor)
             {
                 SetColor(render);
             }
@@ -92,7 +92,7 @@ namespace Drawing.Entities
             render.PopMatrix();
         }
 
-        internal override void DrawWithColor(sdRender render, bool ppp)
+        internal override void DrawWithColor(sdRender render, bool useColor)
         {
             if (IsFrozenEffective())
             {
@@ -106,13 +106,13 @@ namespace Drawing.Entities
             }
             // Color is set before the small-size shortcut, so that path draws in the object's
             // color as well.
-            if (ppp)
+            if (useColor)
             {
                 SetColor(render);
             }
             if (this.BoundingRadius < render.viewCenterX)
             {
-                render.s0lsfNIDKv(this.LXC9wjtHA);
+                render.s0lsfNIDKv(this.SphereCenter);
                 return;
             }
             render.PushMatrix();
