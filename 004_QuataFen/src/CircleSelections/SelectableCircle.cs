@@ -51,7 +51,7 @@ namespace CircleSelections
 
             // The selected object must be a circle; any other type leaves this reference null and
             // drawing it fails.
-            QuataFen.Objects.sdCircle b = (object)(SelectedObject) as QuataFen.Objects.sdCircle;
+            QuataFen.Objects.sdCircle b = SelectedObject as QuataFen.Objects.sdCircle;
 
             if (this.IsInView(arx) == false)
             {
@@ -83,7 +83,7 @@ namespace CircleSelections
                 return;
             }
 
-            QuataFen.Objects.sdCircle c = (object)(SelectedObject) as QuataFen.Objects.sdCircle;
+            QuataFen.Objects.sdCircle c = SelectedObject as QuataFen.Objects.sdCircle;
 
             if (isbylayer)
             {
@@ -132,7 +132,7 @@ namespace CircleSelections
                 return;
             }
 
-            QuataFen.Objects.sdCircle c = (object)(SelectedObject) as QuataFen.Objects.sdCircle;
+            QuataFen.Objects.sdCircle c = SelectedObject as QuataFen.Objects.sdCircle;
 
             if (this.IsInView(arx) == false)
             {
@@ -199,7 +199,7 @@ namespace CircleSelections
         /// <param name="ArrayPoint">The array point.</param>
         internal override void CollectSnapCenter(QuataFen.sdGeometry.Point3DList ArrayPoint)
         {
-            QuataFen.Objects.sdCircle cir = (object)(this.SelectedObject) as QuataFen.Objects.sdCircle;
+            QuataFen.Objects.sdCircle cir = this.SelectedObject as QuataFen.Objects.sdCircle;
             QuataFen.sdGeometry.Point3D[] p = new QuataFen.sdGeometry.Point3D[1];
             // The circle's first vertex is its centre, moved into world coordinates before it is
             // added.

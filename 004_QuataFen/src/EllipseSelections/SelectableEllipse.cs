@@ -46,7 +46,7 @@ namespace EllipseSelections
 
             // The selected object must be an ellipse; any other type leaves this reference null
             // and drawing it fails.
-            QuataFen.Objects.sdEllipse e = (object)(SelectedObject) as QuataFen.Objects.sdEllipse;
+            QuataFen.Objects.sdEllipse e = SelectedObject as QuataFen.Objects.sdEllipse;
 
             if (this.IsInView(arx) == false)
             {
@@ -79,7 +79,7 @@ namespace EllipseSelections
                 return;
             }
 
-            QuataFen.Objects.sdEllipse f = (object)(SelectedObject) as QuataFen.Objects.sdEllipse;
+            QuataFen.Objects.sdEllipse f = SelectedObject as QuataFen.Objects.sdEllipse;
 
             if (this.IsInView(arx) == false)
             {
@@ -139,7 +139,7 @@ namespace EllipseSelections
                 return;
             }
 
-            QuataFen.Objects.sdEllipse f = (object)(SelectedObject) as QuataFen.Objects.sdEllipse;
+            QuataFen.Objects.sdEllipse f = SelectedObject as QuataFen.Objects.sdEllipse;
 
             // This pass has no visibility or size test, so every ellipse that is not frozen is
             // drawn.
@@ -198,7 +198,7 @@ namespace EllipseSelections
         /// <param name="ArrayPoint">The array point.</param>
         internal override void CollectSnapCenter(QuataFen.sdGeometry.Point3DList ArrayPoint)
         {
-            QuataFen.Objects.sdEllipse ell = (object)(this.SelectedObject) as QuataFen.Objects.sdEllipse;
+            QuataFen.Objects.sdEllipse ell = this.SelectedObject as QuataFen.Objects.sdEllipse;
             QuataFen.sdGeometry.Point3D[] p = new QuataFen.sdGeometry.Point3D[1];
             // The first vertex of the ellipse is taken as its centre and transformed into world
             // coordinates.

@@ -82,7 +82,7 @@ namespace Selection
         {
             // When the selected object is not a 3D face this method writes nothing and leaves both
             // counters unchanged.
-            QuataFen.Objects.sd3DFace f = (object)(SelectedObject) as QuataFen.Objects.sd3DFace;
+            QuataFen.Objects.sd3DFace f = SelectedObject as QuataFen.Objects.sd3DFace;
 
             if (f != null)
             {
@@ -182,7 +182,7 @@ namespace Selection
         /// <param name="flag">if set to <c>true</c> [flag].</param>
         internal void Draw3DFace(QuataFen.Objects.sdRender arx, bool isbylayer, bool flag)
         {
-            QuataFen.Objects.sd3DFace f = (object)(SelectedObject) as QuataFen.Objects.sd3DFace;
+            QuataFen.Objects.sd3DFace f = SelectedObject as QuataFen.Objects.sd3DFace;
 
             if (isbylayer)
             {
@@ -202,7 +202,7 @@ namespace Selection
         internal void DrawPolyhatch(QuataFen.Objects.sdRender arx)
         {
 
-            QuataFen.Objects.sdPolyhatch f = (object)(SelectedObject) as QuataFen.Objects.sdPolyhatch;
+            QuataFen.Objects.sdPolyhatch f = SelectedObject as QuataFen.Objects.sdPolyhatch;
 
             if (this.IsInView(arx) == false)
             {
@@ -409,7 +409,7 @@ namespace Selection
             }
             this.SetID();
             // Channels run from 0 to 255 and are scaled into 0 to 1; for example 51 becomes 0.2.
-            arx.DMgePVsY74(new float[] { (float)base.PickColor[0] / 255.0f, (float)base.PickColor[1] / 255.0f, (float)base.PickColor[2] / 255.0f });
+            arx.DMgePVsY74(new float[] { base.PickColor[0] / 255.0f, base.PickColor[1] / 255.0f, base.PickColor[2] / 255.0f });
 
             // TooSmall objects still take part in picking, drawn as a single point in the pick
             // colour.
