@@ -51,7 +51,7 @@ namespace CircleSelections
 
             // The selected object must be a circle; any other type leaves this reference null and
             // drawing it fails.
-            QuataFen.Objects.sdCircle b = SelectedObject as QuataFen.Objects.sdCircle;
+            QuataFen.Objects.sdCircle circle = SelectedObject as QuataFen.Objects.sdCircle;
 
             if (this.IsInView(arx) == false)
             {
@@ -67,7 +67,7 @@ namespace CircleSelections
 
             arx.PushMatrix();
             arx.MultMatrix(TransformData);
-            b.vqr9ckCQm(arx);
+            circle.vqr9ckCQm(arx);
             arx.PopMatrix();
         }
 
@@ -83,7 +83,7 @@ namespace CircleSelections
                 return;
             }
 
-            QuataFen.Objects.sdCircle c = SelectedObject as QuataFen.Objects.sdCircle;
+            QuataFen.Objects.sdCircle circle = SelectedObject as QuataFen.Objects.sdCircle;
 
             if (isbylayer)
             {
@@ -97,7 +97,7 @@ namespace CircleSelections
 
             // By-block circles use the pre-generated dashes only when both pattern arrays exist;
             // all other cases draw the full circle.
-            if (c.EntityLineType.ByLineType == QuataFen.Objects.Constants.ByType.ByBlock)
+            if (circle.EntityLineType.ByLineType == QuataFen.Objects.Constants.ByType.ByBlock)
             {
                 if (this.PatternStartPoints != null && this.PatternEndPoints != null)
                 {
@@ -105,16 +105,16 @@ namespace CircleSelections
                 }
                 else
                 {
-                    c.vqr9ckCQm(arx);
+                    circle.vqr9ckCQm(arx);
                 }
             }
-            else if (c.EntityLineType.ByLineType == QuataFen.Objects.Constants.ByType.ByLayer)
+            else if (circle.EntityLineType.ByLineType == QuataFen.Objects.Constants.ByType.ByLayer)
             {
-                c.vqr9ckCQm(arx);
+                circle.vqr9ckCQm(arx);
             }
             else
             {
-                c.vqr9ckCQm(arx);
+                circle.vqr9ckCQm(arx);
             }
 
             arx.PopMatrix();
@@ -132,7 +132,7 @@ namespace CircleSelections
                 return;
             }
 
-            QuataFen.Objects.sdCircle c = SelectedObject as QuataFen.Objects.sdCircle;
+            QuataFen.Objects.sdCircle circle = SelectedObject as QuataFen.Objects.sdCircle;
 
             if (this.IsInView(arx) == false)
             {
@@ -153,7 +153,7 @@ namespace CircleSelections
             arx.PushMatrix();
             arx.MultMatrix(TransformData);
 
-            if (c.EntityLineType.ByLineType == QuataFen.Objects.Constants.ByType.ByBlock)
+            if (circle.EntityLineType.ByLineType == QuataFen.Objects.Constants.ByType.ByBlock)
             {
                 if (this.PatternStartPoints != null && this.PatternEndPoints != null)
                 {
@@ -161,16 +161,16 @@ namespace CircleSelections
                 }
                 else
                 {
-                    c.vqr9ckCQm(arx);
+                    circle.vqr9ckCQm(arx);
                 }
             }
-            else if (c.EntityLineType.ByLineType == QuataFen.Objects.Constants.ByType.ByLayer)
+            else if (circle.EntityLineType.ByLineType == QuataFen.Objects.Constants.ByType.ByLayer)
             {
-                c.vqr9ckCQm(arx);
+                circle.vqr9ckCQm(arx);
             }
             else
             {
-                c.vqr9ckCQm(arx);
+                circle.vqr9ckCQm(arx);
             }
             arx.PopMatrix();
         }

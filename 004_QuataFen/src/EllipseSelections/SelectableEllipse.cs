@@ -46,7 +46,7 @@ namespace EllipseSelections
 
             // The selected object must be an ellipse; any other type leaves this reference null
             // and drawing it fails.
-            QuataFen.Objects.sdEllipse e = SelectedObject as QuataFen.Objects.sdEllipse;
+            QuataFen.Objects.sdEllipse ellipse = SelectedObject as QuataFen.Objects.sdEllipse;
 
             if (this.IsInView(arx) == false)
             {
@@ -63,7 +63,7 @@ namespace EllipseSelections
             arx.PushMatrix();
             arx.MultMatrix(TransformData);
             
-            e.BGdvuL0Wc(arx);
+            ellipse.BGdvuL0Wc(arx);
             arx.PopMatrix();
         }
 
@@ -79,7 +79,7 @@ namespace EllipseSelections
                 return;
             }
 
-            QuataFen.Objects.sdEllipse f = SelectedObject as QuataFen.Objects.sdEllipse;
+            QuataFen.Objects.sdEllipse ellipse = SelectedObject as QuataFen.Objects.sdEllipse;
 
             if (this.IsInView(arx) == false)
             {
@@ -104,7 +104,7 @@ namespace EllipseSelections
 
             // By-block ellipses draw their dashes only when both pattern arrays are present; every
             // other case draws the full ellipse.
-            if (f.EntityLineType.ByLineType == QuataFen.Objects.Constants.ByType.ByBlock)
+            if (ellipse.EntityLineType.ByLineType == QuataFen.Objects.Constants.ByType.ByBlock)
             {
                 if (this.PatternStartPoints != null && this.PatternEndPoints != null)
                 {
@@ -112,16 +112,16 @@ namespace EllipseSelections
                 }
                 else
                 {
-                    f.BGdvuL0Wc(arx);
+                    ellipse.BGdvuL0Wc(arx);
                 }
             }
-            else if (f.EntityLineType.ByLineType == QuataFen.Objects.Constants.ByType.ByLayer)
+            else if (ellipse.EntityLineType.ByLineType == QuataFen.Objects.Constants.ByType.ByLayer)
             {
-                f.BGdvuL0Wc(arx);
+                ellipse.BGdvuL0Wc(arx);
             }
             else
             {
-                f.BGdvuL0Wc(arx);
+                ellipse.BGdvuL0Wc(arx);
             }
 
             arx.PopMatrix();
@@ -139,7 +139,7 @@ namespace EllipseSelections
                 return;
             }
 
-            QuataFen.Objects.sdEllipse f = SelectedObject as QuataFen.Objects.sdEllipse;
+            QuataFen.Objects.sdEllipse ellipse = SelectedObject as QuataFen.Objects.sdEllipse;
 
             // This pass has no visibility or size test, so every ellipse that is not frozen is
             // drawn.
@@ -151,7 +151,7 @@ namespace EllipseSelections
             arx.PushMatrix();
             arx.MultMatrix(TransformData);
 
-            if (f.EntityLineType.ByLineType == QuataFen.Objects.Constants.ByType.ByBlock)
+            if (ellipse.EntityLineType.ByLineType == QuataFen.Objects.Constants.ByType.ByBlock)
             {
                 if (this.PatternStartPoints != null && this.PatternEndPoints != null)
                 {
@@ -159,16 +159,16 @@ namespace EllipseSelections
                 }
                 else
                 {
-                    f.BGdvuL0Wc(arx);
+                    ellipse.BGdvuL0Wc(arx);
                 }
             }
-            else if (f.EntityLineType.ByLineType == QuataFen.Objects.Constants.ByType.ByLayer)
+            else if (ellipse.EntityLineType.ByLineType == QuataFen.Objects.Constants.ByType.ByLayer)
             {
-                f.BGdvuL0Wc(arx);
+                ellipse.BGdvuL0Wc(arx);
             }
             else
             {
-                f.BGdvuL0Wc(arx);
+                ellipse.BGdvuL0Wc(arx);
             }
 
             arx.PopMatrix();

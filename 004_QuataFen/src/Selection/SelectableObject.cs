@@ -182,16 +182,16 @@ namespace Selection
         /// <param name="flag">if set to <c>true</c> [flag].</param>
         internal void Draw3DFace(QuataFen.Objects.sdRender arx, bool isbylayer, bool flag)
         {
-            QuataFen.Objects.sd3DFace f = SelectedObject as QuataFen.Objects.sd3DFace;
+            QuataFen.Objects.sd3DFace face = SelectedObject as QuataFen.Objects.sd3DFace;
 
             if (isbylayer)
             {
-                arx.DMgePVsY74(f.LineColor.Components);
+                arx.DMgePVsY74(face.LineColor.Components);
             }
 
             arx.PushMatrix();
             arx.MultMatrix(TransformData);
-            f.DrawOffset(arx, new QuataFen.sdGeometry.Point3D(0, 0, 0), flag);
+            face.DrawOffset(arx, new QuataFen.sdGeometry.Point3D(0, 0, 0), flag);
             arx.PopMatrix();
         }
 
@@ -202,7 +202,7 @@ namespace Selection
         internal void DrawPolyhatch(QuataFen.Objects.sdRender arx)
         {
 
-            QuataFen.Objects.sdPolyhatch f = SelectedObject as QuataFen.Objects.sdPolyhatch;
+            QuataFen.Objects.sdPolyhatch hatch = SelectedObject as QuataFen.Objects.sdPolyhatch;
 
             if (this.IsInView(arx) == false)
             {
@@ -220,7 +220,7 @@ namespace Selection
             arx.PushMatrix();
             arx.MultMatrix(TransformData);
 
-            f.kacigQ0Ru(arx);
+            hatch.kacigQ0Ru(arx);
             arx.PopMatrix();
         }
         /// <summary>
@@ -302,9 +302,9 @@ namespace Selection
         /// <returns>The transformed first point.</returns>
         internal QuataFen.sdGeometry.Point3D GetFirstPointWorld()
         {
-            QuataFen.sdGeometry.Point3D point2 = SelectedObject.GetFirstPoint();
-            this.GetTransformMatrix().TransFormPts(ref point2);
-            return point2;
+            QuataFen.sdGeometry.Point3D point = SelectedObject.GetFirstPoint();
+            this.GetTransformMatrix().TransFormPts(ref point);
+            return point;
         }
 
         /// <summary>
