@@ -94,7 +94,7 @@ namespace FaceRegions
             // earlier load survive if the main loop was empty.
             if (this.MainLoop.PointCount != 0) this.Clear();
             this.IsLoaded = true;
-            int Count = 0;
+            int count = 0;
             // Faces with edge pointers take the outer loop and hole loops from them. Otherwise the
             // plain vertex list becomes a single outline with no holes.
             if (face.RelatedFaces.Count > 0)
@@ -108,10 +108,10 @@ namespace FaceRegions
                 {
                     this.MainLoop.Points[i] = outer[i].FromVertex().Position;
                     this.Vertices.Add(this.MainLoop.Points[i]);
-                    Count++;
+                    count++;
                 }
-                int Count2 = holes.Count;
-                for (int j = 0; j < Count2; j++)
+                int holeCount = holes.Count;
+                for (int j = 0; j < holeCount; j++)
                 {
                     PointLoops.PointLoop holeLoop = new PointLoops.PointLoop();
                     holeLoop.Allocate(holes[j].Count);
@@ -119,7 +119,7 @@ namespace FaceRegions
                     {
                         holeLoop.Points[k] = holes[j][k].FromVertex().Position;
                         this.Vertices.Add(holeLoop.Points[k]);
-                        Count++;
+                        count++;
                     }
                     HoleLoops.Add(holeLoop);
                 }
@@ -132,12 +132,12 @@ namespace FaceRegions
                 {
                     this.MainLoop.Points[i] = face.OutlineVertices[i].Position;
                     this.Vertices.Add(this.MainLoop.Points[i]);
-                    Count++;
+                    count++;
                 }
             }
-            // Count runs over both the main loop and every hole, for example 4 outer points plus
+            // count runs over both the main loop and every hole, for example 4 outer points plus
             // one 3-point hole gives 7.
-            VertexCount = Count;
+            VertexCount = count;
         }
 
         internal void Transform(sdMatrix matrix)

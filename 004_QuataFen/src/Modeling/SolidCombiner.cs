@@ -83,25 +83,25 @@ namespace Modeling
             {
                 this.Faces[n].MarkOuterWinding();
             }
-            for (int num6 = 0; num6 < this.Faces.Count; num6++)
+            for (int i = 0; i < this.Faces.Count; i++)
             {
-                this.Faces[num6].Retriangulate();
+                this.Faces[i].Retriangulate();
             }
-            for (int num7 = 0; num7 < this.Faces.Count; num7++)
+            for (int i = 0; i < this.Faces.Count; i++)
             {
-                this.Faces[num7].SeparateStrayHoles(list, this);
+                this.Faces[i].SeparateStrayHoles(list, this);
             }
-            for (int num8 = 0; num8 < this.Faces.Count; num8++)
+            for (int i = 0; i < this.Faces.Count; i++)
             {
-                this.Faces[num8].UpdateVertexes();
+                this.Faces[i].UpdateVertexes();
             }
-            for (int num9 = 0; num9 < this.Faces.Count; num9++)
+            for (int i = 0; i < this.Faces.Count; i++)
             {
-                this.Faces[num9].CleanLoops();
+                this.Faces[i].CleanLoops();
             }
-            for (int num10 = 0; num10 < this.Faces.Count; num10++)
+            for (int i = 0; i < this.Faces.Count; i++)
             {
-                this.Faces[num10].SeparateOuterLoops(list, this);
+                this.Faces[i].SeparateOuterLoops(list, this);
             }
             this.Faces.AddRange(list);
         }
@@ -112,9 +112,9 @@ namespace Modeling
             try
             {
                 this.RefineFaces();
-                for (int num5 = 0; num5 < this.Faces.Count; num5++)
+                for (int i = 0; i < this.Faces.Count; i++)
                 {
-                    if (!this.Faces[num5].SortIntoSolid(result, this.PendingFaces, operation, this.Topology, first, second, this.sideFaces))
+                    if (!this.Faces[i].SortIntoSolid(result, this.PendingFaces, operation, this.Topology, first, second, this.sideFaces))
                     {
                         return false;
                     }

@@ -155,7 +155,7 @@ namespace QuataFen.Objects
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal sdVertex(Point3D point, sdBase pa)
+		internal sdVertex(Point3D point, sdBase owner)
 		{
 			LicenseManager.Validate(typeof(sdVertex));
 			this.Colour = Color.White;
@@ -166,20 +166,20 @@ namespace QuataFen.Objects
 			this.locked = true;
 			// With no owner the vertex is left detached with index 0 and its point is not stored
 			// anywhere.
-			if (pa == null)
+			if (owner == null)
 			{
 				return;
 			}
-			this.Owner = pa;
+			this.Owner = owner;
 			// Appends before taking the index so the index is Count - 1 of the updated list; with
 			// 3 points already present, the new vertex gets index 3.
-			pa.VertexList.Add(point);
-			this.VertexIndex = pa.VertexList.Count - 1;
+			owner.VertexList.Add(point);
+			this.VertexIndex = owner.VertexList.Count - 1;
 			this.IsDetached = false;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal sdVertex(int id, sdBase pa)
+		internal sdVertex(int id, sdBase owner)
 		{
 			LicenseManager.Validate(typeof(sdVertex));
 			this.Colour = Color.White;
@@ -187,13 +187,13 @@ namespace QuataFen.Objects
 			this.Normal = new Point3D(0.0, 0.0, 0.0);
 			this.Displacement = new Point3D(0.0, 0.0, 0.0);
 			this.locked = true;
-			this.Owner = pa;
+			this.Owner = owner;
 			this.VertexIndex = id;
 			this.IsDetached = false;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal sdVertex(double x, double y, double z, sdBase pa)
+		internal sdVertex(double x, double y, double z, sdBase owner)
 		{
 			LicenseManager.Validate(typeof(sdVertex));
 			this.Colour = Color.White;
@@ -201,9 +201,9 @@ namespace QuataFen.Objects
 			this.Normal = new Point3D(0.0, 0.0, 0.0);
 			this.Displacement = new Point3D(0.0, 0.0, 0.0);
 			this.locked = true;
-			this.Owner = pa;
+			this.Owner = owner;
 			this.Owner.VertexList.Add(new Point3D(x, y, z));
-			this.VertexIndex = pa.VertexList.Count - 1;
+			this.VertexIndex = owner.VertexList.Count - 1;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
