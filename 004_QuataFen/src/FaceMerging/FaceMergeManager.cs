@@ -36,11 +36,9 @@ namespace FaceMerging
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool TryRemoveStraightLines(sd3dSolid firstSolid, sd3dSolid secondSolid, sd3dSolid resultSolid, int mode, List<sd3dFace> RemoveStraightLineFromFaces)
 		{
-			bool flag = default(bool);
 			for (int i = 0; i < mergers.Count; i++)
 			{
-				flag = mergers[i].MergeFaces(firstSolid, secondSolid, resultSolid, mode, RemoveStraightLineFromFaces);
-				if (!flag)
+				if (!mergers[i].MergeFaces(firstSolid, secondSolid, resultSolid, mode, RemoveStraightLineFromFaces))
 				{
 					return false;
 				}

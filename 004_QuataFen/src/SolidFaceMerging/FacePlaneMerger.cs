@@ -252,8 +252,8 @@ namespace SolidFaceMerging
                         // objects, compared by reference, in opposite directions. Each edge is
                         // paired at most once.
                         if (TemEdgeSto[j].Resolved_edge == false &&
-                            (object)TemEdgeSto[i].End_pt() == (object)TemEdgeSto[j].Start_Vertex() &&
-                            (object)TemEdgeSto[i].Start_Vertex() == (object)TemEdgeSto[j].End_pt())
+                            TemEdgeSto[i].End_pt() == TemEdgeSto[j].Start_Vertex() &&
+                            TemEdgeSto[i].Start_Vertex() == TemEdgeSto[j].End_pt())
                         {
                             TemEdgeSto[i].Resolved_edge = true;
                             TemEdgeSto[i].comm_edge = true;
@@ -528,8 +528,7 @@ namespace SolidFaceMerging
                             }
                             // Search returns null when no edge within dis1 continues the outline,
                             // which ends the whole merge at the null check above.
-                            sd3dEdgePointer ep1 = sd3dFace.Search(ep, edgelist, dis1);
-                            ep = ep1;
+                            ep = sd3dFace.Search(ep, edgelist, dis1);
                         }
                         // Without a reference normal the first outline takes the normal of the face
                         // its first edge came from, which then marks every later outline.
