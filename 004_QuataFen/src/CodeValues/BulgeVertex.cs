@@ -12,10 +12,10 @@ namespace CodeValues
     {
         public int VertexIndex;
         public double Bulge;
-        internal BulgeVertex(int a, double b)
+        internal BulgeVertex(int vertexIndex, double bulge)
         {
-            VertexIndex = a;
-            Bulge = b;
+            VertexIndex = vertexIndex;
+            Bulge = bulge;
         }
     }
 }

@@ -11,19 +11,19 @@ namespace DxfImport
         /// Reads a POINT into a polyhatch, as LoadEntities takes it: the point, in world
         /// coordinates, is its only vertex; it has no paths and no pattern.
         /// </summary>
-        public sdPolyhatch ReadPoint(StreamReader a0)
+        public sdPolyhatch ReadPoint(StreamReader reader)
         {
             Point3D point = new Point3D(0, 0, 0);
             EntityHead head = new EntityHead();
             string code;
-            while ((code = ReadEntry(a0)) != "0")
+            while ((code = ReadEntry(reader)) != "0")
             {
                 switch (code)
                 {
-                    case "10": point.x = ParseDouble(ReadRawValue(a0)); break;
-                    case "20": point.y = ParseDouble(ReadRawValue(a0)); break;
-                    case "30": point.z = ParseDouble(ReadRawValue(a0)); break;
-                    default: ReadHeadGroup(code, a0, head); break;
+                    case "10": point.x = ParseDouble(ReadRawValue(reader)); break;
+                    case "20": point.y = ParseDouble(ReadRawValue(reader)); break;
+                    case "30": point.z = ParseDouble(ReadRawValue(reader)); break;
+                    default: ReadHeadGroup(code, reader, head); break;
                 }
             }
             sdPolyhatch hatch = new sdPolyhatch();
@@ -36,25 +36,25 @@ namespace DxfImport
         /// Reads a SPLINE, as the drawing has no spline of its own, into the polyline through its
         /// fit points, or through its control points when it has none; closed when the spline is.
         /// </summary>
-        public sdBase ReadSpline(StreamReader a0)
+        public sdBase ReadSpline(StreamReader reader)
         {
             Point3DList controls = new Point3DList();
             Point3DList fits = new Point3DList();
             int flags = 0;
             EntityHead head = new EntityHead();
             string code;
-            while ((code = ReadEntry(a0)) != "0")
+            while ((code = ReadEntry(reader)) != "0")
             {
                 switch (code)
                 {
-                    case "10": controls.Add(new Point3D(ParseDouble(ReadRawValue(a0)), 0, 0)); break;
-                    case "20": SetLast(controls, 1, ParseDouble(ReadRawValue(a0))); break;
-                    case "30": SetLast(controls, 2, ParseDouble(ReadRawValue(a0))); break;
-                    case "11": fits.Add(new Point3D(ParseDouble(ReadRawValue(a0)), 0, 0)); break;
-                    case "21": SetLast(fits, 1, ParseDouble(ReadRawValue(a0))); break;
-                    case "31": SetLast(fits, 2, ParseDouble(ReadRawValue(a0))); break;
-                    case "70": flags = ParseInt(ReadValue(a0)); break;
-                    default: ReadHeadGroup(code, a0, head); break;
+                    case "10": controls.Add(new Point3D(ParseDouble(ReadRawValue(reader)), 0, 0)); break;
+                    case "20": SetLast(controls, 1, ParseDouble(ReadRawValue(reader))); break;
+                    case "30": SetLast(controls, 2, ParseDouble(ReadRawValue(reader))); break;
+                    case "11": fits.Add(new Point3D(ParseDouble(ReadRawValue(reader)), 0, 0)); break;
+                    case "21": SetLast(fits, 1, ParseDouble(ReadRawValue(reader))); break;
+                    case "31": SetLast(fits, 2, ParseDouble(ReadRawValue(reader))); break;
+                    case "70": flags = ParseInt(ReadValue(reader)); break;
+                    default: ReadHeadGroup(code, reader, head); break;
                 }
             }
             sdPolyline polyline = DrawArea.CreatePolyline();

@@ -13,23 +13,23 @@ namespace DxfImport
     /// </summary>
     internal partial class DxfReader
     {
-        public sdBase ReadLine(StreamReader a0)
+        public sdBase ReadLine(StreamReader reader)
         {
             Point3D start = new Point3D(0, 0, 0);
             Point3D end = new Point3D(0, 0, 0);
             EntityHead head = new EntityHead();
             string code;
-            while ((code = ReadEntry(a0)) != "0")
+            while ((code = ReadEntry(reader)) != "0")
             {
                 switch (code)
                 {
-                    case "10": start.x = ParseDouble(ReadRawValue(a0)); break;
-                    case "20": start.y = ParseDouble(ReadRawValue(a0)); break;
-                    case "30": start.z = ParseDouble(ReadRawValue(a0)); break;
-                    case "11": end.x = ParseDouble(ReadRawValue(a0)); break;
-                    case "21": end.y = ParseDouble(ReadRawValue(a0)); break;
-                    case "31": end.z = ParseDouble(ReadRawValue(a0)); break;
-                    default: ReadHeadGroup(code, a0, head); break;
+                    case "10": start.x = ParseDouble(ReadRawValue(reader)); break;
+                    case "20": start.y = ParseDouble(ReadRawValue(reader)); break;
+                    case "30": start.z = ParseDouble(ReadRawValue(reader)); break;
+                    case "11": end.x = ParseDouble(ReadRawValue(reader)); break;
+                    case "21": end.y = ParseDouble(ReadRawValue(reader)); break;
+                    case "31": end.z = ParseDouble(ReadRawValue(reader)); break;
+                    default: ReadHeadGroup(code, reader, head); break;
                 }
             }
             sdLine line = DrawArea.CreateLine(start, end);
@@ -41,7 +41,7 @@ namespace DxfImport
         /// Reads an arc: centre in the object coordinate system of the extrusion, radius, and the
         /// start and end angles from that system's X axis. LoadEntities calls it for ARC records.
         /// </summary>
-        public sdBase ReadArc(StreamReader a0)
+        public sdBase ReadArc(StreamReader reader)
         {
             Point3D center = new Point3D(0, 0, 0);
             Point3D extrusion = new Point3D(0, 0, 1);
@@ -50,20 +50,20 @@ namespace DxfImport
             double endAngle = 360;
             EntityHead head = new EntityHead();
             string code;
-            while ((code = ReadEntry(a0)) != "0")
+            while ((code = ReadEntry(reader)) != "0")
             {
                 switch (code)
                 {
-                    case "10": center.x = ParseDouble(ReadRawValue(a0)); break;
-                    case "20": center.y = ParseDouble(ReadRawValue(a0)); break;
-                    case "30": center.z = ParseDouble(ReadRawValue(a0)); break;
-                    case "40": radius = ParseDouble(ReadRawValue(a0)); break;
-                    case "50": startAngle = ParseDouble(ReadRawValue(a0)); break;
-                    case "51": endAngle = ParseDouble(ReadRawValue(a0)); break;
-                    case "210": extrusion.x = ParseDouble(ReadRawValue(a0)); break;
-                    case "220": extrusion.y = ParseDouble(ReadRawValue(a0)); break;
-                    case "230": extrusion.z = ParseDouble(ReadRawValue(a0)); break;
-                    default: ReadHeadGroup(code, a0, head); break;
+                    case "10": center.x = ParseDouble(ReadRawValue(reader)); break;
+                    case "20": center.y = ParseDouble(ReadRawValue(reader)); break;
+                    case "30": center.z = ParseDouble(ReadRawValue(reader)); break;
+                    case "40": radius = ParseDouble(ReadRawValue(reader)); break;
+                    case "50": startAngle = ParseDouble(ReadRawValue(reader)); break;
+                    case "51": endAngle = ParseDouble(ReadRawValue(reader)); break;
+                    case "210": extrusion.x = ParseDouble(ReadRawValue(reader)); break;
+                    case "220": extrusion.y = ParseDouble(ReadRawValue(reader)); break;
+                    case "230": extrusion.z = ParseDouble(ReadRawValue(reader)); break;
+                    default: ReadHeadGroup(code, reader, head); break;
                 }
             }
             sdMatrix ocs = new sdMatrix();
@@ -85,19 +85,19 @@ namespace DxfImport
         /// extrusion, into world coordinates in the order of its outline; a missing fourth corner
         /// repeats the third.
         /// </summary>
-        public sdSolid ReadSolid(StreamReader a0)
+        public sdSolid ReadSolid(StreamReader reader)
         {
             Point3D[] corners = new Point3D[4];
             bool fourth = false;
             Point3D extrusion = new Point3D(0, 0, 1);
             EntityHead head = new EntityHead();
             string code;
-            while ((code = ReadEntry(a0)) != "0")
+            while ((code = ReadEntry(reader)) != "0")
             {
                 int corner;
                 if (int.TryParse(code, out corner) && corner >= 10 && corner <= 33 && corner % 10 <= 3)
                 {
-                    double value = ParseDouble(ReadRawValue(a0));
+                    double value = ParseDouble(ReadRawValue(reader));
                     int index = corner % 10;
                     if (corner < 20) corners[index].x = value;
                     else if (corner < 30) corners[index].y = value;
@@ -107,10 +107,10 @@ namespace DxfImport
                 }
                 switch (code)
                 {
-                    case "210": extrusion.x = ParseDouble(ReadRawValue(a0)); break;
-                    case "220": extrusion.y = ParseDouble(ReadRawValue(a0)); break;
-                    case "230": extrusion.z = ParseDouble(ReadRawValue(a0)); break;
-                    default: ReadHeadGroup(code, a0, head); break;
+                    case "210": extrusion.x = ParseDouble(ReadRawValue(reader)); break;
+                    case "220": extrusion.y = ParseDouble(ReadRawValue(reader)); break;
+                    case "230": extrusion.z = ParseDouble(ReadRawValue(reader)); break;
+                    default: ReadHeadGroup(code, reader, head); break;
                 }
             }
             if (!fourth)
@@ -134,18 +134,18 @@ namespace DxfImport
         /// Reads the four corners of a 3DFACE, in world coordinates; a missing fourth corner
         /// repeats the third.
         /// </summary>
-        public sd3DFace Read3DFace(StreamReader a0)
+        public sd3DFace Read3DFace(StreamReader reader)
         {
             Point3D[] corners = new Point3D[4];
             bool fourth = false;
             EntityHead head = new EntityHead();
             string code;
-            while ((code = ReadEntry(a0)) != "0")
+            while ((code = ReadEntry(reader)) != "0")
             {
                 int corner;
                 if (int.TryParse(code, out corner) && corner >= 10 && corner <= 33 && corner % 10 <= 3)
                 {
-                    double value = ParseDouble(ReadRawValue(a0));
+                    double value = ParseDouble(ReadRawValue(reader));
                     int index = corner % 10;
                     if (corner < 20) corners[index].x = value;
                     else if (corner < 30) corners[index].y = value;
@@ -155,7 +155,7 @@ namespace DxfImport
                 }
                 switch (code)
                 {
-                    default: ReadHeadGroup(code, a0, head); break;
+                    default: ReadHeadGroup(code, reader, head); break;
                 }
             }
             if (!fourth)
@@ -174,7 +174,7 @@ namespace DxfImport
         /// next with that vertex's widths and bulge; the last vertex has one back to the first
         /// only when the polyline is closed.
         /// </summary>
-        public sdBase ReadLwPolyline(StreamReader a0)
+        public sdBase ReadLwPolyline(StreamReader reader)
         {
             Point3DList vertices = new Point3DList();
             List<double[]> segments = new List<double[]>();
@@ -184,30 +184,30 @@ namespace DxfImport
             Point3D extrusion = new Point3D(0, 0, 1);
             EntityHead head = new EntityHead();
             string code;
-            while ((code = ReadEntry(a0)) != "0")
+            while ((code = ReadEntry(reader)) != "0")
             {
                 switch (code)
                 {
                     case "10":
-                        vertices.Add(new Point3D(ParseDouble(ReadRawValue(a0)), 0, 0));
+                        vertices.Add(new Point3D(ParseDouble(ReadRawValue(reader)), 0, 0));
                         // start width, end width and bulge of the segment from this vertex
                         segments.Add(new double[3]);
                         break;
                     case "20":
                         Point3D last = vertices[vertices.Count - 1];
-                        last.y = ParseDouble(ReadRawValue(a0));
+                        last.y = ParseDouble(ReadRawValue(reader));
                         vertices[vertices.Count - 1] = last;
                         break;
-                    case "40": segments[segments.Count - 1][0] = ParseDouble(ReadRawValue(a0)); break;
-                    case "41": segments[segments.Count - 1][1] = ParseDouble(ReadRawValue(a0)); break;
-                    case "42": segments[segments.Count - 1][2] = ParseDouble(ReadRawValue(a0)); break;
-                    case "38": elevation = ParseDouble(ReadRawValue(a0)); break;
-                    case "43": width = ParseDouble(ReadRawValue(a0)); break;
-                    case "70": flags = ParseInt(ReadValue(a0)); break;
-                    case "210": extrusion.x = ParseDouble(ReadRawValue(a0)); break;
-                    case "220": extrusion.y = ParseDouble(ReadRawValue(a0)); break;
-                    case "230": extrusion.z = ParseDouble(ReadRawValue(a0)); break;
-                    default: ReadHeadGroup(code, a0, head); break;
+                    case "40": segments[segments.Count - 1][0] = ParseDouble(ReadRawValue(reader)); break;
+                    case "41": segments[segments.Count - 1][1] = ParseDouble(ReadRawValue(reader)); break;
+                    case "42": segments[segments.Count - 1][2] = ParseDouble(ReadRawValue(reader)); break;
+                    case "38": elevation = ParseDouble(ReadRawValue(reader)); break;
+                    case "43": width = ParseDouble(ReadRawValue(reader)); break;
+                    case "70": flags = ParseInt(ReadValue(reader)); break;
+                    case "210": extrusion.x = ParseDouble(ReadRawValue(reader)); break;
+                    case "220": extrusion.y = ParseDouble(ReadRawValue(reader)); break;
+                    case "230": extrusion.z = ParseDouble(ReadRawValue(reader)); break;
+                    default: ReadHeadGroup(code, reader, head); break;
                 }
             }
             sdMatrix ocs = new sdMatrix();
@@ -238,23 +238,23 @@ namespace DxfImport
         /// elevation from the polyline; those of 3D polylines and meshes are in world coordinates.
         /// Face records of a polyface mesh carry no point and are left out.
         /// </summary>
-        public sdBase ReadPolyline(StreamReader a0)
+        public sdBase ReadPolyline(StreamReader reader)
         {
             double elevation = 0;
             int flags = 0;
             Point3D extrusion = new Point3D(0, 0, 1);
             EntityHead head = new EntityHead();
             string code;
-            while ((code = ReadEntry(a0)) != "0")
+            while ((code = ReadEntry(reader)) != "0")
             {
                 switch (code)
                 {
-                    case "30": elevation = ParseDouble(ReadRawValue(a0)); break;
-                    case "70": flags = ParseInt(ReadValue(a0)); break;
-                    case "210": extrusion.x = ParseDouble(ReadRawValue(a0)); break;
-                    case "220": extrusion.y = ParseDouble(ReadRawValue(a0)); break;
-                    case "230": extrusion.z = ParseDouble(ReadRawValue(a0)); break;
-                    default: ReadHeadGroup(code, a0, head); break;
+                    case "30": elevation = ParseDouble(ReadRawValue(reader)); break;
+                    case "70": flags = ParseInt(ReadValue(reader)); break;
+                    case "210": extrusion.x = ParseDouble(ReadRawValue(reader)); break;
+                    case "220": extrusion.y = ParseDouble(ReadRawValue(reader)); break;
+                    case "230": extrusion.z = ParseDouble(ReadRawValue(reader)); break;
+                    default: ReadHeadGroup(code, reader, head); break;
                 }
             }
             // 8: 3D polyline, 16: polygon mesh, 64: polyface mesh
@@ -263,20 +263,20 @@ namespace DxfImport
             sdMath.GetOcsMatrix(extrusion, ocs);
             sdPolyline polyline = DrawArea.CreatePolyline();
             polyline.Closed = (flags & 1) == 1;
-            string record = ReadValue(a0);
+            string record = ReadValue(reader);
             while (record == "VERTEX")
             {
                 Point3D point = new Point3D(0, 0, 0);
                 int vertexFlags = 0;
-                while ((code = ReadEntry(a0)) != "0")
+                while ((code = ReadEntry(reader)) != "0")
                 {
                     switch (code)
                     {
-                        case "10": point.x = ParseDouble(ReadRawValue(a0)); break;
-                        case "20": point.y = ParseDouble(ReadRawValue(a0)); break;
-                        case "30": point.z = ParseDouble(ReadRawValue(a0)); break;
-                        case "70": vertexFlags = ParseInt(ReadValue(a0)); break;
-                        default: ReadRawValue(a0); break;
+                        case "10": point.x = ParseDouble(ReadRawValue(reader)); break;
+                        case "20": point.y = ParseDouble(ReadRawValue(reader)); break;
+                        case "30": point.z = ParseDouble(ReadRawValue(reader)); break;
+                        case "70": vertexFlags = ParseInt(ReadValue(reader)); break;
+                        default: ReadRawValue(reader); break;
                     }
                 }
                 // 128 without 64 marks a face record of a polyface mesh
@@ -289,12 +289,12 @@ namespace DxfImport
                     }
                     polyline.VertexList.Add(point);
                 }
-                record = ReadValue(a0);
+                record = ReadValue(reader);
             }
             // the SEQEND record that closes the vertices
-            while (ReadEntry(a0) != "0")
+            while (ReadEntry(reader) != "0")
             {
-                ReadRawValue(a0);
+                ReadRawValue(reader);
             }
             ApplyHead(polyline, head);
             return polyline;
@@ -304,19 +304,19 @@ namespace DxfImport
         /// Reads a VERTEX record that stands outside a POLYLINE into an entity holding its point
         /// as its only vertex.
         /// </summary>
-        public sdBase ReadVertex(StreamReader a0)
+        public sdBase ReadVertex(StreamReader reader)
         {
             Point3D point = new Point3D(0, 0, 0);
             EntityHead head = new EntityHead();
             string code;
-            while ((code = ReadEntry(a0)) != "0")
+            while ((code = ReadEntry(reader)) != "0")
             {
                 switch (code)
                 {
-                    case "10": point.x = ParseDouble(ReadRawValue(a0)); break;
-                    case "20": point.y = ParseDouble(ReadRawValue(a0)); break;
-                    case "30": point.z = ParseDouble(ReadRawValue(a0)); break;
-                    default: ReadHeadGroup(code, a0, head); break;
+                    case "10": point.x = ParseDouble(ReadRawValue(reader)); break;
+                    case "20": point.y = ParseDouble(ReadRawValue(reader)); break;
+                    case "30": point.z = ParseDouble(ReadRawValue(reader)); break;
+                    default: ReadHeadGroup(code, reader, head); break;
                 }
             }
             sdBase vertex = new sdBase();
@@ -333,29 +333,29 @@ namespace DxfImport
         /// Reads a LEADER: its vertices, and the handle of its annotation, which LoadEntities
         /// assigns once every entity is read.
         /// </summary>
-        public sdLeader ReadLeader(StreamReader a0)
+        public sdLeader ReadLeader(StreamReader reader)
         {
             Point3DList vertices = new Point3DList();
             string annotation = "";
             EntityHead head = new EntityHead();
             string code;
-            while ((code = ReadEntry(a0)) != "0")
+            while ((code = ReadEntry(reader)) != "0")
             {
                 switch (code)
                 {
                     case "10":
-                        vertices.Add(new Point3D(ParseDouble(ReadRawValue(a0)), 0, 0));
+                        vertices.Add(new Point3D(ParseDouble(ReadRawValue(reader)), 0, 0));
                         break;
                     case "20":
                     case "30":
                         Point3D last = vertices[vertices.Count - 1];
-                        double value = ParseDouble(ReadRawValue(a0));
+                        double value = ParseDouble(ReadRawValue(reader));
                         if (code == "20") last.y = value;
                         else last.z = value;
                         vertices[vertices.Count - 1] = last;
                         break;
-                    case "340": annotation = ReadValue(a0); break;
-                    default: ReadHeadGroup(code, a0, head); break;
+                    case "340": annotation = ReadValue(reader); break;
+                    default: ReadHeadGroup(code, reader, head); break;
                 }
             }
             sdLeader leader = new sdLeader();
@@ -369,21 +369,21 @@ namespace DxfImport
         /// <summary>
         /// Reads an ATTRIB that follows an INSERT: its text, and its insertion point as its vertex.
         /// </summary>
-        public sdBase ReadAttribute(StreamReader a0)
+        public sdBase ReadAttribute(StreamReader reader)
         {
             Point3D position = new Point3D(0, 0, 0);
             string text = null;
             EntityHead head = new EntityHead();
             string code;
-            while ((code = ReadEntry(a0)) != "0")
+            while ((code = ReadEntry(reader)) != "0")
             {
                 switch (code)
                 {
-                    case "1": text = ReadRawValue(a0); break;
-                    case "10": position.x = ParseDouble(ReadRawValue(a0)); break;
-                    case "20": position.y = ParseDouble(ReadRawValue(a0)); break;
-                    case "30": position.z = ParseDouble(ReadRawValue(a0)); break;
-                    default: ReadHeadGroup(code, a0, head); break;
+                    case "1": text = ReadRawValue(reader); break;
+                    case "10": position.x = ParseDouble(ReadRawValue(reader)); break;
+                    case "20": position.y = ParseDouble(ReadRawValue(reader)); break;
+                    case "30": position.z = ParseDouble(ReadRawValue(reader)); break;
+                    default: ReadHeadGroup(code, reader, head); break;
                 }
             }
             sdAttribute attribute = new sdAttribute();
@@ -401,11 +401,11 @@ namespace DxfImport
         /// Reads past a RASTERVARIABLES object: its frame and quality settings make no entity, so
         /// there is none to return.
         /// </summary>
-        public sdBase ReadRasterVariables(StreamReader a0)
+        public sdBase ReadRasterVariables(StreamReader reader)
         {
-            while (ReadEntry(a0) != "0")
+            while (ReadEntry(reader) != "0")
             {
-                ReadRawValue(a0);
+                ReadRawValue(reader);
             }
             return null;
         }

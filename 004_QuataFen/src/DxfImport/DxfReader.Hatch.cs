@@ -16,7 +16,7 @@ namespace DxfImport
         /// read here), in the object coordinate system of its extrusion at its elevation; the
         /// pattern from its line families, or none for a solid fill.
         /// </summary>
-        public sdBase ReadHatch(StreamReader a0)
+        public sdBase ReadHatch(StreamReader reader)
         {
             List<Point3DList> paths = new List<Point3DList>();
             List<int> flags = new List<int>();
@@ -27,23 +27,23 @@ namespace DxfImport
             Point3D extrusion = new Point3D(0, 0, 1);
             EntityHead head = new EntityHead();
             string code;
-            while ((code = ReadEntry(a0)) != "0")
+            while ((code = ReadEntry(reader)) != "0")
             {
                 switch (code)
                 {
-                    case "2": name = ReadRawValue(a0); break;
-                    case "70": solid = ParseInt(ReadValue(a0)) == 1; break;
-                    case "30": elevation = ParseDouble(ReadRawValue(a0)); break;
+                    case "2": name = ReadRawValue(reader); break;
+                    case "70": solid = ParseInt(ReadValue(reader)) == 1; break;
+                    case "30": elevation = ParseDouble(ReadRawValue(reader)); break;
                     case "92":
-                        int flag = ParseInt(ReadValue(a0));
+                        int flag = ParseInt(ReadValue(reader));
                         flags.Add(flag);
-                        paths.Add((flag & 2) != 0 ? ReadPolylinePath(a0) : ReadEdgePath(a0));
+                        paths.Add((flag & 2) != 0 ? ReadPolylinePath(reader) : ReadEdgePath(reader));
                         break;
-                    case "53": pattern.Lines.Add(ReadPatternLine(a0)); break;
-                    case "210": extrusion.x = ParseDouble(ReadRawValue(a0)); break;
-                    case "220": extrusion.y = ParseDouble(ReadRawValue(a0)); break;
-                    case "230": extrusion.z = ParseDouble(ReadRawValue(a0)); break;
-                    default: ReadHeadGroup(code, a0, head); break;
+                    case "53": pattern.Lines.Add(ReadPatternLine(reader)); break;
+                    case "210": extrusion.x = ParseDouble(ReadRawValue(reader)); break;
+                    case "220": extrusion.y = ParseDouble(ReadRawValue(reader)); break;
+                    case "230": extrusion.z = ParseDouble(ReadRawValue(reader)); break;
+                    default: ReadHeadGroup(code, reader, head); break;
                 }
             }
             pattern.PatternName = name;
@@ -67,27 +67,27 @@ namespace DxfImport
         }
 
         /// <summary>
-        /// The arc from a0 to a1 whose bulge a3 is the tangent of a quarter of its included angle,
-        /// positive counter-clockwise, in the plane a2 places the XY plane in. The arc runs
+        /// The arc from startPoint to endPoint whose bulge is the tangent of a quarter of its
+        /// included angle, positive counter-clockwise, in the plane matrix places the XY plane in. The arc runs
         /// counter-clockwise in its frame; a clockwise one has its frame turned over, so its points
-        /// always run from a0 to a1.
+        /// always run from startPoint to endPoint.
         /// </summary>
-        public sdArc ArcFromBulge(Point3D a0, Point3D a1, sdMatrix a2, double a3)
+        public sdArc ArcFromBulge(Point3D startPoint, Point3D endPoint, sdMatrix matrix, double bulge)
         {
-            double chordX = a1.x - a0.x, chordY = a1.y - a0.y;
-            double offset = (1 - a3 * a3) / (4 * a3);
-            Point3D center = new Point3D((a0.x + a1.x) / 2 - chordY * offset, (a0.y + a1.y) / 2 + chordX * offset, a0.z);
-            double turn = a3 < 0 ? -1 : 1;
+            double chordX = endPoint.x - startPoint.x, chordY = endPoint.y - startPoint.y;
+            double offset = (1 - bulge * bulge) / (4 * bulge);
+            Point3D center = new Point3D((startPoint.x + endPoint.x) / 2 - chordY * offset, (startPoint.y + endPoint.y) / 2 + chordX * offset, startPoint.z);
+            double turn = bulge < 0 ? -1 : 1;
             sdArc arc = new sdArc();
             arc.VertexList[0] = center;
             arc.Frame = new Point3D[]
             {
                 center + new Point3D(1, 0, 0), center + new Point3D(0, turn, 0), center + new Point3D(0, 0, turn), center
             };
-            arc.Radius = center.Distance(a0);
-            arc.StartAngle = Math.Atan2(turn * (a0.y - center.y), a0.x - center.x) * 180 / Math.PI;
-            arc.EndAngle = Math.Atan2(turn * (a1.y - center.y), a1.x - center.x) * 180 / Math.PI;
-            arc.ApplyMatrix(a2);
+            arc.Radius = center.Distance(startPoint);
+            arc.StartAngle = Math.Atan2(turn * (startPoint.y - center.y), startPoint.x - center.x) * 180 / Math.PI;
+            arc.EndAngle = Math.Atan2(turn * (endPoint.y - center.y), endPoint.x - center.x) * 180 / Math.PI;
+            arc.ApplyMatrix(matrix);
             return arc;
         }
 

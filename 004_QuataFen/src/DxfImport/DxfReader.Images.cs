@@ -20,7 +20,7 @@ namespace DxfImport
         /// image definition it names: when that was read already the image is returned with it,
         /// otherwise it waits for the definition, which returns it, and there is none to return.
         /// </summary>
-        public sdBase ReadImage(StreamReader a0)
+        public sdBase ReadImage(StreamReader reader)
         {
             Point3D insertion = new Point3D(0, 0, 0);
             Point3D u = new Point3D(1, 0, 0);
@@ -29,23 +29,23 @@ namespace DxfImport
             string definition = "";
             EntityHead head = new EntityHead();
             string code;
-            while ((code = ReadEntry(a0)) != "0")
+            while ((code = ReadEntry(reader)) != "0")
             {
                 switch (code)
                 {
-                    case "10": insertion.x = ParseDouble(ReadRawValue(a0)); break;
-                    case "20": insertion.y = ParseDouble(ReadRawValue(a0)); break;
-                    case "30": insertion.z = ParseDouble(ReadRawValue(a0)); break;
-                    case "11": u.x = ParseDouble(ReadRawValue(a0)); break;
-                    case "21": u.y = ParseDouble(ReadRawValue(a0)); break;
-                    case "31": u.z = ParseDouble(ReadRawValue(a0)); break;
-                    case "12": v.x = ParseDouble(ReadRawValue(a0)); break;
-                    case "22": v.y = ParseDouble(ReadRawValue(a0)); break;
-                    case "32": v.z = ParseDouble(ReadRawValue(a0)); break;
-                    case "13": width = ParseDouble(ReadRawValue(a0)); break;
-                    case "23": height = ParseDouble(ReadRawValue(a0)); break;
-                    case "340": definition = ReadValue(a0); break;
-                    default: ReadHeadGroup(code, a0, head); break;
+                    case "10": insertion.x = ParseDouble(ReadRawValue(reader)); break;
+                    case "20": insertion.y = ParseDouble(ReadRawValue(reader)); break;
+                    case "30": insertion.z = ParseDouble(ReadRawValue(reader)); break;
+                    case "11": u.x = ParseDouble(ReadRawValue(reader)); break;
+                    case "21": u.y = ParseDouble(ReadRawValue(reader)); break;
+                    case "31": u.z = ParseDouble(ReadRawValue(reader)); break;
+                    case "12": v.x = ParseDouble(ReadRawValue(reader)); break;
+                    case "22": v.y = ParseDouble(ReadRawValue(reader)); break;
+                    case "32": v.z = ParseDouble(ReadRawValue(reader)); break;
+                    case "13": width = ParseDouble(ReadRawValue(reader)); break;
+                    case "23": height = ParseDouble(ReadRawValue(reader)); break;
+                    case "340": definition = ReadValue(reader); break;
+                    default: ReadHeadGroup(code, reader, head); break;
                 }
             }
             Point3D along = u * width;
@@ -78,22 +78,22 @@ namespace DxfImport
         /// LoadEntities takes only one entity from a definition, so images after the first that
         /// wait for the same definition are left out. Null when no image waits for it.
         /// </summary>
-        public sdBase ReadImageDef(StreamReader a0)
+        public sdBase ReadImageDef(StreamReader reader)
         {
             string handle = "";
             string fileName = "";
             EntityContext context = new EntityContext();
             string code;
-            while ((code = ReadEntry(a0)) != "0")
+            while ((code = ReadEntry(reader)) != "0")
             {
                 switch (code)
                 {
-                    case "5": handle = ReadValue(a0); break;
-                    case "1": fileName = ReadRawValue(a0); break;
+                    case "5": handle = ReadValue(reader); break;
+                    case "1": fileName = ReadRawValue(reader); break;
                     default:
-                        if (SkipCommonGroup(code, a0, context) != 1)
+                        if (SkipCommonGroup(code, reader, context) != 1)
                         {
-                            ReadRawValue(a0);
+                            ReadRawValue(reader);
                         }
                         break;
                 }

@@ -30,7 +30,7 @@ namespace DxfImport
         private sdDrawArea DrawArea;
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         //插入图元
-        public sdInsert ReadInsert(StreamReader a,sdDrawArea b)
+        public sdInsert ReadInsert(StreamReader reader,sdDrawArea drawArea)
         {
             
             try
@@ -62,29 +62,29 @@ namespace DxfImport
                     // Each pass reads one group code. The branch then reads that code's value.
                     // Setting buf to "" after a value stops the value itself from being taken as
                     // the end marker in the loop test.
-                    buf = ReadEntry(a);
+                    buf = ReadEntry(reader);
                     if (buf == StringTable.StringTable.aml(36008))
                     {
-                        blockname = ReadRawValue(a);
+                        blockname = ReadRawValue(reader);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36014))
                     {
-                        handle = ReadEntry(a);
+                        handle = ReadEntry(reader);
                     }
                     else if (buf == StringTable.StringTable.aml(36020))
                     {
-                        layer = ReadRawValue(a);
+                        layer = ReadRawValue(reader);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36026))
                     {
-                        LineType = ReadRawValue(a);
+                        LineType = ReadRawValue(reader);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36032))
                     {
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
                         colo = ParseInt(buf);
                         buf = "";
                     }
@@ -92,19 +92,19 @@ namespace DxfImport
                     {//坐标点
                         // A point is stored as three code/value pairs: x value, y code, y value, z
                         // code, z value. The extra reads skip the code lines between the values.
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
                         pbase.x = ParseDouble(buf);
-                        buf = ReadRawValue(a);
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
+                        buf = ReadRawValue(reader);
                         pbase.y = ParseDouble(buf);
-                        buf = ReadRawValue(a);
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
+                        buf = ReadRawValue(reader);
                         pbase.z = ParseDouble(buf);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36048))
                     {
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
                         int flags = ParseInt(buf);
                         // Flag value 1 swaps the end marker held in buf2, so the loop keeps
                         // reading past the usual end and collects the attribute entries that
@@ -117,20 +117,20 @@ namespace DxfImport
                     }
                     else if (buf == StringTable.StringTable.aml(36072))
                     {
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
                         scale.x = ParseDouble(buf);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36080))
                     {
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
                         scale.y = ParseDouble(buf);
 
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36088))
                     {
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
                         scale.z = ParseDouble(buf);
 
                         buf = "";
@@ -138,14 +138,14 @@ namespace DxfImport
                     }
                     else if (buf == StringTable.StringTable.aml(36096))
                     {
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
                         yaw_angle = ParseDouble(buf);
 
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36104))
                     {
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
                         // The value is parsed and thrown away. The read still has to happen so the
                         // value line is consumed and not taken for a group code.
                         ParseDouble(buf);
@@ -154,35 +154,35 @@ namespace DxfImport
                     }
                     else if (buf == StringTable.StringTable.aml(36112))
                     {
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
                         ParseDouble(buf);
 
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36120))
                     {
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
                         ParseDouble(buf);
 
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36128))
                     {
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
                         ParseDouble(buf);
 
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36136))
                     {
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
                         extrusion.x = ParseDouble(buf);
-                        buf = ReadRawValue(a);
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
+                        buf = ReadRawValue(reader);
                         extrusion.y = ParseDouble(buf);
 
-                        buf = ReadRawValue(a);
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
+                        buf = ReadRawValue(reader);
                         extrusion.z = ParseDouble(buf);
 
                         buf = "";
@@ -191,11 +191,11 @@ namespace DxfImport
                     {
                         // Each attribute entry is parsed on the spot and collected. Only those
                         // with non-null Text are attached to the insert further down.
-                        sdBase ad =  ReadAttribute(a);
+                        sdBase ad =  ReadAttribute(reader);
                         attribdefs.Add(ad);
                         buf = "";
                     }
-                    else if (SkipCommonGroup(buf, a, context) == 1)
+                    else if (SkipCommonGroup(buf, reader, context) == 1)
                     {
                         buf = "";
                     }
@@ -314,7 +314,7 @@ namespace DxfImport
 
         //插入圆
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public sdCircle ReadCircle(StreamReader a)
+        public sdCircle ReadCircle(StreamReader reader)
         {
             string buf = "";
             sdGeometry.Point3D Center = new sdGeometry.Point3D(0.0, 0.0, 0.0);
@@ -335,73 +335,73 @@ namespace DxfImport
             {//define circle entry
                 // Same code/value pattern as in ReadInsert. Clearing buf keeps a value from ending
                 // the loop.
-                buf = ReadEntry(a);
+                buf = ReadEntry(reader);
                 if (buf == StringTable.StringTable.aml(36186))
                 {
-                    buf = ReadRawValue(a);
+                    buf = ReadRawValue(reader);
                     Center.x = ParseDouble(buf);
-                    buf = ReadRawValue(a);
-                    buf = ReadRawValue(a);
+                    buf = ReadRawValue(reader);
+                    buf = ReadRawValue(reader);
                     Center.y = ParseDouble(buf);
-                    buf = ReadRawValue(a);
-                    buf = ReadRawValue(a);
+                    buf = ReadRawValue(reader);
+                    buf = ReadRawValue(reader);
                     Center.z = ParseDouble(buf);
                     buf = "";
                 }
                 else if (buf == StringTable.StringTable.aml(36194))
                 {
-                    label = ReadRawValue(a);
+                    label = ReadRawValue(reader);
                 }
                 else if (buf == StringTable.StringTable.aml(36200))
                 {
-                    buf = ReadRawValue(a);
+                    buf = ReadRawValue(reader);
                     Radius = ParseDouble(buf);
 
                     buf = "";
                 }
                 else if (buf == StringTable.StringTable.aml(36208))
                 {
-                    buf = ReadRawValue(a);
+                    buf = ReadRawValue(reader);
                     circleParam = ParseDouble(buf);
 
                     buf = "";
                 }
                 else if (buf == StringTable.StringTable.aml(36216))
                 {
-                    buf = ReadRawValue(a);
+                    buf = ReadRawValue(reader);
                     extrusion1.x = ParseDouble(buf);
-                    buf = ReadRawValue(a);
-                    buf = ReadRawValue(a);
+                    buf = ReadRawValue(reader);
+                    buf = ReadRawValue(reader);
                     extrusion1.y = ParseDouble(buf);
-                    buf = ReadRawValue(a);
-                    buf = ReadRawValue(a);
+                    buf = ReadRawValue(reader);
+                    buf = ReadRawValue(reader);
                     extrusion1.z = ParseDouble(buf);
                     buf = "";
                 }
                 else if (buf == StringTable.StringTable.aml(36226))
                 {
-                    buf = ReadRawValue(a);
+                    buf = ReadRawValue(reader);
                     layer = buf;
                     buf = "";
                 }
                 else if (buf == StringTable.StringTable.aml(36232))
                 {
-                    buf = ReadRawValue(a);
+                    buf = ReadRawValue(reader);
                     color = ParseInt(buf);
                     buf = "";
                 }
                 else if (buf == StringTable.StringTable.aml(36240))
                 {
-                    buf = ReadRawValue(a);
+                    buf = ReadRawValue(reader);
                     LineType = buf;
                 }
                 else if (buf == StringTable.StringTable.aml(36246))
                 {
-                    buf = ReadRawValue(a);
+                    buf = ReadRawValue(reader);
                     lw = (QuataFen.Objects.Constants.LineWeightEnum)ParseInt(buf);
                     buf = "";
                 }
-                else if (SkipEntityGroup(buf, a, context) == 1)
+                else if (SkipEntityGroup(buf, reader, context) == 1)
                 {
                     buf = "";
                 }
@@ -428,7 +428,7 @@ namespace DxfImport
 
         //插入标注
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public sdDimBase ReadDimension2(StreamReader a)
+        public sdDimBase ReadDimension2(StreamReader reader)
         {
             try
             {
@@ -471,143 +471,143 @@ namespace DxfImport
 
                 do
                 {    //define dim entry
-                    buf = ReadEntry(a);
+                    buf = ReadEntry(reader);
                     if (buf == StringTable.StringTable.aml(36268))
                     {
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
                         p[3].x = ParseDouble(buf);
-                        buf = ReadRawValue(a);
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
+                        buf = ReadRawValue(reader);
                         p[3].y = ParseDouble(buf);
-                        buf = ReadRawValue(a);
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
+                        buf = ReadRawValue(reader);
                         p[3].z = ParseDouble(buf);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36276))
                     {
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
                         p[2].x = ParseDouble(buf);
-                        buf = ReadRawValue(a);
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
+                        buf = ReadRawValue(reader);
                         p[2].y = ParseDouble(buf);
-                        buf = ReadRawValue(a);
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
+                        buf = ReadRawValue(reader);
                         p[2].z = ParseDouble(buf);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36284))
                     {
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
                         p[0].x = ParseDouble(buf);
-                        buf = ReadRawValue(a);
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
+                        buf = ReadRawValue(reader);
                         p[0].y = ParseDouble(buf);
-                        buf = ReadRawValue(a);
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
+                        buf = ReadRawValue(reader);
                         p[0].z = ParseDouble(buf);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36292))
                     {
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
                         p[1].x = ParseDouble(buf);
-                        buf = ReadRawValue(a);
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
+                        buf = ReadRawValue(reader);
                         p[1].y = ParseDouble(buf);
-                        buf = ReadRawValue(a);
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
+                        buf = ReadRawValue(reader);
                         p[1].z = ParseDouble(buf);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36300))
                     {
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
                         p[4].x = ParseDouble(buf);
-                        buf = ReadRawValue(a);
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
+                        buf = ReadRawValue(reader);
                         p[4].y = ParseDouble(buf);
-                        buf = ReadRawValue(a);
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
+                        buf = ReadRawValue(reader);
                         p[4].z = ParseDouble(buf);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36308))
                     {
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
                         ParseDouble(buf);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36316))
                     {
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
                         extrusion1.x = ParseDouble(buf);
-                        buf = ReadRawValue(a);
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
+                        buf = ReadRawValue(reader);
                         extrusion1.y = ParseDouble(buf);
-                        buf = ReadRawValue(a);
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
+                        buf = ReadRawValue(reader);
                         extrusion1.z = ParseDouble(buf);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36326))
                     {
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
                         layer = buf;
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36332))
                     {
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
                         color = ParseInt(buf);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36340))
                     {
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
                         int t = ParseInt(buf);
                         DimType = t;
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36348))
                     {
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36356))
                     {
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36364))
                     {
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36372))
                     {
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36380))
                     {
-                        textOverride = ReadRawValue(a);
+                        textOverride = ReadRawValue(reader);
 
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36386))
                     {
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36394))
                     {
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36402))
                     {
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
                         handle = buf;
                         // handle is reused here for the style lookup and again, later, as the key
                         // in the extended data loop.
@@ -617,7 +617,7 @@ namespace DxfImport
                     }
                     else if (buf == StringTable.StringTable.aml(36408))
                     {
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
                         blockName = buf;
                         // The dimension's block name is recorded in selectedNames on the draw
                         // area.
@@ -626,13 +626,13 @@ namespace DxfImport
                     }
                     else if (buf == StringTable.StringTable.aml(36414))
                     {
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
                         rot = ParseDouble(buf);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36422))
                     {
-                        buf = ReadRawValue(a);
+                        buf = ReadRawValue(reader);
                         lw = (Constants.LineWeightEnum)ParseInt(buf);
                         buf = "";
                     }
@@ -643,18 +643,18 @@ namespace DxfImport
                         // handle, and the next value entry is applied to that key and then clears
                         // handle. Keys and values alternate, so a skipped read would shift every
                         // later override by one.
-                        buf = ReadEntry(a);
+                        buf = ReadEntry(reader);
                         if (buf == StringTable.StringTable.aml(36444))
                         {
                             handle = "";
                             do
                             {
-                                buf = ReadEntry(a);
+                                buf = ReadEntry(reader);
                                 if (buf == StringTable.StringTable.aml(36460) || buf == StringTable.StringTable.aml(36472) ||buf== StringTable.StringTable.aml(36484))
                                 {
                                     if (handle != "")
                                     {
-                                        buf = ReadEntry(a);
+                                        buf = ReadEntry(reader);
 
                                         if (handle == StringTable.StringTable.aml(36496)) { ds.ExtLine1 = !(buf == StringTable.StringTable.aml(36504)); }
                                         else if (handle == StringTable.StringTable.aml(36510)) { ds.ExtLine2 = !(buf == StringTable.StringTable.aml(36518)); }
@@ -683,13 +683,13 @@ namespace DxfImport
                                     {
                                         // No key is pending, so this entry is the key for the next
                                         // value.
-                                        handle = ReadEntry(a);
+                                        handle = ReadEntry(reader);
                                     }
                                 }
                             } while (buf != StringTable.StringTable.aml(36720));
                         }
                     }
-                    else if (SkipCommonGroup(buf, a, context) == 1)
+                    else if (SkipCommonGroup(buf, reader, context) == 1)
                     {
                         buf = "";
                     }

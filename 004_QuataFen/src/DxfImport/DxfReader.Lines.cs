@@ -23,9 +23,9 @@ namespace DxfImport
         /// or parsed. Reading past the end of the file throws, so a loop waiting for a marker the
         /// file does not hold ends there.
         /// </summary>
-        public string ReadValue(StreamReader a0)
+        public string ReadValue(StreamReader reader)
         {
-            string line = a0.ReadLine();
+            string line = reader.ReadLine();
             if (line == null)
             {
                 throw new EndOfStreamException();
@@ -33,18 +33,18 @@ namespace DxfImport
             return line.Trim();
         }
 
-        public string ReadEntry(StreamReader a0)
+        public string ReadEntry(StreamReader reader)
         {
-            return ReadValue(a0);
+            return ReadValue(reader);
         }
 
         /// <summary>
         /// Reads one value line as the file holds it, so a text keeps its blanks. Reading past the
         /// end of the file throws, as ReadValue does.
         /// </summary>
-        public string ReadRawValue(StreamReader a0)
+        public string ReadRawValue(StreamReader reader)
         {
-            string line = a0.ReadLine();
+            string line = reader.ReadLine();
             if (line == null)
             {
                 throw new EndOfStreamException();
@@ -54,25 +54,25 @@ namespace DxfImport
 
         /// <summary>
         /// Takes a group that any table record or entity may carry and whose value the caller does
-        /// not need: the true colour (420, read as 0xRRGGBB into a2), subclass markers (100),
+        /// not need: the true colour (420, read as 0xRRGGBB into context), subclass markers (100),
         /// application groups (102), owner handles (330, 360) and extended data (1000 to 1071).
-        /// Returns 1 when a0 is such a group code, its value then read; 0 otherwise, nothing read.
+        /// Returns 1 when line is such a group code, its value then read; 0 otherwise, nothing read.
         /// </summary>
-        internal int SkipCommonGroup(string a0, StreamReader a1, EntityContext a2)
+        internal int SkipCommonGroup(string line, StreamReader reader, EntityContext context)
         {
             int code;
-            if (!int.TryParse(a0, out code))
+            if (!int.TryParse(line, out code))
             {
                 return 0;
             }
             if (code == 420)
             {
-                a2.ColorIndex = ParseInt(ReadValue(a1));
+                context.ColorIndex = ParseInt(ReadValue(reader));
                 return 1;
             }
             if (code == 100 || code == 102 || code == 330 || code == 360 || (code >= 1000 && code <= 1071))
             {
-                ReadRawValue(a1);
+                ReadRawValue(reader);
                 return 1;
             }
             return 0;
@@ -83,13 +83,13 @@ namespace DxfImport
         /// thickness (39), line type scale (48), visibility (60), space (67), shadow (284),
         /// material (347), plot style (390), layout (410), transparency (440) and line weight (370).
         /// </summary>
-        internal int SkipEntityGroup(string a0, StreamReader a1, EntityContext a2)
+        internal int SkipEntityGroup(string code, StreamReader reader, EntityContext context)
         {
-            if (SkipCommonGroup(a0, a1, a2) == 1)
+            if (SkipCommonGroup(code, reader, context) == 1)
             {
                 return 1;
             }
-            switch (a0)
+            switch (code)
             {
                 case "5":
                 case "39":
@@ -102,55 +102,55 @@ namespace DxfImport
                 case "390":
                 case "410":
                 case "440":
-                    ReadRawValue(a1);
+                    ReadRawValue(reader);
                     return 1;
             }
             return 0;
         }
 
         /// <summary>
-        /// Sets a0 from a DXF colour number: 0 is by block, 256 by layer, any other number a
+        /// Sets color from a DXF colour number: 0 is by block, 256 by layer, any other number a
         /// palette colour of the object's own.
         /// </summary>
-        public void ApplyColorIndex(sdColor a0, int a1)
+        public void ApplyColorIndex(sdColor color, int colorNumber)
         {
-            if (a1 == 0)
+            if (colorNumber == 0)
             {
-                a0.ByColor = ByType.ByBlock;
+                color.ByColor = ByType.ByBlock;
             }
-            else if (a1 == 256)
+            else if (colorNumber == 256)
             {
-                a0.ByColor = ByType.ByLayer;
+                color.ByColor = ByType.ByLayer;
             }
             else
             {
-                a0.ByColor = ByType.ByOwn;
+                color.ByColor = ByType.ByOwn;
             }
-            a0.ColorIndex = a1;
+            color.ColorIndex = colorNumber;
         }
 
         /// <summary>
         /// Sets the entity's colour from its colour group; the readers pass -1 when the entity has
         /// none, which DXF reads as by layer.
         /// </summary>
-        public void ApplyEntityColor(sdBase a0, int a1)
+        public void ApplyEntityColor(sdBase entity, int colorNumber)
         {
-            ApplyColorIndex(a0.LineColor, a1 < 0 ? 256 : a1);
+            ApplyColorIndex(entity.LineColor, colorNumber < 0 ? 256 : colorNumber);
         }
 
         /// <summary>
-        /// The palette colour number (1 to 255) nearest to a0; of equal ones the lowest number.
+        /// The palette colour number (1 to 255) nearest to rgb; of equal ones the lowest number.
         /// </summary>
-        public static int FindRGB(Color a0, sdDrawArea a1)
+        public static int FindRGB(Color rgb, sdDrawArea drawArea)
         {
             int found = 1;
             int nearest = int.MaxValue;
             for (int index = 1; index <= 255; index++)
             {
                 Color color = sdColor.Palette[index];
-                int r = color.R - a0.R;
-                int g = color.G - a0.G;
-                int b = color.B - a0.B;
+                int r = color.R - rgb.R;
+                int g = color.G - rgb.G;
+                int b = color.B - rgb.B;
                 int distance = r * r + g * g + b * b;
                 if (distance < nearest)
                 {
@@ -161,9 +161,9 @@ namespace DxfImport
             return found;
         }
 
-        public sdBlock FindBlock(string a0)
+        public sdBlock FindBlock(string name)
         {
-            return DrawArea.Blocks.FindBlock(a0);
+            return DrawArea.Blocks.FindBlock(name);
         }
     }
 }

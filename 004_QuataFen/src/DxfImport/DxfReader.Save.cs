@@ -38,7 +38,7 @@ namespace DxfImport
         /// Writes a LAYER record for each layer of the drawing, in order of name, each under the
         /// next handle: name, flags (1 frozen, 4 locked), colour number and line type.
         /// </summary>
-        internal void WriteEntries(DxfWriteContext a0)
+        internal void WriteEntries(DxfWriteContext context)
         {
             List<string> names = new List<string>();
             foreach (DictionaryEntry entry in DrawArea.Layers.Layers)
@@ -49,14 +49,14 @@ namespace DxfImport
             foreach (string name in names)
             {
                 sdLayer layer = DrawArea.Layers.Find(name);
-                a0.WriteString(0, "LAYER");
-                a0.NextHandle();
-                a0.WriteString(100, "AcDbSymbolTableRecord");
-                a0.WriteString(100, "AcDbLayerTableRecord");
-                a0.WriteString(2, layer.Name);
-                a0.WriteInt(70, (layer.Frozen ? 1 : 0) | (layer.Locked ? 4 : 0));
-                a0.WriteInt(62, a0.GetColorIndex(layer.LineColor, DrawArea));
-                a0.WriteString(6, layer.LineType.Name);
+                context.WriteString(0, "LAYER");
+                context.NextHandle();
+                context.WriteString(100, "AcDbSymbolTableRecord");
+                context.WriteString(100, "AcDbLayerTableRecord");
+                context.WriteString(2, layer.Name);
+                context.WriteInt(70, (layer.Frozen ? 1 : 0) | (layer.Locked ? 4 : 0));
+                context.WriteInt(62, context.GetColorIndex(layer.LineColor, DrawArea));
+                context.WriteString(6, layer.LineType.Name);
             }
         }
     }

@@ -15,7 +15,7 @@ namespace DxfImport
         /// colour (a layer switched off) make it frozen, bit 4 locked. A record without a name,
         /// as the table's own header is, adds nothing.
         /// </summary>
-        public void ReadLayers(StreamReader a0)
+        public void ReadLayers(StreamReader reader)
         {
             string name = "";
             int flags = 0;
@@ -24,19 +24,19 @@ namespace DxfImport
             int lineWeight = 0;
             EntityContext context = new EntityContext();
             string code;
-            while ((code = ReadEntry(a0)) != "0")
+            while ((code = ReadEntry(reader)) != "0")
             {
                 switch (code)
                 {
-                    case "2": name = ReadRawValue(a0); break;
-                    case "70": flags = ParseInt(ReadValue(a0)); break;
-                    case "62": color = ParseInt(ReadValue(a0)); break;
-                    case "6": lineType = ReadRawValue(a0); break;
-                    case "370": lineWeight = ParseInt(ReadValue(a0)); break;
+                    case "2": name = ReadRawValue(reader); break;
+                    case "70": flags = ParseInt(ReadValue(reader)); break;
+                    case "62": color = ParseInt(ReadValue(reader)); break;
+                    case "6": lineType = ReadRawValue(reader); break;
+                    case "370": lineWeight = ParseInt(ReadValue(reader)); break;
                     default:
-                        if (SkipCommonGroup(code, a0, context) != 1)
+                        if (SkipCommonGroup(code, reader, context) != 1)
                         {
-                            ReadRawValue(a0);
+                            ReadRawValue(reader);
                         }
                         break;
                 }
@@ -57,25 +57,25 @@ namespace DxfImport
         /// Reads past one APPID record, up to and including the code 0 after it: the drawing keeps
         /// no registered application names.
         /// </summary>
-        public void ReadAppIdTable(StreamReader a0)
+        public void ReadAppIdTable(StreamReader reader)
         {
-            while (ReadEntry(a0) != "0")
+            while (ReadEntry(reader) != "0")
             {
-                ReadRawValue(a0);
+                ReadRawValue(reader);
             }
         }
 
         /// <summary>
         /// Reads past the CLASSES section up to its ENDSEC: the drawing keeps no class records.
         /// </summary>
-        public void ReadClasses(StreamReader a0)
+        public void ReadClasses(StreamReader reader)
         {
             string code;
             string value;
             do
             {
-                code = ReadEntry(a0);
-                value = ReadValue(a0);
+                code = ReadEntry(reader);
+                value = ReadValue(reader);
             }
             while (code != "0" || value != "ENDSEC");
         }
@@ -85,49 +85,49 @@ namespace DxfImport
         /// The entities are moved so that the block's base point lies at the origin, where an
         /// insert places it.
         /// </summary>
-        public sdBlock ReadBlock(StreamReader a0)
+        public sdBlock ReadBlock(StreamReader reader)
         {
             string name = "";
             Point3D basePoint = new Point3D(0, 0, 0);
             string code;
-            while ((code = ReadEntry(a0)) != "0")
+            while ((code = ReadEntry(reader)) != "0")
             {
                 switch (code)
                 {
-                    case "2": name = ReadRawValue(a0); break;
-                    case "10": basePoint.x = ParseDouble(ReadRawValue(a0)); break;
-                    case "20": basePoint.y = ParseDouble(ReadRawValue(a0)); break;
-                    case "30": basePoint.z = ParseDouble(ReadRawValue(a0)); break;
-                    default: ReadRawValue(a0); break;
+                    case "2": name = ReadRawValue(reader); break;
+                    case "10": basePoint.x = ParseDouble(ReadRawValue(reader)); break;
+                    case "20": basePoint.y = ParseDouble(ReadRawValue(reader)); break;
+                    case "30": basePoint.z = ParseDouble(ReadRawValue(reader)); break;
+                    default: ReadRawValue(reader); break;
                 }
             }
             List<sdBase> entities = new List<sdBase>();
-            string record = ReadValue(a0);
+            string record = ReadValue(reader);
             while (record != "ENDBLK")
             {
                 sdBase entity = null;
                 switch (record)
                 {
-                    case "LINE": entity = ReadLine(a0); break;
-                    case "CIRCLE": entity = ReadCircle(a0); break;
-                    case "ARC": entity = ReadArc(a0); break;
-                    case "ELLIPSE": entity = ReadEllipse(a0); break;
-                    case "SOLID": entity = ReadSolid(a0); break;
-                    case "3DFACE": entity = Read3DFace(a0); break;
-                    case "LWPOLYLINE": entity = ReadLwPolyline(a0); break;
-                    case "POLYLINE": entity = ReadPolyline(a0); break;
-                    case "INSERT": entity = ReadInsert(a0, DrawArea); break;
-                    case "TEXT": entity = ReadText(a0); break;
-                    case "MTEXT": entity = ReadMText(a0); break;
-                    case "LEADER": entity = ReadLeader(a0); break;
-                    case "HATCH": entity = ReadHatch(a0); break;
-                    case "POINT": entity = ReadPoint(a0); break;
-                    case "SPLINE": entity = ReadSpline(a0); break;
-                    case "DIMENSION": entity = ReadDimension(a0); break;
+                    case "LINE": entity = ReadLine(reader); break;
+                    case "CIRCLE": entity = ReadCircle(reader); break;
+                    case "ARC": entity = ReadArc(reader); break;
+                    case "ELLIPSE": entity = ReadEllipse(reader); break;
+                    case "SOLID": entity = ReadSolid(reader); break;
+                    case "3DFACE": entity = Read3DFace(reader); break;
+                    case "LWPOLYLINE": entity = ReadLwPolyline(reader); break;
+                    case "POLYLINE": entity = ReadPolyline(reader); break;
+                    case "INSERT": entity = ReadInsert(reader, DrawArea); break;
+                    case "TEXT": entity = ReadText(reader); break;
+                    case "MTEXT": entity = ReadMText(reader); break;
+                    case "LEADER": entity = ReadLeader(reader); break;
+                    case "HATCH": entity = ReadHatch(reader); break;
+                    case "POINT": entity = ReadPoint(reader); break;
+                    case "SPLINE": entity = ReadSpline(reader); break;
+                    case "DIMENSION": entity = ReadDimension(reader); break;
                     default:
-                        while (ReadEntry(a0) != "0")
+                        while (ReadEntry(reader) != "0")
                         {
-                            ReadRawValue(a0);
+                            ReadRawValue(reader);
                         }
                         break;
                 }
@@ -136,11 +136,11 @@ namespace DxfImport
                     entity.Move(new Point3D(-basePoint.x, -basePoint.y, -basePoint.z));
                     entities.Add(entity);
                 }
-                record = ReadValue(a0);
+                record = ReadValue(reader);
             }
-            while (ReadEntry(a0) != "0")
+            while (ReadEntry(reader) != "0")
             {
-                ReadRawValue(a0);
+                ReadRawValue(reader);
             }
             sdBlock block = new sdBlock();
             block.Name = name;

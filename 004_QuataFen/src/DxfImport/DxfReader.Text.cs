@@ -14,7 +14,7 @@ namespace DxfImport
         /// system of its extrusion, in the style it names (the drawing's active style when the
         /// drawing has none of that name).
         /// </summary>
-        public sdText ReadText(StreamReader a0)
+        public sdText ReadText(StreamReader reader)
         {
             Point3D insertion = new Point3D(0, 0, 0);
             Point3D extrusion = new Point3D(0, 0, 1);
@@ -24,21 +24,21 @@ namespace DxfImport
             string style = "";
             EntityHead head = new EntityHead();
             string code;
-            while ((code = ReadEntry(a0)) != "0")
+            while ((code = ReadEntry(reader)) != "0")
             {
                 switch (code)
                 {
-                    case "1": value = ReadRawValue(a0); break;
-                    case "10": insertion.x = ParseDouble(ReadRawValue(a0)); break;
-                    case "20": insertion.y = ParseDouble(ReadRawValue(a0)); break;
-                    case "30": insertion.z = ParseDouble(ReadRawValue(a0)); break;
-                    case "40": height = ParseDouble(ReadRawValue(a0)); break;
-                    case "50": rotation = ParseDouble(ReadRawValue(a0)); break;
-                    case "7": style = ReadRawValue(a0); break;
-                    case "210": extrusion.x = ParseDouble(ReadRawValue(a0)); break;
-                    case "220": extrusion.y = ParseDouble(ReadRawValue(a0)); break;
-                    case "230": extrusion.z = ParseDouble(ReadRawValue(a0)); break;
-                    default: ReadHeadGroup(code, a0, head); break;
+                    case "1": value = ReadRawValue(reader); break;
+                    case "10": insertion.x = ParseDouble(ReadRawValue(reader)); break;
+                    case "20": insertion.y = ParseDouble(ReadRawValue(reader)); break;
+                    case "30": insertion.z = ParseDouble(ReadRawValue(reader)); break;
+                    case "40": height = ParseDouble(ReadRawValue(reader)); break;
+                    case "50": rotation = ParseDouble(ReadRawValue(reader)); break;
+                    case "7": style = ReadRawValue(reader); break;
+                    case "210": extrusion.x = ParseDouble(ReadRawValue(reader)); break;
+                    case "220": extrusion.y = ParseDouble(ReadRawValue(reader)); break;
+                    case "230": extrusion.z = ParseDouble(ReadRawValue(reader)); break;
+                    default: ReadHeadGroup(code, reader, head); break;
                 }
             }
             sdText text = new sdText(value, insertion, height, rotation);
@@ -56,7 +56,7 @@ namespace DxfImport
         /// gives one, else its turn (in radians) in the object coordinate system of its extrusion.
         /// The text is kept under its handle for the leader it may annotate.
         /// </summary>
-        public sdMText ReadMText(StreamReader a0)
+        public sdMText ReadMText(StreamReader reader)
         {
             Point3D insertion = new Point3D(0, 0, 0);
             Point3D extrusion = new Point3D(0, 0, 1);
@@ -68,25 +68,25 @@ namespace DxfImport
             string style = "";
             EntityHead head = new EntityHead();
             string code;
-            while ((code = ReadEntry(a0)) != "0")
+            while ((code = ReadEntry(reader)) != "0")
             {
                 switch (code)
                 {
-                    case "1": last = ReadRawValue(a0); break;
-                    case "3": value.Append(ReadRawValue(a0)); break;
-                    case "10": insertion.x = ParseDouble(ReadRawValue(a0)); break;
-                    case "20": insertion.y = ParseDouble(ReadRawValue(a0)); break;
-                    case "30": insertion.z = ParseDouble(ReadRawValue(a0)); break;
-                    case "11": direction.x = ParseDouble(ReadRawValue(a0)); break;
-                    case "21": direction.y = ParseDouble(ReadRawValue(a0)); break;
-                    case "31": direction.z = ParseDouble(ReadRawValue(a0)); break;
-                    case "40": height = ParseDouble(ReadRawValue(a0)); break;
-                    case "50": rotation = ParseDouble(ReadRawValue(a0)); break;
-                    case "7": style = ReadRawValue(a0); break;
-                    case "210": extrusion.x = ParseDouble(ReadRawValue(a0)); break;
-                    case "220": extrusion.y = ParseDouble(ReadRawValue(a0)); break;
-                    case "230": extrusion.z = ParseDouble(ReadRawValue(a0)); break;
-                    default: ReadHeadGroup(code, a0, head); break;
+                    case "1": last = ReadRawValue(reader); break;
+                    case "3": value.Append(ReadRawValue(reader)); break;
+                    case "10": insertion.x = ParseDouble(ReadRawValue(reader)); break;
+                    case "20": insertion.y = ParseDouble(ReadRawValue(reader)); break;
+                    case "30": insertion.z = ParseDouble(ReadRawValue(reader)); break;
+                    case "11": direction.x = ParseDouble(ReadRawValue(reader)); break;
+                    case "21": direction.y = ParseDouble(ReadRawValue(reader)); break;
+                    case "31": direction.z = ParseDouble(ReadRawValue(reader)); break;
+                    case "40": height = ParseDouble(ReadRawValue(reader)); break;
+                    case "50": rotation = ParseDouble(ReadRawValue(reader)); break;
+                    case "7": style = ReadRawValue(reader); break;
+                    case "210": extrusion.x = ParseDouble(ReadRawValue(reader)); break;
+                    case "220": extrusion.y = ParseDouble(ReadRawValue(reader)); break;
+                    case "230": extrusion.z = ParseDouble(ReadRawValue(reader)); break;
+                    default: ReadHeadGroup(code, reader, head); break;
                 }
             }
             value.Append(last);

@@ -11,16 +11,16 @@ namespace DxfImport
         /// the next handle of context as its Handle. Images are left out: WriteSections writes them
         /// with the image objects.
         /// </summary>
-        internal static void Write(StreamWriter a0, DxfWriteContext a1, sdDrawArea a2)
+        internal static void Write(StreamWriter writer, DxfWriteContext context, sdDrawArea drawArea)
         {
-            foreach (sdBase entity in a2.Entities)
+            foreach (sdBase entity in drawArea.Entities)
             {
                 if (entity is sdImage)
                 {
                     continue;
                 }
-                entity.Handle = a1.MaxHandle++;
-                entity.WriteDxf(a0, a1);
+                entity.Handle = context.MaxHandle++;
+                entity.WriteDxf(writer, context);
             }
         }
     }

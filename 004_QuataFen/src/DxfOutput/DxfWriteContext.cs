@@ -87,16 +87,16 @@ namespace DxfOutput
         /// Unlike the counters, this writes the given handle under group 5 without advancing
         /// anything.
         /// </summary>
-        public int SetLastHandle(int a)
+        public int SetLastHandle(int handle)
         {
-            WriteHexValue(5, a);
-            LastHandle = a;
+            WriteHexValue(5, handle);
+            LastHandle = handle;
             return LastHandle;
         }
-        public void SetOwnerHandle(int a)
+        public void SetOwnerHandle(int handle)
         {
-            WriteHexValue(5, a);
-            OwnerHandle = a;
+            WriteHexValue(5, handle);
+            OwnerHandle = handle;
         }
         public int NextHandle() {
             WriteHexValue(5, MaxHandle);

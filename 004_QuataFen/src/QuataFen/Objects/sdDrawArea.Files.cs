@@ -17,21 +17,21 @@ namespace QuataFen.Objects
         /// the library's own format, takes the place of the document's tables and entities.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void OpenFile(string a0)
+        public void OpenFile(string fileName)
         {
-            switch (Path.GetExtension(a0).ToLowerInvariant())
+            switch (Path.GetExtension(fileName).ToLowerInvariant())
             {
                 case ".dxf":
-                    OpenDxf(a0);
+                    OpenDxf(fileName);
                     break;
                 case ".3ds":
-                    Open3ds(a0);
+                    Open3ds(fileName);
                     break;
                 case ".sd":
-                    OpenSd(a0);
+                    OpenSd(fileName);
                     break;
                 default:
-                    throw new NotSupportedException(a0);
+                    throw new NotSupportedException(fileName);
             }
         }
 
@@ -39,13 +39,13 @@ namespace QuataFen.Objects
         /// Writes the document as a DXF file of the given version; only DXF 2000 is written.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void SaveDxf(string a0, DXFVersion a1)
+        public void SaveDxf(string fileName, DXFVersion version)
         {
-            if (a1 != DXFVersion.ver2000)
+            if (version != DXFVersion.ver2000)
             {
-                throw new NotSupportedException(a1.ToString());
+                throw new NotSupportedException(version.ToString());
             }
-            new DxfReader().SaveEntities(a0, this);
+            new DxfReader().SaveEntities(fileName, this);
         }
 
         /// <summary>
@@ -53,9 +53,9 @@ namespace QuataFen.Objects
         /// text and dimension styles, blocks and entities.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void SaveFile(string a0)
+        public void SaveFile(string fileName)
         {
-            using (BinaryWriter writer = new BinaryWriter(File.Create(a0)))
+            using (BinaryWriter writer = new BinaryWriter(File.Create(fileName)))
             {
                 DrawingFile.Write(writer, this);
             }
