@@ -40,7 +40,7 @@ namespace DxfImport
 
                 sdGeometry.Point3D pbase = new sdGeometry.Point3D(0, 0, 0);
                 sdGeometry.Point3D extrusion = new sdGeometry.Point3D(0, 0, 1);
-                int colo = 256;
+                int color = 256;
                 string layer = "";
                 string blockname = "";
                 string LineType = StringTable.StringTable.aml(35984);
@@ -85,7 +85,7 @@ namespace DxfImport
                     else if (buf == StringTable.StringTable.aml(36032))
                     {
                         buf = ReadRawValue(reader);
-                        colo = ParseInt(buf);
+                        color = ParseInt(buf);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36040))
@@ -191,8 +191,8 @@ namespace DxfImport
                     {
                         // Each attribute entry is parsed on the spot and collected. Only those
                         // with non-null Text are attached to the insert further down.
-                        sdBase ad =  ReadAttribute(reader);
-                        attribdefs.Add(ad);
+                        sdBase attribute =  ReadAttribute(reader);
+                        attribdefs.Add(attribute);
                         buf = "";
                     }
                     else if (SkipCommonGroup(buf, reader, context) == 1)
@@ -204,72 +204,72 @@ namespace DxfImport
 
                 // The block is looked up only after the loop, because its name can appear anywhere
                 // in the entry.
-                sdBlock db = FindBlock(blockname);
+                sdBlock block = FindBlock(blockname);
 
-                sdInsert i1 = new sdInsert();
-                i1.Label = handle;
-                i1.kxn7yIeHH(db);
-                i1.DrawArea = DrawArea;
+                sdInsert insert = new sdInsert();
+                insert.Label = handle;
+                insert.kxn7yIeHH(block);
+                insert.DrawArea = DrawArea;
 
 
                 //set attribute
-                i1.LayerName = layer;
+                insert.LayerName = layer;
                 // This overwrites the handle stored in Label above, so the insert ends up labelled
                 // with the block name.
-                i1.Label = blockname;
+                insert.Label = blockname;
 
                 // A failure while applying the color is ignored, and the insert is still built
                 // with its other properties.
                 try {
-                    ApplyEntityColor(i1, colo);
+                    ApplyEntityColor(insert, color);
                 }catch {
 
               }
 
                 //求解矩阵变换矩阵
-                i1.InipaksiOCS(pbase);
+                insert.InipaksiOCS(pbase);
 
                 //镜像操作 
-                if (scale.x < 0) { i1.QeP6JQ9yu.x = -1; } else { i1.QeP6JQ9yu.x = 1; }
+                if (scale.x < 0) { insert.QeP6JQ9yu.x = -1; } else { insert.QeP6JQ9yu.x = 1; }
                 // Mirroring is kept as a separate sign per axis, and the scale below uses absolute
                 // values. Example: scale.x = -2 gives mirror x = -1 and scale factor 2.
-                if (scale.y < 0) { i1.QeP6JQ9yu.y = -1; } else { i1.QeP6JQ9yu.y = 1; }
-                if (scale.z < 0) { i1.QeP6JQ9yu.z = -1; } else { i1.QeP6JQ9yu.z = 1; }
+                if (scale.y < 0) { insert.QeP6JQ9yu.y = -1; } else { insert.QeP6JQ9yu.y = 1; }
+                if (scale.z < 0) { insert.QeP6JQ9yu.z = -1; } else { insert.QeP6JQ9yu.z = 1; }
 
 
 
                 //scale操作， 以下会进行插入处理，分别进行缩放，与绕Z轴的yaw旋转，以及坐标系转化。
 
                 //先进行缩放
-                sdMatrix m1 = new sdMatrix();
+                sdMatrix matrix = new sdMatrix();
                 // The steps run in a fixed order: scale, then yaw rotation, then extrusion
                 // transform, then translation by the base point. Matrix products do not commute,
                 // so changing the order moves or skews the block.
-                Point3D ori = new Point3D(0,0,0);
-                m1.SetIdentity();
+                Point3D origin = new Point3D(0,0,0);
+                matrix.SetIdentity();
 
-                m1.Scale(Math.Abs(scale.x),
+                matrix.Scale(Math.Abs(scale.x),
                              Math.Abs(scale.y),
                              Math.Abs(scale.z),
-                             ori);
+                             origin);
 
                 // Only the first three entries, the axis vectors, are scaled. Entry 3, the base
                 // point, is left alone.
-                sdMatrix.TransformPointArray(i1.Frame, m1.mat, 3);
+                sdMatrix.TransformPointArray(insert.Frame, matrix.mat, 3);
 
                 //然后绕yaw旋转z轴
-                m1.SetIdentity();
+                matrix.SetIdentity();
                 // The rotation turns about the third axis vector after scaling, by the negated yaw
                 // angle.
-                m1.Rotate(ori, i1.Frame[2], -yaw_angle);
-                sdMatrix.TransformPointArray(i1.Frame, m1.mat, 3);
+                matrix.Rotate(origin, insert.Frame[2], -yaw_angle);
+                sdMatrix.TransformPointArray(insert.Frame, matrix.mat, 3);
 
                 //基点在新坐标系下重置
-                m1.SetIdentity();
+                matrix.SetIdentity();
                 // The extrusion matrix is applied to all four entries: the three axes and the base
                 // point.
-                sdMath.GetMatrixDxf(extrusion, m1);
-                m1.TransFormPts(i1.Frame, 4);
+                sdMath.GetMatrixDxf(extrusion, matrix);
+                matrix.TransFormPts(insert.Frame, 4);
 
 
                 //平移
@@ -277,32 +277,32 @@ namespace DxfImport
                 {
                     // The axes become points relative to the base, so each one is offset by entry
                     // 3. Example: base (10,5,0) and x axis (2,0,0) give (12,5,0).
-                    i1.Frame[k].x += i1.Frame[3].x;
-                    i1.Frame[k].y += i1.Frame[3].y;
-                    i1.Frame[k].z += i1.Frame[3].z;
+                    insert.Frame[k].x += insert.Frame[3].x;
+                    insert.Frame[k].y += insert.Frame[3].y;
+                    insert.Frame[k].z += insert.Frame[3].z;
                 }
 
 
                 //加入基点
-                i1.VertexList.Add(i1.Frame[3]);
+                insert.VertexList.Add(insert.Frame[3]);
 
-                i1.LineType = DrawArea.LineTypes.Find(LineType);
+                insert.LineType = DrawArea.LineTypes.Find(LineType);
 
 
-                i1.pID5l3WiN();
-                context.ApplyColor(i1);
+                insert.pID5l3WiN();
+                context.ApplyColor(insert);
                 // The as cast assumes every collected entry is an sdAttribute.
                 for (int k=0;k<attribdefs.Count;k++)
                 {
-                    sdAttribute sa  = attribdefs[k] as sdAttribute;
-                    if(sa.Text!=null)
-                    i1.r4V4UDPD1.Add(sa);
+                    sdAttribute attribute  = attribdefs[k] as sdAttribute;
+                    if(attribute.Text!=null)
+                    insert.r4V4UDPD1.Add(attribute);
                 }
 
-                if(i1.TEnAJU2kq!=null)
-                   i1.AOJQkIt4r();
+                if(insert.TEnAJU2kq!=null)
+                   insert.AOJQkIt4r();
 
-                return i1;
+                return insert;
             }
             catch
             {
@@ -417,18 +417,18 @@ namespace DxfImport
             DrawArea.ActiveLineWeight = lw;
             DrawArea.ActiveLayerStr = layer;
             DrawArea.ActiveLineTypeStr = LineType;
-            sdCircle c = DrawArea.CreateCircle(Center, Radius, m);
-            c.TbSnXk2VH = circleParam;
-            c.Label = label;
-            ApplyEntityColor(c, color);
-            context.ApplyColor(c);
-            return c;
+            sdCircle circle = DrawArea.CreateCircle(Center, Radius, m);
+            circle.TbSnXk2VH = circleParam;
+            circle.Label = label;
+            ApplyEntityColor(circle, color);
+            context.ApplyColor(circle);
+            return circle;
         }
 
 
         //插入标注
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public sdDimBase ReadDimension2(StreamReader reader)
+        public sdDimBase ReadLinearOrAngularDimension(StreamReader reader)
         {
             try
             {

@@ -259,7 +259,7 @@ namespace DxfImport
 			int Flags = 0;
 			string Lt = "";
 			int LW = 0;
-			EntityContext des = new EntityContext();
+			EntityContext context = new EntityContext();
 
 			do
 			{
@@ -305,7 +305,7 @@ namespace DxfImport
 					LW = ParseInt(str);
 					str = "";
 				}
-				else if (this.SkipCommonGroup(str, fs, des) == 1)
+				else if (this.SkipCommonGroup(str, fs, context) == 1)
 				{
 
 					str = "";
@@ -390,11 +390,11 @@ namespace DxfImport
 		{
 			string str = "";
 			string TextStyle = "";
-			double pDbl5 = 0;
-			double pDbl6 = 0;
+			double height = 0;
+			double widthFactor = 0;
 			string FontName = "";
 			string BigFontName = "";
-			EntityContext des = new EntityContext();
+			EntityContext context = new EntityContext();
 			do
 			{
 				str = this.ReadValue(fs);
@@ -418,13 +418,13 @@ namespace DxfImport
 				else if (str == StringTable.StringTable.aml(33216))  //文本高度
 				{
 					str = this.ReadValue(fs);
-					pDbl5 = ParseDouble(str);
+					height = ParseDouble(str);
 					str = "";
 				}
 				else if (str == StringTable.StringTable.aml(33224))//x方向伸缩比例
 				{
 					str = this.ReadValue(fs);					//获取X比例
-					pDbl6 = ParseDouble(str);
+					widthFactor = ParseDouble(str);
 					str = "";
 				}
 				else if (str == StringTable.StringTable.aml(33232))
@@ -467,7 +467,7 @@ namespace DxfImport
 					FontName = ReadRawValue(fs);
 					str = "";
 				}
-				else if (this.SkipCommonGroup(str, fs, des) == 1)
+				else if (this.SkipCommonGroup(str, fs, context) == 1)
 				{
 
 					str = "";
@@ -492,19 +492,19 @@ namespace DxfImport
 
 				// Creating a Font from the file name without its extension can throw; the catch
 				// below logs the error and skips the style.
-				Font karahe = new Font(title, 10);
-				karahe.Dispose();
+				Font font = new Font(title, 10);
+				font.Dispose();
 
-				sdTextStyle TXStyle = DrawArea.TextStyles.Add(FontName, "", TextStyle, QuataFen.Objects.Constants.CodePageEnum.SYSTEM, pDbl6, pDbl5);
+				sdTextStyle TXStyle = DrawArea.TextStyles.Add(FontName, "", TextStyle, QuataFen.Objects.Constants.CodePageEnum.SYSTEM, widthFactor, height);
 
 				if (TXStyle != null)
 				{
 					TXStyle.Sf4YDXpfy = BigFontName;
 					// Width factor and height are set again on the returned style after Add, in
 					// case Add kept an existing style with other values.
-					TXStyle.WidthFactor = pDbl6;
+					TXStyle.WidthFactor = widthFactor;
 
-					TXStyle.Height = pDbl5;
+					TXStyle.Height = height;
 				}
 			}
 			catch (Exception ex)
@@ -524,7 +524,7 @@ namespace DxfImport
 			int NumVals;
 			double[] LT = null;
 			int LT_index = 0;
-			EntityContext des = new EntityContext();
+			EntityContext context = new EntityContext();
 			do
 			{
 				str = this.ReadValue(fs);
@@ -622,7 +622,7 @@ namespace DxfImport
 						str = this.ReadValue(fs);
 						str = "";
 					}
-					else if (this.SkipCommonGroup(str, fs, des) == 1)
+					else if (this.SkipCommonGroup(str, fs, context) == 1)
 					{
 
 						str = "";
