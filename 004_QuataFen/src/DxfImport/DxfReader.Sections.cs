@@ -22,11 +22,11 @@ namespace DxfImport
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal void WriteSections(StreamWriter writer, DxfWriteContext context, List<sdImage> images)
         {
-            // texturePath is passed unchanged to the conditional code-350 write, to
+            // imageDictionaryHandle is passed unchanged to the conditional code-350 write, to
             // WriteDictionary and to WriteDefinitions. All three must get the same number so the
             // references written in one place match those written in the others. Change it here,
             // never in only one of the calls.
-            int texturePath = 139;
+            int imageDictionaryHandle = 139;
             // Each WriteLine here adds exactly one line. Lines pair up as a group code followed by
             // its value, so adding or removing a single line shifts every later pair out of step.
             writer.WriteLine(StringTable.Get(45638));
@@ -58,9 +58,9 @@ namespace DxfImport
                 // These go through context rather than writer. Both must end up in the same output
                 // at this point, or the entry lands out of order relative to the lines around it.
                 context.WriteString(3, StringTable.Get(45896));
-                // Group code 350 carries a handle in DXF, so texturePath must match the value
+                // Group code 350 carries a handle in DXF, so imageDictionaryHandle must match the value
                 // WriteDictionary receives below.
-                context.WriteInt(350, texturePath);
+                context.WriteInt(350, imageDictionaryHandle);
             }
             writer.WriteLine(StringTable.Get(45930));
             writer.WriteLine(StringTable.Get(45936));
@@ -103,7 +103,7 @@ namespace DxfImport
             }
             // Runs whether or not any textures exist. Any handling of the empty case is left to
             // WriteDictionary, since this call has no guard of its own.
-            TextureMng.WriteDictionary(writer, context, texturePath);
+            TextureMng.WriteDictionary(writer, context, imageDictionaryHandle);
             writer.WriteLine(StringTable.Get(46420));
             writer.WriteLine(StringTable.Get(46426));
             writer.WriteLine(StringTable.Get(46450));
@@ -311,9 +311,9 @@ namespace DxfImport
             writer.WriteLine(StringTable.Get(48842));
             writer.WriteLine(StringTable.Get(48868));
             writer.WriteLine(StringTable.Get(48878));
-            // Gets the same texturePath as the dictionary call. If the two values differ, the
+            // Gets the same imageDictionaryHandle as the dictionary call. If the two values differ, the
             // definitions and the dictionary no longer refer to each other.
-            TextureMng.WriteDefinitions(writer, context, texturePath);
+            TextureMng.WriteDefinitions(writer, context, imageDictionaryHandle);
             writer.WriteLine(StringTable.Get(48886));
             writer.WriteLine(StringTable.Get(48892));
             writer.WriteLine(StringTable.Get(48916));
