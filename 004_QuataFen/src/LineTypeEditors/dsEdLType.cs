@@ -96,18 +96,18 @@ namespace LineTypeEditors
 
                 int j = ch.LineTypes.LineTypeList.Count;
 
-                int sssd = 0;
+                int index = 0;
                 // Two fixed entries come first, so the list index is the line type index plus 2.
                 // With 3 line types the array holds 5 names, and list index 4 is LineTypeList[2].
                 strings = new string[j + 2];
-                strings[sssd++] = "ByBlock";
-                strings[sssd++] = "ByLayer";
+                strings[index++] = "ByBlock";
+                strings[index++] = "ByLayer";
                 thumbnailComboBox.Items.Add("ByBlock");
                 thumbnailComboBox.Items.Add("ByLayer");
                 for (int i = 0; i < j; i++)
                 {
                     QuataFen.Objects.sdLineType sslt = ch.LineTypes.LineTypeList[i];
-                    strings[sssd++] = sslt.Name;
+                    strings[index++] = sslt.Name;
                     thumbnailComboBox.Items.Add(sslt.Name);
                 }
 
@@ -132,9 +132,9 @@ namespace LineTypeEditors
         /// </summary>
         void Choice(object sender, MouseEventArgs e)
         {
-            int sd = thumbnailComboBox.IndexFromPoint(e.X, e.Y);
-            thumbnailComboBox.SelectedIndex = sd;
-            if (sd < 0)
+            int index = thumbnailComboBox.IndexFromPoint(e.X, e.Y);
+            thumbnailComboBox.SelectedIndex = index;
+            if (index < 0)
             {
                 return;
             }
@@ -145,12 +145,12 @@ namespace LineTypeEditors
                 object[] obs = (object[])descriptorContext.Instance;
                 for (int i = 0; i < obs.Length; i++)
                 {
-                    Do1(obs[i], strings[sd], sd);
+                    ApplyLineType(obs[i], strings[index], index);
                 }
             }
             else
             {
-                Do1(descriptorContext.Instance, strings[sd], sd);
+                ApplyLineType(descriptorContext.Instance, strings[index], index);
             }
             editorService.CloseDropDown();
         }
@@ -160,16 +160,16 @@ namespace LineTypeEditors
         /// current line type. Any other index looks the line type up by name. Layers are left as
         /// they are.
         /// </summary>
-        void Do1(object o, string s, int sd)
+        void ApplyLineType(object o, string name, int index)
         {
             if (o is QuataFen.Objects.sdBase)
             {
                 QuataFen.Objects.sdBase b = o as QuataFen.Objects.sdBase;
-                if (sd == 0)
+                if (index == 0)
                 {
                     b.LineType.ByLineType = QuataFen.Objects.Constants.ByType.ByBlock;
                 }
-                else if (sd == 1)
+                else if (index == 1)
                 {
                     b.LineType.ByLineType = QuataFen.Objects.Constants.ByType.ByLayer;
                 }
@@ -177,7 +177,7 @@ namespace LineTypeEditors
                 {
                     // The found line type replaces the object's own, and only then is it marked
                     // ByOwn, so the mode is set on the new instance.
-                    b.LineType = b.Document.LineTypes.Find(s);
+                    b.LineType = b.Document.LineTypes.Find(name);
                     b.LineType.ByLineType = QuataFen.Objects.Constants.ByType.ByOwn;
                 }
             }
@@ -186,11 +186,11 @@ namespace LineTypeEditors
             else if (o is QuataFen.Objects.sdDrawArea)
             {
                 QuataFen.Objects.sdDrawArea f = (o as QuataFen.Objects.sdDrawArea);
-                if (sd == 0)
+                if (index == 0)
                 {
                     f.lineType2.ByLineType = QuataFen.Objects.Constants.ByType.ByBlock;
                 }
-                else if (sd == 1)
+                else if (index == 1)
                 {
                     f.lineType2.ByLineType = QuataFen.Objects.Constants.ByType.ByLayer;
                 }
@@ -198,7 +198,7 @@ namespace LineTypeEditors
                 {
                     // The drawing area takes the found line type as it is, without setting a mode
                     // on it.
-                    f.lineType2 = f.LineTypes.Find(s);
+                    f.lineType2 = f.LineTypes.Find(name);
                 }
             }
         }
@@ -209,8 +209,8 @@ namespace LineTypeEditors
         /// </summary>
         void Move(object sender, MouseEventArgs e)
         {
-            int sd = thumbnailComboBox.IndexFromPoint(e.X, e.Y);
-            thumbnailComboBox.SelectedIndex = sd;
+            int index = thumbnailComboBox.IndexFromPoint(e.X, e.Y);
+            thumbnailComboBox.SelectedIndex = index;
         }
     }
 }
@@ -277,7 +277,7 @@ namespace LayerEditors
 
                 int j = ch.Layers.Layers.Count;
 
-                int sssd = 0;
+                int index = 0;
                 // The names follow the enumeration order of the layer collection, and the list
                 // shows them in that same order, so the list index matches the index into strings.
                 strings = new string[j];
@@ -285,7 +285,7 @@ namespace LayerEditors
                 while (ids.MoveNext())
                 {
                     string name = (ids.Value as QuataFen.Objects.sdLayer).Name;
-                    strings[sssd++] = name;
+                    strings[index++] = name;
                     thumbnailComboBox.Items.Add(name);
                 }
 
@@ -307,15 +307,15 @@ namespace LayerEditors
         /// </summary>
         void Choice(object sender, MouseEventArgs e)
         {
-            int sd = thumbnailComboBox.IndexFromPoint(e.X, e.Y);
-            thumbnailComboBox.SelectedIndex = sd;
+            int index = thumbnailComboBox.IndexFromPoint(e.X, e.Y);
+            thumbnailComboBox.SelectedIndex = index;
             editorService.CloseDropDown();
         }
 
         void Move(object sender, MouseEventArgs e)
         {
-            int sd = thumbnailComboBox.IndexFromPoint(e.X, e.Y);
-            thumbnailComboBox.SelectedIndex = sd;
+            int index = thumbnailComboBox.IndexFromPoint(e.X, e.Y);
+            thumbnailComboBox.SelectedIndex = index;
         }
     }
 }
@@ -383,13 +383,13 @@ namespace DimStyleEditors
                 // The style list is fetched again on every pass. Its order gives both the list
                 // order and the strings index.
                 int j = ch.DimStyles.GetStyleList().Count;
-                int sssd = 0;
+                int index = 0;
                 strings = new string[j];
                 for (int i = 0; i < j; i++)
                 {
                     QuataFen.Objects.sdDimStyle sdd = ch.DimStyles.GetStyleList()[i];
                     string name = sdd.Name;
-                    strings[sssd++] = name;
+                    strings[index++] = name;
                     thumbnailComboBox.Items.Add(name);
                 }
 
@@ -407,9 +407,9 @@ namespace DimStyleEditors
 
         void Choice(object sender, MouseEventArgs e)
         {
-            int sd = thumbnailComboBox.IndexFromPoint(e.X, e.Y);
-            thumbnailComboBox.SelectedIndex = sd;
-            if (sd < 0)
+            int index = thumbnailComboBox.IndexFromPoint(e.X, e.Y);
+            thumbnailComboBox.SelectedIndex = index;
+            if (index < 0)
             {
                 return;
             }
@@ -421,15 +421,15 @@ namespace DimStyleEditors
             {
                 QuataFen.Objects.sdDrawArea ss = (descriptorContext.Instance as QuataFen.Objects.sdDrawArea);
                 // The style is looked up by the name at the clicked index.
-                ss.ActiveDimStyle = ss.DimStyles.Find(strings[sd]);
+                ss.ActiveDimStyle = ss.DimStyles.Find(strings[index]);
             }
             editorService.CloseDropDown();
         }
 
         void Move(object sender, MouseEventArgs e)
         {
-            int sd = thumbnailComboBox.IndexFromPoint(e.X, e.Y);
-            thumbnailComboBox.SelectedIndex = sd;
+            int index = thumbnailComboBox.IndexFromPoint(e.X, e.Y);
+            thumbnailComboBox.SelectedIndex = index;
         }
     }
 }
@@ -459,8 +459,8 @@ namespace TextStyleConverters
             string[] strs = new string[count];
             for (int i = 0; i < count; i++)
             {
-                QuataFen.Objects.sdTextStyle sd = ch.TextStyles.FontStyles[i];
-                strs[i] = sd.Style;
+                QuataFen.Objects.sdTextStyle style = ch.TextStyles.FontStyles[i];
+                strs[i] = style.Style;
             }
             return new TypeConverter.StandardValuesCollection(strs);
         }
