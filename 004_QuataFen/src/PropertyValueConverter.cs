@@ -63,8 +63,8 @@ internal class PropertyValueConverter : TypeConverter
 			// drawing objects show empty text.
 			if (!(context.Instance is sdBase) && context.Instance is sdDrawArea)
 			{
-				sdDrawArea sdDrawArea2 = context.Instance as sdDrawArea;
-				result = sdDrawArea2.ActiveDimStyle.Name;
+				sdDrawArea drawArea = context.Instance as sdDrawArea;
+				result = drawArea.ActiveDimStyle.Name;
 			}
 			return result;
 		}
@@ -73,8 +73,8 @@ internal class PropertyValueConverter : TypeConverter
 			string result = "";
 			if (!(context.Instance is sdBase) && context.Instance is sdDrawArea)
 			{
-				sdDrawArea sdDrawArea3 = context.Instance as sdDrawArea;
-				result = sdDrawArea3.ActiveLayer.Name;
+				sdDrawArea drawArea = context.Instance as sdDrawArea;
+				result = drawArea.ActiveLayer.Name;
 			}
 			return result;
 		}
@@ -94,8 +94,8 @@ internal class PropertyValueConverter : TypeConverter
 				{
 					return "";
 				}
-				sdDrawArea sdDrawArea4 = context.Instance as sdDrawArea;
-				sdTextStyle = sdDrawArea4.ActiveTextStyle;
+				sdDrawArea drawArea = context.Instance as sdDrawArea;
+				sdTextStyle = drawArea.ActiveTextStyle;
 			}
 			if (sdTextStyle == null)
 			{

@@ -268,37 +268,37 @@ namespace Localization
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public string Translate(string a)
+		public string Translate(string term)
 		{
 			// The lookup key is lowercased because Hashtable keys compare case-sensitively, so
 			// every stored key must already be lowercase to be found. A null argument throws here,
 			// before any lookup.
-			a = a.ToLower();
+			term = term.ToLower();
 			// The Hashtable indexer returns null for a missing key rather than throwing, so null
 			// here means "no entry". A key mapped to a null value is treated the same as a missing
 			// one.
-			if (this.translations[a] != null)
+			if (this.translations[term] != null)
 			{
-				return this.translations[a] as string;
+				return this.translations[term] as string;
 			}
 			// An unknown term comes back in its lowercased form, not as passed in: "Open" with no
 			// entry returns "open".
-			return a;
+			return term;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal void ImportEntries(string a)
+		internal void ImportEntries(string path)
 		{
 			// The table is emptied before the file is opened, so a missing or unreadable file
 			// still leaves the table empty rather than keeping the earlier entries.
 			this.translations.Clear();
-			string b = StringTable.StringTable.aml(88414);
-			char[] array = b.ToCharArray();
-			string[] array2 = null;
-			StreamReader streamReader = new StreamReader(a);
+			string separators = StringTable.StringTable.aml(88414);
+			char[] separatorChars = separators.ToCharArray();
+			string[] parts = null;
+			StreamReader streamReader = new StreamReader(path);
 			string text = "";
-			List<string> list = new List<string>();
-			List<string> list2 = new List<string>();
+			List<string> keys = new List<string>();
+			List<string> values = new List<string>();
 			try
 			{
 				// ReadLine returns null only at end of stream, so empty lines still enter the loop;
@@ -312,22 +312,22 @@ namespace Localization
 						// Each character of the separator string splits the line, and at most 20
 						// pieces are produced. Only a line that yields exactly two pieces is kept; a
 						// line with no separator, or with more than one, is skipped without notice.
-						array2 = text.Split(array, 20);
-						if (array2.Length == 2)
+						parts = text.Split(separatorChars, 20);
+						if (parts.Length == 2)
 						{
 							// These two removals run on the value only; the key keeps any such
 							// characters it had.
-							string text2 = array2[1].Replace(StringTable.StringTable.aml(88426), "");
-							text2 = text2.Replace(StringTable.StringTable.aml(88432), "");
+							string value = parts[1].Replace(StringTable.StringTable.aml(88426), "");
+							value = value.Replace(StringTable.StringTable.aml(88432), "");
 							// Hashtable.Add throws ArgumentException on a key already present, so a
 							// key repeated in the file stops the import at that line. Entries added
 							// before it stay in the table, and the second file is not written. Values
 							// are lowercased as well as keys.
-							this.translations.Add(array2[0].ToLower(), text2.ToLower());
+							this.translations.Add(parts[0].ToLower(), value.ToLower());
 							// The two lists grow together, one entry each per accepted line, so index
 							// i in both always refers to the same pair in file order.
-							list.Add(array2[0].ToLower());
-							list2.Add(text2.ToLower());
+							keys.Add(parts[0].ToLower());
+							values.Add(value.ToLower());
 						}
 					}
 				}
@@ -344,11 +344,11 @@ namespace Localization
 			StreamWriter streamWriter = new StreamWriter(StringTable.StringTable.aml(88438));
 			// Pairs are written in the order they were read, one line per accepted pair. An empty
 			// or fully skipped input file still produces an output file with no lines.
-			for (int i = 0; i < list.Count; i++)
+			for (int i = 0; i < keys.Count; i++)
 			{
 				// Each output line wraps the key and value in fixed text, so the output format
 				// does not depend on the separator used in the input.
-				streamWriter.WriteLine(StringTable.StringTable.aml(88458) + list[i] + StringTable.StringTable.aml(88490) + list2[i] + StringTable.StringTable.aml(88500));
+				streamWriter.WriteLine(StringTable.StringTable.aml(88458) + keys[i] + StringTable.StringTable.aml(88490) + values[i] + StringTable.StringTable.aml(88500));
 			}
 			streamWriter.Close();
 		}

@@ -14,7 +14,7 @@ namespace SystemPaths
 
 		private static extern int SHGetFolderPath([In]IntPtr hwndOwner, [In]int nFolder, [In]IntPtr hToken, [In]int dwFlags, [Out]StringBuilder pszPath);
 
-		public static string GetFolderPath(SpecialFolder y)
+		public static string GetFolderPath(SpecialFolder folder)
 
 		{
 			const int MAX_PATH = 260;
@@ -22,7 +22,7 @@ namespace SystemPaths
 			StringBuilder sbPath = new StringBuilder(MAX_PATH);
 
 			// The HRESULT is not checked. On failure the path may come back empty.
-			SHGetFolderPath(IntPtr.Zero, (int)y, IntPtr.Zero, 0, sbPath);
+			SHGetFolderPath(IntPtr.Zero, (int)folder, IntPtr.Zero, 0, sbPath);
 
 			return sbPath.ToString();
 		}

@@ -67,62 +67,62 @@ namespace Dialogs.Purge
 
             // PurgeElement returns two lists through out parameters, reused for every category;
             // the first fills the purgeable tree and the second the retained tree.
-            System.Collections.ArrayList remove, help;
-            drawArea.DimStyles.PurgeElement(out remove, out help);
-            for (int i = 0; i < remove.Count;i++ )
+            System.Collections.ArrayList purgeable, retained;
+            drawArea.DimStyles.PurgeElement(out purgeable, out retained);
+            for (int i = 0; i < purgeable.Count;i++ )
             {
-                sdDimStyle tmp = remove[i] as sdDimStyle;
+                sdDimStyle tmp = purgeable[i] as sdDimStyle;
                 dim.Nodes.Add(tmp.Name);
             }
-            for (int i = 0; i < help.Count; i++)
+            for (int i = 0; i < retained.Count; i++)
             {
-                sdDimStyle tmp = help[i] as sdDimStyle;
+                sdDimStyle tmp = retained[i] as sdDimStyle;
                 dim1.Nodes.Add(tmp.Name);
             }
             // Blocks also take the entity list, so that block usage by entities is considered.
-            this.drawArea.Blocks.PurgeElement(drawArea.Entities,out remove, out help);
-            for (int i = 0; i < remove.Count; i++)
+            this.drawArea.Blocks.PurgeElement(drawArea.Entities,out purgeable, out retained);
+            for (int i = 0; i < purgeable.Count; i++)
             {
-                sdBlock tmp = remove[i] as sdBlock;
+                sdBlock tmp = purgeable[i] as sdBlock;
                 blo.Nodes.Add(tmp.Name);
             }
-            for (int i = 0; i < help.Count; i++)
+            for (int i = 0; i < retained.Count; i++)
             {
-                sdBlock tmp = help[i] as sdBlock;
+                sdBlock tmp = retained[i] as sdBlock;
                 blo1.Nodes.Add(tmp.Name);
             }
-            drawArea.Layers.PurgeElement(out remove, out help);
-            for (int i = 0; i < remove.Count; i++)
+            drawArea.Layers.PurgeElement(out purgeable, out retained);
+            for (int i = 0; i < purgeable.Count; i++)
             {
-                sdLayer tmp = remove[i] as sdLayer;
+                sdLayer tmp = purgeable[i] as sdLayer;
                 lay.Nodes.Add(tmp.Name);
             }
-            for (int i = 0; i < help.Count; i++)
+            for (int i = 0; i < retained.Count; i++)
             {
-                sdLayer tmp = help[i] as sdLayer;
+                sdLayer tmp = retained[i] as sdLayer;
                 lay1.Nodes.Add(tmp.Name);
             }
-            drawArea.TextStyles.PurgeElement(out remove, out help);
-            for (int i = 0; i < remove.Count; i++)
+            drawArea.TextStyles.PurgeElement(out purgeable, out retained);
+            for (int i = 0; i < purgeable.Count; i++)
             {
-                sdTextStyle tmp = remove[i] as sdTextStyle;
+                sdTextStyle tmp = purgeable[i] as sdTextStyle;
                 // Text styles are listed by Style rather than Name.
                 tex.Nodes.Add(tmp.Style);
             }
-            for (int i = 0; i < help.Count; i++)
+            for (int i = 0; i < retained.Count; i++)
             {
-                sdTextStyle tmp = help[i] as sdTextStyle;
+                sdTextStyle tmp = retained[i] as sdTextStyle;
                 tex1.Nodes.Add(tmp.Style);
             }
-            drawArea.LineTypes.PurgeElement(out remove, out help);
-            for (int i = 0; i < remove.Count; i++)
+            drawArea.LineTypes.PurgeElement(out purgeable, out retained);
+            for (int i = 0; i < purgeable.Count; i++)
             {
-                sdLineType tmp = remove[i] as sdLineType;
+                sdLineType tmp = purgeable[i] as sdLineType;
                 lin.Nodes.Add(tmp.Name);
             }
-            for (int i = 0; i < help.Count; i++)
+            for (int i = 0; i < retained.Count; i++)
             {
-                sdLineType tmp = help[i] as sdLineType;
+                sdLineType tmp = retained[i] as sdLineType;
                 lin1.Nodes.Add(tmp.Name);
             }
 

@@ -13,10 +13,10 @@ namespace QuataFen.Objects
             { "ExceptionDeserialize", "The drawing data cannot be read: it is damaged, cut short or of an unknown version." },
         };
 
-        public static string GetResString(string a0)
+        public static string GetResString(string name)
         {
             string text;
-            return Strings.TryGetValue(a0, out text) ? text : null;
+            return Strings.TryGetValue(name, out text) ? text : null;
         }
     }
 }
