@@ -21,7 +21,7 @@ namespace ColorSwatchControls
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void AddDefaultStyles()
 		{
-			extendedStyle = (ListViewExtendedStyles)(int)SendMessage(base.Handle, 4151, 0, 0);
+			extendedStyle = (ListViewExtendedStyles)SendMessage(base.Handle, 4151, 0, 0);
 			extendedStyle |= ListViewExtendedStyles.BorderSelect | ListViewExtendedStyles.DoubleBuffer;
 			SendMessage(base.Handle, 4150, 0, (int)extendedStyle);
 		}
@@ -29,7 +29,7 @@ namespace ColorSwatchControls
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void AddStyle(ListViewExtendedStyles style)
 		{
-			extendedStyle = (ListViewExtendedStyles)(int)SendMessage(base.Handle, 4151, 0, 0);
+			extendedStyle = (ListViewExtendedStyles)SendMessage(base.Handle, 4151, 0, 0);
 			extendedStyle |= style;
 			SendMessage(base.Handle, 4150, 0, (int)extendedStyle);
 		}

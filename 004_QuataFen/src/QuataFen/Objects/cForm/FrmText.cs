@@ -79,13 +79,13 @@ namespace QuataFen.Objects.cForm
             this.buttonCancel.Name = StringTable.StringTable.aml(71802);
             this.buttonCancel.TabIndex = 6;
             this.buttonCancel.Text = StringTable.StringTable.aml(71820);
-            ((Control)this.text).Location = new Point(0x68, 0x18);
+            this.text.Location = new Point(0x68, 0x18);
             this.text.Multiline = true;
-            ((Control)this.text).Name = StringTable.StringTable.aml(71836);
-            ((Control)this.text).Size = new System.Drawing.Size(0x98, 0x18);
-            ((Control)this.text).TabIndex = 7;
-            ((Control)this.text).Text = "";
-            ((Form)this).AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+            this.text.Name = StringTable.StringTable.aml(71836);
+            this.text.Size = new System.Drawing.Size(0x98, 0x18);
+            this.text.TabIndex = 7;
+            this.text.Text = "";
+            this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
             base.ClientSize = new System.Drawing.Size(0x124, 0x86);
             base.Controls.Add(this.text);
             base.Controls.Add(this.buttonCancel);
@@ -94,7 +94,7 @@ namespace QuataFen.Objects.cForm
             base.Controls.Add(this.Size);
             base.Controls.Add(this.labelText);
             this.Name = StringTable.StringTable.aml(71848);
-            ((Control)this).Text = StringTable.StringTable.aml(71866);
+            this.Text = StringTable.StringTable.aml(71866);
             this.Load += new EventHandler(this.FrmText_Load);
             this.ResumeLayout(false);
         }

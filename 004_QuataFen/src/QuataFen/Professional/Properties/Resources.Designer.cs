@@ -30,7 +30,7 @@ namespace QuataFen.Professional.Properties
       [MethodImpl(MethodImplOptions.NoInlining)]
       get
       {
-        if (object.ReferenceEquals((object) Resources.resourceMan, (object) null))
+        if (object.ReferenceEquals(Resources.resourceMan, null))
         {
           ResourceManager resourceManager = new ResourceManager("QuataFen.Professional.Properties.Resources", typeof (Resources).Assembly);
           Resources.resourceMan = resourceManager;

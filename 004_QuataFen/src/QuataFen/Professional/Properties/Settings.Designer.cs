@@ -21,7 +21,7 @@ namespace QuataFen.Professional.Properties
         [MethodImpl(MethodImplOptions.NoInlining)]
         static Settings()
         {
-            Settings.defaultInstance = (Settings)ApplicationSettingsBase.Synchronized((SettingsBase)new Settings());
+            Settings.defaultInstance = (Settings)ApplicationSettingsBase.Synchronized(new Settings());
         }
 
         public static Settings Default
