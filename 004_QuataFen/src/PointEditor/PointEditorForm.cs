@@ -35,10 +35,10 @@ namespace PointEditor
 
 		#region MEMBERS
 
-		internal System.Windows.Forms.TextBox ThirdTextBox, SecondTextBox, FirstTextBox;
-		private System.Windows.Forms.Label thirdLabel;
-		private System.Windows.Forms.Label secondLabel;
-		private System.Windows.Forms.Label firstLabel;
+		internal System.Windows.Forms.TextBox ScaleZTextBox, ScaleYTextBox, ScaleXTextBox;
+		private System.Windows.Forms.Label scaleZLabel;
+		private System.Windows.Forms.Label scaleYLabel;
+		private System.Windows.Forms.Label scaleXLabel;
 		internal System.Windows.Forms.TextBox ZTextBox, YTextBox, XTextBox;
 		private System.Windows.Forms.Label zLabel;
 		private System.Windows.Forms.Label yLabel;
@@ -59,7 +59,7 @@ namespace PointEditor
 		private System.Windows.Forms.CheckBox optionCheckBox;
 
 		/// <summary>图块的旋转角度.</summary>
-		internal double ParsedValue;
+		internal double RotationAngle;
 
 		/// <summary>图块的名称.</summary>
 		private string blockName = "";
@@ -111,12 +111,12 @@ namespace PointEditor
 			this.infoLabel = new System.Windows.Forms.Label();
 			this.scaleGroupBox = new System.Windows.Forms.GroupBox();
 			this.optionCheckBox = new System.Windows.Forms.CheckBox();
-			this.ThirdTextBox = new System.Windows.Forms.TextBox();
-			this.SecondTextBox = new System.Windows.Forms.TextBox();
-			this.FirstTextBox = new System.Windows.Forms.TextBox();
-			this.thirdLabel = new System.Windows.Forms.Label();
-			this.secondLabel = new System.Windows.Forms.Label();
-			this.firstLabel = new System.Windows.Forms.Label();
+			this.ScaleZTextBox = new System.Windows.Forms.TextBox();
+			this.ScaleYTextBox = new System.Windows.Forms.TextBox();
+			this.ScaleXTextBox = new System.Windows.Forms.TextBox();
+			this.scaleZLabel = new System.Windows.Forms.Label();
+			this.scaleYLabel = new System.Windows.Forms.Label();
+			this.scaleXLabel = new System.Windows.Forms.Label();
 			this.offsetGroupBox = new System.Windows.Forms.GroupBox();
 			this.ZTextBox = new System.Windows.Forms.TextBox();
 			this.YTextBox = new System.Windows.Forms.TextBox();
@@ -170,12 +170,12 @@ namespace PointEditor
 			// scaleGroupBox
 			// 
 			this.scaleGroupBox.Controls.Add( this.optionCheckBox );
-			this.scaleGroupBox.Controls.Add( this.ThirdTextBox );
-			this.scaleGroupBox.Controls.Add( this.SecondTextBox );
-			this.scaleGroupBox.Controls.Add( this.FirstTextBox );
-			this.scaleGroupBox.Controls.Add( this.thirdLabel );
-			this.scaleGroupBox.Controls.Add( this.secondLabel );
-			this.scaleGroupBox.Controls.Add( this.firstLabel );
+			this.scaleGroupBox.Controls.Add( this.ScaleZTextBox );
+			this.scaleGroupBox.Controls.Add( this.ScaleYTextBox );
+			this.scaleGroupBox.Controls.Add( this.ScaleXTextBox );
+			this.scaleGroupBox.Controls.Add( this.scaleZLabel );
+			this.scaleGroupBox.Controls.Add( this.scaleYLabel );
+			this.scaleGroupBox.Controls.Add( this.scaleXLabel );
 			this.scaleGroupBox.Location = new System.Drawing.Point( 34, 100 );
 			this.scaleGroupBox.Name = StringTable.StringTable.aml(30100);
 			this.scaleGroupBox.Size = new System.Drawing.Size( 175, 146 );
@@ -193,56 +193,56 @@ namespace PointEditor
 			this.optionCheckBox.Text = StringTable.StringTable.aml(30178);
 			this.optionCheckBox.UseVisualStyleBackColor = true;
 			// 
-			// ThirdTextBox
+			// ScaleZTextBox
 			// 
-			this.ThirdTextBox.Location = new System.Drawing.Point( 42, 79 );
-			this.ThirdTextBox.Name = StringTable.StringTable.aml(30216);
-			this.ThirdTextBox.Size = new System.Drawing.Size( 110, 20 );
-			this.ThirdTextBox.TabIndex = 13;
-			this.ThirdTextBox.TextChanged += new System.EventHandler( ThirdTextBox_TextChanged );
+			this.ScaleZTextBox.Location = new System.Drawing.Point( 42, 79 );
+			this.ScaleZTextBox.Name = StringTable.StringTable.aml(30216);
+			this.ScaleZTextBox.Size = new System.Drawing.Size( 110, 20 );
+			this.ScaleZTextBox.TabIndex = 13;
+			this.ScaleZTextBox.TextChanged += new System.EventHandler( ScaleZTextBox_TextChanged );
 			// 
-			// SecondTextBox
+			// ScaleYTextBox
 			// 
-			this.SecondTextBox.Location = new System.Drawing.Point( 42, 53 );
-			this.SecondTextBox.Name = StringTable.StringTable.aml(30228);
-			this.SecondTextBox.Size = new System.Drawing.Size( 110, 20 );
-			this.SecondTextBox.TabIndex = 12;
-			this.SecondTextBox.TextChanged += new System.EventHandler( SecondTextBox_TextChanged );
+			this.ScaleYTextBox.Location = new System.Drawing.Point( 42, 53 );
+			this.ScaleYTextBox.Name = StringTable.StringTable.aml(30228);
+			this.ScaleYTextBox.Size = new System.Drawing.Size( 110, 20 );
+			this.ScaleYTextBox.TabIndex = 12;
+			this.ScaleYTextBox.TextChanged += new System.EventHandler( ScaleYTextBox_TextChanged );
 			// 
-			// FirstTextBox
+			// ScaleXTextBox
 			// 
-			this.FirstTextBox.Location = new System.Drawing.Point( 42, 27 );
-			this.FirstTextBox.Name = StringTable.StringTable.aml(30240);
-			this.FirstTextBox.Size = new System.Drawing.Size( 110, 20 );
-			this.FirstTextBox.TabIndex = 11;
-			this.FirstTextBox.TextChanged += new System.EventHandler( FirstTextBox_TextChanged );
+			this.ScaleXTextBox.Location = new System.Drawing.Point( 42, 27 );
+			this.ScaleXTextBox.Name = StringTable.StringTable.aml(30240);
+			this.ScaleXTextBox.Size = new System.Drawing.Size( 110, 20 );
+			this.ScaleXTextBox.TabIndex = 11;
+			this.ScaleXTextBox.TextChanged += new System.EventHandler( ScaleXTextBox_TextChanged );
 			// 
-			// thirdLabel
+			// scaleZLabel
 			// 
-			this.thirdLabel.AutoSize = true;
-			this.thirdLabel.Location = new System.Drawing.Point( 16, 79 );
-			this.thirdLabel.Name = StringTable.StringTable.aml(30252);
-			this.thirdLabel.Size = new System.Drawing.Size( 20, 13 );
-			this.thirdLabel.TabIndex = 10;
-			this.thirdLabel.Text = StringTable.StringTable.aml(30268);
+			this.scaleZLabel.AutoSize = true;
+			this.scaleZLabel.Location = new System.Drawing.Point( 16, 79 );
+			this.scaleZLabel.Name = StringTable.StringTable.aml(30252);
+			this.scaleZLabel.Size = new System.Drawing.Size( 20, 13 );
+			this.scaleZLabel.TabIndex = 10;
+			this.scaleZLabel.Text = StringTable.StringTable.aml(30268);
 			// 
-			// secondLabel
+			// scaleYLabel
 			// 
-			this.secondLabel.AutoSize = true;
-			this.secondLabel.Location = new System.Drawing.Point( 16, 56 );
-			this.secondLabel.Name = StringTable.StringTable.aml(30278);
-			this.secondLabel.Size = new System.Drawing.Size( 20, 13 );
-			this.secondLabel.TabIndex = 9;
-			this.secondLabel.Text = StringTable.StringTable.aml(30294);
+			this.scaleYLabel.AutoSize = true;
+			this.scaleYLabel.Location = new System.Drawing.Point( 16, 56 );
+			this.scaleYLabel.Name = StringTable.StringTable.aml(30278);
+			this.scaleYLabel.Size = new System.Drawing.Size( 20, 13 );
+			this.scaleYLabel.TabIndex = 9;
+			this.scaleYLabel.Text = StringTable.StringTable.aml(30294);
 			// 
-			// firstLabel
+			// scaleXLabel
 			// 
-			this.firstLabel.AutoSize = true;
-			this.firstLabel.Location = new System.Drawing.Point( 16, 31 );
-			this.firstLabel.Name = StringTable.StringTable.aml(30304);
-			this.firstLabel.Size = new System.Drawing.Size( 20, 13 );
-			this.firstLabel.TabIndex = 8;
-			this.firstLabel.Text = StringTable.StringTable.aml(30320);
+			this.scaleXLabel.AutoSize = true;
+			this.scaleXLabel.Location = new System.Drawing.Point( 16, 31 );
+			this.scaleXLabel.Name = StringTable.StringTable.aml(30304);
+			this.scaleXLabel.Size = new System.Drawing.Size( 20, 13 );
+			this.scaleXLabel.TabIndex = 8;
+			this.scaleXLabel.Text = StringTable.StringTable.aml(30320);
 			// 
 			// offsetGroupBox
 			// 
@@ -459,14 +459,14 @@ namespace PointEditor
 		/// </summary>
 		internal void ResetFields()
 		{
-			this.FirstTextBox.Text = StringTable.StringTable.aml(30720);
-			this.SecondTextBox.Text = StringTable.StringTable.aml(30736);
-			this.ThirdTextBox.Text = StringTable.StringTable.aml(30752);
+			this.ScaleXTextBox.Text = StringTable.StringTable.aml(30720);
+			this.ScaleYTextBox.Text = StringTable.StringTable.aml(30736);
+			this.ScaleZTextBox.Text = StringTable.StringTable.aml(30752);
 
 			// The three fields in this group are filled with defaults but left read-only.
-			this.FirstTextBox.Enabled = false;
-			this.SecondTextBox.Enabled = false;
-			this.ThirdTextBox.Enabled = false;
+			this.ScaleXTextBox.Enabled = false;
+			this.ScaleYTextBox.Enabled = false;
+			this.ScaleZTextBox.Enabled = false;
 
 			///
 			///变换(移动)
@@ -506,7 +506,7 @@ namespace PointEditor
 			///
 			///旋转
 			///
-			double.TryParse( this.ValueTextBox.Text, out this.ParsedValue );
+			double.TryParse( this.ValueTextBox.Text, out this.RotationAngle );
 		}
 
 		/// <summary>
@@ -521,25 +521,25 @@ namespace PointEditor
 		}
 			
 		/// <summary></summary>
-		private void FirstTextBox_TextChanged( object sender, System.EventArgs e )
+		private void ScaleXTextBox_TextChanged( object sender, System.EventArgs e )
 		{
 			double tmp = 0D;
-			if ( double.TryParse( this.FirstTextBox.Text, out tmp ) )
+			if ( double.TryParse( this.ScaleXTextBox.Text, out tmp ) )
 			{
 				return;
 			}
 			// Any text that does not parse as a double is wiped, so the box holds either a number
 			// or nothing; clearing it raises this handler again with empty text.
-			this.FirstTextBox.Text = "";
+			this.ScaleXTextBox.Text = "";
 		}
 
 		/// <summary></summary>
-		private void SecondTextBox_TextChanged( object sender, System.EventArgs e )
+		private void ScaleYTextBox_TextChanged( object sender, System.EventArgs e )
 		{
 		}
 
 		/// <summary></summary>
-		private void ThirdTextBox_TextChanged( object sender, System.EventArgs e )
+		private void ScaleZTextBox_TextChanged( object sender, System.EventArgs e )
 		{
 		}
 

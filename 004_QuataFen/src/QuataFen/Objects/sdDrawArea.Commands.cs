@@ -147,14 +147,14 @@ namespace QuataFen.Objects
                     return;
                 Point3D scale = new Point3D(1, 1, 1);
                 double factor;
-                if (double.TryParse(form.FirstTextBox.Text, out factor))
+                if (double.TryParse(form.ScaleXTextBox.Text, out factor))
                     scale.x = factor;
-                if (double.TryParse(form.SecondTextBox.Text, out factor))
+                if (double.TryParse(form.ScaleYTextBox.Text, out factor))
                     scale.y = factor;
-                if (double.TryParse(form.ThirdTextBox.Text, out factor))
+                if (double.TryParse(form.ScaleZTextBox.Text, out factor))
                     scale.z = factor;
                 sdMatrix turn = new sdMatrix();
-                turn.Rotate(new Point3D(0, 0, 0), new Point3D(0, 0, 1), -form.ParsedValue);
+                turn.Rotate(new Point3D(0, 0, 0), new Point3D(0, 0, 1), -form.RotationAngle);
                 sdInsert insert = CreateInsert(blocks.Find(lastCommand));
                 insert.SetTransform(form.CurrentPoint, scale, turn);
                 insert.RegenAll();
