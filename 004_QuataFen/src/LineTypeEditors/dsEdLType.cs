@@ -53,19 +53,19 @@ namespace LineTypeEditors
                     GetService(typeof(IWindowsFormsEditorService));
                 descriptorContext = context;
 
-                QuataFen.Objects.sdDrawArea ch = null;
+                QuataFen.Objects.sdDrawArea drawArea = null;
 
                 // The drawing area is needed only to list the line types. A shape leads to its
                 // document, and a multi-selection is judged by its first element, a layer there
                 // leading to its drawing.
                 if (context.Instance is QuataFen.Objects.sdBase)
                 {
-                    QuataFen.Objects.sdBase ss = context.Instance as QuataFen.Objects.sdBase;
-                    ch = ss.Document;
+                    QuataFen.Objects.sdBase shape = context.Instance as QuataFen.Objects.sdBase;
+                    drawArea = shape.Document;
                 }
                 else if (context.Instance is QuataFen.Objects.sdDrawArea)
                 {
-                    ch = context.Instance as QuataFen.Objects.sdDrawArea;
+                    drawArea = context.Instance as QuataFen.Objects.sdDrawArea;
                 }
                 else if (context.Instance is object[])
                 {
@@ -73,15 +73,15 @@ namespace LineTypeEditors
                     if (obs[0] is QuataFen.Objects.sdBase)
                     {
                         QuataFen.Objects.sdBase first = obs[0] as QuataFen.Objects.sdBase;
-                        ch = first.Document;
+                        drawArea = first.Document;
                     }
                     else if (obs[0] is QuataFen.Objects.sdDrawArea)
                     {
-                        ch = obs[0] as QuataFen.Objects.sdDrawArea;
+                        drawArea = obs[0] as QuataFen.Objects.sdDrawArea;
                     }
                     else if (obs[0] is QuataFen.Objects.sdLayer)
                     {
-                        ch = (obs[0] as QuataFen.Objects.sdLayer).Owner.DrawArea;
+                        drawArea = (obs[0] as QuataFen.Objects.sdLayer).Owner.DrawArea;
                     }
                 }
                 else
@@ -94,7 +94,7 @@ namespace LineTypeEditors
                 thumbnailComboBox.MouseDown += new MouseEventHandler(Choice);
                 thumbnailComboBox.MouseMove += new MouseEventHandler(Move);
 
-                int j = ch.LineTypes.LineTypeList.Count;
+                int j = drawArea.LineTypes.LineTypeList.Count;
 
                 int index = 0;
                 // Two fixed entries come first, so the list index is the line type index plus 2.
@@ -106,9 +106,9 @@ namespace LineTypeEditors
                 thumbnailComboBox.Items.Add("ByLayer");
                 for (int i = 0; i < j; i++)
                 {
-                    QuataFen.Objects.sdLineType sslt = ch.LineTypes.LineTypeList[i];
-                    strings[index++] = sslt.Name;
-                    thumbnailComboBox.Items.Add(sslt.Name);
+                    QuataFen.Objects.sdLineType lineType = drawArea.LineTypes.LineTypeList[i];
+                    strings[index++] = lineType.Name;
+                    thumbnailComboBox.Items.Add(lineType.Name);
                 }
 
                 // This call returns only after CloseDropDown. The choice has already been written
@@ -254,16 +254,16 @@ namespace LayerEditors
                     GetService(typeof(IWindowsFormsEditorService));
                 descriptorContext = context;
 
-                QuataFen.Objects.sdDrawArea ch = null;
+                QuataFen.Objects.sdDrawArea drawArea = null;
 
                 if (context.Instance is QuataFen.Objects.sdBase)
                 {
-                    QuataFen.Objects.sdBase ss = context.Instance as QuataFen.Objects.sdBase;
-                    ch = ss.Document;
+                    QuataFen.Objects.sdBase shape = context.Instance as QuataFen.Objects.sdBase;
+                    drawArea = shape.Document;
                 }
                 else if (context.Instance is QuataFen.Objects.sdDrawArea)
                 {
-                    ch = context.Instance as QuataFen.Objects.sdDrawArea;
+                    drawArea = context.Instance as QuataFen.Objects.sdDrawArea;
                 }
                 else
                     return base.EditValue(context, provider, value);
@@ -275,13 +275,13 @@ namespace LayerEditors
                 thumbnailComboBox.MouseDown += new MouseEventHandler(Choice);
                 thumbnailComboBox.MouseMove += new MouseEventHandler(Move);
 
-                int j = ch.Layers.Layers.Count;
+                int j = drawArea.Layers.Layers.Count;
 
                 int index = 0;
                 // The names follow the enumeration order of the layer collection, and the list
                 // shows them in that same order, so the list index matches the index into strings.
                 strings = new string[j];
-                IDictionaryEnumerator ids = ch.Layers.Layers.GetEnumerator();
+                IDictionaryEnumerator ids = drawArea.Layers.Layers.GetEnumerator();
                 while (ids.MoveNext())
                 {
                     string name = (ids.Value as QuataFen.Objects.sdLayer).Name;
@@ -359,16 +359,16 @@ namespace DimStyleEditors
                     GetService(typeof(IWindowsFormsEditorService));
                 descriptorContext = context;
 
-                QuataFen.Objects.sdDrawArea ch = null;
+                QuataFen.Objects.sdDrawArea drawArea = null;
 
                 if (context.Instance is QuataFen.Objects.sdBase)
                 {
-                    QuataFen.Objects.sdBase ss = context.Instance as QuataFen.Objects.sdBase;
-                    ch = ss.Document;
+                    QuataFen.Objects.sdBase shape = context.Instance as QuataFen.Objects.sdBase;
+                    drawArea = shape.Document;
                 }
                 else if (context.Instance is QuataFen.Objects.sdDrawArea)
                 {
-                    ch = context.Instance as QuataFen.Objects.sdDrawArea;
+                    drawArea = context.Instance as QuataFen.Objects.sdDrawArea;
                 }
                 else
                     return base.EditValue(context, provider, value);
@@ -382,13 +382,13 @@ namespace DimStyleEditors
 
                 // The style list is fetched again on every pass. Its order gives both the list
                 // order and the strings index.
-                int j = ch.DimStyles.GetStyleList().Count;
+                int j = drawArea.DimStyles.GetStyleList().Count;
                 int index = 0;
                 strings = new string[j];
                 for (int i = 0; i < j; i++)
                 {
-                    QuataFen.Objects.sdDimStyle sdd = ch.DimStyles.GetStyleList()[i];
-                    string name = sdd.Name;
+                    QuataFen.Objects.sdDimStyle style = drawArea.DimStyles.GetStyleList()[i];
+                    string name = style.Name;
                     strings[index++] = name;
                     thumbnailComboBox.Items.Add(name);
                 }
@@ -419,9 +419,9 @@ namespace DimStyleEditors
                 && !(descriptorContext.Instance is QuataFen.Objects.sdLayer)
                 && descriptorContext.Instance is QuataFen.Objects.sdDrawArea)
             {
-                QuataFen.Objects.sdDrawArea ss = (descriptorContext.Instance as QuataFen.Objects.sdDrawArea);
+                QuataFen.Objects.sdDrawArea drawArea = (descriptorContext.Instance as QuataFen.Objects.sdDrawArea);
                 // The style is looked up by the name at the clicked index.
-                ss.ActiveDimStyle = ss.DimStyles.Find(strings[index]);
+                drawArea.ActiveDimStyle = drawArea.DimStyles.Find(strings[index]);
             }
             editorService.CloseDropDown();
         }
@@ -447,19 +447,19 @@ namespace TextStyleConverters
         /// </summary>
         public override TypeConverter.StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
         {
-            QuataFen.Objects.sdDrawArea ch = null;
+            QuataFen.Objects.sdDrawArea drawArea = null;
             // Only a ColorHolder instance supplies a drawing area to read the text styles from.
-            if (context.Instance is ColorEditors.ColorHolder center)
+            if (context.Instance is ColorEditors.ColorHolder holder)
             {
-                ch = center.DrawArea;
+                drawArea = holder.DrawArea;
             }
             // The values keep the FontStyles order. A drawing area with no text styles gives an
             // empty list.
-            int count = ch.TextStyles.FontStyles.Count;
+            int count = drawArea.TextStyles.FontStyles.Count;
             string[] strs = new string[count];
             for (int i = 0; i < count; i++)
             {
-                QuataFen.Objects.sdTextStyle style = ch.TextStyles.FontStyles[i];
+                QuataFen.Objects.sdTextStyle style = drawArea.TextStyles.FontStyles[i];
                 strs[i] = style.Style;
             }
             return new TypeConverter.StandardValuesCollection(strs);
