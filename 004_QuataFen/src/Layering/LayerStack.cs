@@ -110,7 +110,7 @@ namespace Layering
             GetMinY();
             double maxH = GetNegativeMaxHeight ();
 
-            double dRmLow = System.Math.Abs(maxH) * LayerCount * (5.0 / 3)*offset;
+            double totalSpacing = System.Math.Abs(maxH) * LayerCount * (5.0 / 3)*offset;
 
             StackedLayer dp = null;
             for (int i = 0; i < Layers.Count; i++)
@@ -122,7 +122,7 @@ namespace Layering
 
             }
 
-            return -dRmLow;
+            return -totalSpacing;
         }
 
         /// <summary>
@@ -140,7 +140,7 @@ namespace Layering
             int gapCount = LayerCount - 1;
             if (gapCount < 0)
                 gapCount = 0;
-            double dRmLow = System.Math.Abs(bottomOffset) * gapCount * (5.0 / 3) * offset;
+            double totalSpacing = System.Math.Abs(bottomOffset) * gapCount * (5.0 / 3) * offset;
             StackedLayer mDp = GetTallestLayer();
 
             StackedLayer dp = null;
@@ -149,7 +149,7 @@ namespace Layering
                 dp = Layers[i];
                 dp.Left = 0;
                 dp.Left = currentLeft;
-                dp.Left -= dRmLow;
+                dp.Left -= totalSpacing;
                 // Shorter layers are shifted by their height difference from the tallest. For
                 // example, heights 10 and 6 put the shorter layer 4 further left.
                 if (dp != mDp)
@@ -165,7 +165,7 @@ namespace Layering
 
             // The extra right margin is 0.6 of the absolute leftMove, scaled by offset.
             double dRight = System.Math.Abs(leftMove) * 1 * 0.6 * offset;
-            return -(System.Math.Abs(maxH) + System.Math.Abs(dRight) + dRmLow);
+            return -(System.Math.Abs(maxH) + System.Math.Abs(dRight) + totalSpacing);
         }
 
         /// <summary>
@@ -176,7 +176,7 @@ namespace Layering
         {
             if (bottomOffset == 0 && LayerCount > 0 && currentLeft == 0)
                 bottomOffset = topYOff;
-            double dRmLow = System.Math.Abs(bottomOffset) * LayerCount * (5.0 / 3) * offset;
+            double totalSpacing = System.Math.Abs(bottomOffset) * LayerCount * (5.0 / 3) * offset;
             StackedLayer mDp = GetTallestLayer();
 
             StackedLayer dp = null;
@@ -184,7 +184,7 @@ namespace Layering
             {
                 dp = Layers[i];
                 dp.Left = currentLeft;
-                dp.Left -= dRmLow;
+                dp.Left -= totalSpacing;
                 if (dp != mDp)
                 {
                     double localMes = -mDp.np.Height + dp.np.Height;
