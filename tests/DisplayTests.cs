@@ -165,18 +165,18 @@ namespace QuataFen.Tests
                 doc.AddSolidBox(new Point3D(20, 20, 0), 10, 10, 10);
                 object solid = doc.Entities[doc.Entities.Count - 1];
                 Forms.Click(form, "butShade_Click");
-                Assert.Contains(polyface, ArrangeList(doc, "KrErTykGF").Cast<object>());
-                Assert.Contains(solid, ArrangeList(doc, "KrErTykGF").Cast<object>());
+                Assert.Contains(polyface, ArrangeList(doc, "Shaded").Cast<object>());
+                Assert.Contains(solid, ArrangeList(doc, "Shaded").Cast<object>());
                 Assert.Equal(Gl.GL_FLAT, ShadeModel());
                 Forms.Click(form, "butGouraud_Click");
-                Assert.Contains(polyface, ArrangeList(doc, "Y39vykXqn").Cast<object>());
-                Assert.Contains(solid, ArrangeList(doc, "Y39vykXqn").Cast<object>());
-                Assert.DoesNotContain(polyface, ArrangeList(doc, "KrErTykGF").Cast<object>());
+                Assert.Contains(polyface, ArrangeList(doc, "Gouraud").Cast<object>());
+                Assert.Contains(solid, ArrangeList(doc, "Gouraud").Cast<object>());
+                Assert.DoesNotContain(polyface, ArrangeList(doc, "Shaded").Cast<object>());
                 Assert.Equal(Gl.GL_SMOOTH, ShadeModel());
                 Forms.Click(form, wire);
-                Assert.Contains(polyface, ArrangeList(doc, "qe").Cast<object>());
-                Assert.Contains(solid, ArrangeList(doc, "qe").Cast<object>());
-                Assert.DoesNotContain(polyface, ArrangeList(doc, "Y39vykXqn").Cast<object>());
+                Assert.Contains(polyface, ArrangeList(doc, "Wires").Cast<object>());
+                Assert.Contains(solid, ArrangeList(doc, "Wires").Cast<object>());
+                Assert.DoesNotContain(polyface, ArrangeList(doc, "Gouraud").Cast<object>());
                 return 0;
             });
         }

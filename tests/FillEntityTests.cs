@@ -139,8 +139,8 @@ namespace QuataFen.Tests
                     Assert.True(polyface.ShadedOn);
                     Assert.Equal(Color.Magenta.ToArgb(), polyface.LineColor.RGBColor.ToArgb());
                     Assert.Equal(100, polyface.Transparency);
-                    Assert.Same(polyface, ArrangeList(doc, "KrErTykGF").Cast<sdBase>().Single());
-                    Assert.Empty(ArrangeList(doc, "qe"));
+                    Assert.Same(polyface, ArrangeList(doc, "Shaded").Cast<sdBase>().Single());
+                    Assert.Empty(ArrangeList(doc, "Wires"));
                     return 0;
                 });
             }

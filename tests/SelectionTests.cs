@@ -61,7 +61,7 @@ namespace QuataFen.Tests
         private static List<sdBase> DrawnSelected(sdDrawArea doc)
         {
             object renderer = typeof(sdDrawArea).GetField("undoState", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(doc);
-            return Field<Display.ArrangeContext>(renderer, "arrangeContext").FY0YlyRC8;
+            return Field<Display.ArrangeContext>(renderer, "arrangeContext").Selected;
         }
 
         // The window (-10,0)-(10,10) holds the whole line; the circle and the text cross it.

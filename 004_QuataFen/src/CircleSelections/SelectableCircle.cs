@@ -61,7 +61,7 @@ namespace CircleSelections
             // Below the size threshold only a point at the sphere centre is drawn for picking.
             if (BoundingRadius < arx.viewCenterX)
             {
-                arx.s0lsfNIDKv(base.SphereCenter);
+                arx.DrawAsPoint(base.SphereCenter);
                 return;
             }
 

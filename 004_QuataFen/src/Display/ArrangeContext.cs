@@ -10,22 +10,22 @@ namespace Display
     /// </summary>
     public class ArrangeContext
     {
-        public ArrayList McQg7ANij = new ArrayList();
-        public List<sdBase> FY0YlyRC8 = new List<sdBase>();
-        public List<sdBase> KrErTykGF = new List<sdBase>();
-        public List<sdBase> Y39vykXqn = new List<sdBase>();
-        public List<sdBase> qe = new List<sdBase>();
-        public List<sdBase> pJPLs2g8G = new List<sdBase>();
+        public ArrayList ArrowInserts = new ArrayList();
+        public List<sdBase> Selected = new List<sdBase>();
+        public List<sdBase> Shaded = new List<sdBase>();
+        public List<sdBase> Gouraud = new List<sdBase>();
+        public List<sdBase> Wires = new List<sdBase>();
+        public List<sdBase> Others = new List<sdBase>();
 
         /// <summary>Releases the lists' contents.</summary>
-        public void sgFtQbhrE()
+        public void Clear()
         {
-            McQg7ANij.Clear();
-            FY0YlyRC8.Clear();
-            KrErTykGF.Clear();
-            Y39vykXqn.Clear();
-            qe.Clear();
-            pJPLs2g8G.Clear();
+            ArrowInserts.Clear();
+            Selected.Clear();
+            Shaded.Clear();
+            Gouraud.Clear();
+            Wires.Clear();
+            Others.Clear();
         }
     }
 }

@@ -16,7 +16,7 @@ namespace DrawAreaHelpers
     [LicenseProvider(typeof(LicenseKeyProvider))]
     internal class DrawAreaRenderer
     {
-        private v3nErcTEMRsorrvikr9 overlay;
+        private DrawAreaOverlay overlay;
         internal Display.ArrangeContext arrangeContext;
         private QuataFen.Objects.sdDrawArea drawArea;
 
@@ -28,7 +28,7 @@ namespace DrawAreaHelpers
 
             arrangeContext = new Display.ArrangeContext();
             drawArea = a;
-            overlay = new v3nErcTEMRsorrvikr9(a);
+            overlay = new DrawAreaOverlay(a);
         }
 
         /// <summary>
@@ -56,12 +56,12 @@ namespace DrawAreaHelpers
         /// </summary>
         public void ClearLists()
         {
-            arrangeContext.McQg7ANij.Clear();
-            arrangeContext.FY0YlyRC8.Clear();
-            arrangeContext.KrErTykGF.Clear();
-            arrangeContext.Y39vykXqn.Clear();
-            arrangeContext.qe.Clear();
-            arrangeContext.pJPLs2g8G.Clear();
+            arrangeContext.ArrowInserts.Clear();
+            arrangeContext.Selected.Clear();
+            arrangeContext.Shaded.Clear();
+            arrangeContext.Gouraud.Clear();
+            arrangeContext.Wires.Clear();
+            arrangeContext.Others.Clear();
         }
 
         /// <summary>
@@ -70,12 +70,12 @@ namespace DrawAreaHelpers
         /// </summary>
         public void RegisterLists()
         {
-            sdDrawArea.QCtrtaelK(arrangeContext.McQg7ANij);
-            sdDrawArea.x2mz48qOp(arrangeContext.FY0YlyRC8);
-            sdDrawArea.x2mz48qOp(arrangeContext.KrErTykGF);
-            sdDrawArea.x2mz48qOp(arrangeContext.Y39vykXqn);
-            sdDrawArea.x2mz48qOp(arrangeContext.qe);
-            sdDrawArea.x2mz48qOp(arrangeContext.pJPLs2g8G);
+            sdDrawArea.QCtrtaelK(arrangeContext.ArrowInserts);
+            sdDrawArea.x2mz48qOp(arrangeContext.Selected);
+            sdDrawArea.x2mz48qOp(arrangeContext.Shaded);
+            sdDrawArea.x2mz48qOp(arrangeContext.Gouraud);
+            sdDrawArea.x2mz48qOp(arrangeContext.Wires);
+            sdDrawArea.x2mz48qOp(arrangeContext.Others);
         }
 
         /// <summary>
@@ -107,14 +107,14 @@ namespace DrawAreaHelpers
 
             #region draw wire
 
-            List<sdBase> RelationListUnSelectedWire = arrangeContext.qe;
+            List<sdBase> RelationListUnSelectedWire = arrangeContext.Wires;
 
             #region ---draw wire---
             for (i = 0; i < RelationListUnSelectedWire.Count; i++)
             {
                 sdBase sdDrawObj = RelationListUnSelectedWire[i];
 
-                drawArea.renderer.DMgePVsY74(sdDrawObj.LineColor.Components);
+                drawArea.renderer.SetLineColor(sdDrawObj.LineColor.Components);
                 sdDrawObj.DrawWireObj(drawArea.renderer);
             }
             #endregion
@@ -122,14 +122,14 @@ namespace DrawAreaHelpers
             sdRender sdr = drawArea.renderer;
             // This runs after the unlit wire pass and before lighting is turned back on. The
             // shaded and Gouraud passes below rely on lighting being enabled.
-            sdr.__n58c2d8d07be3ccdcfe98918a();
+            sdr.EnablePolygonOffset();
 
             drawArea.renderer.EnableLight();
             
             #endregion
 
             #region --draw shade---
-            List<sdBase> RelationListUnSelectedShade = arrangeContext.KrErTykGF;
+            List<sdBase> RelationListUnSelectedShade = arrangeContext.Shaded;
 
             for (i = 0; i < RelationListUnSelectedShade.Count; i++)
             {
@@ -138,7 +138,7 @@ namespace DrawAreaHelpers
                 if (RelationListUnSelectedShade[i] is ShadedObject)
                 {
                     //set line color
-                    drawArea.renderer.TWpeYPT4f4(RelationListUnSelectedShade[i].LineColor.Components);
+                    drawArea.renderer.SetSurfaceColor(RelationListUnSelectedShade[i].LineColor.Components);
 
                     (RelationListUnSelectedShade[i] as ShadedObject).DrawShadedObj(drawArea.renderer);
                 }
@@ -147,7 +147,7 @@ namespace DrawAreaHelpers
 
 
             #region --draw gouround----
-            List<sdBase> RelationListUnSelectedGouround = arrangeContext.Y39vykXqn;
+            List<sdBase> RelationListUnSelectedGouround = arrangeContext.Gouraud;
 
             for (i = 0; i < RelationListUnSelectedGouround.Count; i++)
             {
@@ -156,7 +156,7 @@ namespace DrawAreaHelpers
                 if (RelationListUnSelectedGouround[i] is GouraudObject)
                 {
                     //set line color
-                    drawArea.renderer.TWpeYPT4f4(RelationListUnSelectedGouround[i].LineColor.Components);
+                    drawArea.renderer.SetSurfaceColor(RelationListUnSelectedGouround[i].LineColor.Components);
                     (RelationListUnSelectedGouround[i] as GouraudObject).DrawGouroundObj(drawArea.renderer);
                 }
             }
@@ -164,7 +164,7 @@ namespace DrawAreaHelpers
         }
 
         /// <summary>
-        /// Calls DrawSelectObj on every FY0YlyRC8 entry whatever its IsSelect value. Lighting is
+        /// Calls DrawSelectObj on every Selected entry whatever its IsSelect value. Lighting is
         /// not changed here, so the caller's state applies.
         /// </summary>
         internal void DrawSelected()
@@ -172,7 +172,7 @@ namespace DrawAreaHelpers
             sdRender sdr = drawArea.renderer;
 
             #region ---draw select---
-            List<sdBase> RelationListWire = arrangeContext.FY0YlyRC8;
+            List<sdBase> RelationListWire = arrangeContext.Selected;
             for (int i = 0; i < RelationListWire.Count; i++)
             {
                 RelationListWire[i].DrawSelectObj(sdr);
@@ -189,7 +189,7 @@ namespace DrawAreaHelpers
             sdRender sdr = drawArea.renderer;
             sdr.DisableLight();
 
-            List<sdBase> RelationListWire = arrangeContext.FY0YlyRC8;
+            List<sdBase> RelationListWire = arrangeContext.Selected;
             for (int j = 0; j < RelationListWire.Count; j++)
             {
                 if (!RelationListWire[j].IsSelect)
@@ -198,7 +198,7 @@ namespace DrawAreaHelpers
                     {
                         // The line color is set per object before each draw, so a color never
                         // carries over from the previous object.
-                        drawArea.renderer.DMgePVsY74(RelationListWire[j].LineColor.Components);
+                        drawArea.renderer.SetLineColor(RelationListWire[j].LineColor.Components);
                         RelationListWire[j].DrawWireObj(drawArea.renderer);
                     }
                 }
@@ -206,17 +206,17 @@ namespace DrawAreaHelpers
         }
 
         /// <summary>
-        /// Lighting is forced on before the glyphs are drawn. Every McQg7ANij entry must be an
+        /// Lighting is forced on before the glyphs are drawn. Every ArrowInserts entry must be an
         /// ArrowInsert: the `as` cast gives null for anything else, and DrawGlyph then throws.
         /// </summary>
-        internal void DrawLights()
+        internal void DrawArrowGlyphs()
         {
             sdRender sdr = drawArea.renderer;
             sdr.EnableLight();
 
-            for (int i = 0; i < arrangeContext.McQg7ANij.Count; i++)
+            for (int i = 0; i < arrangeContext.ArrowInserts.Count; i++)
             {
-                DimensionArrows.ArrowInsert sd = arrangeContext.McQg7ANij[i] as DimensionArrows.ArrowInsert;
+                DimensionArrows.ArrowInsert sd = arrangeContext.ArrowInserts[i] as DimensionArrows.ArrowInsert;
                 sd.DrawGlyph(drawArea.renderer);
             }
         }
@@ -227,7 +227,7 @@ namespace DrawAreaHelpers
         /// </summary>
         internal void DrawWire(bool selected)
         {
-            List<sdBase> RelationListWire = arrangeContext.qe;
+            List<sdBase> RelationListWire = arrangeContext.Wires;
 
 
             if (selected)
@@ -235,7 +235,7 @@ namespace DrawAreaHelpers
                 for (int i = 0; i < RelationListWire.Count; i++)
                 {
                     //set line color
-                    drawArea.renderer.DMgePVsY74(RelationListWire[i].LineColor.Components);
+                    drawArea.renderer.SetLineColor(RelationListWire[i].LineColor.Components);
                     RelationListWire[i].DrawWireObj(drawArea.renderer);
                 }
             }
@@ -246,7 +246,7 @@ namespace DrawAreaHelpers
                     if (!RelationListWire[i].IsSelect)
                     {
                         //set line color
-                        drawArea.renderer.DMgePVsY74(RelationListWire[i].LineColor.Components);
+                        drawArea.renderer.SetLineColor(RelationListWire[i].LineColor.Components);
                         RelationListWire[i].DrawWireObj(drawArea.renderer);
                     }
                 }
@@ -259,7 +259,7 @@ namespace DrawAreaHelpers
         /// </summary>
         public void DrawShaded(bool selected)
         {
-            List<sdBase> RelationListShade = arrangeContext.KrErTykGF;
+            List<sdBase> RelationListShade = arrangeContext.Shaded;
 
             if (!selected)
             {
@@ -268,7 +268,7 @@ namespace DrawAreaHelpers
                     if (RelationListShade[i] is ShadedObject)
                     {
                         //set line color
-                        drawArea.renderer.TWpeYPT4f4(RelationListShade[i].LineColor.Components);
+                        drawArea.renderer.SetSurfaceColor(RelationListShade[i].LineColor.Components);
 
                         (RelationListShade[i] as ShadedObject).DrawShadedObj(drawArea.renderer);
                     }
@@ -284,7 +284,7 @@ namespace DrawAreaHelpers
                     if (RelationListShade[i] is ShadedObject)
                     {
                         //set line color
-                        drawArea.renderer.TWpeYPT4f4(RelationListShade[i].LineColor.Components);
+                        drawArea.renderer.SetSurfaceColor(RelationListShade[i].LineColor.Components);
 
                         (RelationListShade[i] as ShadedObject).DrawShadedObj(drawArea.renderer);
                     }
@@ -300,7 +300,7 @@ namespace DrawAreaHelpers
         public void DrawGouraud(bool selected)
         {
             #region ---draw gouround---
-            List<sdBase> RelationListGouround = arrangeContext.Y39vykXqn;
+            List<sdBase> RelationListGouround = arrangeContext.Gouraud;
 
             if (!selected)
             {
@@ -311,7 +311,7 @@ namespace DrawAreaHelpers
                         if (RelationListGouround[i] is GouraudObject)
                         {
                             //set line color
-                            drawArea.renderer.TWpeYPT4f4(RelationListGouround[i].LineColor.Components);
+                            drawArea.renderer.SetSurfaceColor(RelationListGouround[i].LineColor.Components);
                             (RelationListGouround[i] as GouraudObject).DrawGouroundObj(drawArea.renderer);
                         }
                     }
@@ -324,7 +324,7 @@ namespace DrawAreaHelpers
                 if (RelationListGouround[i] is GouraudObject)
                 {
                     //set line color
-                    drawArea.renderer.TWpeYPT4f4(RelationListGouround[i].LineColor.Components);
+                    drawArea.renderer.SetSurfaceColor(RelationListGouround[i].LineColor.Components);
                     (RelationListGouround[i] as GouraudObject).DrawGouroundObj(drawArea.renderer);
                 }
             }
@@ -354,7 +354,7 @@ namespace DrawAreaHelpers
 
             #region draw wire
 
-            List<sdBase> RelationListUnSelectedWire = arrangeContext.qe;
+            List<sdBase> RelationListUnSelectedWire = arrangeContext.Wires;
 
             #region ---draw wire---
             for (i = 0; i < RelationListUnSelectedWire.Count; i++)
@@ -362,18 +362,18 @@ namespace DrawAreaHelpers
                 if (!RelationListUnSelectedWire[i].IsSelect)
                 {
                     //set line color
-                    drawArea.renderer.DMgePVsY74(RelationListUnSelectedWire[i].LineColor.Components);
+                    drawArea.renderer.SetLineColor(RelationListUnSelectedWire[i].LineColor.Components);
                     RelationListUnSelectedWire[i].DrawWireObj(drawArea.renderer);
                 }
             }
             #endregion
 
-            // This also draws the unselected, in-frustum FY0YlyRC8 entries while lighting is still
+            // This also draws the unselected, in-frustum Selected entries while lighting is still
             // off. It must stay before the lit passes.
             DrawUnselectedWire();
 
             sdRender sdr = drawArea.renderer;
-            sdr.__n58c2d8d07be3ccdcfe98918a();
+            sdr.EnablePolygonOffset();
 
             drawArea.renderer.EnableLight();
 
@@ -382,7 +382,7 @@ namespace DrawAreaHelpers
             #endregion
 
             #region --draw shade----
-            List<sdBase> RelationListUnSelectedShade = arrangeContext.KrErTykGF;
+            List<sdBase> RelationListUnSelectedShade = arrangeContext.Shaded;
 
             for (i = 0; i < RelationListUnSelectedShade.Count; i++)
             {
@@ -391,7 +391,7 @@ namespace DrawAreaHelpers
                     if (RelationListUnSelectedShade[i] is ShadedObject)
                     {
                         //set line color
-                        drawArea.renderer.TWpeYPT4f4(RelationListUnSelectedShade[i].LineColor.Components);
+                        drawArea.renderer.SetSurfaceColor(RelationListUnSelectedShade[i].LineColor.Components);
 
                         (RelationListUnSelectedShade[i] as ShadedObject).DrawShadedObj(drawArea.renderer);
                     }
@@ -401,7 +401,7 @@ namespace DrawAreaHelpers
 
 
             #region ----- draw gouroud----
-            List<sdBase> RelationListUnSelectedGouround = arrangeContext.Y39vykXqn;
+            List<sdBase> RelationListUnSelectedGouround = arrangeContext.Gouraud;
 
             for (i = 0; i < RelationListUnSelectedGouround.Count; i++)
             {
@@ -410,7 +410,7 @@ namespace DrawAreaHelpers
                     if (RelationListUnSelectedGouround[i] is GouraudObject)
                     {
                         //set line color
-                        drawArea.renderer.TWpeYPT4f4(RelationListUnSelectedGouround[i].LineColor.Components);
+                        drawArea.renderer.SetSurfaceColor(RelationListUnSelectedGouround[i].LineColor.Components);
                         (RelationListUnSelectedGouround[i] as GouraudObject).DrawGouroundObj(drawArea.renderer);
                     }
                 }
@@ -425,12 +425,12 @@ namespace DrawAreaHelpers
         /// </summary>
         internal void Release()
         {
-            overlay.fwoWi6HAu();
+            overlay.Release();
             overlay = null;
 
             drawArea = null;
 
-            arrangeContext.sgFtQbhrE();
+            arrangeContext.Clear();
             arrangeContext = null;
         }
 

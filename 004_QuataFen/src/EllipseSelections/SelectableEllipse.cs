@@ -56,7 +56,7 @@ namespace EllipseSelections
             // Below the size threshold only a point at the sphere centre is drawn for picking.
             if (BoundingRadius < arx.viewCenterX)
             {
-                arx.s0lsfNIDKv(base.SphereCenter);
+                arx.DrawAsPoint(base.SphereCenter);
                 return;
             }
 
@@ -95,7 +95,7 @@ namespace EllipseSelections
 
             if (BoundingRadius < arx.viewCenterX)
             {
-                arx.s0lsfNIDKv(base.SphereCenter);
+                arx.DrawAsPoint(base.SphereCenter);
                 return;
             }
 

@@ -40,7 +40,7 @@ namespace MultilineObjects
 			// single marker at its centre instead of full geometry.
 			if (base.BoundingRadius < render.viewCenterX)
 			{
-				render.s0lsfNIDKv(base.SphereCenter);
+				render.DrawAsPoint(base.SphereCenter);
 				return;
 			}
 			// The transform push and pop must stay paired so later objects are not drawn with this
@@ -69,7 +69,7 @@ namespace MultilineObjects
 			}
 			if (base.BoundingRadius < render.viewCenterX)
 			{
-				render.s0lsfNIDKv(base.SphereCenter);
+				render.DrawAsPoint(base.SphereCenter);
 				return;
 			}
 			render.PushMatrix();

@@ -37,7 +37,7 @@ namespace RayDrawing
 			{
 				if (BoundingRadius < render.viewCenterX)
 				{
-					render.s0lsfNIDKv(SphereCenter);
+					render.DrawAsPoint(SphereCenter);
 					return;
 				}
 				render.PushMatrix();
@@ -65,7 +65,7 @@ namespace RayDrawing
 			}
 			if (BoundingRadius < render.viewCenterX)
 			{
-				render.s0lsfNIDKv(SphereCenter);
+				render.DrawAsPoint(SphereCenter);
 				return;
 			}
 			render.PushMatrix();

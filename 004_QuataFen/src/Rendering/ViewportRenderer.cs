@@ -28,7 +28,7 @@ namespace Rendering
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal void Render(sdRender renderer)
     {
-      renderer.__n2d5e3387858401c57d33c246(this.viewport);
+      renderer.SetupView(this.viewport);
     }
   }
 }

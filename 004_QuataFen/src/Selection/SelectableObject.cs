@@ -134,7 +134,7 @@ namespace Selection
 
             if (isbylayer)
             {
-                arx.DMgePVsY74(attribute.LineColor.Components);
+                arx.SetLineColor(attribute.LineColor.Components);
             }
 
             // The push and pop pair confines TransformData to this one object so later draws see
@@ -186,7 +186,7 @@ namespace Selection
 
             if (isbylayer)
             {
-                arx.DMgePVsY74(face.LineColor.Components);
+                arx.SetLineColor(face.LineColor.Components);
             }
 
             arx.PushMatrix();
@@ -213,7 +213,7 @@ namespace Selection
             // sphere centre and its pattern is skipped.
             if (BoundingRadius < arx.viewCenterX)
             {
-                arx.s0lsfNIDKv(base.SphereCenter);
+                arx.DrawAsPoint(base.SphereCenter);
                 return;
             }
 
@@ -375,9 +375,9 @@ namespace Selection
         /// </summary>
         /// <param name="surface">The surface.</param>
         /// <returns></returns>
-        internal override bool InFrustumEx(fd9FcmvIVgZ5tRg0YiD.IRenderSurface surface)
+        internal override bool InFrustumEx(Culling.IRenderSurface surface)
         {
-            if (!surface.gLbsJNCjT(base.SphereCenter.x, base.SphereCenter.y, base.SphereCenter.z, BoundingRadius))
+            if (!surface.IntersectsSphere(base.SphereCenter.x, base.SphereCenter.y, base.SphereCenter.z, BoundingRadius))
             {
                 return false;
             }
@@ -409,13 +409,13 @@ namespace Selection
             }
             this.SetID();
             // Channels run from 0 to 255 and are scaled into 0 to 1; for example 51 becomes 0.2.
-            arx.DMgePVsY74(new float[] { base.PickColor[0] / 255.0f, base.PickColor[1] / 255.0f, base.PickColor[2] / 255.0f });
+            arx.SetLineColor(new float[] { base.PickColor[0] / 255.0f, base.PickColor[1] / 255.0f, base.PickColor[2] / 255.0f });
 
             // TooSmall objects still take part in picking, drawn as a single point in the pick
             // colour.
             if (base.ViewState == QuataFen.Objects.Constants.SelectState.TooSmall)
             {
-                arx.s0lsfNIDKv(base.SphereCenter);
+                arx.DrawAsPoint(base.SphereCenter);
             }
             else
             {
@@ -607,11 +607,11 @@ namespace Selection
             // the same colour.
             if (arx.drawArea.DncSi8s5DT)
             {
-                arx.mfhT7MIJS7(sColor);
+                arx.SetMaterialColor(sColor);
             }
             else
             {
-                arx.DMgePVsY74(sColor);
+                arx.SetLineColor(sColor);
             }
         }
 

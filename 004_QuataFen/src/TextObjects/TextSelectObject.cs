@@ -56,7 +56,7 @@ namespace TextObjects
 			sdText text = base.SelectedObject as sdText;
 			if (useColor)
 			{
-				render.DMgePVsY74(text.LineColor.Components);
+				render.SetLineColor(text.LineColor.Components);
 			}
 			render.PushMatrix();
 			render.MultMatrix(base.TransformData);
@@ -79,7 +79,7 @@ namespace TextObjects
 			}
 			if (useColor)
 			{
-				render.DMgePVsY74(text.LineColor.Components);
+				render.SetLineColor(text.LineColor.Components);
 			}
 			render.PushMatrix();
 			render.MultMatrix(base.TransformData);

@@ -382,13 +382,13 @@ namespace WireBuffers
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal void DrawVia(QuataFen.Objects.sdRender render)
         {
-            render.CFDTSTmMvw(this);
+            render.DrawWireBatch(this);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal void DrawWith(QuataFen.Objects.sdRender render)
         {
-            render.x3BTcXawka(this);
+            render.DrawColoredWireBatch(this);
         }
         #endregion
     };

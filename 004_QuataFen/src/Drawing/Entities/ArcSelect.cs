@@ -40,7 +40,7 @@ namespace Drawing.Entities
             // single call with SphereCenter is made instead.
             if (this.BoundingRadius < render.viewCenterX)
             {
-                render.s0lsfNIDKv(this.SphereCenter);
+                render.DrawAsPoint(this.SphereCenter);
                 return;
             }
 
@@ -112,7 +112,7 @@ namespace Drawing.Entities
             }
             if (this.BoundingRadius < render.viewCenterX)
             {
-                render.s0lsfNIDKv(this.SphereCenter);
+                render.DrawAsPoint(this.SphereCenter);
                 return;
             }
             render.PushMatrix();

@@ -26,7 +26,7 @@ namespace Drawing.Navigation
             // around the same point for the whole drag.
             area.Rotate3DCtr = area.ActiveView.GetCenterPoint(area.addedObjects);
             area.p9ItNqVk9L(e, ViewNavigation.ROTATE);
-            area.ActiveView.NyaUrwHVj(false);
+            area.ActiveView.SetViewMoved(false);
             area.Refresh();
         }
 
@@ -38,7 +38,7 @@ namespace Drawing.Navigation
         public override void OnMouseUp(sdDrawArea area, MouseEventArgs e)
         {
             area.jb(e, ViewNavigation.ROTATE);
-            area.ActiveView.NyaUrwHVj(true);
+            area.ActiveView.SetViewMoved(true);
         }
 
         public override void OnMouseMove(sdDrawArea area, MouseEventArgs e)
@@ -47,7 +47,7 @@ namespace Drawing.Navigation
             // it is.
             if (e.Button == MouseButtons.Left)
             {
-                area.ActiveView.NyaUrwHVj(true);
+                area.ActiveView.SetViewMoved(true);
                 area.rBEtI3ZTZg(e, ViewNavigation.ROTATE);
                 area.Refresh();
             }

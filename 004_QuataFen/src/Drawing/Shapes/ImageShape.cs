@@ -60,7 +60,7 @@ namespace Drawing.Shapes
                     }
                     else
                     {
-                        render.s0lsfNIDKv(((sdSelectBase)this).SphereCenter);
+                        render.DrawAsPoint(((sdSelectBase)this).SphereCenter);
                     }
                 }
             }
@@ -78,7 +78,7 @@ namespace Drawing.Shapes
                     // it.
                     if (useColor)
                     {
-                        render.DMgePVsY74(currentImage.LineColor.Components);
+                        render.SetLineColor(currentImage.LineColor.Components);
                     }
                     if (this.BoundingRadius >= render.viewCenterX)
                     {
@@ -89,7 +89,7 @@ namespace Drawing.Shapes
                     }
                     else
                     {
-                        render.s0lsfNIDKv(((sdSelectBase)this).SphereCenter);
+                        render.DrawAsPoint(((sdSelectBase)this).SphereCenter);
                     }
                 }
             }
@@ -107,7 +107,7 @@ namespace Drawing.Shapes
                 sdImage currentImage = this.SelectedObject as sdImage;
                 if (useColor)
                 {
-                    render.DMgePVsY74(currentImage.LineColor.Components);
+                    render.SetLineColor(currentImage.LineColor.Components);
                 }
                 render.PushMatrix();
                 render.MultMatrix(this.TransformData);

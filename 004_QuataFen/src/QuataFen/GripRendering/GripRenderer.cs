@@ -30,15 +30,15 @@ namespace QuataFen.GripRendering
             this.ColorBuffer[0] = 0f;
             this.ColorBuffer[1] = 0f;
             this.ColorBuffer[2] = 1f;
-            renderer.DMgePVsY74(this.ColorBuffer);
-            renderer.x9bet1Msr4(position, this.drawArea.GripSize);
+            renderer.SetLineColor(this.ColorBuffer);
+            renderer.DrawGrip(position, this.drawArea.GripSize);
             // Byte channels are divided by 255 to get the 0 to 1 range, so a channel of 128
             // becomes about 0.502.
             this.ColorBuffer[0] = ((float) this.drawArea.GlobalVisualProperty.HoverGripColor.R) / 255f;
             this.ColorBuffer[1] = ((float) this.drawArea.GlobalVisualProperty.HoverGripColor.G) / 255f;
             this.ColorBuffer[2] = ((float) this.drawArea.GlobalVisualProperty.HoverGripColor.B) / 255f;
-            renderer.DMgePVsY74(this.ColorBuffer);
-            renderer.x9bet1Msr4(position, this.drawArea.GripSize);
+            renderer.SetLineColor(this.ColorBuffer);
+            renderer.DrawGrip(position, this.drawArea.GripSize);
         }
     }
 }

@@ -291,7 +291,7 @@ namespace QuataFen.Objects
         /// <summary>Puts the entity in the arrange list it is drawn from: plain wires by default.</summary>
         internal virtual void AddArrangeObject(ArrangeContext geom)
         {
-            geom.qe.Add(this);
+            geom.Wires.Add(this);
         }
 
         /// <summary>Draws the generated points as one polyline, closed when the entity is.</summary>
@@ -320,7 +320,7 @@ namespace QuataFen.Objects
         internal virtual void DrawOriginal(sdRender render, bool color)
         {
             if (color)
-                render.DMgePVsY74(LineColor.Components);
+                render.SetLineColor(LineColor.Components);
             DrawWireObj(render);
         }
 
@@ -332,7 +332,7 @@ namespace QuataFen.Objects
         /// <summary>The entity as a selected one, in its own colour.</summary>
         internal virtual void DrawSelectObj(sdRender render)
         {
-            render.DMgePVsY74(LineColor.Components);
+            render.SetLineColor(LineColor.Components);
             DrawWireObj(render);
         }
 

@@ -119,7 +119,7 @@ namespace QuataFen.Objects
 		{
 			if(enable)
 			{
-				render.H3yEDLy7GT(plane.A,plane.B,plane.C,plane.D,index);
+				render.EnableClippingPlane(plane.A,plane.B,plane.C,plane.D,index);
 			}
 		}
 

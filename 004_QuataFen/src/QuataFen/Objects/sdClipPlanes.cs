@@ -29,7 +29,7 @@ namespace QuataFen.Objects
 			this.render = render;
 
 			// With a first index of 0 and four slots, the planes get indexes 0, 1, 2 and 3.
-			int firstIndex = render.__nda9d39f7b9c834b762da9120();
+			int firstIndex = render.GetFirstClipPlane();
 			for(int i = 0;i < GetClipPlaneNumber();i ++)
 			{
 				sdClipPlane plane = new sdClipPlane();
@@ -61,7 +61,7 @@ namespace QuataFen.Objects
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool CanAddPlane()
 		{
-			if(planes.Count >= render.uXDEKWecB2()) return false;
+			if(planes.Count >= render.GetMaxClipPlanes()) return false;
 			return true;
 		}
 
@@ -92,7 +92,7 @@ namespace QuataFen.Objects
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int GetClipPlaneNumber()
 		{
-			return render.uXDEKWecB2();
+			return render.GetMaxClipPlanes();
 		}
 		/// <summary>
 		/// Indexes outside zero to the renderer limit return null rather than throwing.
@@ -100,7 +100,7 @@ namespace QuataFen.Objects
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public sdClipPlane GetClipPlane(int Index)
 		{
-			if(Index < 0 || Index >= render.uXDEKWecB2()) return null;
+			if(Index < 0 || Index >= render.GetMaxClipPlanes()) return null;
 			return planes[Index] as sdClipPlane;
 		}
 		/// <summary>

@@ -153,19 +153,19 @@ namespace QuataFen.Objects
             QuataFen.sdGeometry.Point3D[] corners = new QuataFen.sdGeometry.Point3D[4];
             renderer.DisableLight();
             // Line width is set to 1 before drawing and set back to 1 afterwards.
-            renderer.DMgePVsY74(new float[] { 1f, 1f, 1f });
-            renderer.__n01c3ea652eca84f2d8063a91(1f);
+            renderer.SetLineColor(new float[] { 1f, 1f, 1f });
+            renderer.SetLineWidth(1f);
             // Only the perspective cursor draws the two crossing arms; any mode other than these
             // two draws nothing except the colour and width settings.
             if (this.GetMode() == CursorMode.sdPerspectiveCursor)
             {
-                QuataFen.sdGeometry.Point3D origin = renderer.D2STNsqeUw(new QuataFen.sdGeometry.Point3D(0.0, 0.0, 0.0));
-                QuataFen.sdGeometry.Point3D tip = renderer.D2STNsqeUw(new QuataFen.sdGeometry.Point3D(this.GetTickLength(), 0.0, 0.0));
+                QuataFen.sdGeometry.Point3D origin = renderer.ScreenToWorld(new QuataFen.sdGeometry.Point3D(0.0, 0.0, 0.0));
+                QuataFen.sdGeometry.Point3D tip = renderer.ScreenToWorld(new QuataFen.sdGeometry.Point3D(this.GetTickLength(), 0.0, 0.0));
                 halfSize = origin.Distance(tip);
-                origin = renderer.D2STNsqeUw(new QuataFen.sdGeometry.Point3D(0.0, 0.0, 0.0));
-                tip = renderer.D2STNsqeUw(new QuataFen.sdGeometry.Point3D(this.gridSize, 0.0, 0.0));
+                origin = renderer.ScreenToWorld(new QuataFen.sdGeometry.Point3D(0.0, 0.0, 0.0));
+                tip = renderer.ScreenToWorld(new QuataFen.sdGeometry.Point3D(this.gridSize, 0.0, 0.0));
                 double armLength = origin.Distance(tip);
-                renderer.DMgePVsY74(this.primaryColorComponents);
+                renderer.SetLineColor(this.primaryColorComponents);
                 QuataFen.sdGeometry.Point3DList points = new QuataFen.sdGeometry.Point3DList();
                 points.Add(new QuataFen.sdGeometry.Point3D(0.0, -armLength, 0.0));
                 points.Add(new QuataFen.sdGeometry.Point3D(0.0, armLength, 0.0));
@@ -174,31 +174,31 @@ namespace QuataFen.Objects
                 points.Add(new QuataFen.sdGeometry.Point3D(-armLength, 0.0, 0.0));
                 points.Add(new QuataFen.sdGeometry.Point3D(armLength, 0.0, 0.0));
                 renderer.DrawLine(points, false);
-                renderer.DMgePVsY74(this.secondaryColorComponents);
+                renderer.SetLineColor(this.secondaryColorComponents);
                 corners[0] = new QuataFen.sdGeometry.Point3D(-halfSize, -halfSize, 0.0);
                 corners[1] = new QuataFen.sdGeometry.Point3D(halfSize, -halfSize, 0.0);
                 corners[2] = new QuataFen.sdGeometry.Point3D(halfSize, halfSize, 0.0);
                 corners[3] = new QuataFen.sdGeometry.Point3D(-halfSize, halfSize, 0.0);
-                renderer.AVheEW9MX3(corners);
+                renderer.DrawCursorSquare(corners);
             }
             else if (this.GetMode() == CursorMode.sdOrthogonalCursor)
             {
-                QuataFen.sdGeometry.Point3D origin = renderer.D2STNsqeUw(new QuataFen.sdGeometry.Point3D(0.0, 0.0, 0.0));
-                QuataFen.sdGeometry.Point3D tip = renderer.D2STNsqeUw(new QuataFen.sdGeometry.Point3D(this.GetTickLength(), 0.0, 0.0));
+                QuataFen.sdGeometry.Point3D origin = renderer.ScreenToWorld(new QuataFen.sdGeometry.Point3D(0.0, 0.0, 0.0));
+                QuataFen.sdGeometry.Point3D tip = renderer.ScreenToWorld(new QuataFen.sdGeometry.Point3D(this.GetTickLength(), 0.0, 0.0));
                 halfSize = origin.Distance(tip);
-                origin = renderer.D2STNsqeUw(new QuataFen.sdGeometry.Point3D(0.0, 0.0, 0.0));
-                tip = renderer.D2STNsqeUw(new QuataFen.sdGeometry.Point3D(this.gridSize, 0.0, 0.0));
+                origin = renderer.ScreenToWorld(new QuataFen.sdGeometry.Point3D(0.0, 0.0, 0.0));
+                tip = renderer.ScreenToWorld(new QuataFen.sdGeometry.Point3D(this.gridSize, 0.0, 0.0));
                 // The grid length is measured here but not used, because the orthogonal cursor
                 // draws only the square.
                 origin.Distance(tip);
-                renderer.DMgePVsY74(this.secondaryColorComponents);
+                renderer.SetLineColor(this.secondaryColorComponents);
                 corners[0] = new QuataFen.sdGeometry.Point3D(-halfSize, -halfSize, 0.0);
                 corners[1] = new QuataFen.sdGeometry.Point3D(halfSize, -halfSize, 0.0);
                 corners[2] = new QuataFen.sdGeometry.Point3D(halfSize, halfSize, 0.0);
                 corners[3] = new QuataFen.sdGeometry.Point3D(-halfSize, halfSize, 0.0);
-                renderer.AVheEW9MX3(corners);
+                renderer.DrawCursorSquare(corners);
             }
-            renderer.__n01c3ea652eca84f2d8063a91(1f);
+            renderer.SetLineWidth(1f);
         }
 
         internal void ResetSnap()
@@ -218,11 +218,11 @@ namespace QuataFen.Objects
             for (int i = 0; i < this.drawArea.viewports.Count; i++)
             {
                 sdViewport item = this.drawArea.viewports[i];
-                item.gU8tV0oIC8 = (int) (item.lz * this.drawArea.mouseX);
-                item.M2Ctn9loOi = (int) (item.WiMt7W2lgr * this.drawArea.mouseY);
-                item.mb = (int) (item.GVltBYPi0I * this.drawArea.mouseX);
-                item.j0stf18fRo = (int) (item.ma * this.drawArea.mouseY);
-                this.drawArea.renderer.__n6bf2a713a869e3b50aee1b72(item, point);
+                item.MouseX = (int) (item.MouseScaleX * this.drawArea.mouseX);
+                item.MouseY = (int) (item.MouseScaleY * this.drawArea.mouseY);
+                item.CursorX = (int) (item.CursorScaleX * this.drawArea.mouseX);
+                item.CursorY = (int) (item.CursorScaleY * this.drawArea.mouseY);
+                this.drawArea.renderer.DrawCursor(item, point);
             }
             // Outside debugMode a single refresh disables the cursor, and HandleMouseMove and
             // SetAnchorPoint then do nothing until it is enabled again.
@@ -236,11 +236,11 @@ namespace QuataFen.Objects
             for (int i = 0; i < this.drawArea.viewports.Count; i++)
             {
                 sdViewport item = this.drawArea.viewports[i];
-                item.gU8tV0oIC8 = (int) (item.lz * this.drawArea.mouseX);
-                item.M2Ctn9loOi = (int) (item.WiMt7W2lgr * this.drawArea.mouseY);
-                item.mb = (int) (item.GVltBYPi0I * this.drawArea.mouseX);
-                item.j0stf18fRo = (int) (item.ma * this.drawArea.mouseY);
-                this.drawArea.renderer.__n6bf2a713a869e3b50aee1b72(item, point);
+                item.MouseX = (int) (item.MouseScaleX * this.drawArea.mouseX);
+                item.MouseY = (int) (item.MouseScaleY * this.drawArea.mouseY);
+                item.CursorX = (int) (item.CursorScaleX * this.drawArea.mouseX);
+                item.CursorY = (int) (item.CursorScaleY * this.drawArea.mouseY);
+                this.drawArea.renderer.DrawCursor(item, point);
             }
             if (!sdDrawArea.debugMode)
             {
@@ -255,11 +255,11 @@ namespace QuataFen.Objects
             for (int i = 0; i < this.drawArea.viewports.Count; i++)
             {
                 sdViewport item = this.drawArea.viewports[i];
-                item.gU8tV0oIC8 = (int) (item.lz * this.drawArea.mouseX);
-                item.M2Ctn9loOi = (int) (item.WiMt7W2lgr * this.drawArea.mouseY);
-                item.mb = (int) (item.GVltBYPi0I * this.drawArea.mouseX);
-                item.j0stf18fRo = (int) (item.ma * this.drawArea.mouseY);
-                this.drawArea.renderer.__n6bf2a713a869e3b50aee1b72(item, point);
+                item.MouseX = (int) (item.MouseScaleX * this.drawArea.mouseX);
+                item.MouseY = (int) (item.MouseScaleY * this.drawArea.mouseY);
+                item.CursorX = (int) (item.CursorScaleX * this.drawArea.mouseX);
+                item.CursorY = (int) (item.CursorScaleY * this.drawArea.mouseY);
+                this.drawArea.renderer.DrawCursor(item, point);
             }
             this.SetEnabled(false);
         }
@@ -270,7 +270,7 @@ namespace QuataFen.Objects
         /// </summary>
         internal void BeginDrag(MouseEventArgs e) {
             this.drawArea.renderer.EnableRubberBand();
-            this.drawArea.renderer.f9QJyNL7ak();
+            this.drawArea.renderer.Finish();
             if (this.isDrawn)
             {
                 this.RefreshViewports3D(this.position);
@@ -378,7 +378,7 @@ namespace QuataFen.Objects
                 this.screenPosition = new QuataFen.sdGeometry.Point2D((double) e.X, (double) e.Y);
                 this.drawArea.renderer.DisableRubberBand();
                 this.drawArea.renderer.DrawBackBuffer();
-                this.drawArea.renderer.Lj4J2W9Tf1();
+                this.drawArea.renderer.Flush();
                 return;
             }
             // Except for that first draw, moves only redraw the cursor in debugMode and while it
@@ -441,7 +441,7 @@ namespace QuataFen.Objects
             {
                 return;
             }
-            this.drawArea.renderer.Lj4J2W9Tf1();
+            this.drawArea.renderer.Flush();
             this.drawArea.renderer.EnableRubberBand();
             this.drawArea.renderer.DrawFrontBuffer();
             if (this.isDrawn)
@@ -464,7 +464,7 @@ namespace QuataFen.Objects
             QuataFen.sdGeometry.Point3D point = anchor;
             if (this.drawArea.ActiveView.Projection == ProjType.Perspective)
             {
-                QuataFen.sdGeometry.Point3D screenPoint = this.drawArea.renderer.U2xecnB7Jg(point, this.drawArea.ActiveView);
+                QuataFen.sdGeometry.Point3D screenPoint = this.drawArea.renderer.WorldToScreen(point, this.drawArea.ActiveView);
                 this.RefreshViewports2D(new QuataFen.sdGeometry.Point2D(screenPoint.x, screenPoint.y));
                 this.screenPosition = new QuataFen.sdGeometry.Point2D(screenPoint.x, screenPoint.y);
             }

@@ -311,12 +311,12 @@ namespace QuataFen.Objects
         public void DrawDimension(sdRender render, bool color, double radius, double extent)
         {
             if (color)
-                render.DMgePVsY74(PartColor(ExtLineColor).Components);
+                render.SetLineColor(PartColor(ExtLineColor).Components);
             if (extStarts.Count > 0)
                 render.DrawLines(extStarts.ToArray(), extEnds.ToArray());
             sdColor lineColor = PartColor(DimLineColor);
             if (color)
-                render.DMgePVsY74(lineColor.Components);
+                render.SetLineColor(lineColor.Components);
             if (dimStarts.Count > 0)
                 render.DrawLines(dimStarts.ToArray(), dimEnds.ToArray());
             foreach (ArrowGlyph glyph in glyphs)
@@ -330,7 +330,7 @@ namespace QuataFen.Objects
             if (textEntity != null)
             {
                 if (color)
-                    render.DMgePVsY74(PartColor(TextColor).Components);
+                    render.SetLineColor(PartColor(TextColor).Components);
                 textEntity.DrawWireObj(render);
             }
         }

@@ -400,7 +400,7 @@ namespace QuataFen.Objects
         {
             SetupFrameView();
             renderer.DrawInPixels(points, closed);
-            renderer.Lj4J2W9Tf1();
+            renderer.Flush();
         }
 
         /// <summary>XOR-draws the rubber-band objects over the picture of the current frame.</summary>
@@ -413,7 +413,7 @@ namespace QuataFen.Objects
                 entity.DrawWireObj(renderer);
             renderer.DisableRubberBand();
             renderer.DrawBackBuffer();
-            renderer.Lj4J2W9Tf1();
+            renderer.Flush();
         }
 
         /// <summary>The cursor as polar tracking places it, while a tool tracks from its last point.</summary>

@@ -334,7 +334,7 @@ namespace QuataFen.Objects
         {
             for (int i = 0; i < addedObjects.Count; i++)
                 if (addedObjects[i].IsSelect && !addedObjects[i].Frozen)
-                    undoState.arrangeContext.FY0YlyRC8.Add(addedObjects[i]);
+                    undoState.arrangeContext.Selected.Add(addedObjects[i]);
         }
 
         /// <summary>
@@ -345,7 +345,7 @@ namespace QuataFen.Objects
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal void DrawFrameObjects()
         {
-            if (undoState.arrangeContext.FY0YlyRC8.Count == 0)
+            if (undoState.arrangeContext.Selected.Count == 0)
             {
                 undoState.DrawObjects();
             }

@@ -17,7 +17,7 @@ using QuataFen.Objects.Solid;
 using QuataFen.sdGeometry;
 using Modeling;
 using XlpmaOU2eiRO9f4GuD;
-using jZWevXUmjrkPokyTmdE;
+using App.Tools.Capture;
 namespace QuataFen.Objects {
 [Serializable()]
 [LicenseProvider(typeof(Common.LicenseKeyProvider))]

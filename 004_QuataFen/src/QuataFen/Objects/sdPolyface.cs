@@ -73,9 +73,9 @@ namespace QuataFen.Objects
         internal override void AddArrangeObject(Display.ArrangeContext geom)
         {
             if (drawArea != null && drawArea.shadeGouraud)
-                geom.Y39vykXqn.Add(this);
+                geom.Gouraud.Add(this);
             else if (ShadedOn || (drawArea != null && drawArea.shadeFlat))
-                geom.KrErTykGF.Add(this);
+                geom.Shaded.Add(this);
             else
                 base.AddArrangeObject(geom);
         }

@@ -21,7 +21,7 @@ namespace QuataFen.Objects
 
         /// <summary>The colour of unlit lines and points; an alpha component is not used.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void DMgePVsY74(float[] color)
+        public void SetLineColor(float[] color)
         {
             Gl.glColor3f(color[0], color[1], color[2]);
         }
@@ -31,7 +31,7 @@ namespace QuataFen.Objects
         /// diffuse.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void TWpeYPT4f4(float[] color)
+        public void SetSurfaceColor(float[] color)
         {
             if (color.Length > 3)
                 Gl.glColor4fv(color);
@@ -41,7 +41,7 @@ namespace QuataFen.Objects
 
         /// <summary>The ambient and diffuse material of what is drawn next.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void mfhT7MIJS7(float[] color)
+        public void SetMaterialColor(float[] color)
         {
             float[] material = new float[] { color[0], color[1], color[2], color.Length > 3 ? color[3] : 1f };
             Gl.glMaterialfv(Gl.GL_FRONT_AND_BACK, Gl.GL_AMBIENT_AND_DIFFUSE, material);
@@ -52,12 +52,12 @@ namespace QuataFen.Objects
         public void SelectPen(Color color, int width)
         {
             Gl.glColor3ub(color.R, color.G, color.B);
-            __n01c3ea652eca84f2d8063a91(width > 1 ? width : 1);
+            SetLineWidth(width > 1 ? width : 1);
         }
 
         /// <summary>The width of the lines drawn next, in pixels.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void __n01c3ea652eca84f2d8063a91(float width)
+        public void SetLineWidth(float width)
         {
             lineWidth = width;
             Gl.glLineWidth(width);
@@ -101,7 +101,7 @@ namespace QuataFen.Objects
         /// on them stay visible.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void __n58c2d8d07be3ccdcfe98918a()
+        public void EnablePolygonOffset()
         {
             Gl.glEnable(Gl.GL_POLYGON_OFFSET_FILL);
             Gl.glPolygonOffset(1f, 1f);
@@ -148,14 +148,14 @@ namespace QuataFen.Objects
 
         /// <summary>Sends what was drawn to the screen.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Lj4J2W9Tf1()
+        public void Flush()
         {
             Gl.glFlush();
         }
 
         /// <summary>Waits until everything drawn so far is on screen.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void f9QJyNL7ak()
+        public void Finish()
         {
             Gl.glFinish();
         }
@@ -190,7 +190,7 @@ namespace QuataFen.Objects
             Gl.glDisable(Gl.GL_STENCIL_TEST);
             Gl.glEnable(Gl.GL_BLEND);
             Gl.glBlendFunc(Gl.GL_SRC_ALPHA, Gl.GL_ONE_MINUS_SRC_ALPHA);
-            TWpeYPT4f4(color);
+            SetSurfaceColor(color);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -221,14 +221,14 @@ namespace QuataFen.Objects
 
         /// <summary>The first clip plane, which the planes' indexes count on from.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public int __nda9d39f7b9c834b762da9120()
+        public int GetFirstClipPlane()
         {
             return Gl.GL_CLIP_PLANE0;
         }
 
         /// <summary>How many clip planes GL offers.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public int uXDEKWecB2()
+        public int GetMaxClipPlanes()
         {
             int[] count = new int[1];
             Gl.glGetIntegerv(Gl.GL_MAX_CLIP_PLANES, count);
@@ -237,7 +237,7 @@ namespace QuataFen.Objects
 
         /// <summary>Clips away what lies on the negative side of Ax + By + Cz + D = 0.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void H3yEDLy7GT(double a, double b, double c, double d, int plane)
+        public void EnableClippingPlane(double a, double b, double c, double d, int plane)
         {
             Gl.glClipPlane(plane, new double[] { a, b, c, d });
             Gl.glEnable(plane);
@@ -246,7 +246,7 @@ namespace QuataFen.Objects
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void DisableAllClippingPlane()
         {
-            int count = uXDEKWecB2();
+            int count = GetMaxClipPlanes();
             for (int i = 0; i < count; i++)
                 Gl.glDisable(Gl.GL_CLIP_PLANE0 + i);
         }
@@ -259,14 +259,14 @@ namespace QuataFen.Objects
 
         /// <summary>An object too small to see, drawn as a point.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void s0lsfNIDKv(Point3D point)
+        public void DrawAsPoint(Point3D point)
         {
             DrawPoint(point);
         }
 
         /// <summary>A grip: a square of size pixels at the point.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void x9bet1Msr4(Point3D point, int size)
+        public void DrawGrip(Point3D point, int size)
         {
             Gl.glPointSize(size);
             DrawPoint(point);
@@ -293,7 +293,7 @@ namespace QuataFen.Objects
 
         /// <summary>The cursor's square.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void AVheEW9MX3(Point3D[] corners)
+        public void DrawCursorSquare(Point3D[] corners)
         {
             DrawVertices(Gl.GL_LINE_LOOP, corners, corners.Length);
         }
@@ -329,7 +329,7 @@ namespace QuataFen.Objects
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void DrawPolygon(Point3DList points, Point3D normal, float[] color)
         {
-            TWpeYPT4f4(color);
+            SetSurfaceColor(color);
             Gl.glNormal3d(normal.x, normal.y, normal.z);
             DrawPolygon(points);
         }
@@ -338,7 +338,7 @@ namespace QuataFen.Objects
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void DrawPolygon(Point3D[] points, Point3D[] normals, float[] color)
         {
-            TWpeYPT4f4(color);
+            SetSurfaceColor(color);
             Gl.glBegin(Gl.GL_POLYGON);
             for (int i = 0; i < points.Length; i++)
             {
@@ -351,7 +351,7 @@ namespace QuataFen.Objects
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void FillPolygon(Point3D[] points, float[] color)
         {
-            TWpeYPT4f4(color);
+            SetSurfaceColor(color);
             DrawVertices(Gl.GL_POLYGON, points, points.Length);
         }
 

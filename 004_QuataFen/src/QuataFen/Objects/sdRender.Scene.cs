@@ -122,7 +122,7 @@ namespace QuataFen.Objects
             Gl.glScissor(x, y, size, size);
             Gl.glViewport(x, y, size, size);
             Gl.glClear(Gl.GL_COLOR_BUFFER_BIT | Gl.GL_DEPTH_BUFFER_BIT);
-            __n2d5e3387858401c57d33c246(magnifier);
+            SetupView(magnifier);
             ReadMatrices();
             drawingState.ExtractPlanes(projectionMatrix, modelMatrix);
             drawArea.DrawFrameObjects();

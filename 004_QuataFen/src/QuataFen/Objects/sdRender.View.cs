@@ -36,16 +36,16 @@ namespace QuataFen.Objects
         /// Window point to world point; the cursor measures its sizes in pixels with it.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public Point3D D2STNsqeUw(Point3D window)
+        public Point3D ScreenToWorld(Point3D window)
         {
             return UnprojectPoint(window);
         }
 
         /// <summary>The window point of a world point in the given view.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public Point3D U2xecnB7Jg(Point3D world, sdViewport view)
+        public Point3D WorldToScreen(Point3D world, sdViewport view)
         {
-            __n2d5e3387858401c57d33c246(view);
+            SetupView(view);
             return ProjectPoint(world);
         }
 
@@ -55,7 +55,7 @@ namespace QuataFen.Objects
         /// document's (the magnifier's) stands in for the active one meanwhile.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void __n2d5e3387858401c57d33c246(sdViewport view)
+        public void SetupView(sdViewport view)
         {
             int[] viewport = new int[4];
             Gl.glGetIntegerv(Gl.GL_VIEWPORT, viewport);
@@ -76,9 +76,9 @@ namespace QuataFen.Objects
         /// Draws the cursor in the view at a world point, lying in the screen plane.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void __n6bf2a713a869e3b50aee1b72(sdViewport view, Point3D point)
+        public void DrawCursor(sdViewport view, Point3D point)
         {
-            __n2d5e3387858401c57d33c246(view);
+            SetupView(view);
             double[] turn = (double[])view.mat.Clone();
             turn[12] = turn[13] = turn[14] = 0;
             sdMatrix rotation = new sdMatrix();
@@ -94,7 +94,7 @@ namespace QuataFen.Objects
         /// Draws the cursor at a window pixel of the view, in pixel units.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void __n6bf2a713a869e3b50aee1b72(sdViewport view, Point2D point)
+        public void DrawCursor(sdViewport view, Point2D point)
         {
             int[] viewport = new int[4];
             Gl.glGetIntegerv(Gl.GL_VIEWPORT, viewport);

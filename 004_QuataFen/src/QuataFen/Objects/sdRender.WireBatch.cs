@@ -8,7 +8,7 @@ namespace QuataFen.Objects
     {
         /// <summary>Draws the batch's lines in the current colour.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal void CFDTSTmMvw(WireBatch batch)
+        internal void DrawWireBatch(WireBatch batch)
         {
             if (batch.VertexCount == 0 || batch.PositionBuffer == null)
                 return;
@@ -20,7 +20,7 @@ namespace QuataFen.Objects
 
         /// <summary>Draws the batch's lines, each vertex in the colour stored with it.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal void x3BTcXawka(WireBatch batch)
+        internal void DrawColoredWireBatch(WireBatch batch)
         {
             if (batch.VertexCount == 0 || batch.PositionBuffer == null)
                 return;

@@ -1,4 +1,4 @@
-using fd9FcmvIVgZ5tRg0YiD;
+using Culling;
 namespace QuataFen.Objects {
 	using System;
 	using System.Collections;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using QuataFen.Objects.Constants;
 using QuataFen.sdGeometry;
 using SnapPoints;
-using fd9FcmvIVgZ5tRg0YiD;
+using Culling;
 
 namespace QuataFen.Objects
 {
@@ -51,7 +51,7 @@ namespace QuataFen.Objects
         /// <summary>Whether the bounding centre lies inside the surface's view.</summary>
         internal virtual bool InFrustumEx(IRenderSurface surface)
         {
-            return surface.gLbsJNCjT(SphereCenter.x, SphereCenter.y, SphereCenter.z, 0);
+            return surface.IntersectsSphere(SphereCenter.x, SphereCenter.y, SphereCenter.z, 0);
         }
 
         /// <summary>
@@ -61,8 +61,8 @@ namespace QuataFen.Objects
         internal virtual void PickExtra(sdRender arx, ArrayList Selection)
         {
             SetID();
-            arx.DMgePVsY74(new float[] { PickColor[0] / 255f, PickColor[1] / 255f, PickColor[2] / 255f });
-            arx.s0lsfNIDKv(SphereCenter);
+            arx.SetLineColor(new float[] { PickColor[0] / 255f, PickColor[1] / 255f, PickColor[2] / 255f });
+            arx.DrawAsPoint(SphereCenter);
             Selection.Add(this);
         }
     }

@@ -19,7 +19,7 @@ namespace QuataFen.Objects
         internal override void PickExtra(sdRender arx, ArrayList Selection)
         {
             SetID();
-            arx.DMgePVsY74(new float[] { PickColor[0] / 255f, PickColor[1] / 255f, PickColor[2] / 255f });
+            arx.SetLineColor(new float[] { PickColor[0] / 255f, PickColor[1] / 255f, PickColor[2] / 255f });
             arx.DrawLines(new Point3D[] { start }, new Point3D[] { end });
             Selection.Add(this);
         }

@@ -36,7 +36,7 @@ namespace QuataFen.Objects
             nearplane = 1;
             farplane = 100000;
             eyeDist = 1000;
-            lr = new FrustumBounds();
+            frustum = new FrustumBounds();
         }
 
         public double eyeDist { get; set; }
@@ -73,25 +73,25 @@ namespace QuataFen.Objects
             }
             double radius = Math.Max(xMax, yMax);
             double side = radius * nearplane / eyeDist;
-            lr.left = -side;
-            lr.right = side;
-            lr.down = -side;
-            lr.up = side;
+            frustum.left = -side;
+            frustum.right = side;
+            frustum.down = -side;
+            frustum.up = side;
             return new double[] { radius / halfWidth, 0, 0, 0, 0, radius / halfHeight, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 };
         }
 
-        public int gU8tV0oIC8 { get; set; }
-        public int GVltBYPi0I { get; set; }
-        public int j0stf18fRo { get; set; }
-        public FrustumBounds lr { get; set; }
-        public int lz { get; set; }
-        public int M2Ctn9loOi { get; set; }
-        public int ma { get; set; }
+        public int MouseX { get; set; }
+        public int CursorScaleX { get; set; }
+        public int CursorY { get; set; }
+        public FrustumBounds frustum { get; set; }
+        public int MouseScaleX { get; set; }
+        public int MouseY { get; set; }
+        public int CursorScaleY { get; set; }
         public double[] mat { get; set; }
-        public int mb { get; set; }
+        public int CursorX { get; set; }
         public double nearplane { get; set; }
         public ProjType Projection { get; set; }
-        public int WiMt7W2lgr { get; set; }
+        public int MouseScaleY { get; set; }
 
         /// <summary>
         /// Zooms to the rectangle between two window pixels of the current frame: its centre
@@ -188,7 +188,7 @@ namespace QuataFen.Objects
         /// Whether the navigation under way has moved the view: cleared on the press, set by the
         /// drag and on release.
         /// </summary>
-        public void NyaUrwHVj(bool moved)
+        public void SetViewMoved(bool moved)
         {
             viewMoved = moved;
         }

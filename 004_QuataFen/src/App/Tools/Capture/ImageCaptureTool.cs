@@ -64,9 +64,9 @@ namespace App.Tools.Capture
                 {
                     // The dialog is modal, so the image stays in use until the dialog closes and
                     // is then disposed.
-                    using (doc.renderState = new jZWevXUmjrkPokyTmdE.DrawAreaRenderState(this, doc))
+                    using (doc.renderState = new DrawAreaRenderState(this, doc))
                     {
-                        doc.renderState.K6Xa5yHY1(img as Bitmap);
+                        doc.renderState.SetImage(img as Bitmap);
                         doc.renderState.ShowDialog();
                         doc.renderState.Dispose();
                         img.Dispose();

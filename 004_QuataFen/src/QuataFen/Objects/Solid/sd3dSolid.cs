@@ -435,9 +435,9 @@ namespace QuataFen.Objects.Solid
         internal override void AddArrangeObject(ArrangeContext geom)
         {
             if (drawArea != null && drawArea.shadeGouraud)
-                geom.Y39vykXqn.Add(this);
+                geom.Gouraud.Add(this);
             else if (drawArea != null && drawArea.shadeFlat)
-                geom.KrErTykGF.Add(this);
+                geom.Shaded.Add(this);
             else
                 base.AddArrangeObject(geom);
         }

@@ -1,11 +1,10 @@
 using System;
 using System.Collections.Generic;
-using App.Tools.Capture;
 using QuataFen.Objects;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace jZWevXUmjrkPokyTmdE
+namespace App.Tools.Capture
 {
     /// <summary>
     /// The modal window that shows a captured image at its own size; the image stays the
@@ -29,7 +28,7 @@ namespace jZWevXUmjrkPokyTmdE
             form.Controls.Add(pictureBox);
         }
 
-        public void K6Xa5yHY1(Bitmap a0)
+        public void SetImage(Bitmap a0)
         {
             pictureBox.Image = a0;
             if (a0 != null)

@@ -295,8 +295,8 @@ namespace QuataFen.Objects
                 // projection, in clip space.
                 double[] or = Viewport.GetOffsetMatrix();
                 Gl.glMultMatrixd(or);
-                Gl.glFrustum(Viewport.lr.left, Viewport.lr.right,
-                    Viewport.lr.down, Viewport.lr.up, Viewport.nearplane,
+                Gl.glFrustum(Viewport.frustum.left, Viewport.frustum.right,
+                    Viewport.frustum.down, Viewport.frustum.up, Viewport.nearplane,
                     Viewport.farplane);
                 Gl.glMatrixMode(Gl.GL_MODELVIEW);
                 Gl.glLoadIdentity();
@@ -582,7 +582,7 @@ namespace QuataFen.Objects
             // The vendor string is lowercased before the match, so the comparison ignores case.
             if (glVendor.ToLower().Contains(StringTable.StringTable.GetString(75780)))
             {
-                Diagnostics2.GlStatus.RendererMatched = true;
+                Diagnostics.GlStatus.RendererMatched = true;
             }
 
             // Keeps only the first two separated parts of the version string, rejoined with a new

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 
-namespace fd9FcmvIVgZ5tRg0YiD
+namespace Culling
 {
     public interface IRenderSurface
     {
-        bool gLbsJNCjT(double a0, double a1, double a2, double a3);
+        bool IntersectsSphere(double a0, double a1, double a2, double a3);
     }
 }

@@ -3,16 +3,16 @@ using QuataFen.Objects;
 namespace DrawAreaHelpers
 {
     /// <summary>The overlay of a renderer: it holds the drawing until it is released.</summary>
-    public class v3nErcTEMRsorrvikr9
+    public class DrawAreaOverlay
     {
         private sdDrawArea drawArea;
 
-        public v3nErcTEMRsorrvikr9(sdDrawArea area)
+        public DrawAreaOverlay(sdDrawArea area)
         {
             drawArea = area;
         }
 
-        public void fwoWi6HAu()
+        public void Release()
         {
             drawArea = null;
         }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace Diagnostics2
+namespace Diagnostics
 {
     public class GlStatus
     {
