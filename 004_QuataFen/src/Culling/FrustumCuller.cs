@@ -135,7 +135,7 @@ namespace Culling
         /// distances from those planes, not screen coordinates.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal void ProjectPoint(ref Point3D point, ref double rightDistance, ref double bottomDistance)
+        internal void PlaneDistances(ref Point3D point, ref double rightDistance, ref double bottomDistance)
         {
             rightDistance = (double)this.flatPlanes[0] * point.x + (double)this.flatPlanes[1] * point.y + (double)this.flatPlanes[2] * point.z + (double)this.flatPlanes[3];
             bottomDistance = (double)this.flatPlanes[8] * point.x + (double)this.flatPlanes[9] * point.y + (double)this.flatPlanes[10] * point.z + (double)this.flatPlanes[11];

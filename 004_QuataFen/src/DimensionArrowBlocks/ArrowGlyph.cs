@@ -212,7 +212,7 @@ namespace DimensionArrowBlocks {
 			double h = 0.0;
 			for (int i = 0; i < num; i++) {
 				Point3D point = Vertices[i];
-				culler.ProjectPoint(ref point, ref w, ref h);
+				culler.PlaneDistances(ref point, ref w, ref h);
 				if (w < minX.Distance) {
 					minX.Position = point;
 					minX.Distance = w;

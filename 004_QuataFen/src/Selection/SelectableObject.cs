@@ -358,7 +358,7 @@ namespace Selection
         {
             // The state set here is what PickExtra checks, so picking depends on IsInView having
             // run during a draw beforehand.
-            if (!arx.drawingState.IsSphereInside((float)base.SphereCenter.x, (float)base.SphereCenter.y, (float)base.SphereCenter.z, (float)BoundingRadius))
+            if (!arx.frustumCuller.IsSphereInside((float)base.SphereCenter.x, (float)base.SphereCenter.y, (float)base.SphereCenter.z, (float)BoundingRadius))
             {
                 base.ViewState = QuataFen.Objects.Constants.SelectState.Culled;
                 return false;
@@ -472,7 +472,7 @@ namespace Selection
             for (int i = 0, s = point3ds.Length; i < s; i++)
             {
                 QuataFen.sdGeometry.Point3D p = point3ds[i];
-                culler.ProjectPoint(ref p, ref MaxP, ref MinP);
+                culler.PlaneDistances(ref p, ref MaxP, ref MinP);
 
                 // The markers are only lowered or raised, so callers must seed the minimum markers
                 // high and the maximum markers low before the first call.

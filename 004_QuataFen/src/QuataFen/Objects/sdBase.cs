@@ -267,7 +267,7 @@ namespace QuataFen.Objects
 
         public bool InFrustum(sdRender render)
         {
-            return render.drawingState.IntersectsSphere(boundingCenter.x, boundingCenter.y, boundingCenter.z, boundingRadius);
+            return render.frustumCuller.IntersectsSphere(boundingCenter.x, boundingCenter.y, boundingCenter.z, boundingRadius);
         }
 
         /// <summary>

@@ -24,8 +24,8 @@ namespace QuataFen.Objects
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Image SaveImage(sdBox box, int width, int height, bool onWhite)
         {
-            // supportsMultisample holds the GL_EXT_framebuffer_object probe of CreateRenderContext.
-            if (supportsMultisample)
+            // supportsFramebufferObject holds the GL_EXT_framebuffer_object probe of CreateRenderContext.
+            if (supportsFramebufferObject)
                 return RenderBoxImage(box, width, height, onWhite);
             sdViewport view = drawArea.GetActiveView();
             double[] mat = (double[])view.mat.Clone();

@@ -129,7 +129,7 @@ namespace QuataFen.Objects
             IntPtr hostDc = User.GetDC(drawArea.hostHandle);
             // create the bitmap
             IntPtr bitmap = CreateDIBSection(hostDc, bitmapInfo, 0,
-                out compatibleDcHandle, IntPtr.Zero, 0);
+                out dibBits, IntPtr.Zero, 0);
 
             User.ReleaseDC(drawArea.hostHandle, hostDc);
             // Creates a memory device context for the device
@@ -149,9 +149,9 @@ namespace QuataFen.Objects
             SetupPixelFormat(memDc);
 
             // create an OpenGL rendering context
-            glContext = Wgl.wglCreateContext(memDc);
+            imageContext = Wgl.wglCreateContext(memDc);
             // A failed context leaves the previous context untouched.
-            if (glContext == IntPtr.Zero)
+            if (imageContext == IntPtr.Zero)
             {
                 DeleteDC(memDc);
                 memDc = IntPtr.Zero;
@@ -160,11 +160,11 @@ namespace QuataFen.Objects
             }
             // The caller's current DC and context are saved here so they can be restored once the
             // off-screen render is finished.
-            bitmapHandle = Wgl.wglGetCurrentDC();
+            previousDc = Wgl.wglGetCurrentDC();
             previousContext = Wgl.wglGetCurrentContext();
             // make it the current.
 
-            Wgl.wglMakeCurrent(memDc, glContext);
+            Wgl.wglMakeCurrent(memDc, imageContext);
             // get Image background color
             Color backColor = drawArea.GetBackColor();
             // Exports always render on white; the screen colour is saved just above and restored
@@ -239,9 +239,9 @@ namespace QuataFen.Objects
             // The export context must be released before it is deleted, and the caller's context
             // is then made current again.
             Wgl.wglMakeCurrent(IntPtr.Zero, IntPtr.Zero);
-            Wgl.wglDeleteContext(glContext);
+            Wgl.wglDeleteContext(imageContext);
             // Revert to the previous context
-            Wgl.wglMakeCurrent(bitmapHandle, previousContext);
+            Wgl.wglMakeCurrent(previousDc, previousContext);
 
             Bitmap image = null;
 
@@ -263,7 +263,7 @@ namespace QuataFen.Objects
             DeleteDC(memDc);
             Gdi.DeleteObject(bitmap);
             memDc = IntPtr.Zero;
-            bitmapHandle = IntPtr.Zero;
+            previousDc = IntPtr.Zero;
 
             CreateRenderContext();
             drawArea.SetBackColor(backColor);
@@ -293,8 +293,8 @@ namespace QuataFen.Objects
             {
                 // The offset matrix is multiplied before glFrustum, so it acts after the
                 // projection, in clip space.
-                double[] or = Viewport.GetOffsetMatrix();
-                Gl.glMultMatrixd(or);
+                double[] offsetMatrix = Viewport.GetOffsetMatrix();
+                Gl.glMultMatrixd(offsetMatrix);
                 Gl.glFrustum(Viewport.frustum.left, Viewport.frustum.right,
                     Viewport.frustum.down, Viewport.frustum.up, Viewport.nearplane,
                     Viewport.farplane);
@@ -339,7 +339,7 @@ namespace QuataFen.Objects
             IntPtr hostDc = User.GetDC(ownerWindow);
             // create the bitmap
             IntPtr bitmap = CreateDIBSection(hostDc, bitmapInfo, 0,
-                out compatibleDcHandle, IntPtr.Zero, 0);
+                out dibBits, IntPtr.Zero, 0);
 
             User.ReleaseDC(ownerWindow, hostDc);
             // Creates a memory device context for the device
@@ -357,19 +357,19 @@ namespace QuataFen.Objects
             SetupPixelFormat(memDc);
 
             // create an OpenGL rendering context
-            glContext = Wgl.wglCreateContext(memDc);
-            if (glContext == IntPtr.Zero)
+            imageContext = Wgl.wglCreateContext(memDc);
+            if (imageContext == IntPtr.Zero)
             {
                 DeleteDC(memDc);
                 memDc = IntPtr.Zero;
                 Gdi.DeleteObject(bitmap);
                 return null;
             }
-            bitmapHandle = Wgl.wglGetCurrentDC();
+            previousDc = Wgl.wglGetCurrentDC();
             previousContext = Wgl.wglGetCurrentContext();
             // make it the current.
 
-            Wgl.wglMakeCurrent(memDc, glContext);
+            Wgl.wglMakeCurrent(memDc, imageContext);
             // get Image background color
             Color backColor = drawArea.GetBackColor();
             drawArea.SetBackColor(Color.White);
@@ -383,9 +383,9 @@ namespace QuataFen.Objects
             Gl.glFlush();
 
             Wgl.wglMakeCurrent(IntPtr.Zero, IntPtr.Zero);
-            Wgl.wglDeleteContext(glContext);
+            Wgl.wglDeleteContext(imageContext);
             // Revert to the previous context
-            Wgl.wglMakeCurrent(bitmapHandle, previousContext);
+            Wgl.wglMakeCurrent(previousDc, previousContext);
 
             Bitmap img = null;
 
@@ -400,7 +400,7 @@ namespace QuataFen.Objects
             DeleteDC(memDc);
             Gdi.DeleteObject(bitmap);
             memDc = IntPtr.Zero;
-            bitmapHandle = IntPtr.Zero;
+            previousDc = IntPtr.Zero;
 
             CreateRenderContext();
             drawArea.SetBackColor(backColor);
@@ -576,7 +576,7 @@ namespace QuataFen.Objects
         {
             glVendor = Gl.glGetString(Gl.GL_VENDOR);
             glVersion = Gl.glGetString(Gl.GL_VERSION);
-            fontName = Gl.glGetString(
+            glRenderer = Gl.glGetString(
                 Gl.GL_RENDERER);
 
             // The vendor string is lowercased before the match, so the comparison ignores case.

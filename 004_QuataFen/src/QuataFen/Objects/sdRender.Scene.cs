@@ -73,7 +73,7 @@ namespace QuataFen.Objects
         {
             SetupViewport(width, height);
             ReadMatrices();
-            drawingState.ExtractPlanes(projectionMatrix, modelMatrix);
+            frustumCuller.ExtractPlanes(projectionMatrix, modelMatrix);
             if (clear)
                 Gl.glClear(Gl.GL_COLOR_BUFFER_BIT | Gl.GL_DEPTH_BUFFER_BIT);
             drawArea.DrawFrameObjects();
@@ -124,7 +124,7 @@ namespace QuataFen.Objects
             Gl.glClear(Gl.GL_COLOR_BUFFER_BIT | Gl.GL_DEPTH_BUFFER_BIT);
             SetupView(magnifier);
             ReadMatrices();
-            drawingState.ExtractPlanes(projectionMatrix, modelMatrix);
+            frustumCuller.ExtractPlanes(projectionMatrix, modelMatrix);
             drawArea.DrawFrameObjects();
             drawArea.RaiseDrawAfter();
             Gl.glDisable(Gl.GL_SCISSOR_TEST);

@@ -56,13 +56,13 @@ namespace QuataFen.Objects {
 		private Size ClientSize;
 		private IntPtr dibSectionHandle;
 		private BitmapInfo bitmapInfo;
-		private IntPtr compatibleDcHandle = IntPtr.Zero;
+		private IntPtr dibBits = IntPtr.Zero;
 		private IntPtr memDc;
 	
 		// Extra Renderer fields
-		private IntPtr glContext = IntPtr.Zero;
+		private IntPtr imageContext = IntPtr.Zero;
 		private IntPtr fontHandle = IntPtr.Zero;
-		private IntPtr bitmapHandle;
+		private IntPtr previousDc;
 		private IntPtr oldBitmapHandle = IntPtr.Zero;
 	
 		internal Primitives.RenderEntity[] renderEntities;
@@ -73,7 +73,7 @@ namespace QuataFen.Objects {
 		internal Color foreColor;
 		internal double dashOffset;
 		internal IRenderSurface renderSurface;
-		internal Culling.FrustumCuller drawingState = new Culling.FrustumCuller();
+		internal Culling.FrustumCuller frustumCuller = new Culling.FrustumCuller();
 		internal static bool showLicenseNotice = false;
 	
 		private List<sdBase> sceneObjects = new List<sdBase>();
@@ -98,7 +98,7 @@ namespace QuataFen.Objects {
 		internal int hoverIndex;
 		internal string glVendor;
 		internal string glVersion;
-		internal string fontName;
+		internal string glRenderer;
 		private byte[] stipplePattern = new byte[] {
 			0xAA, 0xAA, 0xAA, 0xAA, 0x55, 0x55, 0x55, 0x55, 0xAA, 0xAA, 0xAA, 0xAA, 0x55, 0x55, 0x55, 0x55,
 			0xAA, 0xAA, 0xAA, 0xAA, 0x55, 0x55, 0x55, 0x55, 0xAA, 0xAA, 0xAA, 0xAA, 0x55, 0x55, 0x55, 0x55,
@@ -152,7 +152,7 @@ namespace QuataFen.Objects {
 		private sdGeometry.Point3D[] markerVertices = new sdGeometry.Point3D[27];
 		internal sdGeometry.Point3D centerOfObjects = new sdGeometry.Point3D(0, 0, 0);
 		internal IntPtr deviceContext = IntPtr.Zero;
-		private IntPtr glContext2 = IntPtr.Zero;
+		private IntPtr windowContext = IntPtr.Zero;
 		private IntPtr ownerWindow = IntPtr.Zero;
 		private bool useDoubleBuffer = true;
 		private bool usePixelBuffer;
@@ -163,8 +163,8 @@ namespace QuataFen.Objects {
 		private byte depthBits = 32;
 		private byte stencilBits = 8;
 		private int multisampleCount;
-		internal bool supportsMultisample;
-		internal bool supportsPixelFormat;
+		internal bool supportsFramebufferObject;
+		internal bool supportsPointParameters;
 	
 		private int antialiasLevel = 4;
 		private int arbPixelFormat;
@@ -342,7 +342,7 @@ namespace QuataFen.Objects {
 		internal void MakeContextCurrent() { 
 			// This pairs the window DC with the context made by CreateRenderContext or
 			// CreateAlphaContext; both must be non-zero for GL calls to work.
-			Wgl.wglMakeCurrent(deviceContext, glContext2);
+			Wgl.wglMakeCurrent(deviceContext, windowContext);
 		}
 
 	
@@ -350,12 +350,12 @@ namespace QuataFen.Objects {
 		internal void ReleaseGlContext() {
 			// before we destroy the main window we should get rid of the gl context since it is locked to its window handle
 	
-			if (glContext2 != IntPtr.Zero) {
+			if (windowContext != IntPtr.Zero) {
 				// The context is released from the calling thread first, so it is not current when
 				// it is deleted.
 				Wgl.wglMakeCurrent(IntPtr.Zero, IntPtr.Zero);
-				Wgl.wglDeleteContext(glContext2);
-				glContext2 = IntPtr.Zero;
+				Wgl.wglDeleteContext(windowContext);
+				windowContext = IntPtr.Zero;
 			}
 	
 	
@@ -395,8 +395,8 @@ namespace QuataFen.Objects {
 			// and extension flags are made for either context.
 			if (drawArea.isTransparent && CreateAlphaContext()) {
 				CreateRenderTextures();
-				supportsPixelFormat = Gl.IsExtensionSupported("GL_EXT_point_parameters");
-				supportsMultisample = Gl.IsExtensionSupported("GL_EXT_framebuffer_object");
+				supportsPointParameters = Gl.IsExtensionSupported("GL_EXT_point_parameters");
+				supportsFramebufferObject = Gl.IsExtensionSupported("GL_EXT_framebuffer_object");
 				return true;
 			}
 	
@@ -453,7 +453,7 @@ namespace QuataFen.Objects {
 			// A window's pixel format can be set only once, so this must come before the context
 			// is created and cannot be changed later for the same window.
 			Gdi.SetPixelFormat(deviceContext, PixelFormat, ref pfd);
-			glContext2 = Wgl.wglCreateContext(deviceContext);
+			windowContext = Wgl.wglCreateContext(deviceContext);
 	
 			MakeContextCurrent();
 			// Passing -1 for both sizes asks Windows to trim the process working set, releasing
@@ -471,8 +471,8 @@ namespace QuataFen.Objects {
 	
 			// These flags depend on the context made above, so they are only valid after
 			// MakeContextCurrent.
-			supportsPixelFormat = Gl.IsExtensionSupported("GL_EXT_point_parameters");
-			supportsMultisample = Gl.IsExtensionSupported("GL_EXT_framebuffer_object");
+			supportsPointParameters = Gl.IsExtensionSupported("GL_EXT_point_parameters");
+			supportsFramebufferObject = Gl.IsExtensionSupported("GL_EXT_framebuffer_object");
 			return true; 
 		}
 	
@@ -654,8 +654,8 @@ namespace QuataFen.Objects {
 			if (!pixelFormatSet) {
 				throw (new Exception("SetPixelFormat Failed!"));
 			}
-			glContext2 = Wgl.wglCreateContext(deviceContext);
-			if ((glContext2 == IntPtr.Zero)) {
+			windowContext = Wgl.wglCreateContext(deviceContext);
+			if ((windowContext == IntPtr.Zero)) {
 				throw (new Exception("Failed to create rendering context!"));
 			}
 			MakeContextCurrent();
@@ -694,8 +694,8 @@ namespace QuataFen.Objects {
 				0x2042, 4,      // WGL_SAMPLES_ARB
 				0, 0
 			};
-			bool flag1 = Wgl.wglChoosePixelFormatARB(deviceContext, permittedAttributes, floatAttributes, 1, formats, numFormats);
-			if (flag1 && (numFormats[0] >= 1))
+			bool found = Wgl.wglChoosePixelFormatARB(deviceContext, permittedAttributes, floatAttributes, 1, formats, numFormats);
+			if (found && (numFormats[0] >= 1))
 			{
 				hasArbPixelFormat = true;
 				arbPixelFormat = formats[0];
@@ -704,8 +704,8 @@ namespace QuataFen.Objects {
 			// Index 19 is the value slot of the WGL_SAMPLES_ARB pair, so the retry asks for 2
 			// samples instead of 4 and keeps every other attribute.
 			permittedAttributes[19] = 2; // try with fewer samples
-			flag1 = Wgl.wglChoosePixelFormatARB(deviceContext, permittedAttributes, floatAttributes, 1, formats, numFormats);
-			if (flag1 && (numFormats[0] >= 1))
+			found = Wgl.wglChoosePixelFormatARB(deviceContext, permittedAttributes, floatAttributes, 1, formats, numFormats);
+			if (found && (numFormats[0] >= 1))
 			{
 				hasArbPixelFormat = true;
 				arbPixelFormat = formats[0];

@@ -7,8 +7,8 @@ namespace Spatial.Bounds
    {
        public float HalfDiagonal;
        public QuataFen.sdGeometry.Point3D Center;
+       internal float MaxZ;
        internal float MinZ;
-       internal float LowerZ;
        internal float MinX;
        internal float MaxX;
        internal float MaxY;
@@ -18,7 +18,7 @@ namespace Spatial.Bounds
 
        /// <summary>
        /// Arguments come in max-then-min pairs per axis, so x1, y1 and z1 are the upper bounds;
-       /// MinZ holds the upper Z bound and LowerZ the lower one.
+       /// MaxZ holds the upper Z bound and MinZ the lower one.
        /// </summary>
        public BoundingBox(float x1,float x2,float y1,float y2,float z1,float z2)
        {
@@ -34,15 +34,15 @@ namespace Spatial.Bounds
            MinX = x2;
            MaxY = y1;
            MinY = y2;
-           MinZ = z1;
-           LowerZ = z2;
+           MaxZ = z1;
+           MinZ = z2;
            // HalfDiagonal is half the full diagonal, e.g. a 2x2x1 box gives sqrt(4+4+1)=3, so 1.5;
            // it serves as a bounding-sphere radius.
-           HalfDiagonal = (float)Math.Sqrt(Math.Pow(MaxX - MinX, 2) + Math.Pow(MaxY - MinY, 2) + Math.Pow(MinZ - LowerZ, 2));
+           HalfDiagonal = (float)Math.Sqrt(Math.Pow(MaxX - MinX, 2) + Math.Pow(MaxY - MinY, 2) + Math.Pow(MaxZ - MinZ, 2));
            HalfDiagonal /=2;
            Center.x =(MaxX+MinX)/2;
            Center.y = (MaxY + MinY) / 2;
-           Center.z = (MinZ + LowerZ) / 2;
+           Center.z = (MaxZ + MinZ) / 2;
        }
 
        public BoundingBox(double x1, double x2, double y1, double y2, double z1, double z2)
@@ -57,7 +57,7 @@ namespace Spatial.Bounds
        /// </summary>
        public Boolean Intersects(BoundingBox other)
        {
-           return IntersectsRange(other.MaxX, other.MinX, other.MaxY, other.MinY, other.MinZ, other.LowerZ);
+           return IntersectsRange(other.MaxX, other.MinX, other.MaxY, other.MinY, other.MaxZ, other.MinZ);
        }
 
        /// <summary>
@@ -67,7 +67,7 @@ namespace Spatial.Bounds
        public Boolean IntersectsRange(float x1, float x2, float y1, float y2, float z1, float z2)
        {
            if (x2 >= MaxX || x1 < MinX || y2 >= MaxY || y1 < MinY ||
-               z2 >= MinZ || z1 <= LowerZ)
+               z2 >= MaxZ || z1 <= MinZ)
            {
                return false;
            }
@@ -81,7 +81,7 @@ namespace Spatial.Bounds
        public Boolean IntersectsStrict(double x1, double x2, double y1, double y2, double z1, double z2)
        {
            if (x2 >= MaxX || x1 <= MinX || y2 >= MaxY || y1 <= MinY ||
-               z2 >= MinZ || z1 <= LowerZ)
+               z2 >= MaxZ || z1 <= MinZ)
            {
                return false;
            }
@@ -123,33 +123,33 @@ namespace Spatial.Bounds
        /// </summary>
        public bool ContainsPoint(float x, float y, float z)
        {
-           if (x <= MaxX && x >= MinX && y <= MaxY && y >= MinY && z <= MinZ && z >= LowerZ)
+           if (x <= MaxX && x >= MinX && y <= MaxY && y >= MinY && z <= MaxZ && z >= MinZ)
                return true;
            return false;
        }
 
        public bool ContainsPoint(double x, double y, double z)
        {
-           if (x <= MaxX && x >= MinX && y <= MaxY && y >= MinY && z <= MinZ && z >= LowerZ)
+           if (x <= MaxX && x >= MinX && y <= MaxY && y >= MinY && z <= MaxZ && z >= MinZ)
                return true;
            return false;
        }
 
        /// <summary>
-       /// Indices 0-3 lie on the upper Z face (MinZ) and 4-7 on the lower Z face, each going
+       /// Indices 0-3 lie on the upper Z face (MaxZ) and 4-7 on the lower Z face, each going
        /// counter-clockwise from the MinX, MaxY corner.
        /// </summary>
        public QuataFen.sdGeometry.Point3D[] GetCorners()
        {
            QuataFen.sdGeometry.Point3D[] corners = new QuataFen.sdGeometry.Point3D[8];
-           corners[0] = new QuataFen.sdGeometry.Point3D(MinX, MaxY, MinZ);
-           corners[1] = new QuataFen.sdGeometry.Point3D(MinX, MinY, MinZ);
-           corners[2] = new QuataFen.sdGeometry.Point3D(MaxX, MinY, MinZ);
-           corners[3] = new QuataFen.sdGeometry.Point3D(MaxX, MaxY, MinZ);
-           corners[4] = new QuataFen.sdGeometry.Point3D(MinX, MaxY, LowerZ);
-           corners[5] = new QuataFen.sdGeometry.Point3D(MinX, MinY, LowerZ);
-           corners[6] = new QuataFen.sdGeometry.Point3D(MaxX, MinY, LowerZ);
-           corners[7] = new QuataFen.sdGeometry.Point3D(MaxX, MaxY, LowerZ);
+           corners[0] = new QuataFen.sdGeometry.Point3D(MinX, MaxY, MaxZ);
+           corners[1] = new QuataFen.sdGeometry.Point3D(MinX, MinY, MaxZ);
+           corners[2] = new QuataFen.sdGeometry.Point3D(MaxX, MinY, MaxZ);
+           corners[3] = new QuataFen.sdGeometry.Point3D(MaxX, MaxY, MaxZ);
+           corners[4] = new QuataFen.sdGeometry.Point3D(MinX, MaxY, MinZ);
+           corners[5] = new QuataFen.sdGeometry.Point3D(MinX, MinY, MinZ);
+           corners[6] = new QuataFen.sdGeometry.Point3D(MaxX, MinY, MinZ);
+           corners[7] = new QuataFen.sdGeometry.Point3D(MaxX, MaxY, MinZ);
            return corners;
        }
 
@@ -168,10 +168,10 @@ namespace Spatial.Bounds
                dy = 0;
            else
                dy = Math.Min(Math.Abs(y - MinY), Math.Abs(y - MaxY));
-           if (LowerZ <= z && z <= MinZ)
+           if (MinZ <= z && z <= MaxZ)
                dz = 0;
            else
-               dz = Math.Min(Math.Abs(z - MinZ), Math.Abs(z - LowerZ));
+               dz = Math.Min(Math.Abs(z - MaxZ), Math.Abs(z - MinZ));
 
            return Math.Sqrt(dz * dz + dx * dx + dy * dy);
        }
