@@ -26,8 +26,8 @@ namespace App.Logging
         /// </summary>
         public ErrorLogger(string message)
         {
-            string message2 = StringTable.StringTable.aml(16394) + DateTime.Now.ToString() + StringTable.StringTable.aml(16400) + message;
-            ErrorLogger.WriteToLog(message2);
+            string entry = StringTable.StringTable.aml(16394) + DateTime.Now.ToString() + StringTable.StringTable.aml(16400) + message;
+            ErrorLogger.WriteToLog(entry);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -108,11 +108,11 @@ namespace App.Logging
                 }
             }
             // Indexing element zero throws if the assembly has no company attribute.
-            object[] customAttributes = entryAssembly.GetCustomAttributes(typeof(AssemblyCompanyAttribute), false);
-            string company = ((AssemblyCompanyAttribute)customAttributes[0]).Company;
+            object[] companyAttributes = entryAssembly.GetCustomAttributes(typeof(AssemblyCompanyAttribute), false);
+            string company = ((AssemblyCompanyAttribute)companyAttributes[0]).Company;
             // The same holds for a missing product attribute.
-            object[] customAttributes2 = entryAssembly.GetCustomAttributes(typeof(AssemblyProductAttribute), false);
-            string product = ((AssemblyProductAttribute)customAttributes2[0]).Product;
+            object[] productAttributes = entryAssembly.GetCustomAttributes(typeof(AssemblyProductAttribute), false);
+            string product = ((AssemblyProductAttribute)productAttributes[0]).Product;
             string folderPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
             return folderPath + StringTable.StringTable.aml(16352) + company + StringTable.StringTable.aml(16358) + product;
         }
