@@ -441,7 +441,7 @@ namespace DxfImport
                 string layer = StringTable.StringTable.aml(36262);
                 int j = 0;
                 int color = -1;
-                int DimType = 0;
+                int dimensionType = 0;
                 double rot = 0;
                 string textOverride = "";
                 string styleName = "";
@@ -450,24 +450,24 @@ namespace DxfImport
                 // -1 means no measurement override was found. It is checked before assigning the
                 // measurement further down.
                 double Meas = -1;
-                string arrowBlock1 = "";
-                string arrowBlock2 = "";
+                string arrowName1 = "";
+                string arrowName2 = "";
                 // Five definition points, filled by the point codes in whatever order they appear
                 // in the file. Points not present stay at the origin.
-                sdGeometry.Point3D[] p = new sdGeometry.Point3D[5];
+                sdGeometry.Point3D[] definitionPoints = new sdGeometry.Point3D[5];
 
                 //init point
                 for (j = 0; j < 5; j++)
                 {
-                    p[j] = new sdGeometry.Point3D(0, 0, 0);
+                    definitionPoints[j] = new sdGeometry.Point3D(0, 0, 0);
                 }
 
 
                 EntityContext context = new EntityContext();
-                // ds starts as a copy of the named style once the style handle is read, and then
+                // dimStyle starts as a copy of the named style once the style handle is read, and then
                 // takes the per-entity overrides from the extended data.
-                sdDimStyle ds = new sdDimStyle(null);
-                sdDimStyle ods = null;
+                sdDimStyle dimStyle = new sdDimStyle(null);
+                sdDimStyle foundStyle = null;
 
                 do
                 {    //define dim entry
@@ -475,61 +475,61 @@ namespace DxfImport
                     if (buf == StringTable.StringTable.aml(36268))
                     {
                         buf = ReadRawValue(reader);
-                        p[3].x = ParseDouble(buf);
+                        definitionPoints[3].x = ParseDouble(buf);
                         buf = ReadRawValue(reader);
                         buf = ReadRawValue(reader);
-                        p[3].y = ParseDouble(buf);
+                        definitionPoints[3].y = ParseDouble(buf);
                         buf = ReadRawValue(reader);
                         buf = ReadRawValue(reader);
-                        p[3].z = ParseDouble(buf);
+                        definitionPoints[3].z = ParseDouble(buf);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36276))
                     {
                         buf = ReadRawValue(reader);
-                        p[2].x = ParseDouble(buf);
+                        definitionPoints[2].x = ParseDouble(buf);
                         buf = ReadRawValue(reader);
                         buf = ReadRawValue(reader);
-                        p[2].y = ParseDouble(buf);
+                        definitionPoints[2].y = ParseDouble(buf);
                         buf = ReadRawValue(reader);
                         buf = ReadRawValue(reader);
-                        p[2].z = ParseDouble(buf);
+                        definitionPoints[2].z = ParseDouble(buf);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36284))
                     {
                         buf = ReadRawValue(reader);
-                        p[0].x = ParseDouble(buf);
+                        definitionPoints[0].x = ParseDouble(buf);
                         buf = ReadRawValue(reader);
                         buf = ReadRawValue(reader);
-                        p[0].y = ParseDouble(buf);
+                        definitionPoints[0].y = ParseDouble(buf);
                         buf = ReadRawValue(reader);
                         buf = ReadRawValue(reader);
-                        p[0].z = ParseDouble(buf);
+                        definitionPoints[0].z = ParseDouble(buf);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36292))
                     {
                         buf = ReadRawValue(reader);
-                        p[1].x = ParseDouble(buf);
+                        definitionPoints[1].x = ParseDouble(buf);
                         buf = ReadRawValue(reader);
                         buf = ReadRawValue(reader);
-                        p[1].y = ParseDouble(buf);
+                        definitionPoints[1].y = ParseDouble(buf);
                         buf = ReadRawValue(reader);
                         buf = ReadRawValue(reader);
-                        p[1].z = ParseDouble(buf);
+                        definitionPoints[1].z = ParseDouble(buf);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36300))
                     {
                         buf = ReadRawValue(reader);
-                        p[4].x = ParseDouble(buf);
+                        definitionPoints[4].x = ParseDouble(buf);
                         buf = ReadRawValue(reader);
                         buf = ReadRawValue(reader);
-                        p[4].y = ParseDouble(buf);
+                        definitionPoints[4].y = ParseDouble(buf);
                         buf = ReadRawValue(reader);
                         buf = ReadRawValue(reader);
-                        p[4].z = ParseDouble(buf);
+                        definitionPoints[4].z = ParseDouble(buf);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36308))
@@ -566,7 +566,7 @@ namespace DxfImport
                     {
                         buf = ReadRawValue(reader);
                         int t = ParseInt(buf);
-                        DimType = t;
+                        dimensionType = t;
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36348))
@@ -611,8 +611,8 @@ namespace DxfImport
                         handle = buf;
                         // handle is reused here for the style lookup and again, later, as the key
                         // in the extended data loop.
-                        ods = DrawArea.DimStyles.Find(handle);
-                        ds.Copy(ods);
+                        foundStyle = DrawArea.DimStyles.Find(handle);
+                        dimStyle.Copy(foundStyle);
                         buf = "";
                     }
                     else if (buf == StringTable.StringTable.aml(36408))
@@ -656,27 +656,27 @@ namespace DxfImport
                                     {
                                         buf = ReadEntry(reader);
 
-                                        if (handle == StringTable.StringTable.aml(36496)) { ds.ExtLine1 = !(buf == StringTable.StringTable.aml(36504)); }
-                                        else if (handle == StringTable.StringTable.aml(36510)) { ds.ExtLine2 = !(buf == StringTable.StringTable.aml(36518)); }
-                                        else if (handle == StringTable.StringTable.aml(36524)) { ds.OverallScale = ParseDouble(buf); }
-                                        else if (handle == StringTable.StringTable.aml(36532)) { ds.ArrowSize = ParseDouble(buf); }
-                                        else if (handle == StringTable.StringTable.aml(36540)) { ds.DimLine1 = !(buf == StringTable.StringTable.aml(36550)); }
-                                        else if (handle == StringTable.StringTable.aml(36556)) { ds.DimLine2 = !(buf == StringTable.StringTable.aml(36566)); }
-                                        else if (handle == StringTable.StringTable.aml(36572)) { int k = ParseInt(buf); ds.TextVerJust = (Constants.DimTextVerJust)k; }
-                                        else if (handle == StringTable.StringTable.aml(36580)) { ds.TextHeight = ParseDouble(buf); }
+                                        if (handle == StringTable.StringTable.aml(36496)) { dimStyle.ExtLine1 = !(buf == StringTable.StringTable.aml(36504)); }
+                                        else if (handle == StringTable.StringTable.aml(36510)) { dimStyle.ExtLine2 = !(buf == StringTable.StringTable.aml(36518)); }
+                                        else if (handle == StringTable.StringTable.aml(36524)) { dimStyle.OverallScale = ParseDouble(buf); }
+                                        else if (handle == StringTable.StringTable.aml(36532)) { dimStyle.ArrowSize = ParseDouble(buf); }
+                                        else if (handle == StringTable.StringTable.aml(36540)) { dimStyle.DimLine1 = !(buf == StringTable.StringTable.aml(36550)); }
+                                        else if (handle == StringTable.StringTable.aml(36556)) { dimStyle.DimLine2 = !(buf == StringTable.StringTable.aml(36566)); }
+                                        else if (handle == StringTable.StringTable.aml(36572)) { int k = ParseInt(buf); dimStyle.TextVerJust = (Constants.DimTextVerJust)k; }
+                                        else if (handle == StringTable.StringTable.aml(36580)) { dimStyle.TextHeight = ParseDouble(buf); }
                                         else if (handle == StringTable.StringTable.aml(36590)) { Meas = ParseDouble(buf); }
-                                        else if (handle == StringTable.StringTable.aml(36600)) { ds.DimGap = ParseDouble(buf); }
-                                        else if (handle == StringTable.StringTable.aml(36610)) { ds.DimLineForce = (ParseInt(buf) == 1); }
-                                        else if (handle == StringTable.StringTable.aml(36620)) { ds.TextInside = (ParseInt(buf) == 1); }
-                                        else if (handle == StringTable.StringTable.aml(36630)) { ds.DimLineInside = (ParseInt(buf) == 1); }
-                                        else if (handle == StringTable.StringTable.aml(36640)) { int j1 = ParseInt(buf); ApplyColorIndex(ds.DimLineColor, j1); }
-                                        else if (handle == StringTable.StringTable.aml(36650)) { int j2 = ParseInt(buf); ApplyColorIndex(ds.ExtLineColor, j2); }
-                                        else if (handle == StringTable.StringTable.aml(36660)) { int j3 = ParseInt(buf); ApplyColorIndex(ds.TextColor, j3); }
-                                        else if (handle == StringTable.StringTable.aml(36670)) { ds.TextMovement = (Constants.TextMoveEnum)ParseInt(buf); }
-                                        else if (handle == StringTable.StringTable.aml(36680)) { ds.DimFit = (Constants.DimFitEnum)ParseInt(buf); }
+                                        else if (handle == StringTable.StringTable.aml(36600)) { dimStyle.DimGap = ParseDouble(buf); }
+                                        else if (handle == StringTable.StringTable.aml(36610)) { dimStyle.DimLineForce = (ParseInt(buf) == 1); }
+                                        else if (handle == StringTable.StringTable.aml(36620)) { dimStyle.TextInside = (ParseInt(buf) == 1); }
+                                        else if (handle == StringTable.StringTable.aml(36630)) { dimStyle.DimLineInside = (ParseInt(buf) == 1); }
+                                        else if (handle == StringTable.StringTable.aml(36640)) { int j1 = ParseInt(buf); ApplyColorIndex(dimStyle.DimLineColor, j1); }
+                                        else if (handle == StringTable.StringTable.aml(36650)) { int j2 = ParseInt(buf); ApplyColorIndex(dimStyle.ExtLineColor, j2); }
+                                        else if (handle == StringTable.StringTable.aml(36660)) { int j3 = ParseInt(buf); ApplyColorIndex(dimStyle.TextColor, j3); }
+                                        else if (handle == StringTable.StringTable.aml(36670)) { dimStyle.TextMovement = (Constants.TextMoveEnum)ParseInt(buf); }
+                                        else if (handle == StringTable.StringTable.aml(36680)) { dimStyle.DimFit = (Constants.DimFitEnum)ParseInt(buf); }
                                         else if (handle == StringTable.StringTable.aml(36690)) { styleName = buf; }
-                                        else if (handle == StringTable.StringTable.aml(36700)) { arrowBlock1 = buf; }
-                                        else if (handle == StringTable.StringTable.aml(36710)) { arrowBlock2 = buf; }
+                                        else if (handle == StringTable.StringTable.aml(36700)) { arrowName1 = buf; }
+                                        else if (handle == StringTable.StringTable.aml(36710)) { arrowName2 = buf; }
                                         handle = "";
                                     }
                                     else
@@ -705,26 +705,26 @@ namespace DxfImport
                 ocs[2] = new sdGeometry.Point3D(0.0, 0.0, 1.0);
                 ocs[3] = new sdGeometry.Point3D(0.0, 0.0, 0.0);
 
-                sdGeometry.sdMatrix  tr = new QuataFen.sdGeometry.sdMatrix();
-                tr.SetIdentity();
-                tr.Rotate(new QuataFen.sdGeometry.Point3D(0, 0, 0), new QuataFen.sdGeometry.Point3D(0, 0, 1), -rot);
-                tr.TransFormPts(ocs, 4);
+                sdGeometry.sdMatrix  rotationMatrix = new QuataFen.sdGeometry.sdMatrix();
+                rotationMatrix.SetIdentity();
+                rotationMatrix.Rotate(new QuataFen.sdGeometry.Point3D(0, 0, 0), new QuataFen.sdGeometry.Point3D(0, 0, 1), -rot);
+                rotationMatrix.TransFormPts(ocs, 4);
 
-                sdGeometry.sdMatrix m = new  sdGeometry.sdMatrix();
-                m.SetIdentity();
-                sdGeometry.sdMath.GetOcsMatrix(extrusion1, m);
-                m.TransFormPts(ocs, 4);
-
-
-                sdGeometry.Point3D[] p1 = new sdGeometry.Point3D[5];
+                sdGeometry.sdMatrix ocsMatrix = new  sdGeometry.sdMatrix();
+                ocsMatrix.SetIdentity();
+                sdGeometry.sdMath.GetOcsMatrix(extrusion1, ocsMatrix);
+                ocsMatrix.TransFormPts(ocs, 4);
 
 
-                // The points are reordered to match the create calls below. p[2] is left out and
+                sdGeometry.Point3D[] points = new sdGeometry.Point3D[5];
+
+
+                // The points are reordered to match the create calls below. definitionPoints[2] is left out and
                 // used directly as the text point.
-                p1[0] = p[0];
-                p1[1] = p[1];
-                p1[2] = p[3];
-                p1[3] = p[4];
+                points[0] = definitionPoints[0];
+                points[1] = definitionPoints[1];
+                points[2] = definitionPoints[3];
+                points[3] = definitionPoints[4];
 
 
 
@@ -733,13 +733,13 @@ namespace DxfImport
                 sdGeometry.sdMath.GetMatrixFrame(ocs, unocs);
                 unocs.Inverse();
 
-                // m2 is the inverse of the extrusion matrix, so it maps the definition points into
+                // inverse is the inverse of the extrusion matrix, so it maps the definition points into
                 // the dimension's own plane.
-                sdGeometry.sdMatrix m2 = m.Inverse();
+                sdGeometry.sdMatrix inverse = ocsMatrix.Inverse();
 
-                m2.TransFormPts(p1);
-                sdGeometry.Point3D textmppt = p[2];
-                m.TransFormPts(ref textmppt);
+                inverse.TransFormPts(points);
+                sdGeometry.Point3D textmppt = definitionPoints[2];
+                ocsMatrix.TransFormPts(ref textmppt);
 
 
 
@@ -747,28 +747,28 @@ namespace DxfImport
 
 
                 //regenz axis
-                sdGeometry.Line3D axx = new sdGeometry.Line3D(p1[0], p1[3]);
-                sdGeometry.Line2D axy = new sdGeometry.Line2D(new sdGeometry.Point2D(p1[1].x, p1[1].y), new sdGeometry.Point2D(p1[1].x, p1[1].y - 10.0));
-                QuataFen.sdGeometry.Point2D pt = axy.MapPointToLine(new QuataFen.sdGeometry.Point2D(p1[3].x, p1[3].y));
-                sdGeometry.Point2D textmppt2 = pt.midPoint(new sdGeometry.Point2D(p1[3].x, p1[3].y));
-                sdGeometry.Point3D textmppt2_3d = new sdGeometry.Point3D(textmppt2.x, textmppt2.y, p1[0].z);
+                sdGeometry.Line3D axx = new sdGeometry.Line3D(points[0], points[3]);
+                sdGeometry.Line2D axy = new sdGeometry.Line2D(new sdGeometry.Point2D(points[1].x, points[1].y), new sdGeometry.Point2D(points[1].x, points[1].y - 10.0));
+                QuataFen.sdGeometry.Point2D pt = axy.MapPointToLine(new QuataFen.sdGeometry.Point2D(points[3].x, points[3].y));
+                sdGeometry.Point2D textmppt2 = pt.midPoint(new sdGeometry.Point2D(points[3].x, points[3].y));
+                sdGeometry.Point3D textmppt2_3d = new sdGeometry.Point3D(textmppt2.x, textmppt2.y, points[0].z);
 
 
                 //判断标注类型
-                int dimtype = DimType;
+                int dimType = dimensionType;
 
                 //将结果和负标注偏移看做两种类型,下面要判断bit7与bit6
-                int p10 = dimtype / 128;
-                if (p10 >= 1) { dimtype -= 128; }
-                p10 = dimtype / 64; //负标注偏移
-                if (p10 >= 1) { dimtype -= 64; }
-                p10 = dimtype / 32; //x轴是标注绘制方向
-                if (p10 >= 1) { dimtype -= 32; }
+                int flag = dimType / 128;
+                if (flag >= 1) { dimType -= 128; }
+                flag = dimType / 64; //负标注偏移
+                if (flag >= 1) { dimType -= 64; }
+                flag = dimType / 32; //x轴是标注绘制方向
+                if (flag >= 1) { dimType -= 32; }
                 //将全局坐标转变为以dim为原点和XY轴单位向量的ucs，然后求点关于此ucs的坐标（也可以从局部->全局）
 
                 //检查线型，图层是否存在，颜色按dimensionstyle
 
-                if (ods != null) { DrawArea.ActiveDimStyle = ods; }
+                if (foundStyle != null) { DrawArea.ActiveDimStyle = foundStyle; }
 
 
                 DrawArea.ActiveLayerStr = layer;
@@ -776,93 +776,93 @@ namespace DxfImport
 
                 // Both arrows start from the default arrow block. A name is taken only when a
                 // block with that name exists.
-                string fba1 =
+                string arrowBlock1 =
                 sdDrawArea.ConstantDefaultDimArrow;
-                string fba2 =
+                string arrowBlock2 =
                     sdDrawArea.ConstantDefaultDimArrow;
 
 
-                String uba1 = "";
-                String uba2 = "";
+                String pendingArrow1 = "";
+                String pendingArrow2 = "";
 
                 // Arrows from the style are resolved first, and the entity's own arrow names below
-                // then take precedence. A name with no block yet goes into uba1 or uba2 and is
+                // then take precedence. A name with no block yet goes into pendingArrow1 or pendingArrow2 and is
                 // bound later, while the default arrow stays in place for now.
-                if (ods != null && ods.TZRp1X8M4 != "")
+                if (foundStyle != null && foundStyle.TZRp1X8M4 != "")
                 {
-                    sdBlock db = DrawArea.Blocks.ei1GSGVh4(ods.TZRp1X8M4);
-                    if (db != null)
+                    sdBlock block = DrawArea.Blocks.ei1GSGVh4(foundStyle.TZRp1X8M4);
+                    if (block != null)
                     {
-                        fba1 = db.Name;
+                        arrowBlock1 = block.Name;
                     }
                     else
                     {
-                        uba1 = ods.TZRp1X8M4;
+                        pendingArrow1 = foundStyle.TZRp1X8M4;
                     }
                 }
-                if (ods != null && ods.bqgNwuk9H != "")
+                if (foundStyle != null && foundStyle.bqgNwuk9H != "")
                 {
-                    sdBlock db = DrawArea.Blocks.ei1GSGVh4(ods.bqgNwuk9H);
-                    if (db != null)
+                    sdBlock block = DrawArea.Blocks.ei1GSGVh4(foundStyle.bqgNwuk9H);
+                    if (block != null)
                     {
-                        fba2 = db.Name;
+                        arrowBlock2 = block.Name;
                     }
                     else
                     {
-                        uba2 = ods.bqgNwuk9H;
+                        pendingArrow2 = foundStyle.bqgNwuk9H;
                     }
                 }
 
-                if (arrowBlock1 != "")
+                if (arrowName1 != "")
                 {
-                    sdBlock db = DrawArea.Blocks.ei1GSGVh4(arrowBlock1);
-                    if (db != null)
+                    sdBlock block = DrawArea.Blocks.ei1GSGVh4(arrowName1);
+                    if (block != null)
                     {
-                        fba1 = db.Name;
+                        arrowBlock1 = block.Name;
 
                     }
                     else
                     {
-                        uba1 = arrowBlock1;
+                        pendingArrow1 = arrowName1;
                     }
                 }
 
-                if (arrowBlock2 != "")
+                if (arrowName2 != "")
                 {
-                    sdBlock db = DrawArea.Blocks.ei1GSGVh4(arrowBlock2);
-                    if (db != null)
+                    sdBlock block = DrawArea.Blocks.ei1GSGVh4(arrowName2);
+                    if (block != null)
                     {
-                        fba2 = db.Name;
+                        arrowBlock2 = block.Name;
                     }
                     else
                     {
-                        uba2 = arrowBlock2;
+                        pendingArrow2 = arrowName2;
                     }
                 }
 
 
 
 
-                sdDimBase DimX = null;
+                sdDimBase dimension = null;
 
                 // Supported types: 0 rotated, 1 aligned, 2 angular, 5 three-point angular. Any
                 // other type returns null without creating anything.
-                if (dimtype == 0)
+                if (dimType == 0)
                 {
-                    DimX = DrawArea.CreateRotatedDimension(p1[0], p1[1], p[2], m, rot, fba1, fba2);
+                    dimension = DrawArea.CreateRotatedDimension(points[0], points[1], definitionPoints[2], ocsMatrix, rot, arrowBlock1, arrowBlock2);
                 }
-                else if (dimtype == 1)
+                else if (dimType == 1)
                 {
-                    DimX = DrawArea.CreateAlignDimension(p1[0], p1[1], p[2], fba1, fba2);
+                    dimension = DrawArea.CreateAlignDimension(points[0], points[1], definitionPoints[2], arrowBlock1, arrowBlock2);
                 }
-                else if (dimtype == 2)
+                else if (dimType == 2)
                 {
-                    DimX = DrawArea.CreateAngularDimension(p1[3], p1[2], p1[1], p[2], fba1, fba2);
+                    dimension = DrawArea.CreateAngularDimension(points[3], points[2], points[1], definitionPoints[2], arrowBlock1, arrowBlock2);
                 }
-                else if (dimtype == 5)
+                else if (dimType == 5)
                 {
-                    DimX = DrawArea.CreateAngularDimension(p1[0], p1[3], p1[1], p[2], fba1, fba2);
-                    (DimX as sdDimAngular).DimAngType = Constants.DimAngularType._3p;
+                    dimension = DrawArea.CreateAngularDimension(points[0], points[3], points[1], definitionPoints[2], arrowBlock1, arrowBlock2);
+                    (dimension as sdDimAngular).DimAngType = Constants.DimAngularType._3p;
                 }
                 else
                 {
@@ -871,70 +871,70 @@ namespace DxfImport
 
 
                 // The dimension is queued only when at least one arrow name is still unresolved.
-                if (uba1 != "" || uba2 != "")
+                if (pendingArrow1 != "" || pendingArrow2 != "")
                 {
-                    DeferredItems.Add(new DeferredEntity(uba1, uba2, DimX)); //对尚未绑定的引用新建类,DimX再put进形类
+                    DeferredItems.Add(new DeferredEntity(pendingArrow1, pendingArrow2, dimension)); //对尚未绑定的引用新建类,dimension再put进形类
                 }
-                // The style is applied after creation, so the overrides in ds replace what the
+                // The style is applied after creation, so the overrides in dimStyle replace what the
                 // active style set up.
-                DimX.SetDimStyle(ds);
-                DimX.TextOverride = textOverride;
+                dimension.SetDimStyle(dimStyle);
+                dimension.TextOverride = textOverride;
                 
                 if (styleName != "")
                 {
-                    sdTextStyle ts = DrawArea.TextStyles.HEySAbXVX(styleName);
-                    if (ts != null)
+                    sdTextStyle textStyle = DrawArea.TextStyles.HEySAbXVX(styleName);
+                    if (textStyle != null)
                     {
-                        DimX.iw7CB0UW1.Zp69yrjbP(ts);
+                        dimension.iw7CB0UW1.Zp69yrjbP(textStyle);
                     }
                 }
 
 
-                ApplyEntityColor(DimX, color);
+                ApplyEntityColor(dimension, color);
 
                 // The stored measurement is replaced only when extended data supplied one.
                 if (Meas != -1)
                 {
-                    DimX.iw7CB0UW1.w9O7elELs = Meas;
+                    dimension.iw7CB0UW1.w9O7elELs = Meas;
                 }
 
-                if (dimtype == 0)
+                if (dimType == 0)
                 {
-                    DimX.abk = blockName;
+                    dimension.abk = blockName;
 
                 }
 
-                else if (dimtype == 1)
+                else if (dimType == 1)
                 {
                     // Only aligned dimensions get the extrusion matrix after creation. The rotated
                     // type gets m through its create call.
-                    DimX.ApplyMatrix(m);
-                    DimX.abk = blockName;
+                    dimension.ApplyMatrix(ocsMatrix);
+                    dimension.abk = blockName;
 
 
                 }
 
-                else if (dimtype == 2 || dimtype == 5)
+                else if (dimType == 2 || dimType == 5)
                 {
-                    DimX.abk = blockName;
+                    dimension.abk = blockName;
                 }
 
                 //moves dim block back
 
                
                 
-                sdGeometry.Point3D moveto = p[3];
-                m2.TransFormPts(ref moveto);
+                sdGeometry.Point3D moveto = definitionPoints[3];
+                inverse.TransFormPts(ref moveto);
 
 
-                if (DimX.abk != "")
+                if (dimension.abk != "")
                 {
-                    // The block is moved by the z of p1[2], which is the p[3] definition point
-                    // after the m2 transform.
-                    sdBlock db = DrawArea.Blocks.agt[blockName] as sdBlock;
-                    if (db != null)
+                    // The block is moved by the z of points[2], which is the definitionPoints[3] definition point
+                    // after the inverse transform.
+                    sdBlock block = DrawArea.Blocks.agt[blockName] as sdBlock;
+                    if (block != null)
                     {
-                        db.Move(new sdGeometry.Point3D(0, 0, p1[2].z));
+                        block.Move(new sdGeometry.Point3D(0, 0, points[2].z));
                     }
 
                 }
@@ -942,9 +942,9 @@ namespace DxfImport
 
                 //add to list
 
-                context.ApplyColor(DimX);
+                context.ApplyColor(dimension);
            
-                return DimX;
+                return dimension;
          
             }
 
