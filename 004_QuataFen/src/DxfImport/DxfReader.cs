@@ -211,40 +211,40 @@ namespace DxfImport
 		/// <summary>
 		/// 读书系统变量段落
 		/// </summary>
-		public void ReadHeaderVariable(string ls, StreamReader sr)
+		public void ReadHeaderVariable(string value, StreamReader reader)
 		{
 
-			if (ls == StringTable.StringTable.aml(33018))       //线型比例
+			if (value == StringTable.StringTable.aml(33018))       //线型比例
 			{
-				ls = ReadValue(sr);
-				ls = ReadValue(sr);
-				DrawArea.gLineTypeScale = ParseDouble(ls);
+				value = ReadValue(reader);
+				value = ReadValue(reader);
+				DrawArea.gLineTypeScale = ParseDouble(value);
 			}
-			else if (ls == StringTable.StringTable.aml(33038))    //点类型
+			else if (value == StringTable.StringTable.aml(33038))    //点类型
 			{
-				ls = ReadValue(sr);
-				ls = ReadValue(sr);
+				value = ReadValue(reader);
+				value = ReadValue(reader);
 				// Unlike the other header values this uses Int16.Parse, so text that is not a
 				// number or lies outside the short range throws instead of falling back to 0.
-				DrawArea.ActivePointStyle = Int16.Parse(ls);					//实际要求的是short int 越界检查错立刻导致异常
+				DrawArea.ActivePointStyle = Int16.Parse(value);					//实际要求的是short int 越界检查错立刻导致异常
 			}
-			else if (ls == StringTable.StringTable.aml(33056))   //点大小
+			else if (value == StringTable.StringTable.aml(33056))   //点大小
 			{
-				ls = ReadValue(sr);
-				ls = ReadValue(sr);
-				DrawArea.ActivePointSize = ParseDouble(ls);
+				value = ReadValue(reader);
+				value = ReadValue(reader);
+				DrawArea.ActivePointSize = ParseDouble(value);
 			}
-			else if (ls == StringTable.StringTable.aml(33074))
+			else if (value == StringTable.StringTable.aml(33074))
 			{
-				ls = ReadValue(sr);
-				ls = ReadValue(sr);
-				ActiveLayerName = ls;
+				value = ReadValue(reader);
+				value = ReadValue(reader);
+				ActiveLayerName = value;
 			}
-			else if (ls == StringTable.StringTable.aml(33092))
+			else if (value == StringTable.StringTable.aml(33092))
 			{
-				ls = ReadValue(sr);
-				ls = ReadValue(sr);
-				ActiveTextStyleName = ls;
+				value = ReadValue(reader);
+				value = ReadValue(reader);
+				ActiveTextStyleName = value;
 			}
 		}
 		/// <summary>
@@ -257,8 +257,8 @@ namespace DxfImport
 			bool frozen = false;
 			int Color = 0;
 			int Flags = 0;
-			string Lt = "";
-			int LW = 0;
+			string lineTypeName = "";
+			int lineWeight = 0;
 			EntityContext context = new EntityContext();
 
 			do
@@ -296,13 +296,13 @@ namespace DxfImport
 				else if (str == StringTable.StringTable.aml(33174))  // Line type name
 				{
 					str = ReadRawValue(fs);
-					Lt = str;
+					lineTypeName = str;
 
 				}
 				else if (str == StringTable.StringTable.aml(33180))  // Lineweight enum value 
 				{
 					str = ReadRawValue(fs);
-					LW = ParseInt(str);
+					lineWeight = ParseInt(str);
 					str = "";
 				}
 				else if (this.SkipCommonGroup(str, fs, context) == 1)
@@ -370,14 +370,14 @@ namespace DxfImport
 				if (layer1 != null)
 				{
 					// A negative lineweight is by layer, by block or the default: no width of its own.
-					LW = Math.Max(LW, 0);
+					lineWeight = Math.Max(lineWeight, 0);
 					layer1.Frozen = frozen;
 					layer1.LineColor.ColorIndex = Color;
 					layer1.Locked = locked;
-					layer1.PenWidth = (float)LineWeightManipulate.LineWeightRatio * LW;
+					layer1.PenWidth = (float)LineWeightManipulate.LineWeightRatio * lineWeight;
 					// If the line type named on the layer is not found, lt may be null when it is
 					// handed to ahe.
-					sdLineType lt = DrawArea.LineTypes.Find(Lt);
+					sdLineType lt = DrawArea.LineTypes.Find(lineTypeName);
 
 					layer1.LineType.CopyFrom(lt);
 				}
@@ -521,9 +521,9 @@ namespace DxfImport
 			string str = "";
 			string LineType = "";
 			string lineText = "";
-			int NumVals;
-			double[] LT = null;
-			int LT_index = 0;
+			int count;
+			double[] segments = null;
+			int segmentIndex = 0;
 			EntityContext context = new EntityContext();
 			do
 			{
@@ -554,15 +554,15 @@ namespace DxfImport
 					str = ReadRawValue(fs);
 					// The count is read as a double and truncated toward zero; a negative count
 					// becomes 0, which leaves an empty array, and no line type is added.
-					NumVals = (int)ParseDouble(str);
-					if (NumVals < 0)
+					count = (int)ParseDouble(str);
+					if (count < 0)
 					{
-						NumVals = 0;
+						count = 0;
 					}
 					// A new count resets the array and the index, so segments read before the
 					// count are lost.
-					LT = new double[NumVals];
-					LT_index = 0;
+					segments = new double[count];
+					segmentIndex = 0;
 					str = "";
 				}
 				else if (str == StringTable.StringTable.aml(33386))
@@ -575,9 +575,9 @@ namespace DxfImport
 					str = this.ReadValue(fs);
 					// Segment lengths beyond the declared count are dropped rather than growing
 					// the array; if fewer arrive, the rest stay 0.
-					if (LT != null && LT_index < LT.Length)
+					if (segments != null && segmentIndex < segments.Length)
 					{
-						LT[LT_index++] = ParseDouble(str);
+						segments[segmentIndex++] = ParseDouble(str);
 					}
 					str = "";
 				}
@@ -631,9 +631,9 @@ namespace DxfImport
 			while (str != StringTable.StringTable.aml(33466));
 			// A line type is only added when the record declared at least one segment; Add's
 			// result is used without a null check.
-			if (LT != null && LT.Length > 0)
+			if (segments != null && segments.Length > 0)
 			{
-				sdLineType lt = DrawArea.LineTypes.Add(LineType, LT);
+				sdLineType lt = DrawArea.LineTypes.Add(LineType, segments);
 				lt.Comments = lineText;
 			}
 		}
