@@ -5,6 +5,6 @@ namespace Culling
 {
     public interface IRenderSurface
     {
-        bool IntersectsSphere(double a0, double a1, double a2, double a3);
+        bool IntersectsSphere(double x, double y, double z, double radius);
     }
 }

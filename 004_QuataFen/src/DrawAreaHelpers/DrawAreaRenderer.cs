@@ -20,34 +20,34 @@ namespace DrawAreaHelpers
         internal Display.ArrangeContext arrangeContext;
         private QuataFen.Objects.sdDrawArea drawArea;
 
-        internal DrawAreaRenderer(QuataFen.Objects.sdDrawArea a)
+        internal DrawAreaRenderer(QuataFen.Objects.sdDrawArea area)
         {
             // Validation comes first, so a failed check throws before any field is set or the
             // overlay is built.
             LicenseManager.Validate(typeof(DrawAreaRenderer));
 
             arrangeContext = new Display.ArrangeContext();
-            drawArea = a;
-            overlay = new DrawAreaOverlay(a);
+            drawArea = area;
+            overlay = new DrawAreaOverlay(area);
         }
 
         /// <summary>
         /// Null and frozen objects are skipped without error. The object itself picks which of the
         /// arrange lists it goes into, so this class never sorts by type.
         /// </summary>
-        public void AddObjectToArrange(sdBase a)
+        public void AddObjectToArrange(sdBase entity)
         {
-            if (a == null)
+            if (entity == null)
             {
                 return;
             }
 
-            if (a.Frozen)
+            if (entity.Frozen)
             {
                 return;
             }
 
-            a.AddArrangeObject(arrangeContext);
+            entity.AddArrangeObject(arrangeContext);
         }
 
         /// <summary>

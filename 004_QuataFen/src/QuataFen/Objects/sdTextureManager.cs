@@ -33,67 +33,67 @@ namespace QuataFen.Objects
 
         /// <summary>
         /// Writes an image definition object for each texture, owned by the dictionary under
-        /// handle a2: its picture file, size in pixels and the size of a pixel. a2 is written as
+        /// handle dictionaryHandle: its picture file, size in pixels and the size of a pixel. dictionaryHandle is written as
         /// WriteSections writes it where it names the dictionary. Nothing when there are no textures.
         /// </summary>
-        internal void WriteDefinitions(StreamWriter a0, DxfWriteContext a1, int a2)
+        internal void WriteDefinitions(StreamWriter writer, DxfWriteContext context, int dictionaryHandle)
         {
             foreach (sdTextureItem item in Items)
             {
-                a1.WriteString(0, "IMAGEDEF");
-                a1.WriteHexValue(5, DefinitionHandle(item, a1));
-                a1.WriteInt(330, a2);
-                a1.WriteString(100, "AcDbRasterImageDef");
-                a1.WriteInt(90, 0);
-                a1.WriteString(1, item.FileName);
-                a1.WriteDouble(10, item.Width);
-                a1.WriteDouble(20, item.Height);
-                a1.WriteDouble(11, 1);
-                a1.WriteDouble(21, 1);
-                a1.WriteInt(280, 1);
-                a1.WriteInt(281, 0);
+                context.WriteString(0, "IMAGEDEF");
+                context.WriteHexValue(5, DefinitionHandle(item, context));
+                context.WriteInt(330, dictionaryHandle);
+                context.WriteString(100, "AcDbRasterImageDef");
+                context.WriteInt(90, 0);
+                context.WriteString(1, item.FileName);
+                context.WriteDouble(10, item.Width);
+                context.WriteDouble(20, item.Height);
+                context.WriteDouble(11, 1);
+                context.WriteDouble(21, 1);
+                context.WriteInt(280, 1);
+                context.WriteInt(281, 0);
             }
         }
 
         /// <summary>
-        /// Writes the dictionary of the image definitions under handle a2, each entry the name of
+        /// Writes the dictionary of the image definitions under handle dictionaryHandle, each entry the name of
         /// its picture file and the handle of its definition; nothing when there are no textures,
-        /// as then WriteSections names no such dictionary. a2 is written as WriteSections writes it
+        /// as then WriteSections names no such dictionary. dictionaryHandle is written as WriteSections writes it
         /// where it names the dictionary.
         /// </summary>
-        internal void WriteDictionary(StreamWriter a0, DxfWriteContext a1, int a2)
+        internal void WriteDictionary(StreamWriter writer, DxfWriteContext context, int dictionaryHandle)
         {
             if (Items.Count == 0)
             {
                 return;
             }
-            a1.WriteString(0, "DICTIONARY");
-            a1.WriteInt(5, a2);
-            a1.WriteString(100, "AcDbDictionary");
-            a1.WriteInt(281, 1);
+            context.WriteString(0, "DICTIONARY");
+            context.WriteInt(5, dictionaryHandle);
+            context.WriteString(100, "AcDbDictionary");
+            context.WriteInt(281, 1);
             foreach (sdTextureItem item in Items)
             {
-                a1.WriteString(3, Path.GetFileNameWithoutExtension(item.FileName));
-                a1.WriteHexValue(350, DefinitionHandle(item, a1));
+                context.WriteString(3, Path.GetFileNameWithoutExtension(item.FileName));
+                context.WriteHexValue(350, DefinitionHandle(item, context));
             }
         }
 
         /// <summary>
-        /// The handle of the image definition of texture a0 in the file a1 writes: the context's next
+        /// The handle of the image definition of texture in the file context writes: the context's next
         /// handle when the texture is first asked for there, images and definitions asking alike.
         /// </summary>
-        internal int DefinitionHandle(sdTextureItem a0, DxfWriteContext a1)
+        internal int DefinitionHandle(sdTextureItem texture, DxfWriteContext context)
         {
-            if (handleContext != a1)
+            if (handleContext != context)
             {
-                handleContext = a1;
+                handleContext = context;
                 definitionHandles.Clear();
             }
             int handle;
-            if (!definitionHandles.TryGetValue(a0, out handle))
+            if (!definitionHandles.TryGetValue(texture, out handle))
             {
-                handle = a1.MaxHandle++;
-                definitionHandles.Add(a0, handle);
+                handle = context.MaxHandle++;
+                definitionHandles.Add(texture, handle);
             }
             return handle;
         }

@@ -15,7 +15,7 @@ namespace App.Tools.Capture
         private Form form;
         private PictureBox pictureBox;
 
-        internal DrawAreaRenderState(ImageCaptureTool a0, sdDrawArea a1)
+        internal DrawAreaRenderState(ImageCaptureTool tool, sdDrawArea drawArea)
         {
             form = new Form();
             form.StartPosition = FormStartPosition.CenterParent;
@@ -28,13 +28,13 @@ namespace App.Tools.Capture
             form.Controls.Add(pictureBox);
         }
 
-        public void SetImage(Bitmap a0)
+        public void SetImage(Bitmap image)
         {
-            pictureBox.Image = a0;
-            if (a0 != null)
+            pictureBox.Image = image;
+            if (image != null)
             {
                 Rectangle screen = Screen.PrimaryScreen.WorkingArea;
-                form.ClientSize = new Size(Math.Min(a0.Width, screen.Width * 3 / 4), Math.Min(a0.Height, screen.Height * 3 / 4));
+                form.ClientSize = new Size(Math.Min(image.Width, screen.Width * 3 / 4), Math.Min(image.Height, screen.Height * 3 / 4));
             }
         }
 
