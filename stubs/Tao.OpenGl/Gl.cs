@@ -5,7 +5,7 @@
 // the least that OpenGL guarantees. In feedback mode (glRenderMode(GL_FEEDBACK)) the points, lines
 // and polygons drawn are written to the feedback buffer as GL does, in window coordinates with the
 // current colour, but unclipped.
-// the least that OpenGL guarantees. The shade model, the list base and the raster position
+// The shade model, the list base and the raster position
 // (projected as glRasterPos does) are kept too; framebuffer objects are handed out as counters,
 // and glReadPixels reads the colour the buffer was last cleared to, as nothing is drawn on it.
 // Not GL: FeedbackNormals lists the normals given (glNormal3d) since feedback mode was switched on.

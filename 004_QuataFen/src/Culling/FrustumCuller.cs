@@ -40,8 +40,8 @@ namespace Culling
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal void ReleaseBuffers()
         {
-            this.viewport = (int[])null;
-            this.planes = (double[,])null;
+            this.viewport = null;
+            this.planes = null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -57,7 +57,7 @@ namespace Culling
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal void NormalizePlane(double[,] planeSet, int row)
         {
-            double length = (double)Math.Sqrt(planeSet[row, 0] * planeSet[row, 0] + planeSet[row, 1] * planeSet[row, 1] + planeSet[row, 2] * planeSet[row, 2]);
+            double length = Math.Sqrt(planeSet[row, 0] * planeSet[row, 0] + planeSet[row, 1] * planeSet[row, 1] + planeSet[row, 2] * planeSet[row, 2]);
             planeSet[row, 0] = planeSet[row, 0] / length;
             planeSet[row, 1] = planeSet[row, 1] / length;
             planeSet[row, 2] = planeSet[row, 2] / length;

@@ -34,9 +34,9 @@ namespace QuataFen.GripRendering
             renderer.DrawGrip(position, this.drawArea.GripSize);
             // Byte channels are divided by 255 to get the 0 to 1 range, so a channel of 128
             // becomes about 0.502.
-            this.ColorBuffer[0] = ((float) this.drawArea.GlobalVisualProperty.HoverGripColor.R) / 255f;
-            this.ColorBuffer[1] = ((float) this.drawArea.GlobalVisualProperty.HoverGripColor.G) / 255f;
-            this.ColorBuffer[2] = ((float) this.drawArea.GlobalVisualProperty.HoverGripColor.B) / 255f;
+            this.ColorBuffer[0] = this.drawArea.GlobalVisualProperty.HoverGripColor.R / 255f;
+            this.ColorBuffer[1] = this.drawArea.GlobalVisualProperty.HoverGripColor.G / 255f;
+            this.ColorBuffer[2] = this.drawArea.GlobalVisualProperty.HoverGripColor.B / 255f;
             renderer.SetLineColor(this.ColorBuffer);
             renderer.DrawGrip(position, this.drawArea.GripSize);
         }

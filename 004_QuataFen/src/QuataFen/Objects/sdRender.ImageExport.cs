@@ -24,7 +24,7 @@ namespace QuataFen.Objects
             // all the work and nothing below runs.
             if (extensionSupported)
             {
-                return RenderBoxImage((sdBox) null, drawArea.PrinterAtt.ImageWidth,
+                return RenderBoxImage(null, drawArea.PrinterAtt.ImageWidth,
                     drawArea.PrinterAtt.ImageHeight, true);
             }
 

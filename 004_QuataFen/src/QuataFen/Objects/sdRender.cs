@@ -485,13 +485,13 @@ namespace QuataFen.Objects {
 			Gl.glGenTextures(1, out textureId);
 			Gl.glBindTexture(Gl.GL_TEXTURE_2D, textureId);
 			// Null data allocates the storage without uploading any pixels.
-			Gl.glTexImage2D(Gl.GL_TEXTURE_2D, 0, (int)Gl.GL_RGB, pxwidth, pxheight, 0, Gl.GL_RGB, Gl.GL_UNSIGNED_BYTE, (object)null);
+			Gl.glTexImage2D(Gl.GL_TEXTURE_2D, 0, Gl.GL_RGB, pxwidth, pxheight, 0, Gl.GL_RGB, Gl.GL_UNSIGNED_BYTE, (object)null);
 			Gl.glTexParameteri(Gl.GL_TEXTURE_2D, Gl.GL_TEXTURE_MAG_FILTER, Gl.GL_LINEAR);
 			Gl.glTexParameteri(Gl.GL_TEXTURE_2D, Gl.GL_TEXTURE_MIN_FILTER, Gl.GL_LINEAR);
 	
 			Gl.glGenTextures(1, out depthTextureId);
 			Gl.glBindTexture(Gl.GL_TEXTURE_2D, depthTextureId);
-			Gl.glTexImage2D(Gl.GL_TEXTURE_2D, 0, (int)Gl.GL_DEPTH_COMPONENT24, pxwidth, pxheight, 0, Gl.GL_DEPTH_COMPONENT, Gl.GL_UNSIGNED_BYTE, (object)null);
+			Gl.glTexImage2D(Gl.GL_TEXTURE_2D, 0, Gl.GL_DEPTH_COMPONENT24, pxwidth, pxheight, 0, Gl.GL_DEPTH_COMPONENT, Gl.GL_UNSIGNED_BYTE, (object)null);
 			// The depth texture uses nearest filtering so stored depth values are read as they
 			// are, not blended between texels.
 			Gl.glTexParameteri(Gl.GL_TEXTURE_2D, Gl.GL_TEXTURE_MAG_FILTER, Gl.GL_NEAREST);
