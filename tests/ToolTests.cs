@@ -238,7 +238,7 @@ namespace QuataFen.Tests
             using (Licence.Granted())
             {
                 Point3D point = new Point3D(0, 0, 0);
-                Assert.Equal(accepted, new n.IdleCommand().GetPoint(ref point, text));
+                Assert.Equal(accepted, new QuataFen.Commands.IdleCommand().GetPoint(ref point, text));
                 AssertPoint(new Point3D(x, y, z), point);
             }
         }

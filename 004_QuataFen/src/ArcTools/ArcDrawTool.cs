@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using QuataFen.Objects;
 using QuataFen.sdGeometry;
-using XlpmaOU2eiRO9f4GuD;
 using Constants = QuataFen.Objects.Constants;
 using QuataFen.Objects.Constants;
 
@@ -15,7 +14,7 @@ namespace ArcTools
     /// Command to create a circle through three points
     /// </summary>
     [LicenseProviderAttribute(typeof(Common.LicenseKeyProvider))]
-	class ArcDrawTool : DrawAreaClipItem  //circle_tree_pt
+	class ArcDrawTool : DrawAreaTool  //circle_tree_pt
 	{
 		sdCircle circle;
         Point3D basePoint;
@@ -23,7 +22,7 @@ namespace ArcTools
         Point3D center;
         Point3DList points;
         double radius;
-        DrawAreaClipItem parentTool;
+        DrawAreaTool parentTool;
         /// <summary>
         /// Constructor
         /// </summary>
@@ -38,7 +37,7 @@ namespace ArcTools
         /// <summary>
         /// Constructor
         /// </summary>
-        public ArcDrawTool(DrawAreaClipItem parent)
+        public ArcDrawTool(DrawAreaTool parent)
             : base()
         {
             LicenseManager.Validate(typeof(ArcDrawTool));

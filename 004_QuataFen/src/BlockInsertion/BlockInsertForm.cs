@@ -135,7 +135,7 @@ namespace BlockInsertion
 			this.cancelClose = false;
 			this.drawArea.ActiveTool = DrawToolType.AddBlock;
 			this.blockTool.Initialize(this.drawArea);
-			this.blockTool.gLbsJNCjT = JBRfI4eRBg5M2qk1wuV.InsertMode.insert;
+			this.blockTool.gLbsJNCjT = InsertMode.insert;
 			this.TransferSettings();
 			this.drawArea.Refresh();
 			// The dialog closes itself so the draw area can take input for the picked point;
@@ -152,7 +152,7 @@ namespace BlockInsertion
 			this.cancelClose = false;
 			this.drawArea.ActiveTool = DrawToolType.AddBlock;
 			this.blockTool.Initialize(this.drawArea);
-			this.blockTool.gLbsJNCjT = JBRfI4eRBg5M2qk1wuV.InsertMode.definition;
+			this.blockTool.gLbsJNCjT = InsertMode.definition;
 			this.TransferSettings();
 			this.drawArea.Refresh();
 			base.Close();

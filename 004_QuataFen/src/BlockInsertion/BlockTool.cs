@@ -2,11 +2,9 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using JBRfI4eRBg5M2qk1wuV;
 using QuataFen.Objects;
 using QuataFen.Objects.Constants;
 using QuataFen.sdGeometry;
-using XlpmaOU2eiRO9f4GuD;
 
 namespace BlockInsertion
 {
@@ -17,7 +15,7 @@ namespace BlockInsertion
     /// control's own picking does until a right click ends the selection (definition).
     /// </summary>
     [LicenseProvider(typeof(Common.LicenseKeyProvider))]
-    internal class BlockTool : DrawAreaClipItem
+    internal class BlockTool : DrawAreaTool
     {
         private Point3D basePoint;
 

@@ -3,7 +3,6 @@ using QuataFen.sdGeometry;
 using QuataFen.Objects;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using XlpmaOU2eiRO9f4GuD;
 
 namespace ImageTools
 {
@@ -11,7 +10,7 @@ namespace ImageTools
     /// This tool inserts images into the drawing area.
     /// </summary>
     [LicenseProvider(typeof(Common.LicenseKeyProvider))]
-    internal class ImageInsertTool : DrawAreaClipItem
+    internal class ImageInsertTool : DrawAreaTool
     {
         #region Fields (1) 
 

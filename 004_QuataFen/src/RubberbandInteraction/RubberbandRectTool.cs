@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using QuataFen.sdGeometry;
 using RuntimeSupport;
 using QuataFen.Objects;
-using wljiriOLHZwRHOH4TqL;
 
 namespace RubberbandInteraction
 {

@@ -3,7 +3,6 @@ using QuataFen.Objects.Constants;
 using QuataFen.Objects;
 using QuataFen.Objects.Interface;
 using QuataFen.sdGeometry;
-using XlpmaOU2eiRO9f4GuD;
 using System.ComponentModel;
 
 namespace Drawing.Edits

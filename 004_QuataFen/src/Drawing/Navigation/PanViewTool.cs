@@ -1,6 +1,5 @@
 using QuataFen.Objects;
 using QuataFen.Objects.Constants;
-using XlpmaOU2eiRO9f4GuD;
 using System.Windows.Forms;
 
 using System.ComponentModel;
@@ -11,7 +10,7 @@ namespace Drawing.Navigation
     /// Pans the view: a drag with the left button moves the drawing with the cursor.
     /// </summary>
     [LicenseProvider(typeof(Common.LicenseKeyProvider))]
-    internal class PanViewTool : DrawAreaClipItem
+    internal class PanViewTool : DrawAreaTool
     {
         public PanViewTool()
         {

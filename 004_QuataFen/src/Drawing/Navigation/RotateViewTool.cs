@@ -1,6 +1,5 @@
 using QuataFen.Objects;
 using QuataFen.Objects.Constants;
-using XlpmaOU2eiRO9f4GuD;
 using System.Windows.Forms;
 
 using System.ComponentModel;
@@ -8,7 +7,7 @@ using System.ComponentModel;
 namespace Drawing.Navigation
 {
     [LicenseProvider(typeof(Common.LicenseKeyProvider))]
-    internal class RotateViewTool:DrawAreaClipItem
+    internal class RotateViewTool:DrawAreaTool
     {
         #region construct
 

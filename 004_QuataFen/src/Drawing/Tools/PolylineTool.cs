@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using QuataFen.Objects;
 using QuataFen.Objects.Constants;
-using XlpmaOU2eiRO9f4GuD;
 using QuataFen.sdGeometry;
 using System.Windows.Forms;
 using System.ComponentModel;
@@ -9,7 +8,7 @@ using System.ComponentModel;
 namespace Drawing.Tools
 {
     [LicenseProvider(typeof(Common.LicenseKeyProvider))]
-    internal class PolylineTool : DrawAreaClipItem
+    internal class PolylineTool : DrawAreaTool
     {
         #region fields
 

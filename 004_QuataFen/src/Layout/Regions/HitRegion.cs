@@ -1,7 +1,6 @@
 using System;
 using QuataFen.Objects;
 using QuataFen.sdGeometry;
-using XlpmaOU2eiRO9f4GuD;
 using System.ComponentModel;
 
 namespace Layout.Regions

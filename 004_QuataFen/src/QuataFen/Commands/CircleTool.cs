@@ -11,13 +11,13 @@ namespace QuataFen.Commands
 	using QuataFen;
 	using QuataFen.sdGeometry;
 	[LicenseProvider(typeof(Common.LicenseKeyProvider))]
-	internal class CircleTool : XlpmaOU2eiRO9f4GuD.DrawAreaClipItem
+	internal class CircleTool : DrawAreaTool
 	{
 		private sdCircle circle;
 
 		private Point3D firstPoint;
 
-		private XlpmaOU2eiRO9f4GuD.DrawAreaClipItem parentCommand;
+		private DrawAreaTool parentCommand;
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public CircleTool()
 			:base()
@@ -29,7 +29,7 @@ namespace QuataFen.Commands
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public CircleTool(XlpmaOU2eiRO9f4GuD.DrawAreaClipItem cmd)
+		public CircleTool(DrawAreaTool cmd)
 			:base()
 		{
 			LicenseManager.Validate(typeof(CircleTool));

@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using QuataFen.Objects.Constants;
 using QuataFen.sdGeometry;
-using XlpmaOU2eiRO9f4GuD;
 
 namespace QuataFen.Objects
 {
@@ -51,7 +50,7 @@ namespace QuataFen.Objects
             angleStep = 90;
             GripSize = 5;
             lastCommand = "";
-            n.IdleCommand idle = new n.IdleCommand();
+            QuataFen.Commands.IdleCommand idle = new QuataFen.Commands.IdleCommand();
             clipItems[(int)DrawToolType.none] = idle;
             clipItems[(int)DrawToolType.ConstructionLine] = new App.Tools.Lines.LineTool();
             clipItems[(int)DrawToolType.Circle] = new App.Tools.Circles.CircleTool(idle);
@@ -72,7 +71,7 @@ namespace QuataFen.Objects
         {
             if (!o2qtEXMfDa(name))
                 return;
-            DrawAreaClipItem command = clipItems[(int)drawTool];
+            DrawAreaTool command = clipItems[(int)drawTool];
             interpreter.SetCurrentCommand(command);
             command.InitialAction(interpreter);
         }

@@ -7,7 +7,6 @@ using QuataFen.Objects.Collections;
 using QuataFen.Objects.Constants;
 using QuataFen.Objects.Misc;
 using QuataFen.sdGeometry;
-using XlpmaOU2eiRO9f4GuD;
 
 namespace QuataFen.Objects
 {
@@ -62,7 +61,7 @@ namespace QuataFen.Objects
             visualProperty = new sdGlobalVisualProperty(this);
             printerAttribute = new PrinterAttribute();
             utility = new UtilityMethod(this);
-            clipItems = new DrawAreaClipItem[(int)DrawToolType.NumberOfDrawTools];
+            clipItems = new DrawAreaTool[(int)DrawToolType.NumberOfDrawTools];
             drawTool = DrawToolType.none;
             InitializeCommands();
             lineScale = 1.0;

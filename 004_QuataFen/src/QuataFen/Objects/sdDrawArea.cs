@@ -16,7 +16,6 @@ using QuataFen.Objects.Misc;
 using QuataFen.Objects.Solid;
 using QuataFen.sdGeometry;
 using Modeling;
-using XlpmaOU2eiRO9f4GuD;
 using App.Tools.Capture;
 namespace QuataFen.Objects {
 [Serializable()]
@@ -168,7 +167,7 @@ internal bool[] flags;
 internal QuataFen.Objects.Constants.SelectMode selectMode;
 internal sdVertex vertex;
 internal QuataFen.Objects.Constants.DrawToolType drawTool;
-internal DrawAreaClipItem[] clipItems;
+internal DrawAreaTool[] clipItems;
 internal Overlays.SnapMarker startSnap;
 internal Overlays.SnapMarker endSnap;
 internal sdClipPlanes clipPlanes;

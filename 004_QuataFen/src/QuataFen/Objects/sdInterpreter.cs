@@ -24,7 +24,7 @@ namespace QuataFen.Objects
         public event sdInterpreter.sdUpdateCommandTextEx OnUpdateCommandTextEx;
 
         internal Localization.LocalizationTable translator;
-        internal XlpmaOU2eiRO9f4GuD.DrawAreaClipItem currentCommand;
+        internal DrawAreaTool currentCommand;
         public sdDrawArea doc;
         internal string inputBuffer;
 
@@ -44,7 +44,7 @@ public sdInterpreter()
         }
 
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
-internal void SetCurrentCommand(XlpmaOU2eiRO9f4GuD.DrawAreaClipItem command)
+internal void SetCurrentCommand(DrawAreaTool command)
         {
             currentCommand = command;
         }
@@ -132,7 +132,7 @@ public void ProcessString(string str)
 
             // With no active command, or only the idle one, the text is taken as a command name
             // unless a point was just found for selection.
-            if (currentCommand == null || currentCommand is n.IdleCommand)
+            if (currentCommand == null || currentCommand is QuataFen.Commands.IdleCommand)
             {
                 if (!PointFound)
                 {
@@ -156,7 +156,7 @@ public void ProcessString(string str)
 
                     // The error appears only when the tool left current is still idle and the
                     // document also rejected the text.
-                    if ((currentCommand is n.IdleCommand) && (!ProcessRes))
+                    if ((currentCommand is QuataFen.Commands.IdleCommand) && (!ProcessRes))
                     {
                         ShowBigDisplayMessage("Invalid command or your command name conflicts with a predefined command name");
                     }

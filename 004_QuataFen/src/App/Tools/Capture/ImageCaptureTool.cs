@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using QuataFen.Objects;
 using QuataFen.Objects.Constants;
 using QuataFen.sdGeometry;
-using XlpmaOU2eiRO9f4GuD;
 
 namespace App.Tools.Capture
 {
@@ -12,11 +11,11 @@ namespace App.Tools.Capture
     /// Picks two points, then renders the whole drawing's extents to an image and shows it in a
     /// dialog.
     /// </summary>
-    internal class ImageCaptureTool : DrawAreaClipItem
+    internal class ImageCaptureTool : DrawAreaTool
     {
         private bool hasStartPoint;
 
-        private wljiriOLHZwRHOH4TqL.RubberSegment rubberSegment;
+        private RubberbandInteraction.RubberSegment rubberSegment;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ImageCaptureTool()
@@ -99,14 +98,14 @@ namespace App.Tools.Capture
                 Point2D ptCur = new Point2D((double)e.X, (double)e.Y);
                 if (this.rubberSegment == null)
                 {
-                    this.rubberSegment = new wljiriOLHZwRHOH4TqL.RubberSegment(doc.lastPoint2D, ptCur);
+                    this.rubberSegment = new RubberbandInteraction.RubberSegment(doc.lastPoint2D, ptCur);
                 }
                 else
                 {
                     // Draws the previous segment again before the new one, which removes the last
                     // rubber line.
                     doc.nC2gyOotFZ(this.rubberSegment.QZ6trJYLr, this.rubberSegment.os);
-                    this.rubberSegment = new wljiriOLHZwRHOH4TqL.RubberSegment(doc.lastPoint2D, ptCur);
+                    this.rubberSegment = new RubberbandInteraction.RubberSegment(doc.lastPoint2D, ptCur);
                 }
                 doc.nC2gyOotFZ(doc.lastPoint2D, ptCur);
             }

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using QuataFen.Objects;
 using QuataFen.Objects.Constants;
 using QuataFen.sdGeometry;
-using XlpmaOU2eiRO9f4GuD;
 
 namespace App.Tools.Circles
 {
@@ -12,11 +11,11 @@ namespace App.Tools.Circles
     /// Draws circles: the first click sets the centre, then a second click or a typed radius
     /// finishes the circle.
     /// </summary>
-    internal class CircleTool : DrawAreaClipItem
+    internal class CircleTool : DrawAreaTool
     {
         private sdCircle circle;
 
-        private DrawAreaClipItem previousState;
+        private DrawAreaTool previousState;
 
         /// <summary>
         /// Remembered between circles and shown in the prompt; it starts at 1.0.
@@ -30,7 +29,7 @@ namespace App.Tools.Circles
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public CircleTool(DrawAreaClipItem prevstate)
+        public CircleTool(DrawAreaTool prevstate)
         {
             this.radius = 1.0;
             this.previousState = prevstate;

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using QuataFen.Objects;
 using QuataFen.Objects.Constants;
 using QuataFen.sdGeometry;
-using XlpmaOU2eiRO9f4GuD;
 
 namespace App.Tools.Lines
 {
@@ -12,7 +11,7 @@ namespace App.Tools.Lines
     /// Draws chained construction lines; each click commits the current line and starts the next
     /// one at the same base point.
     /// </summary>
-    internal class LineTool : DrawAreaClipItem
+    internal class LineTool : DrawAreaTool
     {
         private sdConstructionLine constructionLine;
 

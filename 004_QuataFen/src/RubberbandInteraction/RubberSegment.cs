@@ -1,6 +1,6 @@
 using QuataFen.sdGeometry;
 
-namespace wljiriOLHZwRHOH4TqL
+namespace RubberbandInteraction
 {
     /// <summary>
     /// The two window points a rubber band was last drawn between, so that drawing it there again

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace JBRfI4eRBg5M2qk1wuV
+namespace BlockInsertion
 {
     public enum InsertMode
     {

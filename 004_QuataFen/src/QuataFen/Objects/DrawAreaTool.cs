@@ -4,7 +4,7 @@ using QuataFen.Objects.Constants;
 using QuataFen.sdGeometry;
 using System.Windows.Forms;
 
-namespace XlpmaOU2eiRO9f4GuD
+namespace QuataFen.Objects
 {
     /// <summary>
     /// A drawing tool of the document's tool table: the document hands it the mouse and the keys
@@ -13,7 +13,7 @@ namespace XlpmaOU2eiRO9f4GuD
     /// when there is none; ECeTyTpKN (activeLine) the helper line from the last point to the
     /// cursor; P2FlwPKoY (Beg) the last point placed.
     /// </summary>
-    public class DrawAreaClipItem
+    public class DrawAreaTool
     {
         public sdBase activeLine { get; set; }
         public Point3D Beg { get; set; }
@@ -33,7 +33,7 @@ namespace XlpmaOU2eiRO9f4GuD
         public bool XjpLxFneJ { get; set; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public DrawAreaClipItem()
+        public DrawAreaTool()
         {
             GFLR9icCe = -1;
             VertexCount = -1;
