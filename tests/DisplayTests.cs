@@ -58,7 +58,7 @@ namespace QuataFen.Tests
 
         private static IList ArrangeList(sdDocument doc, string name)
         {
-            object renderer = typeof(sdDrawArea).GetField("undoState", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(doc);
+            object renderer = typeof(sdDrawArea).GetField("sceneRenderer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(doc);
             object context = renderer.GetType().GetField("arrangeContext", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(renderer);
             return (IList)context.GetType().GetField(name).GetValue(context);
         }

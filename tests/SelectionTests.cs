@@ -60,7 +60,7 @@ namespace QuataFen.Tests
         /// <summary>What the last frame drew through the selected path.</summary>
         private static List<sdBase> DrawnSelected(sdDrawArea doc)
         {
-            object renderer = typeof(sdDrawArea).GetField("undoState", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(doc);
+            object renderer = typeof(sdDrawArea).GetField("sceneRenderer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(doc);
             return Field<Display.ArrangeContext>(renderer, "arrangeContext").Selected;
         }
 

@@ -71,7 +71,7 @@ namespace ArcTools
 
                 List<sdBase> ArrayListN = new List<sdBase>();
                 ArrayListN.Add(circle);
-                doc.cursorState.wDbtTpb1i(ArrayListN);
+                doc.cursorState.ReplaceRubberObjects(ArrayListN);
                 // FinishCircle and OnRubberMove write the third point into vertex 1 of the circle.
                 VertexCount = 1;
                 // The rubber line is no longer needed once the circle preview exists.
@@ -94,10 +94,10 @@ namespace ArcTools
                 VertexCount = 1;
 
                 // From here on, OnRubberMove receives every cursor position.
-                doc.cursorState.aqz += new RubberXorMouseMove(OnRubberMove);
+                doc.cursorState.CursorMoved += new RubberXorMouseMove(OnRubberMove);
                 List<sdBase> ArrayListN = new List<sdBase>();
                 ArrayListN.Add(activeLine);
-                doc.cursorState.wDbtTpb1i(ArrayListN);
+                doc.cursorState.ReplaceRubberObjects(ArrayListN);
                 doc.Inter.UpdateCommandText(StringTable.StringTable.aml(16580));
             }
             // This is reached only on the third click, because the second click leaves clickCount
@@ -141,7 +141,7 @@ namespace ArcTools
             circle.SetWorldVertex(VertexCount, wpt);
             points.Clear();
             doc.AddObject(circle);
-            doc.cursorState.B85goNlPe();
+            doc.cursorState.ClearRubberObjects();
             Initialize(doc);
             circle.Regen();
             // Clearing circle and clickCount lets the next click start a new circle from scratch.
@@ -159,7 +159,7 @@ namespace ArcTools
                 return;
             }
             Point2D j_ = new Point2D(e.X, e.Y);
-            docView.cursorState.ZyaTvIlhn(j_);
+            docView.cursorState.MoveRubberBand(j_);
         }
 
         public override void OnMouseUp(sdDrawArea docView, MouseEventArgs e)
@@ -174,7 +174,7 @@ namespace ArcTools
             if (GetPoint(ref wpt, pPoint) == true)
             {
                 HandlePoint(wpt, docView.doc);
-                docView.doc.cursorState.XKSjv9rMu();
+                docView.doc.cursorState.DrawRubberBand();
             }
         }
 
@@ -190,8 +190,8 @@ namespace ArcTools
                 }
                 if (circle != null)
                 {
-                    cView.cursorState.aqz -= new RubberXorMouseMove(OnRubberMove);
-                    cView.cursorState.B85goNlPe();
+                    cView.cursorState.CursorMoved -= new RubberXorMouseMove(OnRubberMove);
+                    cView.cursorState.ClearRubberObjects();
                     cView.DeleteObj(activeLine);
                     activeLine = null;
                     circle.Regen();

@@ -135,7 +135,7 @@ namespace BlockInsertion
 			this.cancelClose = false;
 			this.drawArea.ActiveTool = DrawToolType.AddBlock;
 			this.blockTool.Initialize(this.drawArea);
-			this.blockTool.gLbsJNCjT = InsertMode.insert;
+			this.blockTool.PickMode = InsertMode.insert;
 			this.TransferSettings();
 			this.drawArea.Refresh();
 			// The dialog closes itself so the draw area can take input for the picked point;
@@ -152,7 +152,7 @@ namespace BlockInsertion
 			this.cancelClose = false;
 			this.drawArea.ActiveTool = DrawToolType.AddBlock;
 			this.blockTool.Initialize(this.drawArea);
-			this.blockTool.gLbsJNCjT = InsertMode.definition;
+			this.blockTool.PickMode = InsertMode.definition;
 			this.TransferSettings();
 			this.drawArea.Refresh();
 			base.Close();
@@ -164,8 +164,8 @@ namespace BlockInsertion
 			// Refresh SelectedAddMode from the radios first, since only the retain radio raises a
 			// change event.
 			this.ApplySelectedMode();
-			this.blockTool.cyZgdcOtX = this.SelectedAddMode;
-			this.blockTool.b1mSDxBWA = this.BlockNameBox.Text;
+			this.blockTool.AddMode = this.SelectedAddMode;
+			this.blockTool.BlockName = this.BlockNameBox.Text;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -9,8 +9,8 @@ using QuataFen.sdGeometry;
 namespace BlockInsertion
 {
     /// <summary>
-    /// Defines a block from the selected objects through the block dialog. b1mSDxBWA is the
-    /// block's name, cyZgdcOtX what becomes of the objects, gLbsJNCjT what a click in the drawing
+    /// Defines a block from the selected objects through the block dialog. BlockName is the
+    /// block's name, AddMode what becomes of the objects, PickMode what a click in the drawing
     /// does while the dialog is away: pick the base point (insert), or select the objects as the
     /// control's own picking does until a right click ends the selection (definition).
     /// </summary>
@@ -27,13 +27,13 @@ namespace BlockInsertion
         {
             LicenseManager.Validate(typeof(BlockTool));
             basePoint = new Point3D(0, 0, 0);
-            b1mSDxBWA = "";
-            cyZgdcOtX = AddBlockType.convert;
+            BlockName = "";
+            AddMode = AddBlockType.convert;
         }
 
-        public string b1mSDxBWA { get; set; }
-        public AddBlockType cyZgdcOtX { get; set; }
-        public InsertMode gLbsJNCjT { get; set; }
+        public string BlockName { get; set; }
+        public AddBlockType AddMode { get; set; }
+        public InsertMode PickMode { get; set; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void InitialAction(sdInterpreter inter)
@@ -53,14 +53,14 @@ namespace BlockInsertion
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void OnMouseDown(sdDrawArea doc, MouseEventArgs e)
         {
-            if (gLbsJNCjT == InsertMode.definition && e.Button == MouseButtons.Left)
+            if (PickMode == InsertMode.definition && e.Button == MouseButtons.Left)
             {
                 doc.PickMouseDown(e);
                 return;
             }
-            if (e.Button != (gLbsJNCjT == InsertMode.insert ? MouseButtons.Left : MouseButtons.Right))
+            if (e.Button != (PickMode == InsertMode.insert ? MouseButtons.Left : MouseButtons.Right))
                 return;
-            if (gLbsJNCjT == InsertMode.insert)
+            if (PickMode == InsertMode.insert)
             {
                 basePoint = doc.Osnap.SnapType != OSnapType.none ? doc.Osnap.WorldPoint : doc.GetMapPoint(new Point2D(e.X, e.Y));
             }
@@ -70,7 +70,7 @@ namespace BlockInsertion
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void OnMouseMove(sdDrawArea doc, MouseEventArgs e)
         {
-            if (gLbsJNCjT == InsertMode.definition)
+            if (PickMode == InsertMode.definition)
                 doc.PickMouseMove(e);
         }
 
@@ -78,7 +78,7 @@ namespace BlockInsertion
         public override void OnMouseUp(sdDrawArea doc, MouseEventArgs e)
         {
             base.OnMouseUp(doc, e);
-            if (gLbsJNCjT == InsertMode.definition)
+            if (PickMode == InsertMode.definition)
                 doc.PickMouseUp(e);
         }
 
@@ -92,15 +92,15 @@ namespace BlockInsertion
             isPicking = false;
             DialogResult result;
             Point3D shownPoint = new Point3D(0, 0, 0);
-            using (BlockInsertForm form = new BlockInsertForm(this, doc, basePoint, cyZgdcOtX))
+            using (BlockInsertForm form = new BlockInsertForm(this, doc, basePoint, AddMode))
             {
-                form.BlockNameBox.Text = b1mSDxBWA;
+                form.BlockNameBox.Text = BlockName;
                 result = form.ShowDialog();
                 if (!isPicking)
                 {
                     form.ApplySelectedMode();
-                    cyZgdcOtX = form.SelectedAddMode;
-                    b1mSDxBWA = form.BlockNameBox.Text;
+                    AddMode = form.SelectedAddMode;
+                    BlockName = form.BlockNameBox.Text;
                     double.TryParse(form.xCoordinateBox.Text, out shownPoint.x);
                     double.TryParse(form.yCoordinateBox.Text, out shownPoint.y);
                     double.TryParse(form.zCoordinateBox.Text, out shownPoint.z);
@@ -111,10 +111,10 @@ namespace BlockInsertion
             if (result == DialogResult.OK)
             {
                 basePoint = shownPoint;
-                doc.AddBlock(new List<sdBase>(doc.Selections.SelectedObjs), b1mSDxBWA, basePoint, cyZgdcOtX);
+                doc.AddBlock(new List<sdBase>(doc.Selections.SelectedObjs), BlockName, basePoint, AddMode);
                 doc.Selections.Initialize();
             }
-            doc.clipItems[(int)DrawToolType.none].Initialize(doc);
+            doc.drawTools[(int)DrawToolType.none].Initialize(doc);
             doc.Refresh();
         }
     }

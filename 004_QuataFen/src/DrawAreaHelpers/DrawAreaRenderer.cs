@@ -65,17 +65,17 @@ namespace DrawAreaHelpers
         }
 
         /// <summary>
-        /// The first list goes to QCtrtaelK and the other five go to x2mz48qOp. Keep that split
-        /// when adding a list.
+        /// The first list goes to RemoveDuplicateEntries and the other five go to
+        /// RemoveDuplicateObjects. Keep that split when adding a list.
         /// </summary>
         public void RegisterLists()
         {
-            sdDrawArea.QCtrtaelK(arrangeContext.ArrowInserts);
-            sdDrawArea.x2mz48qOp(arrangeContext.Selected);
-            sdDrawArea.x2mz48qOp(arrangeContext.Shaded);
-            sdDrawArea.x2mz48qOp(arrangeContext.Gouraud);
-            sdDrawArea.x2mz48qOp(arrangeContext.Wires);
-            sdDrawArea.x2mz48qOp(arrangeContext.Others);
+            sdDrawArea.RemoveDuplicateEntries(arrangeContext.ArrowInserts);
+            sdDrawArea.RemoveDuplicateObjects(arrangeContext.Selected);
+            sdDrawArea.RemoveDuplicateObjects(arrangeContext.Shaded);
+            sdDrawArea.RemoveDuplicateObjects(arrangeContext.Gouraud);
+            sdDrawArea.RemoveDuplicateObjects(arrangeContext.Wires);
+            sdDrawArea.RemoveDuplicateObjects(arrangeContext.Others);
         }
 
         /// <summary>

@@ -188,17 +188,17 @@ namespace LineTypeEditors
                 QuataFen.Objects.sdDrawArea f = (o as QuataFen.Objects.sdDrawArea);
                 if (index == 0)
                 {
-                    f.lineType2.ByLineType = QuataFen.Objects.Constants.ByType.ByBlock;
+                    f.currentLineType.ByLineType = QuataFen.Objects.Constants.ByType.ByBlock;
                 }
                 else if (index == 1)
                 {
-                    f.lineType2.ByLineType = QuataFen.Objects.Constants.ByType.ByLayer;
+                    f.currentLineType.ByLineType = QuataFen.Objects.Constants.ByType.ByLayer;
                 }
                 else
                 {
                     // The drawing area takes the found line type as it is, without setting a mode
                     // on it.
-                    f.lineType2 = f.LineTypes.Find(name);
+                    f.currentLineType = f.LineTypes.Find(name);
                 }
             }
         }

@@ -4,7 +4,7 @@ namespace RubberbandInteraction
 {
     /// <summary>
     /// The two window points a rubber band was last drawn between, so that drawing it there again
-    /// takes it away; QZ6trJYLr and os are the start and the end under the names the tools use.
+    /// takes it away; Start and End are the start and the end under the names the tools use.
     /// </summary>
     public class RubberSegment
     {
@@ -17,13 +17,13 @@ namespace RubberbandInteraction
         public Point2D StartPoint { get; set; }
         public Point2D EndPoint { get; set; }
 
-        public Point2D QZ6trJYLr
+        public Point2D Start
         {
             get { return StartPoint; }
             set { StartPoint = value; }
         }
 
-        public Point2D os
+        public Point2D End
         {
             get { return EndPoint; }
             set { EndPoint = value; }

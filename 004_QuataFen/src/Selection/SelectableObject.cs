@@ -605,7 +605,7 @@ namespace Selection
             float[] sColor = GetDisplayColor();
             // The flag on the draw area decides which of the renderer's two colour calls receives
             // the same colour.
-            if (arx.drawArea.DncSi8s5DT)
+            if (arx.drawArea.UseMaterialColor)
             {
                 arx.SetMaterialColor(sColor);
             }

@@ -19,13 +19,13 @@ namespace Drawing.Navigation
 
         public override void OnMouseDown(sdDrawArea area, MouseEventArgs e)
         {
-            area.p9ItNqVk9L(e, ViewNavigation.PAN);
+            area.BeginNavigation(e, ViewNavigation.PAN);
             area.ActiveView.SetViewMoved(false);
         }
 
         public override void OnMouseUp(sdDrawArea area, MouseEventArgs e)
         {
-            area.jb(e, ViewNavigation.PAN);
+            area.EndNavigation(e, ViewNavigation.PAN);
             area.ActiveView.SetViewMoved(true);
             area.Refresh();
         }
@@ -35,7 +35,7 @@ namespace Drawing.Navigation
             if (e.Button == MouseButtons.Left)
             {
                 area.ActiveView.SetViewMoved(true);
-                area.rBEtI3ZTZg(e, ViewNavigation.PAN);
+                area.Navigate(e, ViewNavigation.PAN);
                 area.Refresh();
             }
         }

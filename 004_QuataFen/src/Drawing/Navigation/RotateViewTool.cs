@@ -24,7 +24,7 @@ namespace Drawing.Navigation
             // The orbit centre is fixed once per drag from the added objects, so the view turns
             // around the same point for the whole drag.
             area.Rotate3DCtr = area.ActiveView.GetCenterPoint(area.addedObjects);
-            area.p9ItNqVk9L(e, ViewNavigation.ROTATE);
+            area.BeginNavigation(e, ViewNavigation.ROTATE);
             area.ActiveView.SetViewMoved(false);
             area.Refresh();
         }
@@ -36,7 +36,7 @@ namespace Drawing.Navigation
         /// </summary>
         public override void OnMouseUp(sdDrawArea area, MouseEventArgs e)
         {
-            area.jb(e, ViewNavigation.ROTATE);
+            area.EndNavigation(e, ViewNavigation.ROTATE);
             area.ActiveView.SetViewMoved(true);
         }
 
@@ -47,7 +47,7 @@ namespace Drawing.Navigation
             if (e.Button == MouseButtons.Left)
             {
                 area.ActiveView.SetViewMoved(true);
-                area.rBEtI3ZTZg(e, ViewNavigation.ROTATE);
+                area.Navigate(e, ViewNavigation.ROTATE);
                 area.Refresh();
             }
         }

@@ -11,7 +11,7 @@ namespace Drawing.Shapes
     [Serializable, LicenseProvider(typeof(LicenseKeyProvider))]
     internal class ImageShape : SelectableObject
     {
-        public static int InstanceCount4;
+        public static int InstanceCount;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static ImageShape()
@@ -20,7 +20,7 @@ namespace Drawing.Shapes
         }
 
         /// <summary>
-        /// Registers one more instance in InstanceCount4, after a license check that runs before
+        /// Registers one more instance in InstanceCount, after a license check that runs before
         /// any other constructor work.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -29,7 +29,7 @@ namespace Drawing.Shapes
         {
             LicenseManager.Validate(typeof(ImageShape));
             Bootstrapper.YmHxBIozQysQa();
-            InstanceCount4++;
+            InstanceCount++;
             this.SourceObject = source;
             this.ContainerObject = container;
         }

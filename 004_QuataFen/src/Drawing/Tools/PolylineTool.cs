@@ -47,7 +47,7 @@ namespace Drawing.Tools
         /// </summary>
         public override void OnMouseDown(sdDrawArea area, MouseEventArgs e)
         {
-            XjpLxFneJ = false;
+            PressEnded = false;
             Point2D pt = new Point2D(e.X, e.Y);
             Point3D worldPt;
             if (testLine == null)
@@ -58,15 +58,15 @@ namespace Drawing.Tools
 
                 testLine = area.CreateLwPolyline();
                 testLine.AddVertex(worldPt);
-                GFLR9icCe = 0;
+                ActiveVertex = 0;
                 // While the line is open, the rubber-band callback moves the trailing vertex to
                 // follow the cursor.
-                area.cursorState.aqz+=new QuataFen.Objects.RubberXorMouseMove(MouseMove);
+                area.cursorState.CursorMoved+=new QuataFen.Objects.RubberXorMouseMove(MouseMove);
 
                 List<sdBase> al = new List<sdBase>();
 
                 al.Add(testLine);
-                area.cursorState.wDbtTpb1i(al);
+                area.cursorState.ReplaceRubberObjects(al);
 
 
                 Point3D p1 = area.GetMapPoint(new Point2D(0,0));
@@ -84,12 +84,12 @@ namespace Drawing.Tools
 
                 // When an object snap is active, the vertex following the cursor is pinned to the
                 // snap point before the new vertex is added there.
-                if (GFLR9icCe != -1 && area.Osnap.SnapType != 0)
+                if (ActiveVertex != -1 && area.Osnap.SnapType != 0)
                 {
-                    area.cursorState.UGTLjrSCj();
+                    area.cursorState.EraseRubberBand();
 
-                    testLine.SetWorldVertex(GFLR9icCe, area.Osnap.WorldPoint);
-                    area.cursorState.XKSjv9rMu();
+                    testLine.SetWorldVertex(ActiveVertex, area.Osnap.WorldPoint);
+                    area.cursorState.DrawRubberBand();
                 }
                 worldPt = area.Osnap.WorldPoint;
             }
@@ -104,14 +104,14 @@ namespace Drawing.Tools
             ls.Bulge = -0.5;
             testLine.wDbtTpb1i(ls);
 
-            // GFLR9icCe always indexes the last vertex, which is the one the rubber-band callback
+            // ActiveVertex always indexes the last vertex, which is the one the rubber-band callback
             // moves.
-            GFLR9icCe++;
-            x66gUOZu7 = SelectMode.size;
+            ActiveVertex++;
+            DragMode = SelectMode.size;
 
-            if (GFLR9icCe - 1 >= 0 && area.EnablePolar)
+            if (ActiveVertex - 1 >= 0 && area.EnablePolar)
             {
-                area.Polar.SetBasePoint(testLine.VertexList[GFLR9icCe - 1]);
+                area.Polar.SetBasePoint(testLine.VertexList[ActiveVertex - 1]);
             }
 
             startScreenPt = new Point2D(e.X, e.Y);
@@ -144,14 +144,14 @@ namespace Drawing.Tools
                     ls.Bulge = -0.5;
                     testLine.wDbtTpb1i(ls);
 
-                    GFLR9icCe++;
-                    x66gUOZu7 = SelectMode.size;
+                    ActiveVertex++;
+                    DragMode = SelectMode.size;
                     preWorldPt = worldPt;
                 }
             }
 
 
-            area.cursorState.ZyaTvIlhn (new Point2D(e.X,e.Y));
+            area.cursorState.MoveRubberBand (new Point2D(e.X,e.Y));
             
 
             endptScreen = new Point2D(e.X, e.Y);
@@ -175,8 +175,8 @@ namespace Drawing.Tools
 
                 // The callback is detached before testLine is cleared, so MouseMove cannot touch a
                 // null or finished line.
-                area.cursorState.aqz -= new QuataFen.Objects.RubberXorMouseMove(MouseMove);
-                area.cursorState.B85goNlPe();
+                area.cursorState.CursorMoved -= new QuataFen.Objects.RubberXorMouseMove(MouseMove);
+                area.cursorState.ClearRubberObjects();
 
                 if (testLine != null)
                 {
@@ -195,7 +195,7 @@ namespace Drawing.Tools
         {
             if (testLine != null)
             {
-                testLine.SetWindowVertex(GFLR9icCe, screenPt);
+                testLine.SetWindowVertex(ActiveVertex, screenPt);
             }
         }
         #endregion

@@ -44,7 +44,7 @@ namespace QuataFen.Commands
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void OnMouseDown(sdDrawArea area, MouseEventArgs e)
 		{ 
-			this.XjpLxFneJ = false;
+			this.PressEnded = false;
 			Point2D p = new Point2D(e.X,e.Y);
 		}
 		
@@ -57,7 +57,7 @@ namespace QuataFen.Commands
 			if(GetPoint(ref p,tt))
 			{
 				HandleClick(p,inter.doc);						
-				inter.doc.cursorState.XKSjv9rMu();
+				inter.doc.cursorState.DrawRubberBand();
 			}
 		}
 		/// <summary>
@@ -70,7 +70,7 @@ namespace QuataFen.Commands
 			if (circle==null)
 			{	
 				EnablePolar(area);
-				area.uQatCPpVL3();
+				area.EraseCursor();
 				// When an object snap is active, the snapped world point replaces the clicked
 				// point.
 				if (area.Osnap.SnapType != QuataFen.Objects.Constants.OSnapType.none)
@@ -84,16 +84,16 @@ namespace QuataFen.Commands
 				
 				// The preview line starts with both ends on the first point; its second end
 				// follows the cursor.
-				ECeTyTpKN = CreateLine(m_p,m_p,area);
+				HelperLine = CreateLine(m_p,m_p,area);
 				
 				// Handlers are unsubscribed by delegate equality, which matches this same method
 				// on this same instance.
-				area.cursorState.aqz += new RubberXorMouseMove(OnRubberMove);
+				area.cursorState.CursorMoved += new RubberXorMouseMove(OnRubberMove);
 				
 				List<sdBase> ss = new List<sdBase>();
-				ss.Add(ECeTyTpKN);
+				ss.Add(HelperLine);
 				ss.Add(circle);
-				area.cursorState.wDbtTpb1i(ss);
+				area.cursorState.ReplaceRubberObjects(ss);
 
 				firstPoint = m_p;
 				
@@ -101,26 +101,26 @@ namespace QuataFen.Commands
 			}
 			else
 			{
-				circle.SetWorldVertex(GFLR9icCe,m_p);
+				circle.SetWorldVertex(ActiveVertex,m_p);
 				
 				if ((area.Osnap.SnapType!= QuataFen.Objects.Constants.OSnapType.none))
 				{
 					// With snapping active, the snapped point overwrites the vertex that was just
 					// set from the click.
-					circle.SetWorldVertex(GFLR9icCe, area.Osnap.WorldPoint);
+					circle.SetWorldVertex(ActiveVertex, area.Osnap.WorldPoint);
 				}
 				// The centre is the midpoint of the diameter that ends at the point just set.
-				circle.SetWorldVertex(0, firstPoint.midPoint(circle.VertexList[GFLR9icCe]));
+				circle.SetWorldVertex(0, firstPoint.midPoint(circle.VertexList[ActiveVertex]));
 				
 				// The circle is added before the handler is removed and the preview line deleted,
 				// so it does not vanish between the two steps.
 				area.AddObject(circle);
-				area.cursorState.B85goNlPe();
-				area.cursorState.aqz -= new RubberXorMouseMove(this.OnRubberMove);
+				area.cursorState.ClearRubberObjects();
+				area.cursorState.CursorMoved -= new RubberXorMouseMove(this.OnRubberMove);
 				
-				area.DeleteObj(ECeTyTpKN);
+				area.DeleteObj(HelperLine);
 				
-				ECeTyTpKN=null;
+				HelperLine=null;
 				
 				area.Selections.Initialize();
 
@@ -140,15 +140,15 @@ namespace QuataFen.Commands
 			// Only reached after the first click, which sets vertex 1 and makes it the vertex that
 			// rubber band moves will resize.
 			circle.SetWorldVertex(1,m_p);
-			P2FlwPKoY = m_p;
+			LastPoint = m_p;
 		
-			GFLR9icCe = 1;
-			x66gUOZu7 = QuataFen.Objects.Constants.SelectMode.size;
+			ActiveVertex = 1;
+			DragMode = QuataFen.Objects.Constants.SelectMode.size;
 		
 			// Polar tracking is anchored on vertex 0.
-			if ((GFLR9icCe - 1 >= 0)&&(area.EnablePolar))
+			if ((ActiveVertex - 1 >= 0)&&(area.EnablePolar))
 			{
-				area.Polar.SetBasePoint(circle.VertexList[GFLR9icCe - 1]);
+				area.Polar.SetBasePoint(circle.VertexList[ActiveVertex - 1]);
 			}
 		}
 
@@ -156,7 +156,7 @@ namespace QuataFen.Commands
 		public override void OnMouseMove(sdDrawArea area, MouseEventArgs e)
 		{
 			if(circle == null) return;
-			area.cursorState.ZyaTvIlhn(new Point2D(e.X,e.Y));
+			area.cursorState.MoveRubberBand(new Point2D(e.X,e.Y));
 			
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -175,10 +175,10 @@ namespace QuataFen.Commands
 			{
 				if(circle != null)
 				{
-					area.cursorState.aqz -= new RubberXorMouseMove(this.OnRubberMove);
-					area.cursorState.B85goNlPe();
-					area.DeleteObj(ECeTyTpKN);
-					ECeTyTpKN=null;
+					area.cursorState.CursorMoved -= new RubberXorMouseMove(this.OnRubberMove);
+					area.cursorState.ClearRubberObjects();
+					area.DeleteObj(HelperLine);
+					HelperLine=null;
 					//如果建立一个对象没有完成就取消，需要删除临时对象几何
 					circle.Regen();
 					circle = null;
@@ -195,9 +195,9 @@ namespace QuataFen.Commands
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnRubberMove(object sender, Point2D m_Cur)
 		{
-			if(ECeTyTpKN != null)
+			if(HelperLine != null)
 			{
-				ECeTyTpKN.SetWindowVertex(1, m_Cur);
+				HelperLine.SetWindowVertex(1, m_Cur);
 			}
 			
 			if(circle != null)
@@ -207,7 +207,7 @@ namespace QuataFen.Commands
 				
 				// Vertex 1 follows the cursor while vertex 0, the center, is recomputed as the
 				// midpoint.
-				circle.SetWindowVertex(GFLR9icCe, m_Cur);
+				circle.SetWindowVertex(ActiveVertex, m_Cur);
 
 				Point3D pm;
 				pm=firstPoint.midPoint(p);

@@ -7,7 +7,7 @@ namespace QuataFen.Objects
     /// <summary>
     /// The rubber band of the active tool: objects not in the drawing that follow the cursor.
     /// They are XOR-ed into the picture, so drawing them again takes them away; each cursor
-    /// move takes them away, lets the tool move them through aqz, and draws them again.
+    /// move takes them away, lets the tool move them through CursorMoved, and draws them again.
     /// </summary>
     public class DrawAreaCursorState
     {
@@ -16,12 +16,12 @@ namespace QuataFen.Objects
         private bool isDrawn;
 
         /// <summary>The cursor moved to a window point, after polar tracking.</summary>
-        public event RubberXorMouseMove aqz;
+        public event RubberXorMouseMove CursorMoved;
 
         public event RubberXorMouseMove RubberMouseMove
         {
-            add { aqz += value; }
-            remove { aqz -= value; }
+            add { CursorMoved += value; }
+            remove { CursorMoved -= value; }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -32,22 +32,22 @@ namespace QuataFen.Objects
 
         /// <summary>The rubber-band objects from now on, drawn at once.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void wDbtTpb1i(List<sdBase> objects)
+        public void ReplaceRubberObjects(List<sdBase> objects)
         {
-            UGTLjrSCj();
+            EraseRubberBand();
             rubberObjects.Clear();
             rubberObjects.AddRange(objects);
-            XKSjv9rMu();
+            DrawRubberBand();
         }
 
         public void SetRubberObjects(List<sdBase> objects)
         {
-            wDbtTpb1i(objects);
+            ReplaceRubberObjects(objects);
         }
 
         /// <summary>Takes the rubber band out of the picture, before its objects change.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void UGTLjrSCj()
+        public void EraseRubberBand()
         {
             if (!isDrawn)
                 return;
@@ -57,7 +57,7 @@ namespace QuataFen.Objects
 
         /// <summary>Draws the rubber band into the picture, after its objects changed.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void XKSjv9rMu()
+        public void DrawRubberBand()
         {
             if (isDrawn || rubberObjects.Count == 0)
                 return;
@@ -67,25 +67,25 @@ namespace QuataFen.Objects
 
         /// <summary>The cursor is at a window point: the tool moves its rubber band there.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void ZyaTvIlhn(Point2D window)
+        public void MoveRubberBand(Point2D window)
         {
-            UGTLjrSCj();
+            EraseRubberBand();
             Point2D tracked = drawArea.TrackPolar(window);
-            if (aqz != null)
-                aqz(this, tracked);
-            XKSjv9rMu();
+            if (CursorMoved != null)
+                CursorMoved(this, tracked);
+            DrawRubberBand();
         }
 
         public void SetMousePosition(Point2D window)
         {
-            ZyaTvIlhn(window);
+            MoveRubberBand(window);
         }
 
         /// <summary>Ends the rubber band: its objects leave the picture and are let go.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void B85goNlPe()
+        public void ClearRubberObjects()
         {
-            UGTLjrSCj();
+            EraseRubberBand();
             rubberObjects.Clear();
         }
 
@@ -93,8 +93,8 @@ namespace QuataFen.Objects
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Reset()
         {
-            B85goNlPe();
-            aqz = null;
+            ClearRubberObjects();
+            CursorMoved = null;
         }
     }
 }

@@ -8,21 +8,21 @@ namespace QuataFen.Objects
 {
     /// <summary>
     /// A drawing tool of the document's tool table: the document hands it the mouse and the keys
-    /// while it is the active tool, and the interpreter the typed text. GFLR9icCe (VertexCount in
+    /// while it is the active tool, and the interpreter the typed text. ActiveVertex (VertexCount in
     /// the tools that name it so) is the vertex of the pending entity that follows the cursor, -1
-    /// when there is none; ECeTyTpKN (activeLine) the helper line from the last point to the
-    /// cursor; P2FlwPKoY (Beg) the last point placed.
+    /// when there is none; HelperLine (activeLine) the helper line from the last point to the
+    /// cursor; LastPoint (Beg) the last point placed.
     /// </summary>
     public class DrawAreaTool
     {
         public sdBase activeLine { get; set; }
         public Point3D Beg { get; set; }
         public SelectMode CCursor { get; set; }
-        public sdBase ECeTyTpKN { get; set; }
-        public int GFLR9icCe { get; set; }
-        public Point3D P2FlwPKoY { get; set; }
+        public sdBase HelperLine { get; set; }
+        public int ActiveVertex { get; set; }
+        public Point3D LastPoint { get; set; }
         public int VertexCount { get; set; }
-        public SelectMode x66gUOZu7 { get; set; }
+        public SelectMode DragMode { get; set; }
 
         /// <summary>
         /// Cleared by a press that the tool handles and set again when the button is released;
@@ -30,14 +30,14 @@ namespace QuataFen.Objects
         /// </summary>
         public bool m_bEnded { get; set; }
         public bool saveflag { get; set; }
-        public bool XjpLxFneJ { get; set; }
+        public bool PressEnded { get; set; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public DrawAreaTool()
         {
-            GFLR9icCe = -1;
+            ActiveVertex = -1;
             VertexCount = -1;
-            m_bEnded = saveflag = XjpLxFneJ = true;
+            m_bEnded = saveflag = PressEnded = true;
         }
 
         /// <summary>A helper line of the drawing, not listed among its entities.</summary>
@@ -95,9 +95,9 @@ namespace QuataFen.Objects
             doc.cursorState.Reset();
             doc.hasPolar = false;
             doc.Polar.Clear();
-            GFLR9icCe = -1;
+            ActiveVertex = -1;
             VertexCount = -1;
-            x66gUOZu7 = SelectMode.none;
+            DragMode = SelectMode.none;
             CCursor = SelectMode.none;
             doc.Refresh();
         }
@@ -106,13 +106,13 @@ namespace QuataFen.Objects
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void Initialize(sdDrawArea doc)
         {
-            GFLR9icCe = -1;
+            ActiveVertex = -1;
             VertexCount = -1;
-            x66gUOZu7 = SelectMode.none;
+            DragMode = SelectMode.none;
             CCursor = SelectMode.none;
-            ECeTyTpKN = null;
+            HelperLine = null;
             activeLine = null;
-            m_bEnded = saveflag = XjpLxFneJ = true;
+            m_bEnded = saveflag = PressEnded = true;
         }
 
         /// <summary>Typed text other than a command name; a tool that takes none ignores it.</summary>
@@ -143,7 +143,7 @@ namespace QuataFen.Objects
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void OnMouseUp(sdDrawArea doc, MouseEventArgs e)
         {
-            m_bEnded = saveflag = XjpLxFneJ = true;
+            m_bEnded = saveflag = PressEnded = true;
         }
     }
 }

@@ -45,21 +45,21 @@ namespace QuataFen.Objects
         private void InitializeCommands()
         {
             cursorState = new DrawAreaCursorState(this);
-            commandState = new App.ViewHistory.ViewUndoStack(this);
+            viewHistory = new App.ViewHistory.ViewUndoStack(this);
             flags = new bool[(int)DrawingState.NumberOfState];
             angleStep = 90;
             GripSize = 5;
             lastCommand = "";
             QuataFen.Commands.IdleCommand idle = new QuataFen.Commands.IdleCommand();
-            clipItems[(int)DrawToolType.none] = idle;
-            clipItems[(int)DrawToolType.ConstructionLine] = new App.Tools.Lines.LineTool();
-            clipItems[(int)DrawToolType.Circle] = new App.Tools.Circles.CircleTool(idle);
-            clipItems[(int)DrawToolType.Arc] = new ArcTools.ArcDrawTool(idle);
-            clipItems[(int)DrawToolType.Cloud] = new Drawing.Tools.PolylineTool();
-            clipItems[(int)DrawToolType.Image] = new ImageTools.ImageInsertTool();
-            clipItems[(int)DrawToolType.Pan] = new Drawing.Navigation.PanViewTool();
-            clipItems[(int)DrawToolType.Orbit3D] = new Drawing.Navigation.RotateViewTool();
-            clipItems[(int)DrawToolType.AddBlock] = new BlockInsertion.BlockTool();
+            drawTools[(int)DrawToolType.none] = idle;
+            drawTools[(int)DrawToolType.ConstructionLine] = new App.Tools.Lines.LineTool();
+            drawTools[(int)DrawToolType.Circle] = new App.Tools.Circles.CircleTool(idle);
+            drawTools[(int)DrawToolType.Arc] = new ArcTools.ArcDrawTool(idle);
+            drawTools[(int)DrawToolType.Cloud] = new Drawing.Tools.PolylineTool();
+            drawTools[(int)DrawToolType.Image] = new ImageTools.ImageInsertTool();
+            drawTools[(int)DrawToolType.Pan] = new Drawing.Navigation.PanViewTool();
+            drawTools[(int)DrawToolType.Orbit3D] = new Drawing.Navigation.RotateViewTool();
+            drawTools[(int)DrawToolType.AddBlock] = new BlockInsertion.BlockTool();
         }
 
         /// <summary>
@@ -69,9 +69,9 @@ namespace QuataFen.Objects
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetCommandDrawEx(string name)
         {
-            if (!o2qtEXMfDa(name))
+            if (!StartCommand(name))
                 return;
-            DrawAreaTool command = clipItems[(int)drawTool];
+            DrawAreaTool command = drawTools[(int)drawTool];
             interpreter.SetCurrentCommand(command);
             command.InitialAction(interpreter);
         }
@@ -81,7 +81,7 @@ namespace QuataFen.Objects
         /// command without a tool does. False for a name that is no command; then nothing changes.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public bool o2qtEXMfDa(string name)
+        public bool StartCommand(string name)
         {
             string command = name.ToLower();
             DrawToolType tool;
@@ -99,7 +99,7 @@ namespace QuataFen.Objects
                     return true;
                 case "zoomprevious":
                     EndCommand();
-                    commandState.Undo();
+                    viewHistory.Undo();
                     return true;
                 case "insert":
                     EndCommand();
@@ -178,7 +178,7 @@ namespace QuataFen.Objects
             CancelGripEdit();
             if (drawTool != DrawToolType.none)
             {
-                clipItems[(int)drawTool].KeyDown(this, new KeyEventArgs(Keys.Escape));
+                drawTools[(int)drawTool].KeyDown(this, new KeyEventArgs(Keys.Escape));
                 drawTool = DrawToolType.none;
             }
         }
@@ -214,7 +214,7 @@ namespace QuataFen.Objects
             }
             if (drawTool == DrawToolType.none)
                 return BeginGripEdit(pixel);
-            clipItems[(int)drawTool].OnMouseDown(this, e);
+            drawTools[(int)drawTool].OnMouseDown(this, e);
             return true;
         }
 
@@ -236,12 +236,12 @@ namespace QuataFen.Objects
             }
             if (gripObject != null)
             {
-                cursorState.ZyaTvIlhn(pixel);
+                cursorState.MoveRubberBand(pixel);
                 return true;
             }
             if (drawTool == DrawToolType.none)
                 return false;
-            clipItems[(int)drawTool].OnMouseMove(this, e);
+            drawTools[(int)drawTool].OnMouseMove(this, e);
             return true;
         }
 
@@ -261,7 +261,7 @@ namespace QuataFen.Objects
             }
             if (drawTool == DrawToolType.none)
                 return false;
-            clipItems[(int)drawTool].OnMouseUp(this, e);
+            drawTools[(int)drawTool].OnMouseUp(this, e);
             return true;
         }
 
@@ -303,10 +303,10 @@ namespace QuataFen.Objects
                     gripObject = entity;
                     gripIndex = i;
                     gripLine = CreateLine(entity.VertexList[i], entity.VertexList[i]);
-                    cursorState.aqz += MoveGripLine;
+                    cursorState.CursorMoved += MoveGripLine;
                     List<sdBase> rubber = new List<sdBase>();
                     rubber.Add(gripLine);
-                    cursorState.wDbtTpb1i(rubber);
+                    cursorState.ReplaceRubberObjects(rubber);
                     return true;
                 }
             }
@@ -372,7 +372,7 @@ namespace QuataFen.Objects
 
         /// <summary>The crosshair leaves the picture before a tool XOR-draws its first rubber band.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void uQatCPpVL3()
+        public void EraseCursor()
         {
             cursor.EraseRubberBand();
         }
@@ -386,7 +386,7 @@ namespace QuataFen.Objects
 
         /// <summary>The line between two window pixels, drawn as the caller set up.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void nC2gyOotFZ(Point2D start, Point2D end)
+        public void DrawWindowLine(Point2D start, Point2D end)
         {
             Point3DList line = new Point3DList();
             line.Add(new Point3D(start.x, start.y, 0));

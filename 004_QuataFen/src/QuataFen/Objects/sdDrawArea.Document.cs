@@ -28,7 +28,7 @@ namespace QuataFen.Objects
             layers = new sdLayers(this);
             currentLayer = layers.Find("0");
             lineTypes = new sdLineTypes(this);
-            lineType2 = lineTypes.Find("ByLayer");
+            currentLineType = lineTypes.Find("ByLayer");
             lineTypeName = "ByLayer";
             textStyles = new sdTextStyles(this);
             currentTextStyle = textStyles.FontStyles[0];
@@ -49,7 +49,7 @@ namespace QuataFen.Objects
             viewIndex = 0;
             renderer = new sdRender();
             renderer.drawArea = this;
-            undoState = new DrawAreaHelpers.DrawAreaRenderer(this);
+            sceneRenderer = new DrawAreaHelpers.DrawAreaRenderer(this);
             selection = new sdSelection(this);
             cursor = new sdCursor(this);
             objectSnap = new sdObjectSnap();
@@ -61,7 +61,7 @@ namespace QuataFen.Objects
             visualProperty = new sdGlobalVisualProperty(this);
             printerAttribute = new PrinterAttribute();
             utility = new UtilityMethod(this);
-            clipItems = new DrawAreaTool[(int)DrawToolType.NumberOfDrawTools];
+            drawTools = new DrawAreaTool[(int)DrawToolType.NumberOfDrawTools];
             drawTool = DrawToolType.none;
             InitializeCommands();
             lineScale = 1.0;
@@ -124,14 +124,14 @@ namespace QuataFen.Objects
 
         public sdLineType ActiveLineType
         {
-            get { return lineType2; }
-            set { lineType2 = value; lineTypeName = value.Name; }
+            get { return currentLineType; }
+            set { currentLineType = value; lineTypeName = value.Name; }
         }
 
         public string ActiveLineTypeStr
         {
             get { return lineTypeName; }
-            set { lineType2 = lineTypes.Find(value); lineTypeName = value; }
+            set { currentLineType = lineTypes.Find(value); lineTypeName = value; }
         }
 
         public LineWeightEnum ActiveLineWeight
@@ -219,7 +219,7 @@ namespace QuataFen.Objects
         public int GripSize { get; set; }
         public bool isTransparent { get; set; }
         public bool RelToScrPtSize { get; set; }
-        public bool DncSi8s5DT { get; set; }
+        public bool UseMaterialColor { get; set; }
         public Point3D Rotate3DCtr { get; set; }
         public static string ConstantDefaultDimArrow { get; set; }
 

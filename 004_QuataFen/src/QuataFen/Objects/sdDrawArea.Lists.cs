@@ -9,7 +9,7 @@ namespace QuataFen.Objects
         /// Leaves each entry of an arrange list once, in the order it was first added, and drops
         /// empty entries, so that a frame draws every object once.
         /// </summary>
-        public static void QCtrtaelK(ArrayList list)
+        public static void RemoveDuplicateEntries(ArrayList list)
         {
             HashSet<object> seen = new HashSet<object>();
             int kept = 0;
@@ -21,7 +21,7 @@ namespace QuataFen.Objects
             list.RemoveRange(kept, list.Count - kept);
         }
 
-        public static void x2mz48qOp(List<sdBase> list)
+        public static void RemoveDuplicateObjects(List<sdBase> list)
         {
             HashSet<sdBase> seen = new HashSet<sdBase>();
             list.RemoveAll(entry => entry == null || !seen.Add(entry));

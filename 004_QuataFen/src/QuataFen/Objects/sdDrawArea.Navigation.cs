@@ -17,7 +17,7 @@ namespace QuataFen.Objects
         /// history.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void p9ItNqVk9L(MouseEventArgs e, ViewNavigation mode)
+        public void BeginNavigation(MouseEventArgs e, ViewNavigation mode)
         {
             PushViewHistory();
             navigation = mode;
@@ -32,7 +32,7 @@ namespace QuataFen.Objects
         /// upward or downward one.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void rBEtI3ZTZg(MouseEventArgs e, ViewNavigation mode)
+        public void Navigate(MouseEventArgs e, ViewNavigation mode)
         {
             if (!isNavigating)
                 return;
@@ -46,9 +46,9 @@ namespace QuataFen.Objects
 
         /// <summary>The drag ends at the release.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void jb(MouseEventArgs e, ViewNavigation mode)
+        public void EndNavigation(MouseEventArgs e, ViewNavigation mode)
         {
-            rBEtI3ZTZg(e, mode);
+            Navigate(e, mode);
             isNavigating = false;
             navigation = ViewNavigation.NONE;
         }
@@ -63,7 +63,7 @@ namespace QuataFen.Objects
             Array.Copy(ActiveView.mat, view, 16);
             view[16] = ActiveView.xMax;
             view[17] = ActiveView.yMax;
-            commandState.PushView(view);
+            viewHistory.PushView(view);
         }
 
         private void PanView(Point2D from, Point2D to)

@@ -11,9 +11,9 @@ namespace QuataFen.Objects
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void RefreshScene()
         {
-            undoState.ClearLists();
+            sceneRenderer.ClearLists();
             for (int i = 0; i < addedObjects.Count; i++)
-                undoState.AddObjectToArrange(addedObjects[i]);
+                sceneRenderer.AddObjectToArrange(addedObjects[i]);
             ArrangeSelected();
         }
 

@@ -334,7 +334,7 @@ namespace QuataFen.Objects
         {
             for (int i = 0; i < addedObjects.Count; i++)
                 if (addedObjects[i].IsSelect && !addedObjects[i].Frozen)
-                    undoState.arrangeContext.Selected.Add(addedObjects[i]);
+                    sceneRenderer.arrangeContext.Selected.Add(addedObjects[i]);
         }
 
         /// <summary>
@@ -345,17 +345,17 @@ namespace QuataFen.Objects
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal void DrawFrameObjects()
         {
-            if (undoState.arrangeContext.Selected.Count == 0)
+            if (sceneRenderer.arrangeContext.Selected.Count == 0)
             {
-                undoState.DrawObjects();
+                sceneRenderer.DrawObjects();
             }
             else
             {
                 if (!flags[(int)DrawingState.DrawSelectObjectOnly])
-                    undoState.DrawAll();
+                    sceneRenderer.DrawAll();
                 renderer.DisableLight();
                 renderer.BeginHighlight();
-                undoState.DrawSelected();
+                sceneRenderer.DrawSelected();
                 renderer.EndHighlight();
                 renderer.EnableLight();
             }

@@ -61,7 +61,7 @@ public void KeyDown(KeyEventArgs e)
             {
                 // The active tool handles the key before the tool is cleared, then the command is
                 // dropped and the prompt restored.
-                doc.clipItems[(int)doc.drawTool].KeyDown(doc, e);
+                doc.drawTools[(int)doc.drawTool].KeyDown(doc, e);
                 doc.drawTool = DrawToolType.none;
             }
             // This runs even without a document, so the prompt is always reset.
@@ -126,7 +126,7 @@ public void ProcessString(string str)
                 if (GetPoint(ref lpt, str))
                 {
                     PointFound = true;
-                    currentCommand = doc.clipItems[(int)DrawToolType.Multiple_Select];
+                    currentCommand = doc.drawTools[(int)DrawToolType.Multiple_Select];
                 }
             }
 
@@ -142,17 +142,17 @@ public void ProcessString(string str)
 
                     FillInputBox(str);
 
-                    bool ProcessRes = doc.o2qtEXMfDa(str);
+                    bool ProcessRes = doc.StartCommand(str);
 
                     // Any tool other than Select gets its InitialAction here; Select only becomes
                     // current and waits for tier-two input.
                     if (doc.drawTool != DrawToolType.Select)
                     {
-                        currentCommand = doc.clipItems[(int)doc.drawTool];
+                        currentCommand = doc.drawTools[(int)doc.drawTool];
                         currentCommand.InitialAction(this);
                     }
                     else
-                        currentCommand = doc.clipItems[(int)DrawToolType.Select];
+                        currentCommand = doc.drawTools[(int)DrawToolType.Select];
 
                     // The error appears only when the tool left current is still idle and the
                     // document also rejected the text.

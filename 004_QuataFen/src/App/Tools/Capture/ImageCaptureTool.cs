@@ -63,11 +63,11 @@ namespace App.Tools.Capture
                 {
                     // The dialog is modal, so the image stays in use until the dialog closes and
                     // is then disposed.
-                    using (doc.renderState = new DrawAreaRenderState(this, doc))
+                    using (doc.capturePreview = new DrawAreaRenderState(this, doc))
                     {
-                        doc.renderState.SetImage(img as Bitmap);
-                        doc.renderState.ShowDialog();
-                        doc.renderState.Dispose();
+                        doc.capturePreview.SetImage(img as Bitmap);
+                        doc.capturePreview.ShowDialog();
+                        doc.capturePreview.Dispose();
                         img.Dispose();
                         img = null;
                     }
@@ -104,10 +104,10 @@ namespace App.Tools.Capture
                 {
                     // Draws the previous segment again before the new one, which removes the last
                     // rubber line.
-                    doc.nC2gyOotFZ(this.rubberSegment.QZ6trJYLr, this.rubberSegment.os);
+                    doc.DrawWindowLine(this.rubberSegment.Start, this.rubberSegment.End);
                     this.rubberSegment = new RubberbandInteraction.RubberSegment(doc.lastPoint2D, ptCur);
                 }
-                doc.nC2gyOotFZ(doc.lastPoint2D, ptCur);
+                doc.DrawWindowLine(doc.lastPoint2D, ptCur);
             }
             doc.RenderGraphic.DisableRubberBand();
             doc.RenderGraphic.DrawBackBuffer();

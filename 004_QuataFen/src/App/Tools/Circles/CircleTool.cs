@@ -47,10 +47,10 @@ namespace App.Tools.Circles
                 // A typed radius replaces whatever the mouse position gave.
                 this.circle.Radius = this.radius;
                 doc.AddObject(this.circle);
-                doc.cursorState.B85goNlPe();
-                doc.cursorState.aqz -= this.OnRubberMove;
-                doc.DeleteObj(this.ECeTyTpKN);
-                this.ECeTyTpKN = null;
+                doc.cursorState.ClearRubberObjects();
+                doc.cursorState.CursorMoved -= this.OnRubberMove;
+                doc.DeleteObj(this.HelperLine);
+                this.HelperLine = null;
                 doc.Selections.Initialize();
                 this.InitializeDrawing(doc);
                 this.circle.Regen();
@@ -62,41 +62,41 @@ namespace App.Tools.Circles
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void OnMouseDown(sdDrawArea doc, MouseEventArgs e)
         {
-            this.XjpLxFneJ = false;
+            this.PressEnded = false;
             Point2D pt = new Point2D((double)e.X, (double)e.Y);
             // The first click creates a zero-radius circle and a helper line from the centre that
             // both follow the cursor.
             if (this.circle == null)
             {
                 this.EnablePolar(doc);
-                doc.uQatCPpVL3();
+                doc.EraseCursor();
                 Point3D m = doc.GetMapPoint(pt);
                 if (doc.Osnap.SnapType != OSnapType.none)
                 {
                     m = doc.Osnap.WorldPoint;
                 }
                 this.circle = doc.CreateCircle(m, 0.0);
-                this.ECeTyTpKN = CreateLine(m, m, doc);
-                doc.cursorState.aqz += this.OnRubberMove;
+                this.HelperLine = CreateLine(m, m, doc);
+                doc.cursorState.CursorMoved += this.OnRubberMove;
                 List<sdBase> rubberObjects = new List<sdBase>();
-                rubberObjects.Add(this.ECeTyTpKN);
+                rubberObjects.Add(this.HelperLine);
                 rubberObjects.Add(this.circle);
-                doc.cursorState.wDbtTpb1i(rubberObjects);
+                doc.cursorState.ReplaceRubberObjects(rubberObjects);
                 doc.Inter.UpdateCommandText(StringTable.StringTable.aml(16430) + this.radius.ToString() + StringTable.StringTable.aml(16486));
             }
             else
             {
                 if (doc.Osnap.SnapType != OSnapType.none)
                 {
-                    this.circle.SetWorldVertex(this.GFLR9icCe, doc.Osnap.WorldPoint);
+                    this.circle.SetWorldVertex(this.ActiveVertex, doc.Osnap.WorldPoint);
                 }
                 doc.AddObject(this.circle);
-                doc.cursorState.B85goNlPe();
-                doc.cursorState.aqz -= this.OnRubberMove;
+                doc.cursorState.ClearRubberObjects();
+                doc.cursorState.CursorMoved -= this.OnRubberMove;
                 // The picked radius becomes the default in the next prompt.
                 this.radius = this.circle.Radius;
-                doc.DeleteObj(this.ECeTyTpKN);
-                this.ECeTyTpKN = null;
+                doc.DeleteObj(this.HelperLine);
+                this.HelperLine = null;
                 doc.Selections.Initialize();
                 this.InitializeDrawing(doc);
                 this.circle.Regen();
@@ -107,12 +107,12 @@ namespace App.Tools.Circles
             Point3D mapPoint = doc.GetMapPoint(pt);
             // Vertex 1 sets the radius point, and vertex 0 is the centre used as the polar origin.
             this.circle.SetWorldVertex(1, mapPoint);
-            this.P2FlwPKoY = mapPoint;
-            this.GFLR9icCe = 1;
-            this.x66gUOZu7 = SelectMode.size;
-            if (this.GFLR9icCe - 1 >= 0 && doc.EnablePolar)
+            this.LastPoint = mapPoint;
+            this.ActiveVertex = 1;
+            this.DragMode = SelectMode.size;
+            if (this.ActiveVertex - 1 >= 0 && doc.EnablePolar)
             {
-                doc.Polar.SetBasePoint(this.circle.VertexList[this.GFLR9icCe - 1]);
+                doc.Polar.SetBasePoint(this.circle.VertexList[this.ActiveVertex - 1]);
             }
         }
 
@@ -125,7 +125,7 @@ namespace App.Tools.Circles
                 return;
             }
             Point2D ptWin = new Point2D((double)e.X, (double)e.Y);
-            doc.cursorState.ZyaTvIlhn(ptWin);
+            doc.cursorState.MoveRubberBand(ptWin);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -143,10 +143,10 @@ namespace App.Tools.Circles
             {
                 if (this.circle != null)
                 {
-                    doc.cursorState.aqz -= this.OnRubberMove;
-                    doc.cursorState.B85goNlPe();
-                    doc.DeleteObj(this.ECeTyTpKN);
-                    this.ECeTyTpKN = null;
+                    doc.cursorState.CursorMoved -= this.OnRubberMove;
+                    doc.cursorState.ClearRubberObjects();
+                    doc.DeleteObj(this.HelperLine);
+                    this.HelperLine = null;
                     this.circle.Regen();
                     this.circle = null;
                 }
@@ -162,13 +162,13 @@ namespace App.Tools.Circles
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnRubberMove(object sender, Point2D destWin)
         {
-            if (this.ECeTyTpKN != null)
+            if (this.HelperLine != null)
             {
-                this.ECeTyTpKN.SetWindowVertex(1, destWin);
+                this.HelperLine.SetWindowVertex(1, destWin);
             }
             if (this.circle != null)
             {
-                this.circle.SetWindowVertex(this.GFLR9icCe, destWin);
+                this.circle.SetWindowVertex(this.ActiveVertex, destWin);
             }
         }
     }

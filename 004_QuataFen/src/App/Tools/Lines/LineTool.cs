@@ -26,7 +26,7 @@ namespace App.Tools.Lines
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void OnMouseDown(sdDrawArea doc, MouseEventArgs e)
         {
-            this.XjpLxFneJ = false;
+            this.PressEnded = false;
             // On later clicks the pending line is committed; on the first click the rubber handler
             // is attached and the base point is captured.
             if (this.constructionLine != null)
@@ -36,7 +36,7 @@ namespace App.Tools.Lines
             }
             else
             {
-                doc.cursorState.aqz += this.OnRubberMove;
+                doc.cursorState.CursorMoved += this.OnRubberMove;
                 this.basePoint = doc.Osnap.SnapType != OSnapType.none ? doc.Osnap.WorldPoint : doc.GetMapPoint(new Point2D((double)e.X, (double)e.Y));
             }
             doc.Selections.Initialize();
@@ -45,31 +45,31 @@ namespace App.Tools.Lines
             // When a snap is active, the snapped world point replaces the cursor point.
             if (doc.Osnap.SnapType != OSnapType.none)
             {
-                if (this.GFLR9icCe != -1)
+                if (this.ActiveVertex != -1)
                 {
-                    doc.cursorState.UGTLjrSCj();
+                    doc.cursorState.EraseRubberBand();
                     // Moves the pending line's end to the snap point before a new line replaces
                     // it.
-                    this.constructionLine.SetWorldVertex(this.GFLR9icCe, doc.Osnap.WorldPoint);
-                    doc.cursorState.XKSjv9rMu();
+                    this.constructionLine.SetWorldVertex(this.ActiveVertex, doc.Osnap.WorldPoint);
+                    doc.cursorState.DrawRubberBand();
                 }
                 mapPoint = doc.Osnap.WorldPoint;
             }
             this.constructionLine = doc.CreateConstructionLine(this.basePoint, mapPoint);
             List<sdBase> rubberObjects = new List<sdBase>();
             rubberObjects.Add(this.constructionLine);
-            doc.cursorState.wDbtTpb1i(rubberObjects);
+            doc.cursorState.ReplaceRubberObjects(rubberObjects);
             // Vertex 1 is the free end that follows the mouse.
-            this.GFLR9icCe = 1;
-            this.GFLR9icCe = 1;
-            this.x66gUOZu7 = SelectMode.size;
+            this.ActiveVertex = 1;
+            this.ActiveVertex = 1;
+            this.DragMode = SelectMode.size;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void OnMouseMove(sdDrawArea doc, MouseEventArgs e)
         {
             Point2D ptWin = new Point2D((double)e.X, (double)e.Y);
-            doc.cursorState.ZyaTvIlhn(ptWin);
+            doc.cursorState.MoveRubberBand(ptWin);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -89,8 +89,8 @@ namespace App.Tools.Lines
             // ends rubber drawing, so the next click starts a new line and attaches it again.
             this.Initialize(doc);
             this.constructionLine = null;
-            doc.cursorState.aqz -= this.OnRubberMove;
-            doc.cursorState.B85goNlPe();
+            doc.cursorState.CursorMoved -= this.OnRubberMove;
+            doc.cursorState.ClearRubberObjects();
         }
 
         /// <summary>
@@ -100,13 +100,13 @@ namespace App.Tools.Lines
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnRubberMove(object sender, Point2D destWin)
         {
-            if (this.ECeTyTpKN != null)
+            if (this.HelperLine != null)
             {
-                this.ECeTyTpKN.SetWindowVertex(1, destWin);
+                this.HelperLine.SetWindowVertex(1, destWin);
             }
             if (this.constructionLine != null)
             {
-                this.constructionLine.SetWindowVertex(this.GFLR9icCe, destWin);
+                this.constructionLine.SetWindowVertex(this.ActiveVertex, destWin);
             }
         }
     }
