@@ -69,9 +69,9 @@ namespace ArcTools
                 circle = doc.CreateCircle(center, radius);
                 doc.Refresh();
 
-                List<sdBase> ArrayListN = new List<sdBase>();
-                ArrayListN.Add(circle);
-                doc.cursorState.ReplaceRubberObjects(ArrayListN);
+                List<sdBase> rubberObjects = new List<sdBase>();
+                rubberObjects.Add(circle);
+                doc.cursorState.ReplaceRubberObjects(rubberObjects);
                 // FinishCircle and OnRubberMove write the third point into vertex 1 of the circle.
                 VertexCount = 1;
                 // The rubber line is no longer needed once the circle preview exists.
@@ -95,9 +95,9 @@ namespace ArcTools
 
                 // From here on, OnRubberMove receives every cursor position.
                 doc.cursorState.CursorMoved += new RubberXorMouseMove(OnRubberMove);
-                List<sdBase> ArrayListN = new List<sdBase>();
-                ArrayListN.Add(activeLine);
-                doc.cursorState.ReplaceRubberObjects(ArrayListN);
+                List<sdBase> rubberObjects = new List<sdBase>();
+                rubberObjects.Add(activeLine);
+                doc.cursorState.ReplaceRubberObjects(rubberObjects);
                 doc.Inter.UpdateCommandText(StringTable.StringTable.aml(16580));
             }
             // This is reached only on the third click, because the second click leaves clickCount
@@ -158,8 +158,8 @@ namespace ArcTools
             {
                 return;
             }
-            Point2D j_ = new Point2D(e.X, e.Y);
-            docView.cursorState.MoveRubberBand(j_);
+            Point2D windowPoint = new Point2D(e.X, e.Y);
+            docView.cursorState.MoveRubberBand(windowPoint);
         }
 
         public override void OnMouseUp(sdDrawArea docView, MouseEventArgs e)

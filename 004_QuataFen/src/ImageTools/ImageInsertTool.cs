@@ -49,7 +49,7 @@ namespace ImageTools
             if (m_curImage == null)
             {
                 // Gets position.
-                Point3D wlPnt;
+                Point3D insertionPoint;
 
                 OpenFileDialog dialog = new OpenFileDialog();
                 // The filter and title come from the string table, so their text is set there and
@@ -60,12 +60,12 @@ namespace ImageTools
                 {
                     // The image is placed at the clicked point, taken when the dialog closes with
                     // OK.
-                    wlPnt = area.GetMapPoint(pt);
+                    insertionPoint = area.GetMapPoint(pt);
 
                     // Allocate a new texture.
                     QuataFen.Objects.sdTextureItem sample = area.TextureMng.Add(dialog.FileName);
                     // Adds a image to display window.
-                    m_curImage = area.AddImage(sample, wlPnt, 1.0, 0);
+                    m_curImage = area.AddImage(sample, insertionPoint, 1.0, 0);
                     area.RegisterNewObject(m_curImage);
 
                     // Draws a image on display window.

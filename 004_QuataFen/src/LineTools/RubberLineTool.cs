@@ -89,9 +89,9 @@ namespace LineTools
                 DrawingScene.cursorState.RubberMouseMove += new RubberXorMouseMove(DoMove);
 
                 // Sets the rubberband line.
-                System.Collections.Generic.List<QuataFen.Objects.sdBase> hoz = new System.Collections.Generic.List<QuataFen.Objects.sdBase>();
-                hoz.Add(m_pLine);
-                DrawingScene.cursorState.SetRubberObjects(hoz);
+                System.Collections.Generic.List<QuataFen.Objects.sdBase> rubberObjects = new System.Collections.Generic.List<QuataFen.Objects.sdBase>();
+                rubberObjects.Add(m_pLine);
+                DrawingScene.cursorState.SetRubberObjects(rubberObjects);
             }
 			else
 			{

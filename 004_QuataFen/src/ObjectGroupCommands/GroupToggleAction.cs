@@ -20,7 +20,7 @@ namespace ObjectGroupCommands
 		#region con
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public GroupToggleAction(sdBase res, List<sdBase> oList, sdDrawArea e) : base(e)
+		public GroupToggleAction(sdBase res, List<sdBase> oList, sdDrawArea area) : base(area)
 		{
 			System.ComponentModel.LicenseManager.Validate(typeof(GroupToggleAction));
 			Bootstrapper.Initialize();
@@ -28,7 +28,7 @@ namespace ObjectGroupCommands
 			// redo swap.
 			_objects = new List<sdBase>(oList);
 			_resultObj = res;
-			_dArea = e;
+			_dArea = area;
 		}
 		#endregion
 
@@ -55,9 +55,9 @@ namespace ObjectGroupCommands
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public void ApplyGrouping(bool cInitial)
+		public void ApplyGrouping(bool grouped)
 		{
-			if (cInitial)
+			if (grouped)
 			{
 				// The members are removed before the group is added, so the scene never holds both
 				// at once.

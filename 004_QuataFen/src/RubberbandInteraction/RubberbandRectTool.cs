@@ -14,7 +14,7 @@ namespace RubberbandInteraction
 		/// Click count: 0 before any click, 1 once the corner is anchored, 2 when the tool
 		/// completes. Only the second click completes.
 		/// </summary>
-		private int _lpState;
+		private int _clickCount;
 		private RubberSegment _line;
 
 		#endregion
@@ -22,12 +22,12 @@ namespace RubberbandInteraction
 		#region con
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		internal RubberbandRectTool(sdDrawArea e) : base(e)
+		internal RubberbandRectTool(sdDrawArea area) : base(area)
 		{
 			System.ComponentModel.LicenseManager.Validate(typeof(RubberbandRectTool));
 			Bootstrapper.Initialize();
 			SetComplete(false);
-			_lpState = 0;
+			_clickCount = 0;
 		}
 		#endregion
 
@@ -39,15 +39,15 @@ namespace RubberbandInteraction
 			_line = null;
 			DrawingScene.Enable(QuataFen.Objects.Constants.DrawingState.RubberbandRect);
 
-			Point2D dm = new Point2D(e.X, e.Y);
+			Point2D point = new Point2D(e.X, e.Y);
 			// The first click's point is the fixed corner that later moves draw from; the second
 			// click only sets the opposite corner.
-			if (_lpState == 0)
-				DrawingScene.lastPoint2D = dm;
-			DrawingScene.startPoint2D = dm;
+			if (_clickCount == 0)
+				DrawingScene.lastPoint2D = point;
+			DrawingScene.startPoint2D = point;
 
-			_lpState++;
-			if (_lpState == 2)
+			_clickCount++;
+			if (_clickCount == 2)
 			{
 				SetComplete(true);
 				DrawingScene.UpdateScene();
@@ -58,7 +58,7 @@ namespace RubberbandInteraction
 		internal override void MouseMove(MouseEventArgs e)
 		{
 			// Rubber feedback is drawn only between the first and second click.
-			if (_lpState == 1)
+			if (_clickCount == 1)
 			{
 				// Block editing drops the remembered segment, so the next move draws without
 				// redrawing an old one.
@@ -71,26 +71,26 @@ namespace RubberbandInteraction
 				DrawingScene.renderer.EnableRubberBand();
 				DrawingScene.renderer.DrawFrontBuffer();
 
-                Point2D newLine = new Point2D(e.X, e.Y);
+                Point2D cursor = new Point2D(e.X, e.Y);
 				if (_line == null)
 				{
-					_line = new RubberSegment(DrawingScene.lastPoint2D, newLine);
+					_line = new RubberSegment(DrawingScene.lastPoint2D, cursor);
 				}
 				else
 				{
 					// The previous segment is drawn again at its old endpoints before the new one
 					// is drawn.
 					DrawingScene.DrawRubberbandLine(_line.StartPoint, _line.EndPoint);
-					_line = new RubberSegment(DrawingScene.lastPoint2D, newLine);
+					_line = new RubberSegment(DrawingScene.lastPoint2D, cursor);
 				}
-				DrawingScene.DrawRubberbandLine(DrawingScene.lastPoint2D, newLine);
+				DrawingScene.DrawRubberbandLine(DrawingScene.lastPoint2D, cursor);
 
 				DrawingScene.renderer.DisableRubberBand();
 				DrawingScene.renderer.DrawBackBuffer();
 
 				// The cursor point is stored as startPoint2D on every move. lastPoint2D stays at
 				// the anchor.
-				DrawingScene.startPoint2D = newLine;
+				DrawingScene.startPoint2D = cursor;
 			}
 		}
 

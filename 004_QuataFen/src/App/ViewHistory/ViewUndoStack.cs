@@ -27,25 +27,25 @@ namespace App.ViewHistory
         /// the top entry.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public bool PushView(double[] a)
+        public bool PushView(double[] matrix)
         {
             if (this.drawArea.ActiveView.Projection == QuataFen.Objects.Constants.ProjType.Perspective)
             {
                 return false;
             }
-            MatrixSnapshot new_matrix = new MatrixSnapshot();
+            MatrixSnapshot snapshot = new MatrixSnapshot();
             // Cloned so later edits to the caller's array cannot change the stored snapshot.
-            new_matrix.Matrix = (double[])a.Clone();
+            snapshot.Matrix = (double[])matrix.Clone();
             if (this.Snapshots.Count > 0)
             {
                 MatrixSnapshot top = this.Snapshots.Peek();
                 // Consecutive duplicates are dropped, so one undo always changes the view.
-                if (top.Matrix.SequenceEqual(new_matrix.Matrix))
+                if (top.Matrix.SequenceEqual(snapshot.Matrix))
                 {
                     return false;
                 }
             }
-            this.Snapshots.Push(new_matrix);
+            this.Snapshots.Push(snapshot);
             return true;
         }
 

@@ -56,9 +56,9 @@ namespace Drawing.Edits
         /// True puts parentList into the drawing and removes subList; false does the reverse. Each
         /// new object is added before the old set is removed.
         /// </summary>
-        public void ApplyState(bool bo)
+        public void ApplyState(bool redo)
         {
-            if (bo)
+            if (redo)
             {
                 for (int i = 0; i < parentList.Count; i++)
                 {

@@ -63,10 +63,10 @@ namespace Drawing.Tools
                 // follow the cursor.
                 area.cursorState.CursorMoved+=new QuataFen.Objects.RubberXorMouseMove(MouseMove);
 
-                List<sdBase> al = new List<sdBase>();
+                List<sdBase> rubberObjects = new List<sdBase>();
 
-                al.Add(testLine);
-                area.cursorState.ReplaceRubberObjects(al);
+                rubberObjects.Add(testLine);
+                area.cursorState.ReplaceRubberObjects(rubberObjects);
 
 
                 Point3D p1 = area.GetMapPoint(new Point2D(0,0));
@@ -98,11 +98,11 @@ namespace Drawing.Tools
 
             // Each vertex gets a zero-width section with bulge -0.5, so every segment is drawn as
             // an arc curving in the same direction.
-            LineSection ls = new LineSection();
-            ls.StartWidth = 0;
-            ls.EndWidth = 0;
-            ls.Bulge = -0.5;
-            testLine.wDbtTpb1i(ls);
+            LineSection section = new LineSection();
+            section.StartWidth = 0;
+            section.EndWidth = 0;
+            section.Bulge = -0.5;
+            testLine.wDbtTpb1i(section);
 
             // ActiveVertex always indexes the last vertex, which is the one the rubber-band callback
             // moves.
@@ -138,11 +138,11 @@ namespace Drawing.Tools
                 {
                     testLine.AddVertex(worldPt);
 
-                    LineSection ls = new LineSection();
-                    ls.StartWidth = 0;
-                    ls.EndWidth = 0;
-                    ls.Bulge = -0.5;
-                    testLine.wDbtTpb1i(ls);
+                    LineSection section = new LineSection();
+                    section.StartWidth = 0;
+                    section.EndWidth = 0;
+                    section.Bulge = -0.5;
+                    testLine.wDbtTpb1i(section);
 
                     ActiveVertex++;
                     DragMode = SelectMode.size;
@@ -168,7 +168,7 @@ namespace Drawing.Tools
         /// </summary>
         public override void KeyDown(sdDrawArea area, KeyEventArgs e)
         { 
-            if (e.KeyValue == 27 && testLine != null)
+            if (e.KeyValue == (int)Keys.Escape && testLine != null)
             {
                 testLine.VertexList.RemoveAt(testLine.VertexList.Count - 1);
                 area.AddObject(testLine);

@@ -10,7 +10,7 @@ namespace Layout.Regions
     {
         #region fields
 
-        public int Layer;
+        public int Group;
         public System.Drawing.Rectangle Bounds;
 
         #endregion
@@ -18,14 +18,14 @@ namespace Layout.Regions
         #region construct
 
         /// <summary>
-        /// Layer stores the group number unchanged, and the rectangle extends from pt by sz in
+        /// Group stores the group number unchanged, and the rectangle extends from pt by sz in
         /// screen pixels.
         /// </summary>
         public HitRegion(System.Drawing.Point pt, System.Drawing.Size sz, int nGroup)
         {
             LicenseManager.Validate(typeof(HitRegion));  
             Bounds = new System.Drawing.Rectangle(pt, sz);
-            this.Layer = nGroup;
+            this.Group = nGroup;
         }
         #endregion
 

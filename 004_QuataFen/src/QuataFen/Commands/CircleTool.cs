@@ -49,12 +49,12 @@ namespace QuataFen.Commands
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public override void InputText(string tt,sdInterpreter inter)
+		public override void InputText(string text,sdInterpreter inter)
 		{
 			Point3D p = new Point3D(0.0,0,0);
 			// Typed text that does not parse into a point is ignored and leaves the tool state
 			// unchanged.
-			if(GetPoint(ref p,tt))
+			if(GetPoint(ref p,text))
 			{
 				HandleClick(p,inter.doc);						
 				inter.doc.cursorState.DrawRubberBand();
@@ -90,10 +90,10 @@ namespace QuataFen.Commands
 				// on this same instance.
 				area.cursorState.CursorMoved += new RubberXorMouseMove(OnRubberMove);
 				
-				List<sdBase> ss = new List<sdBase>();
-				ss.Add(HelperLine);
-				ss.Add(circle);
-				area.cursorState.ReplaceRubberObjects(ss);
+				List<sdBase> rubberObjects = new List<sdBase>();
+				rubberObjects.Add(HelperLine);
+				rubberObjects.Add(circle);
+				area.cursorState.ReplaceRubberObjects(rubberObjects);
 
 				firstPoint = m_p;
 				

@@ -117,7 +117,7 @@ namespace App.Tools.Capture
         public override void KeyDown(sdDrawArea doc, KeyEventArgs e)
         {
             // Escape returns the tool to its starting state.
-            if (e.KeyValue == 27)
+            if (e.KeyValue == (int)Keys.Escape)
             {
                 this.InitializeDrawing(doc);
             }

@@ -70,13 +70,13 @@ namespace App.Tools.Circles
             {
                 this.EnablePolar(doc);
                 doc.EraseCursor();
-                Point3D m = doc.GetMapPoint(pt);
+                Point3D centre = doc.GetMapPoint(pt);
                 if (doc.Osnap.SnapType != OSnapType.none)
                 {
-                    m = doc.Osnap.WorldPoint;
+                    centre = doc.Osnap.WorldPoint;
                 }
-                this.circle = doc.CreateCircle(m, 0.0);
-                this.HelperLine = CreateLine(m, m, doc);
+                this.circle = doc.CreateCircle(centre, 0.0);
+                this.HelperLine = CreateLine(centre, centre, doc);
                 doc.cursorState.CursorMoved += this.OnRubberMove;
                 List<sdBase> rubberObjects = new List<sdBase>();
                 rubberObjects.Add(this.HelperLine);
@@ -139,7 +139,7 @@ namespace App.Tools.Circles
         {
             // Escape discards the pending circle and, if a previous tool was given, hands control
             // back to it.
-            if (e.KeyValue == 27)
+            if (e.KeyValue == (int)Keys.Escape)
             {
                 if (this.circle != null)
                 {

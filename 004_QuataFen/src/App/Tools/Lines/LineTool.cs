@@ -81,7 +81,7 @@ namespace App.Tools.Lines
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void KeyDown(sdDrawArea doc, KeyEventArgs e)
         {
-            if (e.KeyValue == 27)
+            if (e.KeyValue == (int)Keys.Escape)
             {
                 this.InitializeDrawing(doc);
             }
