@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using CodeValues;
 using ColorStyle;
 using DimensionArrows2;
 

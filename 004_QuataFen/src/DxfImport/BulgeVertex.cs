@@ -3,7 +3,7 @@ using QuataFen;
 using QuataFen.Objects;
 using QuataFen.sdGeometry;
 
-namespace CodeValues
+namespace DxfImport
 {
     /// <summary>
     /// Pairs the index of a polyline vertex with the bulge read for it.
