@@ -374,7 +374,7 @@ namespace DxfImport
 					layer1.Frozen = frozen;
 					layer1.LineColor.ColorIndex = Color;
 					layer1.Locked = locked;
-					layer1.PenWidth = (float)LineWeightManipulate.LineWeightRatio * lineWeight;
+					layer1.PenWidth = LineWeightManipulate.LineWeightRatio * lineWeight;
 					// If the line type named on the layer is not found, lt may be null when it is
 					// handed to ahe.
 					sdLineType lt = DrawArea.LineTypes.Find(lineTypeName);

@@ -23,7 +23,7 @@ namespace Export.Mesh {
 			global::RuntimeSupport.Bootstrapper.YmHxBIozQysQa();
 		}
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		internal  void  SaveMeshToFile(string path,List<sdBase> m_objects) {
+		internal  void  SaveMeshToFile(string path,List<sdBase> objects) {
 			// An existing file is deleted first because FileMode.CreateNew throws if the path
 			// already exists.
 			if(File.Exists(path)) {
@@ -36,8 +36,8 @@ namespace Export.Mesh {
 				// The count must be known before any mesh block, since the header lines after the
 				// template embed it; it has to match the number of blocks written below.
 				int meshCount=0;
-				for(int i=0;i<m_objects.Count;++i) {
-					if(m_objects[i]is sdPolyface || m_objects[i]is sd3dSolid) {
+				for(int i=0;i<objects.Count;++i) {
+					if(objects[i]is sdPolyface || objects[i]is sd3dSolid) {
 						meshCount++;
 					}
 				}
@@ -55,9 +55,9 @@ namespace Export.Mesh {
 				// Mesh indices run from zero in list order over exported objects only, so the index in
 				// each block can differ from the object's position in the list.
 				int meshIndex=0;
-				for(int index=0;index<m_objects.Count;++index) {
-					if(m_objects[index]is sdPolyface) {
-						sdPolyface polyface=m_objects[index]as sdPolyface;
+				for(int index=0;index<objects.Count;++index) {
+					if(objects[index]is sdPolyface) {
+						sdPolyface polyface=objects[index]as sdPolyface;
 						writer.WriteLine(Strings.aml(7044)+meshIndex.ToString()+Strings.aml(7068));
 						writer.WriteLine(Strings.aml(7104)+meshIndex.ToString()+Strings.aml(7128));
 						WriteColor(writer,polyface.LineColor.Components);
@@ -124,8 +124,8 @@ namespace Export.Mesh {
 						writer.WriteLine(Strings.aml(8786)+meshIndex.ToString()+Strings.aml(8840));
 						writer.WriteLine(Strings.aml(8870)+meshIndex.ToString()+Strings.aml(8924)+(polyface.FaceList.Count*2*3).ToString()+Strings.aml(8950));
 						meshIndex++;
-					} else if(m_objects[index]is sd3dSolid) {
-						sd3dSolid solid=m_objects[index]as sd3dSolid;
+					} else if(objects[index]is sd3dSolid) {
+						sd3dSolid solid=objects[index]as sd3dSolid;
 						writer.WriteLine(Strings.aml(8956)+meshIndex.ToString()+Strings.aml(8980));
 						writer.WriteLine(Strings.aml(9016)+meshIndex.ToString()+Strings.aml(9040));
 						WriteColor(writer,solid.LineColor.Components);
