@@ -275,11 +275,11 @@ namespace QuataFen.Objects
             {
                 this.RefreshViewports3D(this.position);
             }
-            QuataFen.sdGeometry.Point3D point = this.drawArea.GetMapPoint(new QuataFen.sdGeometry.Point2D((double) e.X, (double) e.Y));
+            QuataFen.sdGeometry.Point3D point = this.drawArea.GetMapPoint(new QuataFen.sdGeometry.Point2D(e.X, e.Y));
             this.RefreshViewports3D(point);
             this.isDrawn = true;
             this.position = point;
-            this.screenPosition = new QuataFen.sdGeometry.Point2D((double) e.X, (double) e.Y);
+            this.screenPosition = new QuataFen.sdGeometry.Point2D(e.X, e.Y);
             this.drawArea.renderer.DisableRubberBand();
             this.drawArea.UpdateScene();
         }
@@ -287,9 +287,9 @@ namespace QuataFen.Objects
         internal void UpdateAnchor(MouseEventArgs e) {
             if (!sdDrawArea.debugMode)
             {
-                QuataFen.sdGeometry.Point3D point = this.drawArea.GetMapPoint(new QuataFen.sdGeometry.Point2D((double) e.X, (double) e.Y));
+                QuataFen.sdGeometry.Point3D point = this.drawArea.GetMapPoint(new QuataFen.sdGeometry.Point2D(e.X, e.Y));
                 this.position = point;
-                this.screenPosition = new QuataFen.sdGeometry.Point2D((double) e.X, (double) e.Y);
+                this.screenPosition = new QuataFen.sdGeometry.Point2D(e.X, e.Y);
             }
         }
 
@@ -364,10 +364,10 @@ namespace QuataFen.Objects
                 this.drawArea.renderer.EnableRubberBand();
                 this.drawArea.renderer.DrawFrontBuffer();
                 this.needsInitialDraw = false;
-                QuataFen.sdGeometry.Point3D startPoint = this.drawArea.GetMapPoint(new QuataFen.sdGeometry.Point2D((double) e.X, (double) e.Y));
+                QuataFen.sdGeometry.Point3D startPoint = this.drawArea.GetMapPoint(new QuataFen.sdGeometry.Point2D(e.X, e.Y));
                 if (this.drawArea.ActiveView.Projection == ProjType.Perspective)
                 {
-                    this.RefreshViewports2D(new QuataFen.sdGeometry.Point2D((double) e.X, (double) e.Y));
+                    this.RefreshViewports2D(new QuataFen.sdGeometry.Point2D(e.X, e.Y));
                 }
                 else
                 {
@@ -375,7 +375,7 @@ namespace QuataFen.Objects
                 }
                 this.isDrawn = true;
                 this.position = startPoint;
-                this.screenPosition = new QuataFen.sdGeometry.Point2D((double) e.X, (double) e.Y);
+                this.screenPosition = new QuataFen.sdGeometry.Point2D(e.X, e.Y);
                 this.drawArea.renderer.DisableRubberBand();
                 this.drawArea.renderer.DrawBackBuffer();
                 this.drawArea.renderer.Flush();
@@ -410,10 +410,10 @@ namespace QuataFen.Objects
                     this.RefreshViewports2D(this.screenPosition);
                 }
             }
-            QuataFen.sdGeometry.Point3D point = this.drawArea.GetMapPoint(new QuataFen.sdGeometry.Point2D((double) e.X, (double) e.Y));
+            QuataFen.sdGeometry.Point3D point = this.drawArea.GetMapPoint(new QuataFen.sdGeometry.Point2D(e.X, e.Y));
             if (this.drawArea.ActiveView.Projection == ProjType.Perspective)
             {
-                this.RefreshViewports2D(new QuataFen.sdGeometry.Point2D((double) e.X, (double) e.Y));
+                this.RefreshViewports2D(new QuataFen.sdGeometry.Point2D(e.X, e.Y));
             }
             else if (this.drawArea.ActiveView.SnapGrid)
             {
@@ -421,13 +421,13 @@ namespace QuataFen.Objects
             }
             else
             {
-                this.RefreshViewports2D(new QuataFen.sdGeometry.Point2D((double) e.X, (double) e.Y));
+                this.RefreshViewports2D(new QuataFen.sdGeometry.Point2D(e.X, e.Y));
             }
             // The position and screen position are stored only after drawing, so the next erase
             // uses exactly the coordinates that were drawn.
             this.isDrawn = true;
             this.position = point;
-            this.screenPosition = new QuataFen.sdGeometry.Point2D((double) e.X, (double) e.Y);
+            this.screenPosition = new QuataFen.sdGeometry.Point2D(e.X, e.Y);
             this.drawArea.renderer.DisableRubberBand();
             this.drawArea.renderer.DrawBackBuffer();
         }

@@ -37,7 +37,7 @@ namespace App.Tools.Capture
         public override void OnMouseDown(sdDrawArea doc, MouseEventArgs e)
         {
             // The first click only stores the start point; the second click does the capture.
-            Point2D ptCur = new Point2D((double)e.X, (double)e.Y);
+            Point2D ptCur = new Point2D(e.X, e.Y);
             doc.Enable(DrawingState.RubberbandRect);
             doc.lastPoint2D = ptCur;
             if (this.hasStartPoint)
@@ -95,7 +95,7 @@ namespace App.Tools.Capture
             doc.RenderGraphic.DrawFrontBuffer();
             if (this.hasStartPoint)
             {
-                Point2D ptCur = new Point2D((double)e.X, (double)e.Y);
+                Point2D ptCur = new Point2D(e.X, e.Y);
                 if (this.rubberSegment == null)
                 {
                     this.rubberSegment = new RubberbandInteraction.RubberSegment(doc.lastPoint2D, ptCur);

@@ -63,7 +63,7 @@ namespace App.Tools.Circles
         public override void OnMouseDown(sdDrawArea doc, MouseEventArgs e)
         {
             this.PressEnded = false;
-            Point2D pt = new Point2D((double)e.X, (double)e.Y);
+            Point2D pt = new Point2D(e.X, e.Y);
             // The first click creates a zero-radius circle and a helper line from the centre that
             // both follow the cursor.
             if (this.circle == null)
@@ -124,7 +124,7 @@ namespace App.Tools.Circles
             {
                 return;
             }
-            Point2D ptWin = new Point2D((double)e.X, (double)e.Y);
+            Point2D ptWin = new Point2D(e.X, e.Y);
             doc.cursorState.MoveRubberBand(ptWin);
         }
 

@@ -37,10 +37,10 @@ namespace App.Tools.Lines
             else
             {
                 doc.cursorState.CursorMoved += this.OnRubberMove;
-                this.basePoint = doc.Osnap.SnapType != OSnapType.none ? doc.Osnap.WorldPoint : doc.GetMapPoint(new Point2D((double)e.X, (double)e.Y));
+                this.basePoint = doc.Osnap.SnapType != OSnapType.none ? doc.Osnap.WorldPoint : doc.GetMapPoint(new Point2D(e.X, e.Y));
             }
             doc.Selections.Initialize();
-            Point2D pt = new Point2D((double)e.X, (double)e.Y);
+            Point2D pt = new Point2D(e.X, e.Y);
             Point3D mapPoint = doc.GetMapPoint(pt);
             // When a snap is active, the snapped world point replaces the cursor point.
             if (doc.Osnap.SnapType != OSnapType.none)
@@ -68,7 +68,7 @@ namespace App.Tools.Lines
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void OnMouseMove(sdDrawArea doc, MouseEventArgs e)
         {
-            Point2D ptWin = new Point2D((double)e.X, (double)e.Y);
+            Point2D ptWin = new Point2D(e.X, e.Y);
             doc.cursorState.MoveRubberBand(ptWin);
         }
 
