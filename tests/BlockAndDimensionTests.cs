@@ -201,7 +201,7 @@ namespace QuataFen.Tests
                 insert.SetTransform(P(100, 50), new Point3D(2, 2, 2), quarterTurn);
                 insert.RegenAll();
                 Assert.Equal(new[] { P(100, 50), P(100, 70) }, Points(insert).Select(p => P(Math.Round(p.x, 9), Math.Round(p.y, 9))));
-                insert.QeP6JQ9yu.x = -1;
+                insert.MirrorSigns.x = -1;
                 insert.Regen();
                 AssertHas(Points(insert), P(100, 30));
                 insert.Move(P(1, 1));

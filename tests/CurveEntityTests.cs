@@ -60,7 +60,7 @@ namespace QuataFen.Tests
                 Assert.Equal(270, arc.EndAngle);
                 Assert.Equal(Color.FromArgb(255, 0, 0).ToArgb(), arc.LineColor.RGBColor.ToArgb());
                 Point3D[] points = Drawn(arc);
-                Assert.Equal(sdArc.AOJQkIt4r, points.Length);
+                Assert.Equal(sdArc.PointCount, points.Length);
                 foreach (Point3D p in points)
                 {
                     Assert.Equal(10, p.Distance(new Point3D(0, 10, 0)), 6);
@@ -226,7 +226,7 @@ namespace QuataFen.Tests
                 lw.AddVertex(new Point3D(10, 0, 0));
                 lw.LineSections[0].Bulge = bulge;
                 Point3D[] points = Drawn(lw);
-                Assert.Equal(2 * (sdLwPolyline.N - 1), points.Length);
+                Assert.Equal(2 * (sdLwPolyline.ArcPointCount - 1), points.Length);
                 bool reachesTheTop = false;
                 foreach (Point3D p in points)
                 {
@@ -317,7 +317,7 @@ namespace QuataFen.Tests
         {
             Point3D centre;
             double radius;
-            sdArc.kxn7yIeHH(new Point3D(x0, y0, 0), new Point3D(x1, y1, 0), new Point3D(x2, y2, 0), out centre, out radius);
+            sdArc.CircleFromThreePoints(new Point3D(x0, y0, 0), new Point3D(x1, y1, 0), new Point3D(x2, y2, 0), out centre, out radius);
             AssertPoint(cx, cy, 0, centre);
             Assert.Equal(Math.Sqrt((x0 - cx) * (x0 - cx) + (y0 - cy) * (y0 - cy)), radius, 9);
         }

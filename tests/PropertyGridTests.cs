@@ -521,8 +521,8 @@ namespace QuataFen.Tests
                     PropertyDescriptor descriptor = Item(grid, label).PropertyDescriptor;
                     Assert.NotNull(descriptor.Converter.ConvertToString(new Context(entity, descriptor), descriptor.GetValue(entity)));
                 }
-                Assert.Empty(labels.Intersect(new[] { "DrawArea", "abk", "Layer", "EntityLineType", "Frame", "PatternStartPoints", "PatternEndPoints", "DashPattern",
-                    "PR5QKQkym", "YJve6mZet", "iw7CB0UW1", "r4V4UDPD1", "TEnAJU2kq", "allpointList", "bBoundingValid", "VertexList", "OwnerLayer", "Block", "DimStyle" }));
+                Assert.Empty(labels.Intersect(new[] { "DrawArea", "Layer", "EntityLineType", "Frame", "PatternStartPoints", "PatternEndPoints", "DashPattern",
+                    "TextStyle", "Attributes", "TEnAJU2kq", "allpointList", "NeedsRegen", "VertexList", "OwnerLayer", "Block", "DimStyle" }));
                 return 0;
             }, button);
         }

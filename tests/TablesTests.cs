@@ -72,7 +72,7 @@ namespace QuataFen.Tests
                 block.Name = "Door";
                 blocks.Add(block);
                 Assert.Same(block, blocks.Find("DOOR"));
-                Assert.Same(block, blocks.agt["door"]);
+                Assert.Same(block, blocks.BlockTable["door"]);
             }
         }
 
@@ -105,7 +105,7 @@ namespace QuataFen.Tests
                 sdTextStyle style = styles.Add("gbenor.shx", "gbcbig.shx", "STANDARD", CodePageEnum.GB2312, 0.7, 3.5);
                 Assert.Single(styles.FontStyles);
                 Assert.Same(styles.FontStyles[0], style);
-                Assert.Equal("gbcbig.shx", style.Sf4YDXpfy);
+                Assert.Equal("gbcbig.shx", style.BigFontName);
                 Assert.Equal(0.7, style.WidthFactor);
                 Assert.Equal(3.5, style.Height);
             }

@@ -46,13 +46,13 @@ internal class BlockNameConverter : TypeConverter
 			}
 		}
 		// If the instance matched none of the checks, drawArea is still null and this line throws.
-		int count = drawArea.Blocks.agt.Count;
+		int count = drawArea.Blocks.BlockTable.Count;
 		int index = 0;
 		string[] names = new string[count];
-		foreach (sdBlock current in drawArea.Blocks.agt.Values)
+		foreach (sdBlock current in drawArea.Blocks.BlockTable.Values)
 		{
 			// Names come out in the dictionary's value order, not sorted.
-			names[index++] = current.jt;
+			names[index++] = current.BlockName;
 		}
 		return new TypeConverter.StandardValuesCollection(names);
 	}

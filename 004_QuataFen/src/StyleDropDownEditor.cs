@@ -180,9 +180,9 @@ internal class StyleDropDownEditor : UITypeEditor
 				}
 				sdTextStyle sdTextStyle = sdDrawArea.TextStyles.Find(text);
 				// Find's result is assigned unchecked, and the text is then refreshed through
-				// IGHhMKMP1.
+				// RegenStyle.
 				sdText.FontType = sdTextStyle;
-				sdText.IGHhMKMP1();
+				sdText.RegenStyle();
 			}
 			else if (currentContext.Instance is sdDrawArea)
 			{

@@ -65,7 +65,7 @@ namespace ArcTools
                 // replaced by the cursor position on every rubber move.
                 points.Add(wpt);
                 points.Add(wpt);
-                sdArc.kxn7yIeHH(points[0], points[1], points[2], out center, out radius);
+                sdArc.CircleFromThreePoints(points[0], points[1], points[2], out center, out radius);
                 circle = doc.CreateCircle(center, radius);
                 doc.Refresh();
 
@@ -136,7 +136,7 @@ namespace ArcTools
                 wpt = doc.Osnap.WorldPoint;
             }
             points[1] = wpt;
-            sdArc.kxn7yIeHH(points[0], points[1], points[2], out center, out radius);
+            sdArc.CircleFromThreePoints(points[0], points[1], points[2], out center, out radius);
             circle.VertexList[0] = center;
             circle.SetWorldVertex(VertexCount, wpt);
             points.Clear();
@@ -216,7 +216,7 @@ namespace ArcTools
                 // Only point 1 follows the cursor. The three points are recomputed into a center
                 // and radius each time, so the preview always passes through both fixed clicks.
                 points[1] = wpt;
-                sdArc.kxn7yIeHH(points[0], points[1], points[2], out center, out radius);
+                sdArc.CircleFromThreePoints(points[0], points[1], points[2], out center, out radius);
                 circle.VertexList[0] = center;
                 // Vertex 1 holds the moving point, not a derived radius position.
                 circle.SetWorldVertex(1, wpt);

@@ -67,7 +67,7 @@ namespace CircleSelections
 
             arx.PushMatrix();
             arx.MultMatrix(TransformData);
-            circle.vqr9ckCQm(arx);
+            circle.DrawCircle(arx);
             arx.PopMatrix();
         }
 
@@ -105,16 +105,16 @@ namespace CircleSelections
                 }
                 else
                 {
-                    circle.vqr9ckCQm(arx);
+                    circle.DrawCircle(arx);
                 }
             }
             else if (circle.EntityLineType.ByLineType == QuataFen.Objects.Constants.ByType.ByLayer)
             {
-                circle.vqr9ckCQm(arx);
+                circle.DrawCircle(arx);
             }
             else
             {
-                circle.vqr9ckCQm(arx);
+                circle.DrawCircle(arx);
             }
 
             arx.PopMatrix();
@@ -161,16 +161,16 @@ namespace CircleSelections
                 }
                 else
                 {
-                    circle.vqr9ckCQm(arx);
+                    circle.DrawCircle(arx);
                 }
             }
             else if (circle.EntityLineType.ByLineType == QuataFen.Objects.Constants.ByType.ByLayer)
             {
-                circle.vqr9ckCQm(arx);
+                circle.DrawCircle(arx);
             }
             else
             {
-                circle.vqr9ckCQm(arx);
+                circle.DrawCircle(arx);
             }
             arx.PopMatrix();
         }

@@ -453,28 +453,28 @@ namespace DxfImport {
 				string arrowBlock2 = QuataFen.Objects.sdDrawArea.ConstantDefaultDimArrow;
 				string pendingArrow1 = "";
 				string pendingArrow2 = "";
-				if (!(foundStyle == null) && !(foundStyle.TZRp1X8M4 == "")) {
-					QuataFen.Objects.sdBlock styleBlock1 = DrawArea.Blocks.ei1GSGVh4(foundStyle.TZRp1X8M4);
+				if (!(foundStyle == null) && !(foundStyle.ArrowBlock1 == "")) {
+					QuataFen.Objects.sdBlock styleBlock1 = DrawArea.Blocks.GetBlock(foundStyle.ArrowBlock1);
 					if (!(styleBlock1 == null)) {
 						arrowBlock1 = styleBlock1.Name;
 					}
 					else {
 						// The arrow block is not defined yet; its name is kept so the dimension
 						// can be queued below and the arrow assigned later.
-						pendingArrow1 = foundStyle.TZRp1X8M4;
+						pendingArrow1 = foundStyle.ArrowBlock1;
 					}
 				}
-				if (!(foundStyle == null) && !(foundStyle.bqgNwuk9H == "")) {
-					QuataFen.Objects.sdBlock styleBlock2 = DrawArea.Blocks.ei1GSGVh4(foundStyle.bqgNwuk9H);
+				if (!(foundStyle == null) && !(foundStyle.ArrowBlock2 == "")) {
+					QuataFen.Objects.sdBlock styleBlock2 = DrawArea.Blocks.GetBlock(foundStyle.ArrowBlock2);
 					if (!(styleBlock2 == null)) {
 						arrowBlock2 = styleBlock2.Name;
 					}
 					else {
-						pendingArrow2 = foundStyle.bqgNwuk9H;
+						pendingArrow2 = foundStyle.ArrowBlock2;
 					}
 				}
 				if (!(arrowName1 == "")) {
-					QuataFen.Objects.sdBlock overrideBlock1 = DrawArea.Blocks.ei1GSGVh4(arrowName1);
+					QuataFen.Objects.sdBlock overrideBlock1 = DrawArea.Blocks.GetBlock(arrowName1);
 					if (!(overrideBlock1 == null)) {
 						arrowBlock1 = overrideBlock1.Name;
 					}
@@ -485,7 +485,7 @@ namespace DxfImport {
 					}
 				}
 				if (!(arrowName2 == "")) {
-					QuataFen.Objects.sdBlock overrideBlock2 = DrawArea.Blocks.ei1GSGVh4(arrowName2);
+					QuataFen.Objects.sdBlock overrideBlock2 = DrawArea.Blocks.GetBlock(arrowName2);
 					if (!(overrideBlock2 == null)) {
 						arrowBlock2 = overrideBlock2.Name;
 					}
@@ -542,50 +542,50 @@ namespace DxfImport {
 				dimension.SetDimStyle(dimStyle);
 				dimension.TextOverride = textOverride;
 				if (!(textStyleName == "")) {
-					QuataFen.Objects.sdTextStyle textStyle = DrawArea.TextStyles.HEySAbXVX(textStyleName);
+					QuataFen.Objects.sdTextStyle textStyle = DrawArea.TextStyles.FindStyle(textStyleName);
 					if (!(textStyle == null)) {
-						dimension.iw7CB0UW1.Zp69yrjbP(textStyle);
+						dimension.TextStyle.CopyFrom(textStyle);
 					}
 				}
 				ApplyEntityColor(dimension, color);
 				// Minus one marks that no text factor override was read, so the style value is
 				// left alone.
 				if (!(textFactor == -1)) {
-					dimension.iw7CB0UW1.w9O7elELs = textFactor;
+					dimension.TextStyle.TextFactor = textFactor;
 				}
 				// Every base type that gets this far stores the block name; only the rotated type
 				// skips the OCS matrix here because it was already passed to its create call.
 				if ((dimType == 0)) {
-					dimension.abk = blockName;
+					dimension.BlockName = blockName;
 				}
 				else {
 					if ((dimType == 1)) {
 						dimension.ApplyMatrix(ocsMatrix);
-						dimension.abk = blockName;
+						dimension.BlockName = blockName;
 					}
 					else {
 						if (((dimType == 3) 
 									|| (dimType == 4))) {
 							dimension.ApplyMatrix(ocsMatrix);
-							dimension.abk = blockName;
+							dimension.BlockName = blockName;
 						}
 						else {
 							if (((dimType == 2) 
 										|| (dimType == 5))) {
 								dimension.ApplyMatrix(ocsMatrix);
-								dimension.abk = blockName;
+								dimension.BlockName = blockName;
 							}
 						}
 					}
 				}
-				if (!(dimension.abk == "")) {
+				if (!(dimension.BlockName == "")) {
 					QuataFen.Objects.sdBlock dimensionBlock;
-					dimensionBlock = (DrawArea.Blocks.agt[blockName] as QuataFen.Objects.sdBlock);
+					dimensionBlock = (DrawArea.Blocks.BlockTable[blockName] as QuataFen.Objects.sdBlock);
 					if (!(dimensionBlock == null)) {
 						// The dimension's block is shifted along z by the transformed definition
 						// point's elevation.
 						dimensionBlock.Move(new QuataFen.sdGeometry.Point3D(0, 0, points[2].z));
-						dimensionBlock.PR5QKQkym = true;
+						dimensionBlock.MovedToElevation = true;
 					}
 				}
 				context.ApplyColor(dimension);
@@ -764,11 +764,11 @@ namespace DxfImport {
 			ellipse.VertexList[0] = center;
 			// Parameters arrive in radians and are stored in degrees; the default end of 2π gives
 			// a full ellipse, 360 degrees.
-			ellipse.YJve6mZet = QuataFen.sdGeometry.sdMath.ToDegree(startParam);
-			ellipse.PR5QKQkym = QuataFen.sdGeometry.sdMath.ToDegree(endParam);
+			ellipse.StartAngle = QuataFen.sdGeometry.sdMath.ToDegree(startParam);
+			ellipse.EndAngle = QuataFen.sdGeometry.sdMath.ToDegree(endParam);
 			// The minor radius is the major radius times the ratio; with no ratio group it stays
 			// 0.
-			ellipse.XGrNcGYdZ(majorRadius, (majorRadius * ratio));
+			ellipse.SetRadii(majorRadius, (majorRadius * ratio));
 			ellipse.MouseUpEvent();
 			ellipse.DrawArea = DrawArea;
 			ellipse.LayerName = layerName;
@@ -896,7 +896,7 @@ namespace DxfImport {
 					// plain vertices carry the line.
 					if (!((bulgeValue == 0))) {
 						QuataFen.Objects.sdArc arc = ArcFromBulge(startPoint, endPoint, matrix, bulgeValue);
-						arc.ff(true);
+						arc.RegenPoints(true);
 						QuataFen.sdGeometry.Point3DList arcPoints = new QuataFen.sdGeometry.Point3DList();
 						arc.GetAllPoint(arcPoints);
 						for (int pointIndex = 0; (pointIndex < arcPoints.Count); pointIndex++) {

@@ -272,7 +272,7 @@ namespace DxfImport
         private static Point3D[] ConicPoints(Point3D center, Point3D major, double ratio, double start, double sweep)
         {
             Point3D minor = new Point3D(-major.y * ratio, major.x * ratio, 0);
-            int count = sdArc.AOJQkIt4r;
+            int count = sdArc.PointCount;
             Point3D[] points = new Point3D[count];
             for (int i = 0; i < count; i++)
             {

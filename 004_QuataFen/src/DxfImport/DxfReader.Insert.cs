@@ -208,7 +208,7 @@ namespace DxfImport
 
                 sdInsert insert = new sdInsert();
                 insert.Label = handle;
-                insert.kxn7yIeHH(block);
+                insert.SetBlock(block);
                 insert.DrawArea = DrawArea;
 
 
@@ -227,14 +227,14 @@ namespace DxfImport
               }
 
                 //求解矩阵变换矩阵
-                insert.InipaksiOCS(pbase);
+                insert.InitializeOCSAxis(pbase);
 
                 //镜像操作 
-                if (scale.x < 0) { insert.QeP6JQ9yu.x = -1; } else { insert.QeP6JQ9yu.x = 1; }
+                if (scale.x < 0) { insert.MirrorSigns.x = -1; } else { insert.MirrorSigns.x = 1; }
                 // Mirroring is kept as a separate sign per axis, and the scale below uses absolute
                 // values. Example: scale.x = -2 gives mirror x = -1 and scale factor 2.
-                if (scale.y < 0) { insert.QeP6JQ9yu.y = -1; } else { insert.QeP6JQ9yu.y = 1; }
-                if (scale.z < 0) { insert.QeP6JQ9yu.z = -1; } else { insert.QeP6JQ9yu.z = 1; }
+                if (scale.y < 0) { insert.MirrorSigns.y = -1; } else { insert.MirrorSigns.y = 1; }
+                if (scale.z < 0) { insert.MirrorSigns.z = -1; } else { insert.MirrorSigns.z = 1; }
 
 
 
@@ -289,18 +289,18 @@ namespace DxfImport
                 insert.LineType = DrawArea.LineTypes.Find(LineType);
 
 
-                insert.pID5l3WiN();
+                insert.SetBlockLineType();
                 context.ApplyColor(insert);
                 // The as cast assumes every collected entry is an sdAttribute.
                 for (int k=0;k<attribdefs.Count;k++)
                 {
                     sdAttribute attribute  = attribdefs[k] as sdAttribute;
                     if(attribute.Text!=null)
-                    insert.r4V4UDPD1.Add(attribute);
+                    insert.Attributes.Add(attribute);
                 }
 
                 if(insert.TEnAJU2kq!=null)
-                   insert.AOJQkIt4r();
+                   insert.RegenAttributes();
 
                 return insert;
             }
@@ -788,34 +788,34 @@ namespace DxfImport
                 // Arrows from the style are resolved first, and the entity's own arrow names below
                 // then take precedence. A name with no block yet goes into pendingArrow1 or pendingArrow2 and is
                 // bound later, while the default arrow stays in place for now.
-                if (foundStyle != null && foundStyle.TZRp1X8M4 != "")
+                if (foundStyle != null && foundStyle.ArrowBlock1 != "")
                 {
-                    sdBlock block = DrawArea.Blocks.ei1GSGVh4(foundStyle.TZRp1X8M4);
+                    sdBlock block = DrawArea.Blocks.GetBlock(foundStyle.ArrowBlock1);
                     if (block != null)
                     {
                         arrowBlock1 = block.Name;
                     }
                     else
                     {
-                        pendingArrow1 = foundStyle.TZRp1X8M4;
+                        pendingArrow1 = foundStyle.ArrowBlock1;
                     }
                 }
-                if (foundStyle != null && foundStyle.bqgNwuk9H != "")
+                if (foundStyle != null && foundStyle.ArrowBlock2 != "")
                 {
-                    sdBlock block = DrawArea.Blocks.ei1GSGVh4(foundStyle.bqgNwuk9H);
+                    sdBlock block = DrawArea.Blocks.GetBlock(foundStyle.ArrowBlock2);
                     if (block != null)
                     {
                         arrowBlock2 = block.Name;
                     }
                     else
                     {
-                        pendingArrow2 = foundStyle.bqgNwuk9H;
+                        pendingArrow2 = foundStyle.ArrowBlock2;
                     }
                 }
 
                 if (arrowName1 != "")
                 {
-                    sdBlock block = DrawArea.Blocks.ei1GSGVh4(arrowName1);
+                    sdBlock block = DrawArea.Blocks.GetBlock(arrowName1);
                     if (block != null)
                     {
                         arrowBlock1 = block.Name;
@@ -829,7 +829,7 @@ namespace DxfImport
 
                 if (arrowName2 != "")
                 {
-                    sdBlock block = DrawArea.Blocks.ei1GSGVh4(arrowName2);
+                    sdBlock block = DrawArea.Blocks.GetBlock(arrowName2);
                     if (block != null)
                     {
                         arrowBlock2 = block.Name;
@@ -882,10 +882,10 @@ namespace DxfImport
                 
                 if (styleName != "")
                 {
-                    sdTextStyle textStyle = DrawArea.TextStyles.HEySAbXVX(styleName);
+                    sdTextStyle textStyle = DrawArea.TextStyles.FindStyle(styleName);
                     if (textStyle != null)
                     {
-                        dimension.iw7CB0UW1.Zp69yrjbP(textStyle);
+                        dimension.TextStyle.CopyFrom(textStyle);
                     }
                 }
 
@@ -895,12 +895,12 @@ namespace DxfImport
                 // The stored measurement is replaced only when extended data supplied one.
                 if (Meas != -1)
                 {
-                    dimension.iw7CB0UW1.w9O7elELs = Meas;
+                    dimension.TextStyle.TextFactor = Meas;
                 }
 
                 if (dimType == 0)
                 {
-                    dimension.abk = blockName;
+                    dimension.BlockName = blockName;
 
                 }
 
@@ -909,14 +909,14 @@ namespace DxfImport
                     // Only aligned dimensions get the extrusion matrix after creation. The rotated
                     // type gets m through its create call.
                     dimension.ApplyMatrix(ocsMatrix);
-                    dimension.abk = blockName;
+                    dimension.BlockName = blockName;
 
 
                 }
 
                 else if (dimType == 2 || dimType == 5)
                 {
-                    dimension.abk = blockName;
+                    dimension.BlockName = blockName;
                 }
 
                 //moves dim block back
@@ -927,11 +927,11 @@ namespace DxfImport
                 inverse.TransFormPts(ref moveto);
 
 
-                if (dimension.abk != "")
+                if (dimension.BlockName != "")
                 {
                     // The block is moved by the z of points[2], which is the definitionPoints[3] definition point
                     // after the inverse transform.
-                    sdBlock block = DrawArea.Blocks.agt[blockName] as sdBlock;
+                    sdBlock block = DrawArea.Blocks.BlockTable[blockName] as sdBlock;
                     if (block != null)
                     {
                         block.Move(new sdGeometry.Point3D(0, 0, points[2].z));

@@ -178,8 +178,8 @@ namespace DxfImport
             {
                 ReadValue(reader);
                 value = ReadValue(reader);
-                CurrentDimStyle.TZRp1X8M4 = value;
-                CurrentDimStyle.bqgNwuk9H = value;
+                CurrentDimStyle.ArrowBlock1 = value;
+                CurrentDimStyle.ArrowBlock2 = value;
                 return true;
             }
             else if (value == "$DIMDEC")//Dec
@@ -638,7 +638,7 @@ namespace DxfImport
             context.WriteString(9, "$DIMSTYLE");
             context.WriteString(2, DrawArea.ActiveDimStyle.Name);
             context.WriteString(9, "$DIMBLK");
-            context.WriteString(1, DrawArea.ActiveDimStyle.TZRp1X8M4);
+            context.WriteString(1, DrawArea.ActiveDimStyle.ArrowBlock1);
             context.WriteString(9, "$DIMSD1");
             context.WriteInt(70, DrawArea.ActiveDimStyle.DimLine1 ? 0 : 1);
             context.WriteString(9, "$DIMSD2");

@@ -499,7 +499,7 @@ namespace DxfImport
 
 				if (TXStyle != null)
 				{
-					TXStyle.Sf4YDXpfy = BigFontName;
+					TXStyle.BigFontName = BigFontName;
 					// Width factor and height are set again on the returned style after Add, in
 					// case Add kept an existing style with other values.
 					TXStyle.WidthFactor = widthFactor;

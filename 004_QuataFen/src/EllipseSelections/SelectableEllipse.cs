@@ -63,7 +63,7 @@ namespace EllipseSelections
             arx.PushMatrix();
             arx.MultMatrix(TransformData);
             
-            ellipse.BGdvuL0Wc(arx);
+            ellipse.DrawEllipse(arx);
             arx.PopMatrix();
         }
 
@@ -112,16 +112,16 @@ namespace EllipseSelections
                 }
                 else
                 {
-                    ellipse.BGdvuL0Wc(arx);
+                    ellipse.DrawEllipse(arx);
                 }
             }
             else if (ellipse.EntityLineType.ByLineType == QuataFen.Objects.Constants.ByType.ByLayer)
             {
-                ellipse.BGdvuL0Wc(arx);
+                ellipse.DrawEllipse(arx);
             }
             else
             {
-                ellipse.BGdvuL0Wc(arx);
+                ellipse.DrawEllipse(arx);
             }
 
             arx.PopMatrix();
@@ -159,16 +159,16 @@ namespace EllipseSelections
                 }
                 else
                 {
-                    ellipse.BGdvuL0Wc(arx);
+                    ellipse.DrawEllipse(arx);
                 }
             }
             else if (ellipse.EntityLineType.ByLineType == QuataFen.Objects.Constants.ByType.ByLayer)
             {
-                ellipse.BGdvuL0Wc(arx);
+                ellipse.DrawEllipse(arx);
             }
             else
             {
-                ellipse.BGdvuL0Wc(arx);
+                ellipse.DrawEllipse(arx);
             }
 
             arx.PopMatrix();

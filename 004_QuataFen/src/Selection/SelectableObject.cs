@@ -141,7 +141,7 @@ namespace Selection
             // the outer matrix unchanged.
             arx.PushMatrix();
             arx.MultMatrix(TransformData);
-            attribute.goAgOiTN1(arx);
+            attribute.DrawAttribute(arx);
             arx.PopMatrix();
         }
 
@@ -162,7 +162,7 @@ namespace Selection
 
             arx.PushMatrix();
             arx.MultMatrix(TransformData);
-            text.Vx4YrmhOH(arx, BoundingRadius);
+            text.DrawOutlines(arx, BoundingRadius);
             arx.PopMatrix();
         }
 
@@ -220,7 +220,7 @@ namespace Selection
             arx.PushMatrix();
             arx.MultMatrix(TransformData);
 
-            hatch.kacigQ0Ru(arx);
+            hatch.DrawHatch(arx);
             arx.PopMatrix();
         }
         /// <summary>

@@ -42,7 +42,7 @@ namespace TextObjects
 			}
 			render.PushMatrix();
 			render.MultMatrix(base.TransformData);
-			text.Vx4YrmhOH(render, base.BoundingRadius);
+			text.DrawOutlines(render, base.BoundingRadius);
 			render.PopMatrix();
 		}
 
@@ -61,7 +61,7 @@ namespace TextObjects
 			render.PushMatrix();
 			render.MultMatrix(base.TransformData);
 			// Drawn without the view test, unlike DrawWithColor.
-			text.IKFStEBdg(render, base.BoundingRadius, this.boundingExtent);
+			text.DrawOutlines(render, base.BoundingRadius, this.boundingExtent);
 			render.PopMatrix();
 		}
 
@@ -83,7 +83,7 @@ namespace TextObjects
 			}
 			render.PushMatrix();
 			render.MultMatrix(base.TransformData);
-			text.IKFStEBdg(render, base.BoundingRadius, this.boundingExtent);
+			text.DrawOutlines(render, base.BoundingRadius, this.boundingExtent);
 			render.PopMatrix();
 		}
 

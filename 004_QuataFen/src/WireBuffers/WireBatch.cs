@@ -241,7 +241,7 @@ namespace WireBuffers
             }
 
             VertexCount = vertexNum;
-            // Inserts in the list get AHwoF7miM called on both the empty path and the normal path,
+            // Inserts in the list get ApplyByBlockProperties called on both the empty path and the normal path,
             // so that call happens whenever a rebuild runs.
             if (vertexNum == 0)
             {
@@ -249,7 +249,7 @@ namespace WireBuffers
                 {
                     if (objList[i] is QuataFen.Objects.sdInsert)
                     {
-                        (objList[i] as QuataFen.Objects.sdInsert).AHwoF7miM();
+                        (objList[i] as QuataFen.Objects.sdInsert).ApplyByBlockProperties();
                     }
                 }
                 NeedsRebuild = false;
@@ -292,7 +292,7 @@ namespace WireBuffers
             {
                 if (objList[i] is QuataFen.Objects.sdInsert)
                 {
-                    (objList[i] as QuataFen.Objects.sdInsert).AHwoF7miM();
+                    (objList[i] as QuataFen.Objects.sdInsert).ApplyByBlockProperties();
                 }
             }
         }

@@ -69,7 +69,7 @@ namespace Drawing.Edits
                     {
                         if (parentList[i] is sdInsert)
                         {
-                            (parentList[i] as sdInsert).JaCJt8CO8(drawArea); 
+                            (parentList[i] as sdInsert).SetDrawArea(drawArea); 
                         }
                         (parentList[i] as IRegenAll).RegenAll();
                     }

@@ -48,7 +48,7 @@ namespace Drawing.Entities
             // draws.
             render.PushMatrix();
             render.MultMatrix(this.TransformData);
-            dbArc.x66gUOZu7(render);
+            dbArc.DrawArc(render);
             render.PopMatrix();
         }
 
@@ -78,16 +78,16 @@ namespace Drawing.Entities
                 }
                 else
                 {
-                    dbArc.x66gUOZu7(render);
+                    dbArc.DrawArc(render);
                 }
             }
             else if (dbArc.EntityLineType.ByLineType == Constants.ByType.ByLayer)
             {
-                dbArc.x66gUOZu7(render);
+                dbArc.DrawArc(render);
             }
             else
             {
-                dbArc.x66gUOZu7(render);
+                dbArc.DrawArc(render);
             }
             render.PopMatrix();
         }
@@ -125,16 +125,16 @@ namespace Drawing.Entities
                 }
                 else
                 {
-                    dbArc.x66gUOZu7(render);
+                    dbArc.DrawArc(render);
                 }
             }
             else if (dbArc.EntityLineType.ByLineType == Constants.ByType.ByLayer)
             {
-                dbArc.x66gUOZu7(render);
+                dbArc.DrawArc(render);
             }
             else
             {
-                dbArc.x66gUOZu7(render);
+                dbArc.DrawArc(render);
             }
 
             render.PopMatrix();
@@ -146,7 +146,7 @@ namespace Drawing.Entities
         }
 
         /// <summary>
-        /// Reserves two vertices per segment, with segments = AOJQkIt4r - 1, and adds nothing while
+        /// Reserves two vertices per segment, with segments = PointCount - 1, and adds nothing while
         /// highlighted.
         /// </summary>
         internal override void CalExtendedVertexNum(ref int count)
@@ -155,7 +155,7 @@ namespace Drawing.Entities
             {
                 return;
             }
-            count += (sdArc.AOJQkIt4r - 1) * 2;
+            count += (sdArc.PointCount - 1) * 2;
         }
 
         /// <summary>

@@ -84,7 +84,7 @@ namespace Drawing.Shapes
                     {
                         render.PushMatrix();
                         render.MultMatrix(this.TransformData);
-                        currentImage.AqaUpGLQd(render);
+                        currentImage.DrawImage(render);
                         render.PopMatrix();
                     }
                     else
@@ -111,7 +111,7 @@ namespace Drawing.Shapes
                 }
                 render.PushMatrix();
                 render.MultMatrix(this.TransformData);
-                currentImage.AqaUpGLQd(render);
+                currentImage.DrawImage(render);
                 render.PopMatrix();
             }
         }

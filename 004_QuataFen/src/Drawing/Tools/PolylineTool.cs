@@ -102,7 +102,7 @@ namespace Drawing.Tools
             section.StartWidth = 0;
             section.EndWidth = 0;
             section.Bulge = -0.5;
-            testLine.wDbtTpb1i(section);
+            testLine.SetLastSection(section);
 
             // ActiveVertex always indexes the last vertex, which is the one the rubber-band callback
             // moves.
@@ -142,7 +142,7 @@ namespace Drawing.Tools
                     section.StartWidth = 0;
                     section.EndWidth = 0;
                     section.Bulge = -0.5;
-                    testLine.wDbtTpb1i(section);
+                    testLine.SetLastSection(section);
 
                     ActiveVertex++;
                     DragMode = SelectMode.size;

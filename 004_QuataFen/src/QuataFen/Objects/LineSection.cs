@@ -49,7 +49,7 @@ namespace QuataFen.Objects
 		/// </summary>
 		public double Bulge
 		{
-			// Setting any of the three shape values sets the owning polyline's bBoundingValid flag
+			// Setting any of the three shape values sets the owning polyline's NeedsRegen flag
 			// to true, and only when a polyline is attached.
 			get { return this._bulge; }
 			set
@@ -57,7 +57,7 @@ namespace QuataFen.Objects
 				this._bulge = value;
 				if (this.Polyline != null)
 				{
-					this.Polyline.bBoundingValid = true;
+					this.Polyline.NeedsRegen = true;
 				}
 			}
 		}
@@ -72,7 +72,7 @@ namespace QuataFen.Objects
 				this._startWidth = value;
 				if (this.Polyline != null)
 				{
-					this.Polyline.bBoundingValid = true;
+					this.Polyline.NeedsRegen = true;
 				}
 			}
 		}
@@ -87,7 +87,7 @@ namespace QuataFen.Objects
 				this._endWidth = value;
 				if (this.Polyline != null)
 				{
-					this.Polyline.bBoundingValid = true;
+					this.Polyline.NeedsRegen = true;
 				}
 			}
 		}
@@ -151,7 +151,7 @@ namespace QuataFen.Objects
 			this._bulge = b;
 			if (this.Polyline != null)
 			{
-				this.Polyline.bBoundingValid = true;
+				this.Polyline.NeedsRegen = true;
 			}
 		}
 		/// <summary>
@@ -248,7 +248,7 @@ namespace QuataFen.Objects
 				return null;
 			}
 
-			Point3D[] dest = sdMath.CalculateArcEndPoints(GetStartPoint(), GetEndPoint(), this.Bulge, sdLwPolyline.N);
+			Point3D[] dest = sdMath.CalculateArcEndPoints(GetStartPoint(), GetEndPoint(), this.Bulge, sdLwPolyline.ArcPointCount);
 			//加上偏移
 			for (int i = 0; i < dest.Length; i++)
 			{
@@ -272,7 +272,7 @@ namespace QuataFen.Objects
 		internal int GetExtendedVertexCount()
 		{
 			// This count must match what GetWidthPolygon returns: 4 for a straight segment, and
-			// (N-1)*4 for an arc, one quad per arc step.
+			// (ArcPointCount-1)*4 for an arc, one quad per arc step.
 			if (this.StartWidth != 0 || this.EndWidth != 0 || this.Polyline.GlobalWidth != 0)
 			{
 				if (this.Bulge == 0)
@@ -281,7 +281,7 @@ namespace QuataFen.Objects
 				}
 				else
 				{
-					return (sdLwPolyline.N - 1) * 4;
+					return (sdLwPolyline.ArcPointCount - 1) * 4;
 				}
 			}
 			return 0;
@@ -296,7 +296,7 @@ namespace QuataFen.Objects
 				return null;
 			}
 		
-			Point3D[] lineVetexList = null;
+			Point3D[] lineVertexList = null;
 
 			//直线
 			if (this.Bulge == 0)
@@ -353,14 +353,14 @@ namespace QuataFen.Objects
 						arrVertex[3] = new Point2D(GetEndPoint().x, GetEndPoint().y);
 					}
 				}
-				lineVetexList = new Point3D[4];
+				lineVertexList = new Point3D[4];
 				for (int i = 0; i < 4; i++)
 				{
-					lineVetexList[i] = new Point3D(arrVertex[i].x, arrVertex[i].y, dZ);
+					lineVertexList[i] = new Point3D(arrVertex[i].x, arrVertex[i].y, dZ);
 				}
 				this.PointStartIndex = this.Polyline.JoinOrFilletPoints.Count;
 				this.PointCount = 4;
-				return lineVetexList;
+				return lineVertexList;
 			}
 			//起点终点重合，无线段
 			if (GetStartPoint().Equal(GetEndPoint(), 0.0001))
@@ -368,7 +368,7 @@ namespace QuataFen.Objects
 				return null;
 			}
 
-			int m_N = sdLwPolyline.N;
+			int m_N = sdLwPolyline.ArcPointCount;
 			Point3D[] vertexList = sdMath.CalculateArcEndPoints(GetStartPoint(), GetEndPoint(), this.Bulge, m_N);
 			Point3D[] arrRealVertexList = new Point3D[vertexList.Length];
 			int iReal = 0;
@@ -387,11 +387,11 @@ namespace QuataFen.Objects
 				arrRealVertexList = vertexList;
 			}
 			iReal = 0;
-			lineVetexList = new Point3D[(m_N - 1) * 4];
-			Point3DList lineVetexPoint3DList = new Point3DList();
+			lineVertexList = new Point3D[(m_N - 1) * 4];
+			Point3DList lineVertexPoint3DList = new Point3DList();
 			double dStepWidth = this.StartWidth / 2;
 			// The width steps by a fixed amount per arc step. For example, with widths 2 and 6 and
-			// N 5, the half-width starts at 1 and grows by 0.5 each step.
+			// ArcPointCount 5, the half-width starts at 1 and grows by 0.5 each step.
 			double dstep = (this.EndWidth - this.StartWidth) / 2 / (m_N - 1);
 			if (this.Polyline.GlobalWidth != 0)
 			{
@@ -406,10 +406,10 @@ namespace QuataFen.Objects
 				for (int i = 0; i < arrRealVertexList.Length - 1; i++)
 				{
 					Point3D[] tt = BuildSegmentQuad(arrRealVertexList[i], arrRealVertexList[i + 1], dStepWidth, dStepWidth + dstep, dZ);
-					lineVetexPoint3DList.AddRange(tt);
+					lineVertexPoint3DList.AddRange(tt);
 					if (i > 0)
 					{
-						lineVetexPoint3DList[(i - 1) * 4 + 2] = tt[1];
+						lineVertexPoint3DList[(i - 1) * 4 + 2] = tt[1];
 					}
 					dStepWidth += dstep;
 				}
@@ -419,20 +419,20 @@ namespace QuataFen.Objects
 				for (int i = 0; i < arrRealVertexList.Length - 1; i++)
 				{
 					Point3D[] tt = BuildSegmentQuad(arrRealVertexList[i], arrRealVertexList[i + 1], dStepWidth, dStepWidth + dstep, dZ);
-					lineVetexPoint3DList.AddRange(tt);
+					lineVertexPoint3DList.AddRange(tt);
 					if (i > 0)
 					{
-						lineVetexPoint3DList[(i - 1) * 4 + 3] = tt[0];
+						lineVertexPoint3DList[(i - 1) * 4 + 3] = tt[0];
 					}
 					dStepWidth += dstep;
 				}
 			}
-			// This assumes the arc gave N points, so that (N-1) quads fill exactly (N-1)*4
-			// entries.
-			lineVetexPoint3DList.CopyTo(lineVetexList);
+			// This assumes the arc gave ArcPointCount points, so that (ArcPointCount-1) quads fill
+			// exactly (ArcPointCount-1)*4 entries.
+			lineVertexPoint3DList.CopyTo(lineVertexList);
 			this.PointStartIndex = this.Polyline.JoinOrFilletPoints.Count;
-			this.PointCount = lineVetexPoint3DList.Count;
-			return lineVetexList;
+			this.PointCount = lineVertexPoint3DList.Count;
+			return lineVertexList;
 		}
 		/// <summary>
 		/// 得到线上的线宽
@@ -473,7 +473,7 @@ namespace QuataFen.Objects
 					return;
 				}
 
-				int m_N = sdLwPolyline.N;
+				int m_N = sdLwPolyline.ArcPointCount;
 				Point3D[] vertexList = sdMath.CalculateArcEndPoints(GetStartPoint(), GetEndPoint(), this.Bulge, m_N);
 				Point3D[] arrRealVertexList = new Point3D[vertexList.Length];
 				int iReal = 0;

@@ -7,7 +7,7 @@ namespace QuataFen.Objects
 {
     /// <summary>
     /// An arc of a circle: VertexList[0] is the centre, and the arc runs counter-clockwise in the
-    /// plane of its frame from StartAngle to EndAngle, in degrees. It is drawn as AOJQkIt4r
+    /// plane of its frame from StartAngle to EndAngle, in degrees. It is drawn as PointCount
     /// points.
     /// </summary>
     public class sdArc : sdBase
@@ -24,7 +24,7 @@ namespace QuataFen.Objects
         }
 
         /// <summary>The number of points an arc is drawn from.</summary>
-        public static int AOJQkIt4r { get; set; } = 64;
+        public static int PointCount { get; set; } = 64;
 
         public double Radius
         {
@@ -59,12 +59,12 @@ namespace QuataFen.Objects
         public override void Regen()
         {
             double sweep = sdCircle.Sweep(startAngle, endAngle);
-            drawnPoints = sdCircle.GetConicPoints(vertexList[0], Frame, radius, radius, startAngle, sweep / (AOJQkIt4r - 1), AOJQkIt4r);
+            drawnPoints = sdCircle.GetConicPoints(vertexList[0], Frame, radius, radius, startAngle, sweep / (PointCount - 1), PointCount);
             base.Regen();
         }
 
         /// <summary>Rebuilds the arc's points when regenerate is true.</summary>
-        public void ff(bool regenerate)
+        public void RegenPoints(bool regenerate)
         {
             if (regenerate)
                 Regen();
@@ -87,14 +87,14 @@ namespace QuataFen.Objects
             base.ApplyMatrix(matrix);
         }
 
-        public void x66gUOZu7(sdRender render)
+        public void DrawArc(sdRender render)
         {
             render.DrawPolyline(new Point3DList(drawnPoints), false);
         }
 
         internal override void DrawWireObj(sdRender render)
         {
-            x66gUOZu7(render);
+            DrawArc(render);
         }
 
         /// <summary>
@@ -135,7 +135,7 @@ namespace QuataFen.Objects
         /// circle on the two farthest apart as diameter is given, so that the tools' first preview,
         /// with two of the points equal, is the circle through both.
         /// </summary>
-        public static void kxn7yIeHH(Point3D p0, Point3D p1, Point3D p2, out Point3D center, out double radius)
+        public static void CircleFromThreePoints(Point3D p0, Point3D p1, Point3D p2, out Point3D center, out double radius)
         {
             Point3D a = sdMath.Vector(p1, p0);
             Point3D b = sdMath.Vector(p2, p0);

@@ -14,7 +14,7 @@ namespace QuataFen.Objects
         }
 
         /// <summary>Draws the glyph outlines under the placement the caller has pushed.</summary>
-        public void goAgOiTN1(sdRender render)
+        public void DrawAttribute(sdRender render)
         {
             DrawWireObj(render);
         }

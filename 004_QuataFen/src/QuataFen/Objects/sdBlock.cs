@@ -25,10 +25,10 @@ namespace QuataFen.Objects
         /// <summary>
         /// The block's name, the same as Name.
         /// </summary>
-        public string jt { get { return Name; } set { Name = value; } }
+        public string BlockName { get { return Name; } set { Name = value; } }
 
         /// <summary>Set once the block of an imported dimension has been moved to its elevation.</summary>
-        public bool PR5QKQkym { get; set; }
+        public bool MovedToElevation { get; set; }
 
         public List<sdBase> Entities
         {

@@ -79,14 +79,14 @@ namespace QuataFen.Objects
             base.ApplyMatrix(matrix);
         }
 
-        public void vqr9ckCQm(sdRender render)
+        public void DrawCircle(sdRender render)
         {
             render.DrawPolyline(new Point3DList(drawnPoints), true);
         }
 
         internal override void DrawWireObj(sdRender render)
         {
-            vqr9ckCQm(render);
+            DrawCircle(render);
         }
 
         /// <summary>A CIRCLE record: the centre in the object coordinate system of the circle's plane, and the radius.</summary>

@@ -38,18 +38,18 @@ namespace QuataFen.Objects
         public sdDimBase()
         {
             DimStyle = new sdDimStyle(null);
-            iw7CB0UW1 = new sdTextStyle();
+            TextStyle = new sdTextStyle();
             DimLineColor = CopyColor(DimStyle.DimLineColor);
             ExtLineColor = CopyColor(DimStyle.ExtLineColor);
             TextColor = CopyColor(DimStyle.TextColor);
             TextFillColor = CopyColor(DimStyle.TextColor);
             TextOverride = "";
-            abk = "";
+            BlockName = "";
         }
 
         /// <summary>The name of the dimension's block in a DXF file.</summary>
         [Browsable(false)]
-        public string abk { get; set; }
+        public string BlockName { get; set; }
         public string ArrowBlock1 { get; set; }
         public string ArrowBlock2 { get; set; }
         [Browsable(false)]
@@ -84,7 +84,7 @@ namespace QuataFen.Objects
 
         /// <summary>The text style of the dimension's text.</summary>
         [Browsable(false)]
-        public sdTextStyle iw7CB0UW1 { get; set; }
+        public sdTextStyle TextStyle { get; set; }
 
         /// <summary>Shown instead of the measurement when set; "&lt;&gt;" in it stands for the measurement.</summary>
         public string TextOverride { get; set; }
@@ -209,7 +209,7 @@ namespace QuataFen.Objects
             text = string.IsNullOrEmpty(TextOverride) ? measured : TextOverride.Replace("<>", measured);
             textPosition = position;
             textEntity = new sdText(text, position, Scaled(DimStyle.TextHeight), Math.Atan2(reading.y, reading.x) * 180 / Math.PI);
-            textEntity.FontType = iw7CB0UW1;
+            textEntity.FontType = TextStyle;
             textEntity.Regen();
             Point3D[] glyphs = null;
             textEntity.GetGeneratedPoints(ref glyphs);
@@ -354,7 +354,7 @@ namespace QuataFen.Objects
             Point3D normal = FrameAxis(Frame, 2);
             WriteDxfHead(context, "DIMENSION");
             context.WriteString(100, "AcDbDimension");
-            context.WriteString(2, abk ?? "");
+            context.WriteString(2, BlockName ?? "");
             context.WriteCoordinates(10, definition.x, definition.y, definition.z);
             context.WriteCoordinates(11, textPosition.x, textPosition.y, textPosition.z);
             context.WriteInt(70, type);
@@ -375,12 +375,12 @@ namespace QuataFen.Objects
             writer.Write(ArrowBlock1 ?? "");
             writer.Write(ArrowBlock2 ?? "");
             writer.Write(TextOverride ?? "");
-            writer.Write(abk ?? "");
+            writer.Write(BlockName ?? "");
             DimLineColor.WriteBinary(writer);
             ExtLineColor.WriteBinary(writer);
             TextColor.WriteBinary(writer);
             TextFillColor.WriteBinary(writer);
-            iw7CB0UW1.WriteBinary(writer);
+            TextStyle.WriteBinary(writer);
             writer.Write(Imported);
         }
 
@@ -393,7 +393,7 @@ namespace QuataFen.Objects
             ArrowBlock1 = reader.ReadString();
             ArrowBlock2 = reader.ReadString();
             TextOverride = reader.ReadString();
-            abk = reader.ReadString();
+            BlockName = reader.ReadString();
             DimLineColor = new sdColor();
             DimLineColor.ReadBinary(reader);
             ExtLineColor = new sdColor();
@@ -402,8 +402,8 @@ namespace QuataFen.Objects
             TextColor.ReadBinary(reader);
             TextFillColor = new sdColor();
             TextFillColor.ReadBinary(reader);
-            iw7CB0UW1 = new sdTextStyle();
-            iw7CB0UW1.ReadBinary(reader);
+            TextStyle = new sdTextStyle();
+            TextStyle.ReadBinary(reader);
             Imported = reader.ReadBoolean();
         }
 
@@ -415,8 +415,8 @@ namespace QuataFen.Objects
             sdDimBase copy = (sdDimBase)base.Clone();
             copy.DimStyle = new sdDimStyle(drawArea);
             copy.DimStyle.Copy(DimStyle);
-            copy.iw7CB0UW1 = new sdTextStyle();
-            copy.iw7CB0UW1.Zp69yrjbP(iw7CB0UW1);
+            copy.TextStyle = new sdTextStyle();
+            copy.TextStyle.CopyFrom(TextStyle);
             copy.DimLineColor = CopyColor(DimLineColor);
             copy.ExtLineColor = CopyColor(ExtLineColor);
             copy.TextColor = CopyColor(TextColor);

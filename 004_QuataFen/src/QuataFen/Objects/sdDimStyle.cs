@@ -25,8 +25,8 @@ namespace QuataFen.Objects
             Name = Standard;
             OverallScale = 1;
             ArrowSize = 2.5;
-            TZRp1X8M4 = "";
-            bqgNwuk9H = "";
+            ArrowBlock1 = "";
+            ArrowBlock2 = "";
             TextHeight = 2.5;
             DimGap = 0.625;
             Precision = 2;
@@ -55,11 +55,11 @@ namespace QuataFen.Objects
         /// <summary>
         /// Name of the block drawn as the first arrowhead; empty for the default arrow.
         /// </summary>
-        public string TZRp1X8M4 { get; set; }
+        public string ArrowBlock1 { get; set; }
         /// <summary>
         /// Name of the block drawn as the second arrowhead; empty for the default arrow.
         /// </summary>
-        public string bqgNwuk9H { get; set; }
+        public string ArrowBlock2 { get; set; }
         public bool SuppressArrows { get; set; }
         public double TextHeight { get; set; }
         public double DimGap { get; set; }
@@ -98,8 +98,8 @@ namespace QuataFen.Objects
             Name = source.Name;
             OverallScale = source.OverallScale;
             ArrowSize = source.ArrowSize;
-            TZRp1X8M4 = source.TZRp1X8M4;
-            bqgNwuk9H = source.bqgNwuk9H;
+            ArrowBlock1 = source.ArrowBlock1;
+            ArrowBlock2 = source.ArrowBlock2;
             SuppressArrows = source.SuppressArrows;
             TextHeight = source.TextHeight;
             DimGap = source.DimGap;
@@ -178,8 +178,8 @@ namespace QuataFen.Objects
             writer.Write(Name);
             writer.Write(OverallScale);
             writer.Write(ArrowSize);
-            writer.Write(TZRp1X8M4 ?? "");
-            writer.Write(bqgNwuk9H ?? "");
+            writer.Write(ArrowBlock1 ?? "");
+            writer.Write(ArrowBlock2 ?? "");
             writer.Write(SuppressArrows);
             writer.Write(TextHeight);
             writer.Write(DimGap);
@@ -211,8 +211,8 @@ namespace QuataFen.Objects
             Name = reader.ReadString();
             OverallScale = reader.ReadDouble();
             ArrowSize = reader.ReadDouble();
-            TZRp1X8M4 = reader.ReadString();
-            bqgNwuk9H = reader.ReadString();
+            ArrowBlock1 = reader.ReadString();
+            ArrowBlock2 = reader.ReadString();
             SuppressArrows = reader.ReadBoolean();
             TextHeight = reader.ReadDouble();
             DimGap = reader.ReadDouble();

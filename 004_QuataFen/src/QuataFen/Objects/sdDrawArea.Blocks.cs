@@ -44,7 +44,7 @@ namespace QuataFen.Objects
         public sdInsert CreateInsert(sdBlock block)
         {
             sdInsert insert = new sdInsert();
-            insert.InipaksiOCS(new Point3D(0, 0, 0));
+            insert.InitializeOCSAxis(new Point3D(0, 0, 0));
             insert.VertexList.Add(new Point3D(0, 0, 0));
             insert.AssignBlock(block);
             AttachEntity(insert);
@@ -87,7 +87,7 @@ namespace QuataFen.Objects
         [MethodImpl(MethodImplOptions.NoInlining)]
         public sdDimRotated AddRotatedDimension(Point3D first, Point3D second, Point3D location, double rotation)
         {
-            sdDimBase dimension = CreateRotatedDimension(first, second, location, new sdMatrix(), rotation, currentDimStyle.TZRp1X8M4, currentDimStyle.bqgNwuk9H);
+            sdDimBase dimension = CreateRotatedDimension(first, second, location, new sdMatrix(), rotation, currentDimStyle.ArrowBlock1, currentDimStyle.ArrowBlock2);
             AddObject(dimension);
             return (sdDimRotated)dimension;
         }
@@ -99,7 +99,7 @@ namespace QuataFen.Objects
         [MethodImpl(MethodImplOptions.NoInlining)]
         public sdDimAngular AddAngularDimension(Point3D first, Point3D vertex, Point3D second, Point3D arcPoint)
         {
-            sdDimBase dimension = CreateAngularDimension(first, vertex, second, arcPoint, currentDimStyle.TZRp1X8M4, currentDimStyle.bqgNwuk9H);
+            sdDimBase dimension = CreateAngularDimension(first, vertex, second, arcPoint, currentDimStyle.ArrowBlock1, currentDimStyle.ArrowBlock2);
             AddObject(dimension);
             return (sdDimAngular)dimension;
         }
@@ -155,7 +155,7 @@ namespace QuataFen.Objects
         [MethodImpl(MethodImplOptions.NoInlining)]
         public sdDimBase CreateRadialDimension(Point3D center, Point3D curvePoint, Point3D textPoint, string textOverride)
         {
-            sdDimBase dimension = CreateAlignDimension(center, curvePoint, center, currentDimStyle.TZRp1X8M4, currentDimStyle.bqgNwuk9H);
+            sdDimBase dimension = CreateAlignDimension(center, curvePoint, center, currentDimStyle.ArrowBlock1, currentDimStyle.ArrowBlock2);
             dimension.TextOverride = textOverride;
             dimension.Regen();
             return dimension;
@@ -165,7 +165,7 @@ namespace QuataFen.Objects
         [MethodImpl(MethodImplOptions.NoInlining)]
         public sdDimBase CreateDiameterDimension(Point3D first, Point3D opposite, Point3D textPoint, string textOverride)
         {
-            sdDimBase dimension = CreateAlignDimension(first, opposite, first, currentDimStyle.TZRp1X8M4, currentDimStyle.bqgNwuk9H);
+            sdDimBase dimension = CreateAlignDimension(first, opposite, first, currentDimStyle.ArrowBlock1, currentDimStyle.ArrowBlock2);
             dimension.TextOverride = textOverride;
             dimension.Regen();
             return dimension;
@@ -176,7 +176,7 @@ namespace QuataFen.Objects
         {
             dimension.ArrowBlock1 = arrowBlock1;
             dimension.ArrowBlock2 = arrowBlock2;
-            dimension.iw7CB0UW1.Zp69yrjbP(currentTextStyle);
+            dimension.TextStyle.CopyFrom(currentTextStyle);
             AttachEntity(dimension);
             dimension.SetDimStyle(currentDimStyle);
         }

@@ -81,7 +81,7 @@ namespace QuataFen.Objects
                 centre + new Point3D(0, 0, 1),
                 centre
             };
-            ellipse.XGrNcGYdZ(majorRadius, minorRadius);
+            ellipse.SetRadii(majorRadius, minorRadius);
             AddObject(ellipse);
             return ellipse;
         }

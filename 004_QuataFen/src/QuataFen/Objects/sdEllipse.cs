@@ -9,8 +9,8 @@ namespace QuataFen.Objects
 {
     /// <summary>
     /// An ellipse or elliptical arc: VertexList[0] is the centre, the radii lie along the X and Y
-    /// axes of its frame, and it runs counter-clockwise from the parameter angle YJve6mZet to
-    /// PR5QKQkym, in degrees. A sweep of 360 degrees is a closed ellipse.
+    /// axes of its frame, and it runs counter-clockwise from the parameter angle StartAngle to
+    /// EndAngle, in degrees. A sweep of 360 degrees is a closed ellipse.
     /// </summary>
     public class sdEllipse : sdBase
     {
@@ -23,18 +23,18 @@ namespace QuataFen.Objects
         {
             vertexList.Add(new Point3D(0, 0, 0));
             InitializeOCSAxis();
-            PR5QKQkym = 360;
+            EndAngle = 360;
         }
 
         public LineWeightEnum LineWeight { get; set; }
 
         /// <summary>The end angle, in degrees.</summary>
         [Browsable(false)]
-        public double PR5QKQkym { get; set; }
+        public double EndAngle { get; set; }
 
         /// <summary>The start angle, in degrees.</summary>
         [Browsable(false)]
-        public double YJve6mZet { get; set; }
+        public double StartAngle { get; set; }
 
         /// <summary>Sets the frame to the world axes at the origin.</summary>
         public void InitializeOCSAxis()
@@ -43,7 +43,7 @@ namespace QuataFen.Objects
         }
 
         /// <summary>Sets the radii along the frame's X and Y axes.</summary>
-        public void XGrNcGYdZ(double majorRadius, double minorRadius)
+        public void SetRadii(double majorRadius, double minorRadius)
         {
             xRadius = majorRadius;
             yRadius = minorRadius;
@@ -58,12 +58,12 @@ namespace QuataFen.Objects
 
         public override void Regen()
         {
-            double sweep = sdCircle.Sweep(YJve6mZet, PR5QKQkym);
+            double sweep = sdCircle.Sweep(StartAngle, EndAngle);
             full = sweep == 360;
             if (full)
-                drawnPoints = sdCircle.GetConicPoints(vertexList[0], Frame, xRadius, yRadius, YJve6mZet, 360.0 / sdCircle.Segments, sdCircle.Segments);
+                drawnPoints = sdCircle.GetConicPoints(vertexList[0], Frame, xRadius, yRadius, StartAngle, 360.0 / sdCircle.Segments, sdCircle.Segments);
             else
-                drawnPoints = sdCircle.GetConicPoints(vertexList[0], Frame, xRadius, yRadius, YJve6mZet, sweep / (sdArc.AOJQkIt4r - 1), sdArc.AOJQkIt4r);
+                drawnPoints = sdCircle.GetConicPoints(vertexList[0], Frame, xRadius, yRadius, StartAngle, sweep / (sdArc.PointCount - 1), sdArc.PointCount);
             base.Regen();
         }
 
@@ -79,14 +79,14 @@ namespace QuataFen.Objects
             base.ApplyMatrix(matrix);
         }
 
-        public void BGdvuL0Wc(sdRender render)
+        public void DrawEllipse(sdRender render)
         {
             render.DrawPolyline(new Point3DList(drawnPoints), full);
         }
 
         internal override void DrawWireObj(sdRender render)
         {
-            BGdvuL0Wc(render);
+            DrawEllipse(render);
         }
 
         /// <summary>
@@ -108,9 +108,9 @@ namespace QuataFen.Objects
             a1.WriteCoordinates(11, major.x, major.y, major.z);
             a1.WriteCoordinates(210, normal.x, normal.y, normal.z);
             a1.WriteDouble(40, ratio);
-            double start = (YJve6mZet + shift) * Math.PI / 180.0;
+            double start = (StartAngle + shift) * Math.PI / 180.0;
             a1.WriteDouble(41, start);
-            a1.WriteDouble(42, start + sdCircle.Sweep(YJve6mZet, PR5QKQkym) * Math.PI / 180.0);
+            a1.WriteDouble(42, start + sdCircle.Sweep(StartAngle, EndAngle) * Math.PI / 180.0);
         }
 
         internal override void WriteBinary(BinaryWriter writer)
@@ -119,8 +119,8 @@ namespace QuataFen.Objects
             writer.Write((short)1);
             writer.Write(xRadius);
             writer.Write(yRadius);
-            writer.Write(YJve6mZet);
-            writer.Write(PR5QKQkym);
+            writer.Write(StartAngle);
+            writer.Write(EndAngle);
             writer.Write((int)LineWeight);
         }
 
@@ -130,8 +130,8 @@ namespace QuataFen.Objects
             DrawingFile.ReadVersion(reader);
             xRadius = reader.ReadDouble();
             yRadius = reader.ReadDouble();
-            YJve6mZet = reader.ReadDouble();
-            PR5QKQkym = reader.ReadDouble();
+            StartAngle = reader.ReadDouble();
+            EndAngle = reader.ReadDouble();
             LineWeight = (LineWeightEnum)reader.ReadInt32();
         }
     }

@@ -56,7 +56,7 @@ namespace QuataFen.Objects
 
         /// <summary>Draws the picture over its corners.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void AqaUpGLQd(sdRender render)
+        public void DrawImage(sdRender render)
         {
             DrawWireObj(render);
         }

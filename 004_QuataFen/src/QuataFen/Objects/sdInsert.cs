@@ -13,21 +13,21 @@ namespace QuataFen.Objects
     /// <summary>
     /// A block placed in the drawing. The frame Frame holds the ends of the insert's X, Y and
     /// Z axes and, last, the insertion point, which is also VertexList[0]; the axes' lengths are
-    /// the scale factors and QeP6JQ9yu the mirror sign of each axis. Regen places a copy of every
+    /// the scale factors and MirrorSigns the mirror sign of each axis. Regen places a copy of every
     /// entity of the block with that transform; those placed entities are what is drawn and what
     /// the extents are taken from.
     /// </summary>
     public class sdInsert : sdBase, IRegenAll
     {
-        public Point3D QeP6JQ9yu;
+        public Point3D MirrorSigns;
 
         private List<sdBase> placedEntities = new List<sdBase>();
         private sdMatrix transform = new sdMatrix();
 
         public sdInsert()
         {
-            QeP6JQ9yu = new Point3D(1, 1, 1);
-            r4V4UDPD1 = new List<sdAttribute>();
+            MirrorSigns = new Point3D(1, 1, 1);
+            Attributes = new List<sdAttribute>();
         }
 
         [Browsable(false)]
@@ -46,7 +46,7 @@ namespace QuataFen.Objects
         }
 
         [Browsable(false)]
-        public List<sdAttribute> r4V4UDPD1 { get; set; }
+        public List<sdAttribute> Attributes { get; set; }
         [Browsable(false)]
         public object TEnAJU2kq { get; set; }
 
@@ -55,7 +55,7 @@ namespace QuataFen.Objects
             Block = block;
         }
 
-        public void kxn7yIeHH(sdBlock block)
+        public void SetBlock(sdBlock block)
         {
             AssignBlock(block);
         }
@@ -64,7 +64,7 @@ namespace QuataFen.Objects
         /// Starts the frame at basePoint: unit axes, given as vectors from the base point until the
         /// caller has scaled and turned them and added the base point.
         /// </summary>
-        public void InipaksiOCS(Point3D basePoint)
+        public void InitializeOCSAxis(Point3D basePoint)
         {
             Frame = new Point3D[] { new Point3D(1, 0, 0), new Point3D(0, 1, 0), new Point3D(0, 0, 1), basePoint };
         }
@@ -98,7 +98,7 @@ namespace QuataFen.Objects
             if (Frame == null)
                 return matrix;
             Point3D origin = Frame[3];
-            double[] mirror = { QeP6JQ9yu.x, QeP6JQ9yu.y, QeP6JQ9yu.z };
+            double[] mirror = { MirrorSigns.x, MirrorSigns.y, MirrorSigns.z };
             for (int axis = 0; axis < 3; axis++)
             {
                 Point3D column = sdMath.Vector(Frame[axis], origin) * mirror[axis];
@@ -136,7 +136,7 @@ namespace QuataFen.Objects
                 }
             }
             SetBlockColor(LineColor.RGBColor);
-            pID5l3WiN();
+            SetBlockLineType();
         }
 
         /// <summary>The placed entities drawn by block are drawn in color.</summary>
@@ -150,7 +150,7 @@ namespace QuataFen.Objects
         }
 
         /// <summary>The placed entities whose line type is by block take the insert's line type.</summary>
-        public new void pID5l3WiN()
+        public void SetBlockLineType()
         {
             foreach (sdBase placed in placedEntities)
             {
@@ -195,7 +195,7 @@ namespace QuataFen.Objects
             SetDocument(area);
         }
 
-        public void JaCJt8CO8(sdDrawArea area)
+        public void SetDrawArea(sdDrawArea area)
         {
             SetDocument(area);
         }
@@ -242,7 +242,7 @@ namespace QuataFen.Objects
         public override sdBase Clone()
         {
             sdInsert copy = (sdInsert)base.Clone();
-            copy.r4V4UDPD1 = new List<sdAttribute>(r4V4UDPD1);
+            copy.Attributes = new List<sdAttribute>(Attributes);
             copy.placedEntities = new List<sdBase>();
             copy.Regen();
             return copy;
@@ -252,10 +252,10 @@ namespace QuataFen.Objects
         /// After the wire buffers were rebuilt, the placed entities drawn by block take the
         /// insert's current colour and line type.
         /// </summary>
-        public void AHwoF7miM()
+        public void ApplyByBlockProperties()
         {
             SetBlockColor(LineColor.RGBColor);
-            pID5l3WiN();
+            SetBlockLineType();
         }
 
         /// <summary>
@@ -272,9 +272,9 @@ namespace QuataFen.Objects
             a1.WriteString(100, "AcDbBlockReference");
             a1.WriteString(2, Block != null ? Block.Name : Label ?? "");
             a1.WriteCoordinates(10, insertion.x, insertion.y, insertion.z);
-            a1.WriteDouble(41, origin.Distance(Frame[0]) * QeP6JQ9yu.x);
-            a1.WriteDouble(42, origin.Distance(Frame[1]) * QeP6JQ9yu.y);
-            a1.WriteDouble(43, origin.Distance(Frame[2]) * QeP6JQ9yu.z);
+            a1.WriteDouble(41, origin.Distance(Frame[0]) * MirrorSigns.x);
+            a1.WriteDouble(42, origin.Distance(Frame[1]) * MirrorSigns.y);
+            a1.WriteDouble(43, origin.Distance(Frame[2]) * MirrorSigns.z);
             a1.WriteDouble(50, sdCircle.OcsAngle(sdCircle.FrameAxis(Frame, 0), normal));
             a1.WriteCoordinates(210, normal.x, normal.y, normal.z);
         }
@@ -288,9 +288,9 @@ namespace QuataFen.Objects
             base.WriteBinary(writer);
             writer.Write((short)1);
             writer.Write(Block != null ? Block.Name : Label ?? "");
-            DrawingFile.WritePoint(writer, QeP6JQ9yu);
-            writer.Write(r4V4UDPD1.Count);
-            foreach (sdAttribute attribute in r4V4UDPD1)
+            DrawingFile.WritePoint(writer, MirrorSigns);
+            writer.Write(Attributes.Count);
+            foreach (sdAttribute attribute in Attributes)
                 DrawingFile.WriteEntity(writer, attribute);
         }
 
@@ -300,17 +300,17 @@ namespace QuataFen.Objects
             DrawingFile.ReadVersion(reader);
             Label = reader.ReadString();
             file.AddInsert(this);
-            QeP6JQ9yu = DrawingFile.ReadPoint(reader);
-            r4V4UDPD1 = new List<sdAttribute>();
+            MirrorSigns = DrawingFile.ReadPoint(reader);
+            Attributes = new List<sdAttribute>();
             int count = reader.ReadInt32();
             for (int i = 0; i < count; i++)
-                r4V4UDPD1.Add((sdAttribute)file.ReadEntity(reader));
+                Attributes.Add((sdAttribute)file.ReadEntity(reader));
         }
 
         /// <summary>The attributes read with the insert become part of its drawing and are laid out again.</summary>
-        public void AOJQkIt4r()
+        public void RegenAttributes()
         {
-            foreach (sdAttribute attribute in r4V4UDPD1)
+            foreach (sdAttribute attribute in Attributes)
             {
                 attribute.drawArea = drawArea;
                 attribute.Regen();

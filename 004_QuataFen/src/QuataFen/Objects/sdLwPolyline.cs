@@ -11,7 +11,7 @@ namespace QuataFen.Objects
     /// from that vertex to the next, the last one closing back to the first when Closed is set.
     /// Regen turns the sections into points: the centre lines of zero-width segments go in pairs
     /// into allpointList, the quads of wide ones into JoinOrFilletPoints. A change of a section
-    /// sets bBoundingValid, and the points are rebuilt when they are next needed.
+    /// sets NeedsRegen, and the points are rebuilt when they are next needed.
     /// </summary>
     public class sdLwPolyline : sdBase
     {
@@ -26,12 +26,12 @@ namespace QuataFen.Objects
         }
 
         /// <summary>The number of points an arc segment is drawn from.</summary>
-        public static int N { get; set; } = 16;
+        public static int ArcPointCount { get; set; } = 16;
 
         [Browsable(false)]
         public Point3DList allpointList { get; set; }
         [Browsable(false)]
-        public bool bBoundingValid { get; set; }
+        public bool NeedsRegen { get; set; }
         public double GlobalWidth { get; set; }
         [Browsable(false)]
         public Point3DList JoinOrFilletPoints { get; set; }
@@ -39,7 +39,7 @@ namespace QuataFen.Objects
         public List<LineSection> LineSections { get; set; }
 
         /// <summary>Gives the segment that ends at the last vertex the widths and bulge of section.</summary>
-        public void wDbtTpb1i(LineSection section)
+        public void SetLastSection(LineSection section)
         {
             SyncSections();
             int index = vertexList.Count < 2 ? 0 : vertexList.Count - 2;
@@ -77,7 +77,7 @@ namespace QuataFen.Objects
             }
             generatedClosed = Closed;
             generatedCount = vertexList.Count;
-            bBoundingValid = false;
+            NeedsRegen = false;
             base.Regen();
         }
 
@@ -202,7 +202,7 @@ namespace QuataFen.Objects
 
         private void RegenIfChanged()
         {
-            if (bBoundingValid || generatedClosed != Closed || generatedCount != vertexList.Count)
+            if (NeedsRegen || generatedClosed != Closed || generatedCount != vertexList.Count)
                 Regen();
         }
     }

@@ -91,7 +91,7 @@ namespace QuataFen.Objects
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void kacigQ0Ru(sdRender render)
+        public void DrawHatch(sdRender render)
         {
             DrawWireObj(render);
         }

@@ -78,7 +78,7 @@ namespace QuataFen.Objects
         public sdTextStyle FontType { get; set; }
 
         /// <summary>Rebuilds the text after its style was changed.</summary>
-        public void IGHhMKMP1()
+        public void RegenStyle()
         {
             RegenAll();
         }
@@ -87,13 +87,13 @@ namespace QuataFen.Objects
         /// Draws the glyph outlines under the placement the caller has pushed: radius is the
         /// bounding radius there, localRadius the radius before that placement.
         /// </summary>
-        public void IKFStEBdg(sdRender render, double radius, double localRadius)
+        public void DrawOutlines(sdRender render, double radius, double localRadius)
         {
             DrawWireObj(render);
         }
 
         /// <summary>Draws the glyph outlines under the placement the caller has pushed.</summary>
-        public void Vx4YrmhOH(sdRender render, double radius)
+        public void DrawOutlines(sdRender render, double radius)
         {
             DrawWireObj(render);
         }

@@ -5,7 +5,7 @@ using QuataFen.Objects.Constants;
 namespace QuataFen.Objects
 {
     /// <summary>
-    /// A text style: its name (Style), font file, big font file for Asian characters (Sf4YDXpfy),
+    /// A text style: its name (Style), font file, big font file for Asian characters (BigFontName),
     /// code page, height, width factor and oblique angle.
     /// </summary>
     [LicenseProvider(typeof(Common.LicenseKeyProvider))]
@@ -26,16 +26,16 @@ namespace QuataFen.Objects
             LicenseManager.Validate(typeof(sdTextStyle));
             Style = Standard;
             fontName = "txt.shx";
-            Sf4YDXpfy = "";
+            BigFontName = "";
             codePage = CodePageEnum.SYSTEM;
             WidthFactor = 1;
         }
 
         public string Style { get; set; }
-        public string Sf4YDXpfy { get; set; }
+        public string BigFontName { get; set; }
         public double Height { get; set; }
         public double WidthFactor { get; set; }
-        public double w9O7elELs { get; set; }
+        public double TextFactor { get; set; }
 
         /// <summary>
         /// Sets font, big font, code page, width factor and oblique angle. Texts already drawn
@@ -44,7 +44,7 @@ namespace QuataFen.Objects
         public void ChangeFont(string fontName, string bigFontName, CodePageEnum codePage, float widthFactor, float obliqueAngle)
         {
             this.fontName = fontName;
-            Sf4YDXpfy = bigFontName;
+            BigFontName = bigFontName;
             this.codePage = codePage;
             WidthFactor = widthFactor;
             this.obliqueAngle = obliqueAngle;
@@ -53,16 +53,16 @@ namespace QuataFen.Objects
         /// <summary>
         /// Takes over every setting of source, its name included.
         /// </summary>
-        public void Zp69yrjbP(sdTextStyle source)
+        public void CopyFrom(sdTextStyle source)
         {
             Style = source.Style;
             fontName = source.fontName;
-            Sf4YDXpfy = source.Sf4YDXpfy;
+            BigFontName = source.BigFontName;
             codePage = source.codePage;
             Height = source.Height;
             WidthFactor = source.WidthFactor;
             obliqueAngle = source.obliqueAngle;
-            w9O7elELs = source.w9O7elELs;
+            TextFactor = source.TextFactor;
         }
 
         /// <summary>Every setting, its name first, after the version of this record.</summary>
@@ -71,12 +71,12 @@ namespace QuataFen.Objects
             writer.Write((short)1);
             writer.Write(Style);
             writer.Write(fontName);
-            writer.Write(Sf4YDXpfy ?? "");
+            writer.Write(BigFontName ?? "");
             writer.Write((int)codePage);
             writer.Write(Height);
             writer.Write(WidthFactor);
             writer.Write(obliqueAngle);
-            writer.Write(w9O7elELs);
+            writer.Write(TextFactor);
         }
 
         internal void ReadBinary(BinaryReader reader)
@@ -84,12 +84,12 @@ namespace QuataFen.Objects
             DrawingFile.ReadVersion(reader);
             Style = reader.ReadString();
             fontName = reader.ReadString();
-            Sf4YDXpfy = reader.ReadString();
+            BigFontName = reader.ReadString();
             codePage = (CodePageEnum)reader.ReadInt32();
             Height = reader.ReadDouble();
             WidthFactor = reader.ReadDouble();
             obliqueAngle = reader.ReadDouble();
-            w9O7elELs = reader.ReadDouble();
+            TextFactor = reader.ReadDouble();
         }
     }
 }

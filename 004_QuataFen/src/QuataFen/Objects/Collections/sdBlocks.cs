@@ -6,7 +6,7 @@ using System.ComponentModel;
 namespace QuataFen.Objects.Collections
 {
     /// <summary>
-    /// The drawing's block definitions keyed by name; agt and m_blocks are the same table. Names
+    /// The drawing's block definitions keyed by name; BlockTable and m_blocks are the same table. Names
     /// are compared without regard to case, as DXF does.
     /// </summary>
     [LicenseProvider(typeof(Common.LicenseKeyProvider))]
@@ -28,7 +28,7 @@ namespace QuataFen.Objects.Collections
             set { blocks = value; }
         }
 
-        public Hashtable agt
+        public Hashtable BlockTable
         {
             get { return blocks; }
             set { blocks = value; }
@@ -52,7 +52,7 @@ namespace QuataFen.Objects.Collections
             return Find(name);
         }
 
-        public sdBlock ei1GSGVh4(string name)
+        public sdBlock GetBlock(string name)
         {
             return Find(name);
         }
@@ -78,10 +78,10 @@ namespace QuataFen.Objects.Collections
             }
             foreach (sdDimStyle style in drawArea.DimStyles.GetStyleList())
             {
-                if (!string.IsNullOrEmpty(style.TZRp1X8M4))
-                    names.Add(style.TZRp1X8M4);
-                if (!string.IsNullOrEmpty(style.bqgNwuk9H))
-                    names.Add(style.bqgNwuk9H);
+                if (!string.IsNullOrEmpty(style.ArrowBlock1))
+                    names.Add(style.ArrowBlock1);
+                if (!string.IsNullOrEmpty(style.ArrowBlock2))
+                    names.Add(style.ArrowBlock2);
             }
             foreach (sdBlock block in blocks.Values)
                 (names.Contains(block.Name) || block.Name.StartsWith("*", StringComparison.Ordinal) ? used : unused).Add(block);

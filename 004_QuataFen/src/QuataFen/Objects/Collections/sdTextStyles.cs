@@ -44,7 +44,7 @@ namespace QuataFen.Objects.Collections
                 styles.Add(style);
             }
             style.fontName = fontName;
-            style.Sf4YDXpfy = bigFontName;
+            style.BigFontName = bigFontName;
             style.codePage = codePage;
             style.WidthFactor = widthFactor;
             style.Height = height;
@@ -74,7 +74,7 @@ namespace QuataFen.Objects.Collections
             return null;
         }
 
-        public sdTextStyle HEySAbXVX(string styleName)
+        public sdTextStyle FindStyle(string styleName)
         {
             return Find(styleName);
         }
@@ -104,8 +104,8 @@ namespace QuataFen.Objects.Collections
                 if (text != null && text.FontType != null)
                     names.Add(text.FontType.Style);
                 sdDimBase dimension = entity as sdDimBase;
-                if (dimension != null && dimension.iw7CB0UW1 != null)
-                    names.Add(dimension.iw7CB0UW1.Style);
+                if (dimension != null && dimension.TextStyle != null)
+                    names.Add(dimension.TextStyle.Style);
             }
             foreach (sdTextStyle style in styles)
                 (names.Contains(style.Style) ? used : unused).Add(style);
