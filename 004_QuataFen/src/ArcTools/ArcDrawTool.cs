@@ -168,13 +168,13 @@ namespace ArcTools
             base.OnMouseUp(docView, e);
         }
 
-        public override void InputText(String pPoint, sdInterpreter docView)
+        public override void InputText(String text, sdInterpreter inter)
         {
             Point3D wpt = new Point3D(0, 0, 0);
-            if (GetPoint(ref wpt, pPoint) == true)
+            if (GetPoint(ref wpt, text) == true)
             {
-                HandlePoint(wpt, docView.doc);
-                docView.doc.cursorState.DrawRubberBand();
+                HandlePoint(wpt, inter.doc);
+                inter.doc.cursorState.DrawRubberBand();
             }
         }
 

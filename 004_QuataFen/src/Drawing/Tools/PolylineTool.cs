@@ -12,7 +12,7 @@ namespace Drawing.Tools
     {
         #region fields
 
-        private sdLwPolyline testLine;
+        private sdLwPolyline polyline;
 
         private Point2D startScreenPt;
 
@@ -50,14 +50,14 @@ namespace Drawing.Tools
             PressEnded = false;
             Point2D pt = new Point2D(e.X, e.Y);
             Point3D worldPt;
-            if (testLine == null)
+            if (polyline == null)
             {
                
                 EnablePolar(area);
                 worldPt = area.GetMapPoint (pt);
 
-                testLine = area.CreateLwPolyline();
-                testLine.AddVertex(worldPt);
+                polyline = area.CreateLwPolyline();
+                polyline.AddVertex(worldPt);
                 ActiveVertex = 0;
                 // While the line is open, the rubber-band callback moves the trailing vertex to
                 // follow the cursor.
@@ -65,7 +65,7 @@ namespace Drawing.Tools
 
                 List<sdBase> rubberObjects = new List<sdBase>();
 
-                rubberObjects.Add(testLine);
+                rubberObjects.Add(polyline);
                 area.cursorState.ReplaceRubberObjects(rubberObjects);
 
 
@@ -88,13 +88,13 @@ namespace Drawing.Tools
                 {
                     area.cursorState.EraseRubberBand();
 
-                    testLine.SetWorldVertex(ActiveVertex, area.Osnap.WorldPoint);
+                    polyline.SetWorldVertex(ActiveVertex, area.Osnap.WorldPoint);
                     area.cursorState.DrawRubberBand();
                 }
                 worldPt = area.Osnap.WorldPoint;
             }
 
-            testLine.AddVertex(worldPt);
+            polyline.AddVertex(worldPt);
 
             // Each vertex gets a zero-width section with bulge -0.5, so every segment is drawn as
             // an arc curving in the same direction.
@@ -102,7 +102,7 @@ namespace Drawing.Tools
             section.StartWidth = 0;
             section.EndWidth = 0;
             section.Bulge = -0.5;
-            testLine.SetLastSection(section);
+            polyline.SetLastSection(section);
 
             // ActiveVertex always indexes the last vertex, which is the one the rubber-band callback
             // moves.
@@ -111,7 +111,7 @@ namespace Drawing.Tools
 
             if (ActiveVertex - 1 >= 0 && area.EnablePolar)
             {
-                area.Polar.SetBasePoint(testLine.VertexList[ActiveVertex - 1]);
+                area.Polar.SetBasePoint(polyline.VertexList[ActiveVertex - 1]);
             }
 
             startScreenPt = new Point2D(e.X, e.Y);
@@ -130,19 +130,19 @@ namespace Drawing.Tools
                 
             double realDis = preWorldPt.Distance (worldPt);
 
-            if (testLine != null)
+            if (polyline != null)
             {
                 // A vertex is added only after the cursor travels at least distance from the last
                 // one, so point density stays fixed in screen terms.
                 if (realDis >= distance)
                 {
-                    testLine.AddVertex(worldPt);
+                    polyline.AddVertex(worldPt);
 
                     LineSection section = new LineSection();
                     section.StartWidth = 0;
                     section.EndWidth = 0;
                     section.Bulge = -0.5;
-                    testLine.SetLastSection(section);
+                    polyline.SetLastSection(section);
 
                     ActiveVertex++;
                     DragMode = SelectMode.size;
@@ -168,20 +168,20 @@ namespace Drawing.Tools
         /// </summary>
         public override void KeyDown(sdDrawArea area, KeyEventArgs e)
         { 
-            if (e.KeyValue == (int)Keys.Escape && testLine != null)
+            if (e.KeyValue == (int)Keys.Escape && polyline != null)
             {
-                testLine.VertexList.RemoveAt(testLine.VertexList.Count - 1);
-                area.AddObject(testLine);
+                polyline.VertexList.RemoveAt(polyline.VertexList.Count - 1);
+                area.AddObject(polyline);
 
-                // The callback is detached before testLine is cleared, so MouseMove cannot touch a
+                // The callback is detached before polyline is cleared, so MouseMove cannot touch a
                 // null or finished line.
                 area.cursorState.CursorMoved -= new QuataFen.Objects.RubberXorMouseMove(MouseMove);
                 area.cursorState.ClearRubberObjects();
 
-                if (testLine != null)
+                if (polyline != null)
                 {
-                    testLine.Regen();
-                    testLine = null;
+                    polyline.Regen();
+                    polyline = null;
                 }
 
                 InitializeDrawing(area);
@@ -193,9 +193,9 @@ namespace Drawing.Tools
 
         void MouseMove(object s, Point2D screenPt)
         {
-            if (testLine != null)
+            if (polyline != null)
             {
-                testLine.SetWindowVertex(ActiveVertex, screenPt);
+                polyline.SetWindowVertex(ActiveVertex, screenPt);
             }
         }
         #endregion
