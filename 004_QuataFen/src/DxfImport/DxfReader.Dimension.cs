@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using ColorStyle;
-using DimensionArrows2;
+using DimensionArrows;
 
 namespace DxfImport {
 	
@@ -978,7 +978,7 @@ namespace DxfImport {
 			arc.Radius = radius;
 			arc.center = new QuataFen.sdGeometry.Point3D(centerX, centerY, 0);
 			arc.counterClockWiseFlag = counterClockwise;
-			arc.u1xtGGqB2();
+			arc.NormalizeAngles();
 			return arc;
 		}
 	}

@@ -8,7 +8,7 @@ using System.IO;
 using QuataFen;
 using QuataFen.sdGeometry;
 using QuataFen.Objects;
-using DimensionArrows2;
+using DimensionArrows;
 using ColorStyle;
 using Constants = QuataFen.Objects.Constants;
 using sdGeometry = QuataFen.sdGeometry;

@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using DimensionArrows2;
+using DimensionArrows;
 using DxfOutput;
 
 namespace DxfImport

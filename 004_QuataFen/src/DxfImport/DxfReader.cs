@@ -13,7 +13,7 @@ using System.Drawing;
 using App.Logging;
 using System.Windows.Forms;
 using Common;
-using DimensionArrows2;
+using DimensionArrows;
 using ColorStyle;
 
 namespace DxfImport

@@ -5,11 +5,11 @@ namespace Entities
     [Serializable]
     internal class DimensionProxy : Selection.SelectableObject
     {
-        public static int InstanceCount2;
+        public static int ProxyInstanceCount;
         private double boundingExtent;
         public DimensionProxy(QuataFen.Objects.sdBase source, QuataFen.Objects.sdBase container) : base(source, container)
         {
-            DimensionProxy.InstanceCount2++;
+            DimensionProxy.ProxyInstanceCount++;
             base.SourceObject = source;
             base.ContainerObject = container;
         }
@@ -17,7 +17,7 @@ namespace Entities
         {
             QuataFen.Objects.sdDimBase dimension = this.SelectedObject as QuataFen.Objects.sdDimBase;
             if (!this.IsInView(render)) return;
-            // Seen from the code: when the bounding radius is below render.viewCenterX, a single
+            // When the bounding radius is below render.viewCenterX, a single
             // point at the centre is drawn instead of the full dimension.
             if (this.BoundingRadius < render.viewCenterX)
             {

@@ -81,7 +81,7 @@ namespace MultilineObjects
 				// arrays have not been built.
 				if (base.PatternStartPoints == null || base.PatternEndPoints == null)
 				{
-					mline.Zbeyq39Ct(render);
+					mline.DrawElements(render);
 				}
 				else
 				{
@@ -118,7 +118,7 @@ namespace MultilineObjects
 			{
 				if (base.PatternStartPoints == null || base.PatternEndPoints == null)
 				{
-					mline.Zbeyq39Ct(render);
+					mline.DrawElements(render);
 				}
 				else
 				{

@@ -111,7 +111,7 @@ namespace SolidFaceMerging
                             {
                                 if( Faces[i].IsTheSameFace(Faces[j]))
                                 {
-                                    if (Faces[i].OwnerSolid.FacesGroupID == Tree_Node.CSG_Operation.ANDOPT)
+                                    if (Faces[i].OwnerSolid.FacesGroupID == CsgTreeNode.CSG_Operation.ANDOPT)
                                     {
                                         redundantfaces.Add(Faces[i]);
                                         ANDface.Add(Faces[j]);

@@ -15,7 +15,7 @@ namespace QuataFen.Objects
         /// Takes the angles of a clockwise arc, which a HATCH gives as 360 less theirs, to the
         /// angles the arc truly starts and ends at; a counter-clockwise arc keeps its own.
         /// </summary>
-        public void u1xtGGqB2()
+        public void NormalizeAngles()
         {
             if (counterClockWiseFlag)
                 return;

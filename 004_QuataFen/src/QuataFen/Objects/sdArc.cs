@@ -101,15 +101,15 @@ namespace QuataFen.Objects
         /// An ARC record: centre and radius as a circle's, and the angles measured from the X
         /// axis of the object coordinate system of the arc's plane.
         /// </summary>
-        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        internal override void WriteDxf(StreamWriter writer, DxfWriteContext context)
         {
-            WriteDxfHead(a1, "ARC");
-            a1.WriteString(100, "AcDbCircle");
-            sdCircle.WriteDxfCircle(a1, this, radius);
-            a1.WriteString(100, "AcDbArc");
+            WriteDxfHead(context, "ARC");
+            context.WriteString(100, "AcDbCircle");
+            sdCircle.WriteDxfCircle(context, this, radius);
+            context.WriteString(100, "AcDbArc");
             double turn = sdCircle.OcsAngle(sdCircle.FrameAxis(Frame, 0), sdCircle.FrameAxis(Frame, 2));
-            a1.WriteDouble(50, startAngle + turn);
-            a1.WriteDouble(51, endAngle + turn);
+            context.WriteDouble(50, startAngle + turn);
+            context.WriteDouble(51, endAngle + turn);
         }
 
         internal override void WriteBinary(BinaryWriter writer)

@@ -467,25 +467,25 @@ namespace QuataFen.Objects
         /// as a 3D POLYLINE with a VERTEX record for each of them and its SEQEND, these under the
         /// context's next handles.
         /// </summary>
-        internal virtual void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        internal virtual void WriteDxf(StreamWriter writer, DxfWriteContext context)
         {
-            WriteDxfHead(a1, "POLYLINE");
-            a1.WriteString(100, "AcDb3dPolyline");
-            a1.WriteInt(66, 1);
-            a1.WriteCoordinates(10, 0, 0, 0);
-            a1.WriteInt(70, 8 | (Closed ? 1 : 0));
+            WriteDxfHead(context, "POLYLINE");
+            context.WriteString(100, "AcDb3dPolyline");
+            context.WriteInt(66, 1);
+            context.WriteCoordinates(10, 0, 0, 0);
+            context.WriteInt(70, 8 | (Closed ? 1 : 0));
             for (int i = 0; i < vertexList.Count; i++)
             {
-                a1.WriteString(0, "VERTEX");
-                a1.NextHandle();
-                a1.WriteString(100, "AcDbEntity");
-                a1.WriteString(8, layerName);
-                a1.WriteString(100, "AcDbVertex");
-                a1.WriteString(100, "AcDb3dPolylineVertex");
-                a1.WriteCoordinates(10, vertexList[i].x, vertexList[i].y, vertexList[i].z);
-                a1.WriteInt(70, 32);
+                context.WriteString(0, "VERTEX");
+                context.NextHandle();
+                context.WriteString(100, "AcDbEntity");
+                context.WriteString(8, layerName);
+                context.WriteString(100, "AcDbVertex");
+                context.WriteString(100, "AcDb3dPolylineVertex");
+                context.WriteCoordinates(10, vertexList[i].x, vertexList[i].y, vertexList[i].z);
+                context.WriteInt(70, 32);
             }
-            WriteDxfEnd(a1);
+            WriteDxfEnd(context);
         }
 
         /// <summary>

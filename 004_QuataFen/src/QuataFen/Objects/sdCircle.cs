@@ -90,11 +90,11 @@ namespace QuataFen.Objects
         }
 
         /// <summary>A CIRCLE record: the centre in the object coordinate system of the circle's plane, and the radius.</summary>
-        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        internal override void WriteDxf(StreamWriter writer, DxfWriteContext context)
         {
-            WriteDxfHead(a1, "CIRCLE");
-            a1.WriteString(100, "AcDbCircle");
-            WriteDxfCircle(a1, this, radius);
+            WriteDxfHead(context, "CIRCLE");
+            context.WriteString(100, "AcDbCircle");
+            WriteDxfCircle(context, this, radius);
         }
 
         internal override void WriteBinary(BinaryWriter writer)

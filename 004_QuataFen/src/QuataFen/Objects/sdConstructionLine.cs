@@ -32,11 +32,11 @@ namespace QuataFen.Objects
         }
 
         /// <summary>An XLINE record: the first point and the unit direction towards the second.</summary>
-        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        internal override void WriteDxf(StreamWriter writer, DxfWriteContext context)
         {
-            WriteDxfHead(a1, "XLINE");
-            a1.WriteString(100, "AcDbXline");
-            sdRay.WriteDxfDirection(a1, this);
+            WriteDxfHead(context, "XLINE");
+            context.WriteString(100, "AcDbXline");
+            sdRay.WriteDxfDirection(context, this);
         }
     }
 }

@@ -55,13 +55,13 @@ namespace QuataFen.Objects
         /// A three-point angular DIMENSION record: the point the arc runs through, the ends of the
         /// two legs and the vertex.
         /// </summary>
-        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        internal override void WriteDxf(StreamWriter writer, DxfWriteContext context)
         {
-            WriteDxfDimension(a1, 5, vertexList[3]);
-            a1.WriteString(100, "AcDb3PointAngularDimension");
-            a1.WriteCoordinates(13, vertexList[0].x, vertexList[0].y, vertexList[0].z);
-            a1.WriteCoordinates(14, vertexList[2].x, vertexList[2].y, vertexList[2].z);
-            a1.WriteCoordinates(15, vertexList[1].x, vertexList[1].y, vertexList[1].z);
+            WriteDxfDimension(context, 5, vertexList[3]);
+            context.WriteString(100, "AcDb3PointAngularDimension");
+            context.WriteCoordinates(13, vertexList[0].x, vertexList[0].y, vertexList[0].z);
+            context.WriteCoordinates(14, vertexList[2].x, vertexList[2].y, vertexList[2].z);
+            context.WriteCoordinates(15, vertexList[1].x, vertexList[1].y, vertexList[1].z);
         }
 
         internal override void WriteBinary(BinaryWriter writer)

@@ -45,18 +45,18 @@ namespace QuataFen.Objects
         /// A rotated DIMENSION record: the definition point where the dimension line meets the
         /// second extension line, the measured points and the angle of the measuring direction.
         /// </summary>
-        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        internal override void WriteDxf(StreamWriter writer, DxfWriteContext context)
         {
             Point3D first = vertexList[0];
             Point3D second = vertexList[1];
             Point3D location = vertexList[2];
             Point3D direction = FrameAxis(Frame, 0);
-            WriteDxfDimension(a1, 0, location + direction * sdMath.Dot(sdMath.Vector(second, location), direction));
-            a1.WriteString(100, "AcDbAlignedDimension");
-            a1.WriteCoordinates(13, first.x, first.y, first.z);
-            a1.WriteCoordinates(14, second.x, second.y, second.z);
-            a1.WriteDouble(50, sdCircle.OcsAngle(direction, FrameAxis(Frame, 2)));
-            a1.WriteString(100, "AcDbRotatedDimension");
+            WriteDxfDimension(context, 0, location + direction * sdMath.Dot(sdMath.Vector(second, location), direction));
+            context.WriteString(100, "AcDbAlignedDimension");
+            context.WriteCoordinates(13, first.x, first.y, first.z);
+            context.WriteCoordinates(14, second.x, second.y, second.z);
+            context.WriteDouble(50, sdCircle.OcsAngle(direction, FrameAxis(Frame, 2)));
+            context.WriteString(100, "AcDbRotatedDimension");
         }
     }
 }

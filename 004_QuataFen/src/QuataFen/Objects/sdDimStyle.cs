@@ -129,46 +129,46 @@ namespace QuataFen.Objects
         /// Writes the style's settings as the dimension variables of the HEADER section, with the
         /// group codes DXF gives them; colours as colour numbers, a suppressed line or arrow as 1.
         /// </summary>
-        internal void WriteHeaderVariables(DxfWriteContext a0)
+        internal void WriteHeaderVariables(DxfWriteContext context)
         {
-            a0.WriteString(9, "$DIMSCALE");
-            a0.WriteDouble(40, OverallScale);
-            a0.WriteString(9, "$DIMASZ");
-            a0.WriteDouble(40, ArrowSize);
-            a0.WriteString(9, "$DIMEXO");
-            a0.WriteDouble(40, ExtLineOffset);
-            a0.WriteString(9, "$DIMEXE");
-            a0.WriteDouble(40, ExtLineExt);
-            a0.WriteString(9, "$DIMTXT");
-            a0.WriteDouble(40, TextHeight);
-            a0.WriteString(9, "$DIMGAP");
-            a0.WriteDouble(40, DimGap);
-            a0.WriteString(9, "$DIMPOST");
-            a0.WriteString(1, Suffix);
-            a0.WriteString(9, "$DIMSE1");
-            a0.WriteInt(70, ExtLine1 ? 0 : 1);
-            a0.WriteString(9, "$DIMSE2");
-            a0.WriteInt(70, ExtLine2 ? 0 : 1);
-            a0.WriteString(9, "$DIMTAD");
-            a0.WriteInt(70, TextVerJust == DimTextVerJust.Above ? 1 : 0);
-            a0.WriteString(9, "$DIMTOFL");
-            a0.WriteInt(70, DimLineForce ? 1 : 0);
-            a0.WriteString(9, "$DIMTIX");
-            a0.WriteInt(70, TextInside ? 1 : 0);
-            a0.WriteString(9, "$DIMSOXD");
-            a0.WriteInt(70, SuppressArrows ? 1 : 0);
-            a0.WriteString(9, "$DIMTMOVE");
-            a0.WriteInt(70, (int)TextMovement);
-            a0.WriteString(9, "$DIMATFIT");
-            a0.WriteInt(70, (int)DimFit);
-            a0.WriteString(9, "$DIMCLRD");
-            a0.WriteInt(70, a0.GetColorIndex(DimLineColor, drawArea));
-            a0.WriteString(9, "$DIMCLRE");
-            a0.WriteInt(70, a0.GetColorIndex(ExtLineColor, drawArea));
-            a0.WriteString(9, "$DIMCLRT");
-            a0.WriteInt(70, a0.GetColorIndex(TextColor, drawArea));
-            a0.WriteString(9, "$DIMDEC");
-            a0.WriteInt(70, Precision);
+            context.WriteString(9, "$DIMSCALE");
+            context.WriteDouble(40, OverallScale);
+            context.WriteString(9, "$DIMASZ");
+            context.WriteDouble(40, ArrowSize);
+            context.WriteString(9, "$DIMEXO");
+            context.WriteDouble(40, ExtLineOffset);
+            context.WriteString(9, "$DIMEXE");
+            context.WriteDouble(40, ExtLineExt);
+            context.WriteString(9, "$DIMTXT");
+            context.WriteDouble(40, TextHeight);
+            context.WriteString(9, "$DIMGAP");
+            context.WriteDouble(40, DimGap);
+            context.WriteString(9, "$DIMPOST");
+            context.WriteString(1, Suffix);
+            context.WriteString(9, "$DIMSE1");
+            context.WriteInt(70, ExtLine1 ? 0 : 1);
+            context.WriteString(9, "$DIMSE2");
+            context.WriteInt(70, ExtLine2 ? 0 : 1);
+            context.WriteString(9, "$DIMTAD");
+            context.WriteInt(70, TextVerJust == DimTextVerJust.Above ? 1 : 0);
+            context.WriteString(9, "$DIMTOFL");
+            context.WriteInt(70, DimLineForce ? 1 : 0);
+            context.WriteString(9, "$DIMTIX");
+            context.WriteInt(70, TextInside ? 1 : 0);
+            context.WriteString(9, "$DIMSOXD");
+            context.WriteInt(70, SuppressArrows ? 1 : 0);
+            context.WriteString(9, "$DIMTMOVE");
+            context.WriteInt(70, (int)TextMovement);
+            context.WriteString(9, "$DIMATFIT");
+            context.WriteInt(70, (int)DimFit);
+            context.WriteString(9, "$DIMCLRD");
+            context.WriteInt(70, context.GetColorIndex(DimLineColor, drawArea));
+            context.WriteString(9, "$DIMCLRE");
+            context.WriteInt(70, context.GetColorIndex(ExtLineColor, drawArea));
+            context.WriteString(9, "$DIMCLRT");
+            context.WriteInt(70, context.GetColorIndex(TextColor, drawArea));
+            context.WriteString(9, "$DIMDEC");
+            context.WriteInt(70, Precision);
         }
 
         /// <summary>Every setting, its name first, after the version of this record.</summary>

@@ -93,10 +93,10 @@ namespace QuataFen.Objects
         /// An ELLIPSE record: centre, the end of the major axis from the centre, the ratio of the
         /// minor radius to the major one and the parameters in radians from the major axis.
         /// </summary>
-        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        internal override void WriteDxf(StreamWriter writer, DxfWriteContext context)
         {
-            WriteDxfHead(a1, "ELLIPSE");
-            a1.WriteString(100, "AcDbEllipse");
+            WriteDxfHead(context, "ELLIPSE");
+            context.WriteString(100, "AcDbEllipse");
             Point3D centre = vertexList[0];
             Point3D normal = sdCircle.FrameAxis(Frame, 2);
             // The major axis is the longer one; parameters count from it.
@@ -104,13 +104,13 @@ namespace QuataFen.Objects
             Point3D major = alongX ? sdCircle.FrameAxis(Frame, 0) * xRadius : sdCircle.FrameAxis(Frame, 1) * yRadius;
             double ratio = alongX ? (xRadius == 0 ? 1 : yRadius / xRadius) : xRadius / yRadius;
             double shift = alongX ? 0 : -90;
-            a1.WriteCoordinates(10, centre.x, centre.y, centre.z);
-            a1.WriteCoordinates(11, major.x, major.y, major.z);
-            a1.WriteCoordinates(210, normal.x, normal.y, normal.z);
-            a1.WriteDouble(40, ratio);
+            context.WriteCoordinates(10, centre.x, centre.y, centre.z);
+            context.WriteCoordinates(11, major.x, major.y, major.z);
+            context.WriteCoordinates(210, normal.x, normal.y, normal.z);
+            context.WriteDouble(40, ratio);
             double start = (StartAngle + shift) * Math.PI / 180.0;
-            a1.WriteDouble(41, start);
-            a1.WriteDouble(42, start + sdCircle.Sweep(StartAngle, EndAngle) * Math.PI / 180.0);
+            context.WriteDouble(41, start);
+            context.WriteDouble(42, start + sdCircle.Sweep(StartAngle, EndAngle) * Math.PI / 180.0);
         }
 
         internal override void WriteBinary(BinaryWriter writer)

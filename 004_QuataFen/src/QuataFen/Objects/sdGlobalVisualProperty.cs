@@ -123,21 +123,21 @@ namespace QuataFen.Objects
             _Parent = d;
             //当前的识别窗口内的对象都将识别到！
             PickBoxSize = 5;
-            mcp = new VisualStyle();
+            visualStyle = new VisualStyle();
         }
 
-        private VisualStyle mcp;
+        private VisualStyle visualStyle;
         [Browsable(false)]
         internal VisualStyle GetVisualStyle()
         {
-            return mcp;
+            return visualStyle;
         }
 
 
         [Browsable(false)]
         internal void SetVisualStyle(VisualStyle value)
         {
-            mcp = value;
+            visualStyle = value;
         }
     }
 }

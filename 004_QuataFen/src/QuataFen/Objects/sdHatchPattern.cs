@@ -396,50 +396,50 @@ namespace QuataFen.Objects
             // diagonal overhang.
             double X_base = (center_len - (max_p.X - min_p.X)) / 2;
             center_len = center_len / 2;
-            Point3D ww = min_p.midPoint(max_p);
+            Point3D blockCenter = min_p.midPoint(max_p);
 
             X_base = 0;
             // The number of lines on each side is half the block diagonal divided by the line
             // spacing; for example a diagonal of 10 and spacing 1 gives 5. A spacing of 0 gives an
             // infinite ratio and the cast does not give a usable count.
-            int cc = (int)Math.Abs(center_len / help_dist);
+            int lineCount = (int)Math.Abs(center_len / help_dist);
             double temp_base = 0;
             // Each line starts at the center's X, shifted by offset_x once more for every step, so
             // the dashes on one line are staggered against the next.
-            for (int i = 0; i < cc; i++)
+            for (int i = 0; i < lineCount; i++)
             {
-                double yys = ww.Y 
+                double lineY = blockCenter.Y 
                     + i * help_dist - X_base;
-                double xxs = ww.x - X_base + temp_base;
+                double lineX = blockCenter.x - X_base + temp_base;
                 // Positive directional of origin point.
-                pts.Add(new Point3D(xxs, yys, 0));
-                pts.Add(new Point3D(ww.x + center_len, yys, 0));
+                pts.Add(new Point3D(lineX, lineY, 0));
+                pts.Add(new Point3D(blockCenter.x + center_len, lineY, 0));
                 // Mask.
-                mask.Add(new Point3D(xxs, yys, 0));
-                mask.Add(new Point3D(ww.x - center_len, yys, 0));
+                mask.Add(new Point3D(lineX, lineY, 0));
+                mask.Add(new Point3D(blockCenter.x - center_len, lineY, 0));
 
                 temp_base += offset_x;
             }
             temp_base = 0;
             // This loop starts again at i = 0, so the center line is added a second time.
-            for (int i = 0; i < cc; i++)
+            for (int i = 0; i < lineCount; i++)
             {
-                double yys = ww.Y 
+                double lineY = blockCenter.Y 
                     + (-i) * help_dist - X_base;
-                double xxs = ww.x - X_base + temp_base;
+                double lineX = blockCenter.x - X_base + temp_base;
                 // Negative directional of origin point.
-                pts.Add(new Point3D(xxs, yys, 0));
-                pts.Add(new Point3D(ww.x + center_len + X_base, yys, 0));
+                pts.Add(new Point3D(lineX, lineY, 0));
+                pts.Add(new Point3D(blockCenter.x + center_len + X_base, lineY, 0));
                 // Mask.
-                mask.Add(new Point3D(xxs, yys, 0));
-                mask.Add(new Point3D(ww.x - center_len, yys, 0));
+                mask.Add(new Point3D(lineX, lineY, 0));
+                mask.Add(new Point3D(blockCenter.x - center_len, lineY, 0));
 
                 temp_base -= offset_x;
             }
 
             // Excute rotate transformation.
-            RotatePoints(ww, -angle, pts);
-            RotatePoints(ww, -angle, mask);
+            RotatePoints(blockCenter, -angle, pts);
+            RotatePoints(blockCenter, -angle, mask);
             // Translates pattern to correct position.
             for (int i = 0; i < pts.Count; i++)
             {

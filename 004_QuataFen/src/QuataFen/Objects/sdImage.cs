@@ -68,32 +68,32 @@ namespace QuataFen.Objects
         /// whole picture.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        internal override void WriteDxf(StreamWriter writer, DxfWriteContext context)
         {
-            Handle = a1.MaxHandle++;
+            Handle = context.MaxHandle++;
             Point3D insertion = vertexList[0];
             Point3D u = sdMath.Vector(vertexList[1], insertion) * (1.0 / texture.Width);
             Point3D v = sdMath.Vector(vertexList[3], insertion) * (1.0 / texture.Height);
-            WriteDxfHead(a1, "IMAGE");
-            a1.WriteString(100, "AcDbRasterImage");
-            a1.WriteInt(90, 0);
-            a1.WriteCoordinates(10, insertion.x, insertion.y, insertion.z);
-            a1.WriteCoordinates(11, u.x, u.y, u.z);
-            a1.WriteCoordinates(12, v.x, v.y, v.z);
-            a1.WriteDouble(13, texture.Width);
-            a1.WriteDouble(23, texture.Height);
-            a1.WriteHexValue(340, drawArea.TextureMng.DefinitionHandle(texture, a1));
-            a1.WriteInt(70, 3);
-            a1.WriteInt(280, 0);
-            a1.WriteInt(281, 50);
-            a1.WriteInt(282, 50);
-            a1.WriteInt(283, 0);
-            a1.WriteInt(71, 1);
-            a1.WriteInt(91, 2);
-            a1.WriteDouble(14, -0.5);
-            a1.WriteDouble(24, -0.5);
-            a1.WriteDouble(14, texture.Width - 0.5);
-            a1.WriteDouble(24, texture.Height - 0.5);
+            WriteDxfHead(context, "IMAGE");
+            context.WriteString(100, "AcDbRasterImage");
+            context.WriteInt(90, 0);
+            context.WriteCoordinates(10, insertion.x, insertion.y, insertion.z);
+            context.WriteCoordinates(11, u.x, u.y, u.z);
+            context.WriteCoordinates(12, v.x, v.y, v.z);
+            context.WriteDouble(13, texture.Width);
+            context.WriteDouble(23, texture.Height);
+            context.WriteHexValue(340, drawArea.TextureMng.DefinitionHandle(texture, context));
+            context.WriteInt(70, 3);
+            context.WriteInt(280, 0);
+            context.WriteInt(281, 50);
+            context.WriteInt(282, 50);
+            context.WriteInt(283, 0);
+            context.WriteInt(71, 1);
+            context.WriteInt(91, 2);
+            context.WriteDouble(14, -0.5);
+            context.WriteDouble(24, -0.5);
+            context.WriteDouble(14, texture.Width - 0.5);
+            context.WriteDouble(24, texture.Height - 0.5);
         }
 
         /// <summary>The picture's file; the corners are the entity's vertices.</summary>

@@ -263,20 +263,20 @@ namespace QuataFen.Objects
         /// of the plane of the insert's X and Y axes, the scale of each axis with its mirror sign
         /// and the turn of the X axis. The attributes are not written.
         /// </summary>
-        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        internal override void WriteDxf(StreamWriter writer, DxfWriteContext context)
         {
             Point3D origin = Frame[3];
             Point3D normal = sdCircle.FrameAxis(Frame, 2);
             Point3D insertion = sdCircle.ToOcs(origin, normal);
-            WriteDxfHead(a1, "INSERT");
-            a1.WriteString(100, "AcDbBlockReference");
-            a1.WriteString(2, Block != null ? Block.Name : Label ?? "");
-            a1.WriteCoordinates(10, insertion.x, insertion.y, insertion.z);
-            a1.WriteDouble(41, origin.Distance(Frame[0]) * MirrorSigns.x);
-            a1.WriteDouble(42, origin.Distance(Frame[1]) * MirrorSigns.y);
-            a1.WriteDouble(43, origin.Distance(Frame[2]) * MirrorSigns.z);
-            a1.WriteDouble(50, sdCircle.OcsAngle(sdCircle.FrameAxis(Frame, 0), normal));
-            a1.WriteCoordinates(210, normal.x, normal.y, normal.z);
+            WriteDxfHead(context, "INSERT");
+            context.WriteString(100, "AcDbBlockReference");
+            context.WriteString(2, Block != null ? Block.Name : Label ?? "");
+            context.WriteCoordinates(10, insertion.x, insertion.y, insertion.z);
+            context.WriteDouble(41, origin.Distance(Frame[0]) * MirrorSigns.x);
+            context.WriteDouble(42, origin.Distance(Frame[1]) * MirrorSigns.y);
+            context.WriteDouble(43, origin.Distance(Frame[2]) * MirrorSigns.z);
+            context.WriteDouble(50, sdCircle.OcsAngle(sdCircle.FrameAxis(Frame, 0), normal));
+            context.WriteCoordinates(210, normal.x, normal.y, normal.z);
         }
 
         /// <summary>

@@ -67,32 +67,32 @@ namespace QuataFen.Objects
         }
 
         /// <summary>The text or other entity the leader points out, once the reader has found it by AnnotationHandle.</summary>
-        public void AssignAnnotation(sdBase a0)
+        public void AssignAnnotation(sdBase entity)
         {
-            annotation = a0;
+            annotation = entity;
         }
 
         /// <summary>
         /// A LEADER record: the style's name, an arrow, straight segments, the vertices and, when
         /// its annotation is a multiline text written before it, that text under its handle.
         /// </summary>
-        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        internal override void WriteDxf(StreamWriter writer, DxfWriteContext context)
         {
             Point3D normal = sdDimBase.FrameAxis(Frame, 2);
-            WriteDxfHead(a1, "LEADER");
-            a1.WriteString(100, "AcDbLeader");
-            a1.WriteString(3, dimStyle.Name);
-            a1.WriteInt(71, 1);
-            a1.WriteInt(72, 0);
+            WriteDxfHead(context, "LEADER");
+            context.WriteString(100, "AcDbLeader");
+            context.WriteString(3, dimStyle.Name);
+            context.WriteInt(71, 1);
+            context.WriteInt(72, 0);
             int at = drawArea == null ? -1 : drawArea.Entities.IndexOf(annotation);
             bool text = annotation is sdMText && at >= 0 && at < drawArea.Entities.IndexOf(this);
-            a1.WriteInt(73, text ? 0 : 3);
-            a1.WriteInt(76, vertexList.Count);
+            context.WriteInt(73, text ? 0 : 3);
+            context.WriteInt(76, vertexList.Count);
             for (int i = 0; i < vertexList.Count; i++)
-                a1.WriteCoordinates(10, vertexList[i].x, vertexList[i].y, vertexList[i].z);
-            a1.WriteCoordinates(210, normal.x, normal.y, normal.z);
+                context.WriteCoordinates(10, vertexList[i].x, vertexList[i].y, vertexList[i].z);
+            context.WriteCoordinates(210, normal.x, normal.y, normal.z);
             if (text)
-                a1.WriteHexValue(340, annotation.Handle);
+                context.WriteHexValue(340, annotation.Handle);
         }
 
         /// <summary>The leader's own dimension style and the handle of its annotation.</summary>

@@ -125,27 +125,27 @@ namespace QuataFen.Objects
         /// An LWPOLYLINE record: the vertices in the XY plane at the elevation of the first, each
         /// with the widths and bulge of the segment from it when they are not zero.
         /// </summary>
-        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        internal override void WriteDxf(StreamWriter writer, DxfWriteContext context)
         {
             SyncSections();
-            WriteDxfHead(a1, "LWPOLYLINE");
-            a1.WriteString(100, "AcDbPolyline");
-            a1.WriteInt(90, vertexList.Count);
-            a1.WriteInt(70, Closed ? 1 : 0);
-            a1.WriteDouble(43, GlobalWidth);
-            a1.WriteDouble(38, vertexList.Count > 0 ? vertexList[0].z : 0);
+            WriteDxfHead(context, "LWPOLYLINE");
+            context.WriteString(100, "AcDbPolyline");
+            context.WriteInt(90, vertexList.Count);
+            context.WriteInt(70, Closed ? 1 : 0);
+            context.WriteDouble(43, GlobalWidth);
+            context.WriteDouble(38, vertexList.Count > 0 ? vertexList[0].z : 0);
             for (int i = 0; i < vertexList.Count; i++)
             {
                 LineSection section = LineSections[i];
-                a1.WriteDouble(10, vertexList[i].x);
-                a1.WriteDouble(20, vertexList[i].y);
+                context.WriteDouble(10, vertexList[i].x);
+                context.WriteDouble(20, vertexList[i].y);
                 if (section.StartWidth != 0 || section.EndWidth != 0)
                 {
-                    a1.WriteDouble(40, section.StartWidth);
-                    a1.WriteDouble(41, section.EndWidth);
+                    context.WriteDouble(40, section.StartWidth);
+                    context.WriteDouble(41, section.EndWidth);
                 }
                 if (section.Bulge != 0)
-                    a1.WriteDouble(42, section.Bulge);
+                    context.WriteDouble(42, section.Bulge);
             }
         }
 

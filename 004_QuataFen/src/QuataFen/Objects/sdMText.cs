@@ -93,25 +93,25 @@ namespace QuataFen.Objects
         /// An MTEXT record: the top left corner, height, text (its first parts under group 3, at
         /// most 250 characters each, the rest under group 1), style, plane and reading direction.
         /// </summary>
-        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        internal override void WriteDxf(StreamWriter writer, DxfWriteContext context)
         {
             Point3D normal = sdCircle.FrameAxis(Frame, 2);
             Point3D direction = sdCircle.FrameAxis(Frame, 0);
             string text = Text ?? "";
-            WriteDxfHead(a1, "MTEXT");
-            a1.WriteString(100, "AcDbMText");
-            a1.WriteCoordinates(10, vertexList[0].x, vertexList[0].y, vertexList[0].z);
-            a1.WriteDouble(40, Height);
-            a1.WriteDouble(41, 0);
-            a1.WriteInt(71, 1);
-            a1.WriteInt(72, 1);
+            WriteDxfHead(context, "MTEXT");
+            context.WriteString(100, "AcDbMText");
+            context.WriteCoordinates(10, vertexList[0].x, vertexList[0].y, vertexList[0].z);
+            context.WriteDouble(40, Height);
+            context.WriteDouble(41, 0);
+            context.WriteInt(71, 1);
+            context.WriteInt(72, 1);
             for (; text.Length > 250; text = text.Substring(250))
-                a1.WriteString(3, text.Substring(0, 250));
-            a1.WriteString(1, text);
+                context.WriteString(3, text.Substring(0, 250));
+            context.WriteString(1, text);
             if (FontType != null)
-                a1.WriteString(7, FontType.Style);
-            a1.WriteCoordinates(210, normal.x, normal.y, normal.z);
-            a1.WriteCoordinates(11, direction.x, direction.y, direction.z);
+                context.WriteString(7, FontType.Style);
+            context.WriteCoordinates(210, normal.x, normal.y, normal.z);
+            context.WriteCoordinates(11, direction.x, direction.y, direction.z);
         }
 
         /// <summary>The font of a \f code: family|b1 for bold|i1 for italic|charset|pitch and family.</summary>

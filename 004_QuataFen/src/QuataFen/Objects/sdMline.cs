@@ -56,29 +56,29 @@ namespace QuataFen.Objects
 
         internal override void DrawWireObj(sdRender render)
         {
-            Zbeyq39Ct(render);
+            DrawElements(render);
         }
 
         /// <summary>
         /// An MLINE record: the style's name, the vertices with the direction of the segment from
         /// each and the direction its corner is mitred in, and the number of elements.
         /// </summary>
-        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        internal override void WriteDxf(StreamWriter writer, DxfWriteContext context)
         {
             Point3D normal = sdDimBase.FrameAxis(Frame, 2);
             int count = vertexList.Count;
             int elementCount = MlineStyle == null ? 0 : MlineStyle.offsets.Length;
-            WriteDxfHead(a1, "MLINE");
-            a1.WriteString(100, "AcDbMline");
-            a1.WriteString(2, MlineStyle == null ? "" : MlineStyle.name);
-            a1.WriteDouble(40, 1);
-            a1.WriteInt(70, 1);
-            a1.WriteInt(71, count > 0 ? (Closed ? 3 : 1) : 0);
-            a1.WriteInt(72, count);
-            a1.WriteInt(73, elementCount);
+            WriteDxfHead(context, "MLINE");
+            context.WriteString(100, "AcDbMline");
+            context.WriteString(2, MlineStyle == null ? "" : MlineStyle.name);
+            context.WriteDouble(40, 1);
+            context.WriteInt(70, 1);
+            context.WriteInt(71, count > 0 ? (Closed ? 3 : 1) : 0);
+            context.WriteInt(72, count);
+            context.WriteInt(73, elementCount);
             if (count > 0)
-                a1.WriteCoordinates(10, vertexList[0].x, vertexList[0].y, vertexList[0].z);
-            a1.WriteCoordinates(210, normal.x, normal.y, normal.z);
+                context.WriteCoordinates(10, vertexList[0].x, vertexList[0].y, vertexList[0].z);
+            context.WriteCoordinates(210, normal.x, normal.y, normal.z);
             for (int i = 0; i < count; i++)
             {
                 int segment = Math.Max(0, Math.Min(i, count - 2));
@@ -87,13 +87,13 @@ namespace QuataFen.Objects
                 // The corner lies on the bisector of the sides before and after the vertex, as Regen mitres it.
                 Point3D miter = count > 1 ? LeftOf(Math.Max(0, i - 1), normal) + LeftOf(segment, normal) : sdMath.CrossProduct(normal, direction);
                 miter.Normalize();
-                a1.WriteCoordinates(11, vertexList[i].x, vertexList[i].y, vertexList[i].z);
-                a1.WriteCoordinates(12, direction.x, direction.y, direction.z);
-                a1.WriteCoordinates(13, miter.x, miter.y, miter.z);
+                context.WriteCoordinates(11, vertexList[i].x, vertexList[i].y, vertexList[i].z);
+                context.WriteCoordinates(12, direction.x, direction.y, direction.z);
+                context.WriteCoordinates(13, miter.x, miter.y, miter.z);
                 for (int e = 0; e < elementCount; e++)
                 {
-                    a1.WriteInt(74, 0);
-                    a1.WriteInt(75, 0);
+                    context.WriteInt(74, 0);
+                    context.WriteInt(75, 0);
                 }
             }
         }
@@ -114,7 +114,7 @@ namespace QuataFen.Objects
         }
 
         /// <summary>Draws the element lines.</summary>
-        public void Zbeyq39Ct(sdRender render)
+        public void DrawElements(sdRender render)
         {
             foreach (Point3DList element in elements)
                 render.DrawPolyline(element, Closed);

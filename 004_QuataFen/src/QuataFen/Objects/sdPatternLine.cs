@@ -98,25 +98,25 @@ namespace QuataFen.Objects
 
         /// <summary>
         /// Writes the line family as a HATCH record gives it, in the object coordinate system of
-        /// the hatch a2 and scaled by a3: its angle, its base point, its offset as a vector along
-        /// the hatch's axes, and its dashes.
+        /// the hatch polyhatch and scaled by scaleFactor: its angle, its base point, its offset as a
+        /// vector along the hatch's axes, and its dashes.
         /// </summary>
-        internal void WriteDxf(StreamWriter a0, DxfWriteContext a1, sdPolyhatch a2, double a3)
+        internal void WriteDxf(StreamWriter writer, DxfWriteContext context, sdPolyhatch polyhatch, double scaleFactor)
         {
-            Point3D[] frame = a2.Frame;
+            Point3D[] frame = polyhatch.Frame;
             Point3D normal = sdCircle.FrameAxis(frame, 2);
             double angle = Angle + sdCircle.OcsAngle(sdCircle.FrameAxis(frame, 0), normal);
-            Point3D basePoint = frame[3] + sdCircle.FrameAxis(frame, 0) * (BaseX * a3) + sdCircle.FrameAxis(frame, 1) * (BaseY * a3);
+            Point3D basePoint = frame[3] + sdCircle.FrameAxis(frame, 0) * (BaseX * scaleFactor) + sdCircle.FrameAxis(frame, 1) * (BaseY * scaleFactor);
             basePoint = sdCircle.ToOcs(basePoint, normal);
             double radians = angle * Math.PI / 180.0;
-            a1.WriteDouble(53, angle);
-            a1.WriteDouble(43, basePoint.x);
-            a1.WriteDouble(44, basePoint.y);
-            a1.WriteDouble(45, (Math.Cos(radians) * OffsetX - Math.Sin(radians) * OffsetY) * a3);
-            a1.WriteDouble(46, (Math.Sin(radians) * OffsetX + Math.Cos(radians) * OffsetY) * a3);
-            a1.WriteInt(79, Dashs.Count);
+            context.WriteDouble(53, angle);
+            context.WriteDouble(43, basePoint.x);
+            context.WriteDouble(44, basePoint.y);
+            context.WriteDouble(45, (Math.Cos(radians) * OffsetX - Math.Sin(radians) * OffsetY) * scaleFactor);
+            context.WriteDouble(46, (Math.Sin(radians) * OffsetX + Math.Cos(radians) * OffsetY) * scaleFactor);
+            context.WriteInt(79, Dashs.Count);
             foreach (double dash in Dashs)
-                a1.WriteDouble(49, dash * a3);
+                context.WriteDouble(49, dash * scaleFactor);
         }
     }
 }

@@ -52,11 +52,11 @@ namespace QuataFen.Objects
                 render.DrawPolyline(sdCircle.GetCirclePoint(sdCircle.Segments, p, half), true);
         }
 
-        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        internal override void WriteDxf(StreamWriter writer, DxfWriteContext context)
         {
-            WriteDxfHead(a1, "POINT");
-            a1.WriteString(100, "AcDbPoint");
-            a1.WriteCoordinates(10, vertexList[0].x, vertexList[0].y, vertexList[0].z);
+            WriteDxfHead(context, "POINT");
+            context.WriteString(100, "AcDbPoint");
+            context.WriteCoordinates(10, vertexList[0].x, vertexList[0].y, vertexList[0].z);
         }
 
         internal override void WriteBinary(BinaryWriter writer)

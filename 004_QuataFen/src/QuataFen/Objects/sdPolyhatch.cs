@@ -102,42 +102,42 @@ namespace QuataFen.Objects
         /// them, or a solid fill when the hatch has no pattern.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        internal override void WriteDxf(StreamWriter writer, DxfWriteContext context)
         {
             Point3D normal = sdCircle.FrameAxis(Frame, 2);
             double elevation = paths.Count > 0 && paths[0].Count > 0 ? sdCircle.ToOcs(paths[0][0], normal).z : 0;
-            WriteDxfHead(a1, "HATCH");
-            a1.WriteString(100, "AcDbHatch");
-            a1.WriteCoordinates(10, 0, 0, elevation);
-            a1.WriteCoordinates(210, normal.x, normal.y, normal.z);
-            a1.WriteString(2, HatchPattern == null ? "SOLID" : HatchPattern.Name);
-            a1.WriteInt(70, HatchPattern == null ? 1 : 0);
-            a1.WriteInt(71, 0);
-            a1.WriteInt(91, paths.Count);
+            WriteDxfHead(context, "HATCH");
+            context.WriteString(100, "AcDbHatch");
+            context.WriteCoordinates(10, 0, 0, elevation);
+            context.WriteCoordinates(210, normal.x, normal.y, normal.z);
+            context.WriteString(2, HatchPattern == null ? "SOLID" : HatchPattern.Name);
+            context.WriteInt(70, HatchPattern == null ? 1 : 0);
+            context.WriteInt(71, 0);
+            context.WriteInt(91, paths.Count);
             for (int i = 0; i < paths.Count; i++)
             {
-                a1.WriteInt(92, pathFlags[i] | 2);
-                a1.WriteInt(72, 0);
-                a1.WriteInt(73, 1);
-                a1.WriteInt(93, paths[i].Count);
+                context.WriteInt(92, pathFlags[i] | 2);
+                context.WriteInt(72, 0);
+                context.WriteInt(73, 1);
+                context.WriteInt(93, paths[i].Count);
                 for (int k = 0; k < paths[i].Count; k++)
                 {
                     Point3D p = sdCircle.ToOcs(paths[i][k], normal);
-                    a1.WriteDouble(10, p.x);
-                    a1.WriteDouble(20, p.y);
+                    context.WriteDouble(10, p.x);
+                    context.WriteDouble(20, p.y);
                 }
-                a1.WriteInt(97, 0);
+                context.WriteInt(97, 0);
             }
-            a1.WriteInt(75, 0);
-            a1.WriteInt(76, 1);
+            context.WriteInt(75, 0);
+            context.WriteInt(76, 1);
             if (HatchPattern != null)
             {
-                a1.WriteDouble(52, sdCircle.OcsAngle(sdCircle.FrameAxis(Frame, 0), normal));
-                a1.WriteDouble(41, 1);
-                a1.WriteInt(77, 0);
-                HatchPattern.WriteDxf(a0, a1, this, 1);
+                context.WriteDouble(52, sdCircle.OcsAngle(sdCircle.FrameAxis(Frame, 0), normal));
+                context.WriteDouble(41, 1);
+                context.WriteInt(77, 0);
+                HatchPattern.WriteDxf(writer, context, this, 1);
             }
-            a1.WriteInt(98, 0);
+            context.WriteInt(98, 0);
         }
 
         /// <summary>Each path with its flag, then the pattern as it serializes itself, when there is one.</summary>

@@ -31,11 +31,11 @@ namespace QuataFen.Objects
         }
 
         /// <summary>A RAY record: the first point and the unit direction towards the second.</summary>
-        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        internal override void WriteDxf(StreamWriter writer, DxfWriteContext context)
         {
-            WriteDxfHead(a1, "RAY");
-            a1.WriteString(100, "AcDbRay");
-            WriteDxfDirection(a1, this);
+            WriteDxfHead(context, "RAY");
+            context.WriteString(100, "AcDbRay");
+            WriteDxfDirection(context, this);
         }
 
         /// <summary>The first point, and the unit direction from it to the second.</summary>

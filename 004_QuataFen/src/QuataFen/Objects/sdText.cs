@@ -225,24 +225,24 @@ namespace QuataFen.Objects
         /// height, text, the turn of its reading direction and its style with the style's width
         /// factor and slant.
         /// </summary>
-        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        internal override void WriteDxf(StreamWriter writer, DxfWriteContext context)
         {
             Point3D normal = sdCircle.FrameAxis(Frame, 2);
             Point3D insertion = sdCircle.ToOcs(vertexList[0], normal);
-            WriteDxfHead(a1, "TEXT");
-            a1.WriteString(100, "AcDbText");
-            a1.WriteCoordinates(10, insertion.x, insertion.y, insertion.z);
-            a1.WriteDouble(40, Height);
-            a1.WriteString(1, Text ?? "");
-            a1.WriteDouble(50, sdCircle.OcsAngle(sdCircle.FrameAxis(Frame, 0), normal));
+            WriteDxfHead(context, "TEXT");
+            context.WriteString(100, "AcDbText");
+            context.WriteCoordinates(10, insertion.x, insertion.y, insertion.z);
+            context.WriteDouble(40, Height);
+            context.WriteString(1, Text ?? "");
+            context.WriteDouble(50, sdCircle.OcsAngle(sdCircle.FrameAxis(Frame, 0), normal));
             if (FontType != null)
             {
-                a1.WriteDouble(41, FontType.WidthFactor);
-                a1.WriteDouble(51, FontType.obliqueAngle);
-                a1.WriteString(7, FontType.Style);
+                context.WriteDouble(41, FontType.WidthFactor);
+                context.WriteDouble(51, FontType.obliqueAngle);
+                context.WriteString(7, FontType.Style);
             }
-            a1.WriteCoordinates(210, normal.x, normal.y, normal.z);
-            a1.WriteString(100, "AcDbText");
+            context.WriteCoordinates(210, normal.x, normal.y, normal.z);
+            context.WriteString(100, "AcDbText");
         }
 
         /// <summary>The text, its height and the name of its style, which the file's text styles hold.</summary>

@@ -388,7 +388,7 @@ namespace QuataFen.Objects.Solid
         {
             RestoreState();
         }
-        public Tree_Node.CSG_Operation FacesGroupID { get; set; }
+        public CsgTreeNode.CSG_Operation FacesGroupID { get; set; }
         /// <summary>
         /// Hands the faces an operation left in this operand to the result. A face lying back
         /// to back with a face of the other operand, opposite, goes with that face, as the two bound

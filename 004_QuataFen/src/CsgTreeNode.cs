@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-public class Tree_Node
+public class CsgTreeNode
 {
 
     public enum CSG_Operation

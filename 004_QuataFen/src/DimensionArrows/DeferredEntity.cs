@@ -1,6 +1,6 @@
 using QuataFen.Objects;
 
-namespace DimensionArrows2
+namespace DimensionArrows
 {
     /// <summary>
     /// Keeps a dimension's arrowhead block names so they can be resolved once the drawing's blocks
@@ -12,13 +12,13 @@ namespace DimensionArrows2
         public string EndBlockName;
         public sdDimBase Dimension;
 
-        public DeferredEntity (string a, string b, sdDimBase c)
+        public DeferredEntity (string startBlockName, string endBlockName, sdDimBase dimension)
         {
             StartBlockName = "";
             EndBlockName = "";
-            StartBlockName = a;
-            EndBlockName = b;
-            Dimension = c;
+            StartBlockName = startBlockName;
+            EndBlockName = endBlockName;
+            Dimension = dimension;
         }
         public void ResolveArrowBlocks(sdDrawArea oDrawArea)
         {
