@@ -458,7 +458,7 @@ namespace DxfImport
                                 // are left out of the result.
                                 if ((insertEntity as sdInsert).Block == null) continue;
                                 if ((insertEntity as sdInsert).Block != null
-                                    && (insertEntity as sdInsert).Block.blockP.Count == 0) continue;//Empty block, don't import
+                                    && (insertEntity as sdInsert).Block.BlockEntities.Count == 0) continue;//Empty block, don't import
                                 string layerName = insertEntity.LayerName;
                                 // The draw area's active line color is changed to the insert's
                                 // color as a side effect, and it is not restored afterwards.

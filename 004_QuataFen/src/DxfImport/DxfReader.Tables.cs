@@ -145,7 +145,7 @@ namespace DxfImport
             sdBlock block = new sdBlock();
             block.Name = name;
             block.Entities = entities;
-            block.blockP = entities;
+            block.BlockEntities = entities;
             return block;
         }
     }

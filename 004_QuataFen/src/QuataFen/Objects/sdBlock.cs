@@ -7,7 +7,7 @@ namespace QuataFen.Objects
 {
     /// <summary>
     /// A block definition: named entities around the block's base point, which is the origin of
-    /// their coordinates. Entities and blockP are the same list.
+    /// their coordinates. Entities and BlockEntities are the same list.
     /// </summary>
     [LicenseProvider(typeof(Common.LicenseKeyProvider))]
     public class sdBlock
@@ -36,7 +36,7 @@ namespace QuataFen.Objects
             set { entities = value; }
         }
 
-        public List<sdBase> blockP
+        public List<sdBase> BlockEntities
         {
             get { return entities; }
             set { entities = value; }
