@@ -651,7 +651,7 @@ namespace SolidFaceMerging
                         // The inverse of the frame built from the normal maps 3D points into that
                         // face's plane coordinates, so TestPoint can work in 2D.
                         matrix = matrix.Inverse();
-                        f2.DetermineGridType(matrix);
+                        f2.BuildView2d(matrix);
                         var pp = pp0;
                         matrix.TransFormPts(ref pp);
                         if (f2.Vf2d.TestPoint(pp) == 1)

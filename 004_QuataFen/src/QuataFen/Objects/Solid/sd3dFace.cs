@@ -71,7 +71,7 @@ namespace QuataFen.Objects.Solid
         }
 
         /// <summary>Lays the face flat in Vf2d: the matrix takes its points into the plane's frame.</summary>
-        public void DetermineGridType(sdMatrix matrix)
+        public void BuildView2d(sdMatrix matrix)
         {
             List<List<Point2D>> flat = new List<List<Point2D>>();
             double size = 0;
