@@ -117,38 +117,38 @@ namespace QuataFen.Objects
 		/// The widths go through their setters, but the bulge is written to the field directly, so
 		/// only the width setters touch the polyline flag.
 		/// </summary>
-		public LineSection(double sWidth, double eWidth, double b)
+		public LineSection(double sWidth, double eWidth, double bulge)
 		{
 			this.StartWidth = sWidth;
 			this.EndWidth = eWidth;
-			this._bulge = b;
+			this._bulge = bulge;
 		}
 		/// <summary>
 		/// LineSection
 		/// </summary>
-		internal LineSection(sdLwPolyline p, int i1, int i2, double sWidth, double eWidth, double b)
+		internal LineSection(sdLwPolyline polyline, int startIndex, int endIndex, double sWidth, double eWidth, double bulge)
 		{
 			
-			this.Polyline = p;
-			this.StartIndex = i1;
-			this.EndIndex = i2;
+			this.Polyline = polyline;
+			this.StartIndex = startIndex;
+			this.EndIndex = endIndex;
 			this.StartWidth = sWidth;
 			this.EndWidth = eWidth;
-			this._bulge = b;
+			this._bulge = bulge;
 		}
 		/// <summary>
 		/// 顶点信息
 		/// </summary>
 		/// <param name="sWidth">起点宽度</param>
 		/// <param name="eWidth">终点宽度</param>
-		/// <param name="b">起点弯曲度</param>
-		public void SetValue(double sWidth, double eWidth, double b)
+		/// <param name="bulge">起点弯曲度</param>
+		public void SetValue(double sWidth, double eWidth, double bulge)
 		{
 			// Unlike the constructors, this also sets the polyline flag once more after the bulge
 			// is stored.
 			this.StartWidth = sWidth;
 			this.EndWidth = eWidth;
-			this._bulge = b;
+			this._bulge = bulge;
 			if (this.Polyline != null)
 			{
 				this.Polyline.NeedsRegen = true;
@@ -168,9 +168,9 @@ namespace QuataFen.Objects
 
 			sW.Write((Int16)this.StartIndex);
 			sW.Write((Int16)this.EndIndex);
-			sW.Write((double)this.Bulge);
-			sW.Write((double)this.StartWidth);
-			sW.Write((double)this.EndWidth);
+			sW.Write(this.Bulge);
+			sW.Write(this.StartWidth);
+			sW.Write(this.EndWidth);
 			sW.Write((Int16)this.PointStartIndex);
 			sW.Write((Int16)this.PointCount);
 		}
