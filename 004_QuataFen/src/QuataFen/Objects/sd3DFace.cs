@@ -40,16 +40,16 @@ namespace QuataFen.Objects
         }
 
         /// <summary>A 3DFACE record: the four corners in their order, all edges visible.</summary>
-        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        internal override void WriteDxf(StreamWriter writer, DxfWriteContext context)
         {
-            WriteDxfHead(a1, "3DFACE");
-            a1.WriteString(100, "AcDbFace");
+            WriteDxfHead(context, "3DFACE");
+            context.WriteString(100, "AcDbFace");
             for (int i = 0; i < 4; i++)
             {
                 Point3D p = vertexList[Math.Min(i, vertexList.Count - 1)];
-                a1.WriteCoordinates(10 + i, p.x, p.y, p.z);
+                context.WriteCoordinates(10 + i, p.x, p.y, p.z);
             }
-            a1.WriteInt(70, 0);
+            context.WriteInt(70, 0);
         }
     }
 }

@@ -93,30 +93,30 @@ namespace QuataFen.Objects
         /// left out, and the SEQEND; these under the context's next handles.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        internal override void WriteDxf(StreamWriter writer, DxfWriteContext context)
         {
-            WriteDxfHead(a1, "POLYLINE");
-            a1.WriteString(100, "AcDbPolyFaceMesh");
-            a1.WriteInt(66, 1);
-            a1.WriteCoordinates(10, 0, 0, 0);
-            a1.WriteInt(70, 64);
-            a1.WriteInt(71, vertexList.Count);
-            a1.WriteInt(72, FaceList.Count);
+            WriteDxfHead(context, "POLYLINE");
+            context.WriteString(100, "AcDbPolyFaceMesh");
+            context.WriteInt(66, 1);
+            context.WriteCoordinates(10, 0, 0, 0);
+            context.WriteInt(70, 64);
+            context.WriteInt(71, vertexList.Count);
+            context.WriteInt(72, FaceList.Count);
             for (int i = 0; i < vertexList.Count; i++)
             {
-                WriteDxfVertex(a1, "AcDbPolyFaceMeshVertex", vertexList[i], 192);
+                WriteDxfVertex(context, "AcDbPolyFaceMeshVertex", vertexList[i], 192);
             }
             foreach (Face3d face in FaceList)
             {
-                WriteDxfVertex(a1, "AcDbFaceRecord", new Point3D(0, 0, 0), 128);
+                WriteDxfVertex(context, "AcDbFaceRecord", new Point3D(0, 0, 0), 128);
                 for (int i = 0; i < face.VertexIndices.Length; i++)
                 {
                     int corner = face.VertexIndices[i] < 0 ? face.VertexIndices[i] - 1 : face.VertexIndices[i] + 1;
                     if (i == 0 || face.VertexIndices[i] != face.VertexIndices[i - 1])
-                        a1.WriteInt(71 + i, corner);
+                        context.WriteInt(71 + i, corner);
                 }
             }
-            WriteDxfEnd(a1);
+            WriteDxfEnd(context);
         }
 
         private void WriteDxfVertex(DxfWriteContext context, string subclass, Point3D point, int flags)

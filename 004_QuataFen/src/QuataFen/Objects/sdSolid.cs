@@ -34,16 +34,16 @@ namespace QuataFen.Objects
         /// A SOLID record. DXF gives the corners crosswise, the third and fourth swapped against
         /// the outline; three corners repeat the third.
         /// </summary>
-        internal override void WriteDxf(StreamWriter a0, DxfWriteContext a1)
+        internal override void WriteDxf(StreamWriter writer, DxfWriteContext context)
         {
-            WriteDxfHead(a1, "SOLID");
-            a1.WriteString(100, "AcDbTrace");
+            WriteDxfHead(context, "SOLID");
+            context.WriteString(100, "AcDbTrace");
             int last = vertexList.Count - 1;
             int[] corners = { 0, 1, last, Math.Min(2, last) };
             for (int i = 0; i < 4; i++)
             {
                 Point3D p = vertexList[corners[i]];
-                a1.WriteCoordinates(10 + i, p.x, p.y, p.z);
+                context.WriteCoordinates(10 + i, p.x, p.y, p.z);
             }
         }
 
