@@ -70,13 +70,13 @@ namespace QuataFen.Objects
 		/// for itself whether it is enabled.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal void RenderPlanes(sdRender a)
+		internal void RenderPlanes(sdRender render)
 		{
 			//重新在OpenGL中生成当前剖切平面组中的剖切平面。
 			for(int i = 0;i < planes.Count;i ++)
 			{
 				sdClipPlane plane = planes[i] as sdClipPlane;
-				plane.Render(a);
+				plane.Render(render);
 			}
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
