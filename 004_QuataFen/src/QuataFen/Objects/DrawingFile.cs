@@ -95,7 +95,7 @@ namespace QuataFen.Objects
         /// <summary>
         /// Reads a whole file into this file's tables and lists; inserts find their blocks once
         /// every block is read. A version or kind the library does not know fails as the
-        /// first-commit readers fail, with the ExceptionDeserialize message.
+        /// entities' own readers fail, with the ExceptionDeserialize message.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal void Read(BinaryReader reader)
