@@ -6,8 +6,8 @@ using QuataFen.Objects.Misc;
 namespace ColorEditors
 {
     /// <summary>
-    /// Four colours edited together in the grid for a drawing; the getters come in pairs, the
-    /// converter's and the editor's name for the same colour.
+    /// Four colours edited together in the grid for a drawing, each named by its part of a
+    /// dimension.
     /// </summary>
     public class ColorHolder
     {
@@ -17,11 +17,6 @@ namespace ColorEditors
         private sdColor fourthColor = new sdColor();
 
         public sdDrawArea DrawArea { get; set; }
-
-        public sdColor GetFirstColor() { return firstColor; }
-        public sdColor GetSecondColor() { return secondColor; }
-        public sdColor GetThirdColor() { return thirdColor; }
-        public sdColor GetFourthColor() { return fourthColor; }
 
         public sdColor GetDimLineColor() { return firstColor; }
         public sdColor GetExtLineColor() { return secondColor; }

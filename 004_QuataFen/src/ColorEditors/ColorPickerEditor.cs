@@ -472,19 +472,19 @@ namespace ColorEditors
                 ColorHolder holder = instance as ColorHolder;
                 if (propertyName == StringTable.StringTable.GetString(19434))
                 {
-                    SetColorIndex(index, holder.GetFirstColor());
+                    SetColorIndex(index, holder.GetDimLineColor());
                 }
                 else if (propertyName == StringTable.StringTable.GetString(19462))
                 {
-                    SetColorIndex(index, holder.GetSecondColor());
+                    SetColorIndex(index, holder.GetExtLineColor());
                 }
                 else if (propertyName == StringTable.StringTable.GetString(19490))
                 {
-                    SetColorIndex(index, holder.GetThirdColor());
+                    SetColorIndex(index, holder.GetTextFillColor());
                 }
                 else if (propertyName == StringTable.StringTable.GetString(19512))
                 {
-                    SetColorIndex(index, holder.GetFourthColor());
+                    SetColorIndex(index, holder.GetTextColor());
                 }
                 // The holder pushes all four colours back to its target after any one of them
                 // changes.
@@ -607,19 +607,19 @@ namespace ColorEditors
                 ColorHolder holder = instance as ColorHolder;
                 if (propertyName == StringTable.StringTable.GetString(19672))
                 {
-                    SetTrueColor(holder.GetFirstColor(), color);
+                    SetTrueColor(holder.GetDimLineColor(), color);
                 }
                 else if (propertyName == StringTable.StringTable.GetString(19700))
                 {
-                    SetTrueColor(holder.GetSecondColor(), color);
+                    SetTrueColor(holder.GetExtLineColor(), color);
                 }
                 else if (propertyName == StringTable.StringTable.GetString(19728))
                 {
-                    SetTrueColor(holder.GetThirdColor(), color);
+                    SetTrueColor(holder.GetTextFillColor(), color);
                 }
                 else if (propertyName == StringTable.StringTable.GetString(19750))
                 {
-                    SetTrueColor(holder.GetFourthColor(), color);
+                    SetTrueColor(holder.GetTextColor(), color);
                 }
                 holder.ApplyColors();
             }

@@ -454,7 +454,7 @@ namespace DxfImport {
 				string pendingArrow1 = "";
 				string pendingArrow2 = "";
 				if (!(foundStyle == null) && !(foundStyle.ArrowBlock1 == "")) {
-					QuataFen.Objects.sdBlock styleBlock1 = DrawArea.Blocks.GetBlock(foundStyle.ArrowBlock1);
+					QuataFen.Objects.sdBlock styleBlock1 = DrawArea.Blocks.FindBlock(foundStyle.ArrowBlock1);
 					if (!(styleBlock1 == null)) {
 						arrowBlock1 = styleBlock1.Name;
 					}
@@ -465,7 +465,7 @@ namespace DxfImport {
 					}
 				}
 				if (!(foundStyle == null) && !(foundStyle.ArrowBlock2 == "")) {
-					QuataFen.Objects.sdBlock styleBlock2 = DrawArea.Blocks.GetBlock(foundStyle.ArrowBlock2);
+					QuataFen.Objects.sdBlock styleBlock2 = DrawArea.Blocks.FindBlock(foundStyle.ArrowBlock2);
 					if (!(styleBlock2 == null)) {
 						arrowBlock2 = styleBlock2.Name;
 					}
@@ -474,7 +474,7 @@ namespace DxfImport {
 					}
 				}
 				if (!(arrowName1 == "")) {
-					QuataFen.Objects.sdBlock overrideBlock1 = DrawArea.Blocks.GetBlock(arrowName1);
+					QuataFen.Objects.sdBlock overrideBlock1 = DrawArea.Blocks.FindBlock(arrowName1);
 					if (!(overrideBlock1 == null)) {
 						arrowBlock1 = overrideBlock1.Name;
 					}
@@ -485,7 +485,7 @@ namespace DxfImport {
 					}
 				}
 				if (!(arrowName2 == "")) {
-					QuataFen.Objects.sdBlock overrideBlock2 = DrawArea.Blocks.GetBlock(arrowName2);
+					QuataFen.Objects.sdBlock overrideBlock2 = DrawArea.Blocks.FindBlock(arrowName2);
 					if (!(overrideBlock2 == null)) {
 						arrowBlock2 = overrideBlock2.Name;
 					}

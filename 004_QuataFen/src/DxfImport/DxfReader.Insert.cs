@@ -255,14 +255,14 @@ namespace DxfImport
 
                 // Only the first three entries, the axis vectors, are scaled. Entry 3, the base
                 // point, is left alone.
-                sdMatrix.TransformPointArray(insert.Frame, matrix.mat, 3);
+                sdMatrix.TransformPoints(insert.Frame, matrix.mat, 3);
 
                 //然后绕yaw旋转z轴
                 matrix.SetIdentity();
                 // The rotation turns about the third axis vector after scaling, by the negated yaw
                 // angle.
                 matrix.Rotate(origin, insert.Frame[2], -yaw_angle);
-                sdMatrix.TransformPointArray(insert.Frame, matrix.mat, 3);
+                sdMatrix.TransformPoints(insert.Frame, matrix.mat, 3);
 
                 //基点在新坐标系下重置
                 matrix.SetIdentity();
@@ -790,7 +790,7 @@ namespace DxfImport
                 // bound later, while the default arrow stays in place for now.
                 if (foundStyle != null && foundStyle.ArrowBlock1 != "")
                 {
-                    sdBlock block = DrawArea.Blocks.GetBlock(foundStyle.ArrowBlock1);
+                    sdBlock block = DrawArea.Blocks.FindBlock(foundStyle.ArrowBlock1);
                     if (block != null)
                     {
                         arrowBlock1 = block.Name;
@@ -802,7 +802,7 @@ namespace DxfImport
                 }
                 if (foundStyle != null && foundStyle.ArrowBlock2 != "")
                 {
-                    sdBlock block = DrawArea.Blocks.GetBlock(foundStyle.ArrowBlock2);
+                    sdBlock block = DrawArea.Blocks.FindBlock(foundStyle.ArrowBlock2);
                     if (block != null)
                     {
                         arrowBlock2 = block.Name;
@@ -815,7 +815,7 @@ namespace DxfImport
 
                 if (arrowName1 != "")
                 {
-                    sdBlock block = DrawArea.Blocks.GetBlock(arrowName1);
+                    sdBlock block = DrawArea.Blocks.FindBlock(arrowName1);
                     if (block != null)
                     {
                         arrowBlock1 = block.Name;
@@ -829,7 +829,7 @@ namespace DxfImport
 
                 if (arrowName2 != "")
                 {
-                    sdBlock block = DrawArea.Blocks.GetBlock(arrowName2);
+                    sdBlock block = DrawArea.Blocks.FindBlock(arrowName2);
                     if (block != null)
                     {
                         arrowBlock2 = block.Name;

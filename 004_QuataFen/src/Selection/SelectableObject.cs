@@ -346,7 +346,7 @@ namespace Selection
             // A new array is allocated on every call rather than reused, so references to an
             // earlier TransformData still hold the old values.
             TransformData = new double[16];
-            QuataFen.sdGeometry.sdMatrix.FlattenMatrix(sdm.mat, TransformData);
+            QuataFen.sdGeometry.sdMatrix.sdToglMatrix(sdm.mat, TransformData);
         }
 
         /// <summary>

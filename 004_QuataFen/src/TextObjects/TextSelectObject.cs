@@ -128,7 +128,7 @@ namespace TextObjects
 			base.SelectedObject.CalculateBoundingSphereMatrix(ref base.SphereCenter, ref base.BoundingRadius, ref this.boundingExtent, matrix);
 			// Flattens the 4x4 matrix into the 16 values used by MultMatrix when drawing.
 			base.TransformData = new double[16];
-			sdMatrix.FlattenMatrix(matrix.mat, base.TransformData);
+			sdMatrix.sdToglMatrix(matrix.mat, base.TransformData);
 		}
 	}
 }

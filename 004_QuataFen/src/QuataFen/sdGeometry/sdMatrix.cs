@@ -155,11 +155,6 @@ namespace QuataFen.sdGeometry
                 points[i] = Transform(m, points[i]);
         }
 
-        public static void TransformPointArray(Point3D[] points, double[,] m, int count)
-        {
-            TransformPoints(points, m, count);
-        }
-
         public static void sdToglMatrix(double[,] m, double[] gl)
         {
             for (int r = 0; r < 4; r++)
@@ -176,11 +171,6 @@ namespace QuataFen.sdGeometry
         }
 
         public static void MatrixToArray(double[,] m, double[] gl)
-        {
-            sdToglMatrix(m, gl);
-        }
-
-        public static void FlattenMatrix(double[,] m, double[] gl)
         {
             sdToglMatrix(m, gl);
         }

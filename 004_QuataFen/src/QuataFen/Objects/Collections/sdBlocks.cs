@@ -52,11 +52,6 @@ namespace QuataFen.Objects.Collections
             return Find(name);
         }
 
-        public sdBlock GetBlock(string name)
-        {
-            return Find(name);
-        }
-
         /// <summary>
         /// Sorts the blocks into those nothing inserts, which a purge removes, and those it keeps:
         /// blocks inserted among entities or in another block, the arrowheads of dimension
